@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace DorlaRen
+{
+    public class PoleInfoPostDTO
+    {
+        public List<string> BarcodeIds { get; set; }
+        public bool IsWMS { get; set; }
+    }
+}

@@ -1,0 +1,119 @@
+using DormeTia;
+using System;
+using System.Runtime.Serialization;
+
+namespace GalnoZo.CAM
+{
+    /// <summary>
+    /// 加工方案项
+    /// </summary>
+    [Serializable]
+    [Multilingual("Manufacturing Scheme Item", "加工方案项", "加工方案項")]
+    public class ManufacturingSchemeItem : OperationApplication
+    {
+        /// <summary>
+        /// Explicit numbers tie each strategy to a fixed integer, and any value stored as a number
+        /// depends on them. Add new members with new numbers rather than renumbering. Because
+        /// ManualSelection is 0, it is the default value of any SelectionStrategy property.
+        /// </summary>
+        public enum SelectionStrategyEnum
+        {
+            [Multilingual("Manual Selection", "手动选择", "手動選択")]
+            [EnumMember]
+            ManualSelection = 0,
+            [Multilingual("Electrode Body", "电极实体层", "電極ソリッド層")]
+            [EnumMember]
+            ElectrodeBody = 1,
+            [Multilingual("Datum Plane", "基准平面", "基準平面")]
+            [EnumMember]
+            DatumPlane = 2,
+            [Multilingual("All Faces", "形体所有面", "形状全曲面")]
+            [EnumMember]
+            AllFaces = 3,
+            [Multilingual("All Planar Faces", "形体所有平面", "形状全平面")]
+            [EnumMember]
+            AllPlanarFaces = 4,
+            [Multilingual("Dutam Boundary", "基准台边界", "基準境界")]
+            [EnumMember]
+            DutamBoundary = 5,
+            [Multilingual("Dutam Fillet", "基准台圆角", "基準フィレット")]
+            [EnumMember]
+            DutamFillet = 6,
+            [Multilingual("Electrode ID Text", "电极编号文字", "電極番号テキスト")]
+            [EnumMember]
+            ElectrodeIDText = 7,
+            [Multilingual("Dutam Body", "基准实体层", "基準ソリッド層")]
+            [EnumMember]
+            DatumBody = 8,
+            [Multilingual("Non-Steep Faces", "非陡峭面", "非急斜面")]
+            [EnumMember]
+            NonSteepFaces = 9,
+            [Multilingual("Vertical Faces", "垂直面", "垂直面")]
+            [EnumMember]
+            VerticalFaces = 10,
+            [Multilingual("Steep Faces", "陡峭面", "急斜面")]
+            [EnumMember]
+            SteepFaces = 11,
+            [Multilingual("Convex", "凸面", "凸面")]
+            [EnumMember]
+            Convex = 12,
+            [Multilingual("Concave", "凹面", "凹面")]
+            [EnumMember]
+            Concave = 13,
+            [Multilingual("Top Boundary", "顶部毛胚边界", "トップブランク境界")]
+            [EnumMember]
+            EleTopBoundary = 14,
+            [Multilingual("Dutam Steep Faces", "基准台陡峭面", "基準急斜面")]
+            [EnumMember]
+            DutamSteepFaces = 15,
+            [Multilingual("Electrode Geometry Boundary", "电极形体边界", "電極形状境界")]
+            [EnumMember]
+            ElectrodeGeometryBoundary = 16,
+            [Multilingual("Datum Plan Boundary MultiLayer", "基准平面边界多层", "基準平面マルチレイヤー")]
+            [EnumMember]
+            DatumPlanBoundaryMultiLayer = 17,
+            [Multilingual("All Body Planar Faces Boundary", "所有形体平面边界", "全形状平面境界")]
+            [EnumMember]
+            EleAllBoundedPlaneBoundary = 18,
+            [Multilingual("Electrode and Datum Body", "电极与基准实体层", "電極と基準ソリッド層")]
+            [EnumMember]
+            EleAndDatumBody = 19,
+            [Multilingual("Datum Plane Top Boundary", "基准平面上边界", "基準平面上境界")]
+            [EnumMember]
+            DatumPlaneTopBoundary = 20,
+            [Multilingual("Electrode Outer Side Walls", "电极最外围侧壁面", "電極最外周側壁")]
+            [EnumMember]
+            ElectrodeOuterSideWalls = 21,
+            /// <summary>
+            /// Members 22 and 23 combine face sets that also exist as separate members:
+            /// VerticalFaces 10 with SteepFaces 11, and non-steep faces 9 with planar faces.
+            /// </summary>
+            [Multilingual("Vertical and Steep Faces", "垂直面+陡峭面", "垂直面＋急斜面")]
+            [EnumMember]
+            VerticalAndSteepFaces = 22,
+            [Multilingual("Planar and Non-Steep Faces", "平面+非陡峭面", "平面＋非急斜面")]
+            [EnumMember]
+            PlanarAndNonSteepFaces = 23,
+
+        }
+        /// <summary>
+        /// 步骤索引
+        /// </summary>
+        [Multilingual("Step Index", "步骤索引", "手順索引")]
+        public int StepIndex { get; set; }
+
+    }
+
+    /// <summary>
+    /// A plain index and name pair for display. It holds no reference to a ManufacturingSchemeItem.
+    /// </summary>
+    public class ManufacturingSchemeItemLabel
+    {
+        [Multilingual("Operation Step Index", "操作步骤索引", "操作手順索引")]
+        [ShowOnColumn(false, 0, 50)]
+        public int labelIndex { get; set; }
+        [Multilingual("Operation Step", "操作步骤", "操作手順")]
+        [ShowOnColumn(true, 1, 150)]
+        public string labelName { get; set; }
+    }
+}

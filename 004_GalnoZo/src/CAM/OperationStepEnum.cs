@@ -1,0 +1,54 @@
+using DormeTia;
+using System.Runtime.Serialization;
+
+namespace GalnoZo.CAM
+{
+    /// <summary>
+    /// 操作步骤
+    /// </summary>
+    public enum OperationStepEnum
+    {
+        /// <summary>
+        /// 开粗
+        /// </summary>
+        [MultilingualAttribute("Roughing", "开粗", "荒加工")]
+        [EnumMember]
+        Roughing = 0,
+        /// <summary>
+        /// 二粗
+        /// </summary>
+        [MultilingualAttribute("RestRoughing", "二粗", "二次荒加工")]
+        [EnumMember]
+        RestRoughing = 1,
+        /// <summary>
+        /// 基准
+        /// </summary>
+        [MultilingualAttribute("Datum", "基准", "基準")]
+        [EnumMember]
+        Datum = 2,
+        /// <summary>
+        /// 中光
+        /// </summary>
+        [MultilingualAttribute("SemiFinishing", "中光", "半仕上げ")]
+        [EnumMember]
+        SemiFinishing = 3,
+        /// <summary>
+        /// 光刀
+        /// </summary>
+        [MultilingualAttribute("Finishing", "光刀", "仕上げ")]
+        [EnumMember]
+        Finishing = 4,
+        /// <summary>
+        /// 刻字
+        /// </summary>
+        [MultilingualAttribute("TextEngraving", "刻字", "テキスト彫刻")]
+        [EnumMember]
+        TextEngraving = 5,
+        /// <summary>
+        /// 未分类
+        /// </summary>
+        [MultilingualAttribute("Unclassified ", "未分类", "未分類")]
+        [EnumMember]
+        Unclassified = 6,
+    }
+}

@@ -1,0 +1,33 @@
+namespace GalnoZo
+{
+    public enum DatumFaceEnum
+    {
+        /// <summary>
+        /// The check members here are 11 to 13. The same names in NxToolDatumFaceEnum are 21 to 23,
+        /// so convert between the two by name.
+        /// </summary>
+        DatumPlan = 0,
+        DatumFace = 1,
+        DatumFaceCount = 2,
+        DatumChamfer = 3,
+        DatumFront = 4,
+        DatumBack = 5,
+        DatumLeft = 6,
+        DatumRight = 7,
+        ZDirPlan = 8,
+        CylinderFace = 9,
+        MinusZDirPlan = 10,
+        /// <summary>
+        /// 检测基准面.
+        /// </summary>
+        CheckDatumPlan = 11,
+        /// <summary>
+        /// 检测辅助基准
+        /// </summary>
+        CheckDatumFace = 12,
+        /// <summary>
+        /// 顶部不允许有间隙的平面.
+        /// </summary>
+        CheckNotGapFace=13
+    }
+}

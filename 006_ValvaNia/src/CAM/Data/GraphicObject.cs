@@ -1,0 +1,9 @@
+namespace ValvaNia.CAM.Data
+{
+    /// <summary>
+    /// Empty placeholder type that holds no data yet.
+    /// </summary>
+    public class GraphicObject
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using ValvaNia.CAM;
+
+namespace ValvaNia.CAM.Data
+{
+    /// <summary>
+    /// Empty placeholder type that holds no data yet.
+    /// </summary>
+    public class WorkpieceData
+    {
+    }
+}

@@ -1,0 +1,202 @@
+#pragma warning disable
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using GalnoZo.Config;
+using DormeTia;
+using ValvaNia.Utils;
+using NVxnZJv7Jy7giSFktvt;
+using NXOpen;
+using NXOpen.Assemblies;
+using NXOpen.UF;
+using NXOpen.Utilities;
+using Ve6PkdDoi4tuTtVbK6A;
+namespace ValvaNia.ElectrodeAssembly
+{
+
+    /// <summary>
+    /// Command that creates an electrode assembly part holding the displayed part as a component.
+    /// </summary>
+    public class CreateElectrodeAssembly
+	{
+
+		public static void Main()
+		{
+			bool flag = !PubTools.CheckWorkPrtExist();
+			if (!flag)
+			{
+				Part workPart = NXOpen.Session.GetSession().Parts.Display;
+				ElectrodeAssemblyComponents propertyToObject = new ElectrodeAssemblyComponents();
+				PropertyTool.ReadPropertyToObject(propertyToObject, workPart);
+				// The command is refused when the displayed part is already tagged as an electrode
+				// matrix or assembly, which stops an assembly being nested in another.
+				bool flag2 = propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeMatrix || propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssembly;
+				if (flag2)
+				{
+					UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Warning, CreateElectrodeAssemblyRes.The_electrode_assembly_exists);
+				}
+				else
+				{
+					CreateElectrodeAssemblyDialog createElectrodeAssemblyDialog = new CreateElectrodeAssemblyDialog();
+					createElectrodeAssemblyDialog.BindData(new ControlViewModel());
+					LoadDefaults(createElectrodeAssemblyDialog.Data);
+					bool flag3 = false;
+					// The dialog is shown again until the data validates or the user leaves with
+					// anything other than OK. Only validated data reaches CreateAssembly.
+					while (createElectrodeAssemblyDialog.Show(null) == NXOpen.Selection.Response.Ok)
+					{
+						if (createElectrodeAssemblyDialog.Data.Validate())
+						{
+							flag3 = true;
+							break;
+						}
+					}
+					if (flag3)
+					{
+						CreateAssembly(createElectrodeAssemblyDialog.Data);
+					}
+				}
+			}
+		}
+
+		private static void LoadDefaults(ControlViewModel data)
+		{
+			Part workPart = NXOpen.Session.GetSession().Parts.Display;
+			SystemConfig config = ConfigData.Config;
+			DesignInformationInterface defaultDesignInterface = config.DefaultDesignInterface;
+			bool flag = defaultDesignInterface != null;
+			if (flag)
+			{
+				List<string> objectPropertyValue = ReflectionTool.GetObjectPropertyValue(config.DefaultDesignInterface);
+				object obj = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
+				PropertyTool.ReadPropertyToObject(obj, workPart);
+				object propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.MouldIDAttributeName);
+				bool flag2 = propertyValueByName != null;
+				if (flag2)
+				{
+					data.MouldID = Convert.ToString(propertyValueByName);
+				}
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.CustomerAttributeName);
+				bool flag3 = propertyValueByName != null;
+				if (flag3)
+				{
+					data.Customer = Convert.ToString(propertyValueByName);
+				}
+			}
+			// Falls back to the part name only when no mould ID attribute was found. The value is
+			// then used for the regex and the assembly name.
+			bool flag4 = data.MouldID == null;
+			if (flag4)
+			{
+				data.MouldID = workPart.Name;
+			}
+			string text = string.Empty;
+			// The regex must define a named group "pro". When it does not match, the text stays
+			// empty and only the century prefix remains.
+			bool flag5 = ConfigData.Config.WorkPathRegex != string.Empty;
+			if (flag5)
+			{
+				Regex regex = new Regex(ConfigData.Config.WorkPathRegex);
+				Match match = regex.Match(data.MouldID);
+				bool success = match.Success;
+				if (success)
+				{
+					text = match.Result("${pro}");
+				}
+			}
+			// The first two digits of the current year, so a year 2024 with pro "123" gives
+			// "20123".
+			text = DateTime.Now.Year.ToString().Substring(0, 2) + text;
+			data.WorkPath = config.ElectrodeWorkPath;
+			data.SerialYear = text;
+			data.AssemblyName = $"{data.MouldID}" + ConfigData.Config.ElectrodeAssemblySuffix;
+		}
+
+		private static void CreateAssembly(ControlViewModel data)
+		{
+			try
+			{
+				NXOpen.Session theSession = NXOpen.Session.GetSession();
+				Part workPart = theSession.Parts.Display;
+				string text = Path.Combine(new string[]
+				{
+					data.DesignRoot,
+					data.TemperatureParName,
+					data.MouldID,
+					ConfigData.Config.ElectrodeFolderName,
+					data.ComponentName + ".prt"
+				});
+				bool flag = File.Exists(text);
+				// When the target file exists, the user must confirm, and the existing file is
+				// then deleted in CreateAssemblyPart.
+				if (!flag || (flag && MessageBox.Show(text + "\r\n" + CreateElectrodeAssemblyRes.The_file_already_exists, CreateElectrodeAssemblyRes.Electrode_assembly_already_exists, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK))
+				{
+					CreateAssemblyPart(text, data.ComponentName, workPart, ObjectTypeEnum.ElectrodeMatrix, data);
+				}
+			}
+			catch (Exception ex)
+			{
+				UI.GetUI().NXMessageBox.Show("Create Electrode Assembly", NXMessageBox.DialogType.Error, ex.ToString());
+			}
+		}
+
+		private static void CreateAssemblyPart(string path, string name, Part workPart, ObjectTypeEnum objectType, ControlViewModel data)
+		{
+			try
+			{
+				PartLoadStatus loadStatus;
+				// The work part is made the display part first, so that it is the master added as
+				// a component below.
+				NXOpen.Session.GetSession().Parts.SetDisplay(workPart, true, true, out loadStatus);
+				FileInfo fileInfo = new FileInfo(path);
+				bool exists = fileInfo.Exists;
+				if (exists)
+				{
+					File.Delete(path);
+				}
+				string fullPath = workPart.FullPath;
+				UFSession ufsession = UFSession.GetUFSession();
+				int refsetOption = 1;
+				Point3d origin = new Point3d(0.0, 0.0, 0.0);
+				Matrix3x3 orientation = CalcTools.GetAbsMatrix();
+				Tag tag;
+				// Unit flag 1 is passed to UF Part.New. The new part is created in session under
+				// the component name and saved to the target path only at the end.
+				ufsession.Part.New(name, 1, out tag);
+				Part part = (Part)NXObjectManager.Get(tag);
+				// The work part is added at the absolute origin and orientation, and it is tagged
+				// as a design component that records its source path.
+				Component component = part.ComponentAssembly.AddMasterPartComponent(workPart, "None", "", origin, orientation, refsetOption, out loadStatus);
+				DesignComponent designComponent = new DesignComponent();
+				designComponent.Project_Path = workPart.FullPath;
+				designComponent.Object_Type = ObjectTypeEnum.DesignComponent;
+				PropertyTool.SetProperty(designComponent, component);
+				// The folder must exist before SaveAs, since the path combines design root,
+				// temperature part, mould and electrode folder.
+				bool flag = !fileInfo.Directory.Exists;
+				if (flag)
+				{
+					Directory.CreateDirectory(fileInfo.Directory.FullName);
+				}
+				ElectrodeAssemblyComponents electrodeAssemblyComponents = new ElectrodeAssemblyComponents();
+				electrodeAssemblyComponents.Creator = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
+				electrodeAssemblyComponents.Mould_ID = data.MouldID;
+				electrodeAssemblyComponents.CreateAt = DateTime.Now;
+				electrodeAssemblyComponents.DateModified = DateTime.Now;
+				electrodeAssemblyComponents.Object_Type = objectType;
+				electrodeAssemblyComponents.Object_Name = "Electrode Assembly";
+				electrodeAssemblyComponents.Customer = data.Customer;
+				// The assembly attributes mark the new part as an electrode matrix, and Main
+				// checks this same tag when deciding to refuse the command.
+				PropertyTool.SetProperty(electrodeAssemblyComponents, part);
+				PartSaveStatus partSaveStatus = part.SaveAs(path);
+			}
+			catch (Exception ex)
+			{
+				UI.GetUI().NXMessageBox.Show("Create Electrode Assembly", NXMessageBox.DialogType.Error, ex.ToString());
+			}
+		}
+    }
+}

@@ -1,0 +1,10 @@
+using GalnoZo;
+using GalnoZo.Config;
+
+namespace ValvaNia.ElectrodeInfo
+{
+    public class ElectrodeAutoExport
+    {
+
+    }
+}

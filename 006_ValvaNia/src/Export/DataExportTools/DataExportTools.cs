@@ -1,0 +1,163 @@
+using System;
+using System.IO;
+using DormeTia;
+
+namespace ValvaNia.Export.DataExportTools
+{
+    public class DataExportTools
+    {
+        /// <summary>
+        /// Does nothing unless a work part is open. The dialog is shown again while CheckData
+        /// rejects the input. Cancel leaves the loop with flag2 false, so nothing is exported.
+        /// </summary>
+        public static void Main()
+        {
+            bool flag = !ValvaNia.Utils.PubTools.CheckWorkPrtExist();
+            if (!flag)
+            {
+                DataExportToolsDialog dataExportToolsDialog = new DataExportToolsDialog();
+                dataExportToolsDialog.Data = new DataExportToolsData();
+                bool flag2 = false;
+                while (dataExportToolsDialog.Show(null) == NXOpen.Selection.Response.Ok)
+                {
+                    bool flag3 = dataExportToolsDialog.Data.CheckData();
+                    if (flag3)
+                    {
+                        flag2 = true;
+                        break;
+                    }
+                }
+                bool flag5 = flag2;
+                if (flag5)
+                {
+                    DataExportTools.RunExport(dataExportToolsDialog.Data);
+                }
+            }
+        }
+
+        private static void RunExport(DataExportToolsData data)
+        {
+            bool bOM = data.BOM;
+            if (bOM)
+            {
+                // The BOM file takes the displayed part's name with ".csv". Example: C:\j\m.prt
+                // gives C:\j\m.csv, or <WorkPath>\m.csv when WorkPath is set.
+                string fullPath = NXOpen.Session.GetSession().Parts.Display.FullPath;
+                string text;
+                FileInfo fileInfo = new FileInfo(fullPath);
+                bool flag2 = string.IsNullOrEmpty(data.WorkPath);
+                if (flag2)
+                {
+                    string arg = fileInfo.Name.Replace(".prt", ".csv");
+                    text = Path.Combine(fileInfo.DirectoryName, arg);
+                }
+                else
+                {
+                    text = Path.Combine(data.WorkPath, fileInfo.Name.Replace(".prt", ".csv"));
+                }
+                // The BOM is written before any geometry export, so it exists even if later steps
+                // fail.
+                PubExportTools.ExportToCSV<ElectrodeAttribute>(data.ElectrodeBoms, text);
+            }
+            foreach (ExportData current in data.Items)
+            {
+                // Only parts and components get 3D exports; other item types are passed over here.
+                // NXObject is cast to Component for both kinds.
+                bool flag3 = current.DataType == DataTypeEnum.Component || current.DataType == DataTypeEnum.Part;
+                if (flag3)
+                {
+                    bool stp = data.STP;
+                    if (stp)
+                    {
+                        ExportStep exportStep = new ExportStep(current, ExportTypeEnum.Stp);
+                        exportStep.Destination = data.WorkPath;
+                        exportStep.AfterExportRenamed = data.AfterExportRenamed;
+                        exportStep.LookCharacters = data.LookCharacters;
+                        exportStep.ReplaceCharacters = data.ReplaceCharacters;
+                        NXOpen.Assemblies.Component c2 = (NXOpen.Assemblies.Component)current.NXObject;
+                        // InputFile comes from the prototype's full path. That path is what
+                        // Get3DOutFileName turns into the output name.
+                        exportStep.InputFile = ((NXOpen.Part)c2.Prototype).FullPath;
+                    }
+                    bool catia = data.CATIA;
+                    if (catia)
+                    {
+                        ExportCATIA exportCATIA = new ExportCATIA(current, ExportTypeEnum.Catia);
+                        exportCATIA.Destination = data.WorkPath;
+                        exportCATIA.AfterExportRenamed = data.AfterExportRenamed;
+                        exportCATIA.LookCharacters = data.LookCharacters;
+                        exportCATIA.ReplaceCharacters = data.ReplaceCharacters;
+                        NXOpen.Assemblies.Component c3 = (NXOpen.Assemblies.Component)current.NXObject;
+                        exportCATIA.InputFile = ((NXOpen.Part)c3.Prototype).FullPath;
+                    }
+                    bool igs = data.IGS;
+                    if (igs)
+                    {
+                        ExportIGS exportIGS = new ExportIGS(current, ExportTypeEnum.Igs);
+                        exportIGS.Destination = data.WorkPath;
+                        exportIGS.AfterExportRenamed = data.AfterExportRenamed;
+                        exportIGS.LookCharacters = data.LookCharacters;
+                        exportIGS.ReplaceCharacters = data.ReplaceCharacters;
+                        NXOpen.Assemblies.Component c4 = (NXOpen.Assemblies.Component)current.NXObject;
+                        exportIGS.InputFile = ((NXOpen.Part)c4.Prototype).FullPath;
+                    }
+                    bool x_T = data.X_T;
+                    if (x_T)
+                    {
+                        ExportX_T exportX_T = new ExportX_T(current, ExportTypeEnum.X_T);
+                        exportX_T.Destination = data.WorkPath;
+                        exportX_T.AfterExportRenamed = data.AfterExportRenamed;
+                        exportX_T.LookCharacters = data.LookCharacters;
+                        exportX_T.ReplaceCharacters = data.ReplaceCharacters;
+                        NXOpen.Assemblies.Component c5 = (NXOpen.Assemblies.Component)current.NXObject;
+                        exportX_T.InputFile = ((NXOpen.Part)c5.Prototype).FullPath;
+                    }
+                }
+            }
+            bool dwg = data.DWG;
+            if (dwg)
+            {
+                // Drawing exports run in the drafting application, so each drawing branch switches
+                // to it first.
+                NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
+                ExportDrawings exportDrawings = new ExportDrawings(ExportTypeEnum.Dwg);
+                // Every drawing format shares one destination and one set of rename settings with
+                // the 3D exports.
+                exportDrawings.Destination = data.WorkPath;
+                exportDrawings.AfterExportRenamed = data.AfterExportRenamed;
+                exportDrawings.LookCharacters = data.LookCharacters;
+                exportDrawings.ReplaceCharacters = data.ReplaceCharacters;
+            }
+            bool dxf = data.DXF;
+            if (dxf)
+            {
+                NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
+                ExportDrawings exportDrawings2 = new ExportDrawings(ExportTypeEnum.Dxf);
+                exportDrawings2.Destination = data.WorkPath;
+                exportDrawings2.AfterExportRenamed = data.AfterExportRenamed;
+                exportDrawings2.LookCharacters = data.LookCharacters;
+                exportDrawings2.ReplaceCharacters = data.ReplaceCharacters;
+            }
+            bool pdf = data.PDF;
+            if (pdf)
+            {
+                NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
+                ExportDrawings exportDrawings3 = new ExportDrawings(ExportTypeEnum.PDF);
+                exportDrawings3.Destination = data.WorkPath;
+                exportDrawings3.AfterExportRenamed = data.AfterExportRenamed;
+                exportDrawings3.LookCharacters = data.LookCharacters;
+                exportDrawings3.ReplaceCharacters = data.ReplaceCharacters;
+            }
+            bool print = data.Print;
+            if (print)
+            {
+                NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
+                ExportDrawings exportDrawings4 = new ExportDrawings(ExportTypeEnum.Print);
+                exportDrawings4.Destination = data.WorkPath;
+                exportDrawings4.AfterExportRenamed = data.AfterExportRenamed;
+                exportDrawings4.LookCharacters = data.LookCharacters;
+                exportDrawings4.ReplaceCharacters = data.ReplaceCharacters;
+            }
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using GalnoZo;
+using ValvaNia.Utils;
+using NXOpen;
+using NXOpen.Drawings;
+using System.IO;
+using System.Collections.Generic;
+
+    public class ExportPdfSetting : SetLayerList
+{
+    public enum PdfOptionEnum
+    {
+        SingleFile,
+        MergerFile,
+    }
+    public enum PdfNameEnum
+    {
+        Sheet,
+        PartIdandSheet,
+        PartId,
+    }
+
+    public PdfOptionEnum PdfOptionState { get; set; }
+    public PdfNameEnum PdfNameState { get; set; }
+
+    public ExportPdfSetting()
+    {
+
+    }
+    public void init()
+    {
+    }
+    public void ExportPdf(Part workPart, MoldClass m)
+    {
+        string path = GetPath(workPart.FullPath, m.Mouldid);
+        List<DrawingSheet> sheets = new List<DrawingSheet>();
+        foreach (DrawingSheet sheet in workPart.DrawingSheets)
+        {
+            sheets.Add(sheet);
+        }
+
+        // Layers are set only when there is at least one sheet to print.
+        if (sheets.Count == 0) { return; }
+        SetPrtLayer(workPart);
+        string name = "";
+
+        foreach (DrawingSheet sheet in sheets)
+        {
+
+            // Everything from the first '(' on is dropped, for example "SH1(1)" gives "SH1".
+            string sheetname = sheet.Name.Split('(')[0];
+            PrintPDFBuilder plotBuilders1 = workPart.PlotManager.CreatePrintPdfbuilder();
+            try
+            {
+                plotBuilders1.Scale = 1.0;
+                plotBuilders1.Colors = PrintPDFBuilder.Color.BlackOnWhite;
+                plotBuilders1.Widths = PrintPDFBuilder.Width.CustomThreeWidths;
+                plotBuilders1.Size = PrintPDFBuilder.SizeOption.Dimensions;
+                // The same fixed page size is used for every sheet.
+                plotBuilders1.XDimension = 215.9;
+                plotBuilders1.YDimension = 279.4;
+                plotBuilders1.RasterImages = true;
+
+                plotBuilders1.Watermark = "";
+                plotBuilders1.SourceBuilder.SetSheets(new NXObject[] { sheet });
+
+                // SingleFile writes one file per sheet. MergerFile appends every sheet to one file
+                // named after the component ID.
+                if (PdfOptionState == PdfOptionEnum.SingleFile)
+                {
+                    plotBuilders1.Append = false;
+                    switch (PdfNameState)
+                    {
+                        case PdfNameEnum.Sheet:
+                            name = Path.Combine(path, sheetname + ".pdf");
+                            break;
+                        case PdfNameEnum.PartId:
+                            name = Path.Combine(path, PropertyTool.GetComponentId(workPart,false) + ".pdf");
+                            break;
+                        case PdfNameEnum.PartIdandSheet:
+                            name = Path.Combine(path, PropertyTool.GetComponentId(workPart, false) + sheetname + ".pdf");
+                            break;
+                        default:
+                            break;
+                    }
+                    m.Files.Add(name);
+                }
+                else
+                {
+                    plotBuilders1.Append = true;
+                    name = Path.Combine(path, PropertyTool.GetComponentId(workPart, false) + ".pdf");
+                }
+                plotBuilders1.Filename = name;
+
+                plotBuilders1.Commit();
+            }
+            finally
+            {
+                // The builder is destroyed even when Commit throws.
+                if (plotBuilders1 != null) plotBuilders1.Destroy();
+            }
+            if (PdfOptionState == PdfOptionEnum.MergerFile && !string.IsNullOrEmpty(name))
+            {
+                m.Files.Add(name);
+            }
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using ValvaNia.Utils;
+using NXOpen;
+using NXOpen.Drawings;
+using System;
+using System.Collections.Generic;
+using static ValvaNia.Public.PdfWindow.ExportPdfSetting;
+using static ValvaNia.Public.PdfWindow.SetLayerList;
+
+namespace ValvaNia.Public.PdfWindow
+{
+    /// <summary>
+    /// Exports every drawing sheet of a part to PDF using the layer visibility and output folder
+    /// from SetLayerList.
+    /// </summary>
+    public class ExportPdfSetting : SetLayerList
+    {
+
+        public enum PdfOptionEnum
+        {
+            SingleFile, MergerFile
+        }
+
+        private PdfOptionEnum _pdfOptionState;
+        
+        public PdfOptionEnum PdfOptionState { get => _pdfOptionState; set => _pdfOptionState = value; }
+
+        public enum PdfNameEnum
+        {
+            Sheet, PartIdandSheet, PartId
+        }
+
+        private PdfNameEnum _pdfNameState;
+
+        public PdfNameEnum PdfNameState { get => _pdfNameState; set => _pdfNameState = value; }
+
+        public ExportPdfSetting():base()
+        {
+        
+        }
+
+        public void init()
+        {
+           
+        }
+
+        /// <summary>
+        /// Does nothing when the part has no drawing sheets; layers are only changed once at least
+        /// one sheet exists.
+        /// </summary>
+        public void ExportPdf(Part workPart,MoldClass m)
+        {
+
+            var savePath = GetPath(workPart.FullPath,m.Mouldid);
+
+            List<DrawingSheet> sheets = new List<DrawingSheet>();
+
+            foreach (DrawingSheet drawingsheet in workPart.DrawingSheets)
+            {
+                sheets.Add(drawingsheet);
+            }
+
+            if (sheets.Count == 0)
+            {
+                return;
+            }
+            // Layer states are applied to the part before any sheet is plotted so hidden layers
+            // stay out of every PDF.
+            SetPrtLayer(workPart);
+            string savePdfName = "";
+
+            foreach (DrawingSheet sheet in sheets)
+            {
+                // Keeps only the text before the first '(' of the sheet name, so "A1(Sheet)"
+                // becomes "A1".
+                string sheetName = sheet.Name.Split('(')[0];
+               
+                PrintPDFBuilder nXObject = workPart.PlotManager.CreatePrintPdfbuilder();
+                try
+                {
+                    nXObject.Scale = 1;
+                    nXObject.Colors = PrintPDFBuilder.Color.Full;
+                    nXObject.Widths = PrintPDFBuilder.Width.CustomThreeWidths;
+                    nXObject.Size = PrintPDFBuilder.SizeOption.Custom;
+                    // Custom page of 215.9 by 279.4 millimetres, which is 8.5 by 11 inches.
+                    nXObject.XDimension = 215.9;
+                    nXObject.YDimension = 279.4;
+                    nXObject.RasterImages = true;
+                    nXObject.Watermark = "";
+                    nXObject.SourceBuilder.SetSheets(new NXObject[] { sheet });
+
+                   
+
+                    if (PdfOptionState == PdfOptionEnum.SingleFile)
+                    {
+                        // Each sheet writes its own file; with the PartId naming every sheet gets
+                        // the same name, so later sheets overwrite earlier ones.
+                        nXObject.Append = false;
+                        switch (PdfNameState) {
+                            case PdfNameEnum.Sheet:
+                                savePdfName = System.IO.Path.Combine(savePath, sheetName + ".pdf");
+                                break;
+                            case PdfNameEnum.PartId:
+                                savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + ".pdf");
+                                break;
+                            case PdfNameEnum.PartIdandSheet:
+                                savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + sheetName + ".pdf");
+                                break;
+                        
+                        }
+                       
+                        m.Files.Add(savePdfName);
+
+
+                    }
+                    else {
+                        // Append adds each sheet to one file named after the component id, giving
+                        // one merged PDF for all sheets.
+                        nXObject.Append = true;
+                        savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + ".pdf");
+                    }
+
+                    nXObject.Filename = savePdfName;
+                    nXObject.Commit();
+                }
+                finally
+                {
+                    // The builder is destroyed even when Commit throws, so no builder outlives one
+                    // sheet.
+                    if (nXObject != null)
+                    {
+                        nXObject.Destroy();
+                    }
+                }
+                // In merged mode the same path is added once per sheet, so Files holds duplicates
+                // when there is more than one sheet.
+                if(PdfOptionState == PdfOptionEnum.MergerFile && !string.IsNullOrEmpty(savePdfName))
+                 m.Files.Add(savePdfName);
+            }
+        }
+    }
+}

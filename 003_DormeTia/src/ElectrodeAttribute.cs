@@ -239,6 +239,12 @@ namespace DormeTia
         public string Process_Description { get; set; }
 
         /// <summary>
+        /// 圆柱电极
+        /// </summary>
+        [DataMember]
+        public bool IsCylinderElectrode { get; set; }
+
+        /// <summary>
         /// 旋转角度
         /// </summary>
         [Multilingual(
@@ -1079,119 +1085,4 @@ namespace DormeTia
     }
 
 
-    /// <summary>
-    /// 电极工程信息数据
-    /// </summary>
-    [DataContract]
-    public class ElectrodeProjectInformaion
-    {
-        /// <summary>
-        /// 模具编号
-        /// </summary>
-        [Multilingual(
-        @"Mold Number",
-        "模具编号",
-        "金型番号"
-        )]
-        public string Mold_Number { get; set; }
-        /// <summary>
-        /// 模具名
-        /// </summary>
-        [Multilingual(
-        @"Mold name",
-        "模具名称",
-        "金型名"
-        )]
-        public string Mold_Name { get; set; } = "";
-        /// <summary>
-        /// 顾客的金型番号
-        /// </summary>
-        [Multilingual(
-        @"Customer mold number",
-        "客户模具编号",
-        "顧客金型番号"
-        )]
-        public string Customer_Mold_Number { get; set; } = "";
-        /// <summary>
-        /// 电极编号前缀
-        /// </summary>
-        public string Electrode_Number_Prefix { get; set; }
-
-        /// <summary>
-        /// 零件名称
-        /// </summary>
-        public string Component_Name { get; set; }
-        /// <summary>
-        /// 创建者
-        /// </summary>
-        public string Creator { get; set; }
-        /// <summary>
-        /// 创建日期
-        /// </summary>
-        public DateTime Create_At { get; set; }
-
-        /// <summary>
-        /// 零件材质
-        /// </summary>
-        [Multilingual(
-        @"Material of parts",
-        "零件材质",
-        "部品の材質"
-        )]
-        public string Materials { get; set; }
-
-        /// <summary>
-        /// 零件数量
-        /// </summary>
-        [Multilingual(
-        @"Number of parts",
-        "零件数量",
-        "部品の数量"
-        )]
-        public string Number_Of_Parts { get; set; }
-
-        /// <summary>
-        /// 公差
-        /// </summary>
-        public string Tolerance { get; set; }
-    }
-
-	/// <summary>
-	/// 出图打印
-	/// </summary>
-	[DataContract]
-	public class DrawingSheetAttribute
-	{
-		/// <summary>
-		/// 电极编号
-		/// </summary>
-		[Multilingual(
-		@"Electrode number",
-		"电极编号",
-		"電極番号"
-		)]
-		[ShowOnColumn(false, 0)]
-		public string Electorde_ID { get; set; }
-
-
-		/// <summary>
-		/// 创建者
-		/// </summary>
-		[Multilingual(
-		@"creator",
-		"创建者",
-		"作成者"
-		)]
-		public string Creator { get; set; }
-
-		/// <summary>
-		/// 创建日期
-		/// </summary>
-		[Multilingual(
-		@"Creation date",
-		"创建日期",
-		"日付の作成"
-		)]
-		public DateTime CreateAt { get; set; }
-	}
 }

@@ -406,11 +406,11 @@ namespace PelvaLio
             filePath = Tools.GetApplicationPath(string.Empty) + @"PartPortrait2nd.prt";
             AddFile(files, filePath, Resources.PartPortrait2nd);
             // 样板模型
-            filePath = Tools.GetApplicationPath("Symbols") + @"MT_Csys_Tfriso.prt";
+            filePath = Tools.GetApplicationPath("Symbols") + @"\MT_Csys_Tfriso.prt";
             AddFile(files, filePath, Resources.MT_Csys_Tfriso);
-            filePath = Tools.GetApplicationPath("Symbols") + @"MT_Csys_xy.prt";
+            filePath = Tools.GetApplicationPath("Symbols") + @"\MT_Csys_xy.prt";
             AddFile(files, filePath, Resources.MT_Csys_xy);
-            filePath = Tools.GetApplicationPath("Symbols") + @"MT_Csys_xz.prt";
+            filePath = Tools.GetApplicationPath("Symbols") + @"\MT_Csys_xz.prt";
             AddFile(files, filePath, Resources.MT_Csys_xz);
 
 
@@ -427,72 +427,72 @@ namespace PelvaLio
             AddFile(files, filePath, Resources.A4_Measurement_Result);
 
             //A板组件
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"1270-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\1270-JT.prt";
             AddFile(files, filePath, Resources._1270_JT);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"1600-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\1600-JT.prt";
             AddFile(files, filePath, Resources._1600_JT);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"1800-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\1800-JT.prt";
             AddFile(files, filePath, Resources._1800_JT);
 
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500103.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500103.prt";
             AddFile(files, filePath, Resources._3A_500103);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500104.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500104.prt";
             AddFile(files, filePath, Resources._3A_500104);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500105.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500105.prt";
             AddFile(files, filePath, Resources._3A_500105);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500109.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500109.prt";
             AddFile(files, filePath, Resources._3A_520109);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500110.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500110.prt";
             AddFile(files, filePath, Resources._3A_520110);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500115.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500115.prt";
             AddFile(files, filePath, Resources._3A_520115);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500116.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500116.prt";
             AddFile(files, filePath, Resources._3A_520116);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500117.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500117.prt";
             AddFile(files, filePath, Resources._3A_520117);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500118.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500118.prt";
             AddFile(files, filePath, Resources._3A_520118);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500119.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500119.prt";
             AddFile(files, filePath, Resources._3A_520119);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500124.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500124.prt";
             AddFile(files, filePath, Resources._3A_520124);
 
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"430-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\430-JT.prt";
             AddFile(files, filePath, Resources._430_JT);
-            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"640-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ErowaPrt") + @"\640-JT.prt";
             AddFile(files, filePath, Resources._640_JT);
 
             //A板组件
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"1270-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\1270-JT.prt";
             AddFile(files, filePath, Resources._1270_JT1);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"1600-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\1600-JT.prt";
             AddFile(files, filePath, Resources._1600_JT1);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"1800-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\1800-JT.prt";
             AddFile(files, filePath, Resources._1800_JT1);
 
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-120.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-120.prt";
             AddFile(files, filePath, Resources._3R_120);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-150.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-150.prt";
             AddFile(files, filePath, Resources._3R_150);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-350.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-350.prt";
             AddFile(files, filePath, Resources._3R_350);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-CD.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-CD.prt";
             AddFile(files, filePath, Resources._3R_CD);
 
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype1.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype1.prt";
             AddFile(files, filePath, Resources._3Rtype1);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype2.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype2.prt";
             AddFile(files, filePath, Resources._3Rtype2);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype3.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype3.prt";
             AddFile(files, filePath, Resources._3Rtype3);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype4.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype4.prt";
             AddFile(files, filePath, Resources._3Rtype4);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype5.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype5.prt";
             AddFile(files, filePath, Resources._3Rtype5);
 
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"430-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\430-JT.prt";
             AddFile(files, filePath, Resources._430_JT1);
-            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"640-JT.prt";
+            filePath = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\640-JT.prt";
             AddFile(files, filePath, Resources._640_JT1);
 
 

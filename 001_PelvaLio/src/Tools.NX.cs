@@ -15,7 +15,7 @@ namespace PelvaLio
         /// Builds a path under the sibling "application" folder from several segments and creates
         /// the folder if it is missing; it returns an empty string on any error.
         /// </summary>
-        public static string GetApplicationPath(string[] paths)
+        public static string GetApplicationPath(params string[] paths)
         {
             try
             {

@@ -1,4 +1,3 @@
-using MapCore;
 using EvlaLio.Dtos.SystemDocking.AutoMationDocking;
 using Ent.ElectrodeAutoSql;
 using GalnoZo;

@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
-using static GalnoZo.SqlCe.FuncLogin;
 
 namespace DorlaRen
 {

@@ -1,8 +1,8 @@
-using MapCore;
 using Ent.ElectrodeAutoSql;
 using EvlaLio.Dtos.SystemDocking.AutoMationDocking;
 using GalnoZo;
 using GalnoZo.Config;
+using JvCommon.Http;
 using System.Collections.Generic;
 
 namespace DorlaRen
@@ -167,7 +167,7 @@ namespace DorlaRen
 
         public BaseResponseDto<RunResult> UpdateRFID(string BarcodeId, string RFID)
         {
-            return hha.HttpGet<RunResult>($"/api/ElectrodeAuto/UpdateRFID?BarcodeId={BarcodeId}&DesRFIDign={RFID}");
+            return hha.HttpGet<RunResult>($"/api/ElectrodeAuto/UpdateRFID?BarcodeId={BarcodeId}&RFID={RFID}");
         }
         public BaseResponseDto<RunResult> UpdateState(ProgramUpdateStateDTO data)
         {
@@ -197,6 +197,41 @@ namespace DorlaRen
         public RunResult UploadFile(UploadFileDataDTO filePath)
         {
             return hha.UploadFile("/api/FilePost/UploadFileShard", filePath);
+        }
+
+        public BaseResponseDto<RunResult> UploadingFile(Base64UploadImageDTO data)
+        {
+            return hha.HttpPost<RunResult>("/api/FilePost/UploadingFile", data);
+        }
+
+        public BaseResponseDto<List<HttpFileInfoDTO>> GetFileList(HttpFileDownDTO data)
+        {
+            return hha.HttpPost<List<HttpFileInfoDTO>>("/api/FilePost/GetFileList", data);
+        }
+
+        public BaseResponseDto<RunResult> DeleteFile(HttpFileDownDTO data)
+        {
+            return hha.HttpPost<RunResult>("/api/FilePost/DeleteFile", data);
+        }
+
+        public BaseResponseDto<List<string>> GetElectorComponent(string PoleId)
+        {
+            return hha.HttpGet<List<string>>("/api/ElectrodeAuto/GetElectorComponent?PoleId=" + PoleId);
+        }
+
+        public BaseResponseDto<RunResult> DeleteElectrodeDetection(DelElectrodeDetectionPostDTO data)
+        {
+            return hha.HttpPost<RunResult>("/api/ElectrodeAuto/DeleteElectrodeDetection", data);
+        }
+
+        public BaseResponseDto<PagedData<ProductionTaskInfoOutputDTO>> ListProductionTaskInfo(ProductionTaskPagedQueryDTO data)
+        {
+            return hha.HttpPost<PagedData<ProductionTaskInfoOutputDTO>>("/api/ProductionTask/ListProductionTaskInfo", data);
+        }
+
+        public BaseResponseDto<PagedData<ProductionTaskInfoOutputDTO>> ListToolingRelatedProjectTaskInfo(ToolingRelatedProjectTaskPagedQueryDTO data)
+        {
+            return hha.HttpPost<PagedData<ProductionTaskInfoOutputDTO>>("/api/ProductionTask/ListToolingRelatedProjectTaskInfo", data);
         }
 
     }

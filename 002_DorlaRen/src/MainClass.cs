@@ -11,7 +11,6 @@ using GalnoZo.Config;
 using JvCommon.Http;
 using GalnoZo.Utils;
 using System.IO;
-using GalnoZo.DownFile;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 

@@ -228,7 +228,7 @@ namespace DorlaRen
             ComponentsMaterials = ea.Materials;
             // When the type is None, DesignOffset keeps its prior value, which is null on a fresh
             // object.
-            if (ea.Design_Gap_Type != DesignGapTypeEnum.None)
+            if (ea.Design_Gap_Type != DesignOffsetEnums.None)
             {
                 DesignOffset = ea.Design_Gap_Type.ToString();
             }

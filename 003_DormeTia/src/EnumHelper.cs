@@ -283,6 +283,12 @@ namespace DormeTia
         /// </summary>
         [EnumMember]
         PartImage = 8,
+        [EnumMember]
+        Electrode = 9,
+        [EnumMember]
+        Mould = 10,
+        [EnumMember]
+        Base64Image = 11,
 
     }
 
@@ -340,7 +346,8 @@ namespace DormeTia
         /// <summary>
         /// 多齿矩阵
         /// </summary>
-        MultiMatrixJump
+        MultiMatrixJump,
+        SingleBody
     }
     /// <summary>
     /// 电极刻字范围

@@ -1504,5 +1504,206 @@ namespace PelvaLio.Properties {
                 return ((byte[])(obj));
             }
         }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] A0_glb_part {
+            get {
+                object obj = ResourceManager.GetObject("A0_glb_part", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] A1_glb_part {
+            get {
+                object obj = ResourceManager.GetObject("A1_glb_part", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] A2_glb_part {
+            get {
+                object obj = ResourceManager.GetObject("A2_glb_part", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] A3_glb_part {
+            get {
+                object obj = ResourceManager.GetObject("A3_glb_part", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] A4_glb_part {
+            get {
+                object obj = ResourceManager.GetObject("A4_glb_part", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] PartPortrait1st {
+            get {
+                object obj = ResourceManager.GetObject("PartPortrait1st", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Byte[] 类型的本地化资源。
+        /// </summary>
+        public static byte[] PartPortrait2nd {
+            get {
+                object obj = ResourceManager.GetObject("PartPortrait2nd", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_f88b0bbc_b9f4_4898_9700_3f9ba282530a {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_f88b0bbc_b9f4_4898_9700_3f9ba282530a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_2d44f988_b08b_43e9_acfc_986dd0989554 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_2d44f988_b08b_43e9_acfc_986dd0989554", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_13b680e8_8881_4c2b_b04a_df686fd7aee4 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_13b680e8_8881_4c2b_b04a_df686fd7aee4", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_1119d91c_5232_49b5_a108_9c16a74f9881 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_1119d91c_5232_49b5_a108_9c16a74f9881", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_333f31a2_1dc7_4404_9781_acd3963af2bc {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_333f31a2_1dc7_4404_9781_acd3963af2bc", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_7b8b0a98_3dcb_4697_9e9d_875373371dc1 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_7b8b0a98_3dcb_4697_9e9d_875373371dc1", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_d96c5060_4bc4_4b93_aed0_82654e6e8c99 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_d96c5060_4bc4_4b93_aed0_82654e6e8c99", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_676d9458_2fc2_4125_8b35_6179627f6ce5 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_676d9458_2fc2_4125_8b35_6179627f6ce5", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_05b22697_2768_4349_ab93_f8ab7e8c51e8 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_05b22697_2768_4349_ab93_f8ab7e8c51e8", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_24728bc4_78ba_42cd_922b_eb9cef7f1504 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_24728bc4_78ba_42cd_922b_eb9cef7f1504", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_a33a88c5_1b06_4bbb_b3b8_9f95fbc8aae0 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_a33a88c5_1b06_4bbb_b3b8_9f95fbc8aae0", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_8fe76281_ac65_4481_9e76_85a962852722 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_8fe76281_ac65_4481_9e76_85a962852722", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   查找 System.Drawing.Bitmap 类型的本地化资源。
+        /// </summary>
+        public static System.Drawing.Bitmap ManufacturingScheme_62da0725_358e_4c6a_87b9_d7cf3a3eeb26 {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingScheme_62da0725_358e_4c6a_87b9_d7cf3a3eeb26", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
     }
 }

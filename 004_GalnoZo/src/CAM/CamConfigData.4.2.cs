@@ -1,9 +1,4 @@
-using Mapster;
-using GalnoZo.Modular;
 using DormeTia;
-using DormeTia.Mt.Common;
-using DormeTia.Mt.Core;
-using DormeTia.UFUNE;
 using Newtonsoft.Json;
 using NXOpen;
 using System.Collections.Generic;

@@ -10,22 +10,22 @@ namespace GalnoZo.Config
         /// <summary>
         /// 普通
         /// </summary>
-        [MultilingualAttributeAttribute("Normal", "正常", "Normal", "正常です")]
+        [MultilingualAttribute("Normal", "正常", "Normal", "正常です")]
         Normal = 1,
         /// <summary>
         /// 粗线
         /// </summary>
-        [MultilingualAttributeAttribute("Thick", "粗线", "Thick", "太い線")]
+        [MultilingualAttribute("Thick", "粗线", "Thick", "太い線")]
         Thick = 2,
         /// <summary>
         /// 细线
         /// </summary>
-        [MultilingualAttributeAttribute("Thin", "细线", "Thin", "細い線")]
+        [MultilingualAttribute("Thin", "细线", "Thin", "細い線")]
         Thin = 3,
         /// <summary>
         /// 默认
         /// </summary>
-        [MultilingualAttributeAttribute("Width One", "默认", "Width One", "デフォルト")]
+        [MultilingualAttribute("Width One", "默认", "Width One", "デフォルト")]
         One = 6
     }
 }

@@ -3,7 +3,6 @@ using GalnoZo.Config.Measurement;
 using GalnoZo.Config.OtherAttribute;
 using GalnoZo.Config.ProgramBill;
 using GalnoZo.Config.Report;
-using GalnoZo.Enums;
 using DormeTia;
 using Newtonsoft.Json.Linq;
 using System;
@@ -542,7 +541,7 @@ namespace GalnoZo.Config
             // Version 1 marks the header labels as already containing CheckType and PartCheckType,
             // so EnsurePartCheckHeaderLabels leaves both default templates alone.
             data.TableHeadLabelVersion = 1;
-            data.PartCheckType = PartCheckTypeEnum.Mapping;
+            data.PartCheckType = PartCheckTypeEnum.PartSymmetry;
             checkpointTemplateDatas.Add(data);
             // The default part check template is PartSymmetry. The assignment after the second
             // template sets the same name again.
@@ -553,7 +552,7 @@ namespace GalnoZo.Config
             // template's headers does not touch the other's.
             dataCheck.TableHeadLabels.AddRange(InitPartCheckPointTableHeadLabelsData());
             dataCheck.TableHeadLabelVersion = 1;
-            dataCheck.PartCheckType = PartCheckTypeEnum.Check;
+            dataCheck.PartCheckType = PartCheckTypeEnum.PartCheck;
             checkpointTemplateDatas.Add(dataCheck);
 
             config.DefaultPartCheckPointTemplateConfigName = checkpointTemplateDatas[0].Name;

@@ -1428,7 +1428,7 @@ namespace GalnoZo.Config
             }
 
             // 电极图纸视图 / 装配图纸标签 — 图形化位置设计器
-            if (type == typeof(GalnoZo.Config.ElectrodeDrawings.ViewLable) ||
+            if (type == typeof(GalnoZo.Config.ViewLable) ||
                 type == typeof(GalnoZo.Config.ElectrodeDrawings.ElectrodeAssemblyLabel))
             {
                 button = new Button();
@@ -1515,7 +1515,7 @@ namespace GalnoZo.Config
             DataGridViewCell cell = dataGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
             // A double-click on the Enabled check box of a program bill column only toggles the
             // box. It does not open the item editor.
-            if (cell.OwningRow.DataBoundItem is GalnoZo.Config.ProgramBill.ProgramBillTableColumnConfig && cell.OwningColumn.DataPropertyName == "Enabled")
+            if (cell.OwningRow.DataBoundItem is GalnoZo.Config.ProgramBillTableColumnConfig && cell.OwningColumn.DataPropertyName == "Enabled")
             {
                 return;
             }
@@ -1839,13 +1839,13 @@ namespace GalnoZo.Config
 
                 case "DesignPosition":
                     // 电极图纸视图 / 装配图纸标签 — 图形化位置设计
-                    if (this.Config is GalnoZo.Config.ElectrodeDrawings.ElectrodeDrawingConfig electrodeConfig)
+                    if (this.Config is GalnoZo.Config.ElectrodeDrawingConfig electrodeConfig)
                     {
                         // The designer is offered only when Config is an ElectrodeDrawingConfig.
                         // Items is passed as the matching typed list.
                         var designer = new GalnoZo.Config.ElectrodeDrawings.LabelPositionDesignerForm();
-                        if (controlData.ItemType == typeof(GalnoZo.Config.ElectrodeDrawings.ViewLable))
-                            designer.SetViewLabels(electrodeConfig, controlData.Items as System.Collections.Generic.List<GalnoZo.Config.ElectrodeDrawings.ViewLable>);
+                        if (controlData.ItemType == typeof(GalnoZo.Config.ViewLable))
+                            designer.SetViewLabels(electrodeConfig, controlData.Items as System.Collections.Generic.List<GalnoZo.Config.ViewLable>);
                         else if (controlData.ItemType == typeof(GalnoZo.Config.ElectrodeDrawings.ElectrodeAssemblyLabel))
                             designer.SetAssemblyLabels(electrodeConfig, controlData.Items as System.Collections.Generic.List<GalnoZo.Config.ElectrodeDrawings.ElectrodeAssemblyLabel>);
                         if (designer.ShowDialog(this) == DialogResult.OK)
@@ -1894,7 +1894,7 @@ namespace GalnoZo.Config
             BindingSource bs = new BindingSource();
             bs.DataSource = DataSource;
             dataGridView.DataSource = bs;
-            if (itemType == typeof(GalnoZo.Config.ProgramBill.ProgramBillTableColumnConfig))
+            if (itemType == typeof(GalnoZo.Config.ProgramBillTableColumnConfig))
             {
                 dataGridView.CurrentCellDirtyStateChanged += new System.EventHandler(this.ProgramBillColumns_CurrentCellDirtyStateChanged);
             }
@@ -1977,7 +1977,7 @@ namespace GalnoZo.Config
                     iClone c = (iClone)item;
                     // A clash is a shared ID, or a shared non-empty Name. TextStyleBase and
                     // FontStyleBase items may repeat a name but not an ID.
-                    if (c.ID == iclone.ID || (!string.IsNullOrEmpty(c.Name) && c.Name == iclone.Name && !(item is GalnoZo.Config.Report.TextStyleBase) && !(item is GalnoZo.Config.Report.FontStyleBase)))
+                    if (c.ID == iclone.ID || (!string.IsNullOrEmpty(c.Name) && c.Name == iclone.Name && !(item is GalnoZo.Config.TextStyleBase) && !(item is GalnoZo.Config.Report.FontStyleBase)))
                     {
                         return true;
                     }

@@ -10,19 +10,19 @@ namespace GalnoZo.Config
         /// <summary>
         /// 默认
         /// </summary>
-        [MultilingualAttributeAttribute("None", "默认", "None", "デフォルト")]
+        [MultilingualAttribute("None", "默认", "None", "デフォルト")]
         none = 1,
 
         /// <summary>
         /// 显示
         /// </summary>
-        [MultilingualAttributeAttribute("Dashed", "显示破折号", "Dashed", "見せる")]
+        [MultilingualAttribute("Dashed", "显示破折号", "Dashed", "見せる")]
         Dashed = 2,
 
         /// <summary>
         /// 不显示
         /// </summary>
-        [MultilingualAttributeAttribute("Invisible", "隐藏", "Invisible", "見えない")]
+        [MultilingualAttribute("Invisible", "隐藏", "Invisible", "見えない")]
         Invisible = 4
     }
 }

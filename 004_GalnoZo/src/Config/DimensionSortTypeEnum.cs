@@ -10,12 +10,12 @@ namespace GalnoZo.Config
         /// <summary>
         /// 约束排序
         /// </summary>
-        [MultilingualAttributeAttribute("Constraint sort", "约束排序", "Constraint sort", "制約ソート")]
+        [MultilingualAttribute("Constraint sort", "约束排序", "Constraint sort", "制約ソート")]
         ConstraintSort = 0,
         /// <summary>
         /// 就近排序
         /// </summary>
-        [MultilingualAttributeAttribute("Sort nearby", "就近排序", "Sort nearby", "近くでソート")]
+        [MultilingualAttribute("Sort nearby", "就近排序", "Sort nearby", "近くでソート")]
         SortNearby = 1
     }
 }

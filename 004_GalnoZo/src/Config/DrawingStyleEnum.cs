@@ -10,12 +10,12 @@ namespace GalnoZo.Config
         /// <summary>
         /// 默认样式
         /// </summary>
-        [MultilingualAttributeAttribute("Default NX dimension text style", "默认NX标注样式", "Default NX dimension text style", "デフォルトのNXラベルスタイル")]
+        [MultilingualAttribute("Default NX dimension text style", "默认NX标注样式", "Default NX dimension text style", "デフォルトのNXラベルスタイル")]
         Default = 0,
         /// <summary>
         /// 自定义样式
         /// </summary>
-        [MultilingualAttributeAttribute("Custom dimension text style", "自定义标注样式", "Custom dimension text style", "カスタムラベルスタイル")]
+        [MultilingualAttribute("Custom dimension text style", "自定义标注样式", "Custom dimension text style", "カスタムラベルスタイル")]
         Custom = 1
     }
 }

@@ -10,49 +10,49 @@ namespace GalnoZo.Config
         /// <summary>
         /// 顶视图 
         /// </summary>
-        [MultilingualAttributeAttribute("Top", "顶视图", "Top", "トップビュー")]
+        [MultilingualAttribute("Top", "顶视图", "Top", "トップビュー")]
         Top = 0x1,
 
         /// <summary>
         /// 前俯视图 
         /// </summary>
-        [MultilingualAttributeAttribute("Front", "前视图", "Front", "フロントビュー")]
+        [MultilingualAttribute("Front", "前视图", "Front", "フロントビュー")]
         Front = 0x2,
 
         /// <summary>
         /// 右侧视图
         /// </summary>
-        [MultilingualAttributeAttribute("Right", "右视图", "Right", "右ビュー")]
+        [MultilingualAttribute("Right", "右视图", "Right", "右ビュー")]
         Right = 0x4,
 
         /// <summary>
         /// 后俯视图
         /// </summary>
-        [MultilingualAttributeAttribute("Back", "背视图", "Back", "バックビュー")]
+        [MultilingualAttribute("Back", "背视图", "Back", "バックビュー")]
         Back = 0x8,
 
         /// <summary>
         /// 底视图 
         /// </summary>
-        [MultilingualAttributeAttribute("Bottom", "底视图", "Bottom", "ボトムビュー")]
+        [MultilingualAttribute("Bottom", "底视图", "Bottom", "ボトムビュー")]
         Bottom = 0x10,
 
         /// <summary>
         /// 左侧视图
         /// </summary>
-        [MultilingualAttributeAttribute("Left", "左视图", "Left", "左ビュー")]
+        [MultilingualAttribute("Left", "左视图", "Left", "左ビュー")]
         Left = 0x20,
 
         /// <summary>
         /// 正轴侧视图
         /// </summary>
-        [MultilingualAttributeAttribute("Isometric", "正等视图", "Isometric", "アイソメトリック")]
+        [MultilingualAttribute("Isometric", "正等视图", "Isometric", "アイソメトリック")]
         Isometric = 0x40,
 
         /// <summary>
         /// 等三轴视图
         /// </summary>
-        [MultilingualAttributeAttribute("Trimetric", "等三轴视图", "Trimetric", "トリメトリック")]
+        [MultilingualAttribute("Trimetric", "等三轴视图", "Trimetric", "トリメトリック")]
         Trimetric = 0x80
     }
 }

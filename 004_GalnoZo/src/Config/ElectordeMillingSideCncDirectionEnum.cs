@@ -11,22 +11,22 @@ namespace GalnoZo.Config
         /// <summary>
         /// +X
         /// </summary>
-        [MultilingualAttributeAttribute("+X", "+X", "+X", "+X")]
+        [MultilingualAttribute("+X", "+X", "+X", "+X")]
         PlusX = 1,
         /// <summary>
         /// +Y
         /// </summary>
-        [MultilingualAttributeAttribute("+Y", "+Y", "+Y", "+Y")]
+        [MultilingualAttribute("+Y", "+Y", "+Y", "+Y")]
         PlusY = 2,
         /// <summary>
         /// -X
         /// </summary>
-        [MultilingualAttributeAttribute("-X", "-X", "-X", "-X")]
+        [MultilingualAttribute("-X", "-X", "-X", "-X")]
         MinusX = 3,
         /// <summary>
         /// -Y
         /// </summary>
-        [MultilingualAttributeAttribute("-Y", "-Y", "-Y", "-Y")]
+        [MultilingualAttribute("-Y", "-Y", "-Y", "-Y")]
         MinusY = 4
     }
 }

@@ -11,12 +11,12 @@ namespace GalnoZo.Config
         /// <summary>
         /// 背面
         /// </summary>
-        [MultilingualAttributeAttribute("Back Face", "背面", "Back Face", "裏面")]
+        [MultilingualAttribute("Back Face", "背面", "Back Face", "裏面")]
         BackFace = 0,
         /// <summary>
         /// 侧面
         /// </summary>
-        [MultilingualAttributeAttribute("Side Face", "侧面", "Side Face", "側面")]
+        [MultilingualAttribute("Side Face", "侧面", "Side Face", "側面")]
         SideFace = 1
     }
 }

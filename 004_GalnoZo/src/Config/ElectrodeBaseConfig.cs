@@ -164,7 +164,7 @@ namespace GalnoZo.Config
         [ConfigType("Electrode information 1", "电极信息1", "Electrode information 1", "電極情報1")]
         [Multilingual("Batch conversion target attribute", "批量转其它外挂属性类型", "Batch conversion target attribute", "一括変換先の外部属性タイプ")]
         [OptionFromEnum()]
-        public BatchOtherAttributeTargetTypeEnum BatchOtherAttributeTargetType { get; set; } = BatchOtherAttributeTargetTypeEnum.AikunAttribute;
+        public BatchOtherAttributeTargetTypeEnum BatchOtherAttributeTargetType { get; set; } = BatchOtherAttributeTargetTypeEnum.NorlerioAttribute;
 
         /// <summary>
         /// 更新电极属性自动更新boom表

@@ -10,37 +10,37 @@ namespace GalnoZo.Config
         /// <summary>
         /// 备注
         /// </summary>
-        [MultilingualAttributeAttribute("Remark", "备注", "Remark", "備考")]
+        [MultilingualAttribute("Remark", "备注", "Remark", "備考")]
         Remark = 0,
 
         /// <summary>
         /// 放电参数
         /// </summary>
-        [MultilingualAttributeAttribute("EDM parameters", "放电参数", "EDM parameters", "放電パラメータ")]
+        [MultilingualAttribute("EDM parameters", "放电参数", "EDM parameters", "放電パラメータ")]
         EDMParameter = 1,
 
         /// <summary>
         /// 夹具
         /// </summary>
-        [MultilingualAttributeAttribute("Fixture simulation", "夹具模拟", "Fixture simulation", "治具シミュレーション")]
+        [MultilingualAttribute("Fixture simulation", "夹具模拟", "Fixture simulation", "治具シミュレーション")]
         FixtureSimulation = 2,
 
         /// <summary>
         /// 方向
         /// </summary>
-        [MultilingualAttributeAttribute("Direction", "方向", "Direction", "方向")]
+        [MultilingualAttribute("Direction", "方向", "Direction", "方向")]
         Direction = 3,
 
         /// <summary>
         /// 其它
         /// </summary>
-        [MultilingualAttributeAttribute("Other", "其它", "Other", "その他")]
+        [MultilingualAttribute("Other", "其它", "Other", "その他")]
         Other = 4,
 
         /// <summary>
         /// 设置
         /// </summary>
-        [MultilingualAttributeAttribute("Setting", "设置", "Setting", "設定")]
+        [MultilingualAttribute("Setting", "设置", "Setting", "設定")]
         Setting = 5
     }
 }

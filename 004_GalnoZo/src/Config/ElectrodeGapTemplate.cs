@@ -1,6 +1,5 @@
 using DormeTia;
 using System;
-using Mapster;
 
 namespace GalnoZo.Config
 {
@@ -196,11 +195,11 @@ namespace GalnoZo.Config
         /// </summary>
         [ConfigType("General", "常规", "General", "通常")]
         [Multilingual("Default Electrode Tolerance Template", "默认电极公差模板", "デフォルト電極公差テンプレート")]
-        [SingleFromList("Name", "Name", typeof(ElectrodeToleranceTemplate), nameof(PubVar.MachineElectrodeDesignParameter.ElectrodeToleranceTemplates))]
+        [SingleFromList("Name", "Name", typeof(ElectrodeToleranceTemplate), nameof(ElectrodeBaseConfig.ElectrodeToleranceTemplates))]
         public string DefaultElectrodeToleranceTemplateConfigName
         {
             // Holds the Name of a template from
-            // PubVar.MachineElectrodeDesignParameter.ElectrodeToleranceTemplates, not its ID.
+            // ElectrodeBaseConfig.ElectrodeToleranceTemplates, not its ID.
             // Because it is a plain string, renaming or removing that template leaves this value
             // pointing at a name no longer in the list. Two templates with the same Name cannot be
             // told apart here. The value starts as null, like the other Default* settings in this

@@ -10,13 +10,13 @@ namespace GalnoZo.Config
         /// <summary>
         /// 图层
         /// </summary>
-        [MultilingualAttributeAttribute("Layer", "图层", "Layer", "レイヤー")]
+        [MultilingualAttribute("Layer", "图层", "Layer", "レイヤー")]
         Layer = 0,
 
         /// <summary>
         /// 装配
         /// </summary>
-        [MultilingualAttributeAttribute("Assemble", "装配", "Assemble", "組み立て")]
+        [MultilingualAttribute("Assemble", "装配", "Assemble", "組み立て")]
         Assemble = 1
     }
 }

@@ -11,19 +11,19 @@ namespace GalnoZo.Config
         /// <summary>
         /// 默认
         /// </summary>
-        [MultilingualAttributeAttribute("Default", "默认", "Default", "デフォルト")]
+        [MultilingualAttribute("Default", "默认", "Default", "デフォルト")]
         Default = 0,
 
         /// <summary>
         /// 面体
         /// </summary>
-        [MultilingualAttributeAttribute("Face", "面", "Face", "顔")]
+        [MultilingualAttribute("Face", "面", "Face", "顔")]
         Face = 1,
 
         /// <summary>
         /// 实体
         /// </summary>
-        [MultilingualAttributeAttribute("Solid body", "实体", "Solid body", "実体")]
+        [MultilingualAttribute("Solid body", "实体", "Solid body", "実体")]
         SolidBody = 2
     }
 }

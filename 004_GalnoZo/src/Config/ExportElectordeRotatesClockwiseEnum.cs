@@ -11,22 +11,22 @@ namespace GalnoZo.Config
         /// <summary>
         /// 程序零点X正方向(0度)
         /// </summary>
-        [MultilingualAttributeAttribute("0", "0", "0")]
+        [MultilingualAttribute("0", "0", "0")]
         Front = 0,
         /// <summary>
         /// 程序零点Y正方向(顺时针90度)
         /// </summary>
-        [MultilingualAttributeAttribute("90", "90", "90")]
+        [MultilingualAttribute("90", "90", "90")]
         Left = 1,
         /// <summary>
         /// 程序零点X负方向(顺时针180)
         /// </summary>
-        [MultilingualAttributeAttribute("180", "180", "180")]
+        [MultilingualAttribute("180", "180", "180")]
         Back = 2,
         /// <summary>
         /// 程序零点Y负方向(顺时针270)
         /// </summary>
-        [MultilingualAttributeAttribute("270", "270", "270")]
+        [MultilingualAttribute("270", "270", "270")]
         Right = 3
     }
 }

@@ -10,13 +10,13 @@ namespace GalnoZo.Config
         /// <summary>
         /// 自动设置
         /// </summary>
-        [MultilingualAttributeAttribute("Auto", "自动", "Auto", "自動")]
+        [MultilingualAttribute("Auto", "自动", "Auto", "自動")]
         Auto = 0,
 
         /// <summary>
         /// 用户设置
         /// </summary>
-        [MultilingualAttributeAttribute("User Defined", "手动设置余量", "User Defined", "手動で余裕量を設定する")]
+        [MultilingualAttribute("User Defined", "手动设置余量", "User Defined", "手動で余裕量を設定する")]
         UserDefined = 1
     }
 }

@@ -11,25 +11,25 @@ namespace GalnoZo.Config
         /// <summary>
         /// 默认语言
         /// </summary>
-        [MultilingualAttributeAttribute("Default", "默认", "Default", "デフォルト")]
+        [MultilingualAttribute("Default", "默认", "Default", "デフォルト")]
         Default = 0,
 
         /// <summary>
         /// 中文
         /// </summary>
-        [MultilingualAttributeAttribute("Chinese", "简体中文", "Chinese", "中国語")]
+        [MultilingualAttribute("Chinese", "简体中文", "Chinese", "中国語")]
         SimplifiedChinese = 1,
 
         /// <summary>
         /// 英文
         /// </summary>
-        [MultilingualAttributeAttribute("English", "英文", "English", "英語")]
+        [MultilingualAttribute("English", "英文", "English", "英語")]
         English = 2,
 
         /// <summary>
         /// 日文
         /// </summary>
-        [MultilingualAttributeAttribute("Japanese", "日语", "Japanese", "日本語")]
+        [MultilingualAttribute("Japanese", "日语", "Japanese", "日本語")]
         Japanese = 3
     }
 }

@@ -23,7 +23,7 @@ namespace GalnoZo.Config
         /// </summary>
         [ConfigType("General", "常规", "General", "通常")]
         [Multilingual("Material", "材质", "Material", "材質")]
-        [SingleFromStrings(nameof(MaterialDensityConfigSingleton.MaterialDensityNameOptions))]
+        [SingleFromStrings(nameof(ElectrodeBaseConfig.MaterialDensityNameOptions))]
         [ShowOnColumn(true)]
         public string Name { get => _name ?? "Material"; set => _name = value; }
         /// <summary>
@@ -37,7 +37,7 @@ namespace GalnoZo.Config
         /// </summary>
         [ConfigType("General", "常规", "General", "通常")]
         [Multilingual("Density (g/cm³)", "材质密度 (g/cm³)", "Density (g/cm³)", "密度 (g/cm³)")]
-        [IntegerDoubleRange(0.0001, 100, 4, allowInt: false, 0.0001)]
+        [IntegerDoubleRange(0.0001, 100, 4, false, 0.0001)]
         [NotAllowNothing]
         [ShowOnColumn(true)]
         public double Density { get; set; }

@@ -2,7 +2,6 @@ using DormeTia;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System;
-using NXOpenUI;
 
 namespace GalnoZo.Config
 {

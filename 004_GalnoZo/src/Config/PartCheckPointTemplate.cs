@@ -1,12 +1,5 @@
-using DormeTia.XmlMan;
-using MtMoldAssistantSoft.Svg;
-using MtMoldAssistantSoftII.Entity;
-using MtMoldAssistantSoftII.ElectrodeMaterial;
-using MtMoldAssistantSoftII.Main;
-using NXOpen.PDM;
 using NXOpen;
 using NXOpen.UF;
-using SheetProjectionAngle = MtMoldAssistantSoftII.Entity.ProjectionAngle;
 using System;
 using System.Collections.Generic;
 using DormeTia;
@@ -20,7 +13,7 @@ namespace GalnoZo.Config
     /// </summary>
     [Serializable]
     [Multilingual("Part check point Template", "零件检测点模板", "部品検査ポイントテンプレート")]
-    public class PartCheckPointTemplate : DormeTia.iClone
+    public class PartCheckPointTemplate : iClone
     {
         private string _name;
         [ConfigType("General", "常规", "通常")]
@@ -51,7 +44,7 @@ namespace GalnoZo.Config
             return PubClass.Clone<PartCheckPointTemplate>(this);
         }
         [ConfigType("General", "常规", "通常"), Multilingual("Dot Marking Template for Parts", "零件打点模板", "部品打点テンプレート"), ShowOnColumn(false)]
-        public DormeTia.PartCheckTypeEnum PartCheckType { get; set; } = DormeTia.PartCheckTypeEnum.X_YZFace;
+        public DormeTia.PartCheckTypeEnum PartCheckType { get; set; } = DormeTia.PartCheckTypeEnum.PartSymmetry;
 
         /// <summary>
         /// Two alternatives, each anchored at the start only. A name matches when it begins with a
@@ -298,7 +291,7 @@ namespace GalnoZo.Config
     /// count and minimum limits below.
     /// </summary>
     [Serializable]
-    public class PartCheckFaceColorRule : DormeTia.iClone
+    public class PartCheckFaceColorRule : iClone
     {
         [ConfigType("General", "常规", "通常")]
         [Multilingual("Number", "编号", "番号"), ShowOnColumn(false)]
@@ -359,7 +352,7 @@ namespace GalnoZo.Config
     /// </summary>
     [Serializable]
     [Multilingual("Projected Area Auto-Match Discharge VDI Texture", "投影面积自动匹配放电VDI纹路", "投影面積による放電VDIテクスチャの自動照合")]
-    public class ProjectedAreaVdiConfig : DormeTia.iClone
+    public class ProjectedAreaVdiConfig : iClone
     {
         /// <summary>
         /// Both ends of a range must be unsigned decimals with a dot, such as "100-300" or "12.5 ～
@@ -456,7 +449,7 @@ namespace GalnoZo.Config
     /// </summary>
     [Serializable]
     [Multilingual("Standard material specifications", "标准材料规格", "標準材料仕様")]
-    public class StandardMaterialSpecConfig : DormeTia.iClone
+    public class StandardMaterialSpecConfig : iClone
     {
         [ConfigType("General", "常规", "通常"), Multilingual("Number", "编号", "番号")]
         [ShowOnColumn(false)]

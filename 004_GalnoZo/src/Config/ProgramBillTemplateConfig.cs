@@ -1,5 +1,4 @@
 using GalnoZo.Config.ProgramBill;
-using GalnoZo.ConfigEntity;
 using DormeTia;
 using System;
 using System.Collections.Generic;

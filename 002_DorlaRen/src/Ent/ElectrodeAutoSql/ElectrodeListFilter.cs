@@ -57,25 +57,25 @@ namespace Ent.ElectrodeAutoSql
             // leaves DateType null.
             switch (infoListFilter.DateType)
             {
-                case ElectrodeListDateTypeEnum.提交:
+                case ElectrodeListDateTypeEnum.Submit:
                     this.DateType = "提交";
                     break;
-                case ElectrodeListDateTypeEnum.备料:
+                case ElectrodeListDateTypeEnum.Preparation:
                     this.DateType = "备料";
                     break;
-                case ElectrodeListDateTypeEnum.加工:
+                case ElectrodeListDateTypeEnum.Processing:
                     this.DateType = "加工";
                     break;
-                case ElectrodeListDateTypeEnum.检测:
+                case ElectrodeListDateTypeEnum.Detection:
                     this.DateType = "检测";
                     break;
-                case ElectrodeListDateTypeEnum.放电:
+                case ElectrodeListDateTypeEnum.EDM:
                     this.DateType = "放电";
                     break;
-                case ElectrodeListDateTypeEnum.入库:
+                case ElectrodeListDateTypeEnum.Warehousing:
                     this.DateType = "入库";
                     break;
-                case ElectrodeListDateTypeEnum.出库:
+                case ElectrodeListDateTypeEnum.Outbound:
                     this.DateType = "出库";
                     break;
             }

@@ -1,10 +1,3 @@
-using GalnoZo.Config.CadProgram;
-using GalnoZo.Config.MachineTool;
-using GalnoZo.Disk;
-using GalnoZo.FagorPlc;
-using GalnoZo.Tools.Cutter;
-using GalnoZo.Vero;
-using GalnoZo.Vero.ModeState;
 using DormeTia;
 using System;
 using System.Collections.Concurrent;

@@ -1,0 +1,31 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System.Collections.Generic;
+
+namespace NXOpen.Assemblies
+{
+    /// <summary>A component of an assembly: an occurrence of a part, with its children.</summary>
+    public partial class Component : DisplayableObject
+    {
+        internal readonly List<Component> children = new List<Component>();
+
+        public string DisplayName { get; set; } = string.Empty;
+
+        public override string Name { get { return base.Name != string.Empty ? base.Name : DisplayName; } set { base.Name = value; } }
+
+        public Component Parent { get; internal set; }
+
+        public bool IsSuppressed { get; set; }
+
+        public Point3d Position { get; set; }
+
+        public Matrix3x3 Orientation { get; set; } = new Matrix3x3 { Xx = 1, Yy = 1, Zz = 1 };
+
+        public void GetPosition(out Point3d position, out Matrix3x3 orientation)
+        {
+            position = Position;
+            orientation = Orientation;
+        }
+
+        public Component[] GetChildren() { return children.ToArray(); }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System.IO;
+
+namespace NXOpen
+{
+    /// <summary>A part held in memory; Save writes its file so that it can be found on disk.</summary>
+    public partial class BasePart : NXObject
+    {
+        public enum SaveComponents { False, True }
+
+        public enum CloseAfterSave { False, True }
+
+        public enum CloseWholeTree { False, True }
+
+        public enum CloseModified { UseResponses, CloseModified, DontCloseModified }
+
+        public string FullPath { get; internal set; } = string.Empty;
+
+        public string Leaf { get { return Path.GetFileNameWithoutExtension(FullPath); } }
+
+        public override string Name { get { return Leaf; } set { } }
+
+        public override string JournalIdentifier { get { return Leaf; } }
+
+        public bool IsModified { get; internal set; }
+
+        public PartSaveStatus Save(SaveComponents saveChildComponents, CloseAfterSave close)
+        {
+            if (FullPath != string.Empty)
+            {
+                string dir = Path.GetDirectoryName(FullPath);
+                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+                File.WriteAllText(FullPath, "part " + Leaf);
+            }
+            IsModified = false;
+            if (close == CloseAfterSave.True) Close(CloseWholeTree.False, CloseModified.CloseModified, null);
+            return new PartSaveStatus();
+        }
+
+        public PartSaveStatus SaveAs(string newFileName)
+        {
+            FullPath = newFileName;
+            return Save(SaveComponents.False, CloseAfterSave.False);
+        }
+
+        public void Close(CloseWholeTree closeWholeTree, CloseModified closeModified, PartCloseResponses responses)
+        {
+            Session.GetSession().Parts.Remove(this);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Linq;
+
+namespace NXOpen.BlockStyler
+{
+    public partial class Group : UIBlock
+    {
+        public bool Expanded { get { return properties.Get<bool>("Expanded", true); } set { properties.SetLogical("Expanded", value); } }
+    }
+}

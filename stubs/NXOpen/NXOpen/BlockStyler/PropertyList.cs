@@ -1,0 +1,68 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace NXOpen.BlockStyler
+{
+    /// <summary>A block's properties by name; the typed members of the blocks read and write the same store.</summary>
+    public partial class PropertyList
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        internal T Get<T>(string name)
+        {
+            object value;
+            if (!values.TryGetValue(name, out value) || value == null) return default(T);
+            if (value is T) return (T)value;
+            return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        internal T Get<T>(string name, T fallback)
+        {
+            return values.ContainsKey(name) ? Get<T>(name) : fallback;
+        }
+
+        internal void Set(string name, object value) { values[name] = value; }
+
+        public string[] GetPropertyNames() { return new List<string>(values.Keys).ToArray(); }
+
+        public string GetString(string name) { return Get<string>(name); }
+
+        public void SetString(string name, string value) { Set(name, value); }
+
+        public bool GetLogical(string name) { return Get<bool>(name); }
+
+        public void SetLogical(string name, bool value) { Set(name, value); }
+
+        public int GetInteger(string name) { return Get<int>(name); }
+
+        public void SetInteger(string name, int value) { Set(name, value); }
+
+        public double GetDouble(string name) { return Get<double>(name); }
+
+        public void SetDouble(string name, double value) { Set(name, value); }
+
+        public int GetEnum(string name) { return Get<int>(name); }
+
+        public void SetEnum(string name, int value) { Set(name, value); }
+
+        public string[] GetStrings(string name) { return Get<string[]>(name) ?? new string[0]; }
+
+        public void SetStrings(string name, string[] value) { Set(name, value); }
+
+        public TaggedObject[] GetTaggedObjectVector(string name) { return Get<TaggedObject[]>(name) ?? new TaggedObject[0]; }
+
+        public void SetTaggedObjectVector(string name, TaggedObject[] value) { Set(name, value); }
+
+        public Point3d GetPoint(string name) { return Get<Point3d>(name); }
+
+        public void SetPoint(string name, Point3d value) { Set(name, value); }
+
+        public Vector3d GetVector(string name) { return Get<Vector3d>(name); }
+
+        public void SetVector(string name, Vector3d value) { Set(name, value); }
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.BlockStyler
+{
+    public partial class SpecifyPoint : SelectionBlock
+    {
+        public Point3d Point { get { return properties.GetPoint("Point"); } set { properties.SetPoint("Point", value); } }
+    }
+}

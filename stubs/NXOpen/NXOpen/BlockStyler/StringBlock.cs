@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Linq;
+
+namespace NXOpen.BlockStyler
+{
+    public partial class StringBlock : UIBlock
+    {
+        public string Value { get { return properties.GetString("Value") ?? string.Empty; } set { properties.SetString("Value", value); } }
+
+        internal override void TakeAnswer(string answer) { Value = answer; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.CAM
+{
+    /// <summary>A set of boundaries (trim, blank ...).</summary>
+    public partial class BoundarySet : TaggedObject
+    {
+        public BoundarySetList BoundaryList { get; } = new BoundarySetList();
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.CAM
+{
+    /// <summary>Checks operations for gouges.</summary>
+    public partial class GougeCheckBuilder : ParamBuilder
+    {
+        internal CAMObject[] Objects { get; set; }
+    }
+}

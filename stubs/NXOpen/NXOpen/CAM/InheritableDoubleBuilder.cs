@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.CAM
+{
+    /// <summary>A double parameter value.</summary>
+    public partial class InheritableDoubleBuilder : TaggedObject
+    {
+        public double Value { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.CAM
+{
+    /// <summary>Edits a milling operation.</summary>
+    public partial class MillOperationBuilder : OperationBuilder
+    {
+        public FeedsBuilder FeedsBuilder { get { FeedsBuilder f = P<FeedsBuilder>("Feeds"); f.Target = Target; return f; } }
+        public MillCutParameters CutParameters { get { return P<MillCutParameters>("CutParameters"); } }
+        public Tool ReferenceTool { get { return P<ParamSlot<Tool>>("ReferenceTool").Value; } set { P<ParamSlot<Tool>>("ReferenceTool").Value = value; } }
+        public Geometry CutAreaGeometry { get { return P<Geometry>("CutAreaGeometry"); } }
+        public Geometry PartGeometry { get { return P<Geometry>("PartGeometry"); } }
+        public Geometry WallGeometry { get { return P<Geometry>("WallGeometry"); } }
+        public BoundarySet TrimBoundary { get { return P<BoundarySet>("TrimBoundary"); } }
+        public BoundarySet BlankBoundary { get { return P<BoundarySet>("BlankBoundary"); } }
+        public CutPatternBuilder CutPattern { get { return P<CutPatternBuilder>("CutPattern"); } }
+        public CutLevel CutLevel { get { return P<CutLevel>("CutLevel"); } }
+    }
+}

@@ -1,0 +1,23 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.CAM
+{
+    /// <summary>A CAM operation: sits in one group of each view (program, tool, geometry, method).</summary>
+    public partial class Operation : CAMObject
+    {
+        /// <summary>The template and operation subtype it was made from.</summary>
+        public string TypeName { get; internal set; } = string.Empty;
+        public string SubtypeName { get; internal set; } = string.Empty;
+
+        internal Status status = Status.Regen;
+
+        /// <summary>Tool path time (minutes) and length (mm); zero until generated.</summary>
+        internal double toolpathTime;
+        internal double toolpathLength;
+
+        public Status GetStatus() { return status; }
+
+        public double GetToolpathTime() { return toolpathTime; }
+
+        public double GetToolpathLength() { return toolpathLength; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.Features
+{
+    public partial class FeatureCollection : TaggedObjectCollection
+    {
+        private readonly BasePart owner;
+
+        internal FeatureCollection(BasePart owner) { this.owner = owner; }
+
+        public BasePart Owner { get { return owner; } }
+
+        public MoveObjectBuilder CreateMoveObjectBuilder(Feature moveObject) { return new MoveObjectBuilder(); }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.GeometricUtilities
+{
+    public partial class BooleanToolBuilder : TaggedObject
+    {
+        public enum BooleanToolType { FacePlane, ExtrudeRevolve, NewPlane }
+
+        public BooleanToolType ToolOption { get; set; }
+
+        public bool ReverseDirection { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen
+{
+    public partial class SmartObject : DisplayableObject
+    {
+        public enum UpdateOption { DontUpdate, WithinModeling, AfterModeling, AfterParentBody, Mixed }
+
+        public enum VisibilityOption { Visible, Invisible }
+
+        public VisibilityOption Visibility { get; private set; }
+
+        public void SetVisibility(VisibilityOption visibility) { Visibility = visibility; }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.UF
+{
+    /// <summary>The CAM session: template parts and the subtypes they offer.</summary>
+    public partial class UFCam
+    {
+        public enum OptStypeCls { Oper, Program, Tool, Geometry, Method, OptStypeClsOperation, OptStypeCamTemplateOp }
+        private readonly List<string> templateParts = new List<string>();
+        private readonly Dictionary<string, List<string>> subtypes = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        public void OptAddTemplatePart(string part) { if (!templateParts.Contains(part)) templateParts.Add(part); }
+        /// <summary>The subtypes a template offers (those objects were made with so far; none are read from template files).</summary>
+        public void OptAskSubtypes(string template, OptStypeCls cls, out int count, out string[] names) { List<string> list; names = subtypes.TryGetValue(template ?? string.Empty, out list) ? list.ToArray() : new string[0]; count = names.Length; }
+        internal void Learn(string template, string subtype) { List<string> list; if (!subtypes.TryGetValue(template ?? string.Empty, out list)) subtypes[template ?? string.Empty] = list = new List<string>(); if (!list.Contains(subtype)) list.Add(subtype); }
+    }
+}

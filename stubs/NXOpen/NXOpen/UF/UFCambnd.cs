@@ -1,0 +1,26 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.UF
+{
+    /// <summary>Boundaries of operations, kept per object and geometry type; each boundary keeps its data and items.</summary>
+    public partial class UFCambnd
+    {
+        public struct AppData { public bool has_stock; public double stock; public bool has_tolerances; public double[] tolerances; public bool has_feedrate; public CamFeedrateUnit feedrate_unit; public double feedrate_value; public bool has_blank_distance; public double blank_distance; public bool has_tool_position; public int tool_position; }
+        public struct BoundaryData { public CamBoundaryType boundary_type; public int plane_type; public double[] origin; public double[] matrix; public CamMaterialSide material_side; public bool ignore_holes; public bool ignore_islands; public bool ignore_chamfers; public AppData[] app_data; }
+        private sealed class Bnd : TaggedObject { public BoundaryData Data; public List<Tag> Items = new List<Tag>(); }
+        private readonly Dictionary<KeyValuePair<Tag, CamGeomType>, List<Bnd>> boundaries = new Dictionary<KeyValuePair<Tag, CamGeomType>, List<Bnd>>();
+        private List<Bnd> Of(Tag obj, CamGeomType type) { var key = new KeyValuePair<Tag, CamGeomType>(obj, type); List<Bnd> list; if (!boundaries.TryGetValue(key, out list)) boundaries[key] = list = new List<Bnd>(); return list; }
+        public void AppendBndFromCurve(Tag obj, CamGeomType type, int count, Tag[] curves, ref BoundaryData data, AppData[] appData) { var b = new Bnd { Data = data }; for (int i = 0; i < count; i++) b.Items.Add(curves[i]); Of(obj, type).Add(b); }
+        public void AppendBndFromFace(Tag obj, CamGeomType type, Tag face, ref BoundaryData data) { var b = new Bnd { Data = data }; b.Items.Add(face); Of(obj, type).Add(b); }
+        public void AskBoundaries(Tag obj, CamGeomType type, out int count, out Tag[] bnds) { bnds = Of(obj, type).Select(b => b.Tag).ToArray(); count = bnds.Length; }
+        public void DeleteBoundary(Tag obj, CamGeomType type, Tag bnd) { Of(obj, type).RemoveAll(b => b.Tag == bnd); }
+        public void DeleteBoundaries(Tag obj, CamGeomType type) { Of(obj, type).Clear(); }
+        private Bnd Find(Tag bnd) { return boundaries.Values.SelectMany(l => l).FirstOrDefault(b => b.Tag == bnd); }
+        public void AskBoundaryData(Tag bnd, out BoundaryData data) { Bnd b = Find(bnd); data = b != null ? b.Data : default(BoundaryData); }
+        public void AskBoundaryItems(Tag bnd, out int count, out Tag[] items) { Bnd b = Find(bnd); items = b != null ? b.Items.ToArray() : new Tag[0]; count = items.Length; }
+        public void AskItemEntity(Tag item, out Tag entity) { entity = item; }
+    }
+}

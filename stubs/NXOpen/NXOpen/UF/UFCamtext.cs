@@ -1,0 +1,14 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.UF
+{
+    /// <summary>Text items of engraving operations, kept per operation.</summary>
+    public partial class UFCamtext
+    {
+        private readonly Dictionary<Tag, List<Tag>> items = new Dictionary<Tag, List<Tag>>();
+        public void AppendItems(Tag obj, int count, Tag[] texts) { List<Tag> list; if (!items.TryGetValue(obj, out list)) items[obj] = list = new List<Tag>(); for (int i = 0; i < count; i++) list.Add(texts[i]); }
+    }
+}

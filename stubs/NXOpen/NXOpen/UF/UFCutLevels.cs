@@ -1,0 +1,22 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.UF
+{
+    /// <summary>The cut levels of operations, kept per operation: each a Z and the depth per cut above it.</summary>
+    public partial class UFCutLevels
+    {
+        public struct CutLevelsStruct { public int num_levels; public CutLevelSingle[] cut_levels; public int num_top_off_levels; public CutLevelSingle[] top_off_levels; }
+        private readonly Dictionary<Tag, List<CutLevelSingle>> levels = new Dictionary<Tag, List<CutLevelSingle>>();
+        private List<CutLevelSingle> Of(Tag obj) { List<CutLevelSingle> list; if (!levels.TryGetValue(obj, out list)) { list = new List<CutLevelSingle> { new CutLevelSingle(), new CutLevelSingle() }; levels[obj] = list; } return list; }
+        private void Fill(Tag obj, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); s.num_levels = list.Count; s.cut_levels = list.ToArray(); s.num_top_off_levels = 0; s.top_off_levels = new CutLevelSingle[0]; }
+        public void Load(Tag obj, out CutLevelsStruct s) { s = new CutLevelsStruct(); Fill(obj, ref s); }
+        /// <summary>Sets the range type; the levels kept so far stay (no geometry is read to place new ones).</summary>
+        public void SetRangeType(Tag obj, ParamClvRangeType type, ref CutLevelsStruct s) { if (type == ParamClvRangeType.ParamClvRangeTypeSingle) { List<CutLevelSingle> list = Of(obj); while (list.Count > 2) list.RemoveAt(list.Count - 1); } Fill(obj, ref s); }
+        /// <summary>Sets level index to Z and depth per cut; an index one past the end adds a level.</summary>
+        public void EditLevelUsingZ(Tag obj, int index, double z, double depthPerCut, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); var level = new CutLevelSingle { z_level = z, local_cut_depth = depthPerCut }; if (index >= list.Count) list.Add(level); else list[index] = level; Fill(obj, ref s); }
+        public void DeleteLevel(Tag obj, int index, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); if (index >= 0 && index < list.Count) list.RemoveAt(index); Fill(obj, ref s); }
+    }
+}

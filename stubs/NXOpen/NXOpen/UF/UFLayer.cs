@@ -1,0 +1,25 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.UF
+{
+    /// <summary>Layer status of the work part: 1 work, 2 selectable, 3 visible only, 4 hidden.</summary>
+    public partial class UFLayer
+    {
+        private static Layer.LayerManager Layers { get { return Session.GetSession().Parts.Work.Layers; } }
+
+        public void AskStatus(int layer, out int status)
+        {
+            switch (Layers.GetState(layer))
+            {
+                case NXOpen.Layer.State.WorkLayer: status = 1; break;
+                case NXOpen.Layer.State.Visible: status = 3; break;
+                case NXOpen.Layer.State.Hidden: status = 4; break;
+                default: status = 2; break;
+            }
+        }
+
+        public void SetStatus(int layer, int status)
+        {
+            Layers.SetState(layer, status == 1 ? NXOpen.Layer.State.WorkLayer : status == 3 ? NXOpen.Layer.State.Visible : status == 4 ? NXOpen.Layer.State.Hidden : NXOpen.Layer.State.Selectable);
+        }
+    }
+}

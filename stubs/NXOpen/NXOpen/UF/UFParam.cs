@@ -1,0 +1,21 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NXOpen.UF
+{
+    /// <summary>CAM parameters of objects by index: stored per object, so they read back.</summary>
+    public partial class UFParam
+    {
+        private readonly Dictionary<Tag, Dictionary<int, object>> values = new Dictionary<Tag, Dictionary<int, object>>();
+        private Dictionary<int, object> Of(Tag obj) { Dictionary<int, object> d; if (!values.TryGetValue(obj, out d)) { d = new Dictionary<int, object>(); values[obj] = d; } return d; }
+        private T Get<T>(Tag obj, int param) { object v; return Of(obj).TryGetValue(param, out v) && v is T ? (T)v : default(T); }
+        public void SetDoubleValue(Tag obj, int param, double value) { Of(obj)[param] = value; }
+        public void AskDoubleValue(Tag obj, int param, out double value) { value = Get<double>(obj, param); }
+        public void SetIntValue(Tag obj, int param, int value) { Of(obj)[param] = value; }
+        public void AskIntValue(Tag obj, int param, out int value) { value = Get<int>(obj, param); }
+        public void SetTagValue(Tag obj, int param, Tag value) { Of(obj)[param] = value; }
+        public void AskTagValue(Tag obj, int param, out Tag value) { value = Get<Tag>(obj, param); }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using GalnoZo.Config;
+using Xunit;
+
+namespace Tests
+{
+    public class GalnoZoTests
+    {
+        /// <summary>
+        /// The settings every job reads: ConfigData writes them to Config.xml and reads the same
+        /// values back, including the automation server the jobs talk to.
+        /// </summary>
+        [Fact]
+        public void ConfigDataSavesTheSettingsFileAndReadsTheSameValuesBack()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml");
+            string backup = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                SystemConfig config = ConfigData.Config;
+                Assert.NotNull(config.DefaultAutomationServerConfig);
+                Assert.NotEmpty(config.ElectrodeBaseTemplateConfigs);
+
+                config.DefaultAutomationServerConfig.ServerIpAddress = "127.0.0.1";
+                config.DefaultAutomationServerConfig.ServerPort = 18024;
+                config.DefaultElectrodeBaseConfig.Name = "Saved base";
+                config.DefaultElectrodeBaseConfigName = "Saved base";
+                int templates = config.PartCheckPointTemplates.Count;
+
+                Assert.True(ConfigData.SaveConfig());
+                Assert.True(File.Exists(file));
+                Assert.True(ConfigData.ReloadConfig());
+
+                SystemConfig loaded = ConfigData.Config;
+                Assert.NotSame(config, loaded);
+                Assert.Equal("127.0.0.1", loaded.DefaultAutomationServerConfig.ServerIpAddress);
+                Assert.Equal(18024, loaded.DefaultAutomationServerConfig.ServerPort);
+                Assert.Equal("Saved base", loaded.DefaultElectrodeBaseConfig.Name);
+                Assert.Equal(templates, loaded.PartCheckPointTemplates.Count);
+                Assert.Equal(config.PartCheckPointTemplates.Select(t => t.PartCheckType), loaded.PartCheckPointTemplates.Select(t => t.PartCheckType));
+            }
+            finally
+            {
+                if (backup == null) File.Delete(file); else File.WriteAllText(file, backup);
+            }
+        }
+    }
+}

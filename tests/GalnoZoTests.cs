@@ -46,5 +46,29 @@ namespace Tests
                 if (backup == null) File.Delete(file); else File.WriteAllText(file, backup);
             }
         }
+
+        /// <summary>
+        /// An unreadable settings file is not loaded: the settings in memory stay, and the bad
+        /// file is removed so the next start begins from the built-in defaults.
+        /// </summary>
+        [Fact]
+        public void AnUnreadableSettingsFileIsNotLoadedAndIsRemoved()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml");
+            string backup = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                SystemConfig before = ConfigData.Config;
+                File.WriteAllText(file, "<SystemConfig><ElectrodeBaseTemplateConfigs>");
+
+                Assert.False(ConfigData.ReloadConfig());
+                Assert.Same(before, ConfigData.Config);
+                Assert.False(File.Exists(file));
+            }
+            finally
+            {
+                if (backup == null) File.Delete(file); else File.WriteAllText(file, backup);
+            }
+        }
     }
 }

@@ -73,6 +73,14 @@ namespace GalnoZo.Utils
             target = (TTarget)boxedTarget;
         }
 
+        /// <summary>
+        /// The same copy, for callers that name only the target type (Clone&lt;ViewLable&gt;(label, ref copy)).
+        /// </summary>
+        public static void Clone<TTarget>(object source, ref TTarget target)
+        {
+            Clone<object, TTarget>(source, ref target);
+        }
+
         private static object CopyValue(object source, Dictionary<object, object> copies)
         {
             if (source == null)

@@ -13,6 +13,8 @@ namespace NXOpen
 
         public bool IsConvergentBody { get; set; }
 
+        public double Density { get; set; }
+
         public bool IsSheetBody { get { return !IsSolidBody; } }
 
         public Face[] GetFaces() { return faces.ToArray(); }

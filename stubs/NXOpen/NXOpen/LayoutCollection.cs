@@ -3,6 +3,11 @@ namespace NXOpen
 {
     public partial class LayoutCollection : TaggedObjectCollection
     {
-        public Layout Current { get; } = new Layout { Name = "L1" };
+        private readonly Part owner;
+        private Layout current;
+
+        internal LayoutCollection(Part owner) { this.owner = owner; }
+
+        public Layout Current { get { return current ?? (current = new Layout { Name = "L1", OwningPart = owner }); } }
     }
 }

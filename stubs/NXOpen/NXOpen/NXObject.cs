@@ -73,6 +73,8 @@ namespace NXOpen
 
         public void SetUserAttribute(AttributeInformation info, Update.Option option)
         {
+            if (info.Type == AttributeType.Invalid || info.Type == AttributeType.Null || info.Type == AttributeType.Any)
+                throw new NXException("Invalid attribute type for " + info.Title, 512008);
             int index = attributes.FindIndex(a => a.Title == info.Title);
             if (info.Category == null) info.Category = string.Empty;
             if (index >= 0) attributes[index] = info; else attributes.Add(info);

@@ -8,6 +8,6 @@ namespace NXOpen
 
         public PartPreferences Preferences { get { return preferences ?? (preferences = new PartPreferences()); } }
 
-        public LayoutCollection Layouts { get { return layouts ?? (layouts = new LayoutCollection()); } }
+        public LayoutCollection Layouts { get { return layouts ?? (layouts = new LayoutCollection(this)); } }
     }
 }

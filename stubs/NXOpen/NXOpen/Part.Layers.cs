@@ -4,11 +4,9 @@ namespace NXOpen
     public partial class Part
     {
         private Layer.LayerManager layers;
-        private WCS wcs;
 
         public Layer.LayerManager Layers { get { return layers ?? (layers = new Layer.LayerManager(this)); } }
 
-        public WCS WCS { get { return wcs ?? (wcs = new WCS { OwningPart = this }); } }
 
         /// <summary>The stored preview: a blank 1x1 image (no picture is kept).</summary>
         public void GetPreviewImage(out int width, out int height, out int[] pixels)

@@ -10,5 +10,60 @@ namespace NXOpen
         public PlaneTypes.MethodType Method { get; private set; }
 
         public void SetMethod(PlaneTypes.MethodType method) { Method = method; }
+
+        public void SetReverseSide(bool reverse) { }
+
+        /// <summary>The plane's orientation; its Z row is the normal.</summary>
+        public Matrix3x3 Matrix
+        {
+            get
+            {
+                Vector3d z = Normal;
+                double len = System.Math.Sqrt(z.X * z.X + z.Y * z.Y + z.Z * z.Z);
+                if (len == 0) { z = new Vector3d(0, 0, 1); len = 1; }
+                double zx = z.X / len, zy = z.Y / len, zz = z.Z / len;
+                // X is any unit vector square to Z, Y completes the right-handed set.
+                double xx, xy, xz;
+                if (System.Math.Abs(zx) < 0.9) { xx = 0; xy = zz; xz = -zy; } else { xx = -zz; xy = 0; xz = zx; }
+                double xl = System.Math.Sqrt(xx * xx + xy * xy + xz * xz);
+                xx /= xl; xy /= xl; xz /= xl;
+                return new Matrix3x3
+                {
+                    Xx = xx, Xy = xy, Xz = xz,
+                    Yx = zy * xz - zz * xy, Yy = zz * xx - zx * xz, Yz = zx * xy - zy * xx,
+                    Zx = zx, Zy = zy, Zz = zz
+                };
+            }
+        }
+
+        private NXObject[] geometry = new NXObject[0];
+
+        private bool flip;
+
+        public void SetGeometry(NXObject[] geom) { geometry = geom ?? new NXObject[0]; }
+
+        public PlaneTypes.AlternateType Alternate { get; private set; }
+
+        public void SetAlternate(PlaneTypes.AlternateType alternate) { Alternate = alternate; }
+
+        public void SetFlip(bool flip) { this.flip = flip; }
+
+        /// <summary>
+        /// Places the plane from its geometry: a point and a direction give origin and normal; a
+        /// plane or datum plane is copied (coincident). A flip turns the normal round.
+        /// </summary>
+        public void Evaluate()
+        {
+            Point point = System.Array.Find(geometry, g => g is Point) as Point;
+            Direction direction = System.Array.Find(geometry, g => g is Direction) as Direction;
+            if (point != null) Origin = point.Coordinates;
+            if (direction != null) Normal = direction.Vector;
+            foreach (NXObject g in geometry)
+            {
+                if (g is Plane p) { Origin = p.Origin; Normal = p.Normal; }
+                else if (g is DatumPlane d) { Origin = d.Origin; Normal = d.Normal; }
+            }
+            if (flip) Normal = new Vector3d(-Normal.X, -Normal.Y, -Normal.Z);
+        }
     }
 }

@@ -3,5 +3,7 @@ namespace NXOpen
 {
     public partial class SelectionIntentRule : TaggedObject
     {
+        /// <summary>The objects the rule names.</summary>
+        internal TaggedObject[] Objects { get; set; } = new TaggedObject[0];
     }
 }

@@ -9,6 +9,8 @@ namespace NXOpen
 
         public VisibilityOption Visibility { get; private set; }
 
+        public void RemoveParameters() { }
+
         public void SetVisibility(VisibilityOption visibility) { Visibility = visibility; }
     }
 }

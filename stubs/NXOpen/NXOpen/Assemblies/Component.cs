@@ -26,6 +26,18 @@ namespace NXOpen.Assemblies
             orientation = Orientation;
         }
 
+        public enum QuantityType { Integer, Real, AsRequired }
+
+        public bool SpecificTranslucency { get; set; }
+
+        public QuantityType GetComponentQuantityType() { return QuantityType.Integer; }
+
+        public int GetLayerOption() { return 0; }
+
+        public double GetRealQuantity(out string units) { units = string.Empty; return 1; }
+
+        public int GetIntegerQuantity() { return 1; }
+
         public Component[] GetChildren() { return children.ToArray(); }
     }
 }

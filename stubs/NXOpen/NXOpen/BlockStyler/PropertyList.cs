@@ -64,5 +64,37 @@ namespace NXOpen.BlockStyler
         public void SetVector(string name, Vector3d value) { Set(name, value); }
 
         public void Dispose() { }
+
+        public int[] GetIntegerVector(string name) { return Get<int[]>(name) ?? new int[0]; }
+
+        public void SetIntegerVector(string name, int[] value) { Set(name, value); }
+
+        public double[] GetDoubleVector(string name) { return Get<double[]>(name) ?? new double[0]; }
+
+        public void SetDoubleVector(string name, double[] value) { Set(name, value); }
+
+        public void SetFile(string name, string value) { Set(name, value); }
+
+        public string GetFile(string name) { return Get<string>(name); }
+
+        /// <summary>The members of an enumeration property; its value is the index of the chosen member.</summary>
+        public void SetEnumMembers(string name, string[] members) { Set(name + "\u0001Members", members ?? new string[0]); }
+
+        public string[] GetEnumMembers(string name) { return Get<string[]>(name + "\u0001Members") ?? new string[0]; }
+
+        /// <summary>The chosen member's text; empty when the index is outside the members.</summary>
+        public string GetEnumAsString(string name)
+        {
+            string[] members = GetEnumMembers(name);
+            int index = GetEnum(name);
+            return index >= 0 && index < members.Length ? members[index] : string.Empty;
+        }
+
+        /// <summary>Chooses the member with that text; an unknown text changes nothing.</summary>
+        public void SetEnumAsString(string name, string value)
+        {
+            int index = Array.IndexOf(GetEnumMembers(name), value);
+            if (index >= 0) SetEnum(name, index);
+        }
     }
 }

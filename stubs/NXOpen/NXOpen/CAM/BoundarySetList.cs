@@ -5,14 +5,16 @@ using System.Linq;
 
 namespace NXOpen.CAM
 {
-    /// <summary>The boundaries of a boundary set.</summary>
+    /// <summary>The boundary sets of a boundary.</summary>
     public partial class BoundarySetList : TaggedObject
     {
-        internal readonly List<Boundary> items = new List<Boundary>();
-        public void Append(Boundary item) { items.Add(item); }
+        internal readonly List<BoundarySet> items = new List<BoundarySet>();
+        public void Append(BoundarySet item) { items.Add(item); }
         public void Clear() { items.Clear(); }
-        public Boundary[] GetContents() { return items.ToArray(); }
-        public Boundary FindItem(int index) { return items[index]; }
+        public BoundarySet[] GetContents() { return items.ToArray(); }
+        public BoundarySet FindItem(int index) { return items[index]; }
+        public int FindIndex(BoundarySet item) { return items.IndexOf(item); }
+        public void Erase(int index, ObjectList.DeleteOption option) { items.RemoveAt(index); }
         public int Length { get { return items.Count; } }
     }
 }

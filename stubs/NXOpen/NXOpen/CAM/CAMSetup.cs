@@ -5,7 +5,7 @@ using System.Linq;
 namespace NXOpen.CAM
 {
     /// <summary>The CAM setup of a part: four views, each with a root group, and the collections of groups and operations.</summary>
-    public partial class CAMSetup : NXObject
+    public partial class CAMSetup : CAMObject
     {
         public enum View { ProgramOrder, MachineTool, Geometry, MachineMethod }
 

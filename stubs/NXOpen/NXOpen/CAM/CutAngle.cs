@@ -10,5 +10,7 @@ namespace NXOpen.CAM
     {
         public enum Types { Automatic, LongestEdge, Specify, Vector }
         public Types Type { get; set; } = Types.Automatic;
+        public double Value { get; set; }
+        public Direction Vector { get; set; }
     }
 }

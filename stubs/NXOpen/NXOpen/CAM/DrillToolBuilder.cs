@@ -6,7 +6,7 @@ using System.Linq;
 namespace NXOpen.CAM
 {
     /// <summary>Edits a hole-making tool.</summary>
-    public partial class DrillToolBuilder : ToolBuilder
+    public partial class DrillToolBuilder : MillingToolBuilder
     {
     }
 }

@@ -14,8 +14,8 @@ namespace NXOpen.CAM
         public Geometry CutAreaGeometry { get { return P<Geometry>("CutAreaGeometry"); } }
         public Geometry PartGeometry { get { return P<Geometry>("PartGeometry"); } }
         public Geometry WallGeometry { get { return P<Geometry>("WallGeometry"); } }
-        public BoundarySet TrimBoundary { get { return P<BoundarySet>("TrimBoundary"); } }
-        public BoundarySet BlankBoundary { get { return P<BoundarySet>("BlankBoundary"); } }
+        public Boundary TrimBoundary { get { return P<Boundary>("TrimBoundary"); } }
+        public Boundary BlankBoundary { get { return P<Boundary>("BlankBoundary"); } }
         public CutPatternBuilder CutPattern { get { return P<CutPatternBuilder>("CutPattern"); } }
         public CutLevel CutLevel { get { return P<CutLevel>("CutLevel"); } }
     }

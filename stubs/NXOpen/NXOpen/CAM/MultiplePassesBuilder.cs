@@ -8,6 +8,10 @@ namespace NXOpen.CAM
     /// <summary>Several passes of a planar operation.</summary>
     public partial class MultiplePassesBuilder : TaggedObject
     {
+        public enum StepMethodTypes { Increment, Stepover, Passes }
         public InheritableToolDepBuilder PartStockOffset { get; } = new InheritableToolDepBuilder();
+        public bool DoSidePasses { get; set; }
+        public StepMethodTypes SideStepMethod { get; set; } = StepMethodTypes.Increment;
+        public InheritableToolDepBuilder SideIncrement { get; } = new InheritableToolDepBuilder();
     }
 }

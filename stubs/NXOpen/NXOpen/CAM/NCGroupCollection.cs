@@ -76,46 +76,46 @@ namespace NXOpen.CAM
             return Create(typeof(Method), parent, CAMSetup.View.MachineMethod, template, subtype, useDefault, name);
         }
 
-        public MillToolBuilder CreateMillToolBuilder(NCGroup group) { return new MillToolBuilder { Target = group }; }
+        public MillToolBuilder CreateMillToolBuilder(CAMObject group) { return new MillToolBuilder { Target = group }; }
 
-        public TToolBuilder CreateTToolBuilder(NCGroup group) { return new TToolBuilder { Target = group }; }
+        public TToolBuilder CreateTToolBuilder(CAMObject group) { return new TToolBuilder { Target = group }; }
 
-        public BarrelToolBuilder CreateBarrelToolBuilder(NCGroup group) { return new BarrelToolBuilder { Target = group }; }
+        public BarrelToolBuilder CreateBarrelToolBuilder(CAMObject group) { return new BarrelToolBuilder { Target = group }; }
 
-        public DrillStdToolBuilder CreateDrillStdToolBuilder(NCGroup group) { return new DrillStdToolBuilder { Target = group }; }
+        public DrillStdToolBuilder CreateDrillStdToolBuilder(CAMObject group) { return new DrillStdToolBuilder { Target = group }; }
 
-        public DrillSpotdrillToolBuilder CreateDrillSpotdrillToolBuilder(NCGroup group) { return new DrillSpotdrillToolBuilder { Target = group }; }
+        public DrillSpotdrillToolBuilder CreateDrillSpotdrillToolBuilder(CAMObject group) { return new DrillSpotdrillToolBuilder { Target = group }; }
 
-        public DrillReamerToolBuilder CreateDrillReamerToolBuilder(NCGroup group) { return new DrillReamerToolBuilder { Target = group }; }
+        public DrillReamerToolBuilder CreateDrillReamerToolBuilder(CAMObject group) { return new DrillReamerToolBuilder { Target = group }; }
 
-        public DrillCoreToolBuilder CreateDrillCoreToolBuilder(NCGroup group) { return new DrillCoreToolBuilder { Target = group }; }
+        public DrillCoreToolBuilder CreateDrillCoreToolBuilder(CAMObject group) { return new DrillCoreToolBuilder { Target = group }; }
 
-        public DrillThreadMillToolBuilder CreateDrillThreadMillToolBuilder(NCGroup group) { return new DrillThreadMillToolBuilder { Target = group }; }
+        public DrillThreadMillToolBuilder CreateDrillThreadMillToolBuilder(CAMObject group) { return new DrillThreadMillToolBuilder { Target = group }; }
 
-        public DrillTapToolBuilder CreateDrillTapToolBuilder(NCGroup group) { return new DrillTapToolBuilder { Target = group }; }
+        public DrillTapToolBuilder CreateDrillTapToolBuilder(CAMObject group) { return new DrillTapToolBuilder { Target = group }; }
 
-        public DrillStepToolBuilder CreateDrillStepToolBuilder(NCGroup group) { return new DrillStepToolBuilder { Target = group }; }
+        public DrillStepToolBuilder CreateDrillStepToolBuilder(CAMObject group) { return new DrillStepToolBuilder { Target = group }; }
 
-        public DrillSpotfaceToolBuilder CreateDrillSpotfaceToolBuilder(NCGroup group) { return new DrillSpotfaceToolBuilder { Target = group }; }
+        public DrillSpotfaceToolBuilder CreateDrillSpotfaceToolBuilder(CAMObject group) { return new DrillSpotfaceToolBuilder { Target = group }; }
 
-        public DrillCtskToolBuilder CreateDrillCtskToolBuilder(NCGroup group) { return new DrillCtskToolBuilder { Target = group }; }
+        public DrillCtskToolBuilder CreateDrillCtskToolBuilder(CAMObject group) { return new DrillCtskToolBuilder { Target = group }; }
 
-        public DrillCounterboreToolBuilder CreateDrillCounterboreToolBuilder(NCGroup group) { return new DrillCounterboreToolBuilder { Target = group }; }
+        public DrillCounterboreToolBuilder CreateDrillCounterboreToolBuilder(CAMObject group) { return new DrillCounterboreToolBuilder { Target = group }; }
 
-        public DrillCenterBellToolBuilder CreateDrillCenterBellToolBuilder(NCGroup group) { return new DrillCenterBellToolBuilder { Target = group }; }
+        public DrillCenterBellToolBuilder CreateDrillCenterBellToolBuilder(CAMObject group) { return new DrillCenterBellToolBuilder { Target = group }; }
 
-        public DrillBoreToolBuilder CreateDrillBoreToolBuilder(NCGroup group) { return new DrillBoreToolBuilder { Target = group }; }
+        public DrillBoreToolBuilder CreateDrillBoreToolBuilder(CAMObject group) { return new DrillBoreToolBuilder { Target = group }; }
 
-        public MillGeomBuilder CreateMillGeomBuilder(NCGroup group) { return new MillGeomBuilder { Target = group }; }
+        public MillGeomBuilder CreateMillGeomBuilder(CAMObject group) { return new MillGeomBuilder { Target = group }; }
 
-        public MillOrientGeomBuilder CreateMillOrientGeomBuilder(NCGroup group) { return new MillOrientGeomBuilder { Target = group }; }
+        public MillOrientGeomBuilder CreateMillOrientGeomBuilder(CAMObject group) { return new MillOrientGeomBuilder { Target = group }; }
 
-        public ProgramOrderGroupBuilder CreateProgramOrderGroupBuilder(NCGroup group) { return new ProgramOrderGroupBuilder { Target = group }; }
+        public ProgramOrderGroupBuilder CreateProgramOrderGroupBuilder(CAMObject group) { return new ProgramOrderGroupBuilder { Target = group }; }
 
         internal void Forget(NCGroup group) { groups.Remove(group); }
 
         /// <summary>The group of that name; throws as the host does when there is none.</summary>
-        public CAMObject FindObject(string name)
+        public NCGroup FindObject(string name)
         {
             NCGroup group = groups.FirstOrDefault(g => g.Name == name);
             if (group == null) throw new NXException("No object found with this name: " + name, 3520016);

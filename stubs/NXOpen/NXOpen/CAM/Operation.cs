@@ -14,6 +14,11 @@ namespace NXOpen.CAM
         internal double toolpathTime;
         internal double toolpathLength;
 
+        /// <summary>The result of the last gouge check (null until one ran).</summary>
+        public GougeCheckResults GougeCheckResults { get; internal set; }
+
+        public void ResetGougeChecking() { GougeCheckResults = null; }
+
         public Status GetStatus() { return status; }
 
         public double GetToolpathTime() { return toolpathTime; }

@@ -62,17 +62,17 @@ namespace NXOpen.CAM
             return operation;
         }
 
-        public ZLevelMillingBuilder CreateZlevelMillingBuilder(Operation operation) { return new ZLevelMillingBuilder { Target = operation }; }
+        public ZLevelMillingBuilder CreateZlevelMillingBuilder(CAMObject operation) { return new ZLevelMillingBuilder { Target = operation }; }
 
-        public CavityMillingBuilder CreateCavityMillingBuilder(Operation operation) { return new CavityMillingBuilder { Target = operation }; }
+        public CavityMillingBuilder CreateCavityMillingBuilder(CAMObject operation) { return new CavityMillingBuilder { Target = operation }; }
 
-        public SurfaceContourBuilder CreateSurfaceContourBuilder(Operation operation) { return new SurfaceContourBuilder { Target = operation }; }
+        public SurfaceContourBuilder CreateSurfaceContourBuilder(CAMObject operation) { return new SurfaceContourBuilder { Target = operation }; }
 
-        public PlanarMillingBuilder CreatePlanarMillingBuilder(Operation operation) { return new PlanarMillingBuilder { Target = operation }; }
+        public PlanarMillingBuilder CreatePlanarMillingBuilder(CAMObject operation) { return new PlanarMillingBuilder { Target = operation }; }
 
-        public FaceMillingBuilder CreateFaceMillingBuilder(Operation operation) { return new FaceMillingBuilder { Target = operation }; }
+        public FaceMillingBuilder CreateFaceMillingBuilder(CAMObject operation) { return new FaceMillingBuilder { Target = operation }; }
 
-        public VolumeBased25dMillingOperationBuilder CreateVolumeBased25dMillingOperationBuilder(Operation operation) { return new VolumeBased25dMillingOperationBuilder { Target = operation }; }
+        public VolumeBased25dMillingOperationBuilder CreateVolumeBased25dMillingOperationBuilder(CAMObject operation) { return new VolumeBased25dMillingOperationBuilder { Target = operation }; }
 
         /// <summary>The operation of that name; throws as the host does when there is none.</summary>
         public Operation FindObject(string name)

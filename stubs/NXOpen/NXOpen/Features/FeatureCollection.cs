@@ -10,5 +10,8 @@ namespace NXOpen.Features
         public BasePart Owner { get { return owner; } }
 
         public MoveObjectBuilder CreateMoveObjectBuilder(Feature moveObject) { return new MoveObjectBuilder(); }
+
+        /// <summary>A builder that edits the datum plane feature given, or makes a new one when it is null.</summary>
+        public DatumPlaneBuilder CreateDatumPlaneBuilder(Feature datumPlane) { return new DatumPlaneBuilder(owner, datumPlane); }
     }
 }

@@ -8,5 +8,9 @@ namespace NXOpen.GeometricUtilities
         public BooleanToolType ToolOption { get; set; }
 
         public bool ReverseDirection { get; set; }
+
+        public FacePlaneToolBuilder FacePlaneTool { get; } = new FacePlaneToolBuilder();
+
+        public ExtrudeRevolveToolBuilder ExtrudeRevolveTool { get; } = new ExtrudeRevolveToolBuilder();
     }
 }

@@ -4,5 +4,7 @@ namespace NXOpen.Preferences
     public partial class PartVisualizationScreen
     {
         public bool TriadVisibility { get; set; } = true;
+
+        public bool Translucency { get; set; }
     }
 }

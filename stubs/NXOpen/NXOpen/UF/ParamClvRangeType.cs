@@ -7,6 +7,6 @@ namespace NXOpen.UF
 {
     public enum ParamClvRangeType
     {
-        ParamClvRangeTypeAutomatic, ParamClvRangeTypeUserDefined, ParamClvRangeTypeSingle
+        ParamClvRangeTypeAutomatic, ParamClvRangeTypeUserDefined, ParamClvRangeTypeSingle, ParamClvRangeAutomatic = ParamClvRangeTypeAutomatic, ParamClvRangeUserDefined = ParamClvRangeTypeUserDefined, ParamClvRangeSingle = ParamClvRangeTypeSingle, Auto = ParamClvRangeTypeAutomatic, Range_Auto = ParamClvRangeTypeAutomatic, User_Defined = ParamClvRangeTypeUserDefined, User_Define = ParamClvRangeTypeUserDefined, Single = ParamClvRangeTypeSingle, Range_To_Top
     }
 }

@@ -11,6 +11,8 @@ namespace NXOpen.UF
         public enum OptStypeCls { Oper, Program, Tool, Geometry, Method, OptStypeClsOperation, OptStypeCamTemplateOp }
         private readonly List<string> templateParts = new List<string>();
         private readonly Dictionary<string, List<string>> subtypes = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Reloads the CAM options from a file (the stand-in keeps what it learned).</summary>
+        public void ReinitOpt(string optFile) { }
         public void OptAddTemplatePart(string part) { if (!templateParts.Contains(part)) templateParts.Add(part); }
         /// <summary>The subtypes a template offers (those objects were made with so far; none are read from template files).</summary>
         public void OptAskSubtypes(string template, OptStypeCls cls, out int count, out string[] names) { List<string> list; names = subtypes.TryGetValue(template ?? string.Empty, out list) ? list.ToArray() : new string[0]; count = names.Length; }

@@ -17,6 +17,10 @@ namespace NXOpen.UF
         public void SetRangeType(Tag obj, ParamClvRangeType type, ref CutLevelsStruct s) { if (type == ParamClvRangeType.ParamClvRangeTypeSingle) { List<CutLevelSingle> list = Of(obj); while (list.Count > 2) list.RemoveAt(list.Count - 1); } Fill(obj, ref s); }
         /// <summary>Sets level index to Z and depth per cut; an index one past the end adds a level.</summary>
         public void EditLevelUsingZ(Tag obj, int index, double z, double depthPerCut, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); var level = new CutLevelSingle { z_level = z, local_cut_depth = depthPerCut }; if (index >= list.Count) list.Add(level); else list[index] = level; Fill(obj, ref s); }
+        /// <summary>Sets level index from an object (no geometry is read: the level keeps its Z and takes the object).</summary>
+        public void EditLevelUsingGeom(Tag obj, int index, Tag geom, double depthPerCut, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); var level = index < list.Count ? list[index] : new CutLevelSingle(); level.entity_tag = geom; level.local_cut_depth = depthPerCut; if (index >= list.Count) list.Add(level); else list[index] = level; Fill(obj, ref s); }
+        /// <summary>Adds a level for each object given, after the last level.</summary>
+        public void AddLevelsUsingGeom(Tag obj, int count, ref Tag geom, double depthPerCut, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); double z = list.Count > 0 ? list[list.Count - 1].z_level : 0; list.Add(new CutLevelSingle { z_level = z, local_cut_depth = depthPerCut, entity_tag = geom }); Fill(obj, ref s); }
         public void DeleteLevel(Tag obj, int index, ref CutLevelsStruct s) { List<CutLevelSingle> list = Of(obj); if (index >= 0 && index < list.Count) list.RemoveAt(index); Fill(obj, ref s); }
     }
 }

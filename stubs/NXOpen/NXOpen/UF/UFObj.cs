@@ -29,5 +29,38 @@ namespace NXOpen.UF
                 if (status == 1) d.Blank(); else d.Unblank();
             }
         }
+
+        /// <summary>Deletes the object: a body leaves its part, and its tag no longer finds it.</summary>
+        public void DeleteObject(Tag obj)
+        {
+            TaggedObject o = NXObjectManager.Get(obj);
+            if (o is Body body && body.OwningPart is Part part) part.Bodies.Remove(body);
+            NXObjectManager.Unregister(obj);
+        }
+
+        public void SetLayer(Tag obj, int layer)
+        {
+            if (NXObjectManager.Get(obj) is DisplayableObject d) d.Layer = layer;
+        }
+
+        public void SetTranslucency(Tag obj, int translucency)
+        {
+            if (NXObjectManager.Get(obj) is DisplayableObject d) d.Translucency = translucency;
+        }
+
+        public void SetColor(Tag obj, int color)
+        {
+            if (NXObjectManager.Get(obj) is DisplayableObject d) d.Color = color;
+        }
+
+        public void SetName(Tag obj, string name)
+        {
+            if (NXObjectManager.Get(obj) is NXObject o) o.SetName(name);
+        }
+
+        public void DeleteName(Tag obj)
+        {
+            if (NXObjectManager.Get(obj) is NXObject o) o.SetName(string.Empty);
+        }
     }
 }

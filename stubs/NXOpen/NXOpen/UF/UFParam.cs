@@ -17,5 +17,8 @@ namespace NXOpen.UF
         public void AskIntValue(Tag obj, int param, out int value) { value = Get<int>(obj, param); }
         public void SetTagValue(Tag obj, int param, Tag value) { Of(obj)[param] = value; }
         public void AskTagValue(Tag obj, int param, out Tag value) { value = Get<Tag>(obj, param); }
+        public void Set2dValue(Tag obj, int param, double[] value) { Of(obj)[param] = value == null ? null : (double[])value.Clone(); }
+        /// <summary>Copies the stored pair into the array given (left as it is when none is stored).</summary>
+        public void Ask2dValue(Tag obj, int param, double[] value) { double[] stored = Get<double[]>(obj, param); if (stored != null && value != null) Array.Copy(stored, value, Math.Min(stored.Length, value.Length)); }
     }
 }

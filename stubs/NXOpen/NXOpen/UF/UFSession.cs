@@ -17,6 +17,8 @@ namespace NXOpen.UF
 
         public UFCurve Curve { get; } = new UFCurve();
 
+        public UFWave Wave { get; } = new UFWave();
+
         public UFVec3 Vec3 { get; } = new UFVec3();
 
         public NXOpen.Utilities.NXObjectManager GetObjectManager() { return Session.GetSession().GetObjectManager(); }

@@ -1,0 +1,9 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen
+{
+    /// <summary>Data exchange: makes the translators.</summary>
+    public partial class DexManager
+    {
+        public DxfdwgCreator CreateDxfdwgCreator() { return new DxfdwgCreator(); }
+    }
+}

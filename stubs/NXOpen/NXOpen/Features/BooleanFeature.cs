@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.Features
+{
+    public partial class BooleanFeature : BodyFeature
+    {
+    }
+}

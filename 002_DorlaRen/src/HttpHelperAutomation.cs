@@ -173,7 +173,7 @@ namespace DorlaRen
             string requestUrl = WebApiIpAddress + url;
             var readBytes = new byte[10485760];
             var result = new RunResult();
-            using (var fileStream = new System.IO.FileStream(filePath.LocalFilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            using (var fileStream = string.IsNullOrEmpty(filePath.LocalFilePath) ? (System.IO.Stream)new System.IO.MemoryStream(filePath.Bytes) : new System.IO.FileStream(filePath.LocalFilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             {
                 var length = fileStream.Length;
                 var total = (int)Math.Ceiling(length / 10485760.0);

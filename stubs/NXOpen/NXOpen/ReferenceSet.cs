@@ -19,5 +19,7 @@ namespace NXOpen
         }
 
         public NXObject[] AskAllDirectMembers() { return members.ToArray(); }
+
+        public NXObject[] AskMembersInReferenceSet() { return members.ToArray(); }
     }
 }

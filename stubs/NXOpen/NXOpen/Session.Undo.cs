@@ -25,6 +25,12 @@ namespace NXOpen
 
         public void DeleteUndoMark(UndoMarkId markId, string name) { UndoMarks.Remove(markId); }
 
+        /// <summary>Goes back to a mark: the marks set after it are dropped (the model itself is not rolled back).</summary>
+        public void UndoToMark(UndoMarkId markId, string name)
+        {
+            foreach (UndoMarkId later in new List<UndoMarkId>(UndoMarks.Keys)) if ((int)later > (int)markId) UndoMarks.Remove(later);
+        }
+
         public ListingWindow ListingWindow { get { return listingWindow ?? (listingWindow = new ListingWindow()); } }
 
         public Update UpdateManager { get { return updateManager ?? (updateManager = new Update()); } }

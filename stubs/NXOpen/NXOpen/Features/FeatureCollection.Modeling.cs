@@ -17,6 +17,8 @@ namespace NXOpen.Features
 
         public ReplaceFaceBuilder CreateReplaceFaceBuilder(Feature replaceFace) { return new ReplaceFaceBuilder(owner); }
 
+        public CopyPasteBuilder CreateCopyPasteBuilder2(NXObject[] features) { return new CopyPasteBuilder(owner, features); }
+
         public WaveLinkBuilder CreateWaveLinkBuilder(Feature waveLink) { return new WaveLinkBuilder(owner); }
 
         /// <summary>A feature of the part; with a body when it makes one (no geometry is computed).</summary>

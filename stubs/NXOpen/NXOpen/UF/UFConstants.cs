@@ -21,5 +21,8 @@ namespace NXOpen.UF
         public const int UF_LAYER_ACTIVE_LAYER = 2;
         public const int UF_LAYER_REFERENCE_LAYER = 3;
         public const int UF_LAYER_INACTIVE_LAYER = 4;
+
+        public const int UF_PART_ENGLISH = 2;
+        public const int UF_PART_METRIC = 1;
     }
 }

@@ -17,5 +17,11 @@ namespace NXOpen.UF
         {
             arcData = new Arc { arc_center = new double[3] };
         }
+
+        /// <summary>A point of the work part at the coordinates given.</summary>
+        public void CreatePoint(double[] coordinates, out Tag point)
+        {
+            point = Session.GetSession().Parts.Work.Points.CreatePoint(new Point3d(coordinates[0], coordinates[1], coordinates[2])).Tag;
+        }
     }
 }

@@ -26,6 +26,8 @@ namespace NXOpen.UF
 
         public void Refresh() { }
 
+        public void AddItemToDisplay(Tag item) { }
+
         public void DisplayTemporaryLine(Tag view, ViewType viewType, double[] start, double[] end, ref UFObj.DispProps props) { }
 
         public void DisplayTemporaryText(Tag view, ViewType viewType, string text, double[] position, TextRef textRef, ref UFObj.DispProps props, double charSize, int orientation) { }

@@ -6,6 +6,15 @@ namespace NXOpen.UF
     {
         private static Layer.LayerManager Layers { get { return Session.GetSession().Parts.Work.Layers; } }
 
+        public void AskWorkLayer(out int workLayer) { workLayer = Layers.WorkLayer; }
+
+        /// <summary>Sets the status of every layer but the work layer.</summary>
+        public void SetAllButWork(int status)
+        {
+            for (int layer = 1; layer <= 256; layer++)
+                if (layer != Layers.WorkLayer) SetStatus(layer, status);
+        }
+
         public void AskStatus(int layer, out int status)
         {
             switch (Layers.GetState(layer))

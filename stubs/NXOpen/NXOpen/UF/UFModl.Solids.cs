@@ -38,7 +38,7 @@ namespace NXOpen.UF
         }
 
         /// <summary>The target keeps its tag; the tool stays when retained.</summary>
-        public void SubtractBodiesWithRetainedOptions(Tag target, Tag tool, bool retainTarget, bool retainTool, ref Tag resultBody)
+        public void SubtractBodiesWithRetainedOptions(Tag target, Tag tool, bool retainTarget, bool retainTool, out Tag resultBody)
         {
             resultBody = target;
             if (!retainTool)

@@ -1,0 +1,13 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen
+{
+    public partial class Session
+    {
+        /// <summary>True once the CAM session was started.</summary>
+        public bool IsCamSessionInitialized() { return camSessionStarted; }
+
+        private bool camSessionStarted;
+
+        public void CreateCamSession() { camSessionStarted = true; }
+    }
+}

@@ -328,7 +328,12 @@ namespace DormeTia
         /// 三轴放电
         /// </summary>
         [EnumMember]
-        ThreeAxis
+        ThreeAxis,
+        /// <summary>
+        /// 板状电极: no side datum faces are made for it.
+        /// </summary>
+        [EnumMember]
+        plateElectrode
     }
     /// <summary>
     /// EDM放电极管电极类型

@@ -9,7 +9,6 @@ using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.UF;
-using NXOpen.UserDefinedObjects;
 using NXOpen.Utilities;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using NXOpen.Utilities;
 using NXOpen.Features;
 using ValvaNia.Utils.Data;
 using NXOpen;
-using NXOpen.CAE;
 using NXOpen.Preferences;
 using NXOpen.Drawings;
 using ufs = NXOpen.UF.UFSession;

@@ -42,10 +42,10 @@ public class PartRelocationHelper
             case GalnoZo.WCSPositionEnum.Top:
                 tmpZ = box.WcsMaxZ;
                 break;
-            case GalnoZo.WCSPositionEnum.Bottom:
+            case GalnoZo.WCSPositionEnum.Buttom:
                 tmpZ = box.WcsMinZ;
                 break;
-            case GalnoZo.WCSPositionEnum.Pocket:
+            case GalnoZo.WCSPositionEnum.Datumplane:
                 // Pocket with no face returns after only resetting the WCS.
                 if (_Data.Dface == null || _Data.Dface.Length == 0)
                     return;
@@ -71,39 +71,39 @@ public class PartRelocationHelper
             // size.
             switch (_Data.WCSPointPosition)
             {
-                case GalnoZo.WCSPointPositionEnum.LeftDown:
+                case GalnoZo.WCSPointPositionEnum.BottomLeft:
                     tmpX = box.WcsMinX;
                     tmpY = box.WcsMinY;
                     break;
-                case GalnoZo.WCSPointPositionEnum.LeftCenter:
+                case GalnoZo.WCSPointPositionEnum.MiddleLeft:
                     tmpX = box.WcsMinX;
                     tmpY = box.WcsMinY + box.WcsWidth / 2;
                     break;
-                case GalnoZo.WCSPointPositionEnum.LeftUp:
+                case GalnoZo.WCSPointPositionEnum.TopLeft:
                     tmpX = box.WcsMinX;
                     tmpY = box.WcsMinY + box.WcsWidth;
                     break;
-                case GalnoZo.WCSPointPositionEnum.CenterDown:
+                case GalnoZo.WCSPointPositionEnum.BottomCenter:
                     tmpX = box.WcsMinX + box.WcsLength / 2;
                     tmpY = box.WcsMinY;
                     break;
-                case GalnoZo.WCSPointPositionEnum.Center:
+                case GalnoZo.WCSPointPositionEnum.MiddleCenter:
                     tmpX = box.WcsMinX + box.WcsLength / 2;
                     tmpY = box.WcsMinY + box.WcsWidth / 2;
                     break;
-                case GalnoZo.WCSPointPositionEnum.CenterUp:
+                case GalnoZo.WCSPointPositionEnum.TopCenter:
                     tmpX = box.WcsMinX + box.WcsLength / 2;
                     tmpY = box.WcsMinY + box.WcsWidth;
                     break;
-                case GalnoZo.WCSPointPositionEnum.RightDown:
+                case GalnoZo.WCSPointPositionEnum.BottomRight:
                     tmpX = box.WcsMaxX;
                     tmpY = box.WcsMinY;
                     break;
-                case GalnoZo.WCSPointPositionEnum.RightCenter:
+                case GalnoZo.WCSPointPositionEnum.MiddleRight:
                     tmpX = box.WcsMaxX;
                     tmpY = box.WcsMinY + box.WcsWidth / 2;
                     break;
-                case GalnoZo.WCSPointPositionEnum.RightUp:
+                case GalnoZo.WCSPointPositionEnum.TopRight:
                     tmpX = box.WcsMaxX;
                     tmpY = box.WcsMinY + box.WcsWidth;
                     break;

@@ -6,7 +6,6 @@ using NXOpen.Features;
 using ValvaNia.Utils.Data;
 using System.Windows.Forms;
 using NXOpen;
-using NXOpen.CAE;
 
 /// <summary>
 /// Holds the closed layers and resolves the output folder for the exporters built on it.

@@ -1705,5 +1705,125 @@ namespace PelvaLio.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] ReportMinToolLength {
+            get {
+                object obj = ResourceManager.GetObject("ReportMinToolLength", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] SelectProgramBillDialog {
+            get {
+                object obj = ResourceManager.GetObject("SelectProgramBillDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] HangingDeskDialog {
+            get {
+                object obj = ResourceManager.GetObject("HangingDeskDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] PartPropertyDialog {
+            get {
+                object obj = ResourceManager.GetObject("PartPropertyDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] PartDrawSelectHoleDialog {
+            get {
+                object obj = ResourceManager.GetObject("PartDrawSelectHoleDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] PartDrawingDialog {
+            get {
+                object obj = ResourceManager.GetObject("PartDrawingDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] PartHoleListDialog {
+            get {
+                object obj = ResourceManager.GetObject("PartHoleListDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] ExportOBJDialog {
+            get {
+                object obj = ResourceManager.GetObject("ExportOBJDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] EDMOperaionPathDialog {
+            get {
+                object obj = ResourceManager.GetObject("EDMOperaionPathDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] PartRelocationDialog {
+            get {
+                object obj = ResourceManager.GetObject("PartRelocationDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] CreateGroupDialog {
+            get {
+                object obj = ResourceManager.GetObject("CreateGroupDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] SetWcsDialog {
+            get {
+                object obj = ResourceManager.GetObject("SetWcsDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
     }
 }

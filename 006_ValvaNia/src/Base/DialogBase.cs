@@ -121,7 +121,7 @@ namespace ValvaNia.Base
         /// </summary>
         /// <param name="DialogMode">对话框显示模式</param>
         /// <returns>显示对话框结果</returns>
-        public NXOpen.Selection.Response Show(BlockDialog.DialogMode? DialogMode)
+        public NXOpen.Selection.Response Show(BlockDialog.DialogMode? DialogMode = null)
         {
             try
             {

@@ -433,8 +433,8 @@ namespace ValvaNia.Base
         /// </summary>
         public void ToSetting()
         {
-            ColumnLayoutDialog theDialog = new ColumnLayoutDialog();
-            theDialog.SetColumnSetupData(_ColumnSetupData);
+            TreeColumnLayoutDialog theDialog = new TreeColumnLayoutDialog();
+            theDialog.ColumnSetup = _ColumnSetupData;
             NXOpen.Selection.Response result = theDialog.Show();
             if (result == NXOpen.Selection.Response.Ok)
             {

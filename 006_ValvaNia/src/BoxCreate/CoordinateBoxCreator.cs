@@ -61,7 +61,7 @@ namespace ValvaNia.BoxCreate
             else
             {
                 Utils.SelectObjtctTools.SelectNxObjectClass select = new Utils.SelectObjtctTools.SelectNxObjectClass(null, new List<Utils.SelectObjtctTools.SelectTypeEnum>() { Utils.SelectObjtctTools.SelectTypeEnum.Body, Utils.SelectObjtctTools.SelectTypeEnum.Face });
-                objs = select.SelectNxObjects(Utils.ToolsRes.Please_select_the_face, Utils.ToolsRes.Please_select_the_face);
+                objs = select.SelectNxObjects(Utils.ToolsRes.Please_select_the_face, Utils.ToolsRes.Please_select_the_face, false);
             }
             // A cancelled or empty selection ends here before any line is created.
             if (objs == null || objs.Length == 0)

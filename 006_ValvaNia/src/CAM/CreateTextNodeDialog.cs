@@ -1,4 +1,3 @@
-using CreateTextNodeManage;
 using PelvaLio.Properties;
 using DormeTia;
 using ValvaNia.Base;

@@ -13,7 +13,7 @@ namespace ValvaNia.CAM
         {
             var dialog = new CreateToolDialog();
             // Set before Show, so the value is already in place when the dialog opens.
-            dialog.ToolType = ToolTypeEnum.Drilling;
+            dialog.ToolType = ToolTypeEnum.STD_DRILL;
             dialog.Show();
         }
     }

@@ -1,5 +1,4 @@
 using GalnoZo.CAM;
-using ValvaNia.Core;
 using NXOpen;
 using NXOpen.CAM;
 using NXOpen.UF;

@@ -979,9 +979,9 @@ namespace ValvaNia.CAM
                     if (!Enum.TryParse<GalnoZo.CAM.StepoverTypeEnum>(item.StepoverTypeValue, out var stepoverType))
                         stepoverType = GalnoZo.CAM.StepoverTypeEnum.Constant;
                     if (!Enum.TryParse<GalnoZo.CAM.FeedUnitTypeEnum>(item.EngageUnitTypeValue, out var engageUnit))
-                        engageUnit = GalnoZo.CAM.FeedUnitTypeEnum.Percent;
+                        engageUnit = GalnoZo.CAM.FeedUnitTypeEnum.PercentCut;
                     if (!Enum.TryParse<GalnoZo.CAM.FeedUnitTypeEnum>(item.TransferUnitTypeValue, out var transferUnit))
-                        transferUnit = GalnoZo.CAM.FeedUnitTypeEnum.Percent;
+                        transferUnit = GalnoZo.CAM.FeedUnitTypeEnum.PercentCut;
 
                     TargetTool.CuttingParameters.Add(new GalnoZo.CAM.ToolCuttingParameter
                     {

@@ -45,10 +45,10 @@ namespace ValvaNia.CAM
         /// </summary>
         private List<ManufacturingSchemeItem> roughItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.Roughing)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
         private List<ManufacturingSchemeItem> restRoughItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.RestRoughing)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
-        private List<ManufacturingSchemeItem> datumItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.DatumReference)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
-        private List<ManufacturingSchemeItem> semiFinishItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.SemiFinish)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
-        private List<ManufacturingSchemeItem> finishItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.Finish)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
-        private List<ManufacturingSchemeItem> textItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.TextScraping)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
+        private List<ManufacturingSchemeItem> datumItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.Datum)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
+        private List<ManufacturingSchemeItem> semiFinishItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.SemiFinishing)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
+        private List<ManufacturingSchemeItem> finishItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.Finishing)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
+        private List<ManufacturingSchemeItem> textItems { get; set; } = CamConfigData.Config.ConfigPreset.ConfigurationPreset.FirstOrDefault(i => i.Step == OperationStepEnum.TextEngraving)?.Items.ToClone() ?? new List<ManufacturingSchemeItem>();
         private List<ManufacturingSchemeItem> editSchemeItems { get; set; }
         private List<ManufacturingSchemeItem> editTempleItems { get; set; }
         #endregion
@@ -156,7 +156,7 @@ namespace ValvaNia.CAM
             RefreshTempleNode();
 
             treeSchemeManager.DataSource = editSchemeItems;
-            treeSchemeManager.RefreshNode();
+            treeSchemeManager.RefreshNode(true);
         }
         public override int ok_cb()
         {
@@ -205,16 +205,16 @@ namespace ValvaNia.CAM
                         case OperationStepEnum.RestRoughing:
                             editSchemeItems = restRoughItems;
                             break;
-                        case OperationStepEnum.DatumReference:
+                        case OperationStepEnum.Datum:
                             editSchemeItems = datumItems;
                             break;
-                        case OperationStepEnum.SemiFinish:
+                        case OperationStepEnum.SemiFinishing:
                             editSchemeItems = semiFinishItems;
                             break;
-                        case OperationStepEnum.Finish:
+                        case OperationStepEnum.Finishing:
                             editSchemeItems = finishItems;
                             break;
-                        case OperationStepEnum.TextScraping:
+                        case OperationStepEnum.TextEngraving:
                             editSchemeItems = textItems;
                             break;
                         default:
@@ -223,7 +223,7 @@ namespace ValvaNia.CAM
                     }
                     RefreshTempleNode();
                     treeSchemeManager.DataSource = editSchemeItems;
-                    treeSchemeManager.RefreshNode();
+                    treeSchemeManager.RefreshNode(true);
                     // Both selections hold items of the step shown before. Clearing them stops a
                     // later Add or Remove from acting on another step's items.
                     selectTempleItems.Clear();
@@ -244,7 +244,7 @@ namespace ValvaNia.CAM
                         editSchemeItems[i].StepIndex = i + 1;
                     }
                     RefreshTempleNode();
-                    treeSchemeManager.RefreshNode();
+                    treeSchemeManager.RefreshNode(true);
                     selectSchemeItems.Clear();
                     selectTempleItems.Clear();
 
@@ -265,7 +265,7 @@ namespace ValvaNia.CAM
                             {
                                 editSchemeItems[i].StepIndex = i + 1;
                             }
-                            treeSchemeManager.RefreshNode();
+                            treeSchemeManager.RefreshNode(true);
                             // RefreshNode rebuilds the tree nodes, so the node for the moved item
                             // is looked up again and reselected. This keeps the current row and
                             // the Up/Down buttons on the moved item.
@@ -289,7 +289,7 @@ namespace ValvaNia.CAM
                             {
                                 editSchemeItems[i].StepIndex = i + 1;
                             }
-                            treeSchemeManager.RefreshNode();
+                            treeSchemeManager.RefreshNode(true);
                             var node = treeSchemeManager.NodeObjects[treeSchemeManager.CurrentDataRow];
                             treeScheme.SelectNode(node, true, true);
                         }
@@ -313,7 +313,7 @@ namespace ValvaNia.CAM
                         editSchemeItems[i].StepIndex = i + 1;
                     }
                     RefreshTempleNode();
-                    treeSchemeManager.RefreshNode();
+                    treeSchemeManager.RefreshNode(true);
                     selectTempleItems.Clear();
                     selectSchemeItems.Clear();
                 }
@@ -487,7 +487,7 @@ namespace ValvaNia.CAM
             // the step being edited, so operations just added drop out of it.
             SeparateCommonAndUniqueItems(editSchemeItems, editTempleItems, true);
             treeTempleManger.DataSource = editTempleItems;
-            treeTempleManger.RefreshNode();
+            treeTempleManger.RefreshNode(true);
 
         }
         public void SeparateCommonAndUniqueItems(List<ManufacturingSchemeItem> common, List<ManufacturingSchemeItem> unique, bool isModifyUnique)

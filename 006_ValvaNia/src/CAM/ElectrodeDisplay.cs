@@ -1,4 +1,3 @@
-using ValvaNia.CAM.Resx;
 using NXOpen;
 
 namespace ValvaNia.CAM

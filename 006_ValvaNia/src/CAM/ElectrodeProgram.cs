@@ -8,7 +8,6 @@ using GalnoZo.Config;
 using GalnoZo.Utils;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;
-using ValvaNia.CreateCamTools.Electrode;
 using ValvaNia.Utils;
 using DormeTia;
 using NxToolAttribute = GalnoZo.NxToolAttribute;

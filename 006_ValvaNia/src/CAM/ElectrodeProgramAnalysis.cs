@@ -190,7 +190,7 @@ namespace ValvaNia.CAM
         {
             // 按中心点位置排序
             var locationComparer = new CamFaceLocationComparer(
-                GalnoZo.SortTypeEnum.Descending,
+                GalnoZo.SortTypeEnum.Desc,
                 GalnoZo.SortAxisTypeEnum.Z
             );
 

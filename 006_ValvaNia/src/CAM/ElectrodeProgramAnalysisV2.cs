@@ -238,7 +238,7 @@ namespace ValvaNia.CAM
         {
             // Sorted with descending Z so that, without a marked datum, the first face in this
             // order becomes the datum.
-            CamFaceLocationComparer comparer = new CamFaceLocationComparer(GalnoZo.SortTypeEnum.Descending, GalnoZo.SortAxisTypeEnum.Z);
+            CamFaceLocationComparer comparer = new CamFaceLocationComparer(GalnoZo.SortTypeEnum.Desc, GalnoZo.SortAxisTypeEnum.Z);
             electrodeProgramData.DirectionTopFaces.Sort(comparer);
 
             List<CamFace> faceDatum = new List<CamFace>();

@@ -1,6 +1,5 @@
 using ValvaNia.Base;
 using ValvaNia.CAM.Data;
-using ValvaNia.Utilities;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.CAM;

@@ -1,6 +1,5 @@
 using GalnoZo.CAM;
 using GalnoZo.Utils;
-using MtNx;
 using ValvaNia.Base;
 using ValvaNia.CAM.Data;
 using NXOpen;
@@ -519,7 +518,7 @@ namespace ValvaNia.CAM
                     // Stepover_Type branch below writes even when it is zero.
                     if (item.Stepover != 0)
                     {
-                        if (item.StepoverType == StepoverTypeEnum.Distance)
+                        if (item.StepoverType == StepoverTypeEnum.Constant)
                         {
                             // The int and double UF parameters move in pairs: Distance writes 1 to
                             // 270 and the stepover to 272, every other type writes 4 to 270 and
@@ -560,7 +559,7 @@ namespace ValvaNia.CAM
                     // Maps the display text back to its enum value.
                     var stepover = GalnoZo.PubClass.GetEnumValueByDisplayText(typeof(StepoverTypeEnum), selectedOptionText);
                     item.StepoverType = (StepoverTypeEnum)stepover;
-                    if (item.StepoverType == StepoverTypeEnum.Distance)
+                    if (item.StepoverType == StepoverTypeEnum.Constant)
                     {
                         UFSession.GetUFSession().Param.SetIntValue(op.Tag, 270, 1);
                         UFSession.GetUFSession().Param.SetDoubleValue(op.Tag, 272, item.Stepover);

@@ -74,11 +74,11 @@ namespace ValvaNia.CAM
             ufSession.Param.Ask2dValue(operation.Tag, 109, outputinfo);
             item.Tolerance = Math.Min(outputinfo[0], outputinfo[1]);
             double stepoverValue = 0;
-            // The int option is mapped through StepoverTypeNXToEnum. StepoverTypeEnum.刀具直径百分比
+            // The int option is mapped through StepoverTypeNXToEnum. StepoverTypeEnum.ToolFlat
             // reads its value from one parameter and every other type reads from another.
             ufSession.Param.AskIntValue(operation.Tag, 270, out int stepoverOption);
             item.StepoverType = StepoverTypeNXToEnum[stepoverOption];
-            if (item.StepoverType == StepoverTypeEnum.刀具直径百分比) { ufSession.Param.AskDoubleValue(operation.Tag, 272, out stepoverValue); }
+            if (item.StepoverType == StepoverTypeEnum.ToolFlat) { ufSession.Param.AskDoubleValue(operation.Tag, 272, out stepoverValue); }
             else { ufSession.Param.AskDoubleValue(operation.Tag, 273, out stepoverValue); }
             item.Stepover = stepoverValue;
 

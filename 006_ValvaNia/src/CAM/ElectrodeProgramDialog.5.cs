@@ -476,7 +476,7 @@ namespace ValvaNia.CAM
                 else if (block == buttonDatum) AddManufacturingStep(OperationStepEnum.D);
                 else if (block == buttonSemiFinish) AddManufacturingStep(OperationStepEnum.S);
                 else if (block == buttonFinish) AddManufacturingStep(OperationStepEnum.F);
-                else if (block == buttonEngraving) AddManufacturingStep(OperationStepEnum.Engraving);
+                else if (block == buttonEngraving) AddManufacturingStep(OperationStepEnum.TextEngraving);
                 else if (block == buttonGenerate) GenerateSelectOperation();
                 else if (block == buttonAddGroup)
                 {

@@ -577,7 +577,7 @@ namespace ValvaNia.CAM
                 {
                     // For other subtypes, StepoverType picks which UF parameter receives the
                     // value: one for Scallop, the other for every other type.
-                    if (operationItemData.StepoverType == StepoverTypeEnum.Scallop)
+                    if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
                         uFSession.Param.SetDoubleValue(ncOperation.Tag, 272, operationItemData.Stepover);
                     else
                         uFSession.Param.SetDoubleValue(ncOperation.Tag, 273, operationItemData.Stepover);

@@ -117,7 +117,7 @@ namespace ValvaNia.CAM
                 Tool newTool = new Tool
                 {
                     ToolName = toolName,
-                    ToolType = ToolTypeEnum.MillTool,
+                    ToolType = ToolTypeEnum.MILL,
                     ToolNumber = 0,
                     AdjustRegister = 0,
                     CutcomRegister = 0,
@@ -132,7 +132,7 @@ namespace ValvaNia.CAM
                 };
                 CreateToolDialog toolDialog = new CreateToolDialog();
                 toolDialog.tool = newTool;
-                toolDialog.ToolType = ToolTypeEnum.MillTool;
+                toolDialog.ToolType = ToolTypeEnum.MILL;
                 // The name can be edited here, which is why the final name is checked for clashes
                 // again after Ok.
                 toolDialog.AllowEditName = true;
@@ -219,28 +219,28 @@ namespace ValvaNia.CAM
                 // 根据刀具类型分发到不同的创建方法
                 switch (tool.ToolType)
                 {
-                    case ToolTypeEnum.MillTool:
+                    case ToolTypeEnum.MILL:
                         ToolHelper.CreateMillTool(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.ChamferMill:
+                    case ToolTypeEnum.CHAMFER_MILL:
                         ToolHelper.CreateChamferMill(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.BallMill:
+                    case ToolTypeEnum.BALL_MILL:
                         ToolHelper.CreateBallMill(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.SphericalMill:
+                    case ToolTypeEnum.SPHERICAL_MILL:
                         ToolHelper.CreateSphericalMill(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.Tcutter:
+                    case ToolTypeEnum.T_CUTTER:
                         ToolHelper.CreateTcutter(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.StdDrill:
+                    case ToolTypeEnum.STD_DRILL:
                         ToolHelper.CreateStdDrill(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.SpotDrill:
+                    case ToolTypeEnum.SPOT_DRILL:
                         ToolHelper.CreateSpotDrill(tool, matchedHolder);
                         break;
-                    case ToolTypeEnum.Reamer:
+                    case ToolTypeEnum.REAMER:
                         ToolHelper.CreateReamer(tool, matchedHolder);
                         break;
                     default:
@@ -293,10 +293,10 @@ namespace ValvaNia.CAM
         /// </summary>
         private static readonly Dictionary<int, StepoverTypeEnum> StepoverTypeNXToEnum = new Dictionary<int, StepoverTypeEnum>()
         {
-            { 1, StepoverTypeEnum.RibPitch },
-            { 4, StepoverTypeEnum.RadialStep },
-            { 3, StepoverTypeEnum.RibPitch },
-            { 7, StepoverTypeEnum.RibPitch }
+            { 1, StepoverTypeEnum.Constant },
+            { 4, StepoverTypeEnum.ToolFlat },
+            { 3, StepoverTypeEnum.Constant },
+            { 7, StepoverTypeEnum.Constant }
         };
         #endregion
 

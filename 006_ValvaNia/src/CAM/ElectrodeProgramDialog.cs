@@ -599,13 +599,13 @@ namespace ValvaNia.CAM
                         // be read. Groups form in first-appearance order. For example, operations
                         // typed Rough, Finish, Rough give two groups: Rough with 2 items, then
                         // Finish with 1.
-                        var newGroup = _workingScheme.AddGroup(GetEnumAttributeOrDefault<OperationStepEnum>(p, "StepType", OperationStepEnum.Rough));
+                        var newGroup = _workingScheme.AddGroup(GetEnumAttributeOrDefault<OperationStepEnum>(p, "StepType", OperationStepEnum.Roughing));
                         _workingScheme.AddItem(newGroup.Id, data);
                     }
                     else
                     {
                         // 查找相同步骤类型的组，没有则创建
-                        var targetStepType = GetEnumAttributeOrDefault<OperationStepEnum>(p, "StepType", OperationStepEnum.Rough);
+                        var targetStepType = GetEnumAttributeOrDefault<OperationStepEnum>(p, "StepType", OperationStepEnum.Roughing);
                         var existingGroup = _workingScheme.DisplayStepGroups.FirstOrDefault(g => g.StepType == targetStepType);
                         if (existingGroup != null)
                         {

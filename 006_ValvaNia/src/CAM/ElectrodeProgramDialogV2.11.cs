@@ -9,7 +9,6 @@ using static ValvaNia.Base.GetEntityHelper;
 
 using ValvaNia.Base;
 using GalnoZo.CAM;
-using ValvaNia.CAM.Service;
 using ValvaNia.CAM.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
@@ -19,7 +18,6 @@ using NXOpen.Utilities;
 using static MtCamDllNX1872.CamModelHelper;
 using NXOpen.CAM;
 using GalnoZo.Config;
-using ValvaNia.CAM.Service.V2;
 
 namespace ValvaNia.CAM
 {
@@ -72,10 +70,10 @@ namespace ValvaNia.CAM
         private static readonly Dictionary<int, StepoverTypeEnum> StepoverTypeNXToEnum =
             new Dictionary<int, StepoverTypeEnum>()
             {
-                { 1, StepoverTypeEnum.Standard },
-                { 4, StepoverTypeEnum.Spiral },
-                { 3, StepoverTypeEnum.Standard },
-                { 7, StepoverTypeEnum.Standard },
+                { 1, StepoverTypeEnum.Constant },
+                { 4, StepoverTypeEnum.ToolFlat },
+                { 3, StepoverTypeEnum.Constant },
+                { 7, StepoverTypeEnum.Constant },
             };
 
         #endregion

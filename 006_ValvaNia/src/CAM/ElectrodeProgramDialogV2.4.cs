@@ -3,9 +3,7 @@ using GalnoZo.Config.ConfigData;
 using GalnoZo.Utils;
 using MtCAM = ValvaNia.CAM;
 using ValvaNia.Base;
-using ValvaNia.CAM.Command;
 using ValvaNia.CAM.Data;
-using ValvaNia.CAM.Process;
 using ValvaNia.Entity;
 using ValvaNia.Utils;
 using NXOpen;
@@ -810,7 +808,7 @@ namespace ValvaNia.CAM
                 }
                 else if (block == buttonRough)
                 {
-                    this.AddManufacturingStep(OperationStepEnum.Rough);
+                    this.AddManufacturingStep(OperationStepEnum.Roughing);
                 }
                 else if (block == buttonRestRough)
                 {
@@ -822,15 +820,15 @@ namespace ValvaNia.CAM
                 }
                 else if (block == buttonSemiFinish)
                 {
-                    this.AddManufacturingStep(OperationStepEnum.SemiFinish);
+                    this.AddManufacturingStep(OperationStepEnum.SemiFinishing);
                 }
                 else if (block == buttonFinish)
                 {
-                    this.AddManufacturingStep(OperationStepEnum.Finish);
+                    this.AddManufacturingStep(OperationStepEnum.Finishing);
                 }
                 else if (block == buttonEngraving)
                 {
-                    AddManufacturingStep(OperationStepEnum.Engraving);
+                    AddManufacturingStep(OperationStepEnum.TextEngraving);
                 }
                 else if (block == buttonGenerate)
                 {

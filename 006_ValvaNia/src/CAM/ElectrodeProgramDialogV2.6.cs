@@ -15,7 +15,6 @@ using GalnoZo.Utils;
 using static ValvaNia.Base.DialogBase;
 using GalnoZo.Config;
 using System.Diagnostics.Eventing.Reader;
-using GalnoZo.CAM.Nx.Geometric;
 
 namespace ValvaNia.CAM
 {

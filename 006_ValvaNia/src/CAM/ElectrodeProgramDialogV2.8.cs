@@ -75,7 +75,7 @@ namespace ValvaNia.CAM
             }
 
             item.OperationStep = GetEnumAttributeOrDefault<GalnoZo.CAM.OperationStepEnum>(
-                operation, "StepType", GalnoZo.CAM.OperationStepEnum.Rough);
+                operation, "StepType", GalnoZo.CAM.OperationStepEnum.Roughing);
             item.MachiningMethod = GetEnumAttributeOrDefault<GalnoZo.CAM.CuttingParameterTypeEnum>(
                 operation, "MachiningMethod", GalnoZo.CAM.CuttingParameterTypeEnum.MillSemiFinish);
 
@@ -131,9 +131,9 @@ namespace ValvaNia.CAM
                 // is read instead of 273.
                 item.StepoverType = StepoverTypeNXToEnum.TryGetValue(stepoverTypeNX, out StepoverTypeEnum stepoverType)
                     ? stepoverType
-                    : StepoverTypeEnum.Percentage;
+                    : StepoverTypeEnum.ToolFlat;
                 double stepover = 0;
-                if (item.StepoverType == StepoverTypeEnum.Percentage)
+                if (item.StepoverType == StepoverTypeEnum.ToolFlat)
                     ufs.Param.AskDoubleValue(operation.Tag, 272, out stepover);
                 else
                     ufs.Param.AskDoubleValue(operation.Tag, 273, out stepover);

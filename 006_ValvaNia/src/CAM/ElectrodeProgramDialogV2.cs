@@ -1,15 +1,10 @@
 using GalnoZo.Base;
 using GalnoZo.CAM;
 using GalnoZo.Config;
-using GalnoZo.ControlModel;
-using GalnoZo.EDM;
 using GalnoZo.Utils;
 using DormeTia;
-using DormeTia.CAM;
-using DormeTia.EDM;
 using ValvaNia.Base;
 using ValvaNia.CAM.Data;
-using ValvaNia.Logic;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.BlockStyler;

@@ -1,8 +1,6 @@
 using GalnoZo.CAM;
 using GalnoZo.Config;
 using ValvaNia.CAM.Data;
-using ValvaNia.CAM.Editing;
-using ValvaNia.CreateCamTools.Electrode;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.Annotations;

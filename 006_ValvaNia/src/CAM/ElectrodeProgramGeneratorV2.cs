@@ -7,8 +7,6 @@ using System.Text.RegularExpressions;
 using GalnoZo.CAM;
 using ValvaNia.CAM.Helper;
 using ValvaNia.CAM.Data;
-using ValvaNia.CAM.System;
-using ValvaNia.CAM.WorkpieceRemainStock;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.CAM;
@@ -24,8 +22,6 @@ using NXOpen.CAM;
 using System.Diagnostics;
 using System.Windows.Forms;
 using GalnoZo;
-using ValvaNia.FaceSelector.Part;
-using GalnoZo.CAM.Reports;
 
 namespace ValvaNia.CAM
 {
@@ -370,11 +366,11 @@ namespace ValvaNia.CAM
         {
             switch (stepType)
             {
-                case OperationStepEnum.Rough:
+                case OperationStepEnum.Roughing:
                     return 0;
-                case OperationStepEnum.SemiFinish:
+                case OperationStepEnum.SemiFinishing:
                     return 1;
-                case OperationStepEnum.Finish:
+                case OperationStepEnum.Finishing:
                 case OperationStepEnum.FineFinish:
                     return 2;
                 default:

@@ -2,7 +2,6 @@ using GalnoZo.CAM;
 using GalnoZo.CAM.ManufacturingSchemeItem;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;
-using ValvaNia.CreateCamTools.Electrode;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;
@@ -1313,7 +1312,7 @@ namespace ValvaNia.CAM
             {
                 Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
                 UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
-                if (operationStepEnum == OperationStepEnum.Rough || operationStepEnum == OperationStepEnum.Semi)
+                if (operationStepEnum == OperationStepEnum.Roughing || operationStepEnum == OperationStepEnum.SemiFinishing)
                 {
                     UFSession.Param.SetDoubleValue(operation.Tag, ParamExtraStock, sparkGap);
                     if (operation is CavityMilling || operation is ZLevelMilling)
@@ -1375,8 +1374,8 @@ namespace ValvaNia.CAM
                     }
                     else
                     {
-                        if (operationStepEnum != OperationStepEnum.Rough
-                                    && operationStepEnum != OperationStepEnum.Semi)
+                        if (operationStepEnum != OperationStepEnum.Roughing
+                                    && operationStepEnum != OperationStepEnum.SemiFinishing)
                         {
                             // Extra stock equals the spark gap. For ZLevelMilling the check stock
                             // on the datum plane becomes DatumPlaneProtect - sparkGap, for example
@@ -1396,7 +1395,7 @@ namespace ValvaNia.CAM
             }
             else if (stockType == AutoCamStockTypeEnum.NegativeStock)
             {
-                if (operationStepEnum == OperationStepEnum.Rough || operationStepEnum == OperationStepEnum.Semi)
+                if (operationStepEnum == OperationStepEnum.Roughing || operationStepEnum == OperationStepEnum.SemiFinishing)
                 {
                     Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
                     UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);

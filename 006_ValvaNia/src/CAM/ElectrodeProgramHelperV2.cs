@@ -2,7 +2,6 @@ using GalnoZo.CAM;
 using GalnoZo.Config;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;
-using ValvaNia.CreateCamTools.Electrode;
 using NXOpen;
 using NXOpen.CAM;
 using NXOpen.UF;
@@ -1873,7 +1872,7 @@ namespace ValvaNia.CAM
                 throw new ArgumentNullException(nameof(stepoverBuilder));
             }
 
-            if (stepoverType == StepoverTypeEnum.PercentToolDiameter)
+            if (stepoverType == StepoverTypeEnum.ToolFlat)
             {
                 // Percent of diameter maps to percent of tool flat. Every other type is written as
                 // a constant distance.
@@ -1902,7 +1901,7 @@ namespace ValvaNia.CAM
             // read back as a constant distance.
             if (stepoverBuilder.StepoverType == StepoverBuilder.StepoverTypes.PercentToolFlat)
             {
-                stepoverType = StepoverTypeEnum.PercentToolDiameter;
+                stepoverType = StepoverTypeEnum.ToolFlat;
                 return stepoverBuilder.PercentToolFlatBuilder.Value;
             }
 
@@ -1964,7 +1963,7 @@ namespace ValvaNia.CAM
         private static void ApplyUfStepover(Operation operation, OperationItemData item)
         {
             UFSession ufSession = UFSession.GetUFSession();
-            if (item.StepoverType == StepoverTypeEnum.PercentToolDiameter)
+            if (item.StepoverType == StepoverTypeEnum.ToolFlat)
             {
                 ufSession.Param.SetIntValue(
                     operation.Tag,
@@ -2050,7 +2049,7 @@ namespace ValvaNia.CAM
                 throw new InvalidOperationException($"刀具“{item.DefaultTool}”的切削参数“{item.Cutting}”步距必须大于 0。");
             }
 
-            if (cutting.StepoverType == StepoverTypeEnum.PercentToolDiameter)
+            if (cutting.StepoverType == StepoverTypeEnum.ToolFlat)
             {
                 if (tool.Diameter <= 0)
                 {
@@ -2156,7 +2155,7 @@ namespace ValvaNia.CAM
             double sparkGap)
         {
             // Only NormalRough and P1 count as roughing.
-            bool isRoughOperation = stepType == OperationStepEnum.NormalRough || stepType == OperationStepEnum.P1;
+            bool isRoughOperation = stepType == OperationStepEnum.Roughing || stepType == OperationStepEnum.RestRoughing;
 
             bool hasBallSparkTool = ToolNameHelperV2.IsBallTool(itemData.DefaultTool, sparkGap);
             if (hasBallSparkTool)
@@ -2231,7 +2230,7 @@ namespace ValvaNia.CAM
         {
             SetToolZOffset(operation, sparkGap);
 
-            bool isRoughOperation = stepType == OperationStepEnum.NormalRough || stepType == OperationStepEnum.P1;
+            bool isRoughOperation = stepType == OperationStepEnum.Roughing || stepType == OperationStepEnum.RestRoughing;
             // Roughing on cavity or Z-level operations adjusts the bottom level and leaves check
             // stock alone. Roughing on other types gets only the offset.
             if (isRoughOperation && SupportsRoughingCutLevelAdjustment(operation))

@@ -121,7 +121,7 @@ namespace ValvaNia.CAM
                 {
                     ElectrodeProgramHelperV2.ApplyOperationStepover(operation, operationItemData);
                 }
-                else if (operationItemData.StepoverType == StepoverTypeEnum.PercentTD)
+                else if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
                 {
                     uFSession.Param.SetDoubleValue(operation.Tag, 272, operationItemData.Stepover);
                 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using NXOpen;
 using NXOpen.CAM;
-using NXOpen.NXMessageBox;
+using static NXOpen.NXMessageBox;
 
 namespace ValvaNia.CAM
 {

@@ -1,7 +1,6 @@
 using ValvaNia.CAM;
 using NXOpen;
  using NXOpen.UF;
-using NXOpenUI;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,7 @@
 using GalnoZo.CAM;
 using NXOpen;
 using NXOpen.CAM;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using NXOpen.UF;
 using System;
 using System.Collections.Generic;
@@ -80,7 +80,7 @@ namespace ValvaNia.CAM
                 var newTool = new GalnoZo.CAM.Tool
                 {
                     ToolName = newToolName,
-                    ToolType = GalnoZo.CAM.ToolTypeEnum.Mill,
+                    ToolType = GalnoZo.CAM.ToolTypeEnum.MILL,
                     ToolNumber = 0,
                     AdjustRegister = 0,
                     CutcomRegister = 0,
@@ -97,7 +97,7 @@ namespace ValvaNia.CAM
                 var dialog = new ValvaNia.CAM.CreateToolDialog
                 {
                     tool = newTool,
-                    ToolType = GalnoZo.CAM.ToolTypeEnum.Mill,
+                    ToolType = GalnoZo.CAM.ToolTypeEnum.MILL,
                     AllowEditName = true
                 };
 
@@ -174,28 +174,28 @@ namespace ValvaNia.CAM
                 // NotSupportedException, which is shown and then rethrown to the caller.
                 switch (tool.ToolType)
                 {
-                    case GalnoZo.CAM.ToolTypeEnum.Mill:
+                    case GalnoZo.CAM.ToolTypeEnum.MILL:
                         ValvaNia.CAM.ToolHelper.CreateMillTool(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.ChamferMill:
+                    case GalnoZo.CAM.ToolTypeEnum.CHAMFER_MILL:
                         ValvaNia.CAM.ToolHelper.CreateChamferMill(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.BallMill:
+                    case GalnoZo.CAM.ToolTypeEnum.BALL_MILL:
                         ValvaNia.CAM.ToolHelper.CreateBallMill(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.SphericalMill:
+                    case GalnoZo.CAM.ToolTypeEnum.SPHERICAL_MILL:
                         ValvaNia.CAM.ToolHelper.CreateSphericalMill(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.Tcutter:
+                    case GalnoZo.CAM.ToolTypeEnum.T_CUTTER:
                         ValvaNia.CAM.ToolHelper.CreateTcutter(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.StdDrill:
+                    case GalnoZo.CAM.ToolTypeEnum.STD_DRILL:
                         ValvaNia.CAM.ToolHelper.CreateStdDrill(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.SpotDrill:
+                    case GalnoZo.CAM.ToolTypeEnum.SPOT_DRILL:
                         ValvaNia.CAM.ToolHelper.CreateSpotDrill(tool, selectedHolder);
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.Reamer:
+                    case GalnoZo.CAM.ToolTypeEnum.REAMER:
                         ValvaNia.CAM.ToolHelper.CreateReamer(tool, selectedHolder);
                         break;
                     default:

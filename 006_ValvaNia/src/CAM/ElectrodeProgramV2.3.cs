@@ -1,17 +1,9 @@
 using GalnoZo.CAM;
 using GalnoZo.Config;
-using GalnoZo.Config.DeviceStack;
-using GalnoZo.Config.Fixture;
-using GalnoZo.Config.Scheme;
 using GalnoZo.Utils;
 using DormeTia;
 using ValvaNia.CAM.Data;
-using ValvaNia.CAM.Date;
 using ValvaNia.CAM.Helper;
-using ValvaNia.CAM.Operations;
-using ValvaNia.CreateCamTools.CreateTool;
-using ValvaNia.CreateCamTools.Electrode;
-using ValvaNia.MyExtension;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.CAM;
@@ -22,7 +14,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
-using Tooling.Machines;
 using static ValvaNia.CAM.Data.JobData;
 using Point3d = NXOpen.Point3d;
 

@@ -1,13 +1,11 @@
 using DormeTia;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;
-using ValvaNia.CreateCamTools.Electrode;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.CAM;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpenUI;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -5,7 +5,6 @@ using System.Linq;
 using GalnoZo.CAM;
 using GalnoZo.Config.ConfigData;
 using ValvaNia.CAM.Data;
-using ValvaNia.Setup;
 using NXOpen;
 using NXOpen.CAM;
 using NXOpen.Features;

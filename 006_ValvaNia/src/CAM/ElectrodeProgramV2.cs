@@ -1,14 +1,8 @@
-using PelvaLio.Common;
-using PelvaLio.Entity;
 using GalnoZo.Config;
 using DormeTia;
 using ValvaNia.CAM.Data;
-using ValvaNia.CAM.Model;
-using ValvaNia.CAM.SonTools;
 using ValvaNia.Entity;
 using ValvaNia.Utils;
-using ValvaNia.Utils.Converter;
-using ValvaNia.Utils.Factory;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.CAM;

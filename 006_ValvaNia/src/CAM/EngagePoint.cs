@@ -1,7 +1,5 @@
-using PelvaLio.Utilities;
 using NXOpen;
 using NXOpen.Features;
-using NXOpenUI;
 using System.Windows.Controls;
 using System.Windows.Forms;
 

@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using NXOpen.UF;
 using ValvaNia.Base;
-using GalnoZo.CAM.ProgramManager;
 using System.CodeDom;
 using GalnoZo.CAM;
 

@@ -2,7 +2,7 @@ using GalnoZo.CAM;
 using GalnoZo.Utils;
 using ValvaNia.Utils;
 using NXOpen;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,7 +40,7 @@ namespace ValvaNia.CAM
             do
             {
                 // The incremented name is tested, never initName itself. Matching ignores case.
-                name = name.IncrementString();
+                name = ValvaNia.Utils.StringTools.IncrementString(name);
                 exist = Holders.Any(d => d.HolderName.Equals(name, StringComparison.OrdinalIgnoreCase));
             } while (exist);
 

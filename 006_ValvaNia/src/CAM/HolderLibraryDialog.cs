@@ -7,7 +7,6 @@ namespace ValvaNia.CAM {
     using NXOpen.UF;
     using GalnoZo.CAM;
     using GalnoZo.Utils;
-    using DormeTia.CAM;
     using ValvaNia.Base;
     using ValvaNia.PublicDialog;
     /// <summary>
@@ -141,7 +140,7 @@ namespace ValvaNia.CAM {
                 // The holder list is bound before RefreshNode so the tree is built from
                 // Data.Holders.
                 libraryTreeManger.DataSource = Data.Holders;
-                libraryTreeManger.RefreshNode();
+                libraryTreeManger.RefreshNode(true);
 
                 //Step Manager
                 stepTreeManager = new TreeManager<HolderSection>(controlSteps, stepGUID);
@@ -204,7 +203,7 @@ namespace ValvaNia.CAM {
                         HolderName = holderName
                     };
                     this.Data.Holders.Add(holder);
-                    libraryTreeManger.RefreshNode();
+                    libraryTreeManger.RefreshNode(true);
                     //Select To First
                     var node = libraryTreeManger.GetNode(holder);
                     controlHolders.SelectNode(node, true, true);
@@ -219,7 +218,7 @@ namespace ValvaNia.CAM {
                         var newHolder = Data.CurrentHolder.ToClone();
                         newHolder.HolderName = holderName;
                         Data.Holders.Add(newHolder);
-                        libraryTreeManger.RefreshNode();
+                        libraryTreeManger.RefreshNode(true);
                         //Select To First
                         var node = libraryTreeManger.GetNode(newHolder);
                         controlHolders.SelectNode(node, true, true);
@@ -287,12 +286,12 @@ namespace ValvaNia.CAM {
                 }
                 else if (block == buttonExport)  // Export Holder Button
                 {
-                    var exportLibraryDialog = new ExportHolderDialog(this.Data);
+                    var exportLibraryDialog = new HolderLibraryImportExport(this.Data);
                     List<Holder> holders = new List<Holder>();
                     // With no selection, an empty list is passed to the export dialog.
                     if (controlHolders.GetSelectedNodes() == null || controlHolders.GetSelectedNodes().Length < 1)
                     {
-                        exportLibraryDialog.ShowDialog(holders);
+                        exportLibraryDialog.ExportExcel(holders);
                     }
                     else  // from nodes to get tools
                     {
@@ -300,18 +299,18 @@ namespace ValvaNia.CAM {
                         {
                             holders.Add(libraryTreeManger.GetValue(node) as Holder);
                         }
-                        exportLibraryDialog.ShowDialog(holders);
+                        exportLibraryDialog.ExportExcel(holders);
                     }
                 }
                 else if (block == buttonImport)  // Importholder Button
                 {
-                    var exportLibraryDialog = new ExportHolderDialog(this.Data);
+                    var exportLibraryDialog = new HolderLibraryImportExport(this.Data);
 
-                    var holders = exportLibraryDialog.ShowExcelDialog();
+                    var holders = exportLibraryDialog.InputExcel();
                     // Imported holders are appended as returned and the tree is rebuilt; the
                     // selection is not changed.
                     this.Data.Holders.AddRange(holders);
-                    libraryTreeManger.RefreshNode();
+                    libraryTreeManger.RefreshNode(true);
                 }
 
                 else if (block == doubleLowerDiameter)  // LowerDiameter Step Value
@@ -386,7 +385,7 @@ namespace ValvaNia.CAM {
                         // keeps IDs contiguous, this equals the new list count.
                         newSection.StepID = getStepId() + 1;
                         this.Data.CurrentHolder.HolderSections.Add(newSection);
-                        stepTreeManager.RefreshNode();
+                        stepTreeManager.RefreshNode(true);
                         //Select To First
                         var node = stepTreeManager.GetNode(newSection);
                         controlSteps.SelectNode(node, true, false);
@@ -433,7 +432,7 @@ namespace ValvaNia.CAM {
                         // Renumber before the tree is rebuilt, so StepIDs match the new order and
                         // the next Up/Down index is computed correctly.
                         fillStepId();
-                        this.stepTreeManager.RefreshNode();
+                        this.stepTreeManager.RefreshNode(true);
                         var node = this.stepTreeManager.GetNode(this.Data.CurrentSection);
                         this.controlSteps.SelectNode(node, true, false);
                     }
@@ -449,7 +448,7 @@ namespace ValvaNia.CAM {
                         // so this index is at most the list count.
                         this.Data.CurrentHolder.HolderSections.Insert(Data.CurrentSection.StepID, Data.CurrentSection);
                         fillStepId();
-                        this.stepTreeManager.RefreshNode();
+                        this.stepTreeManager.RefreshNode(true);
                         var node = this.stepTreeManager.GetNode(this.Data.CurrentSection);
                         this.controlSteps.SelectNode(node, true, false);
                     }
@@ -604,7 +603,7 @@ namespace ValvaNia.CAM {
                     StepsRegionSetToNullable(true);
                     this.Data.CurrentHolder = null;
                     stepTreeManager.DataSource = new List<HolderSection>();
-                    stepTreeManager.RefreshNode();
+                    stepTreeManager.RefreshNode(true);
                     this.Data.CurrentSection = null;
                     SetButtonNullable(true);
 
@@ -619,7 +618,7 @@ namespace ValvaNia.CAM {
                     // The tree is bound to the holder's own list, so step add, delete and move
                     // operations change the holder directly.
                     stepTreeManager.DataSource = currentHolder.HolderSections;
-                    stepTreeManager.RefreshNode();
+                    stepTreeManager.RefreshNode(true);
                     StringHolderName.Value = currentHolder.HolderName;
                     scrolledWindowRight.Enable = true;
                     this.Data.CurrentHolder = currentHolder;

@@ -226,7 +226,7 @@ namespace ValvaNia.CAM
         public List<Holder> ImportFromXlsx()
         {
             List<Holder> importedHolders = new List<Holder>();
-            OpenFileDialog openDialog = new OpenFileDialog
+            System.Windows.Forms.OpenFileDialog openDialog = new System.Windows.Forms.OpenFileDialog
             {
                 Filter = "Excel Files|*.xlsx;*.xls",
                 Multiselect = true  // This is key to allowing multiple file selection

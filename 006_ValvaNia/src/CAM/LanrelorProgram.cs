@@ -54,20 +54,20 @@ namespace ValvaNia.CAM
             // InitData overwrites every item name with the display name of its type before nodes
             // are made, so these names never reach the tree.
             temp.Name = "aa";
-            temp.ProgramDataType = ProgramDataTypeEnum.Mt_Workpiece;
+            temp.ProgramDataType = ProgramDataTypeEnum.Specify_Part;
             programData.Items.Add(temp);
 
 
             temp = new ProgramDataItem();
             temp.Name = "bb";
-            temp.ProgramDataType = ProgramDataTypeEnum.Mt_PostProcessing;
+            temp.ProgramDataType = ProgramDataTypeEnum.Machine_Tool;
             programData.Items.Add(temp);
 
             temp = new ProgramDataItem();
             temp.Name = "cc";
-            // Mt_PlaneTop has no case of its own in OnProgramSelectcallback and falls to the
+            // Program_Group (the top plane) has no case of its own in OnProgramSelectcallback and falls to the
             // default branch, which shows the manufacturing scheme panel.
-            temp.ProgramDataType = ProgramDataTypeEnum.Mt_PlaneTop;
+            temp.ProgramDataType = ProgramDataTypeEnum.Program_Group;
             programData.Items.Add(temp);
         }
     }
@@ -132,12 +132,12 @@ namespace ValvaNia.CAM
             }
             switch (treeManagerProgram.CurrentDataRow.ProgramDataType)
             {
-                case ProgramDataTypeEnum.Mt_Workpiece:
+                case ProgramDataTypeEnum.Specify_Part:
                     this.winWorkpieceElectrodeSetup.Show = true;
                     this.winManufacturingScheme.Show = false;
                     this.winPostProcessing.Show = false;
                     break;
-                case ProgramDataTypeEnum.Mt_PostProcessing:
+                case ProgramDataTypeEnum.Machine_Tool:
                     this.winWorkpieceElectrodeSetup.Show = false;
                     this.winManufacturingScheme.Show = false;
                     this.winPostProcessing.Show = true;

@@ -1,10 +1,8 @@
-using PelvaLio.Dialog.Base;
 using GalnoZo;
 using GalnoZo.CAM;
 using ValvaNia.Base;
 using ValvaNia.CAM;
 using ValvaNia.CAM.Data;
-using ValvaNia.Module.Orientable;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;

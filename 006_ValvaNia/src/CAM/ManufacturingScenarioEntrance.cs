@@ -4,7 +4,7 @@ using NXOpen.BlockStyler;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using ValvaNia.Utils;
-using NXOpen.UI;
+using static NXOpen.UI;
 using ValvaNia.Entity;
 
 namespace ValvaNia.CAM

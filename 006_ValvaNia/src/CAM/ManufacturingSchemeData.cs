@@ -31,9 +31,9 @@ namespace ValvaNia.CAM
                         // StepIndex is the 1-based list position, redone on every load so it
                         // follows the current order.
                         this.Schemes[i].ManufacturingSchemeItems[j].StepIndex = j + 1;
-                        if (this.Schemes[i].ManufacturingSchemeItems[j].OperationStep == OperationStepEnum.加工操作)
+                        if (this.Schemes[i].ManufacturingSchemeItems[j].OperationStep == OperationStepEnum.Unclassified)
                         {
-                            this.Schemes[i].ManufacturingSchemeItems[j].OperationStep = OperationStepEnum.加工操作;
+                            this.Schemes[i].ManufacturingSchemeItems[j].OperationStep = OperationStepEnum.Unclassified;
                         }
                         SetCutting(this.Schemes[i].ToolLibraryName, this.Schemes[i].ManufacturingSchemeItems[j]);
                     }

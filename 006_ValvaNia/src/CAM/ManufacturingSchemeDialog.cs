@@ -167,7 +167,7 @@ namespace ValvaNia.CAM
             SetSchemeItemButton(false, false);
             if (treeScheme.RootNode != null)
             {
-                treeScheme.SelectNode(treeScheme.RootNode);
+                treeScheme.SelectNode(treeScheme.RootNode, true, true);
             }
             #endregion
         }
@@ -205,7 +205,7 @@ namespace ValvaNia.CAM
                     treeManufacturingSchemeManager.RefreshNode(true);
 
                     var newNode = treeManufacturingSchemeManager.NodeObjects[node];
-                    treeScheme.SelectNode(newNode);
+                    treeScheme.SelectNode(newNode, true, true);
                 }
                 else if (block == btDeleteScheme)
                 {
@@ -236,7 +236,7 @@ namespace ValvaNia.CAM
                                 if (afterData is not null)
                                 {
                                     var newNode = treeManufacturingSchemeManager.NodeObjects[afterData];
-                                    treeScheme.SelectNode(newNode);
+                                    treeScheme.SelectNode(newNode, true, true);
                                 }
                                 else
                                 {
@@ -244,7 +244,7 @@ namespace ValvaNia.CAM
                                     if (schemes.Count > 0)
                                     {
                                         var lastNode = treeManufacturingSchemeManager.NodeObjects[schemes.Last()];
-                                        treeScheme.SelectNode(lastNode);
+                                        treeScheme.SelectNode(lastNode, true, true);
                                     }
                                     else
                                     {
@@ -278,7 +278,7 @@ namespace ValvaNia.CAM
                         treeManufacturingSchemeManager.RefreshNode(true);
 
                         var newNode = treeManufacturingSchemeManager.NodeObjects[node];
-                        treeScheme.SelectNode(newNode);
+                        treeScheme.SelectNode(newNode, true, true);
                     }
                 }
                 else if (block == btRenameScheme)
@@ -376,7 +376,7 @@ namespace ValvaNia.CAM
                             // NodeObjects to keep it selected.
                             treeManufacturingSchemeManager.RefreshNode(true);
                             var newNode = treeManufacturingSchemeManager.NodeObjects[treeManufacturingSchemeManager.CurrentDataRow];
-                            treeScheme.SelectNode(newNode);
+                            treeScheme.SelectNode(newNode, true, true);
                         }
                     }
                 }
@@ -393,7 +393,7 @@ namespace ValvaNia.CAM
                             Data.Schemes.Insert(i + 1, treeManufacturingSchemeManager.CurrentDataRow);
                             treeManufacturingSchemeManager.RefreshNode(true);
                             var newNode = treeManufacturingSchemeManager.NodeObjects[treeManufacturingSchemeManager.CurrentDataRow];
-                            treeScheme.SelectNode(newNode);
+                            treeScheme.SelectNode(newNode, true, true);
                         }
                     }
 
@@ -558,7 +558,7 @@ namespace ValvaNia.CAM
                         CheckTool(treeManufacturingSchemeManager.CurrentDataRow);
                         if (treeSchemeItems.RootNode != null)
                         {
-                            treeSchemeItems.SelectNode(treeSchemeItems.RootNode);
+                            treeSchemeItems.SelectNode(treeSchemeItems.RootNode, true, true);
                         }
 
                     }
@@ -595,7 +595,7 @@ namespace ValvaNia.CAM
                                 if (afterData is not null)
                                 {
                                     var newNode = treeManufacturingSchemeItemManager.NodeObjects[afterData];
-                                    treeSchemeItems.SelectNode(newNode);
+                                    treeSchemeItems.SelectNode(newNode, true, true);
                                 }
                                 else
                                 {
@@ -603,7 +603,7 @@ namespace ValvaNia.CAM
                                     if (list.Count > 0)
                                     {
                                         var lastNode = treeManufacturingSchemeItemManager.NodeObjects[list.Last()];
-                                        treeSchemeItems.SelectNode(lastNode);
+                                        treeSchemeItems.SelectNode(lastNode, true, true);
                                     }
                                     else
                                     {
@@ -635,10 +635,10 @@ namespace ValvaNia.CAM
                         // the previous selection is restored either way.
                         if (dialogResult)
                         {
-                            treeManufacturingSchemeItemManager.RefreshNode();
+                            treeManufacturingSchemeItemManager.RefreshNode(true);
 
                         }
-                        treeSchemeItems.SelectNodes(selectNodes);
+                        treeSchemeItems.SelectNodes(selectNodes, true, true);
 
                     }
 
@@ -674,8 +674,8 @@ namespace ValvaNia.CAM
 
                         // Reselection reuses the node handles taken before the refresh. Paths that
                         // call RefreshNode(true) fetch new handles from NodeObjects instead.
-                        treeManufacturingSchemeItemManager.RefreshNode();
-                        treeSchemeItems.SelectNodes(selectNodes);
+                        treeManufacturingSchemeItemManager.RefreshNode(true);
+                        treeSchemeItems.SelectNodes(selectNodes, true, true);
                     }
                 }
                 else if (block == btSelectReferenceTool)
@@ -697,8 +697,8 @@ namespace ValvaNia.CAM
                         }
 
                         ManufacturingSchemeItemSelectToolDialog.SelectTool(treeManufacturingSchemeManager.CurrentDataRow.ToolLibraryName, items, false);
-                        treeManufacturingSchemeItemManager.RefreshNode();
-                        treeSchemeItems.SelectNodes(selectNodes);
+                        treeManufacturingSchemeItemManager.RefreshNode(true);
+                        treeSchemeItems.SelectNodes(selectNodes, true, true);
                     }
                 }
                 else if (block == btCopyItem)
@@ -758,7 +758,7 @@ namespace ValvaNia.CAM
 
                             treeManufacturingSchemeItemManager.RefreshNode(true);
                             var newNode = treeManufacturingSchemeItemManager.NodeObjects[treeManufacturingSchemeItemManager.CurrentDataRow];
-                            treeSchemeItems.SelectNode(newNode);
+                            treeSchemeItems.SelectNode(newNode, true, true);
                         }
                     }
                 }
@@ -781,7 +781,7 @@ namespace ValvaNia.CAM
 
                             treeManufacturingSchemeItemManager.RefreshNode(true);
                             var newNode = treeManufacturingSchemeItemManager.NodeObjects[treeManufacturingSchemeItemManager.CurrentDataRow];
-                            treeSchemeItems.SelectNode(newNode);
+                            treeSchemeItems.SelectNode(newNode, true, true);
                         }
                     }
 
@@ -1014,7 +1014,7 @@ namespace ValvaNia.CAM
                     {
                         Data.SetCutting(treeManufacturingSchemeManager.CurrentDataRow.ToolLibraryName, op);
                     }
-                    treeManufacturingSchemeItemManager.RefreshNode();
+                    treeManufacturingSchemeItemManager.RefreshNode(true);
                     return Tree.EditControlOption.Accept;
                 }
             }
@@ -1428,8 +1428,8 @@ namespace ValvaNia.CAM
                     {
                         Data.SetCutting(treeManufacturingSchemeManager.CurrentDataRow.ToolLibraryName, op);
                     }
-                    treeManufacturingSchemeItemManager.RefreshNode();
-                    treeSchemeItems.SelectNodes(selectNodes);
+                    treeManufacturingSchemeItemManager.RefreshNode(true);
+                    treeSchemeItems.SelectNodes(selectNodes, true, true);
                 }
             }
             else if (property.Name == "ReferenceTool")
@@ -1452,8 +1452,8 @@ namespace ValvaNia.CAM
 
                     ManufacturingSchemeItemSelectToolDialog.SelectTool(treeManufacturingSchemeManager.CurrentDataRow.ToolLibraryName, items, false);
 
-                    treeManufacturingSchemeItemManager.RefreshNode();
-                    treeSchemeItems.SelectNodes(selectNodes);
+                    treeManufacturingSchemeItemManager.RefreshNode(true);
+                    treeSchemeItems.SelectNodes(selectNodes, true, true);
                 }
             }
 
@@ -1657,7 +1657,7 @@ namespace ValvaNia.CAM
                 }
             }
             // The item tree is refreshed even when the checked scheme is not the one displayed.
-            treeManufacturingSchemeItemManager.RefreshNode();
+            treeManufacturingSchemeItemManager.RefreshNode(true);
             return nullToolCount;
         }
 

@@ -81,7 +81,7 @@ namespace ValvaNia.CAM
         {
             // Column layout is saved before the clone's item list is handed over. After the
             // assignment both schemes hold the same list instance.
-            treeSchemeItemsManager.SaveColumnLayout();
+            treeSchemeItemsManager.SaveColumnLayout(true);
             Data.CurrentManufacturingScheme.ManufacturingSchemeItems = Data.CloneData.ManufacturingSchemeItems;
             return (0);
         }
@@ -182,7 +182,7 @@ namespace ValvaNia.CAM
                             Data.CloneData.ManufacturingSchemeItems.Add(newApp);
                             // The tree is refreshed before the NodeObjects lookup so that the new
                             // item has a node.
-                            treeSchemeItemsManager.RefreshNode();
+                            treeSchemeItemsManager.RefreshNode(true);
 
                             Node node = treeSchemeItemsManager.NodeObjects[newApp];
                             treeSchemeItems.SelectNode(node, true, true);
@@ -243,7 +243,7 @@ namespace ValvaNia.CAM
                         ManufacturingSchemeItem clone = treeSchemeItemsManager.CurrentDataRow.ToClone();
                         clone.Name = name;
                         Data.CloneData.ManufacturingSchemeItems.Add(clone);
-                        treeSchemeItemsManager.RefreshNode();
+                        treeSchemeItemsManager.RefreshNode(true);
 
                         var node = treeSchemeItemsManager.NodeObjects[clone];
                         treeSchemeItems.SelectNode(node, true, true);
@@ -268,7 +268,7 @@ namespace ValvaNia.CAM
                                 Data.CloneData.ManufacturingSchemeItems[i].StepIndex = i + 1;
                             }
 
-                            treeSchemeItemsManager.RefreshNode();
+                            treeSchemeItemsManager.RefreshNode(true);
 
                             // The node is looked up only after RefreshNode, so the moved row is
                             // selected in the refreshed tree.
@@ -293,7 +293,7 @@ namespace ValvaNia.CAM
                             {
                                 Data.CloneData.ManufacturingSchemeItems[i].StepIndex = i + 1;
                             }
-                            treeSchemeItemsManager.RefreshNode();
+                            treeSchemeItemsManager.RefreshNode(true);
 
                             var node = treeSchemeItemsManager.NodeObjects[treeSchemeItemsManager.CurrentDataRow];
                             treeSchemeItems.SelectNode(node, true, true);
@@ -319,7 +319,7 @@ namespace ValvaNia.CAM
                 // The "_items" suffix keeps this tree's saved column layout under its own key.
                 treeSchemeItemsManager = new TreeManager<ManufacturingSchemeItem>(treeSchemeItems, customizeKey + "_items");
                 treeSchemeItemsManager.DataSource = Data.CloneData.ManufacturingSchemeItems;
-                treeSchemeItemsManager.RefreshNode();
+                treeSchemeItemsManager.RefreshNode(true);
 
                 // RootNode is the first top-level row. An empty list leaves nothing selected.
                 if (treeSchemeItems.RootNode != null)

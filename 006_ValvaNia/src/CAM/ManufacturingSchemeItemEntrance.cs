@@ -1,6 +1,6 @@
 using GalnoZo.CAM;
 using ValvaNia.Entity;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using System;
 using System.Collections.Generic;
 

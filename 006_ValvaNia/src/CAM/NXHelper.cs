@@ -1,8 +1,6 @@
 using GalnoZo;
-using GalnoZo.Entity;
 using ValvaNia.Base;
 using ValvaNia.CAM.Data;
-using ValvaNia.Models;
 using NXOpen.BlockStyler;
 using System;
 using System.Collections.Generic;

@@ -169,7 +169,7 @@ namespace ValvaNia.CAM
                     "PLANAR_BASE3D",
                     StringComparison.OrdinalIgnoreCase))
             {
-                operationApplication.SelectionStrategy = OperationApplication.SelectionStrategyEnum.CloseOnFloor;
+                operationApplication.SelectionStrategy = ManufacturingSchemeItem.SelectionStrategyEnum.ElectrodeGeometryBoundary;
             }
 
             if (operation is FaceMilling)

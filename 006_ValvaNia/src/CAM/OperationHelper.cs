@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using NXOpen;
 using NXOpen.CAM;
-using NXOpen.Layer;
+using static NXOpen.Layer;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpenUI;
 using GalnoZo.CAM;
 
 namespace ValvaNia.CAM
@@ -301,7 +300,7 @@ namespace ValvaNia.CAM
             }
 
             var value = GalnoZo.Utils.CloneTool.ToClone(parameter.MaximumValue);
-            return parameter.StepoverType == StepoverTypeEnum.Scallop ? value * 100 : value;
+            return parameter.StepoverType == StepoverTypeEnum.ToolFlat ? value * 100 : value;
         }
 
         /// <summary>

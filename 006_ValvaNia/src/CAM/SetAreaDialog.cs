@@ -7,8 +7,6 @@ using GalnoZo.CAM;
 
 using ValvaNia.Base;
 using ValvaNia.CAM.Data;
-using ValvaNia.CAM.Extension;
-using ValvaNia.Utilties;
 
 using NXOpen;
 using NXOpen.BlockStyler;

@@ -1,4 +1,3 @@
-using DormeTia.HSM;
 using ValvaNia.Base;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;

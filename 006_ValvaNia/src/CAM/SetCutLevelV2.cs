@@ -5,7 +5,6 @@ using ValvaNia.CAM.Data;
 using NXOpen;
 using NXOpen.CAM;
 using NXOpen.UF;
-using NXOpenUI;
 using ValvaNia.Properties;
 
 

@@ -110,35 +110,29 @@ namespace ValvaNia.CAM
 
                 switch (toolData.ToolType)
                 {
-                    // Plain and round-nose mills accept any Milling subtype except T-cutter,
-                    // thread mill and barrel. For example, an existing BALL_MILL counts as
+                    // Plain and round-nose mills accept any Mill subtype except T-cutter,
+                    // thread mill and barrel. For example, an existing ball mill counts as
                     // compatible with a Mill entry.
-                    case GalnoZo.CAM.ToolTypeEnum.Mill:
-                    case GalnoZo.CAM.ToolTypeEnum.RoundNoseMill:
-                        return existingType == NXOpen.CAM.Tool.Types.Milling &&
-                               existingSubtype != NXOpen.CAM.Tool.Subtypes.T_CUTTER &&
-                               existingSubtype != NXOpen.CAM.Tool.Subtypes.THREAD_MILL &&
-                               existingSubtype != NXOpen.CAM.Tool.Subtypes.BARREL;
-                    case GalnoZo.CAM.ToolTypeEnum.ChamferMill:
-                        return existingType == NXOpen.CAM.Tool.Types.Milling && existingSubtype == NXOpen.CAM.Tool.Subtypes.CHAMFER_MILL;
-                    case GalnoZo.CAM.ToolTypeEnum.BallMill:
-                        return existingType == NXOpen.CAM.Tool.Types.Milling && existingSubtype == NXOpen.CAM.Tool.Subtypes.BALL_MILL;
-                    case GalnoZo.CAM.ToolTypeEnum.SphericalMill:
-                        return existingType == NXOpen.CAM.Tool.Types.Milling && existingSubtype == NXOpen.CAM.Tool.Subtypes.SPHERICAL_MILL;
-                    case GalnoZo.CAM.ToolTypeEnum.Tcutter:
-                        return existingType == NXOpen.CAM.Tool.Types.Milling && existingSubtype == NXOpen.CAM.Tool.Subtypes.T_CUTTER;
-                    case GalnoZo.CAM.ToolTypeEnum.Barrel:
-                        return existingType == NXOpen.CAM.Tool.Types.Milling && existingSubtype == NXOpen.CAM.Tool.Subtypes.BARREL;
-                    // Thread mills are created under hole_making, so an existing thread mill is
-                    // expected to have the Drill type, not Milling.
-                    case GalnoZo.CAM.ToolTypeEnum.ThreadMill:
-                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.THREAD_MILL;
-                    case GalnoZo.CAM.ToolTypeEnum.StdDrill:
-                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.STD_DRILL;
-                    case GalnoZo.CAM.ToolTypeEnum.SpotDrill:
-                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.SPOT_DRILL;
-                    case GalnoZo.CAM.ToolTypeEnum.Reamer:
-                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.REAMER;
+                    case GalnoZo.CAM.ToolTypeEnum.MILL:
+                    case GalnoZo.CAM.ToolTypeEnum.ROUND_NOSE_MILL:
+                        return existingType == NXOpen.CAM.Tool.Types.Mill &&
+                               existingSubtype != NXOpen.CAM.Tool.Subtypes.Tcutter &&
+                               existingSubtype != NXOpen.CAM.Tool.Subtypes.DrillThreadMill &&
+                               existingSubtype != NXOpen.CAM.Tool.Subtypes.Barrel;
+                    case GalnoZo.CAM.ToolTypeEnum.CHAMFER_MILL:
+                        return existingType == NXOpen.CAM.Tool.Types.Mill && existingSubtype == NXOpen.CAM.Tool.Subtypes.MillChamfer;
+                    case GalnoZo.CAM.ToolTypeEnum.BALL_MILL:
+                        return existingType == NXOpen.CAM.Tool.Types.Mill && existingSubtype == NXOpen.CAM.Tool.Subtypes.MillBall;
+                    case GalnoZo.CAM.ToolTypeEnum.SPHERICAL_MILL:
+                        return existingType == NXOpen.CAM.Tool.Types.Mill && existingSubtype == NXOpen.CAM.Tool.Subtypes.MillSpherical;
+                    case GalnoZo.CAM.ToolTypeEnum.T_CUTTER:
+                        return existingType == NXOpen.CAM.Tool.Types.Tcutter && existingSubtype == NXOpen.CAM.Tool.Subtypes.Tcutter;
+                    case GalnoZo.CAM.ToolTypeEnum.STD_DRILL:
+                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.Drill;
+                    case GalnoZo.CAM.ToolTypeEnum.SPOT_DRILL:
+                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.DrillSpotDrill;
+                    case GalnoZo.CAM.ToolTypeEnum.REAMER:
+                        return existingType == NXOpen.CAM.Tool.Types.Drill && existingSubtype == NXOpen.CAM.Tool.Subtypes.DrillReam;
                     // Tool types not listed here, such as the other drills, counterbores and taps,
                     // are never treated as compatible. Those tools are always rebuilt.
                     default:
@@ -163,7 +157,7 @@ namespace ValvaNia.CAM
 
             // A T-cutter is edited through a TToolBuilder, not a MillToolBuilder, so it is handed
             // off before the milling switch below.
-            if (toolData.ToolType == GalnoZo.CAM.ToolTypeEnum.Tcutter)
+            if (toolData.ToolType == GalnoZo.CAM.ToolTypeEnum.T_CUTTER)
             {
                 return TryUpdateExistingTCutter(existingTool, toolData);
             }
@@ -173,11 +167,11 @@ namespace ValvaNia.CAM
             // to rebuild those tools.
             switch (toolData.ToolType)
             {
-                case GalnoZo.CAM.ToolTypeEnum.Mill:
-                case GalnoZo.CAM.ToolTypeEnum.BallMill:
-                case GalnoZo.CAM.ToolTypeEnum.ChamferMill:
-                case GalnoZo.CAM.ToolTypeEnum.SphericalMill:
-                case GalnoZo.CAM.ToolTypeEnum.RoundNoseMill:
+                case GalnoZo.CAM.ToolTypeEnum.MILL:
+                case GalnoZo.CAM.ToolTypeEnum.BALL_MILL:
+                case GalnoZo.CAM.ToolTypeEnum.CHAMFER_MILL:
+                case GalnoZo.CAM.ToolTypeEnum.SPHERICAL_MILL:
+                case GalnoZo.CAM.ToolTypeEnum.ROUND_NOSE_MILL:
                     break;
                 default:
                     return false;
@@ -205,21 +199,21 @@ namespace ValvaNia.CAM
                 // whatever value the existing tool already had.
                 switch (toolData.ToolType)
                 {
-                    case GalnoZo.CAM.ToolTypeEnum.Mill:
-                    case GalnoZo.CAM.ToolTypeEnum.RoundNoseMill:
+                    case GalnoZo.CAM.ToolTypeEnum.MILL:
+                    case GalnoZo.CAM.ToolTypeEnum.ROUND_NOSE_MILL:
                         builder.TlCor1RadBuilder.Value = toolData.LowerRadius;
                         builder.TlTaperAngBuilder.Value = toolData.TaperAngle;
                         builder.TlTipAngBuilder.Value = (double)toolData.TipAngle;
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.ChamferMill:
+                    case GalnoZo.CAM.ToolTypeEnum.CHAMFER_MILL:
                         builder.TlCor1RadBuilder.Value = toolData.LowerRadius;
                         builder.ChamferLengthBuilder.Value = toolData.ChamferLength;
                         builder.TlTaperAngBuilder.Value = toolData.TaperAngle;
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.BallMill:
+                    case GalnoZo.CAM.ToolTypeEnum.BALL_MILL:
                         builder.TlTaperAngBuilder.Value = toolData.TaperAngle;
                         break;
-                    case GalnoZo.CAM.ToolTypeEnum.SphericalMill:
+                    case GalnoZo.CAM.ToolTypeEnum.SPHERICAL_MILL:
                         // A spherical mill needs a neck diameter. A library value of 0 means "not
                         // given" and is replaced by a value just under the cutter diameter. For
                         // example, Diameter 10 gives a neck of 9.99.
@@ -1496,37 +1490,37 @@ namespace ValvaNia.CAM
                     // nothing is created for them and no error is raised.
                     switch (tool.ToolType)
                     {
-                        case ToolTypeEnum.Mill:
+                        case ToolTypeEnum.MILL:
                             //创建铣刀
                             CreateMillTool(tool, holderData);
                             break;
                         // Round-nose mills use the plain MILL subtype. They differ from flat mills
                         // only in the LowerRadius value.
-                        case ToolTypeEnum.RoundNoseMill:
+                        case ToolTypeEnum.ROUND_NOSE_MILL:
                             CreateRoundNoseMill(tool, holderData);
                             break;
-                        case ToolTypeEnum.ChamferMill:
+                        case ToolTypeEnum.CHAMFER_MILL:
                             //创建倒角刀
                             CreateChamferMill(tool, holderData);
                             break;
-                        case ToolTypeEnum.BallMill:
+                        case ToolTypeEnum.BALL_MILL:
                             //创建球头刀
                             CreateBallMill(tool, holderData);
                             break;
-                        case ToolTypeEnum.SphericalMill:
+                        case ToolTypeEnum.SPHERICAL_MILL:
                             //创建球窝刀
                             CreateSphericalMill(tool, holderData);
                             break;
 
-                        case ToolTypeEnum.StdDrill:
+                        case ToolTypeEnum.STD_DRILL:
                             //创建标准钻头
                             CreateStdDrill(tool, holderData);
                             break;
-                        case ToolTypeEnum.SpotDrill:
+                        case ToolTypeEnum.SPOT_DRILL:
                             //创建定心钻
                             CreateSpotDrill(tool, holderData);
                             break;
-                        case ToolTypeEnum.Reamer:
+                        case ToolTypeEnum.REAMER:
                             //创建铰刀
                             CreateReamer(tool, holderData);
                             break;

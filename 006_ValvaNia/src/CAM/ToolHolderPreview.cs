@@ -229,7 +229,7 @@ namespace ValvaNia.CAM
             Tag neckConeBodyTag = Tag.Null;  // 截断锥/主体 Tag
             Tag upNodeBodyTag = Tag.Null;
 
-            if (tool.ToolType == ToolTypeEnum.EndMill)
+            if (tool.ToolType == ToolTypeEnum.MILL)
             {
                 if (tool.TipAngle > 0)
                 {
@@ -296,7 +296,7 @@ namespace ValvaNia.CAM
                     Utils.BodyTools.CreateBlends(edgeInfo.BaseFaceEdges, name, tool.LowerRadius);
                 }
             }
-            else if (tool.ToolType == ToolTypeEnum.TaperNoseEndMill)
+            else if (tool.ToolType == ToolTypeEnum.CHAMFER_MILL)
             {
                 BodyCreationResult flute = CreateFluteBody(tool, currentZ, radius);
                 neckConeBodyTag = flute.GeometryTag;
@@ -323,7 +323,7 @@ namespace ValvaNia.CAM
             }
 
             // 1、立铣刀过度R角
-            if (tool.ToolType == ToolTypeEnum.BallNoseEndMill)
+            if (tool.ToolType == ToolTypeEnum.BALL_MILL)
             {
                 BodyCreationResult flute = CreateFluteBody(tool, currentZ, radius);
                 neckConeBodyTag = flute.GeometryTag;
@@ -359,7 +359,7 @@ namespace ValvaNia.CAM
             }
 
             // 2、三牙倒刀
-            else if (tool.ToolType == ToolTypeEnum.WaveCutter)
+            else if (tool.ToolType == ToolTypeEnum.T_CUTTER)
             {
                 BodyCreationResult flute = CreateFluteBody(tool, currentZ, radius);
                 neckConeBodyTag = flute.GeometryTag;
@@ -383,7 +383,7 @@ namespace ValvaNia.CAM
                 Utils.BodyTools.CreateBlends(edgeInfo.BaseFaceEdges, name, radius);
             }
             // 3、球刀
-            else if (tool.ToolType == ToolTypeEnum.BallEndMill)
+            else if (tool.ToolType == ToolTypeEnum.BALL_MILL)
             {
                 // 计算球体半径并定位
                 double ballRadius = tool.Diameter / 2.0;
@@ -438,7 +438,7 @@ namespace ValvaNia.CAM
             }
 
             // 4、牛鼻刀
-            else if (tool.ToolType == ToolTypeEnum.CompleteRadiusCutter)
+            else if (tool.ToolType == ToolTypeEnum.ROUND_NOSE_MILL)
             {
                 BodyCreationResult flute = CreateFluteBody(tool, currentZ, radius);
                 neckConeBodyTag = flute.GeometryTag;
@@ -469,7 +469,7 @@ namespace ValvaNia.CAM
                 }
             }
             // 5 弧度刀
-            else if (tool.ToolType == ToolTypeEnum.COrnerRadiusEndMill)
+            else if (tool.ToolType == ToolTypeEnum.ROUND_NOSE_MILL)
             {
                 double tipRadiusVal = 0;
                 double[] reverseZDir = new double[] { 0, 0, -1 };
@@ -480,7 +480,7 @@ namespace ValvaNia.CAM
                 currentZ = tool.PointLength;  // 抬升到 tipRadius 处继续建模
             }
             // 6 伞齿刀
-            else if (tool.ToolType == ToolTypeEnum.ConeMill)
+            else if (tool.ToolType == ToolTypeEnum.CHAMFER_MILL)
             {
                 double tipRadiusVal = 0;
                 double[] reverseZDir = new double[] { 0, 0, -1 };
@@ -520,7 +520,7 @@ namespace ValvaNia.CAM
 
             }
             // 7、钻头
-            else if (tool.ToolType == ToolTypeEnum.Drill)
+            else if (tool.ToolType == ToolTypeEnum.STD_DRILL)
             {
                 double[] bodyPoint = { 0, 0, currentZ };
                 if (tool.TaperAngle > 0 && tool.TaperDiameterDistance > 0)
@@ -575,7 +575,7 @@ namespace ValvaNia.CAM
             ufs.Obj.SetColor(neckConeBodyTag, 5);
             // The ball end mill is left out here because its cylinder already runs from the ball
             // centre up to Length.
-            if (tool.ToolType != ToolTypeEnum.BallEndMill)
+            if (tool.ToolType != ToolTypeEnum.BALL_MILL)
             {
                 // The neck fills the gap between FluteLength and Length. A flute longer than the
                 // tool gives no neck.
@@ -613,7 +613,7 @@ namespace ValvaNia.CAM
                             }
                         }
                     }
-                    else if (tool.ToolType == ToolTypeEnum.COrnerRadiusEndMill)
+                    else if (tool.ToolType == ToolTypeEnum.ROUND_NOSE_MILL)
                     {
                         // This type has no flute segment, only the PointLength cone, so the neck
                         // covers Length - PointLength. This branch is reached only when TaperAngle
@@ -848,7 +848,7 @@ namespace ValvaNia.CAM
             Tool tool = new Tool
             {
                 ToolName = "D10",
-                ToolType = ToolTypeEnum.EndMill,
+                ToolType = ToolTypeEnum.MILL,
                 ToolNumber = 1,
                 Diameter = 10,
                 Length = 75,
@@ -955,7 +955,7 @@ namespace ValvaNia.CAM
 
             if (boxes.Count > 0)
             {
-                boxes.Sort(new DetailedBoxComparer(GalnoZo.ComparerTypeEnum.Center, GalnoZo.SortTypeEnum.Z));
+                boxes.Sort(new DetailedBoxComparer(GalnoZo.ComparerTypeEnum.MaxZ, GalnoZo.SortTypeEnum.Desc));
                 // After the edge boxes are sorted by centre Z, the first edge becomes the top edge
                 // and the second the base edge. The direction of that order comes from
                 // DetailedBoxComparer. With a single edge both fields get the same tag, and with

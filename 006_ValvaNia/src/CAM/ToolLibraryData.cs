@@ -1,7 +1,5 @@
 using GalnoZo.CAM;
 using GalnoZo.Utils;
-using ValvaNia.Manufacture;
-using ValvaNia.Manufacture.CAM;
 using ValvaNia.PublicDialog;
 using ValvaNia.Utils;
 using NXOpen;
@@ -68,7 +66,7 @@ namespace ValvaNia.CAM
 			// incremented until no library uses it.
 			while (ToolLibraries.Any(d => d.Name.Equals(name, StringComparison.OrdinalIgnoreCase)))
 			{
-				name = name.IncrementString();
+				name = ValvaNia.Utils.StringTools.IncrementString(name);
 			}
 			return name;
 		}
@@ -89,7 +87,7 @@ namespace ValvaNia.CAM
 			// Same rule as library names, but only within the given library.
 			while (toolLibrary.Tools.Any(d => d.ToolName.Equals(name, StringComparison.OrdinalIgnoreCase)))
 			{
-				name = name.IncrementString();
+				name = ValvaNia.Utils.StringTools.IncrementString(name);
 			}
 			return name;
 		}
@@ -160,31 +158,33 @@ namespace ValvaNia.CAM
 				// Each tool is tried on its own, so one failure does not stop the rest.
 				try
 				{
+					// The tool's holder is found by name, as the other tool creators do.
+					var holder = CamConfigData.Config.Holders.FirstOrDefault(h => string.Equals(h.HolderName, tool.HolderName, StringComparison.OrdinalIgnoreCase));
 					switch (tool.ToolType)
 					{
-						case ToolTypeEnum.Mill:
-							ToolHelper.CreateMillTool(tool);
+						case ToolTypeEnum.MILL:
+							ToolHelper.CreateMillTool(tool, holder);
 							break;
-						case ToolTypeEnum.ChamferMill:
-							ToolHelper.CreateChamferMill(tool);
+						case ToolTypeEnum.CHAMFER_MILL:
+							ToolHelper.CreateChamferMill(tool, holder);
 							break;
-						case ToolTypeEnum.BallMill:
-							ToolHelper.CreateBallMill(tool);
+						case ToolTypeEnum.BALL_MILL:
+							ToolHelper.CreateBallMill(tool, holder);
 							break;
-						case ToolTypeEnum.SphericalMill:
-							ToolHelper.CreateSphericalMill(tool);
+						case ToolTypeEnum.SPHERICAL_MILL:
+							ToolHelper.CreateSphericalMill(tool, holder);
 							break;
-						case ToolTypeEnum.Tcutter:
-							ToolHelper.CreateTcutter(tool);
+						case ToolTypeEnum.T_CUTTER:
+							ToolHelper.CreateTcutter(tool, holder);
 							break;
-						case ToolTypeEnum.StdDrill:
-							ToolHelper.CreateStdDrill(tool);
+						case ToolTypeEnum.STD_DRILL:
+							ToolHelper.CreateStdDrill(tool, holder);
 							break;
-						case ToolTypeEnum.SpotDrill:
-							ToolHelper.CreateSpotDrill(tool);
+						case ToolTypeEnum.SPOT_DRILL:
+							ToolHelper.CreateSpotDrill(tool, holder);
 							break;
-						case ToolTypeEnum.Reamer:
-							ToolHelper.CreateReamer(tool);
+						case ToolTypeEnum.REAMER:
+							ToolHelper.CreateReamer(tool, holder);
 							break;
 						default:
 							// Unlisted tool types are counted as failures.

@@ -99,8 +99,8 @@ namespace ValvaNia.CAM
             // and the error is shown. The callback returns 0 in every case.
             try
             {
-                treeManagerLibrary?.SaveColumnLayout();
-                treeManagerTools?.SaveColumnLayout();
+                treeManagerLibrary?.SaveColumnLayout(true);
+                treeManagerTools?.SaveColumnLayout(true);
                 Data.SaveLibrary();
                 toolHolderPreview.ClearPreview();
             }
@@ -116,8 +116,8 @@ namespace ValvaNia.CAM
         /// </summary>
         public override int Cancel_cb()
         {
-            treeManagerLibrary?.SaveColumnLayout();
-            treeManagerTools?.SaveColumnLayout();
+            treeManagerLibrary?.SaveColumnLayout(true);
+            treeManagerTools?.SaveColumnLayout(true);
             return base.Cancel_cb();
         }
 
@@ -146,7 +146,7 @@ namespace ValvaNia.CAM
                 treeManagerLibrary = new TreeManager<ToolLibrary>(tree_controlLibrary, customizeLibraryKey);
                 treeManagerLibrary.DisplayIcon = "MT_Tool_Library";
                 treeManagerLibrary.DataSource = Data.ToolLibraries;
-                treeManagerLibrary.RefreshNode();
+                treeManagerLibrary.RefreshNode(true);
                 // 初始化刀具管理器，传递定制化表格 GUID
                 treeManagerTools = new TreeManager<Tool>(tree_controlTools, customizeToolKey);
                 treeManagerTools.ImageField = "IconName";
@@ -340,7 +340,7 @@ namespace ValvaNia.CAM
                     if (libraries != null && libraries.Count > 0)
                     {
                         Data.ToolLibraries.AddRange(libraries);
-                        treeManagerLibrary.RefreshNode();
+                        treeManagerLibrary.RefreshNode(true);
                     }
 
                 }
@@ -470,7 +470,7 @@ namespace ValvaNia.CAM
 
                 // The tool tree is rebuilt so the added tools appear. Tools are added even when
                 // some fail.
-                treeManagerTools.RefreshNode();
+                treeManagerTools.RefreshNode(true);
 
                 string result = string.Format(Labels.Import_Completed, import, fail);
                 if (failBuilder.Length > 0)
@@ -653,7 +653,7 @@ namespace ValvaNia.CAM
             NxTool.Types toolType = default;
             NxTool.Subtypes toolSubType = default;
             // Type and subtype are passed by ref and filled in by the call.
-            camTool.GetTypeAndSubtype(ref toolType, ref toolSubType);
+            camTool.GetTypeAndSubtype(out toolType, out toolSubType);
 
             // 根据Tool类型和子类型分类
             switch (toolType)
@@ -664,13 +664,13 @@ namespace ValvaNia.CAM
                     {
                         case NxTool.Subtypes.MillBall:
                             // 球头铣刀
-                            return ToolTypeEnum.BallMill;
+                            return ToolTypeEnum.BALL_MILL;
                         case NxTool.Subtypes.MillChamfer:
                             // 倒角铣刀
-                            return ToolTypeEnum.ChamferMill;
+                            return ToolTypeEnum.CHAMFER_MILL;
                         case NxTool.Subtypes.MillSpherical:
                             // 球铣刀
-                            return ToolTypeEnum.SphericalMill;
+                            return ToolTypeEnum.SPHERICAL_MILL;
 
                         case NxTool.Subtypes.Mill5:
                         default:
@@ -680,16 +680,16 @@ namespace ValvaNia.CAM
                             // gives 0, so plain mill.
                             if (tool.LowerRadius > 0 &&
                             Math.Abs((tool.LowerRadius * 2) - tool.Diameter) > 0.001)
-                                return ToolTypeEnum.RoundNoseMill;
+                                return ToolTypeEnum.ROUND_NOSE_MILL;
                             else
-                                return ToolTypeEnum.Mill;
+                                return ToolTypeEnum.MILL;
                     }
 
                 // T-cutters also get their corner radii and neck diameter read before returning.
                 case NxTool.Types.Tcutter:
                     // T型刀
                     ReadTToolParams(camTool, tool);
-                    return ToolTypeEnum.TCutter;
+                    return ToolTypeEnum.T_CUTTER;
 
                 case NxTool.Types.Drill:
                     // 钻类
@@ -697,14 +697,14 @@ namespace ValvaNia.CAM
                     {
                         case NxTool.Subtypes.DrillSpotDrill:
                             // 定心钻
-                            return ToolTypeEnum.SpotDrill;
+                            return ToolTypeEnum.SPOT_DRILL;
                         case NxTool.Subtypes.DrillReam:
                             // 铰刀
-                            return ToolTypeEnum.Reamer;
+                            return ToolTypeEnum.REAMER;
                         case NxTool.Subtypes.Drill:
                         default:
                             // 标准钻
-                            return ToolTypeEnum.StdDrill;
+                            return ToolTypeEnum.STD_DRILL;
                     }
 
                 // Types not matched above are probed with builders in a fixed order: spot drill,
@@ -796,7 +796,7 @@ namespace ValvaNia.CAM
                     tool.PointLength = pointLength;
                     // The return inside try still runs the finally, so the builder is destroyed
                     // before the type is reported.
-                    return ToolTypeEnum.SpotDrill;
+                    return ToolTypeEnum.SPOT_DRILL;
                 }
             }
             catch { }
@@ -835,7 +835,7 @@ namespace ValvaNia.CAM
                     tool.PointAngle = pointAngle;
                     tool.PointLength = pointLength;
                     tool.CornerRadius = cornerRadius;
-                    return ToolTypeEnum.StdDrill;
+                    return ToolTypeEnum.STD_DRILL;
                 }
             }
             catch { }
@@ -879,7 +879,7 @@ namespace ValvaNia.CAM
                     tool.TaperDiameterDistance = taperDiaMiter;
                     tool.NeckDiameter = neckDiameter;
                     tool.TipLength = tipLength;
-                    return ToolTypeEnum.Reamer;
+                    return ToolTypeEnum.REAMER;
                 }
             }
             catch { }
@@ -888,7 +888,7 @@ namespace ValvaNia.CAM
                 reamerBuilder?.Destroy();
             }
             // 默认返回铣刀类型
-            return ToolTypeEnum.Mill;
+            return ToolTypeEnum.MILL;
         }
 
         /// <summary>
@@ -1074,7 +1074,7 @@ namespace ValvaNia.CAM
                 var newTool = new Tool
                 {
                     ToolName = newName,
-                    ToolType = ToolTypeEnum.Mill,
+                    ToolType = ToolTypeEnum.MILL,
                     ToolNumber = 0,
                     AdjustRegister = 0,
                     CutcomRegister = 0,
@@ -1088,7 +1088,7 @@ namespace ValvaNia.CAM
                     Guid = Guid.NewGuid().ToString(),
                 };
                 createToolDialog.tool = newTool;
-                createToolDialog.ToolType = ToolTypeEnum.Mill;
+                createToolDialog.ToolType = ToolTypeEnum.MILL;
                 createToolDialog.AllowEditName = true;
                 Selection.Response res = createToolDialog.Show(BlockDialog.DialogMode.Create);
                 if (res == Selection.Response.Ok)
@@ -1364,39 +1364,39 @@ namespace ValvaNia.CAM
 
                         switch (tool.ToolType)
                         {
-                            case ToolTypeEnum.Mill:
+                            case ToolTypeEnum.MILL:
                                 ToolHelper.CreateMillTool(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.ChamferMill:
+                            case ToolTypeEnum.CHAMFER_MILL:
                                 ToolHelper.CreateChamferMill(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.BallMill:
+                            case ToolTypeEnum.BALL_MILL:
                                 ToolHelper.CreateBallMill(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.SphericalMill:
+                            case ToolTypeEnum.SPHERICAL_MILL:
                                 ToolHelper.CreateSphericalMill(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.TCutter:
+                            case ToolTypeEnum.T_CUTTER:
                                 ToolHelper.CreateTcutter(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.SpotDrill:
+                            case ToolTypeEnum.SPOT_DRILL:
                                 ToolHelper.CreateSpotDrill(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.StdDrill:
+                            case ToolTypeEnum.STD_DRILL:
                                 ToolHelper.CreateStdDrill(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.Reamer:
+                            case ToolTypeEnum.REAMER:
                                 ToolHelper.CreateReamer(tool, selectedholder);
                                 break;
 
-                            case ToolTypeEnum.RoundNoseMill:
+                            case ToolTypeEnum.ROUND_NOSE_MILL:
                                 ToolHelper.CreateRoundNoseMill(tool, selectedholder);
                                 break;
 
@@ -1463,7 +1463,7 @@ namespace ValvaNia.CAM
                     // The tree is bound to the library's own Tools list, so edits made in the tree
                     // change the library objects directly.
                     treeManagerTools.DataSource = selectedLibrary.Tools;  // 绑定工具集合
-                    treeManagerTools.RefreshNode();  // 初始化刀具树显示
+                    treeManagerTools.RefreshNode(true);  // 初始化刀具树显示
 
                     SetLibraryButton(true);
                     // 默认选中第一个刀具
@@ -1537,7 +1537,7 @@ namespace ValvaNia.CAM
             {
                 // 刀具列表设置为null，然后初始化，这样可以显示出表头
                 treeManagerTools.DataSource = null;
-                treeManagerTools.RefreshNode();
+                treeManagerTools.RefreshNode(true);
             }
             // Disabling the right panel also blocks the tool buttons while no library is selected.
             scrolledWindowRight.Enable = isEnable;

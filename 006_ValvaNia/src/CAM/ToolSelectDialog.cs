@@ -5,13 +5,11 @@ using PelvaLio.Properties;
 
 using GalnoZo.CAM;
 
-using DormeTia.ToolSetting;
 
 using ValvaNia.Base;
 using ValvaNia.CAM;
 
 using NXOpen;
-using NXOpen.BlockStyler.UserDefinedClass;
 using NXOpen.BlockStyler;
 using NXOpen.Utilities;
 
@@ -109,7 +107,7 @@ namespace ValvaNia.CAM
         /// </summary>
         public override int apply_cb()
         {
-            treeManagerTools?.SaveColumnLayout();
+            treeManagerTools?.SaveColumnLayout(true);
 
             return 0;
         }
@@ -120,7 +118,7 @@ namespace ValvaNia.CAM
         /// </summary>
         public override int Cancel_cb()
         {
-            treeManagerTools?.SaveColumnLayout();
+            treeManagerTools?.SaveColumnLayout(true);
 
             return base.Cancel_cb();
         }
@@ -135,7 +133,7 @@ namespace ValvaNia.CAM
 
             treeManagerTools.DataSource = this.Data.DataItems;
             treeManagerTools.ImageField = "IconName";
-            treeManagerTools.RefreshNode();
+            treeManagerTools.RefreshNode(true);
 
             // The toggle is set after the tree is filled, so the initial preview state shows once
             // the list exists.
@@ -173,7 +171,7 @@ namespace ValvaNia.CAM
                     // DataSource is reassigned before RefreshNode so the tree redraws the filtered
                     // list.
                     treeManagerTools.DataSource = this.Data.DataItems;
-                    treeManagerTools.RefreshNode();
+                    treeManagerTools.RefreshNode(true);
                 }
                 else if (block == stringToolName)
                 {
@@ -181,7 +179,7 @@ namespace ValvaNia.CAM
                     Data.Search(keyword);
 
                     treeManagerTools.DataSource = this.Data.DataItems;
-                    treeManagerTools.RefreshNode();
+                    treeManagerTools.RefreshNode(true);
                 }
                 else if (block == togglePreview)
                 {

@@ -296,7 +296,7 @@ namespace ValvaNia.CAM
             // old list remains selected.
             treeBoundaryManager.CurrentNode = null;
             treeBoundaryManager.DataSource = boundaryDisplayList.Items;
-            treeBoundaryManager.RefreshNode();
+            treeBoundaryManager.RefreshNode(true);
             SelectBoundary(boundaryDisplayList[0]);
         }
 
@@ -324,7 +324,7 @@ namespace ValvaNia.CAM
 
             var boundaryDisplay = boundaryDisplayList.AddNewItem();
             treeBoundaryManager.DataSource = boundaryDisplayList.Items;
-            treeBoundaryManager.RefreshNode();
+            treeBoundaryManager.RefreshNode(true);
             SelectBoundary(boundaryDisplay);
             return boundaryDisplay;
         }
@@ -420,7 +420,7 @@ namespace ValvaNia.CAM
             treeMemberManager.CurrentNode = null;
             // A null row binds an empty list, which clears the member tree.
             treeMemberManager.DataSource = boundaryDisplay?.Items ?? new List<ItemDisplay>();
-            treeMemberManager.RefreshNode();
+            treeMemberManager.RefreshNode(true);
         }
 
         private void UpdatePointLabel(BoundaryDisplay boundaryDisplay)
@@ -1384,7 +1384,7 @@ namespace ValvaNia.CAM
                     }
 
                     treeBoundaryManager.CurrentNode = null;
-                    treeBoundaryManager.RefreshNode();
+                    treeBoundaryManager.RefreshNode(true);
                     // The next row takes the removed row's position, clamped to the list. For
                     // example, removing row index 2 of three leaves two rows, and index 1 is
                     // selected.
@@ -1445,7 +1445,7 @@ namespace ValvaNia.CAM
                 {
                     var boundaryDisplay = boundaryDisplayList.AddNewItem();
                     treeBoundaryManager.CurrentNode = null;
-                    treeBoundaryManager.RefreshNode();
+                    treeBoundaryManager.RefreshNode(true);
                     SelectBoundary(boundaryDisplay);
                 }
             }

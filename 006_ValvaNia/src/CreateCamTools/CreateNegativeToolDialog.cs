@@ -6,7 +6,6 @@ namespace ValvaNia.CreateCamTools
     using DormeTia;
     using ValvaNia.Base;
     using ValvaNia.CAM;
-    using ValvaNia.Electrode;
     using ValvaNia.Utils;
     using NXOpen;
     using NXOpen.Assemblies;

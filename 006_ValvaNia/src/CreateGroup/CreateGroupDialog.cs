@@ -2,6 +2,7 @@ using System;
 using NXOpen;
 using ValvaNia.Base;
 using NXOpen.BlockStyler;
+using Group = NXOpen.BlockStyler.Group;
 using I = NXOpen.Selection.Response;
 
 namespace ValvaNia.CreateGroup

@@ -31,6 +31,24 @@ namespace ValvaNia.DlxCollection
 
         private Button button04;
 
+        protected override byte[] DlxResource => PelvaLio.Properties.Resources.About;
+
+        protected override ResourceManager DlxLableResource => ValvaNia.About.AboutRes.ResourceManager;
+
+        public override void initialize_cb()
+        {
+            FindBlocks();
+        }
+
+        public override void dialogShown_cb()
+        {
+        }
+
+        public override int apply_cb()
+        {
+            return 0;
+        }
+
         /// <summary>
         /// Block names must match those in the dialog layout; a mismatch is reported in an error
         /// box, not thrown.

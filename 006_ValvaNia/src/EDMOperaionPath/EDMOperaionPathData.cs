@@ -6,21 +6,9 @@ using NXOpen.BlockStyler;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using PelvaLio;
-using ValvaNia.EDMElectro.CurveStruct;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
-using ValvaNia.EDMMachining.EleMes.Data;
-using ValvaNia.CustomDll.MapStru;
-using ValvaNia.CustomDll.CoreIo;
-using MtDataStructure;
-using tom;
 using ValvaNia.Base;
-using ValvaNia.Utils.comEntity.PartEntity;
-using MtNxSingleFunction.MtCommonFuncs;
-using static ValvaNia.RecessMark.RecessMarkData;
-using NXOpen.BlockStyling;
-using static MtAssist.MachineTool;
-using ValvaNia.SubOperation.Alignment.AlignmentTool;
 using System.Windows.Forms;
 
 namespace ValvaNia.EDMOperaionPath

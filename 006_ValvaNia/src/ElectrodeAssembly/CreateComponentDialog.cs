@@ -6,6 +6,7 @@ using GalnoZo.Config;
 using ValvaNia.Base;
 using ValvaNia.Utils;
 using NXOpen;
+using BlockStyler = NXOpen.BlockStyler;
 namespace ValvaNia.ElectrodeAssembly
 {
 

@@ -129,7 +129,7 @@ namespace ValvaNia.ElectrodeAssembly
                         {
                             NXOpen.Point3d point = default(NXOpen.Point3d);
                             NXOpen.Matrix3x3 orient = default(NXOpen.Matrix3x3);
-                            assembly.GetPosition(ref point, ref orient);
+                            assembly.GetPosition(out point, out orient);
                             origin2 = new double[] { point.X, point.Y, point.Z };
                             // All nine matrix values are copied so the added instance keeps the
                             // selected component's position and orientation.
@@ -283,7 +283,7 @@ namespace ValvaNia.ElectrodeAssembly
                 NXOpen.Tag workPartTAG = uFSession.Assem.AskWorkPart();
                 bool make_links_to_all_owning_annotations = true;
                 NXOpen.Tag linkedBodysTAG = NXOpen.Tag.Null;
-                uFSession.Wave.CreateLinkedBody(bodyTAG, solidBodyTAG, workPartTAG, make_links_to_all_owning_annotations, ref linkedBodysTAG);
+                uFSession.Wave.CreateLinkedBody(bodyTAG, solidBodyTAG, workPartTAG, make_links_to_all_owning_annotations, out linkedBodysTAG);
                 return linkedBodysTAG;
             }
             catch (Exception ex)

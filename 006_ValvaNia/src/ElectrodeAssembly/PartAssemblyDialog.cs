@@ -6,6 +6,7 @@ using ValvaNia.CreateGroup;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.BlockStyler;
+using Group = NXOpen.BlockStyler.Group;
 using NXOpen.UF;
 using System;
 using System.Collections.Generic;

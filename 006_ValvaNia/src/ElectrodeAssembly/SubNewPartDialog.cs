@@ -5,8 +5,6 @@ using NXOpen.BlockStyler;
 using NXOpen.UF;
 using DormeTia;
 using ValvaNia.Base;
-using ValvaNia.Entry;
-using ValvaNia.SimpleAssembly;
 using ValvaNia.Utils;
 using System;
 using System.Collections.Generic;

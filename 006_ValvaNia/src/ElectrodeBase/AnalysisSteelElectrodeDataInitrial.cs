@@ -4,9 +4,8 @@ using DormeTia;
 using ValvaNia.ElectrodeInfo;
 using ValvaNia.Entity;
 using ValvaNia.Utils;
-using ValvaNia.Utils.Attribute;
 using ValvaNia.Utils.Data;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;
@@ -37,7 +36,7 @@ namespace ValvaNia.ElectrodeBase
         /// <summary>
         /// Unknown lets NonStandardCheck detect the type from the body's attributes.
         /// </summary>
-        public OtherAttributeTypeToLanrelorEnum OtherAttributeTypeToLanrelor { get; set; } = OtherAttributeTypeToLanrelorEnum.未知;
+        public OtherAttributeTypeToLanrelorEnum OtherAttributeTypeToLanrelor { get; set; } = OtherAttributeTypeToLanrelorEnum.None;
         private List<SelectTypeEnum> selectTypeEnums { get; set; } = new List<SelectTypeEnum>() { SelectTypeEnum.Body, SelectTypeEnum.Face };
         public ElectrodeStandardMaterialSpec STDMaterialSpec { get; set; } = new ElectrodeStandardMaterialSpec(); // 添加材料规格属性
 
@@ -58,7 +57,7 @@ namespace ValvaNia.ElectrodeBase
         /// <returns></returns>
         public bool GetPartBodys()
         {
-            if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.BodyMode)
+            if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
             {
                 return GetSteelBody();
             }
@@ -157,10 +156,10 @@ namespace ValvaNia.ElectrodeBase
                 ElectrodeId = "",
                 EleLayer = GetLayer(),
                 IsBlackAutoIncremental = true,
-                LeftTop = (config.ChamferDirection & ChamferDirectionEnum.左上) != 0,
-                RightTop = (config.ChamferDirection & ChamferDirectionEnum.右上) != 0,
-                LeftBot = (config.ChamferDirection & ChamferDirectionEnum.左下) != 0,
-                RightBot = (config.ChamferDirection & ChamferDirectionEnum.右下) != 0,
+                LeftTop = (config.ChamferDirection & ChamferDirectionType.LeftTop) != 0,
+                RightTop = (config.ChamferDirection & ChamferDirectionType.RightTop) != 0,
+                LeftBot = (config.ChamferDirection & ChamferDirectionType.LeftBottom) != 0,
+                RightBot = (config.ChamferDirection & ChamferDirectionType.RightBottom) != 0,
                 BaseHeight = config.BaseHeightCU,
                 DefaultGapTemplate = config.DefaultElectrodeGapTemplateName,
                 ToleranceType = informaion.Tolerance,
@@ -255,10 +254,10 @@ namespace ValvaNia.ElectrodeBase
                 ElectrodeId = "",
                 EleLayer = GetLayer(),
                 IsBlackAutoIncremental = true,
-                LeftTop = (config.ChamferDirection & ChamferDirectionEnum.左上) != 0,
-                RightTop = (config.ChamferDirection & ChamferDirectionEnum.右上) != 0,
-                LeftBot = (config.ChamferDirection & ChamferDirectionEnum.左下) != 0,
-                RightBot = (config.ChamferDirection & ChamferDirectionEnum.右下) != 0,
+                LeftTop = (config.ChamferDirection & ChamferDirectionType.LeftTop) != 0,
+                RightTop = (config.ChamferDirection & ChamferDirectionType.RightTop) != 0,
+                LeftBot = (config.ChamferDirection & ChamferDirectionType.LeftBottom) != 0,
+                RightBot = (config.ChamferDirection & ChamferDirectionType.RightBottom) != 0,
                 BaseHeight = config.BaseHeightCU,
                 DefaultGapTemplate = config.DefaultElectrodeGapTemplateName,
                 ToleranceType = informaion.Tolerance,
@@ -317,11 +316,11 @@ namespace ValvaNia.ElectrodeBase
         {
             switch (OtherAttributeTypeToLanrelor)
             {
-                case OtherAttributeTypeToLanrelorEnum.锶源快速:
+                case OtherAttributeTypeToLanrelorEnum.QuickCam:
                     return ToQuickCamWcs(electrodeBody);
-                case OtherAttributeTypeToLanrelorEnum.NXTool:
+                case OtherAttributeTypeToLanrelorEnum.NxTool:
                     return ToNxToolWcs(electrodeBody);
-                case OtherAttributeTypeToLanrelorEnum.NXup:
+                case OtherAttributeTypeToLanrelorEnum.UPAttribute:
                     NxUPAttribute upAttr = PropertyTool.ReadNxUPAttribute(electrodeBody, data.ElectrodeData.Attribute);
                     if (upAttr == null)
                     {
@@ -332,9 +331,9 @@ namespace ValvaNia.ElectrodeBase
                     data.DefaultGapTemplate = string.Empty;
                     data.ReadEditAttribute();
                     break;
-                case OtherAttributeTypeToLanrelorEnum.星宸:
+                case OtherAttributeTypeToLanrelorEnum.XCAttribute:
                     return ToXClAttributeWcs(electrodeBody);
-                case OtherAttributeTypeToLanrelorEnum.嘉普:
+                case OtherAttributeTypeToLanrelorEnum.JUAttribute:
                     NxJUAttribute jpAttr = PropertyTool.ReadNxJUAttribute(electrodeBody, data.ElectrodeData.Attribute);
                     if (jpAttr == null)
                     {
@@ -345,8 +344,8 @@ namespace ValvaNia.ElectrodeBase
                     data.DefaultGapTemplate = string.Empty;
                     data.ReadEditAttribute();
                     break;
-                case OtherAttributeTypeToLanrelorEnum.海信:
-                    HaixinAttribute slAttr = PropertyTool.ReadNxHXAttribute(electrodeBody, data.ElectrodeData.Attribute);
+                case OtherAttributeTypeToLanrelorEnum.EvdatroAttribute:
+                    EvdatroAttribute slAttr = PropertyTool.ReadNxHXAttribute(electrodeBody, data.ElectrodeData.Attribute);
                     if (slAttr == null)
                     {
                         return false;
@@ -367,7 +366,7 @@ namespace ValvaNia.ElectrodeBase
                     data.DefaultGapTemplate = string.Empty;
                     data.ReadEditAttribute();
                     break;
-                case OtherAttributeTypeToLanrelorEnum.未知:
+                case OtherAttributeTypeToLanrelorEnum.None:
                     break;
             }
             return true;
@@ -502,10 +501,10 @@ namespace ValvaNia.ElectrodeBase
                 ElectrodeId = "",
                 EleLayer = GetLayer(),
                 IsBlackAutoIncremental = true,
-                LeftTop = (config.ChamferDirection & ChamferDirectionEnum.左上) != 0,
-                RightTop = (config.ChamferDirection & ChamferDirectionEnum.右上) != 0,
-                LeftBot = (config.ChamferDirection & ChamferDirectionEnum.左下) != 0,
-                RightBot = (config.ChamferDirection & ChamferDirectionEnum.右下) != 0,
+                LeftTop = (config.ChamferDirection & ChamferDirectionType.LeftTop) != 0,
+                RightTop = (config.ChamferDirection & ChamferDirectionType.RightTop) != 0,
+                LeftBot = (config.ChamferDirection & ChamferDirectionType.LeftBottom) != 0,
+                RightBot = (config.ChamferDirection & ChamferDirectionType.RightBottom) != 0,
                 BaseHeight = config.BaseHeightCU,
                 DefaultGapTemplate = config.DefaultElectrodeGapTemplateName,
                 ToleranceType = informaion.Tolerance,
@@ -571,14 +570,14 @@ namespace ValvaNia.ElectrodeBase
         {
             Layer.Category category = null;
             try
-            { category = Session.GetSession().Parts.Work.LayerCategories.FindObject(LayerCategoriesType.Electrode_Category.ToString()); }
+            { category = Session.GetSession().Parts.Work.LayerCategories.FindObject(LayerCategoriesType.Z_Electrode.ToString()); }
             catch (Exception) { }
             //如果还是找不到类别则创建
             int eleLayer = 0;
             if (category == null)
             {
                 int[] layarrs = { };
-                category = Session.GetSession().Parts.Work.LayerCategories.CreateCategory(LayerCategoriesType.Electrode_Category.ToString(), "", layarrs);
+                category = Session.GetSession().Parts.Work.LayerCategories.CreateCategory(LayerCategoriesType.Z_Electrode.ToString(), "", layarrs);
             }
             List<int> lstEleLayer = category.GetMemberLayers().ToList();
             if (lstEleLayer.Count > 0)
@@ -721,10 +720,10 @@ namespace ValvaNia.ElectrodeBase
                 ElectrodeId = newElectrodeId,
                 EleLayer = newLayer,
                 IsBlackAutoIncremental = true,
-                LeftTop = (config.ChamferDirection & ChamferDirectionEnum.左上) != 0,
-                RightTop = (config.ChamferDirection & ChamferDirectionEnum.右上) != 0,
-                LeftBot = (config.ChamferDirection & ChamferDirectionEnum.左下) != 0,
-                RightBot = (config.ChamferDirection & ChamferDirectionEnum.右下) != 0,
+                LeftTop = (config.ChamferDirection & ChamferDirectionType.LeftTop) != 0,
+                RightTop = (config.ChamferDirection & ChamferDirectionType.RightTop) != 0,
+                LeftBot = (config.ChamferDirection & ChamferDirectionType.LeftBottom) != 0,
+                RightBot = (config.ChamferDirection & ChamferDirectionType.RightBottom) != 0,
                 BaseHeight = config.BaseHeightCU,
                 DefaultGapTemplate = config.DefaultElectrodeGapTemplateName,
                 ToleranceType = informaion.Tolerance,
@@ -886,7 +885,7 @@ namespace ValvaNia.ElectrodeBase
                 {
                     data.CutDatumY = CutDatumType.Back;
                 }
-                data.SideDirectionType = EDMSideDirectionEnum.Upper;
+                data.SideDirectionType = EDMSideDirectionEnum.MinusZ;
                 data.IsPreviewDischargeRetractDirection = true;
             }
             else
@@ -948,7 +947,7 @@ namespace ValvaNia.ElectrodeBase
                 {
                     if (!IsEdit || PropertyTool.IsElectrode(face.GetBody()))
                     {
-                        return (int)AskType.Accept;
+                        return UFConstants.UF_UI_SEL_ACCEPT;
                     }
                 }
             }
@@ -956,10 +955,10 @@ namespace ValvaNia.ElectrodeBase
             {
                 if (!IsEdit || PropertyTool.IsElectrode(obj as Body))
                 {
-                    return (int)AskType.Accept;
+                    return UFConstants.UF_UI_SEL_ACCEPT;
                 }
             }
-            return (int)AskType.Reject;
+            return UFConstants.UF_UI_SEL_REJECT;
         }
 
         /// <summary>
@@ -1004,7 +1003,7 @@ namespace ValvaNia.ElectrodeBase
                 }
                 // In body mode, electrode bodies that belong to no component also reserve their
                 // Electorde_ID.
-                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.BodyMode)
+                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
                 {
                     Body[] bodies = work.Bodies.ToArray();
                     foreach (Body body in bodies)
@@ -1076,7 +1075,7 @@ namespace ValvaNia.ElectrodeBase
                         data.UsedNames.Add(comp.DisplayName);
                     }
                 }
-                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.BodyMode)
+                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
                 {
                     Body[] bodies = work.Bodies.ToArray();
                     foreach (Body body in bodies)
@@ -1163,11 +1162,11 @@ namespace ValvaNia.ElectrodeBase
                 // attributes in a fixed order, and the first match wins. A body carrying both
                 // IsElectrode and ELE_BLANK_SIZE is read as NXTool. This only runs when the config
                 // allows it and no type was preset.
-                if (ConfigData.Config.DefaultElectrodeBaseConfig.IsReadsOtherElectrodeAttribute && OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.未知)
+                if (ConfigData.Config.DefaultElectrodeBaseConfig.IsReadsOtherElectrodeAttribute && OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.None)
                 {
                     if (electrodeBody.CheckPropertyExist("IsElectrode"))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.NXTool;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.NxTool;
                     }
                     else if (PropertyTool.IsNxAikunAttribute(electrodeBody))
                     {
@@ -1176,23 +1175,23 @@ namespace ValvaNia.ElectrodeBase
                     else if ((string)PropertyTool.GetAttribute(electrodeBody, "ATTR_NAME_MARK") == "ELECTRODE"
                         || electrodeBody.CheckPropertyExist("ELE_BLANK_SIZE"))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.锶源快速;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.QuickCam;
                     }
                     else if (electrodeBody.CheckPropertyExist("UP_PART_MOLD_BADY_TYPE"))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.NXup;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.UPAttribute;
                     }
                     else if (electrodeBody.CheckPropertyExist("电极名字"))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.星宸;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.XCAttribute;
                     }
                     else if (electrodeBody.CheckPropertyExist("ELEC_MAT_NAME"))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.嘉普;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.JUAttribute;
                     }
                     else if (electrodeBody.CheckPropertyExist("IsEleTopAss"))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.海信;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.EvdatroAttribute;
                     }
                 }
 
@@ -1200,7 +1199,7 @@ namespace ValvaNia.ElectrodeBase
                 // the WCS.
                 switch (OtherAttributeTypeToLanrelor)
                 {
-                    case OtherAttributeTypeToLanrelorEnum.锶源快速:
+                    case OtherAttributeTypeToLanrelorEnum.QuickCam:
                         NxQuickAttribute quickAttr = PropertyTool.ReadQuickProperty(electrodeBody, data.ElectrodeData.Attribute);
                         if (quickAttr == null)
                         {
@@ -1211,7 +1210,7 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.NXTool:
+                    case OtherAttributeTypeToLanrelorEnum.NxTool:
                         NxToolAttribute toolAttr = PropertyTool.ReadNxToolAttribute(electrodeBody, data.ElectrodeData.Attribute);
                         if (toolAttr == null)
                         {
@@ -1222,7 +1221,7 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.NXup:
+                    case OtherAttributeTypeToLanrelorEnum.UPAttribute:
                         NxUPAttribute upAttr = PropertyTool.ReadNxUPAttribute(electrodeBody, data.ElectrodeData.Attribute);
                         if (upAttr == null)
                         {
@@ -1233,7 +1232,7 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.星宸:
+                    case OtherAttributeTypeToLanrelorEnum.XCAttribute:
                         NxXCAttribute xcAttr = PropertyTool.ReadNxXCAttribute(electrodeBody, data.ElectrodeData.Attribute);
                         if (xcAttr == null)
                         {
@@ -1244,7 +1243,7 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.嘉普:
+                    case OtherAttributeTypeToLanrelorEnum.JUAttribute:
                         NxJUAttribute jpAttr = PropertyTool.ReadNxJUAttribute(electrodeBody, data.ElectrodeData.Attribute);
                         if (jpAttr == null)
                         {
@@ -1255,8 +1254,8 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.海信:
-                        HaixinAttribute slAttr = PropertyTool.ReadNxHXAttribute(electrodeBody, data.ElectrodeData.Attribute);
+                    case OtherAttributeTypeToLanrelorEnum.EvdatroAttribute:
+                        EvdatroAttribute slAttr = PropertyTool.ReadNxHXAttribute(electrodeBody, data.ElectrodeData.Attribute);
                         if (slAttr == null)
                         {
                             return false;
@@ -1277,7 +1276,7 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.未知:
+                    case OtherAttributeTypeToLanrelorEnum.None:
                         break;
                 }
             }

@@ -1,18 +1,9 @@
 using GalnoZo;
-using GalnoZo.Attribute;
 using GalnoZo.Config;
-using GalnoZo.PartData;
-using GalnoZo.PartData.RegEntity;
 using DormeTia;
 using ValvaNia.ElectrodeInfo;
-using ValvaNia.ElectrodeMake;
-using ValvaNia.ElectrodeMake.CrteateMiddleAssembly;
-using ValvaNia.MtData;
-using ValvaNia.TagFileType;
 using ValvaNia.Utils;
-using ValvaNia.Utils.Config;
 using ValvaNia.Utils.Data;
-using ValvaNia.Utils.NXTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;
@@ -24,9 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using ValvaNia.ElectrodeInfo.NXAttribute;
-using ValvaNia.Utils.PartSetup;
-using ValvaNia.Utils.SerializeWorkpiece;
 using NXOpen.Drawings;
 
 namespace ValvaNia.ElectrodeBase
@@ -214,7 +202,7 @@ namespace ValvaNia.ElectrodeBase
             // NaN compares false to everything, so without this test it would pass the <= 0 check.
             if (value <= 0 || double.IsNaN(value))
             {
-                NXOpen.UI.GetUI().NXMessageBox.Show(CreateElectrodeBaseRes.Prompt,
+                NXOpen.UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt,
                     NXOpen.NXMessageBox.DialogType.Warning,
                     CreateElectrodeBaseRes.Blank_size_must_be_greater_than_zero);
                 return false;
@@ -255,7 +243,7 @@ namespace ValvaNia.ElectrodeBase
                     break;
             }
 
-            NXOpen.UI.GetUI().NXMessageBox.Show(CreateElectrodeBaseRes.Prompt,
+            NXOpen.UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt,
                 NXOpen.NXMessageBox.DialogType.Warning,
                 message);
 
@@ -561,12 +549,12 @@ namespace ValvaNia.ElectrodeBase
             }
 
             // A cut datum on an axis adds a flat 5 to that side after the minimum size is applied.
-            if (CutDatumX != CutDatumEnum.None)
+            if (CutDatumX != CutDatumType.None)
             {
                 mybaseLength = mybaseLength + 5;
             }
 
-            if (CutDatumY != CutDatumEnum.None)
+            if (CutDatumY != CutDatumType.None)
             {
                 mybaseWidth = mybaseWidth + 5;
             }
@@ -859,7 +847,7 @@ namespace ValvaNia.ElectrodeBase
 
                 // A cut datum raises the default base height to at least the side-milling base
                 // height.
-                if ((CutDatumX != CutDatumEnum.None || CutDatumY != CutDatumEnum.None) &&
+                if ((CutDatumX != CutDatumType.None || CutDatumY != CutDatumType.None) &&
                     BaseHeight < BaseConfig.BaseHeightNCSide)
                 {
                     BaseHeight = BaseConfig.BaseHeightNCSide;
@@ -1338,7 +1326,7 @@ namespace ValvaNia.ElectrodeBase
 
             // A non-standard middle type or any cut datum stores the simpler base object type.
             attr.Object_Type = SelectMiddleType == NonStandardMiddleTypeEnum.NonStandard ||
-                               CutDatumX != CutDatumEnum.None || CutDatumY != CutDatumEnum.None
+                               CutDatumX != CutDatumType.None || CutDatumY != CutDatumType.None
                 ? ObjectTypeEnum.SimpleElectrodeBase
                 : ObjectTypeEnum.ElectrodeBase;
             attr.Remarks = ElectrodeUse();
@@ -1420,7 +1408,7 @@ namespace ValvaNia.ElectrodeBase
 
             if (IsClearCorner) myStringArr.Add(CreateElectrodeBaseRes.Clear_Corner);
 
-            if (IsAvoid) myStringArr.Add(CreateElectrodeBaseRes.Avoids);
+            if (IsAvoid) myStringArr.Add(CreateElectrodeBaseRes.Avoid);
 
             if (IsMirrorFace) myStringArr.Add(CreateElectrodeBaseRes.Mirror_Face);
 

@@ -1609,17 +1609,17 @@ namespace ValvaNia.ElectrodeBase
             // cut fields are enabled only for the axes that have a cut datum, and Z is enabled.
             // With neither cut datum, all three cut fields are disabled and the direction toggle
             // is enabled.
-            if (Data.CutDatumX != DatumFacePlaneDirection.None || Data.CutDatumY != DatumFacePlaneDirection.None)
+            if (Data.CutDatumX != CutDatumType.None || Data.CutDatumY != CutDatumType.None)
             {
                 toggleEditDischargeDir.Enable = false;
 
                 doubleXCut.Enable = false;
                 doubleYCut.Enable = false;
-                if (Data.CutDatumX != DatumFacePlaneDirection.None)
+                if (Data.CutDatumX != CutDatumType.None)
                 {
                     doubleXCut.Enable = true;
                 }
-                if (Data.CutDatumY != DatumFacePlaneDirection.None)
+                if (Data.CutDatumY != CutDatumType.None)
                 {
                     doubleYCut.Enable = true;
                 }
@@ -1950,7 +1950,7 @@ namespace ValvaNia.ElectrodeBase
         {
             // The vector is editable only while direction editing is on and the side direction is
             // Custom.
-            vectorDirection.Enable = Data.IsEDMDirection && Data.SideDirectionType == EDMSideDirectionEnum.Custom;
+            vectorDirection.Enable = Data.IsEDMDirection && Data.SideDirectionType == EDMSideDirectionEnum.ThreeAxis;
         }
 
         private void UIChangepointFixtureCenterPointEnable()

@@ -186,7 +186,7 @@ namespace ValvaNia.ElectrodeBase
             {
                 // Any cut datum that is not centred on X or Y forces three-axis retraction, even
                 // when the base class would not use it.
-                return base.UsesThreeAxisRetraction || CutDatumX != CutDatumType.Center || CutDatumY != CutDatumType.Center;
+                return base.UsesThreeAxisRetraction || CutDatumX != CutDatumType.None || CutDatumY != CutDatumType.None;
             }
         }
         /// <summary>
@@ -275,9 +275,9 @@ namespace ValvaNia.ElectrodeBase
                 if (RightTop)
                     directionOfChamfering |= ChamferDirectionType.RightTop;
                 if (LeftBot)
-                    directionOfChamfering |= ChamferDirectionType.LeftBot;
+                    directionOfChamfering |= ChamferDirectionType.LeftBottom;
                 if (RightBot)
-                    directionOfChamfering |= ChamferDirectionType.RightBot;
+                    directionOfChamfering |= ChamferDirectionType.RightBottom;
 
                 return directionOfChamfering;
             }

@@ -174,7 +174,7 @@ namespace ValvaNia.ElectrodeBase
                 return;
             }
             Tag[] faces;
-            UfSession.GetUfSession().Modl.AskBodyFaces(eleGDI.Base_body_tag, out faces);
+            UFSession.GetUFSession().Modl.AskBodyFaces(eleGDI.Base_body_tag, out faces);
             var tempFaceLst = new List<Tag>();
             foreach (var tag in faces)
             {
@@ -207,7 +207,7 @@ namespace ValvaNia.ElectrodeBase
         {
             // No cut planes are built unless an X or Y cut datum is chosen. The Z plane is only
             // created together with one of them.
-            if (Data.CutDatumX != CutDatumType.Null || Data.CutDatumY != CutDatumType.Null)
+            if (Data.CutDatumX != CutDatumType.None || Data.CutDatumY != CutDatumType.None)
             {
                 // The WCS is switched to the work orientation so the box extents and cut positions
                 // are measured along work axes. It is restored to BaseM3 at the end.
@@ -215,7 +215,7 @@ namespace ValvaNia.ElectrodeBase
                 var box = new DetailedBox(GraphicData.Base_body_tag, Tag.Null);
                 double x = box.WcsMinX + box.WcsLength / 2;
                 double y = box.WcsMinY + box.WcsWidth / 2;
-                if (Data.CutDatumX != CutDatumType.Null)
+                if (Data.CutDatumX != CutDatumType.None)
                 {
                     //裁切基准的X，yz投影面对应的受力面。
                     double[] xCutP3;
@@ -255,7 +255,7 @@ namespace ValvaNia.ElectrodeBase
                     }
                 }
                 //裁切基准的Y，xz投影面对应的受力面。
-                if (Data.CutDatumY != CutDatumType.Null)
+                if (Data.CutDatumY != CutDatumType.None)
                 {
                     double[] yCutP3;
                     double[] yCutM3;
@@ -328,11 +328,11 @@ namespace ValvaNia.ElectrodeBase
                 builder = Data.PartASM.Features.CreateDatumPlaneBuilder(feature);
                 Plane plane = builder.GetPlane();
                 plane.SetMethod(PlaneTypes.MethodType.PointDir);
-                UfSession.GetUfSession().Modl.EditPlane(plane.Tag, p3, v3);
+                UFSession.GetUFSession().Modl.EditPlane(plane.Tag, p3, v3);
                 Feature cutPlaneFeature = builder.CommitFeature();
                 DatumPlaneFeature cutPlane = cutPlaneFeature as DatumPlaneFeature;
                 // Colour 1 marks the cut planes in the preview.
-                UfSession.GetUfSession().Obj.SetColor(cutPlane.DatumPlane.Tag, 1);
+                UFSession.GetUFSession().Obj.SetColor(cutPlane.DatumPlane.Tag, 1);
                 return cutPlaneFeature.Tag;
             }
             catch (Exception)
@@ -357,7 +357,7 @@ namespace ValvaNia.ElectrodeBase
             DatumPlaneBuilder builder = null;
             try
             {
-                Feature feature1 = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(item) as Feature;
+                Feature feature1 = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item) as Feature;
                 builder = Data.PartASM.Features.CreateDatumPlaneBuilder(feature1);
                 NXObject[] locationsDirections = new NXObject[2];
                 Point3d p = new Point3d(p3[0], p3[1], p3[2]);
@@ -373,7 +373,7 @@ namespace ValvaNia.ElectrodeBase
                 // This keeps the plane display size fixed while the model updates.
                 builder.ResizeDuringUpdate = false;//关闭特征大小随着更新进行改变
                 builder.CommitFeature();
-                UfSession.GetUfSession().Modl.Update();
+                UFSession.GetUFSession().Modl.Update();
             }
             catch (Exception)
             {
@@ -401,7 +401,7 @@ namespace ValvaNia.ElectrodeBase
             {
                 builder = Data.PartASM.Features.CreateDatumPlaneBuilder(feature);
                 NXObject[] locationsDirections = new NXObject[1];
-                locationsDirections[0] = (UfSession.GetUfSession().GetObjectManager().GetTaggedObject(item) as NXObject);
+                locationsDirections[0] = (UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item) as NXObject);
                 Plane plane = builder.GetPlane();
                 plane.SetMethod(PlaneTypes.MethodType.Coincident);
                 plane.SetGeometry(locationsDirections);
@@ -410,7 +410,7 @@ namespace ValvaNia.ElectrodeBase
                 plane.Evaluate();
                 Feature cutPlaneFeature = builder.CommitFeature();
                 DatumPlaneFeature cloneCutPlane = cutPlaneFeature as DatumPlaneFeature;
-                UfSession.GetUfSession().Obj.SetColor(cloneCutPlane.DatumPlane.Tag, 1);
+                UFSession.GetUFSession().Obj.SetColor(cloneCutPlane.DatumPlane.Tag, 1);
                 return cutPlaneFeature.Tag;
             }
             catch (Exception)
@@ -433,7 +433,7 @@ namespace ValvaNia.ElectrodeBase
             {
                 // Shapes whose extrude distance was 0 have no feature and are skipped.
                 if(item.ExtrudeFeature==Tag.Null) continue;
-                var feature = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(item.ExtrudeFeature) as BodyFeature;
+                var feature = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item.ExtrudeFeature) as BodyFeature;
                 foreach(var body in feature.GetBodies())
                 {
                     toolList.Add(body.Tag);
@@ -484,7 +484,7 @@ namespace ValvaNia.ElectrodeBase
             Data.FixtureData.DelEDMHeadtag();
             EDMDirection.DelTmpEleBlocks();
             var eleTag = EleGDI.Base_body_tag;
-            Data.ElectrodeData.BodyObject = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(eleTag) as Body;
+            Data.ElectrodeData.BodyObject = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(eleTag) as Body;
             // The cut planes trim the base before the faces are tagged, so the attributes land on
             // the trimmed faces.
             UpdateCutPlane();
@@ -498,7 +498,7 @@ namespace ValvaNia.ElectrodeBase
             // consumed by the union.
             foreach (var item in Data.Body_tags)
             {
-                var obj = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(item);
+                var obj = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item);
                 Data.OriginalPartState.RemoveObj(obj as NXObject);
             }
 
@@ -600,14 +600,14 @@ namespace ValvaNia.ElectrodeBase
             DatumPlaneBuilder builder = null;
             try
             {
-                Feature feature1 = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(tag) as Feature;
+                Feature feature1 = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(tag) as Feature;
                 builder = Data.PartASM.Features.CreateDatumPlaneBuilder(feature1);
                 Plane plane = builder.GetPlane();
                 Tag oneOfFivePlaneTag;
-                UfSession.GetUfSession().Modl.CreatePlane(new[] { plane.Origin.X, plane.Origin.Y, plane.Origin.Z },
+                UFSession.GetUFSession().Modl.CreatePlane(new[] { plane.Origin.X, plane.Origin.Y, plane.Origin.Z },
                     new[] { plane.Matrix.Zx, plane.Matrix.Zy, plane.Matrix.Zz }, out oneOfFivePlaneTag);
-                UfSession.GetUfSession().Obj.DeleteObject(tag);
-                return UfSession.GetUfSession().GetObjectManager().GetTaggedObject(oneOfFivePlaneTag) as Plane;
+                UFSession.GetUFSession().Obj.DeleteObject(tag);
+                return UFSession.GetUFSession().GetObjectManager().GetTaggedObject(oneOfFivePlaneTag) as Plane;
             }
             catch (Exception)
             {
@@ -635,7 +635,7 @@ namespace ValvaNia.ElectrodeBase
                 Session.GetSession().Parts.Work.WCS.SetOriginAndMatrix(Data.WorkP3, Data.WorkM3);
             }
             Tag[] faces;
-            UfSession.GetUfSession().Modl.AskBodyFaces(Data.ElectrodeData.BodyObject.Tag, out faces);
+            UFSession.GetUFSession().Modl.AskBodyFaces(Data.ElectrodeData.BodyObject.Tag, out faces);
             var filterTempFaceLst = new List<Tag>();
             var faceDataLst = new List<FaceData>();
             foreach (var tag in faces)
@@ -662,7 +662,7 @@ namespace ValvaNia.ElectrodeBase
         private void CreateDatumPlane()
         {
             Tag[] faces;
-            UfSession.GetUfSession().Modl.AskBodyFaces(Data.ElectrodeData.BodyObject.Tag, out faces);
+            UFSession.GetUFSession().Modl.AskBodyFaces(Data.ElectrodeData.BodyObject.Tag, out faces);
             var tempDatumFaceLst = new List<Tag>();
             var tempSideFaceLst = new List<Tag>();
             foreach (var tag in faces)
@@ -718,7 +718,7 @@ namespace ValvaNia.ElectrodeBase
             foreach (var item in EleGDI.ExtrudeFaces)
             {
                 if (item.ExtrudeFeature == Tag.Null) continue;
-                var exturdeFeature = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(item.ExtrudeFeature) as BodyFeature;
+                var exturdeFeature = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item.ExtrudeFeature) as BodyFeature;
                 foreach (var exturdeBody in exturdeFeature.GetBodies())
                 {
                     // Extrudes of 1.1 or longer on non-plate electrodes are cut by a flipped copy
@@ -736,7 +736,7 @@ namespace ValvaNia.ElectrodeBase
             }
             foreach (var item in Data.Shapes)
             {
-                var obj = UfSession.GetUfSession().GetObjectManager().GetTaggedObject(item.ShapeBox.Tag) as Body;
+                var obj = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item.ShapeBox.Tag) as Body;
                 DeleteElectrodeBase.DeleteBodyProperty(obj);
                 // Shapes reaching within 1 of the clamp Z are trimmed the same way. Plate
                 // electrodes are never trimmed here.

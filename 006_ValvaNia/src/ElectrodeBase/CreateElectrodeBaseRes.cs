@@ -1161,6 +1161,14 @@ namespace ValvaNia.ElectrodeBase
 			}
 		}
 
+		internal static string RedInterferenceWhiteSuspended
+		{
+			get
+			{
+				return ResourceManager.GetString("RedInterferenceWhiteSuspended", resourceCulture);
+			}
+		}
+
 		internal static string Workstation
 		{
 			get

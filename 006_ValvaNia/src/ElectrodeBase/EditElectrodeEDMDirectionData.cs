@@ -1,6 +1,5 @@
 using GalnoZo;
 using DormeTia;
-using DormeTia.Model;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;

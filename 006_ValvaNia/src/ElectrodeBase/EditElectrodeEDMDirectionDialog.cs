@@ -271,7 +271,7 @@ namespace ValvaNia.ElectrodeBase
 		{
 			// The vector block can only be edited when discharge direction editing is on and the
 			// side direction is Specify.
-			vectorDirection.Enable = Data.IsEDMDirection && Data.SideDirectionType == EDMSideDirectionEnum.Specify;
+			vectorDirection.Enable = Data.IsEDMDirection && Data.SideDirectionType == EDMSideDirectionEnum.ThreeAxis;
 		}
 		void FixturePointUpdate()
         {

@@ -14,7 +14,7 @@ using ValvaNia.ElectrodeBase.OtherElectrodeAttributeToLanrelor;
 using ValvaNia.PublicForm;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.UF;
 

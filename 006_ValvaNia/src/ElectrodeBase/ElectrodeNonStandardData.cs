@@ -1,5 +1,5 @@
 using GalnoZo;
-using GalnoZo.NxQuickAttribute;
+using static GalnoZo.NxQuickAttribute;
 using DormeTia;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
@@ -190,7 +190,7 @@ namespace ValvaNia.ElectrodeBase
                     continue;
 
                 var sideFaceData = new FaceData(tmpTag);
-                var sideBox = new DetailedBox(tmpTag);
+                var sideBox = new DetailedBox(tmpTag, Tag.Null);
                 var mx = Math.Round(sideFaceData.WcsDirection[0], 7);
                 var my = Math.Round(sideFaceData.WcsDirection[1], 7);
                 var mz = Math.Abs(Math.Round(sideFaceData.WcsDirection[2], 7));
@@ -280,11 +280,11 @@ namespace ValvaNia.ElectrodeBase
                         var multiplier = allSideFace.Key - 20;
                         if (multiplier > 0)
                         {
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightXYPositive, SortTypeEnum.Descending));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightXYPositive, SortTypeEnum.Desc));
                         }
                         else
                         {
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightXYPositive, SortTypeEnum.Ascending));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightXYPositive, SortTypeEnum.Asc));
                         }
                     }
                     else
@@ -292,11 +292,11 @@ namespace ValvaNia.ElectrodeBase
                         var multiplier = allSideFace.Key - 10;
                         if (multiplier > 0)
                         {                         
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightYXPositive, SortTypeEnum.Descending));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightYXPositive, SortTypeEnum.Desc));
                         }
                         else
                         {                          
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightYXPositive, SortTypeEnum.Ascending));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightYXPositive, SortTypeEnum.Asc));
                         }
                     }
                 }
@@ -307,7 +307,7 @@ namespace ValvaNia.ElectrodeBase
                     DatumFaces.Add(allSideFace.Value[0].Tag);
                 }
             }
-            CylinderBoxs.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparerLengthWidth(SortTypeEnum.Descending));
+            CylinderBoxs.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparerLengthWidth(SortTypeEnum.Desc));
             //检索基准面          
             foreach (var tmpFace in DatumFaces)
             {
@@ -328,7 +328,7 @@ namespace ValvaNia.ElectrodeBase
                 if (DatumFaces.Contains(tmpTag))
                     continue;
                 var sideFaceData = new FaceData(tmpTag);
-                var sideBox = new DetailedBox(tmpTag);
+                var sideBox = new DetailedBox(tmpTag, Tag.Null);
                 var mz = Math.Round(sideFaceData.WcsDirection[2], 6);
                 // A datum plane must be a bounded plane whose normal points straight down in WCS
                 // (-Z to 6 places), and both of its box extents must exceed 5.
@@ -376,11 +376,11 @@ namespace ValvaNia.ElectrodeBase
                 List<DetailedBox> allBoxs = new List<DetailedBox>();
                 foreach (var tmpTag in DatumPlans)
                 {
-                    allBoxs.Add(new DetailedBox(tmpTag));
+                    allBoxs.Add(new DetailedBox(tmpTag, Tag.Null));
                 }
                 foreach (var tmpTag in DatumFaces)
                 {
-                    allBoxs.Add(new DetailedBox(tmpTag));
+                    allBoxs.Add(new DetailedBox(tmpTag, Tag.Null));
                 }
                 var dBox = CalcTools.MinMergerBaseDetailedBox(allBoxs.ToArray());
                 // An extent that rounds to 0 at one decimal (below 0.05) counts as flat, so the

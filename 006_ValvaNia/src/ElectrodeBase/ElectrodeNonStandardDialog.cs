@@ -809,17 +809,17 @@ public class ElectrodeNonStandardDialog : DialogBase
 
 
             //坐标剔除同级轴向
-            if (Data.CutDatumX != DormeTia.CoordinateEnum.Nonuse || Data.CutDatumY != DormeTia.CoordinateEnum.Nonuse)
+            if (Data.CutDatumX != CutDatumType.None || Data.CutDatumY != CutDatumType.None)
             {
                 toggleEditDischargeDir.Enable = false;
 
                 doubleXCut.Enable = false;
                 doubleYCut.Enable = false;
-                if (Data.CutDatumX != DormeTia.CoordinateEnum.Nonuse)
+                if (Data.CutDatumX != CutDatumType.None)
                 {
                     doubleXCut.Enable = true;
                 }
-                if (Data.CutDatumY != DormeTia.CoordinateEnum.Nonuse)
+                if (Data.CutDatumY != CutDatumType.None)
                 {
                     doubleYCut.Enable = true;
                 }
@@ -1798,7 +1798,7 @@ public class ElectrodeNonStandardDialog : DialogBase
         private void UIChangeVectorDirectionEnable()
         {
             //自定义放电方向切换
-            vectorDirection.Enable = Data.IsEDMDirection && Data.SideDirectionType == EDMSideDirectionEnum.Five;
+            vectorDirection.Enable = Data.IsEDMDirection && Data.SideDirectionType == EDMSideDirectionEnum.ThreeAxis;
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Policy;
-using PelvaLio.Resources;
 using GalnoZo;
 using GalnoZo.Config;
 using DormeTia;
@@ -159,7 +158,7 @@ namespace ValvaNia.ElectrodeBase
 
             // A slant side direction or a steel middle type files the layer under Steel;
             // everything else goes under Copper.
-            if (Data.SideDirectionType == EDMSideDirectionEnum.Slant ||
+            if (Data.SideDirectionType == EDMSideDirectionEnum.ThreeAxis ||
                 DataNonSTD.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.GenerateSteelMiddleType)
             {
                 categories.Add( LayerCategoriesType.Steel.ToString());
@@ -187,7 +186,7 @@ namespace ValvaNia.ElectrodeBase
 
         private void SetDatumFace()
         {
-            if (Data.SideDirectionType != EDMSideDirectionEnum.Slant)
+            if (Data.SideDirectionType != EDMSideDirectionEnum.ThreeAxis)
             {
                 // Slant electrodes tag their faces in the work orientation, and all others in the
                 // base orientation. The WCS is always set back to the base orientation at the end.

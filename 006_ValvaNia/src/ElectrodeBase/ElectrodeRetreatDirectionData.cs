@@ -17,7 +17,7 @@ namespace ValvaNia.ElectrodeBase
 
         public NXOpen.Part PartASM { get; set; }
 
-        private EDMSideDirectionEnum sideDirectionType = EDMSideDirectionEnum.Up;
+        private EDMSideDirectionEnum sideDirectionType = EDMSideDirectionEnum.MinusZ;
 
         public EDMSideDirectionEnum SideDirectionType
         {
@@ -48,12 +48,12 @@ namespace ValvaNia.ElectrodeBase
             else
                 switch (sideDirectionType)
                 {
-                    case EDMSideDirectionEnum.Right:
-                    case EDMSideDirectionEnum.Left:
+                    case EDMSideDirectionEnum.MinusX:
+                    case EDMSideDirectionEnum.PlusX:
                         ProcessingRetractDistance = ShapeBox.WcsLength + 0.5;
                         break;
-                    case EDMSideDirectionEnum.Forward:
-                    case EDMSideDirectionEnum.Backward:
+                    case EDMSideDirectionEnum.MinusY:
+                    case EDMSideDirectionEnum.PlusY:
                         ProcessingRetractDistance = ShapeBox.WcsWidth + 0.5;
                         break;
                     // Up and any unlisted direction use the height.
@@ -206,19 +206,19 @@ namespace ValvaNia.ElectrodeBase
                     double[] zvector = this.ZvectorWcs;
                     pt1 = new double[3] { this.ProcessingRetractDistance * zvector[0], this.ProcessingRetractDistance * zvector[1], this.ProcessingRetractDistance * zvector[2] };
                     break;
-                case EDMSideDirectionEnum.Up:
+                case EDMSideDirectionEnum.MinusZ:
                     pt1 = new double[3] { 0, 0, this.ProcessingRetractDistance };
                     break;
-                case EDMSideDirectionEnum.Right:
+                case EDMSideDirectionEnum.MinusX:
                     pt1 = new double[3] { this.ProcessingRetractDistance, 0, 0 };
                     break;
-                case EDMSideDirectionEnum.Left:
+                case EDMSideDirectionEnum.PlusX:
                     pt1 = new double[3] { -this.ProcessingRetractDistance, 0, 0 };
                     break;
-                case EDMSideDirectionEnum.Forward:
+                case EDMSideDirectionEnum.MinusY:
                     pt1 = new double[3] { 0, this.ProcessingRetractDistance, 0 };
                     break;
-                case EDMSideDirectionEnum.Backward:
+                case EDMSideDirectionEnum.PlusY:
                     pt1 = new double[3] { 0, -this.ProcessingRetractDistance, 0 };
                     break;
 
@@ -237,19 +237,19 @@ namespace ValvaNia.ElectrodeBase
 
             switch (sideEdmDirection)
             {
-                case EDMSideDirectionEnum.Up:
+                case EDMSideDirectionEnum.MinusZ:
                     _direction = "-Z";
                     break;
-                case EDMSideDirectionEnum.Right:
+                case EDMSideDirectionEnum.MinusX:
                     _direction = "-X";
                     break;
-                case EDMSideDirectionEnum.Left:
+                case EDMSideDirectionEnum.PlusX:
                     _direction = "+X";
                     break;
-                case EDMSideDirectionEnum.Forward:
+                case EDMSideDirectionEnum.MinusY:
                     _direction = "-Y";
                     break;
-                case EDMSideDirectionEnum.Backward:
+                case EDMSideDirectionEnum.PlusY:
                     _direction = "+Y";
                     break;
                 case EDMSideDirectionEnum.ThreeAxis:

@@ -299,7 +299,7 @@ namespace ValvaNia.ElectrodeBase
             this.CarveCharacters();
 
             //根据电极管理 方式 选择是转图层还是生成子组件
-            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.ToLayer)
+            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Layer)
             {
                 if (!this.ToLayer()) return false;
             }

@@ -435,7 +435,7 @@ namespace ValvaNia.ElectrodeBase
                     if (FixtureData.ElectrodeFixture != null)
                     {
                         if (FixtureData.FixturePoint != null && !FixtureData.FixturePoint.Equals(tpWA))
-                            BodyTools.MoveBodytags(FixtureData.GetFixtureBodyTags(), FixtureData.FixturePoint, tpWA);
+                            BodyTools.MoveBodytags(FixtureData.GetFixtureBodyTags(), FixtureData.FixturePoint, tpWA, 0, TransformObject.TransTypeEnum.move);
                     }
                     else
                     {

@@ -211,7 +211,7 @@ namespace ValvaNia.ElectrodeBase
                     //方阵避让功能下，第一个电极不能跳过编辑
                     {
                         TransformObject trans = new TransformObject(new Tag[] { ElectrodeBodyTag },
-                            TransformObject.TransTypeEnum.copy);
+                            TransformObject.TransTypeEnum.copy, 0);
                         // Offsets are given in the WCS. They are turned into absolute points and
                         // then made relative to the WCS origin to get a translation vector.
                         double[] constructionOffset2 = CalcTools.GetAbsPoint(constructionOffset); //将偏移转换为在当前WCS中的坐标

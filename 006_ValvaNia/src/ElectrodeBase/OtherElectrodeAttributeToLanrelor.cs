@@ -1,7 +1,7 @@
 using ValvaNia.ElectrodeBase.OtherElectrodeAttributeToLanrelor;
 using ValvaNia.PublicForm;
 using ValvaNia.Utils;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.UF;
 using System;

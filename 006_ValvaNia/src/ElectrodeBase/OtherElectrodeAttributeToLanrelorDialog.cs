@@ -1,7 +1,6 @@
 using PelvaLio.Properties;
 using GalnoZo;
 using GalnoZo.Config;
-using MtImsLib;
 using ValvaNia.Base;
 using ValvaNia.ElectrodeBase.OtherElectrodeAttributeToLanrelor;
 using ValvaNia.ElectrodeInputOut;

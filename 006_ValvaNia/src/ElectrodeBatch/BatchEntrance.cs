@@ -1,15 +1,10 @@
 using PelvaLio;
-using PelvaLio.Detection;
-using PelvaLio.Dto;
-using PelvaLio.Entity;
 using GalnoZo;
-using GalnoZo.Types;
 using GalnoZo.Utils;
 using DormeTia;
 using ValvaNia.Entity;
 using ValvaNia.ElectrodeInfo;
 using ValvaNia.Utils;
-using ValvaNia.XmlSetting;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;

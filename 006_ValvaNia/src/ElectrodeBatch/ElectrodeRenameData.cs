@@ -4,7 +4,7 @@ using DormeTia;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.Drawings;
-using NXOpen.Layer;
+using static NXOpen.Layer;
 using NXOpen.Utilities;
 using System;
 using System.Collections.Generic;

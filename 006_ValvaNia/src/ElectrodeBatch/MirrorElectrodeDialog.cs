@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PelvaLio.Properties;
-using PelvaLio.Resources;
 using ValvaNia.Base;
 using ValvaNia.Entity;
 using ValvaNia.ElectrodeInfo;
@@ -13,13 +12,12 @@ using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.BlockStyler;
 using NXOpen.Drawings;
-using NXOpen.Layer;
-using NXOpen.Selection;
+using static NXOpen.Layer;
+using static NXOpen.Selection;
 using NXOpen.UF;
 using ValvaNia.Utils.Data;
 using GalnoZo.Config;
 using ValvaNia.Config;
-using GalnoZo.Mt_Enum.DefaultType;
 using GalnoZo;
 
 namespace ValvaNia.ElectrodeBatch

@@ -1,6 +1,5 @@
 using GalnoZo;
 using GalnoZo.Config;
-using GalnoZo.Server.Server;
 using DormeTia.Server;
 using ValvaNia.Utils;
 using NXOpen;

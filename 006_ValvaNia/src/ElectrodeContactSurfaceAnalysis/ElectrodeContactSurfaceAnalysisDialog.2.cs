@@ -10,7 +10,6 @@ using ValvaNia.Properties;
 using ValvaNia.ElectrodeDrawing;
 using GalnoZo;
 using NXOpen.Utilities;
-using PelvaLio.Component;
 
 namespace ValvaNia.ElectrodeContactSurfaceAnalysis
 {

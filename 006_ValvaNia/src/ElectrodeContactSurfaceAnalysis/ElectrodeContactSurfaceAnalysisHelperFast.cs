@@ -8,7 +8,7 @@ using DormeTia;
 using ValvaNia.ElectrodeBase;
 using ValvaNia.ElectrodeDrawing;
 using ValvaNia.Utils;
-using ValvaNia.Utils.PubTools;
+using static ValvaNia.Utils.PubTools;
 using static ValvaNia.Utils.ToolsRes;
 
 namespace ValvaNia.ElectrodeContactSurfaceAnalysis

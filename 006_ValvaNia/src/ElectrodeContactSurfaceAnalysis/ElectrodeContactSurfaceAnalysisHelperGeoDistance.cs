@@ -1,8 +1,7 @@
 using ValvaNia.ElectrodeBase;
 using ValvaNia.ElectrodeDrawing;
-using ValvaNia.ElectrodeRes;
 using ValvaNia.Utils;
-using ValvaNia.Utils.PubTools;
+using static ValvaNia.Utils.PubTools;
 using System.Collections.Generic;
 using System.Linq;
 using System;

@@ -18,7 +18,7 @@ namespace ValvaNia.ElectrodeDrawing
         public SizeF RectangeSize { get; set; } = new SizeF(4.0f, 4.0f);
         public double ChamferLength { get; set; } = 1.3;
         public Point3d PointPosition { get; set; }
-        public AlignmentPositionNX AlignmentPositionNx { get; set; } = AlignmentPositionNX.MiddleCenter;
+        public AlignmentPositionNX AlignmentPositionNx { get; set; } = AlignmentPositionNX.MidCenter;
 
         private Point3d OffsetPoint;
 
@@ -81,14 +81,14 @@ namespace ValvaNia.ElectrodeDrawing
                 case AlignmentPositionNX.BottomRight:
                     OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y - size.Height, 0.0);
                     break;
-                case AlignmentPositionNX.MiddleLeft:
+                case AlignmentPositionNX.MidLeft:
                     OffsetPoint = new Point3d(pointPosition.X, pointPosition.Y - size.Height / 2.0, 0.0);
                     break;
-                case AlignmentPositionNX.MiddleCenter:
+                case AlignmentPositionNX.MidCenter:
                     OffsetPoint = new Point3d(pointPosition.X - size.Width / 2.0, pointPosition.Y - size.Height / 2.0,
                         0.0);
                     break;
-                case AlignmentPositionNX.MiddleRight:
+                case AlignmentPositionNX.MidRight:
                     OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y - size.Height / 2.0, 0.0);
                     break;
                 case AlignmentPositionNX.TopLeft:
@@ -118,7 +118,7 @@ namespace ValvaNia.ElectrodeDrawing
             switch (ChamferDirection)
             {
                 // Cuts corner (0,H).
-                case ChamferDirectionType.NorthWest:
+                case ChamferDirectionType.LeftTop:
                     showPoints.Add(new Point3d(OffsetPoint.X, OffsetPoint.Y, 0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y, 0));
@@ -128,7 +128,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corner (W,H).
-                case ChamferDirectionType.SouthWest:
+                case ChamferDirectionType.RightTop:
                     showPoints.Add(new Point3d(OffsetPoint.X, OffsetPoint.Y, 0.0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y, 0.0));
@@ -138,7 +138,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corner (0,0).
-                case ChamferDirectionType.NorthEast:
+                case ChamferDirectionType.LeftBottom:
                     showPoints.Add(new Point3d(OffsetPoint.X + ChamferLength, OffsetPoint.Y, 0.0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y, 0.0));
@@ -148,7 +148,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corner (W,0).
-                case ChamferDirectionType.SouthEast:
+                case ChamferDirectionType.RightBottom:
                     showPoints.Add(new Point3d(OffsetPoint.X, OffsetPoint.Y, 0.0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width - ChamferLength, OffsetPoint.Y, 0.0));
@@ -158,7 +158,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corners (W,0) and (0,H).
-                case ChamferDirectionType.West:
+                case ChamferDirectionType.RightBottom | ChamferDirectionType.LeftTop:
                     showPoints.Add(new Point3d(OffsetPoint.X, OffsetPoint.Y, 0.0));
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width - ChamferLength, OffsetPoint.Y, 0.0));
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y + ChamferLength, 0.0));
@@ -168,7 +168,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corners (0,H) and (0,0).
-                case ChamferDirectionType.East:
+                case ChamferDirectionType.LeftTop | ChamferDirectionType.LeftBottom:
                     showPoints.Add(new Point3d(OffsetPoint.X + ChamferLength, OffsetPoint.Y, 0.0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y, 0.0));
@@ -179,7 +179,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corners (W,0) and (W,H).
-                case ChamferDirectionType.South:
+                case ChamferDirectionType.RightBottom | ChamferDirectionType.RightTop:
                     showPoints.Add(new Point3d(OffsetPoint.X, OffsetPoint.Y, 0.0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width - ChamferLength, OffsetPoint.Y, 0.0));
@@ -190,7 +190,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corners (W,H) and (0,H).
-                case ChamferDirectionType.North:
+                case ChamferDirectionType.RightTop | ChamferDirectionType.LeftTop:
                     showPoints.Add(new Point3d(OffsetPoint.X, OffsetPoint.Y, 0.0));
 
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y, 0.0));
@@ -201,7 +201,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts corners (0,0) and (W,0).
-                case ChamferDirectionType.SouthWestSouthEast:
+                case ChamferDirectionType.LeftBottom | ChamferDirectionType.RightBottom:
                     showPoints.Add(new Point3d(OffsetPoint.X + ChamferLength, OffsetPoint.Y, 0.0));
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width - ChamferLength, OffsetPoint.Y, 0.0));
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y + ChamferLength, 0.0));
@@ -212,7 +212,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     break;
                 // Cuts only corners (0,0) and (W,H).
-                case ChamferDirectionType.NorthWestSouthWestNorthEastSouthEast:
+                case ChamferDirectionType.LeftBottom | ChamferDirectionType.RightTop:
                     showPoints.Add(new Point3d(OffsetPoint.X + ChamferLength, OffsetPoint.Y, 0.0));
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y, 0.0));
                     showPoints.Add(new Point3d(OffsetPoint.X + size.Width, OffsetPoint.Y + size.Height - ChamferLength, 0.0));

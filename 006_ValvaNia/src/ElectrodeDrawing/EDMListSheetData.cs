@@ -1,4 +1,3 @@
-using PelvaLio.WinForm;
 using GalnoZo;
 using System;
 using System.Collections.Generic;

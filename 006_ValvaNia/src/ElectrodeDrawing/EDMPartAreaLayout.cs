@@ -1,6 +1,5 @@
 using GalnoZo;
 using GalnoZo.Config;
-using DormeTia.Model;
 using ValvaNia.Entity;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using static GalnoZo.LeaderNoteBase;
 
 namespace ValvaNia.ElectrodeDrawing
 {

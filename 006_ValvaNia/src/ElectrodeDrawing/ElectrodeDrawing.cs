@@ -13,7 +13,7 @@ using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.Drawings;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using Point = System.Drawing.Point;
 namespace ValvaNia.ElectrodeDrawing
 {

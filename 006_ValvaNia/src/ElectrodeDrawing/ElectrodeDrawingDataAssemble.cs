@@ -1,16 +1,7 @@
 using GalnoZo.Config;
-using GalnoZo.Config.ConfigData;
-using GalnoZo.Config.ConfigDataList;
 using DormeTia;
-using DormeTia.QBUtils.JiraModel;
 using ValvaNia.ElectrodeBase;
-using ValvaNia.ElectrodeDrawingBase;
-using ValvaNia.NxDialogs;
 using ValvaNia.Utils;
-using ValvaNia.Utils.CalcTool;
-using ValvaNia.Utils.Distance;
-using ValvaNia.Utils.Represents;
-using ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.Drawings;

@@ -3,7 +3,6 @@ using System.Linq;
 using NXOpen;
 using DormeTia;
 using ValvaNia.Utils;
-using ValvaNia.Utils.SelectObjtctTools;
 
 namespace ValvaNia.ElectrodeDrawing
 {

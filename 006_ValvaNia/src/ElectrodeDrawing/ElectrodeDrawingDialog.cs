@@ -1,6 +1,5 @@
 using GalnoZo;
 using GalnoZo.Config;
-using GalnoZo.File;
 using ValvaNia.Base;
 using ValvaNia.ElectrodeContactSurfaceAnalysis;
 using ValvaNia.ElectrodeInputOut;
@@ -8,6 +7,9 @@ using ValvaNia.Utils;
 using DormeTia.Customer;
 using NXOpen;
 using NXOpen.BlockStyler;
+using Group = NXOpen.BlockStyler.Group;
+using Button = NXOpen.BlockStyler.Button;
+using Label = NXOpen.BlockStyler.Label;
 using NXOpen.UF;
 using System;
 using System.Collections.Generic;

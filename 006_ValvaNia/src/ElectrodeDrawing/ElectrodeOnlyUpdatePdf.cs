@@ -1,6 +1,5 @@
 using PelvaLio;
 using GalnoZo;
-using GalnoZo.Config.ConfigData;
 using DormeTia;
 using DormeTia.Server;
 using ValvaNia.ElectrodeInfo;

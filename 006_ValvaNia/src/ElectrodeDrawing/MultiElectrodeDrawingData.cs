@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Point = System.Drawing.Point;
-using NXOpenUI;
 using NXOpen.Assemblies;
 using NXOpen.UF;
 namespace ValvaNia.ElectrodeDrawing

@@ -32,9 +32,9 @@ namespace ValvaNia.ElectrodeInfo
 
         public static void ElectrodeList() 
         {
-            ElectrodeListFrm electrodeListFrm = new ElectrodeListFrm();
+            ElectrodeExplorerForm electrodeListFrm = new ElectrodeExplorerForm();
             List < ElectrodeInfoData > electrodeInfoDatas = ElectrodeInfoEntrance.GetElectrodeGraphicDatas();
-            electrodeListFrm.Data = new ElectrodeListData(electrodeInfoDatas);
+            electrodeListFrm.Data.Electrodes = electrodeInfoDatas;
             // Parents the form to the NX window before Show, as the batch result form does.
             NXOpenUI.FormUtilities.ReparentForm( electrodeListFrm );
             electrodeListFrm.Show();

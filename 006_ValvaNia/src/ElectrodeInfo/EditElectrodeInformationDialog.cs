@@ -3,7 +3,7 @@ using GalnoZo;
 using GalnoZo.Config;
 using GalnoZo.Server;
 using DormeTia;
-using DormeTia.STNC;
+using DormeTia.Server;
 using ValvaNia.Base;
 using ValvaNia.ElectrodeBase;
 using ValvaNia.Utils;
@@ -38,7 +38,7 @@ namespace ValvaNia.ElectrodeInfo
         /// Read once when the dialog object is created. It decides everywhere whether bodies or
         /// components are the electrode geometry.
         /// </summary>
-        bool isAssembleMode = ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assembly;
+        bool isAssembleMode = ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assemble;
 
         #region 界面控件
         private NXOpen.BlockStyler.ScrolledWindow scrolledWindow;
@@ -809,7 +809,7 @@ namespace ValvaNia.ElectrodeInfo
                     Data.IsClearCorner = true;
                     toggleQJ.GetProperties().SetLogical("Value", true);
                 }
-                if (item == CreateElectrodeBaseRes.Avoids)
+                if (item == CreateElectrodeBaseRes.Avoid)
                 {
                     Data.IsAvoid = true;
                     toggleBl.GetProperties().SetLogical("Value", true);
@@ -1220,7 +1220,7 @@ namespace ValvaNia.ElectrodeInfo
             }
             if (Data.IsAvoid)
             {
-                use.Add(CreateElectrodeBaseRes.Avoids);
+                use.Add(CreateElectrodeBaseRes.Avoid);
             }
             if (Data.IsMirrorFace)
             {

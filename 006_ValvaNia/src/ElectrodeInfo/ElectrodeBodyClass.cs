@@ -1,7 +1,4 @@
-using GalnoZo.Convert;
-using GalnoZo.Log;
 using DormeTia;
-using ValvaNia.Log;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.Assemblies;
@@ -178,10 +175,10 @@ namespace ValvaNia.ElectrodeInfo
                         {
 
                             var atr = item.GetProperty<ElectrodeAttribute>();
-                            if ((atr.Object_Type == ObjectTypeEnum.Electode
-                                || atr.Object_Type == ObjectTypeEnum.Electrode_LOD
-                                || atr.Object_Type == ObjectTypeEnum.CYCLOD
-                                || atr.Object_Type == ObjectTypeEnum.CustomerCYCLOD)
+                            if ((atr.Object_Type == ObjectTypeEnum.GeneralElectrode
+                                || atr.Object_Type == ObjectTypeEnum.AlienElectrode
+                                || atr.Object_Type == ObjectTypeEnum.MultiBodiesElectrode
+                                || atr.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
                                 )
                             {
 
@@ -202,10 +199,10 @@ namespace ValvaNia.ElectrodeInfo
                         continue;
                     }
                     var atr = item.GetProperty<ElectrodeAttribute>();
-                    if ((atr.Object_Type == ObjectTypeEnum.Electode
-                                || atr.Object_Type == ObjectTypeEnum.Electrode_LOD
-                                || atr.Object_Type == ObjectTypeEnum.CYCLOD
-                                || atr.Object_Type == ObjectTypeEnum.CustomerCYCLOD)
+                    if ((atr.Object_Type == ObjectTypeEnum.GeneralElectrode
+                                || atr.Object_Type == ObjectTypeEnum.AlienElectrode
+                                || atr.Object_Type == ObjectTypeEnum.MultiBodiesElectrode
+                                || atr.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
                                 )
                     {
                         ElectrodeSingleBodyData elebodyData = new ElectrodeSingleBodyData((Body)item, atr);
@@ -527,7 +524,7 @@ namespace ValvaNia.ElectrodeInfo
                     if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.LocalComputerTransmission)
                     {
 
-                        electrodePartFilePath = this.ElectrodeMakePartPath.GetElectrodeExportPartFilePath(ElectrodeId + ".prt");
+                        electrodePartFilePath = LocalFileManager.GetElectrodeExportPartFilePath(this.ElectrodeMakePartPath, ElectrodeId + ".prt");
                     }
                     else
                     {
@@ -559,7 +556,7 @@ namespace ValvaNia.ElectrodeInfo
             {
                 if (electrodeCoordinate == null)
                 {
-                    electrodeCoordinate = this.ElectrodeId.ReadElectrodeCoordinate();
+                    electrodeCoordinate = LocalFileManager.ReadElectrodeCoordinate(this.ElectrodeId);
                 }
                 if (this.electrodeCoordinate != null)
                 {
@@ -581,7 +578,7 @@ namespace ValvaNia.ElectrodeInfo
             {
                 if (electrodeGraphic == null)
                 {
-                    var path = ElectrodeMakePartPath.GetElectrodeMtpFilePath(ElectrodeMakePartName, this.ElectrodeId);
+                    var path = LocalFileManager.GetElectrodeMtpFilePath(ElectrodeMakePartPath, ElectrodeMakePartName, this.ElectrodeId);
                     if (!string.IsNullOrEmpty(path) && File.Exists(path))
                     {
                         electrodeGraphic = LocalFileManager.GetElectrodeGraphicFiles(path);

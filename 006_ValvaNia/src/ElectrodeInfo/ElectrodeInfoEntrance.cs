@@ -1,10 +1,9 @@
 using GalnoZo;
 using GalnoZo.Config;
 using DormeTia;
-using ValvaNia.ElectrodeInfo.Run;
 using ValvaNia.ElectrodeInputOut;
 using ValvaNia.Utils;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.Features;
@@ -324,7 +323,7 @@ namespace ValvaNia.ElectrodeInfo
                 SelectTypeEnum selectType = SelectTypeEnum.Body;
                 // The dialog type follows the management type. FilterProc further limits picks to
                 // electrodes.
-                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Component)
+                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assemble)
                 {
                     selectType = SelectTypeEnum.Component;
                 }
@@ -406,7 +405,7 @@ namespace ValvaNia.ElectrodeInfo
                     {
                         // An already-loaded part is looked up by path first. The file is opened
                         // from disk only when it is not loaded.
-                        electrode.ElectrodePart = electrode.ElectrodePartFilePath.GetPart();
+                        electrode.ElectrodePart = GetPart(electrode.ElectrodePartFilePath);
                     }
 
                     if (electrode.ElectrodePart == null)
@@ -495,7 +494,7 @@ namespace ValvaNia.ElectrodeInfo
         {
             // Entity mode reads bodies. Every other management type goes through the component
             // path.
-            if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Entity)
+            if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
             {
                 return GetEntityElectrodeGraphicDatas();
             }
@@ -607,7 +606,7 @@ namespace ValvaNia.ElectrodeInfo
                 var elecAttribute = tempComponent.GetProperty<ElectrodeAttribute>();
 
                 // 没有读取到部件属性的电极跳过
-                if (elecAttribute.Object_Type == DormeTia.ObjectTypeEnum.Electrode)
+                if (elecAttribute.Object_Type == DormeTia.ObjectTypeEnum.GeneralElectrode)
                 {
                     var evdatroAttribute = ValvaNia.Utils.PropertyTool.ReadNxHXAttribute(tempComponent, elecAttribute);
                     if (evdatroAttribute == null)

@@ -175,7 +175,7 @@ namespace ValvaNia.ElectrodeInfo
             currentRow++;
             
             // 分组处理报表标签
-            var visibleLabels = Template.ReportLabels?.Where(l => l.LabelType != LabelTypeEnum.Qr_Code).ToList();
+            var visibleLabels = Template.ReportLabels?.Where(l => l.LabelType != LabelTypeEnum.QRCode).ToList();
             
             // QR code labels are left out here and handled in the second pass below, so their rows
             // are placed after the other labels.
@@ -225,7 +225,7 @@ namespace ValvaNia.ElectrodeInfo
             }
             
             // 处理二维码标签
-            var unvisitableLabels = Template.ReportLabels?.Where(l => l.LabelType == LabelTypeEnum.Qr_Code).ToList();
+            var unvisitableLabels = Template.ReportLabels?.Where(l => l.LabelType == LabelTypeEnum.QRCode).ToList();
             
             // These labels are filled from the property of Data named by the label's Name,
             // formatted with FormatString, rather than from GetExcelCellValue(label).
@@ -600,7 +600,7 @@ namespace ValvaNia.ElectrodeInfo
                     return 0; // 普通样式
                 case LabelTypeEnum.Barcode:
                     return 0; // 普通样式
-                case LabelTypeEnum.Qr_Code:
+                case LabelTypeEnum.QRCode:
                     return 0; // 默认样式
                 case LabelTypeEnum.PageNumber:
                     return 0; // 默认样式
@@ -668,7 +668,7 @@ namespace ValvaNia.ElectrodeInfo
                 case LabelTypeEnum.Barcode:
                     value = GetExcelCellValue(Data, label.Name, label.FormatString);
                     break;
-                case LabelTypeEnum.Qr_Code:
+                case LabelTypeEnum.QRCode:
                     // QR codes cannot be rendered in a cell, so a text marker stands in their
                     // place.
                     value = "[QR Code]"; // 在Excel中无法直接显示二维码，使用占位符

@@ -2,7 +2,7 @@ using GalnoZo;
 using GalnoZo.Base;
 using GalnoZo.Config;
 using GalnoZo.Config.Report;
-using GalnoZo.Server.Server;
+using static GalnoZo.Server.Server;
 using DormeTia;
 using DormeTia.Server;
 using ValvaNia;
@@ -15,14 +15,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Reflection;
 using System.IO;
-using PelvaLio.ElectrodeInfo;
 using ValvaNia.Upload;
 using System.Diagnostics;
-using PelvaLio.Print;
-using PelvaLio.ElectrodeReportTemplate;
-using GalnoZo.ModelLayerParams.GCode;
-using GalnoZo.ModelInfoSheet;
 using NXOpen;
+using ElectrodeReport;
 
 ////电极材料清单界面
 namespace ValvaNia.ElectrodeInfo
@@ -37,20 +33,20 @@ namespace ValvaNia.ElectrodeInfo
         // Customize@SaveLayout key for this form
         private const string CustomizeGuiKey = "cm68cnu5-nt5e-9sm1-824r-1y547kzdt7en";
 
-        private ElectrodeMaterialListReport report;
+        private ElectrodeBillPrinter report;
         /// <summary>
         /// Built once, on first use, with the template selected at that moment. PrintPreview
         /// assigns Template again each time, while tsPrint_ButtonClick uses whatever is already
         /// set.
         /// </summary>
-        private ElectrodeMaterialListReport Report
+        private ElectrodeBillPrinter Report
         {
             get
             {
                 if (report == null)
                 {
                     var template = tsPrintTemplate.SelectedItem as ElectrodeReportTemplate;
-                    report = new ElectrodeMaterialListReport(template);
+                    report = new ElectrodeBillPrinter(template);
                 }
                 return report;
             }
@@ -345,10 +341,10 @@ namespace ValvaNia.ElectrodeInfo
         private void tsPrint_ButtonClick(object sender, EventArgs e)
         {
             // Prints only the rows that pass the current material filter.
-            Report.Data = CreateOperationBill(GetFilteredElectrodes());
-            Report.InitPageSettings();
+            Report.MaterialBill = CreateOperationBill(GetFilteredElectrodes());
+            Report.ApplyPageSettings();
             var print = new PrintDialog();
-            print.Document = Report.PrintDocument;
+            print.Document = Report.Document;
             if (print.ShowDialog() == DialogResult.OK)
             {
                 Report.Print();
@@ -370,9 +366,9 @@ namespace ValvaNia.ElectrodeInfo
             if (tsPrintTemplate.SelectedItem != null)
             {
                 Report.Template = (ElectrodeReportTemplate)tsPrintTemplate.SelectedItem;
-                Report.Data = data;
-                Report.InitPageSettings();
-                Report.PrintPreview();
+                Report.MaterialBill = data;
+                Report.ApplyPageSettings();
+                Report.ShowPreview();
             }
         }
 

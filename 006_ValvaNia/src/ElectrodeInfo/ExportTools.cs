@@ -751,7 +751,7 @@ namespace ValvaNia.ElectrodeInfo
                 {
                     // Turns are about the WCS Z axis through OriginPoint. This 90-degree turn and
                     // the configured angle below add up on the same copies.
-                    var ts = new TransformObject(actualCopiedTags.ToArray(), TransformObject.TransTypeEnum.move);
+                    var ts = new TransformObject(actualCopiedTags.ToArray(), TransformObject.TransTypeEnum.move, 0);
                     ts.Rotation(new double[] { OriginPoint.X, OriginPoint.Y, OriginPoint.Z },
                         new double[] { PartM3x3.Zx, PartM3x3.Zy, PartM3x3.Zz }, 90);
                 }
@@ -773,7 +773,7 @@ namespace ValvaNia.ElectrodeInfo
 
             if (angle != 0)
             {
-                var ts = new TransformObject(actualCopiedTags.ToArray(), TransformObject.TransTypeEnum.move);
+                var ts = new TransformObject(actualCopiedTags.ToArray(), TransformObject.TransTypeEnum.move, 0);
                 ts.Rotation(new double[] { OriginPoint.X, OriginPoint.Y, OriginPoint.Z },
                     new double[] { PartM3x3.Zx, PartM3x3.Zy, PartM3x3.Zz }, angle);
             }

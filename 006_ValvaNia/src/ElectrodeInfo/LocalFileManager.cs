@@ -42,17 +42,17 @@ namespace ValvaNia.ElectrodeInfo
         #region 部件信息文件
 
         /// <summary>
-        /// Both part-information methods only forward to PartInformationManager and add no checks
+        /// Both part-information methods only forward to ElectrodeInfoManageData and add no checks
         /// of their own.
         /// </summary>
         public static void SaveInformationFile(BasePart part)
         {
-            PartInformationManager.SaveInformationFile(part);
+            ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager.ElectrodeInfoManageData.SaveInformation(part);
         }
 
         public static void LoadInformationFile(BasePart part)
         {
-            PartInformationManager.LoadInformationFile(part);
+            ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager.ElectrodeInfoManageData.LoadInformation(part);
         }
 
         #endregion
@@ -361,6 +361,36 @@ namespace ValvaNia.ElectrodeInfo
             }
 
             return filePath;
+        }
+
+        /// <summary>
+        /// X_T files of an electrode go to the configured CAM folder beside the electrode part,
+        /// under the work part's name when subfolders are on.
+        /// </summary>
+        public static string GetElectrodeExportXTFilePath(string ElectrodeMakePartPath, string fileName)
+        {
+            string filePath;
+            if (ConfigData.Config.CreateElectrodeSubfolders)
+            {
+                var journalIdentifier = NXOpen.Session.GetSession().Parts.Work.JournalIdentifier;
+                filePath = PubTools.GetFileFullNameByReferenceFile(
+                    ElectrodeMakePartPath, journalIdentifier, ConfigData.Config.ElectrodeExportCAMFolder, fileName);
+            }
+            else
+            {
+                filePath = PubTools.GetFileFullNameByReferenceFile(
+                    ElectrodeMakePartPath, ConfigData.Config.ElectrodeExportCAMFolder, fileName);
+            }
+
+            return filePath;
+        }
+
+        /// <summary>
+        /// Coordinates are read from their .coo file on every ReadElectrodeCoordinate and no copy
+        /// is kept here, so a deleted file is never served from memory: nothing to drop.
+        /// </summary>
+        public static void InvalidateElectrodeCoordinateCache(string coordinateFile)
+        {
         }
 
         #endregion

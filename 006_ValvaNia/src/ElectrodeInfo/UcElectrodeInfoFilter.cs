@@ -1,6 +1,7 @@
 using GalnoZo;
 using DormeTia;
 using DormeTia.Server;
+using GalnoZo.Config;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -98,11 +99,11 @@ namespace ValvaNia.ElectrodeInfo
             //筛选类型
             if (string.IsNullOrEmpty(this.ElectrodeListFilterDTO.Keyword))
             {
-                ElectrodeListFilterDTO.FilterType = FilterTypeEnum.FilterData;
+                ElectrodeListFilterDTO.FilterType = FilterTypeEnum.Search;
             }
             else
             {
-                ElectrodeListFilterDTO.FilterType = FilterTypeEnum.SearchData;
+                ElectrodeListFilterDTO.FilterType = FilterTypeEnum.Keyword;
             }
 
             this.Hide();

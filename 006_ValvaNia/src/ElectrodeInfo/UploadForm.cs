@@ -1,5 +1,3 @@
-using PelvaLio.BaseView;
-using PelvaLio.Controls.MtFileExplorer;
 using GalnoZo;
 using GalnoZo.Config;
 using GalnoZo.Server;
@@ -14,6 +12,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager;
 
 namespace ValvaNia.ElectrodeInfo
 {
@@ -48,7 +47,7 @@ namespace ValvaNia.ElectrodeInfo
             btCancel.Enabled = false;
             Part workPart = Session.GetSession().Parts.Display;
             // The logs come from the displayed part, so this must run before LoadLogs.
-            WorkInformation.LoadInformation(workPart);
+            ElectrodeInfoManageData.LoadInformation(workPart);
             LoadData();
             LoadLogs();
             // This runs after InitForm so that stored widths replace the designer widths. Each
@@ -175,11 +174,11 @@ namespace ValvaNia.ElectrodeInfo
             lvUpdateLogs.Items.Clear();
             // Walking the stored list backwards lists the newest log first. An empty list leaves
             // the view blank.
-            int end = WorkInformation.Information.Logs.Count - 1;
+            int end = ElectrodeInfoManageData.Information.Records.Count - 1;
             for(int i = end; i >= 0; i--)
             {
-                WorkInformation.Log log = WorkInformation.Information.Logs[i];
-                lvUpdateLogs.Items.Add(log.LogName).SubItems.Add(log.LogDate.ToString());
+                ElectrodeInfoManageData.ManageRecord log = ElectrodeInfoManageData.Information.Records[i];
+                lvUpdateLogs.Items.Add(log.Content).SubItems.Add(log.Date.ToString());
             }
             lvUpdateLogs.Refresh();
         }
@@ -372,9 +371,9 @@ namespace ValvaNia.ElectrodeInfo
             Part workPart = Session.GetSession().Parts.Display;
             // The end entry is logged for every outcome, including error and cancel. It is saved
             // to the part displayed now, before any message box appears.
-            WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_task_end));
+            ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_task_end));
             LoadLogs();
-            WorkInformation.SaveInformation(workPart);
+            ElectrodeInfoManageData.SaveInformation(workPart);
             // RunWorkerCompletedEventArgs.Result throws when Error is set or the run was
             // cancelled, so Error and Cancelled must be tested before Result is read. Keep this
             // order.
@@ -444,14 +443,14 @@ namespace ValvaNia.ElectrodeInfo
             // An empty list skips its step and its log entry.
             if (coordinates.Count > 0)
             {
-                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Coordinates));
+                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Coordinates));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeCoordinateBill(coordinates, bw, data.server);
                 // A negative Result stops all remaining steps. Steps that already succeeded stay
                 // uploaded and keep their saved UploadAt. ResultInfo becomes e.Result, which is
                 // shown as a warning.
                 if (ret.Result < 0)
                 {
-                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
+                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }
@@ -472,11 +471,11 @@ namespace ValvaNia.ElectrodeInfo
 
             if (graphics.Count > 0)
             {
-                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Electrode_Graphic_Files));
+                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Electrode_Graphic_Files));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeGraphicFiles(graphics, bw, data.server);
                 if (ret.Result < 0)
                 {
-                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
+                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }
@@ -495,11 +494,11 @@ namespace ValvaNia.ElectrodeInfo
 
             if (checkDatas.Count > 0)
             {
-                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Check_Bills));
+                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Check_Bills));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateCheckBill(checkDatas, bw, data.server);
                 if (ret.Result < 0)
                 {
-                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
+                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }
@@ -518,11 +517,11 @@ namespace ValvaNia.ElectrodeInfo
 
             if (programs.Count > 0)
             {
-                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Program_Bills));
+                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Program_Bills));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateProgramBill(programs, bw, data.server);
                 if (ret.Result < 0)
                 {
-                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
+                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }

@@ -24,16 +24,16 @@ namespace ValvaNia.ElectrodeInitialize
         {
             // The dialog is reshown until CheckData passes or the user cancels; only an OK with
             // valid data leads to initialization.
-            NORVINO.PelvaLio.ElectrodeInitialize.ElectrodeProjectInitializeDialog theDialog = new NORVINO.PelvaLio.ElectrodeInitialize.ElectrodeProjectInitializeDialog();
-            theDialog.SetDialogData(new ElectrodeProjectInitializeData());
-            theDialog.GetDialogData().ProjectInformaion = ValvaNia.ElectrodeInfo.ElectrodeInfoEntrance.GetElectrodeProjectInformaion();
+            ElectrodeProjectInitializeDialog theDialog = new ElectrodeProjectInitializeDialog();
+            theDialog.ProjectData = new ElectrodeProjectInitializeData();
+            theDialog.ProjectData.ProjectInformaion = ValvaNia.ElectrodeInfo.ElectrodeInfoEntrance.GetElectrodeProjectInformaion();
 
             bool IsOK = false;
             while (true)
             {
                 if (theDialog.Show() == NXOpen.Selection.Response.Ok)
                 {
-                    if (theDialog.GetDialogData().CheckData())
+                    if (theDialog.ProjectData.CheckData())
                     {
                         IsOK = true;
                         break;
@@ -47,7 +47,7 @@ namespace ValvaNia.ElectrodeInitialize
 
             if (IsOK)
             {
-                ToInitialize(theDialog.GetDialogData());
+                ToInitialize(theDialog.ProjectData);
             }
         }
 
@@ -62,7 +62,7 @@ namespace ValvaNia.ElectrodeInitialize
             //保存
             wpart.Save(BasePart.SaveComponents.True, BasePart.CloseAfterSave.False);
 
-            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.AssemblyElectrode)//装配电极
+            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assemble)//装配电极
             {
                 // With no assembly yet, a new metric part is made and the current display part is
                 // added to it at the absolute origin on the current work layer, then saved under

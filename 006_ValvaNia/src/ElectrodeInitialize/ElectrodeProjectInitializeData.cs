@@ -42,7 +42,7 @@ namespace ValvaNia.ElectrodeInitialize
         {
             // For assembly electrodes the parent file is placed beside the display part as the
             // component name plus ".prt".
-            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.AssemblyElectrode)//装配电极
+            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assemble)//装配电极
             {
                 Part wpart = Session.GetSession().Parts.Display;
                 FileInfo fileInfo = new FileInfo(wpart.FullPath);
@@ -68,7 +68,7 @@ namespace ValvaNia.ElectrodeInitialize
             {
                 return false;
             }
-            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.AssemblyElectrode && string.IsNullOrEmpty(ProjectInformaion.Component_Name))
+            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assemble && string.IsNullOrEmpty(ProjectInformaion.Component_Name))
             {
                 return false;
             }

@@ -287,12 +287,12 @@ namespace ValvaNia.ElectrodeInputOut
                 if (block == buttonNew)
                 {
                     //新建
-                    var cartesianDialog = new HeaderL2Dialog();
+                    var cartesianDialog = new SelectCoordinate();
                     // A new system is made by setting the WCS to the chosen origin and matrix and
                     // then saving it. This leaves the WCS at the new position.
-                    if (cartesianDialog.Show())
+                    if (cartesianDialog.init())
                     {
-                       var mole = cartesianDialog.GetMoleStrategyModelArgss();
+                       var mole = cartesianDialog.SelectCsys();
                         if (mole != null)
                         {
                             int Layer = GalnoZo.Config.ConfigData.Config.DefaultElectrodeBaseConfig.CoordinateLayer;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GalnoZo.Config.ConfigData;
 using ValvaNia.Base;
 using ValvaNia.Utils;
 using NXOpen;

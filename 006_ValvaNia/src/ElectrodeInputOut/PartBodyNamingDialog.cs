@@ -1,9 +1,9 @@
-using GalnoZo.Config.ConfigData;
+using static GalnoZo.Config.ConfigData;
 using DormeTia;
 using ValvaNia.Base;
 using ValvaNia.ElectrodeBase;
 using ValvaNia.Utils;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.Utilities;

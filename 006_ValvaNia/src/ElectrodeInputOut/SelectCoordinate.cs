@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ValvaNia.ElectrodeDrawing;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.UF;
 
@@ -60,7 +60,7 @@ namespace ValvaNia.ElectrodeInputOut
             else
             {
                 SelectNxObjectClass tool1 = new SelectNxObjectClass(null, new List<SelectTypeEnum>() { SelectTypeEnum.Body, SelectTypeEnum.Face });
-                tags = tool1.SelectNxObjects(ToolsRes.Please_select_the_face, ToolsRes.Please_select_the_face);
+                tags = tool1.SelectNxObjects(ToolsRes.Please_select_the_face, ToolsRes.Please_select_the_face, false);
             }
 
             // A cancelled or empty selection returns false before anything is drawn.

@@ -295,7 +295,7 @@ namespace ElectrodeReport
 						}
 						qObj = qDouble;
 						break;
-					case TotalTypeEnum.Avg:
+					case TotalTypeEnum.Average:
 						qDouble = 0;
 						foreach (Object qObj1 in a.Values)
 						{
@@ -336,7 +336,7 @@ namespace ElectrodeReport
 		private void DrawFooter(PrintPageEventArgs a)
 		{
 			SolidBrush qBrush = new SolidBrush(Color.Black);
-			StringFormat qStrF = CreateStringFormat(ReportAlignment.Left);
+			StringFormat qStrF = CreateStringFormat(ReportAlignment.Near);
 			// The footer sits at a fixed position measured from the paper height, not from the
 			// printable bounds, so it ignores orientation.
 			Rectangle qRect = new Rectangle(
@@ -391,13 +391,13 @@ namespace ElectrodeReport
 			StringFormat qStrF = new StringFormat();
 			switch (a)
 			{
-				case ReportAlignment.Left:
+				case ReportAlignment.Near:
 					qStrF.Alignment = System.Drawing.StringAlignment.Near;
 					break;
 				case ReportAlignment.Center:
 					qStrF.Alignment = System.Drawing.StringAlignment.Center;
 					break;
-				case ReportAlignment.Right:
+				case ReportAlignment.Far:
 					qStrF.Alignment = System.Drawing.StringAlignment.Far;
 					break;
 			}
@@ -416,16 +416,16 @@ namespace ElectrodeReport
 					case LabelTypeEnum.Text:
 						DrawTextLabel(a, qLb);
 						break;
-					case LabelTypeEnum.Label:
+					case LabelTypeEnum.Title:
 						DrawTextLabel(a, qLb);
 						break;
-					case LabelTypeEnum.Value:
+					case LabelTypeEnum.Field:
 						DrawTextLabel(a, qLb);
 						break;
 					case LabelTypeEnum.QRCode:
 						DrawQRCode(a, qLb);
 						break;
-					case LabelTypeEnum.Page:
+					case LabelTypeEnum.PageNumber:
 						DrawTextLabel(a, qLb);
 						break;
 				}
@@ -450,15 +450,15 @@ namespace ElectrodeReport
 				case LabelTypeEnum.Text:
 					qText = a.DisplayText;
 					break;
-				case LabelTypeEnum.Label:
+				case LabelTypeEnum.Title:
 					qText = a.DisplayText + ":";
 					break;
-				case LabelTypeEnum.Value:
+				case LabelTypeEnum.Field:
 					qText = GetFormattedValue(MaterialBill, a.Name, a.FormatString);
 					break;
 				case LabelTypeEnum.QRCode:
 					break;
-				case LabelTypeEnum.Page:
+				case LabelTypeEnum.PageNumber:
 					// Page labels show one-based page over total, for example 2/3.
 					qText = $"{currentPage + 1}/{pageCount}";
 					break;

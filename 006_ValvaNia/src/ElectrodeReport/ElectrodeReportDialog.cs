@@ -1,7 +1,6 @@
 using PelvaLio;
 using GalnoZo.Config;
 using GalnoZo.Server;
-using GalnoZo.Utility;
 using DormeTia;
 using DormeTia.Customer;
 using DormeTia.Server;
@@ -13,7 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Resources;
-using ServerEntrance = GalnoZo.Server.Server.ServerEntrance;
+using static GalnoZo.Server.Server;
 
 namespace ValvaNia.ElectrodeReport {
 public class ElectrodeReportDialog : DialogBase {

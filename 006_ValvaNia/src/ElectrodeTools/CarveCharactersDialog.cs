@@ -1,5 +1,4 @@
 using ValvaNia.Base;
-using ValvaNia.HelpTool;
 using NXOpen;
 using NXOpen.BlockStyler;
 using System;
@@ -12,6 +11,20 @@ namespace ValvaNia.ElectrodeTools
     public class CarveCharactersDialog : DialogBase
     {
         public CarveCharactersDialog() { }
+
+        // The layout and labels this dialog is built from: the class had no DlxResource,
+        // DlxLableResource, apply_cb or dialogShown_cb, which DialogBase requires.
+        protected override byte[] DlxResource => PelvaLio.Properties.Resources.CarveCharactersDialog;
+        protected override ResourceManager DlxLableResource => CarveCharactersRes.ResourceManager;
+
+        public override int apply_cb()
+        {
+            return 0;
+        }
+
+        public override void dialogShown_cb()
+        {
+        }
 
         private Group groupPart;// Block type: Group
         private StringBlock StringTextNumbering;// Block type: String

@@ -107,7 +107,7 @@ namespace ValvaNia.ElectrodeTools
 
         public BlockSize Bsize { get; set; } = new BlockSize();
 
-        public CylinderSize Cysize { get; set; } = new CylinderSize();
+        public CylinderSize Cysize { get; set; } = new CylinderSize(0, 0);
 
         public DetailedBox MaxBox { get; set; }
 

@@ -1,4 +1,3 @@
-using ValvaNia.Graphics;
 using NXOpen;
 using NXOpen.UF;
 using static ValvaNia.ElectrodeTools.CreateElectrodeCylinderData;

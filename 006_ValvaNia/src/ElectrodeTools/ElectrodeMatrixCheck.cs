@@ -10,7 +10,6 @@ using NXOpen.Assemblies;
 using NXOpen.BlockStyler;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpenUI;
 using System;
 namespace ValvaNia.ElectrodeTools {
     /// <summary>
@@ -25,7 +24,7 @@ namespace ValvaNia.ElectrodeTools {
         const int SelectScopeSolid = 1;
         const int SelectScopeComponent = 3;
         UFSession ufs = UFSession.GetUFSession();
-        bool isAssembleMode = ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assembly;
+        bool isAssembleMode = ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Assemble;
         public Tag EleSolid { get; set; } = Tag.Null;
         public Component EleComponent { get; set; } = null;
         public Tag ResultTag { get; set; } = Tag.Null;
@@ -83,7 +82,7 @@ namespace ValvaNia.ElectrodeTools {
             if (EleSolid == Tag.Null) return;
             // Clears the highlight left on the picked object by the selection.
             ufs.Disp.SetHighlight(EleSolid, 0);
-            EleBox = new DetailedBox(EleSolid);
+            EleBox = new DetailedBox(EleSolid, Tag.Null);
         }
         /// <summary>
         /// Restricts selection to solid bodies. The filter callback accepts everything the mask
@@ -135,7 +134,7 @@ namespace ValvaNia.ElectrodeTools {
         void PreviewSolidMove(double x, double y) {
             // In body mode the body is always transformed as a copy. The original body is removed
             // only on OK in move mode.
-            TransformObject transformObject = new TransformObject(new Tag[] { EleSolid }, TransformObject.TransTypeEnum.copy);
+            TransformObject transformObject = new TransformObject(new Tag[] { EleSolid }, TransformObject.TransTypeEnum.copy, 0);
             if (ChangeCategory == ChangeCategoryEnum.Rotation) {
                 if (transformObject.Rotation(new double[] { x, y, 0 }, new double[] { 0, 0, 1 }, Angle)) ResultTag = transformObject.CopiesTags[0];
             }

@@ -2,7 +2,6 @@ using NXOpen;
 using System;
 using System.IO;
 using System.Threading;
-using static ValvaNia.ElectrodeTools.SetLayerList;
 
 namespace ValvaNia.ElectrodeTools
 {

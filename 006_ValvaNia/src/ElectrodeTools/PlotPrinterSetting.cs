@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Messaging;
-using static ValvaNia.ElectrodeTools.SetLayerList;
 
 namespace ValvaNia.ElectrodeTools
 {

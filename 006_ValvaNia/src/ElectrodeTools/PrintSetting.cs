@@ -3,7 +3,6 @@ using NXOpen.Drawings;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static ValvaNia.ElectrodeTools.SetLayerList;
 
 namespace ValvaNia.ElectrodeTools
 {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using NXOpen;
 using NXOpen.BlockStyler;
-using NXOpenUI;
 
 //------------------------------------------------------------------------------
 // Represents Block UI Styler Application

@@ -1,8 +1,8 @@
 using NXOpen;
 using NXOpen.BlockStyler;
+using Group = NXOpen.BlockStyler.Group;
 using System;
 using ValvaNia.Base;
-using ValvaNia.Utils.Type;
 
 namespace ValvaNia.ElectrodeTools
 {

@@ -1,7 +1,5 @@
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
-using ValvaNia.Utils.Extension;
-using ValvaNia.Utils.Type;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;

@@ -5,7 +5,6 @@ using NXOpen.Features;
 using NXOpen.PlaneTypes;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpenUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,11 +4,9 @@ using NXOpen;
 using NXOpen.Drawings;
 using System;
 using System.Windows.Forms;
-using ValvaNia.Common;
 using ValvaNia.Entity;
 using NXOpen.UF;
 using ValvaNia.Base;
-using ValvaNia.Res;
 using DormeTia;
 using DormeTia.Server;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml.Serialization;
 
-using DormeTia.Report;
 using DormeTia.Server;
 using ValvaNia.Utils.Data;
 using DormeTia;

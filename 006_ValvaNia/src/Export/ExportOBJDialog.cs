@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 using PelvaLio;
-using GalnoZo.Models;
 using ValvaNia.Base;
 using NXOpen;
 using NXOpen.BlockStyler;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using UI = NXOpen.UI;

@@ -8,13 +8,13 @@ using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using NXOpen.Utilities;
 using static ValvaNia.Utils.SelectObjtctTools;
 
 namespace ValvaNia.FaceColors
 {
-    public class FaceColorsDialog : DialogBase
+    public class FaceColorsDialog : DialogBase, System.IDisposable
     {
         public FaceColorsData Data = new FaceColorsData();
         const int ColorCount = 31;

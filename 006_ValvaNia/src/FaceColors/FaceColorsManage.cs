@@ -7,7 +7,7 @@ using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using NXOpen.Utilities;
 
 namespace ValvaNia.FaceColors

@@ -51,14 +51,14 @@ namespace ValvaNia.LabelPositionDesignerDialog
         public double Height { get; set; } = 5;
         
         /// <summary>
-        /// NX视图标签类型（默认为Note）
+        /// NX视图标签类型（默认为Property）
         /// </summary>
-        public GalnoZo.Config.ViewLableTypeEnum ViewLableType { get; set; } = GalnoZo.Config.ViewLableTypeEnum.Note;
+        public GalnoZo.Config.ViewLableTypeEnum ViewLableType { get; set; } = GalnoZo.Config.ViewLableTypeEnum.Property;
 
         /// <summary>
-        /// 标签对齐方式（默认为AlignmentMiddleLeft）
+        /// 标签对齐方式（默认为MidLeft）
         /// </summary>
-        public GalnoZo.Config.AlignmentPositionNX AlignmentPosition { get; set; } = GalnoZo.Config.AlignmentPositionNX.AlignmentMiddleLeft; 
+        public GalnoZo.Config.AlignmentPositionNX AlignmentPosition { get; set; } = GalnoZo.Config.AlignmentPositionNX.MidLeft; 
         
         /// <summary>
         /// 字体名称（默认为空）

@@ -1,8 +1,6 @@
 using PelvaLio;
 using ValvaNia.Base;
-using ValvaNia.Model;
 using ValvaNia.Properties;
-using ValvaNia.Tools;
 using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
@@ -10,7 +8,6 @@ using NXOpen.Drawings;
 using NXOpen.UF;
 using System;
 using System.Windows.Forms;
-using NXOpenUI;
 using NXOpen.Utilities;
 
 namespace ValvaNia.MouldDesign

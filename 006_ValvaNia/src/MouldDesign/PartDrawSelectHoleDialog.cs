@@ -1,9 +1,8 @@
 using PelvaLio;
 using ValvaNia.Base;
 using ValvaNia.Properties;
-using ValvaNia.Tools;
 using ValvaNia.Utils;
-using NXOpen.Selection;
+using static NXOpen.Selection;
 using System;
 
 namespace ValvaNia.MouldDesign

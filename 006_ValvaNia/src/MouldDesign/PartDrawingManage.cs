@@ -6,8 +6,8 @@ using GalnoZo.Config;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.Assemblies;
-using NXOpen.BlockStyler.BlockDialog;
-using NXOpen.Selection;
+using static NXOpen.BlockStyler.BlockDialog;
+using static NXOpen.Selection;
 
 namespace ValvaNia.MouldDesign
 {

@@ -1,7 +1,6 @@
 using PelvaLio;
 using ValvaNia.Base;
 using ValvaNia.Properties;
-using ValvaNia.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -4,7 +4,7 @@ using DormeTia;
 using ValvaNia.Base;
 using ValvaNia.Entity;
 using ValvaNia.Utils;
-using ValvaNia.Utils.SelectObjtctTools;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;

@@ -11,7 +11,6 @@ using ValvaNia.Entity;
 using DormeTia;
 using DormeTia.Server;
 using GalnoZo.Config;
-using GalnoZo.Server.Server;
 using ValvaNia.ElectrodeInfo;
 using ValvaNia.Upload;
 

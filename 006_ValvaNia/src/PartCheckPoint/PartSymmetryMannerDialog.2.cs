@@ -13,7 +13,6 @@ using ValvaNia.PartCheckPoint;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.BlockStyler;
-using NXOpen.Selection;
 using NXOpen.UF;
 using NXOpen.Utilities;
 

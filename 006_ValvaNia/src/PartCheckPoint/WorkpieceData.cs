@@ -7,7 +7,6 @@ using PelvaLio;
 using GalnoZo;
 using DormeTia;
 using ValvaNia.Entity;
-using ValvaNia.NX;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;

@@ -41,7 +41,7 @@ namespace ValvaNia.PartRelocation
         /// <summary>
         /// Unless set, the corner MinX_MaxY_MaxZ is used.
         /// </summary>
-        public WCSPointPositionEnum WCSPointPosition { get; set; } = WCSPointPositionEnum.MinX_MaxY_MaxZ;
+        public WCSPointPositionEnum WCSPointPosition { get; set; } = WCSPointPositionEnum.TopLeft;
 
 
         /// <summary>

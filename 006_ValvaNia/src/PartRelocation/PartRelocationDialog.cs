@@ -213,7 +213,7 @@ namespace ValvaNia.PartRelocation
         private void GetenumPosition()
         {
             Data.WcsPositionState = (WCSPositionEnum)enumPosition.GetProperties().GetEnum("Value");
-            if (Data.WcsPositionState == WCSPositionEnum.ByPlanAndAxis)
+            if (Data.WcsPositionState == WCSPositionEnum.Datumplane)
             {
                 selectionPlane.Show = true;
                 selectionPlane.Focus();

@@ -1,5 +1,4 @@
 using DormeTia;
-using DormeTia.Excel;
 using ValvaNia.PostProcess.Entitys;
 using NXOpen.CAM;
 using System.Collections.Generic;

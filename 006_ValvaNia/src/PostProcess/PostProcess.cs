@@ -5,14 +5,12 @@ using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpen.Visualization;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows;
-using ValvaNia.BaseProcess;
 using ValvaNia.CAM;
 
 namespace ValvaNia.PostProcess

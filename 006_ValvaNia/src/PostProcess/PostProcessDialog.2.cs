@@ -11,7 +11,6 @@ using System.Linq;
 using ValvaNia.Entity;
 using GalnoZo;
 using System.Reflection;
-using GalnoZo.Enum;
 
 namespace ValvaNia.PostProcess
 {

@@ -17,11 +17,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using GalnoZo.Server.Server;
+using static GalnoZo.Server.Server;
 using System.Runtime.InteropServices;
 using NXOpen.Preferences;
 using NXOpen.Utilities;
-using ValvaNia.Common;
 using DormeTia;
 using DormeTia.Server;
 

@@ -7,7 +7,6 @@ using DormeTia.Server;
 using ValvaNia.ElectrodeDrawing;
 using ValvaNia.Entity;
 using ValvaNia.PostProcess;
-using ValvaNia.PostProcess.Entity;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.Drawings;

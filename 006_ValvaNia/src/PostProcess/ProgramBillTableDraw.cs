@@ -3,7 +3,6 @@ using GalnoZo.Config;
 using GalnoZo.Utils;
 using DormeTia.Config;
 using ValvaNia.ElectrodeDrawing;
-using ValvaNia.PostProcess.Entity;
 using ValvaNia.Utils;
 using System;
 using System.Collections.Generic;

@@ -80,6 +80,43 @@ namespace ValvaNia.PostProcess
 
         protected override ResourceManager DlxLableResource => ValvaNia.CAM.ToolLibraryRes.ResourceManager;
 
+        public override void initialize_cb()
+        {
+            try
+            {
+                group0 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group0");
+                enumReport = (NXOpen.BlockStyler.Enumeration)theDialog.TopBlock.FindBlock("enumReport");
+                toggleApproveToolPath = (NXOpen.BlockStyler.Toggle)theDialog.TopBlock.FindBlock("toggleApproveToolPath");
+                toggleSetSafetyClearance = (NXOpen.BlockStyler.Toggle)theDialog.TopBlock.FindBlock("toggleSetSafetyClearance");
+                table = (NXOpen.BlockStyler.Table)theDialog.TopBlock.FindBlock("table");
+                label0 = (NXOpen.BlockStyler.Label)theDialog.TopBlock.FindBlock("label0");
+                label01 = (NXOpen.BlockStyler.Label)theDialog.TopBlock.FindBlock("label01");
+                label04 = (NXOpen.BlockStyler.Label)theDialog.TopBlock.FindBlock("label04");
+                double0 = (NXOpen.BlockStyler.DoubleBlock)theDialog.TopBlock.FindBlock("double0");
+                enum1 = (NXOpen.BlockStyler.Enumeration)theDialog.TopBlock.FindBlock("enum1");
+                label02 = (NXOpen.BlockStyler.Label)theDialog.TopBlock.FindBlock("label02");
+                double01 = (NXOpen.BlockStyler.DoubleBlock)theDialog.TopBlock.FindBlock("double01");
+                enum2 = (NXOpen.BlockStyler.Enumeration)theDialog.TopBlock.FindBlock("enum2");
+                label03 = (NXOpen.BlockStyler.Label)theDialog.TopBlock.FindBlock("label03");
+                double02 = (NXOpen.BlockStyler.DoubleBlock)theDialog.TopBlock.FindBlock("double02");
+                enum3 = (NXOpen.BlockStyler.Enumeration)theDialog.TopBlock.FindBlock("enum3");
+                group = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group");
+                toggleGougeCheck = (NXOpen.BlockStyler.Toggle)theDialog.TopBlock.FindBlock("toggleGougeCheck");
+                toggleCheckHolder = (NXOpen.BlockStyler.Toggle)theDialog.TopBlock.FindBlock("toggleCheckHolder");
+                enumGougeCheckStockValue = (NXOpen.BlockStyler.Enumeration)theDialog.TopBlock.FindBlock("enumGougeCheckStockValue");
+                doubleGougeCheckStockValue = (NXOpen.BlockStyler.DoubleBlock)theDialog.TopBlock.FindBlock("doubleGougeCheckStockValue");
+                enumGripperOffset = (NXOpen.BlockStyler.Enumeration)theDialog.TopBlock.FindBlock("enumGripperOffset");
+                toggleAutomatic = (NXOpen.BlockStyler.Toggle)theDialog.TopBlock.FindBlock("toggleAutomatic");
+                group1 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group1");
+                doubleMinTool = (NXOpen.BlockStyler.DoubleBlock)theDialog.TopBlock.FindBlock("doubleMinTool");
+                doubleMinFlute = (NXOpen.BlockStyler.DoubleBlock)theDialog.TopBlock.FindBlock("doubleMinFlute");
+            }
+            catch (Exception ex)
+            {
+                theUI.NXMessageBox.Show("Block Styler", NXOpen.NXMessageBox.DialogType.Error, ex.ToString());
+            }
+        }
+
         public override int apply_cb()
         {
             try

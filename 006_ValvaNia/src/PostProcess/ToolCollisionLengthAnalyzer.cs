@@ -29,9 +29,9 @@ namespace ValvaNia.PostProcess
         {
             public bool GenerateToolPath { get; set; }
             public bool CheckHolder { get; set; } = true;
-            public GougeCheckStockModeEnum StockMode { get; set; } = GougeCheckStockModeEnum.NcvStockInfo;
+            public GougeCheckStockModeEnum StockMode { get; set; } = GougeCheckStockModeEnum.Auto;
             public double UserDefinedStock { get; set; }
-            public ToolHolderOffsetModeEnum HolderOffsetMode { get; set; } = ToolHolderOffsetModeEnum.StdHolderFile;
+            public ToolHolderOffsetModeEnum HolderOffsetMode { get; set; } = ToolHolderOffsetModeEnum.BasedOnMinimumToolLength;
             public bool ApplyChanges { get; set; }
             public double ToolLengthAllowance { get; set; } = 0.1;
             public double FluteLengthAllowance { get; set; }
@@ -190,7 +190,7 @@ namespace ValvaNia.PostProcess
                 double minimumToolHeight = Math.Max(_tolerance, snapshot.MinimumToolHeight);
 
                 double minimumHangLength;
-                bool offsetModeSelected = snapshot.HasHolder && _options.HolderOffsetMode == ToolHolderOffsetModeEnum.StdHolderFile;
+                bool offsetModeSelected = snapshot.HasHolder && _options.HolderOffsetMode == ToolHolderOffsetModeEnum.BasedOnMinimumToolLength;
                 // In this mode the hang length is Height + ShankLength - offset with the head
                 // height fixed. For example, Height 80 and shank 40 give 120 at zero offset. With
                 // a maximum offset of 30 the range is [90, 120], and a trial length of 100 maps to
@@ -749,7 +749,7 @@ namespace ValvaNia.PostProcess
                 finalHeight = Math.Max(minimumToolHeight, requestedToolLength);
                 return;
             }
-            if (_options.HolderOffsetMode == ToolHolderOffsetModeEnum.StdHolderFile)
+            if (_options.HolderOffsetMode == ToolHolderOffsetModeEnum.BasedOnMinimumToolLength)
             {
                 double calibratedLengthAtZeroOffset = snapshot.Height + snapshot.ShankLength;
                 if (requestedToolLength <= calibratedLengthAtZeroOffset)

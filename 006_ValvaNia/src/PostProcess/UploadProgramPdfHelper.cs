@@ -90,7 +90,7 @@ namespace ValvaNia.PostProcess
                         programBill.Annex = new List<FileContent>();
                     }
 
-                    programBill.Annex.Add(LocalFileManager.GetFileContent(localAnnexPath, targetResId, FileInformationTypeEnum.Program));
+                    programBill.Annex.Add(LocalFileManager.GetFileContent(localAnnexPath, targetResId, FileInformationTypeEnum.CncAnnex));
                 }
             }
 

@@ -113,7 +113,7 @@ namespace ValvaNia.SetWcs
         private DetailedBox _fbox;
         public WCSPositionEnum WcsPositionState { get; set; }
 
-        public WCSPointPositionEnum WCSPointPosition { get; set; } = WCSPointPositionEnum.Center2;
+        public WCSPointPositionEnum WCSPointPosition { get; set; } = WCSPointPositionEnum.MiddleCenter;
         public DetailedBox Allbox { get; set; }//计算重定位传入的大小
         public WCS.Axis WcsAxis { get; set; }
 

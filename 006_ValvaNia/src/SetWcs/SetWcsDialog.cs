@@ -184,7 +184,7 @@ namespace ValvaNia.SetWcs
                 Data.WcsAxis = (WCS.Axis)axisenum;
             }
             // Plane selection is shown and focused only for AppointFace.
-            if (Data.WcsPositionState == WCSPositionEnum.AppointFace)
+            if (Data.WcsPositionState == WCSPositionEnum.Datumplane)
             {
                 selectionPlane.Show = true;
                 selectionPlane.Focus();

@@ -33,13 +33,13 @@ namespace ValvaNia.SetWcs
             var z = box.WcsMaxZ;
             switch (_data.WcsPositionState)
             {
-                case WCSPositionEnum.CeilingFace://顶大底小
+                case WCSPositionEnum.Top://顶大底小
                     z = box.WcsMaxZ;
                     break;
-                case WCSPositionEnum.FloorFace://顶小低大
+                case WCSPositionEnum.Buttom://顶小低大
                     z = box.WcsMinZ;
                     break;
-                case WCSPositionEnum.AppointFace://指定面
+                case WCSPositionEnum.Datumplane://指定面
                     // With no face picked, this returns and leaves the WCS at P3/M3.
                     if (_data.Dface == null || _data.Dface.Length == 0) 
                         return;
@@ -72,31 +72,31 @@ namespace ValvaNia.SetWcs
                         x = box.WcsMinX;
                         y = box.WcsMinY + box.WcsWidth / 2;
                         break;
-                    case WCSPointPositionEnum.LowerLeft:
+                    case WCSPointPositionEnum.BottomLeft:
                         x = box.WcsMinX;
                         y = box.WcsMinY;
                         break;
-                    case WCSPointPositionEnum.TopMiddle:
+                    case WCSPointPositionEnum.TopCenter:
                         x = box.WcsMinX + box.WcsLength / 2;
                         y = box.WcsMaxY;
                         break;
-                    case WCSPointPositionEnum.Center2:
+                    case WCSPointPositionEnum.MiddleCenter:
                         x = box.WcsMinX + box.WcsLength / 2;
                         y = box.WcsMinY + box.WcsWidth / 2;
                         break;
-                    case WCSPointPositionEnum.Bottom:
+                    case WCSPointPositionEnum.BottomCenter:
                         x = box.WcsMinX + box.WcsLength / 2;
                         y = box.WcsMinY;
                         break;
-                    case WCSPointPositionEnum.UpperRight:
+                    case WCSPointPositionEnum.TopRight:
                         x = box.WcsMaxX;
                         y = box.WcsMaxY;
                         break;
-                    case WCSPointPositionEnum.RightMiddle:
+                    case WCSPointPositionEnum.MiddleRight:
                         x = box.WcsMaxX;
                         y = box.WcsMinY + box.WcsWidth / 2;
                         break;
-                    case WCSPointPositionEnum.LowerRight:
+                    case WCSPointPositionEnum.BottomRight:
                         x = box.WcsMaxX;
                         y = box.WcsMinY;
                         break;

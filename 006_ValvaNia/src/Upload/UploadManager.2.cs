@@ -6,7 +6,6 @@ using GalnoZo;
 using GalnoZo.Config;
 using ValvaNia.Utils;
 using GalnoZo.Server;
-using Canon.Core.Utility;
 using System.Collections.Generic;
 using ServerEntrance = GalnoZo.Server.Server.ServerEntrance;
 

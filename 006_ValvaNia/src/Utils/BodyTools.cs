@@ -5,7 +5,7 @@ using System.Linq;
 using NXOpen;
 using NXOpen.Features;
 using NXOpen.GeometricUtilities;
-using NXOpen.PlaneTypes;
+using static NXOpen.PlaneTypes;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using ValvaNia.Utils.Data;
@@ -168,7 +168,7 @@ namespace ValvaNia.Utils
                 return false;
             }
             // Only the first face in the FaceDataComparer AreaMax order supplies the edges.
-            if (allfacedata.Count > 0) allfacedata.Sort(new FaceDataComparer(GalnoZo.SortTypeEnum.AreaMax));
+            if (allfacedata.Count > 0) allfacedata.Sort(new FaceDataComparer(GalnoZo.SortTypeEnum.Desc));
             Tag[] edgesTag;
             ufs.Modl.AskFaceEdges(allfacedata[0].NxTag, out edgesTag);
             EdgeDatums.AddRange(edgesTag);
@@ -212,7 +212,7 @@ namespace ValvaNia.Utils
             // Each flag bit set in ChamferDirection sends its corner edge to the chamfer list. An
             // unset bit sends it to the round list, so all four edges always land in one of the
             // two lists.
-            if ((ChamferDirection & ChamferDirectionType.P0) == ChamferDirectionType.P0)
+            if ((ChamferDirection & ChamferDirectionType.LeftTop) == ChamferDirectionType.LeftTop)
             {
                 EdgeChamfers.Add(box1.Tag);
             }
@@ -220,7 +220,7 @@ namespace ValvaNia.Utils
             {
                 EdgeRounds.Add(box1.Tag);
             }
-            if ((ChamferDirection & ChamferDirectionType.P90) == ChamferDirectionType.P90)
+            if ((ChamferDirection & ChamferDirectionType.RightTop) == ChamferDirectionType.RightTop)
             {
                 EdgeChamfers.Add(box2.Tag);
             }
@@ -228,7 +228,7 @@ namespace ValvaNia.Utils
             {
                 EdgeRounds.Add(box2.Tag);
             }
-            if ((ChamferDirection & ChamferDirectionType.M90) == ChamferDirectionType.M90)
+            if ((ChamferDirection & ChamferDirectionType.LeftBottom) == ChamferDirectionType.LeftBottom)
             {
                 EdgeChamfers.Add(box3.Tag);
             }
@@ -236,7 +236,7 @@ namespace ValvaNia.Utils
             {
                 EdgeRounds.Add(box3.Tag);
             }
-            if ((ChamferDirection & ChamferDirectionType.M180) == ChamferDirectionType.M180)
+            if ((ChamferDirection & ChamferDirectionType.RightBottom) == ChamferDirectionType.RightBottom)
             {
                 EdgeChamfers.Add(box4.Tag);
             }

@@ -1,5 +1,5 @@
 using GalnoZo;
-using GalnoZo.NxQuickAttribute;
+using static GalnoZo.NxQuickAttribute;
 using DormeTia;
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
@@ -9,7 +9,6 @@ using NXOpen.Features;
 using NXOpen.GeometricUtilities;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpenUI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -984,8 +983,8 @@ namespace ValvaNia.Utils
             FaceData _4FaceData = null;
             FaceData _5FaceData = null;
             FaceData _6FaceData = null;
-            FaceData FaceData_BaseZp = null;     //Base_ZP
-            FaceData FaceData_BaseEp = null;     //Base_EP
+            FaceData FaceData_BaseZp = null;     //ZDirPlan
+            FaceData FaceData_BaseEp = null;     //MinusZDirPlan
             m3 = new Matrix3x3();
             foreach (Face face in faces)
             {
@@ -995,31 +994,31 @@ namespace ValvaNia.Utils
                 // The else-if chain assigns each face to at most one role, and only the first
                 // tagged face of each role is kept. A face tagged for several roles fills only the
                 // earliest unfilled role in this order.
-                if (FaceData_BaseZp == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Base_ZP.ToString()))
+                if (FaceData_BaseZp == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.ZDirPlan.ToString()))
                 {
                     FaceData_BaseZp = new FaceData(tag);
                 }
-                else if (FaceData_BaseEp == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Base_EP.ToString()))
+                else if (FaceData_BaseEp == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.MinusZDirPlan.ToString()))
                 {
                     FaceData_BaseEp = new FaceData(tag);
                 }
-                else if (_1FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Datum_FACE_TOP.ToString()))//顶部
+                else if (_1FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumPlan.ToString()))//顶部
                 {
                     _1FaceData = new FaceData(tag);
                 }
-                else if (_3FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Datum_FACE_FRONT.ToString()))//前部
+                else if (_3FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumFront.ToString()))//前部
                 {
                     _3FaceData = new FaceData(tag);
                 }
-                else if (_4FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Datum_FACE_BACK.ToString()))//后部
+                else if (_4FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumBack.ToString()))//后部
                 {
                     _4FaceData = new FaceData(tag);
                 }
-                else if (_5FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Datum_FACE_LEFT.ToString()))//左部
+                else if (_5FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumLeft.ToString()))//左部
                 {
                     _5FaceData = new FaceData(tag);
                 }
-                else if (_6FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.Datum_FACE_RIGHT.ToString()))//右部
+                else if (_6FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumRight.ToString()))//右部
                 {
                     _6FaceData = new FaceData(tag);
                 }
@@ -1029,7 +1028,7 @@ namespace ValvaNia.Utils
                 }
             }
 
-            // With neither a front nor a back tag but a Base_ZP face present, orientation comes
+            // With neither a front nor a back tag but a ZDirPlan face present, orientation comes
             // straight from that face's own matrix and the tagged-axis build is skipped.
             if (_3FaceData == null && _4FaceData == null && FaceData_BaseZp != null)
             {
@@ -1057,7 +1056,7 @@ namespace ValvaNia.Utils
                 else
                     return false;
 
-                // Z precedence is Base_ZP as is, then Base_EP reversed, then the top face
+                // Z precedence is ZDirPlan as is, then MinusZDirPlan reversed, then the DatumPlan face
                 // reversed. X = Y × Z keeps the frame right-handed.
                 if (FaceData_BaseZp != null || FaceData_BaseEp != null || _1FaceData != null)
                 {

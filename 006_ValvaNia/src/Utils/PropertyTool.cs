@@ -423,7 +423,7 @@ namespace ValvaNia.Utils
 			object attribute = GetAttribute(obj, "Object_Type");
 			// Three tests in order: Object_Type names one of the four ObjectTypeEnum members,
 			// IsElectrode is exactly "YES", or IsEleTopAss exists with any value and type.
-			if (attribute != null && ((string)attribute == ObjectTypeEnum.标准件.ToString() || (string)attribute == ObjectTypeEnum.标准件部件.ToString() || (string)attribute == ObjectTypeEnum.标准件组件.ToString() || (string)attribute == ObjectTypeEnum.标准件组合件.ToString()))
+			if (attribute != null && ((string)attribute == ObjectTypeEnum.GeneralElectrode.ToString() || (string)attribute == ObjectTypeEnum.AlienElectrode.ToString() || (string)attribute == ObjectTypeEnum.MultiBodiesElectrode.ToString() || (string)attribute == ObjectTypeEnum.RoughAndFineElectrode.ToString()))
 			{
 				flag = true;
 			}
@@ -696,9 +696,9 @@ namespace ValvaNia.Utils
 				ELE_REMARK = electrode.Processing_Remarks,
 				EROWA_NAME = electrode.Clamping_Block_Name
 			};
-			// For 标准件组合件 the rough and semi-finish gap and count are written as "0" whatever the
+			// For RoughAndFineElectrode the rough and semi-finish gap and count are written as "0" whatever the
 			// electrode holds; the fine values are kept.
-			if (electrode.Object_Type == ObjectTypeEnum.标准件组合件)
+			if (electrode.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
 			{
 				quick.ELE_R_SG = "0";
 				quick.ELE_R_COUNT = "0";

@@ -1,5 +1,4 @@
 using GalnoZo.Config;
-using GalnoZo.Utils.NXHelper;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.Assemblies;
@@ -492,7 +491,7 @@ namespace ValvaNia.Utils
         /// the reference D:\job\E1.prt and items {"STP"}. CreateElectrodeSubfolders false gives
         /// P\E1\STP and true gives P\STP. Without a usable P the result is D:\job\STP.
         /// </summary>
-        public static string GetFileFullNameByReferenceFile(string referenceFile, string[] itesm)
+        public static string GetFileFullNameByReferenceFile(string referenceFile, params string[] itesm)
         {
             FileInfo prtFileInfo = new FileInfo(referenceFile);
             List<string> fullNames = new List<string>();

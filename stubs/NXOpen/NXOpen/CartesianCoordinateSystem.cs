@@ -3,5 +3,8 @@ namespace NXOpen
 {
     public partial class CartesianCoordinateSystem : CoordinateSystem
     {
+
+        /// <summary>A temporary coordinate system (the stand-in's are all kept).</summary>
+        public bool IsTemporary { get; set; }
     }
 }

@@ -1,9 +1,22 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System.Collections;
+using System.Collections.Generic;
+
 namespace NXOpen
 {
-    public partial class CoordinateSystemCollection : TaggedObjectCollection
+    public partial class CoordinateSystemCollection : TaggedObjectCollection, IEnumerable<CoordinateSystem>
     {
         private readonly BasePart owner;
+        private readonly List<CoordinateSystem> saved = new List<CoordinateSystem>();
+
+        /// <summary>Keeps a (non-temporary) system so it is listed; WCS.Save uses it.</summary>
+        internal void Keep(CoordinateSystem csys) { if (!saved.Contains(csys)) saved.Add(csys); }
+
+        internal void Remove(CoordinateSystem csys) { saved.Remove(csys); }
+
+        public IEnumerator<CoordinateSystem> GetEnumerator() { return saved.FindAll(c => NXOpen.Utilities.NXObjectManager.Get(c.Tag) != null).GetEnumerator(); }
+
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         internal CoordinateSystemCollection(BasePart owner) { this.owner = owner; }
 

@@ -5,5 +5,7 @@ namespace NXOpen
     public partial class DexManager
     {
         public DxfdwgCreator CreateDxfdwgCreator() { return new DxfdwgCreator(); }
+
+        public StepCreator CreateStepCreator() { return new StepCreator(); }
     }
 }

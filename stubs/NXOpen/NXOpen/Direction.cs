@@ -3,7 +3,7 @@ namespace NXOpen
 {
     public partial class Direction : SmartObject
     {
-        public enum OnCurveOption { Tangent, Normal, Binormal, Unchanged }
+        public enum OnCurveOption { Tangent, Normal, Binormal, Unchanged, AtPointOnCurve }
 
         public Point3d Origin { get; set; }
 

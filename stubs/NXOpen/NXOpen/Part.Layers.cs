@@ -15,5 +15,9 @@ namespace NXOpen
             height = 1;
             pixels = new[] { unchecked((int)0xFFFFFFFF) };
         }
+
+        private Layer.CategoryCollection layerCategories;
+
+        public Layer.CategoryCollection LayerCategories { get { return layerCategories ?? (layerCategories = new Layer.CategoryCollection(this)); } }
     }
 }

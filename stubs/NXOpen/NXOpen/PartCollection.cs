@@ -99,5 +99,15 @@ namespace NXOpen
         public IEnumerator<Part> GetEnumerator() { return parts.ToList().GetEnumerator(); }
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
+        /// <summary>Makes the part the display part; with SameAsDisplay it is the work part too.</summary>
+        public PartLoadStatus SetActiveDisplay(BasePart part, DisplayPartOption displayOption, PartDisplayPartWorkPartOption workOption, out PartLoadStatus loadStatus)
+        {
+            loadStatus = new PartLoadStatus();
+            Display = (Part)part;
+            if (workOption == PartDisplayPartWorkPartOption.SameAsDisplay || Work == null) Work = (Part)part;
+            return loadStatus;
+        }
+
     }
 }

@@ -34,6 +34,8 @@ namespace NXOpen
                     Zx = zx, Zy = zy, Zz = zz
                 };
             }
+            // Setting the orientation sets the normal (the Z row).
+            set { Normal = new Vector3d(value.Zx, value.Zy, value.Zz); }
         }
 
         private NXObject[] geometry = new NXObject[0];

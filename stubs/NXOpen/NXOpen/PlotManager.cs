@@ -8,5 +8,9 @@ namespace NXOpen
         internal PlotManager(BasePart owner) { this.owner = owner; }
 
         public PrintPDFBuilder CreatePrintPdfbuilder() { return new PrintPDFBuilder(); }
+
+        public PrintBuilder CreatePrintBuilder() { return new PrintBuilder(); }
+
+        public CGMBuilder CreateCgmBuilder() { return new CGMBuilder(); }
     }
 }

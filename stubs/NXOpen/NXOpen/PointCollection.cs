@@ -24,5 +24,8 @@ namespace NXOpen
         }
 
         public void RemoveParameters(Point point) { }
+
+        /// <summary>Deletes the point: its tag no longer finds it.</summary>
+        public void DeletePoint(Point point) { if (point != null) NXOpen.Utilities.NXObjectManager.Unregister(point.Tag); }
     }
 }

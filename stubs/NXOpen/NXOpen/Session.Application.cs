@@ -7,5 +7,13 @@ namespace NXOpen
         public string ApplicationName { get; private set; } = "UG_APP_MODELING";
 
         public void ApplicationSwitchImmediate(string application) { ApplicationName = application; }
+
+        private bool partNavigatorOpen;
+
+        public void OpenPartNavigator() { partNavigatorOpen = true; }
+
+        public bool IsPartNavigatorOpen() { return partNavigatorOpen; }
+
+        public void ExitPartNavigator() { partNavigatorOpen = false; }
     }
 }

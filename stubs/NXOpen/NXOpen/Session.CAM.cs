@@ -9,5 +9,9 @@ namespace NXOpen
         private bool camSessionStarted;
 
         public void CreateCamSession() { camSessionStarted = true; }
+
+        private CAM.CAMSession camSession;
+
+        public CAM.CAMSession CAMSession { get { return camSession ?? (camSession = new CAM.CAMSession()); } }
     }
 }

@@ -6,5 +6,9 @@ namespace NXOpen
         private DexManager dexManager;
 
         public DexManager DexManager { get { return dexManager ?? (dexManager = new DexManager()); } }
+
+        private PvtransManager pvtransManager;
+
+        public PvtransManager PvtransManager { get { return pvtransManager ?? (pvtransManager = new PvtransManager()); } }
     }
 }

@@ -8,6 +8,8 @@ namespace NXOpen
         public enum VisibilityOption { Visible, Invisible }
 
         public VisibilityOption Visibility { get; private set; }
+        /// <summary>When the object updates; objects made in a session update within modeling.</summary>
+        public UpdateOption Update { get; set; } = UpdateOption.WithinModeling;
 
         public void RemoveParameters() { }
 

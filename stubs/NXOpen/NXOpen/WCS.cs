@@ -4,7 +4,7 @@ namespace NXOpen
     /// <summary>The part's work coordinate system (absolute unless moved).</summary>
     public partial class WCS : DisplayableObject
     {
-        public enum Axis { XAxis, YAxis, ZAxis }
+        public enum Axis { XAxis, YAxis, ZAxis, XPositive = XAxis, YPositive = YAxis, ZPositive = ZAxis }
 
         /// <summary>Turns the WCS about one of its axes by angle degrees.</summary>
         public void Rotate(Axis axis, double angle)
@@ -21,6 +21,18 @@ namespace NXOpen
         public CartesianCoordinateSystem CoordinateSystem { get; } = new CartesianCoordinateSystem();
 
         public Point3d Origin { get { return CoordinateSystem.Origin; } set { CoordinateSystem.Origin = value; } }
+
+        /// <summary>Whether the WCS is shown.</summary>
+        public bool Visibility { get; set; } = true;
+
+        /// <summary>Saves the WCS as a coordinate system of its part, listed in CoordinateSystems.</summary>
+        public CartesianCoordinateSystem Save()
+        {
+            CartesianCoordinateSystem csys = new CartesianCoordinateSystem { Origin = CoordinateSystem.Origin, OwningPart = OwningPart };
+            csys.Orientation.Element = CoordinateSystem.Orientation.Element;
+            OwningPart?.CoordinateSystems.Keep(csys);
+            return csys;
+        }
 
         public void SetOriginAndMatrix(Point3d origin, Matrix3x3 matrix)
         {

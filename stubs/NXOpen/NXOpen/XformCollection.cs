@@ -25,6 +25,15 @@ namespace NXOpen
             return new Xform { Origin = origin, Orientation = m, OwningPart = owner };
         }
 
+        /// <summary>An xform at a point whose X axis is the axis' direction (Y completes it square to X).</summary>
+        public Xform CreateXform(Point point, Axis xAxis, SmartObject.UpdateOption option)
+        {
+            Point3d origin = point != null ? point.Coordinates : new Point3d();
+            Vector3d x = xAxis != null && xAxis.Direction != null ? xAxis.Direction.Vector : new Vector3d(1, 0, 0);
+            Vector3d y = System.Math.Abs(x.Z) < 0.9 ? new Vector3d(-x.Y, x.X, 0) : new Vector3d(0, x.Z, -x.Y);
+            return CreateXform(origin, x, y, option, 1.0);
+        }
+
         /// <summary>An xform on a face (geometry is not computed: the absolute one).</summary>
         public Xform CreateXform(Face face, SmartObject.UpdateOption option)
         {

@@ -58,13 +58,13 @@ namespace ValvaNia.CAM.Compare
             // Any other axis value sorts by X.
             switch (SortAxisType)
             {
-                case SortAxisTypeEnum.XAxis:
+                case SortAxisTypeEnum.X:
                     result = x.WcsPoint[0].CompareTo(y.WcsPoint[0]);
                     break;
-                case SortAxisTypeEnum.YAxis:
+                case SortAxisTypeEnum.Y:
                     result = x.WcsPoint[1].CompareTo(y.WcsPoint[1]);
                     break;
-                case SortAxisTypeEnum.ZAxis:
+                case SortAxisTypeEnum.Z:
                     result = x.WcsPoint[2].CompareTo(y.WcsPoint[2]);
                     break;
                 default: //默认为X轴排序

@@ -39,7 +39,7 @@ namespace ValvaNia.CAM.Helper
             var convertedName = ConvertToolName(baseToolName);
 
             // No suffix is added when protection is off or the gap is exactly zero.
-            if (stockType == AutoCamStockTypeEnum.NoProtect || sparkGap == 0)
+            if (stockType == AutoCamStockTypeEnum.None || sparkGap == 0)
             {
                 return convertedName;
             }
@@ -100,10 +100,10 @@ namespace ValvaNia.CAM.Helper
             if (tool == null)
                 return false;
 
-            // 接杆刀（Extension）或做钩刀（Sickle）视为球头刀
-            bool isBallToolType = tool.ToolType == ToolTypeEnum.Extension || tool.ToolType == ToolTypeEnum.Sickle;
+            // 接杆刀（球头刀 BALL_MILL）或做钩刀（球面铣刀 SPHERICAL_MILL）视为球头刀
+            bool isBallToolType = tool.ToolType == ToolTypeEnum.BALL_MILL || tool.ToolType == ToolTypeEnum.SPHERICAL_MILL;
             // Sickle tools count as ball tools without any radius check.
-            bool isLowHeightTool = tool.ToolType == ToolTypeEnum.Extension;
+            bool isLowHeightTool = tool.ToolType == ToolTypeEnum.BALL_MILL;
 
             if (isLowHeightTool)
             {

@@ -3,7 +3,6 @@ using System.Resources;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;
-using NXOpen.UserDefinedObjects;
 using ValvaNia.Base;
 using ValvaNia.ElectrodeTools;
 using ValvaNia.Utils;
@@ -33,7 +32,7 @@ namespace ValvaNia.Dialog.ElectrodeTools
         //对话框
         NXOpen.BlockStyler.Group group0;
         Enumeration enumSelectFilters;//选中类型
-        SelectObject selection_Object;//拾取几何
+        NXOpen.BlockStyler.SelectObject selection_Object;//拾取几何
         Button buttonReset;//复位
         DoubleBlock doubleOffsetValue;//偏置值
         Toggle toggleBoolSubtract;//是否做减去
@@ -59,7 +58,7 @@ namespace ValvaNia.Dialog.ElectrodeTools
             {
                 group0 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group0");
                 enumSelectFilters = (Enumeration)theDialog.TopBlock.FindBlock("enumSelectFilters");
-                selection_Object = (SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
+                selection_Object = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
                 buttonReset = (Button)theDialog.TopBlock.FindBlock("buttonReset");
                 doubleOffsetValue = (DoubleBlock)theDialog.TopBlock.FindBlock("doubleOffsetValue");
                 toggleBoolSubtract = (Toggle)theDialog.TopBlock.FindBlock("toggleBoolSubtract");

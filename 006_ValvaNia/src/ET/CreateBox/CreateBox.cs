@@ -3,7 +3,6 @@
     using NXOpen;
     using NXOpen.BlockStyler;
     using NXOpen.UF;
-    using static ValvaNia.Base.DialogBaseHelper;
 
     namespace ValvaNia.ET.CreateBox
     {

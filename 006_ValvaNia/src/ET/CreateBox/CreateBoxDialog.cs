@@ -1,13 +1,11 @@
 using PelvaLio;
 using ValvaNia.Base;
 using ValvaNia.Export.DataExportTools;
-using ValvaNia.Utils.Data.Primitives;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;
 using System;
-using static ValvaNia.Base.DialogBaseHelper;
 
 namespace ValvaNia.ET.CreateBox
 {

@@ -1,7 +1,6 @@
 using PelvaLio;
 using DormeTia;
 using ValvaNia.Base;
-using ValvaNia.Utils.Data.Primitives;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.UF;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using PelvaLio;
 using NXOpen;
 using NXOpen.UF;
-using NXOpenUI;
 using Application = NXOpen.Session;
 
 namespace ValvaNia.ET.CustomPath

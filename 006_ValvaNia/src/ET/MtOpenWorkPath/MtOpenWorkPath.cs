@@ -8,7 +8,6 @@ using NXOpen.Assemblies;
 using NXOpen.CAM;
 using NXOpen.MenuBar;
 using NXOpen.Utilities;
-using NXOpenUI;
 
 
 namespace ValvaNia.ET.MtOpenWorkPath

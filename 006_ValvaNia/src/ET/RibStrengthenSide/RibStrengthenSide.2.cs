@@ -7,7 +7,6 @@ using NXOpen.Features;
 using NXOpen.GeometricUtilities;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using NXOpenUI;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

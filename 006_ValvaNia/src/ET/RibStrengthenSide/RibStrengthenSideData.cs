@@ -1,7 +1,6 @@
 using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using ValvaNia.Utils.Data.Compare;
-using ValvaNia.Utils.NX_API;
 using NXOpen;
 
 namespace ValvaNia.ET.RibStrengthenSide

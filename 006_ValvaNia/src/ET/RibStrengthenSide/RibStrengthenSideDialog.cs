@@ -14,7 +14,6 @@ using ValvaNia.Base;
 using PelvaLio.Properties;
 
 using ValvaNia.Utils;
-using ValvaNia.Math3D;
 
 
 namespace ValvaNia.ET.RibStrengthenSide

@@ -3,6 +3,7 @@ using ValvaNia.Base;
 using ValvaNia.ET.RibStrengthenSide;
 using NXOpen;
 using NXOpen.BlockStyler;
+using Group = NXOpen.BlockStyler.Group;
 using NXOpen.UF;
 using System;
 using System.Resources;

@@ -1,15 +1,8 @@
 using System.Security.AccessControl;
 using DocumentFormat.OpenXml.Spreadsheet;
-using GalnoZo.MtTeamcenterEntity;
-using GalnoZo.MtTeamcenterEntity.Table.Base;
-using GalnoZo.MtTeamcenterEntity.Table.Interface;
-using DormeTia.MtWebServices;
-using ValvaNia.Common;
-using ValvaNia.Common.NxOpenUtils;
 using  NXOpen;
 using NXOpen.CAM;
 using NXOpen.UF;
-using NXOpenUI;
 
 
 namespace ValvaNia.ET.SetTheAzimuthCoordinates

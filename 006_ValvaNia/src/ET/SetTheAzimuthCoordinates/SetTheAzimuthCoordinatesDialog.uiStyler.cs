@@ -3,7 +3,6 @@ using NXOpen;
 using NXOpen.BlockStyler;
 using ValvaNia.Base;
 using NXOpen.Utilities;
-using NXOpenUI;
 
 namespace ValvaNia.ET.SetTheAzimuthCoordinates
 {

@@ -137,5 +137,236 @@ namespace ValvaNia.ElectrodeBase.OtherElectrodeAttributeToLanrelor
 				return ResourceManager.GetString("There_is_no_attribute_information", resourceCulture);
 			}
 		}
+		internal static string ConvertToOtherAikunWriteFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherAikunWriteFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchDisplayNotSwitched
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchDisplayNotSwitched", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchFileCount
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchFileCount", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchFileFilter
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchFileFilter", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchInvalidTarget
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchInvalidTarget", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchMissingConfig
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchMissingConfig", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchNullPart
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchNullPart", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchOpenFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchOpenFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchSelectTarget
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchSelectTarget", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchSetDisplayFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchSetDisplayFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchSetWorkFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchSetWorkFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchSucceeded
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchSucceeded", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchSwitchFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchSwitchFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchTarget
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchTarget", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchTitle
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchTitle", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherBatchWorkNotSwitched
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherBatchWorkNotSwitched", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherConvertedGroups
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherConvertedGroups", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherMissingAttributes
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherMissingAttributes", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherNoElectrodes
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherNoElectrodes", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherNullPart
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherNullPart", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherPartWriteFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherPartWriteFailed", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherTargetTitle
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherTargetTitle", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherTitle
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherTitle", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherUnsupportedTarget
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherUnsupportedTarget", resourceCulture);
+			}
+		}
+
+		internal static string ConvertToOtherUpWriteFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ConvertToOtherUpWriteFailed", resourceCulture);
+			}
+		}
+
+		internal static string Convert_Completed_Count
+		{
+			get
+			{
+				return ResourceManager.GetString("Convert_Completed_Count", resourceCulture);
+			}
+		}
+
+		internal static string DuplicateBodyNoDirectionChangedRed
+		{
+			get
+			{
+				return ResourceManager.GetString("DuplicateBodyNoDirectionChangedRed", resourceCulture);
+			}
+		}
+
+		internal static string MultipleElectrodesKeepOne
+		{
+			get
+			{
+				return ResourceManager.GetString("MultipleElectrodesKeepOne", resourceCulture);
+			}
+		}
 	}
 }

@@ -1,4 +1,3 @@
-using ValvaNia.Dialogs.Printing;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.Drawings;
@@ -6,11 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DormeTia;
-using MtHelper.Databases.Application;
 using System.Resources;
 using System.Windows;
 using ValvaNia.Base;
-using ValvaNia.Info;
 using System.ComponentModel;
 
 namespace ValvaNia.Export.DataExportTools
@@ -87,7 +84,7 @@ namespace ValvaNia.Export.DataExportTools
             foreach (var item in childs)
             {
                 var attribute = item.GetProperty<ElectrodeAttribute>();
-                if(attribute.Object_Type == ObjectTypeEnum.ElectrodeAssemblyAttribute)
+                if(attribute.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents)
                 {
                     // Children sharing a display name are listed once; the first one found fixes
                     // whether the entry is a Component or a Part.
@@ -108,10 +105,10 @@ namespace ValvaNia.Export.DataExportTools
 
                 // BOM attributes are collected for every matching child, including duplicates that
                 // were skipped in the item list.
-                if(attribute.Object_Type == ObjectTypeEnum.ElectrodeAssemblyAttribute || 
-                    attribute.Object_Type == ObjectTypeEnum.OtherExteralParts ||
-                    attribute.Object_Type == ObjectTypeEnum.ProductAttribute ||
-                    attribute.Object_Type == ObjectTypeEnum.ElectrolysisEDMPlate)
+                if(attribute.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents || 
+                    attribute.Object_Type == ObjectTypeEnum.DesingAssemblyComponents ||
+                    attribute.Object_Type == ObjectTypeEnum.PartAssemblyComponents ||
+                    attribute.Object_Type == ObjectTypeEnum.ProgramAssemblyComponents)
                 {
                     this.ElectrodeBoms.Add(attribute);
                 }

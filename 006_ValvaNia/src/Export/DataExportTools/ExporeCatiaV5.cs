@@ -1,4 +1,3 @@
-using GalnoZo.Models;
 using ValvaNia.Utils;
 
 using System;

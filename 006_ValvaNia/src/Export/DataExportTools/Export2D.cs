@@ -1,5 +1,4 @@
 using GalnoZo.Config;
-using GalnoZo.Models;
 
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using GalnoZo.Config;
-using ValvaNia.PritarixWizard.UI;
 
 namespace ValvaNia.PritarixWizard.Steps
 {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using GalnoZo.Config;
-using ValvaNia.PritarixWizard.UI;
 
 namespace ValvaNia.PritarixWizard.Steps
 {

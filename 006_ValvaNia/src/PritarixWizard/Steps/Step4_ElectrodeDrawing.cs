@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using NXOpen;
+using Point = System.Drawing.Point;
 using GalnoZo.Config;
 
 namespace ValvaNia.PritarixWizard.Steps
@@ -161,7 +162,7 @@ namespace ValvaNia.PritarixWizard.Steps
                 Text = "打开电极程序单模板",
                 Font = new Font("微软雅黑", 9F)
             };
-            btnOpenElectrodePortrait.Click += (s, e) => OpenTemplateFile(GetProgramBillTemplatePath(SheetProgramTemplateType.Electrode));
+            btnOpenElectrodePortrait.Click += (s, e) => OpenTemplateFile(GetProgramBillTemplatePath(SheetProgramTemplateType.Program));
             btnOpenPartPortrait = new Button
             {
                 Location = new Point(20 + (qbW + qbGap) * 2, qbTop),
@@ -169,7 +170,7 @@ namespace ValvaNia.PritarixWizard.Steps
                 Text = "打开钢件程序单模板",
                 Font = new Font("微软雅黑", 9F)
             };
-            btnOpenPartPortrait.Click += (s, e) => OpenTemplateFile(GetProgramBillTemplatePath(SheetProgramTemplateType.Part));
+            btnOpenPartPortrait.Click += (s, e) => OpenTemplateFile(GetProgramBillTemplatePath(SheetProgramTemplateType.Steelworkpiece));
 
             groupQuickOpen.Controls.Add(btnOpenA4EDM);
             groupQuickOpen.Controls.Add(btnOpenElectrodePortrait);
@@ -405,7 +406,7 @@ namespace ValvaNia.PritarixWizard.Steps
                 if (cfg != null && !string.IsNullOrEmpty(cfg.FirstPageTemplateName))
                     return cfg.FirstPageTemplateName;
             }
-            return type == SheetProgramTemplateType.Electrode
+            return type == SheetProgramTemplateType.Program
                 ? @"\application\ElectrodePortrait1st.prt"
                 : @"\application\PartPortrait1st.prt";
         }

@@ -86,7 +86,7 @@ namespace ValvaNia.Public.GenerateBodyWindow
                     {
                         try
                         {
-                           ufs.Modl.SubtractBodiesWithRetainedOptions(boxtag, _block_body_tag, false, false, ref result_tag);
+                           ufs.Modl.SubtractBodiesWithRetainedOptions(boxtag, _block_body_tag, false, false, out result_tag);
                         }
                         catch (Exception)
                         {
@@ -131,7 +131,7 @@ namespace ValvaNia.Public.GenerateBodyWindow
 
             // The tallest body in WCS is kept and the rest are deleted. List.Sort is unstable, so
             // which of two equally tall bodies survives is not fixed.
-            DetailedBoxComparer detailedBoxComparer = new DetailedBoxComparer(ComparerTypeEnum.Height, SortTypeEnum.Big2Small);
+            DetailedBoxComparer detailedBoxComparer = new DetailedBoxComparer(ComparerTypeEnum.Height, SortTypeEnum.Desc);
             dbs.Sort(detailedBoxComparer);
             for (int i = 1; i < dbs.Count; i++)
             {

@@ -91,13 +91,13 @@ namespace ValvaNia.Utils.Compare
                     break;
                 // The Wcs cases have no tiebreak. List.Sort is unstable, so boxes with equal
                 // values may come out in any order.
-                case ComparerTypeEnum.WcsLength:
+                case ComparerTypeEnum.Length:
                     result = x.WcsLength.CompareTo(y.WcsLength);
                     break;
-                case ComparerTypeEnum.WcsWidth:
+                case ComparerTypeEnum.Width:
                     result = x.WcsWidth.CompareTo(y.WcsWidth);
                     break;
-                case ComparerTypeEnum.WcsHeight:
+                case ComparerTypeEnum.Height:
                     result = x.WcsHeight.CompareTo(y.WcsHeight);
                     break;
                 case ComparerTypeEnum.WcsMinX:

@@ -39,5 +39,8 @@ namespace NXOpen.Assemblies
         public int GetIntegerQuantity() { return 1; }
 
         public Component[] GetChildren() { return children.ToArray(); }
+
+        /// <summary>The name of the reference set the component shows.</summary>
+        public string ReferenceSet { get; set; } = "Entire Part";
     }
 }

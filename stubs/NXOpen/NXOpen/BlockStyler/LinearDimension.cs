@@ -14,7 +14,7 @@ namespace NXOpen.BlockStyler
 
         public Point3d HandleOrigin { get { return properties.GetPoint("HandleOrigin"); } set { properties.SetPoint("HandleOrigin", value); } }
 
-        public Matrix3x3 HandleOrientation { get { return properties.Get<Matrix3x3>("HandleOrientation"); } set { properties.Set("HandleOrientation", value); } }
+        public Vector3d HandleOrientation { get { return properties.Get<Vector3d>("HandleOrientation"); } set { properties.Set("HandleOrientation", value); } }
 
         internal override void TakeAnswer(string answer) { Value = ParseDouble(answer); }
     }

@@ -6,7 +6,7 @@ using System.Globalization;
 namespace NXOpen.BlockStyler
 {
     /// <summary>A block's properties by name; the typed members of the blocks read and write the same store.</summary>
-    public partial class PropertyList
+    public partial class PropertyList : IDisposable
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 

@@ -3,6 +3,8 @@ namespace NXOpen.BlockStyler
 {
     public partial class SelectObject : SelectionBlock
     {
+        /// <summary>Whether a selection is required ("Required", "Optional" ...).</summary>
+        public string StepStatusAsString { get; set; } = "Required";
 
     }
 }

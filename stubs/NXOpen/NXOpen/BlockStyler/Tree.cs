@@ -8,7 +8,7 @@ namespace NXOpen.BlockStyler
     /// <summary>A tree list block: columns, nodes, selection and the callbacks set on it.</summary>
     public partial class Tree : UIBlock
     {
-        public enum NodeInsertOption { First, Last, AlwaysFirst, AlwaysLast, Sort }
+        public enum NodeInsertOption { First, Last, AlwaysFirst, AlwaysLast, Sort, Append = Last }
 
         public enum ControlType { None, ListBox, ComboBox }
 
@@ -18,7 +18,7 @@ namespace NXOpen.BlockStyler
 
         public enum EndLabelEditState { AcceptText, RejectText }
 
-        public enum ColumnSortOption { Unsorted, Ascending, Descending }
+        public enum ColumnSortOption { Unsorted, Ascending, Descending, Alphabetical, Numerical }
 
         public enum ScrollCenter { Undefined, Horizontal, Vertical, Both }
 
@@ -190,5 +190,8 @@ namespace NXOpen.BlockStyler
             foreach (Node n in GetSelectedNodes()) n.Selected = false;
             SelectNode(node, true, true);
         }
+
+        /// <summary>Whether the root nodes are kept sorted.</summary>
+        public bool SortRootNodes { get; set; } = true;
     }
 }

@@ -16,5 +16,8 @@ namespace NXOpen.CAM
 
         /// <summary>The direct members of the group, in order.</summary>
         public CAMObject[] GetMembers() { return members.ToArray(); }
+
+        /// <summary>The parent group in the group's own view (null at a root).</summary>
+        public NCGroup GetParent() { return GetParent(GroupView); }
     }
 }

@@ -3,7 +3,7 @@ namespace NXOpen.GeometricUtilities
 {
     public partial class BooleanToolBuilder : TaggedObject
     {
-        public enum BooleanToolType { FacePlane, ExtrudeRevolve, NewPlane }
+        public enum BooleanToolType { FacePlane, ExtrudeRevolve, NewPlane, FaceOrPlane = FacePlane }
 
         public BooleanToolType ToolOption { get; set; }
 

@@ -1,5 +1,8 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
-namespace NXOpen.PlaneTypes
+namespace NXOpen
 {
-    public enum AlternateType { One, Two, Three, Four, Five, Six, Seven, Eight }
+    public static partial class PlaneTypes
+    {
+        public enum AlternateType { One, Two, Three, Four, Five, Six, Seven, Eight }
+    }
 }

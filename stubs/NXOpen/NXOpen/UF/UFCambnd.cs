@@ -22,12 +22,13 @@ namespace NXOpen.UF
         public void AskBoundaryData(Tag bnd, out BoundaryData data) { Bnd b = Find(bnd); data = b != null ? b.Data : default(BoundaryData); }
         public void AskBoundaryItems(Tag bnd, out int count, out Tag[] items) { Bnd b = Find(bnd); items = b != null ? b.Items.ToArray() : new Tag[0]; count = items.Length; }
         public void AskItemEntity(Tag item, out Tag entity) { entity = item; }
-        public void AskBoundaryAppData(Tag bnd, out AppData[] appData) { Bnd b = Find(bnd); appData = b != null && b.Data.app_data != null ? b.Data.app_data : new AppData[0]; }
+        /// <summary>The app data of a boundary (that of its first item; default when none was given).</summary>
+        public void AskBoundaryAppData(Tag bnd, out AppData appData) { Bnd b = Find(bnd); appData = b != null && b.Data.app_data != null && b.Data.app_data.Length > 0 ? b.Data.app_data[0] : default(AppData); }
         public void AskBoundaries(Tag obj, CamGeomType type, out int count, out IntPtr[] bnds) { Tag[] tags; AskBoundaries(obj, type, out count, out tags); bnds = tags.Select(t => (IntPtr)(long)(uint)t).ToArray(); }
         public void DeleteBoundary(Tag obj, CamGeomType type, IntPtr bnd) { DeleteBoundary(obj, type, (Tag)(uint)(long)bnd); }
         public void AskBoundaryData(IntPtr bnd, out BoundaryData data) { AskBoundaryData((Tag)(uint)(long)bnd, out data); }
         public void AskBoundaryItems(IntPtr bnd, out int count, out IntPtr[] items) { Tag[] tags; AskBoundaryItems((Tag)(uint)(long)bnd, out count, out tags); items = tags.Select(t => (IntPtr)(long)(uint)t).ToArray(); }
-        public void AskBoundaryAppData(IntPtr bnd, out AppData[] appData) { AskBoundaryAppData((Tag)(uint)(long)bnd, out appData); }
+        public void AskBoundaryAppData(IntPtr bnd, out AppData appData) { AskBoundaryAppData((Tag)(uint)(long)bnd, out appData); }
         public void AskItemEntity(IntPtr item, out Tag entity) { entity = (Tag)(uint)(long)item; }
     }
 }

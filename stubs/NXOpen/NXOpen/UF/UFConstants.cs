@@ -17,6 +17,9 @@ namespace NXOpen.UF
         public const int UF_UI_SEL_FEATURE_SOLID_BODY = 36;
         public const int UF_UI_SEL_REJECT = 0;
         public const int UF_UI_SEL_ACCEPT = 1;
+        public const int UF_UI_SEL_ACCEPTABLE = UF_UI_SEL_ACCEPT;
+        public const int UF_UI_OK = 3;
+        public const int UF_face_type = UF_solid_type;
         public const int UF_LAYER_WORK_LAYER = 1;
         public const int UF_LAYER_ACTIVE_LAYER = 2;
         public const int UF_LAYER_REFERENCE_LAYER = 3;

@@ -7,11 +7,16 @@ namespace NXOpen.UF
     /// <summary>Groups of objects: a group is an object whose members are kept with it.</summary>
     public partial class UFGroup
     {
+        /// <summary>The object a group is made of.</summary>
+        internal class GroupObject : DisplayableObject
+        {
+        }
+
         private static readonly Dictionary<Tag, List<Tag>> groups = new Dictionary<Tag, List<Tag>>();
 
         public void CreateGroup(Tag[] members, int count, out Tag group)
         {
-            Group g = new Group { OwningPart = Session.GetSession().Parts.Work };
+            GroupObject g = new GroupObject { OwningPart = Session.GetSession().Parts.Work };
             group = g.Tag;
             groups[group] = members.Take(count).ToList();
         }

@@ -23,5 +23,7 @@ namespace NXOpen.UF
         public UFCutter Cutter { get; } = new UFCutter();
 
         public UFCamtext Camtext { get; } = new UFCamtext();
+
+        public UFUiParam UiParam { get; } = new UFUiParam();
     }
 }

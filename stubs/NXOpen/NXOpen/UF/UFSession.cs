@@ -42,5 +42,15 @@ namespace NXOpen.UF
         public UFUf UF { get; } = new UFUf();
 
         public UFText Text { get; } = new UFText();
+
+        public UFEval Eval { get; } = new UFEval();
+
+        public UFAssem Assem { get; } = new UFAssem();
+
+        public UFGroup Group { get; } = new UFGroup();
+
+        public UFPart Part { get; } = new UFPart();
+
+        public UFPs Ps { get; } = new UFPs();
     }
 }

@@ -14,6 +14,17 @@ namespace NXOpen.UF
             if (string.IsNullOrEmpty(release)) release = "NX 2206";
         }
 
+        /// <summary>The application the session is in, as the library numbers it (modeling 40).</summary>
+        public void AskApplicationModule(out int module)
+        {
+            switch (Session.GetSession().ApplicationName)
+            {
+                case "UG_APP_MODELING": module = 40; break;
+                case "UG_APP_DRAFTING": module = 1; break;
+                case "UG_APP_MANUFACTURING": module = 16; break;
+                default: module = 0; break;
+            }
+        }
         public void PrintSyslog(string message, bool flush)
         {
             Console.Error.WriteLine("[syslog] " + message);

@@ -57,9 +57,11 @@ namespace NXOpen.UF
             response = answer == 3 ? buttons.response3 : answer == 2 ? buttons.response2 : buttons.response1;
         }
 
-        public void LockUgAccess(int lockType) { }
+        /// <summary>Locks the host's interface for the add-in: answers 5 (locked).</summary>
+        public int LockUgAccess(int lockType) { return 5; }
 
-        public void UnlockUgAccess(int lockType) { }
+        /// <summary>Gives the interface back: answers 8 (unlocked).</summary>
+        public int UnlockUgAccess(int lockType) { return 8; }
 
         public void SetStatus(string message) { Status = message; Console.WriteLine("[status] " + message); }
 

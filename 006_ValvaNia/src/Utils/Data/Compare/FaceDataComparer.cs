@@ -33,7 +33,7 @@ namespace ValvaNia.Utils.Data.Compare
             int result = x.WcsPoint[2].CompareTo(y.WcsPoint[2]);
             if (result == 0) result = x.FaceArea.CompareTo(y.FaceArea);
             // Des negates the combined result, so the area tiebreak is reversed as well.
-            if (_SortType == SortTypeEnum.Des) result = -result;
+            if (_SortType == SortTypeEnum.Desc) result = -result;
             return result;
         }
 
@@ -47,8 +47,8 @@ namespace ValvaNia.Utils.Data.Compare
         private SortDirectionTypeEnum SortDirectionType;
         public FaceDataLocationComparer()
         {
-            // With no argument the comparer uses XDes.
-            SortDirectionType = SortDirectionTypeEnum.XDes;
+            // With no argument the comparer uses Left.
+            SortDirectionType = SortDirectionTypeEnum.Left;
         }
         public FaceDataLocationComparer(SortDirectionTypeEnum sortDirectionType)
         {
@@ -65,30 +65,30 @@ namespace ValvaNia.Utils.Data.Compare
         public int Compare(FaceData x, FaceData y)
         {
             int result = 0;
-            // As the cases below are written, XDes, YDes and ZAsc put smaller direction components
-            // first, while XAsc, YAsc and ZDes put larger ones first. A value not listed returns
+            // As the cases below are written, Left, Front and Bottom put smaller direction components
+            // first, while Right, Back and Top put larger ones first. A value not listed returns
             // 0.
             switch (SortDirectionType)
             {
-                case SortDirectionTypeEnum.XDes:
+                case SortDirectionTypeEnum.Left:
                     result = x.WcsDirection[0].CompareTo(y.WcsDirection[0]);
                     break;
-                case SortDirectionTypeEnum.XAsc:
+                case SortDirectionTypeEnum.Right:
                     result = x.WcsDirection[0].CompareTo(y.WcsDirection[0]);
                     result = -result;
                     break;
-                case SortDirectionTypeEnum.YDes:
+                case SortDirectionTypeEnum.Front:
                     result = x.WcsDirection[1].CompareTo(y.WcsDirection[1]);
                     break;
-                case SortDirectionTypeEnum.YAsc:
+                case SortDirectionTypeEnum.Back:
                     result = x.WcsDirection[1].CompareTo(y.WcsDirection[1]);
                     result = -result;
                     break;
-                case SortDirectionTypeEnum.ZDes:
+                case SortDirectionTypeEnum.Top:
                     result = x.WcsDirection[2].CompareTo(y.WcsDirection[2]);
                     result = -result;
                     break;
-                case SortDirectionTypeEnum.ZAsc:
+                case SortDirectionTypeEnum.Bottom:
                     result = x.WcsDirection[2].CompareTo(y.WcsDirection[2]);
                     break;
             }
@@ -120,7 +120,7 @@ namespace ValvaNia.Utils.Data.Compare
             // Only area is compared. Faces with equal areas keep no defined order, since List.Sort
             // is not stable.
             int result = x.FaceArea.CompareTo(y.FaceArea);
-            if (_SortType == SortTypeEnum.Des) result = -result;
+            if (_SortType == SortTypeEnum.Desc) result = -result;
             return result;
         }
 

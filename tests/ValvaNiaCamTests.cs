@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using NXOpen;
+using NXOpen.CAM;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Quick program grouping: inside each stage program of an electrode (E1-R, E1-F ...), the
+    /// operations that follow one another with the same tool are moved into a PROGRAM sub-group
+    /// of their own (E1-R1, E1-R2 ...), keeping their order; a stage that holds anything other
+    /// than operations is left alone.
+    /// </summary>
+    public class ValvaNiaCamTests
+    {
+        private static CAMSetup NewCamPart()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "valva_cam_" + Guid.NewGuid().ToString("N") + ".prt");
+            Part part = Session.GetSession().Parts.NewDisplay(path);
+            return part.CreateCamSetup("mill_planar");
+        }
+
+        [Fact]
+        public void QuickProgramGrouping_SplitsEachStageIntoOneGroupPerRunOfTheSameTool()
+        {
+            CAMSetup setup = NewCamPart();
+            NCGroupCollection groups = setup.CAMGroupCollection;
+            OperationCollection ops = setup.CAMOperationCollection;
+            NCGroup electrode = groups.CreateProgram(null, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "E1");
+            NCGroup rough = groups.CreateProgram(electrode, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "E1-R");
+            NCGroup finish = groups.CreateProgram(electrode, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "E1-F");
+            NCGroup d10 = groups.CreateTool(null, "mill_planar", "MILL", NCGroupCollection.UseDefaultName.False, "D10");
+            NCGroup d4 = groups.CreateTool(null, "mill_planar", "MILL", NCGroupCollection.UseDefaultName.False, "D4");
+            Operation r1 = ops.Create(rough, null, d10, null, "LanrelorCamV1", "CAVITY_MILL", OperationCollection.UseDefaultName.False, "R_A");
+            Operation r2 = ops.Create(rough, null, d10, null, "LanrelorCamV1", "ZLEVEL_PROFILE", OperationCollection.UseDefaultName.False, "R_B");
+            Operation r3 = ops.Create(rough, null, d4, null, "LanrelorCamV1", "CAVITY_MILL", OperationCollection.UseDefaultName.False, "R_C");
+            Operation r4 = ops.Create(rough, null, d10, null, "LanrelorCamV1", "FLOOR_WALL", OperationCollection.UseDefaultName.False, "R_D");
+            // The finish stage holds a sub-group, so it is not a plain list of operations and is skipped.
+            NCGroup already = groups.CreateProgram(finish, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "E1-F1");
+            Operation f1 = ops.Create(already, null, d4, null, "LanrelorCamV1", "CONTOUR_AREA", OperationCollection.UseDefaultName.False, "F_A");
+
+            ValvaNia.CAM.QuickProgramGrouping.Main();
+
+            // Runs D10,D10 | D4 | D10: three groups named after the stage, in order.
+            NCGroup[] runs = rough.GetMembers().Cast<NCGroup>().ToArray();
+            Assert.Equal(new[] { "E1-R1", "E1-R2", "E1-R3" }, runs.Select(g => g.Name).ToArray());
+            Assert.Equal(new CAMObject[] { r1, r2 }, runs[0].GetMembers());
+            Assert.Equal(new CAMObject[] { r3 }, runs[1].GetMembers());
+            Assert.Equal(new CAMObject[] { r4 }, runs[2].GetMembers());
+            Assert.Same(runs[0], r1.GetParent(CAMSetup.View.ProgramOrder));
+            // The tools keep their operations.
+            Assert.Same(d10, r4.GetParent(CAMSetup.View.MachineTool));
+            Assert.Equal(new CAMObject[] { already }, finish.GetMembers());
+            Assert.Equal(new CAMObject[] { f1 }, already.GetMembers());
+        }
+
+        [Fact]
+        public void QuickProgramGrouping_RefusesAStageWhoseGroupNameIsTakenAndChangesNothing()
+        {
+            CAMSetup setup = NewCamPart();
+            NCGroupCollection groups = setup.CAMGroupCollection;
+            NCGroup electrode = groups.CreateProgram(null, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "E2");
+            NCGroup rough = groups.CreateProgram(electrode, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "E2-R");
+            NCGroup d10 = groups.CreateTool(null, "mill_planar", "MILL", NCGroupCollection.UseDefaultName.False, "D10");
+            Operation r1 = setup.CAMOperationCollection.Create(rough, null, d10, null, "LanrelorCamV1", "CAVITY_MILL", OperationCollection.UseDefaultName.False, "R_A");
+            // A group elsewhere already bears the name the run would get.
+            groups.CreateProgram(null, "LanrelorCamV1", "PROGRAM", NCGroupCollection.UseDefaultName.False, "e2-r1");
+
+            ValvaNia.CAM.QuickProgramGrouping.Main();
+
+            Assert.Equal(new CAMObject[] { r1 }, rough.GetMembers());
+        }
+    }
+}

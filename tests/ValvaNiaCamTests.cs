@@ -72,5 +72,39 @@ namespace Tests
 
             Assert.Equal(new CAMObject[] { r1 }, rough.GetMembers());
         }
+            [Fact]
+        public void ToolLibrary_CreatesEachLibraryToolInTheCamSetupWithItsKindAndSizes()
+        {
+            CAMSetup setup = NewCamPart();
+            var tools = new System.Collections.Generic.List<GalnoZo.CAM.Tool>
+            {
+                new GalnoZo.CAM.Tool { ToolName = "D10", ToolType = GalnoZo.CAM.ToolTypeEnum.MILL, Diameter = 10, FluteLength = 20, Length = 50, Flutes = 4, ToolNumber = 1 },
+                new GalnoZo.CAM.Tool { ToolName = "R3", ToolType = GalnoZo.CAM.ToolTypeEnum.BALL_MILL, Diameter = 6, FluteLength = 12, Length = 40, Flutes = 2, ToolNumber = 2 },
+                new GalnoZo.CAM.Tool { ToolName = "SP6", ToolType = GalnoZo.CAM.ToolTypeEnum.SPOT_DRILL, Diameter = 6, Length = 40, ToolNumber = 3 },
+                // No NX tool is made for this kind: it is counted as a failure and the others go on.
+                new GalnoZo.CAM.Tool { ToolName = "RN10", ToolType = GalnoZo.CAM.ToolTypeEnum.ROUND_NOSE_MILL, Diameter = 10, LowerRadius = 1 },
+            };
+
+            new ValvaNia.CAM.ToolLibraryData().CreateToolToNx(tools);
+
+            NCGroup machine = setup.GetRoot(CAMSetup.View.MachineTool);
+            Assert.Equal(new[] { "D10", "R3", "SP6" }, machine.GetMembers().Select(t => t.Name).ToArray());
+            var d10 = (NXOpen.CAM.Tool)setup.CAMGroupCollection.FindObject("D10");
+            d10.GetTypeAndSubtype(out NXOpen.CAM.Tool.Types type, out NXOpen.CAM.Tool.Subtypes subtype);
+            Assert.Equal(NXOpen.CAM.Tool.Types.Mill, type);
+            Assert.Equal(NXOpen.CAM.Tool.Subtypes.Mill5, subtype);
+            ((NXOpen.CAM.Tool)setup.CAMGroupCollection.FindObject("R3")).GetTypeAndSubtype(out type, out subtype);
+            Assert.Equal(NXOpen.CAM.Tool.Subtypes.MillBall, subtype);
+            ((NXOpen.CAM.Tool)setup.CAMGroupCollection.FindObject("SP6")).GetTypeAndSubtype(out type, out subtype);
+            Assert.Equal(NXOpen.CAM.Tool.Types.Drill, type);
+            // The sizes given to the tool's builder are the tool's own: a new builder reads them back.
+            MillToolBuilder builder = setup.CAMGroupCollection.CreateMillToolBuilder(d10);
+            Assert.Equal(10, builder.TlDiameterBuilder.Value);
+            Assert.Equal(20, builder.TlFluteLnBuilder.Value);
+            Assert.Equal(4, builder.TlNumFlutesBuilder.Value);
+            // An existing library tool of the same kind can be updated in place.
+            Assert.True(ValvaNia.CAM.ToolHelper.IsCompatibleNxToolType(d10, tools[0]));
+            Assert.False(ValvaNia.CAM.ToolHelper.IsCompatibleNxToolType(d10, tools[1]));
+        }
     }
 }

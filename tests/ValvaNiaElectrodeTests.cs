@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
+using DormeTia;
 using DormeTia.Server;
 using GalnoZo.Config;
 using ValvaNia.ElectrodeInfo;
@@ -54,6 +57,48 @@ namespace Tests
             finally
             {
                 baseConfig.ElectrodeMaterialConfigs = saved;
+            }
+        }
+
+        /// <summary>
+        /// The electrode list filter: with no keyword it asks the server for the electrodes of the
+        /// chosen date range (this month: the 1st 00:00:00 to the last day 23:59:59); with a
+        /// keyword it asks for a keyword search.
+        /// </summary>
+        [Fact]
+        public void ElectrodeListFilterSearchesTheDateRangeOrTheKeyword()
+        {
+            var filter = new ElectrodeInfoListFilter { StartDate = DateTime.Today, EndDate = DateTime.Today.AddDays(1).AddSeconds(-1) };
+            using (var form = new Form())
+            {
+                var uc = new UcElectrodeInfoFilter { ElectrodeListFilterDTO = filter };
+                form.Controls.Add(uc);
+                ElectrodeInfoListFilter sent = null;
+                uc.GetData += (sender, e) => sent = (ElectrodeInfoListFilter)sender;
+                form.Show();
+                uc.Init();
+
+                ((RadioButton)uc.Controls.Find("rbThisMonth", true)[0]).Checked = true;
+                var ok = (Button)uc.Controls.Find("btOK", true)[0];
+                ok.PerformClick();
+
+                DateTime first = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
+                Assert.Same(filter, sent);
+                Assert.Equal(FilterTypeEnum.Search, filter.FilterType);
+                Assert.Equal(first, filter.StartDate);
+                Assert.Equal(first.AddMonths(1).AddSeconds(-1), filter.EndDate);
+                Assert.False(uc.Visible);
+
+                sent = null;
+                uc.Show();
+                var keyword = (TextBox)uc.Controls.Find("tbKeyword", true)[0];
+                keyword.Text = "E-01";
+                // Leaving the field pushes the text into the filter (Mono has no ContainerControl.Validate).
+                keyword.DataBindings["Text"].WriteValue();
+                ok.PerformClick();
+                Assert.Same(filter, sent);
+                Assert.Equal("E-01", filter.Keyword);
+                Assert.Equal(FilterTypeEnum.Keyword, filter.FilterType);
             }
         }
     }

@@ -31,6 +31,9 @@ namespace ValvaNia
                 set { bodys = value; }
             }
 
+			/// <summary>The electrode's components, when electrodes are kept as assembly components.</summary>
+			public List<NXOpen.Assemblies.Component> Components { get; set; }
+
 			public CoordinatesData Coordinates {
                 get { return coordinates; }
                 set { coordinates = value; }
@@ -79,10 +82,10 @@ namespace ValvaNia
             //Calculate the gap parameters of every workpiece position and store them into Attribute.MultiWorkGaps
             public void CalcMultiWorkGaps()
             {
-                // Only multi-electrode and single flat electrode objects get a gap summary; for
+                // Only MultiBodiesElectrode and GeneralElectrode objects get a gap summary; for
                 // any other type MultiWorkGaps is left as it was, not cleared.
-                if (Attribute.Object_Type != ObjectTypeEnum.MULTIELECTRODE &&
-                    Attribute.Object_Type != ObjectTypeEnum.SINGLE_FLAT_ELECTRODE)
+                if (Attribute.Object_Type != ObjectTypeEnum.MultiBodiesElectrode &&
+                    Attribute.Object_Type != ObjectTypeEnum.GeneralElectrode)
                 {
                     return;
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using GalnoZo;
-using GalnoZo.Config.ConfigData;
 using DormeTia;
 using DormeTia.Server;
 using ValvaNia.ElectrodeBase;
@@ -315,7 +314,7 @@ public class FastElectrodeNonStandardHelper
                 continue;
             faceDataList.Add(faceData);
         }
-        var faceSortComparer = new FaceDataComparer(SortTypeEnum.Descending);
+        var faceSortComparer = new FaceDataComparer(SortTypeEnum.Desc);
         // Only bounded planar faces take part, sorted by FaceDataComparer in Descending mode.
         faceDataList.Sort(faceSortComparer);
         //检查排序，最下面的面比其他三个面小，最后一个面比最小的面大，说明找到了被倒放的图形，需要修改坐标系

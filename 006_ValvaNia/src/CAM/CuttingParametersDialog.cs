@@ -81,7 +81,7 @@ namespace ValvaNia.CAM
         // PelvaLio.Properties.Resources样式资源
         protected override byte[] DlxResource
         {
-            get { return PelvaLio.Properties.Resources.CuttingParametersDialog; }
+            get { return PelvaLio.Properties.Resources.ToolCuttingParametersDialog; }
         }
 
         // 语言资源

@@ -26,9 +26,9 @@ namespace ValvaNia.CAM
         /// response. The display part captured here is restored in both branches, and Data is
         /// closed before returning.
         /// </summary>
-        public static List<OperationApplication> SelectOperationApplications(bool IsEdit, List<OperationApplication> selectApplications)
+        public static List<OperationApplication> SelectOperationApplications(bool IsEdit, List<OperationApplication> selectApplications = null)
         {
-            var currentDisplayPart = theSession.Parts.Display;
+            var currentDisplayPart = NXOpen.Session.GetSession().Parts.Display;
             var dialog = new OperationApplicationDialog(IsEdit, selectApplications);
             if (dialog.Show() == Selection.Response.Ok)
             {

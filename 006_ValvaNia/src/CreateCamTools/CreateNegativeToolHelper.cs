@@ -112,31 +112,31 @@ namespace ValvaNia.CreateCamTools
 
             switch (toolData.ToolType)
             {
-                case GalnoZo.CAM.ToolTypeEnum.Mill:
+                case GalnoZo.CAM.ToolTypeEnum.MILL:
                     ToolHelper.CreateMillTool(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.RoundnoseMill:
+                case GalnoZo.CAM.ToolTypeEnum.ROUND_NOSE_MILL:
                     ToolHelper.CreateRoundNoseMill(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.ChamferMill:
+                case GalnoZo.CAM.ToolTypeEnum.CHAMFER_MILL:
                     ToolHelper.CreateChamferMill(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.BallMill:
+                case GalnoZo.CAM.ToolTypeEnum.BALL_MILL:
                     ToolHelper.CreateBallMill(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.Tcutter:
+                case GalnoZo.CAM.ToolTypeEnum.T_CUTTER:
                     ToolHelper.CreateTcutter(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.SphericalMill:
+                case GalnoZo.CAM.ToolTypeEnum.SPHERICAL_MILL:
                     ToolHelper.CreateSphericalMill(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.StdDrill:
+                case GalnoZo.CAM.ToolTypeEnum.STD_DRILL:
                     ToolHelper.CreateStdDrill(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.SpotDrill:
+                case GalnoZo.CAM.ToolTypeEnum.SPOT_DRILL:
                     ToolHelper.CreateSpotDrill(toolData, holder);
                     break;
-                case GalnoZo.CAM.ToolTypeEnum.Reamer:
+                case GalnoZo.CAM.ToolTypeEnum.REAMER:
                     ToolHelper.CreateReamer(toolData, holder);
                     break;
                 default:

@@ -145,5 +145,50 @@ namespace ValvaNia.CreateCamTools
                 return ResourceManager.GetString("Unsupported_tool_type", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select an electrode.
+        /// </summary>
+        internal static string Please_select_electrode {
+            get {
+                return ResourceManager.GetString("Please_select_electrode", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The selected object has no electrode attributes.
+        /// </summary>
+        internal static string Electrode_attribute_missing {
+            get {
+                return ResourceManager.GetString("Electrode_attribute_missing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The electrode ID is empty.
+        /// </summary>
+        internal static string Electrode_id_empty {
+            get {
+                return ResourceManager.GetString("Electrode_id_empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Get electrode data failed.
+        /// </summary>
+        internal static string Get_electrode_data_failed {
+            get {
+                return ResourceManager.GetString("Get_electrode_data_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select an electrode in the graphics window.
+        /// </summary>
+        internal static string Please_select_electrode_in_graphics {
+            get {
+                return ResourceManager.GetString("Please_select_electrode_in_graphics", resourceCulture);
+            }
+        }
     }
 }

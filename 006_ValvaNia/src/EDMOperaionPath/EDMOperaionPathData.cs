@@ -71,7 +71,7 @@ namespace ValvaNia.EDMOperaionPath
             AllVerticallyFaces = new List<Tag>();
             initbox();
             List<DetailedBox> tmpfboxs = new List<DetailedBox>();
-            if (!FaceTool.IsVerticalFace(SelectFacetag.Tag))
+            if (!FaceTool.IsVerticalFace(SelectFacetag.Tag, 0))
             {//选中的不是垂直面
 
                 GetVerticallyFaceByHorizontal(AllVerticallyFaces, SelectFacetag.Tag, tmpfboxs);
@@ -114,7 +114,7 @@ namespace ValvaNia.EDMOperaionPath
                 foreach (TaggedObject ft in fts)
                 {
                     FaceData fd = new FaceData(ft.Tag);
-                    if (FaceTool.IsVerticalFace(fd))
+                    if (FaceTool.IsVerticalFace(fd, 0))
                     {
                         AllVerticallyFaces.Add(ft.Tag);
                     }
@@ -449,7 +449,7 @@ namespace ValvaNia.EDMOperaionPath
                 {
                     FaceData afd = new FaceData(adsft);
                     azbox.UserData = afd;
-                    if (!FaceTool.IsVerticalFace(afd))
+                    if (!FaceTool.IsVerticalFace(afd, 0))
                     {
                         remfacs.Add(adsft);
                         ft = GetVerticallyFaceByHorizontal(hfs, adsft, tmpfboxs);
@@ -494,7 +494,7 @@ namespace ValvaNia.EDMOperaionPath
                 DetailedBox azbox = new DetailedBox(adsft);
                 FaceData afd = new FaceData(adsft);
                 azbox.UserData = afd;
-                if (!FaceTool.IsVerticalFace(afd))
+                if (!FaceTool.IsVerticalFace(afd, 0))
                 {
                     remfacs.Add(adsft);
                     ft = GetVerticallyFaceByVertical(hfs, adsft, tmpfboxs);
@@ -527,7 +527,7 @@ namespace ValvaNia.EDMOperaionPath
                 {
                     fd.WcsDirection = FaceTool.GetFaceWcsDir(fd.NxTag);
                     fd.Direction = CalcTools.WcsDirToAbsDir(fd.WcsDirection);
-                    Face fp = (ufs as BaseSession).GetObjectManager().GetTaggedObject(fd.NxTag) as Face;
+                    Face fp = Session.GetSession().GetObjectManager().GetTaggedObject(fd.NxTag) as Face;
                     Point tmpp=FaceTool.CreateFacePoint(fp, 0.5, 0.5);
                     fd.AbsPoint = new double[] { tmpp.Coordinates.X, tmpp.Coordinates.Y, tmpp.Coordinates.Z };
                     fd.WcsPoint = CalcTools.GetWCSPoint(fd.AbsPoint);

@@ -237,7 +237,7 @@ namespace ValvaNia.EDMOperaionPath
                 {
                     FaceData fd = new FaceData(selectedObject.Tag);
                     if ((fd.FaceType == FaceTypeEnum.BoundedPlane && Math.Round(fd.WcsDirection[2], 5) == 1) ||
-                        FaceTool.IsVerticalFace(fd))
+                        FaceTool.IsVerticalFace(fd, 0))
                     {
                         return 1;
                     }
@@ -248,7 +248,7 @@ namespace ValvaNia.EDMOperaionPath
                 if (selectedObject is Face)
                 {
                     FaceData fd = new FaceData(selectedObject.Tag);
-                    if (FaceTool.IsVerticalFace(fd))
+                    if (FaceTool.IsVerticalFace(fd, 0))
                     {
                         return 1;
                     }

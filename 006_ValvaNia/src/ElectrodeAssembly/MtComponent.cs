@@ -169,7 +169,7 @@ namespace ValvaNia.ElectrodeAssembly
                 tp.CreateAt = DateTime.Now;
                 tp.DateModified = DateTime.Now;
                 // Properties go on the new part itself, not on the component occurrence.
-                part.SetProperty(tp);
+                PropertyTool.SetProperty(tp, part);
                 var component1 = new MtComponent();
                 component1.ComponentName = component.DisplayName;
                 component1.NxComponent = component;
@@ -236,7 +236,7 @@ namespace ValvaNia.ElectrodeAssembly
         }
         private static MtComponent GetMtComponent(Component component)
         {
-            var info = component.GetProperty<PartAssemblyComponents>();
+            var info = PropertyTool.GetProperty<PartAssemblyComponents>(component);
             var component1 = new MtComponent();
             component1.ComponentName = component.DisplayName;
             component1.NxComponent = component;

@@ -152,7 +152,7 @@ namespace ValvaNia.ElectrodeAssembly
                 RootComponent = new PartComponent()
                 {
                     ComponentName = workPart.JournalIdentifier,
-                    ObjectProperty = workPart.GetProperty<PartAssemblyComponents>() ?? new PartAssemblyComponents()
+                    ObjectProperty = PropertyTool.GetProperty<PartAssemblyComponents>(workPart) ?? new PartAssemblyComponents()
                 }
             };
         }

@@ -175,8 +175,8 @@ namespace ValvaNia.ElectrodeBase
             data.FixtureData.LongPoleTranslucency = config.LongPoleTranslucency;
             data.FixtureData.EDMHeadTranslucency = config.EDMHeadTranslucency;
 
-            data.ElectrodeData.GraphicData = new ElectrodeGraphicData();
-            data.ElectrodeData.Attribute = data.PartASM.GetProperty<ElectrodeAttribute>();
+            data.ElectrodeData.GraphicData = new Entity.ElectrodeGraphicData();
+            data.ElectrodeData.Attribute = PropertyTool.GetProperty<ElectrodeAttribute>(data.PartASM);
 
             //BaseConfig 默认的，不是编辑的
             data.ElectrodeData.Attribute.Design_Gap_Type = data.BaseConfig.DefaultDesignGapType;
@@ -276,8 +276,8 @@ namespace ValvaNia.ElectrodeBase
             data.FixtureData.LongPoleTranslucency = config.LongPoleTranslucency;
             data.FixtureData.EDMHeadTranslucency = config.EDMHeadTranslucency;
 
-            data.ElectrodeData.GraphicData = new ElectrodeGraphicData();
-            data.ElectrodeData.Attribute = data.PartASM.GetProperty<ElectrodeAttribute>();
+            data.ElectrodeData.GraphicData = new Entity.ElectrodeGraphicData();
+            data.ElectrodeData.Attribute = PropertyTool.GetProperty<ElectrodeAttribute>(data.PartASM);
 
             data.IsNonStandard = true;
             data.STDMaterialSpec = STDMaterialSpec;
@@ -355,8 +355,8 @@ namespace ValvaNia.ElectrodeBase
                     data.DefaultGapTemplate = string.Empty;
                     data.ReadEditAttribute();
                     break;
-                case OtherAttributeTypeToLanrelorEnum.艾坤:
-                    NxAikunAttribute ak_Attr = PropertyTool.ReadNxAikunAttribute(electrodeBody, data.ElectrodeData.Attribute);
+                case OtherAttributeTypeToLanrelorEnum.NorlerioAttribute:
+                    NxNorlerioAttribute ak_Attr = PropertyTool.ReadNxNorlerioAttribute(electrodeBody, data.ElectrodeData.Attribute);
                     if (ak_Attr == null)
                     {
                         return false;
@@ -521,8 +521,8 @@ namespace ValvaNia.ElectrodeBase
             data.FixtureData.LongPoleTranslucency = config.LongPoleTranslucency;
             data.FixtureData.EDMHeadTranslucency = config.EDMHeadTranslucency;
 
-            data.ElectrodeData.GraphicData = new ElectrodeGraphicData();
-            data.ElectrodeData.Attribute = data.PartASM.GetProperty<ElectrodeAttribute>();
+            data.ElectrodeData.GraphicData = new Entity.ElectrodeGraphicData();
+            data.ElectrodeData.Attribute = PropertyTool.GetProperty<ElectrodeAttribute>(data.PartASM);
 
             //BaseConfig 默认的，不是编辑的
             data.ElectrodeData.Attribute.Design_Gap_Type = data.BaseConfig.DefaultDesignGapType;
@@ -740,7 +740,7 @@ namespace ValvaNia.ElectrodeBase
             data.FixtureData.LongPoleTranslucency = config.LongPoleTranslucency;
             data.FixtureData.EDMHeadTranslucency = config.EDMHeadTranslucency;
 
-            data.ElectrodeData.GraphicData = new ElectrodeGraphicData();
+            data.ElectrodeData.GraphicData = new Entity.ElectrodeGraphicData();
             data.ElectrodeData.Attribute = attribute;
             data.ElectrodeData.Attribute.Mould_ID = informaion.Mold_Number;
             data.ElectrodeData.Attribute.Electorde_ID = newElectrodeId;
@@ -826,7 +826,7 @@ namespace ValvaNia.ElectrodeBase
                 {
                     continue;
                 }
-                if (item.CheckPropertyExist("ZDirPlan"))
+                if (PropertyTool.CheckPropertyExist(item, "ZDirPlan"))
                 {
                     return item.Tag;
                 }
@@ -911,7 +911,7 @@ namespace ValvaNia.ElectrodeBase
             {
                 selectTypeEnums = new List<SelectTypeEnum> { SelectTypeEnum.Face, };
             }
-            else if (config.ElectrdoeSelectType == ElectrodeSelectTypeEnum.Body)
+            else if (config.ElectrdoeSelectType == ElectrodeSelectTypeEnum.SolidBody)
             {
                 selectTypeEnums = new List<SelectTypeEnum> { SelectTypeEnum.Body, };
             }
@@ -1010,7 +1010,7 @@ namespace ValvaNia.ElectrodeBase
                     {
                         if (body.OwningComponent != null)
                             continue;
-                        if (body.IsElectrode())
+                        if (PropertyTool.IsElectrode(body))
                         {
                             string usedEleId = (string)PropertyTool.GetAttribute(body.Tag, "Electorde_ID");
                             if (!data.UsedNames.Contains(usedEleId))
@@ -1068,7 +1068,7 @@ namespace ValvaNia.ElectrodeBase
                         {
                             continue;
                         }
-                        if (!comp.IsElectrode())
+                        if (!PropertyTool.IsElectrode(comp))
                         {
                             continue;
                         }
@@ -1080,7 +1080,7 @@ namespace ValvaNia.ElectrodeBase
                     Body[] bodies = work.Bodies.ToArray();
                     foreach (Body body in bodies)
                     {
-                        if (!body.IsElectrode() || string.IsNullOrEmpty(body.Name))
+                        if (!PropertyTool.IsElectrode(body) || string.IsNullOrEmpty(body.Name))
                             continue;
                         data.UsedNames.Add(body.Name);
                     }
@@ -1147,10 +1147,10 @@ namespace ValvaNia.ElectrodeBase
             Body electrodeBody = ufs.GetObjectManager().GetTaggedObject(data.Body_tags[0]) as Body;
 
             //取消编辑 还原旧属性
-            if (electrodeBody.IsElectrode() && IsEdit)
+            if (PropertyTool.IsElectrode(electrodeBody) && IsEdit)
             {
                 data.UsedNames.Remove(data.ElectrodeData.Attribute.Electorde_ID);
-                data.ElectrodeData.Attribute = electrodeBody.GetProperty<ElectrodeAttribute>();
+                data.ElectrodeData.Attribute = PropertyTool.GetProperty<ElectrodeAttribute>(electrodeBody);
                 data.ElectrodeData.Attribute.Mould_ID = informaion.Mold_Number;
                 data.EleLayer = electrodeBody.Layer;
                 data.DefaultGapTemplate = string.Empty;
@@ -1164,32 +1164,32 @@ namespace ValvaNia.ElectrodeBase
                 // allows it and no type was preset.
                 if (ConfigData.Config.DefaultElectrodeBaseConfig.IsReadsOtherElectrodeAttribute && OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.None)
                 {
-                    if (electrodeBody.CheckPropertyExist("IsElectrode"))
+                    if (PropertyTool.CheckPropertyExist(electrodeBody, "IsElectrode"))
                     {
                         OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.NxTool;
                     }
-                    else if (PropertyTool.IsNxAikunAttribute(electrodeBody))
+                    else if (PropertyTool.IsNxNorlerioAttribute(electrodeBody))
                     {
-                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.艾坤;
+                        OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.NorlerioAttribute;
                     }
                     else if ((string)PropertyTool.GetAttribute(electrodeBody, "ATTR_NAME_MARK") == "ELECTRODE"
-                        || electrodeBody.CheckPropertyExist("ELE_BLANK_SIZE"))
+                        || PropertyTool.CheckPropertyExist(electrodeBody, "ELE_BLANK_SIZE"))
                     {
                         OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.QuickCam;
                     }
-                    else if (electrodeBody.CheckPropertyExist("UP_PART_MOLD_BADY_TYPE"))
+                    else if (PropertyTool.CheckPropertyExist(electrodeBody, "UP_PART_MOLD_BADY_TYPE"))
                     {
                         OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.UPAttribute;
                     }
-                    else if (electrodeBody.CheckPropertyExist("电极名字"))
+                    else if (PropertyTool.CheckPropertyExist(electrodeBody, "电极名字"))
                     {
                         OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.XCAttribute;
                     }
-                    else if (electrodeBody.CheckPropertyExist("ELEC_MAT_NAME"))
+                    else if (PropertyTool.CheckPropertyExist(electrodeBody, "ELEC_MAT_NAME"))
                     {
                         OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.JUAttribute;
                     }
-                    else if (electrodeBody.CheckPropertyExist("IsEleTopAss"))
+                    else if (PropertyTool.CheckPropertyExist(electrodeBody, "IsEleTopAss"))
                     {
                         OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.EvdatroAttribute;
                     }
@@ -1265,8 +1265,8 @@ namespace ValvaNia.ElectrodeBase
                         data.DefaultGapTemplate = string.Empty;
                         data.ReadEditAttribute();
                         break;
-                    case OtherAttributeTypeToLanrelorEnum.艾坤:
-                        NxAikunAttribute ak_Attr = PropertyTool.ReadNxAikunAttribute(electrodeBody, data.ElectrodeData.Attribute);
+                    case OtherAttributeTypeToLanrelorEnum.NorlerioAttribute:
+                        NxNorlerioAttribute ak_Attr = PropertyTool.ReadNxNorlerioAttribute(electrodeBody, data.ElectrodeData.Attribute);
                         if (ak_Attr == null)
                         {
                             return false;

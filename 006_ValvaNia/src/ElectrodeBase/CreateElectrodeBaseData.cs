@@ -34,7 +34,7 @@ namespace ValvaNia.ElectrodeBase
 
         public bool IsSelectDatumPlan { get; set; }
 
-        public OtherAttributeTypeToLanrelorEnum OtherAttributeTypeToLanrelor { get; set; } = OtherAttributeTypeToLanrelorEnum.Null;
+        public OtherAttributeTypeToLanrelorEnum OtherAttributeTypeToLanrelor { get; set; } = OtherAttributeTypeToLanrelorEnum.None;
 
         public List<Part> SteelParts { get; set; } = new List<Part>();
 

@@ -658,13 +658,13 @@ namespace ValvaNia.ElectrodeBase
         {
             // IsApplyed is set first, and the hook is uninstalled before ReadData, which copies
             // the final UI values into Data. If no base box has been drawn yet (EleGDI is null),
-            // one is drawn with true before returning.
+            // one is drawn before returning.
             DwgElE.IsApplyed = true;
             KeyHook.Uninstall();
             ReadData();
             if (DwgElE.EleGDI == null)
             {
-                DwgElE.PreviewBaseBox(true);
+                DwgElE.PreviewBaseBox();
             }
             return 0;
         }

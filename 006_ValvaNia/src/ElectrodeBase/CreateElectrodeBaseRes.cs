@@ -1161,6 +1161,62 @@ namespace ValvaNia.ElectrodeBase
 			}
 		}
 
+		internal static string Blank_height_less_than_required
+		{
+			get
+			{
+				return ResourceManager.GetString("Blank_height_less_than_required", resourceCulture);
+			}
+		}
+
+		internal static string Blank_length_less_than_required
+		{
+			get
+			{
+				return ResourceManager.GetString("Blank_length_less_than_required", resourceCulture);
+			}
+		}
+
+		internal static string Blank_size_must_be_greater_than_zero
+		{
+			get
+			{
+				return ResourceManager.GetString("Blank_size_must_be_greater_than_zero", resourceCulture);
+			}
+		}
+
+		internal static string Blank_width_less_than_required
+		{
+			get
+			{
+				return ResourceManager.GetString("Blank_width_less_than_required", resourceCulture);
+			}
+		}
+
+		internal static string MultiBodyElectrodeSpacingRequired
+		{
+			get
+			{
+				return ResourceManager.GetString("MultiBodyElectrodeSpacingRequired", resourceCulture);
+			}
+		}
+
+		internal static string RoughAndFineElectrodeNeedBoth
+		{
+			get
+			{
+				return ResourceManager.GetString("RoughAndFineElectrodeNeedBoth", resourceCulture);
+			}
+		}
+
+		internal static string UploadMultiBodyDataFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("UploadMultiBodyDataFailed", resourceCulture);
+			}
+		}
+
 		internal static string RedInterferenceWhiteSuspended
 		{
 			get

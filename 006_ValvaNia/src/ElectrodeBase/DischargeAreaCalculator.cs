@@ -578,7 +578,7 @@ namespace ValvaNia.ElectrodeBase
         private static string CreateDirectionIndependentSignature(ProjectedPoint[] samples)
         {
             string forwardSignature = CreateSignature(samples);
-            string reverseSignature = CreateSignature(samples.Reverse());
+            string reverseSignature = CreateSignature(Enumerable.Reverse(samples));
             return string.CompareOrdinal(forwardSignature, reverseSignature) <= 0
                 ? forwardSignature
                 : reverseSignature;

@@ -75,7 +75,7 @@ namespace ValvaNia.ElectrodeBase
                 baseNxObject = ElectrodeNxObject;
             }
 
-            ElectrodeAttribute attribute = baseNxObject.GetProperty<ElectrodeAttribute>();
+            ElectrodeAttribute attribute = PropertyTool.GetProperty<ElectrodeAttribute>(baseNxObject);
             ElectrodeData.Attribute = attribute;
 
             // The retreat vector is stored as three separate attribute values.
@@ -201,7 +201,7 @@ namespace ValvaNia.ElectrodeBase
             {
                 if (bodyface.SolidFaceType == Face.FaceType.Planar)
                 {
-                    if (bodyface.CheckPropertyExist(default(DatumFaceEnum).ToString()))
+                    if (PropertyTool.CheckPropertyExist(bodyface, default(DatumFaceEnum).ToString()))
                     {
                         sideFace = bodyface; break;
                     }
@@ -229,10 +229,10 @@ namespace ValvaNia.ElectrodeBase
             {
                 if (bodyface.SolidFaceType == Face.FaceType.Planar)
                 {
-                    if (bodyface.CheckPropertyExist(DatumFaceEnum.CONTROLlERAMEFACE_WHOLE_LEFTSIDE.ToString()) ||
-                        bodyface.CheckPropertyExist(DatumFaceEnum.CONTROLlERAMEFACE_WHOLE_RIGHTSIDE.ToString()) ||
-                        bodyface.CheckPropertyExist(DatumFaceEnum.CONTROLlERAMEFACE_WHOLE_BACKSIDE.ToString()) ||
-                        bodyface.CheckPropertyExist(DatumFaceEnum.CONTROLlERAMEFACE_WHOLE_FRONTSIDE.ToString()))
+                    if (PropertyTool.CheckPropertyExist(bodyface, DatumFaceEnum.DatumLeft.ToString()) ||
+                        PropertyTool.CheckPropertyExist(bodyface, DatumFaceEnum.DatumRight.ToString()) ||
+                        PropertyTool.CheckPropertyExist(bodyface, DatumFaceEnum.DatumBack.ToString()) ||
+                        PropertyTool.CheckPropertyExist(bodyface, DatumFaceEnum.DatumFront.ToString()))
                     {
                         var boundbox = new DetailedBox(bodyface.Tag, Tag.Null);
                         return boundbox.WcsMaxZ;

@@ -117,7 +117,7 @@ namespace ValvaNia.ElectrodeBase
 
 		void Setup()
 		{
-			ConfigData configs = ConfigData.Config;
+			SystemConfig configs = ConfigData.Config;
 			ElectrodeBaseConfig fixtureConfig = configs.DefaultElectrodeBaseConfig;
 			List<string> strList = new List<string>();
 			// With no fixture template configured, the holder, extension pole and machine head
@@ -225,7 +225,7 @@ namespace ValvaNia.ElectrodeBase
 			objectType += PubClass.GetItemDispName(seType.GetField(type.ToString()));
 			// Only multi-body electrodes have a workpiece position; every other type shows 0.
 			int workPiecePostion = 0;
-			if (type == ObjectTypeEnum.SpecialMultiBody || type == ObjectTypeEnum.SingleMultiBody)
+			if (type == ObjectTypeEnum.MultiBodiesElectrode)
 			{
 				MultiBodyElectrodeAttribute multiBodyElectrodeAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(Data.ElectrodeNxObject);
 				workPiecePostion = multiBodyElectrodeAttribute.WorkpiecePosition;

@@ -46,7 +46,7 @@ namespace ValvaNia.ElectrodeBase
 
             ElectrodeAttribute elecAtrributeEDM = Data.ElectrodeData.Attribute;
             MultiBodyElectrodeAttribute multiBodyElectrodeAttribute = null;
-            if (elecAtrributeEDM.Object_Type == ObjectTypeEnum.SpecialMultiBody || elecAtrributeEDM.Object_Type == ObjectTypeEnum.SingleMultiBody)
+            if (elecAtrributeEDM.Object_Type == ObjectTypeEnum.MultiBodiesElectrode)
             {
                 multiBodyElectrodeAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(Data.ElectrodeNxObject);
             }

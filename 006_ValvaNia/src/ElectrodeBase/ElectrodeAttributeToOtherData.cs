@@ -25,7 +25,7 @@ namespace ValvaNia.ElectrodeBase
     {
         private static string ProgressTitle => OtherElectrodeAttributeToLanrelorRes.ConvertToOtherTitle;
 
-        public OtherAttributeTypeToLanrelorEnum OtherAttributeType { get; set; } = OtherAttributeTypeToLanrelorEnum.AIKUN;
+        public OtherAttributeTypeToLanrelorEnum OtherAttributeType { get; set; } = OtherAttributeTypeToLanrelorEnum.NorlerioAttribute;
         public OriginalPartStaus OriginalPartState { get; set; }
 
         public List<Tag> AllElectrodeTags { get; } = new List<Tag>();
@@ -181,7 +181,7 @@ namespace ValvaNia.ElectrodeBase
                     var source = PropertyTool.GetProperty<ElectrodeAttribute>(body);
                     switch (OtherAttributeType)
                     {
-                        case OtherAttributeTypeToLanrelorEnum.AIKUN:
+                        case OtherAttributeTypeToLanrelorEnum.NorlerioAttribute:
                             var aikun = CreateAikunAttribute(source, body, electrodeData.WorkPoint3d, electrodeData.WorkMM3X3);
                             PrepareAikunBodyAttributes(body);
                             PropertyTool.SetProperty(aikun, body, string.Empty);
@@ -201,7 +201,7 @@ namespace ValvaNia.ElectrodeBase
                                 partSource = source;
                             }
                             break;
-                        case OtherAttributeTypeToLanrelorEnum.UP:
+                        case OtherAttributeTypeToLanrelorEnum.UPAttribute:
                             var up = CreateUPAttribute(source, body);
                             PropertyTool.SetProperty(up, body, string.Empty);
                             if (!PropertyTool.CheckPropertyExist(body, "UP_PART_MOLD_BADY_TYPE"))
@@ -267,7 +267,7 @@ namespace ValvaNia.ElectrodeBase
 
                 // Aikun part attributes are all written as strings, unlike the typed body
                 // attributes. Other target types write the object itself to the part.
-                if (target is NxAikunAttribute aikun && OtherAttributeType == OtherAttributeTypeToLanrelorEnum.AIKUN)
+                if (target is NxAikunAttribute aikun && OtherAttributeType == OtherAttributeTypeToLanrelorEnum.NorlerioAttribute)
                 {
                     var aikunSource = source ?? PropertyTool.GetProperty<ElectrodeAttribute>(electrode);
                     var allAttributes = BuildAikunPrtAttributes(aikun, aikunSource);

@@ -210,7 +210,7 @@ namespace ValvaNia.ElectrodeBase
                         {
                             IsCylinderElectrode = true;
                             EleData.IsCylinderElectrode = true;
-                            EleData.SelectMiddleType = NonStandardMiddleTypeEnum.SelectPoint;
+                            EleData.SelectMiddleType = NonStandardMiddleTypeEnum.Point;
                         }
                     }
                     continue;
@@ -369,7 +369,7 @@ namespace ValvaNia.ElectrodeBase
             // The WCS is switched to the frame of the datum plane and first side face so the
             // merged box is measured in that frame. It must be restored only after GetAbsPoint has
             // converted the centre.
-            if (EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Datum && DatumPlans.Count > 0 && DatumFaces.Count > 0)
+            if (EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Face && DatumPlans.Count > 0 && DatumFaces.Count > 0)
             {
                 var m3 = CalcTools.GetDatumFaceM3(DatumPlans[0], DatumFaces[0]);
                 EleData.PartASM.WCS.SetOriginAndMatrix(EleData.WorkP3, m3);
@@ -541,7 +541,7 @@ namespace ValvaNia.ElectrodeBase
 
             if (DatumPlans.Count > 0)
             {
-                var datumBox = new DetailedBox(DatumPlans[0]);
+                var datumBox = new DetailedBox(DatumPlans[0], NXOpen.Tag.Null);
                 // This is the height of the datum plane's bottom above the shape's bottom. It is 0
                 // when no datum plane exists.
                 EleData.DatumPlaneMaxZ = datumBox.WcsMinZ - referenceBox.WcsMinZ;
@@ -587,7 +587,7 @@ namespace ValvaNia.ElectrodeBase
         public bool CheckData()
         {
             EleData.ErrorInformation = string.Empty;
-            if (EleData.SelectMiddleType == NonStandardMiddleTypeEnum.SelectPoint)
+            if (EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Point)
             {
                 if (SelectedPoint.Equals(new Point3d(999, 999, 999)))
                 {
@@ -675,7 +675,7 @@ namespace ValvaNia.ElectrodeBase
         {
             // Other electrode types cannot use a picked point. They need an automatically found
             // datum plane and two side faces before the full check.
-            if (EleData.SelectMiddleType == NonStandardMiddleTypeEnum.SelectPoint)
+            if (EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Point)
             {
                 EleData.ErrorInformation = ToolsRes.Please_manually_set_the_shaped_electrode;
                 return false;

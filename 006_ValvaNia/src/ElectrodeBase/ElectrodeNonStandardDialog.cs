@@ -1814,7 +1814,7 @@ public class ElectrodeNonStandardDialog : DialogBase
         private void UIChangeMiddleType()
         {
 
-            if (DataNonSTD.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Datum)
+            if (DataNonSTD.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Face)
             {
                 // The selected point is overwritten whenever Datum mode is entered, so a point
                 // picked in the other mode does not carry over.

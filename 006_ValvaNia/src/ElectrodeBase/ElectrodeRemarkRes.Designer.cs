@@ -90,5 +90,104 @@ namespace ValvaNia.ElectrodeBase {
                 return ResourceManager.GetString("Single_Remark", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to has several electrodes; handle it by hand.
+        /// </summary>
+        internal static string MultipleElectrodesManualOperation {
+            get {
+                return ResourceManager.GetString("MultipleElectrodesManualOperation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to no electrode found.
+        /// </summary>
+        internal static string ElectrodeNotFound {
+            get {
+                return ResourceManager.GetString("ElectrodeNotFound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to the electrode could not be moved to the absolute coordinate system.
+        /// </summary>
+        internal static string ElectrodeRelocationFailed {
+            get {
+                return ResourceManager.GetString("ElectrodeRelocationFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Electrode number {0} already exists ({1} electrodes in all). OK keeps them, Cancel leaves them out..
+        /// </summary>
+        internal static string DuplicateElectrodeNumberConfirm {
+            get {
+                return ResourceManager.GetString("DuplicateElectrodeNumberConfirm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Prompt.
+        /// </summary>
+        internal static string Prompt {
+            get {
+                return ResourceManager.GetString("Prompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Some electrodes failed; check them and try again:.
+        /// </summary>
+        internal static string ElectrodeErrorCheckRetry {
+            get {
+                return ResourceManager.GetString("ElectrodeErrorCheckRetry", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to closing the layers failed.
+        /// </summary>
+        internal static string CloseLayerFailed {
+            get {
+                return ResourceManager.GetString("CloseLayerFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Errors occurred while processing the electrodes; check them and try again:.
+        /// </summary>
+        internal static string ElectrodeProcessingErrorRetry {
+            get {
+                return ResourceManager.GetString("ElectrodeProcessingErrorRetry", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The electrode datum check failed.
+        /// </summary>
+        internal static string ElectrodeDatumCheckFailed {
+            get {
+                return ResourceManager.GetString("ElectrodeDatumCheckFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Generating the electrode failed.
+        /// </summary>
+        internal static string ElectrodeGenerationFailed {
+            get {
+                return ResourceManager.GetString("ElectrodeGenerationFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saving the electrode failed.
+        /// </summary>
+        internal static string SaveElectrodeFailed {
+            get {
+                return ResourceManager.GetString("SaveElectrodeFailed", resourceCulture);
+            }
+        }
     }
 }

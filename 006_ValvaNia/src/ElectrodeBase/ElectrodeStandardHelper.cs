@@ -504,7 +504,7 @@ namespace ValvaNia.ElectrodeBase
                 return;
             }
 
-            var box = new ValvaNia.Utils.Data.DetailedBox(surfaceData.NxTag);
+            var box = new ValvaNia.Utils.Data.DetailedBox(surfaceData.NxTag, NXOpen.Tag.Null);
             double fontSize;
             // The font size must fit the face box length and width. If it cannot, carving is
             // skipped, but the WCS changes above remain.
@@ -575,7 +575,7 @@ namespace ValvaNia.ElectrodeBase
                     //复制图层电极 转为长方向与对应规格对应长方向 一致
                     if (Data.BaseConfig.IsCopyLayerYBigTurnLongDirection && Data.ElectrodeData.GraphicData.BoxYAxisIsBig)
                     {
-                        var to = new Utils.TransformObject(groupTags.ToArray());
+                        var to = new Utils.TransformObject(groupTags.ToArray(), Utils.TransformObject.TransTypeEnum.move, 0);
                         // This 90° turn runs before the export rotation, so the two rotations add
                         // up.
                         to.Rotation(origin, new double[] { csysMatrix3X3.Zx, csysMatrix3X3.Zy, csysMatrix3X3.Zz }, 90);
@@ -600,7 +600,7 @@ namespace ValvaNia.ElectrodeBase
 
                     if (rant != 0)
                     {
-                        var to = new Utils.TransformObject(groupTags.ToArray());
+                        var to = new Utils.TransformObject(groupTags.ToArray(), Utils.TransformObject.TransTypeEnum.move, 0);
                         to.Rotation(origin, new double[] { csysMatrix3X3.Zx, csysMatrix3X3.Zy, csysMatrix3X3.Zz }, rant);
                     }
 

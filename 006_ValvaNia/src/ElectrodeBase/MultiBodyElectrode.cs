@@ -214,7 +214,7 @@ namespace ValvaNia.ElectrodeBase
             // Stored as a fraction of the factor, e.g. a factor of 150 gives 1.5.
             SystemScale = GetSystemScaleFactor() / 100.0;
 
-            MultiBodyAttribute = ElectrodeNxObject.GetProperty<MultiBodyElectrodeAttribute>();
+            MultiBodyAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(ElectrodeNxObject);
 
             IsSparkGapOffset = ElectrodeData.Attribute.Gap_Offset_Body;
 
@@ -241,7 +241,7 @@ namespace ValvaNia.ElectrodeBase
                     List<int> cpoList = new List<int>();
                     foreach (var b in MultiBodyElectrodeBodys)
                     {
-                        MultiBodyElectrodeAttribute a = b.GetProperty<MultiBodyElectrodeAttribute>();
+                        MultiBodyElectrodeAttribute a = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
 
                         if (a.Object_Type == ObjectTypeEnum.TUBE || a.Object_Type == ObjectTypeEnum.STOCKPACK)
                             cpoList.Add(a.WorkpiecePosition);
@@ -394,7 +394,7 @@ namespace ValvaNia.ElectrodeBase
                     List<int> cpoList = new List<int>();
                     foreach (var b in MultiBodyElectrodeBodys)
                     {
-                        MultiBodyElectrodeAttribute a = b.GetProperty<MultiBodyElectrodeAttribute>();
+                        MultiBodyElectrodeAttribute a = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
 
                         if (a.Object_Type == ObjectTypeEnum.TUBE || a.Object_Type == ObjectTypeEnum.STOCKPACK)
                             cpoList.Add(a.WorkpiecePosition);
@@ -454,7 +454,7 @@ namespace ValvaNia.ElectrodeBase
             if (ElectrodeNxObject is COMPONENT)
             {
                 PROTO componentProto = ElectrodeNxObject.Prototype as PROTO;
-                ElectrodeData.Attribute.SetProperty(componentProto);
+                PropertyTool.SetProperty(ElectrodeData.Attribute, componentProto);
                 PropertyTool.SetAttribute(componentProto, "Object_Type", MultiBodyAttribute.Object_Type);
                 PubTools.SetWorkPart(componentProto);
 
@@ -462,7 +462,7 @@ namespace ValvaNia.ElectrodeBase
                 {
                     if (obj is BODY)
                     {
-                        ElectrodeData.Attribute.SetProperty(obj);
+                        PropertyTool.SetProperty(ElectrodeData.Attribute, obj);
                         PropertyTool.SetAttribute(obj, "Object_Type", MultiBodyAttribute.Object_Type);
                         break;
                     }
@@ -471,10 +471,10 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                ElectrodeData.Attribute.SetProperty(ElectrodeNxObject);
+                PropertyTool.SetProperty(ElectrodeData.Attribute, ElectrodeNxObject);
                 // For a body, the multi-body set is stored on the same object under this name
                 // alongside the electrode attributes.
-                MultiBodyAttribute.SetProperty(ElectrodeNxObject, "Pritarix_Multi_Body");
+                PropertyTool.SetProperty(MultiBodyAttribute, ElectrodeNxObject, "Pritarix_Multi_Body");
             }
 
 

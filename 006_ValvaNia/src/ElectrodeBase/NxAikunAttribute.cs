@@ -3,8 +3,9 @@ using System;
 namespace ValvaNia.ElectrodeBase
 {
     /// <summary>
-    /// Electrode attributes of the Aikun layout (marked ATTR_NAME_MARK = "ELECTRODE"), one user
-    /// attribute per property, named after it.
+    /// Electrode attributes of the Aikun (Norlerio) layout as the conversion writes them, one user
+    /// attribute per property, named after it. GalnoZo.NxNorlerioAttribute reads back the string
+    /// subset of the same attributes.
     /// </summary>
     public class NxAikunAttribute
     {

@@ -118,11 +118,11 @@ namespace ValvaNia.ElectrodeBatch
                 // The tree is bound to the same list that Preview changes, so calling UpdateNode
                 // or RefreshNode shows the NewName values in place.
                 TreeManager.DataSource = Data.Electrodeles;// 设置数据源
-            TreeManager.RefreshNode(dataSaved: true);
+            TreeManager.RefreshNode(dataSourceChanged: true);
         }
         public override int filter_cb(NXOpen.BlockStyler.UIBlock block, NXOpen.TaggedObject selectedObject)
         {
-            if (((NXOpen.NXObject)selectedObject).IsElectrode())
+            if (PropertyTool.IsElectrode((NXOpen.NXObject)selectedObject))
             {
                 return (int)NXOpen.UF.UFConstants.UF_UI_SEL_ACCEPT;
             }
@@ -219,7 +219,7 @@ namespace ValvaNia.ElectrodeBatch
 
                     // dataSaved: true redraws the tree as committed data, once initData has
                     // rebuilt the electrode list for the new mode.
-                    TreeManager.RefreshNode(dataSaved: true);
+                    TreeManager.RefreshNode(dataSourceChanged: true);
                     Enable(selectIndex);
                 }
                 else if (block == selectionElectrode)
@@ -231,7 +231,7 @@ namespace ValvaNia.ElectrodeBatch
                     // later preview cover only the picked electrodes.
                     Data.initData();
 
-                    TreeManager.RefreshNode(dataSaved: true);
+                    TreeManager.RefreshNode(dataSourceChanged: true);
                   
                 }
                 else if (block == toggleCreateLayer)
@@ -261,7 +261,7 @@ namespace ValvaNia.ElectrodeBatch
                     // start-number field only when it is one of the four electrode object types.
                     if (selectElectrodes != null && selectElectrodes.Count > 0)
                     {
-                        var attribute = ((NXOpen.NXObject)selectElectrodes[0]).GetProperty<ElectrodeAttribute>();
+                        var attribute = PropertyTool.GetProperty<ElectrodeAttribute>((NXOpen.NXObject)selectElectrodes[0]);
                         if((attribute.Object_Type == ObjectTypeEnum.Left_Electrode) || attribute.Object_Type == ObjectTypeEnum.Right_Electrode ||
                             attribute.Object_Type == ObjectTypeEnum.Core_Boss || attribute.Object_Type == ObjectTypeEnum.Mix_Electrode)
                         {
@@ -274,7 +274,7 @@ namespace ValvaNia.ElectrodeBatch
                     ReadBlockValues();
                     Preview();
                     // dataSaved: false shows the previewed names as pending rather than saved.
-                    TreeManager.RefreshNode(dataSaved: false);
+                    TreeManager.RefreshNode(dataSourceChanged: false);
                 }
             }
             catch (System.Exception ex)

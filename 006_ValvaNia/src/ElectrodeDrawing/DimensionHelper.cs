@@ -401,7 +401,7 @@ namespace ValvaNia.ElectrodeDrawing
                         origindata.View = leaderNote.View;
                     }
                 }
-                Annotations.LeaderSide leaderSide = leaderNote.LocationType;
+                Annotations.LeaderSide leaderSide = (NXOpen.Annotations.LeaderSide)leaderNote.LocationType;
                 if (leaderNote.ClassObject != null)
                 {
                     Annotations.LeaderData leaderData = workPart.Annotations.CreateLeaderData();
@@ -692,7 +692,7 @@ namespace ValvaNia.ElectrodeDrawing
             leaderData.TerminatorType = Annotations.LeaderData.LeaderType.ShoulderSimple;
             leaderData.Arrowhead = Annotations.LeaderData.ArrowheadType.Small;
             var LocationType = Note.LocationType;
-            leaderData.StubSide = LocationType;
+            leaderData.StubSide = (NXOpen.Annotations.LeaderSide)LocationType;
         }
 
         //创建annotation
@@ -712,12 +712,12 @@ namespace ValvaNia.ElectrodeDrawing
                 leaderData.StubSide = Annotations.LeaderSide.Optimized;
 
                 draftingNotebuilder = workPart.Annotations.CreateDraftingNoteBuilder(null);
-                draftingNotebuilder.Origin.Anchor = viewLable.AlignmentPosition;
+                draftingNotebuilder.Origin.Anchor = (NXOpen.Annotations.OriginBuilder.AlignmentPosition)viewLable.AlignmentPosition;
                 //指引线
                 draftingNotebuilder.Leader.Leaders.Append(leaderData);
                 //文字大小
                 draftingNotebuilder.Style.LetteringStyle.GeneralTextSize = viewLable.FontSize;
-                Annotations.LineWidth lineWidth = viewLable.LineWidth;
+                Annotations.LineWidth lineWidth = (NXOpen.Annotations.LineWidth)viewLable.LineWidth;
                 // Normal keeps the builder default, so only other widths are applied.
                 if (lineWidth != Annotations.LineWidth.Normal)
                     draftingNotebuilder.Style.LetteringStyle.GeneralTextLineWidth = lineWidth;

@@ -106,13 +106,13 @@ namespace ValvaNia.ElectrodeDrawing
                 preferencesBuilder.ViewStyle.ViewStyleHiddenLines.Width = Width.Normal;
                 // Only the first Dimension entry is used; if there is none, the dimension
                 // lettering is left alone.
-                var drWentityStyle1 = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.Dimension).FirstOrDefault();
+                var drWentityStyle1 = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.DimensionStyle).FirstOrDefault();
                 if (drWentityStyle1 != null)
                 {
                     SetDimensionStyle(preferencesBuilder, drWentityStyle1);
                 }
                 // The first General entry drives general text; later duplicates are ignored.
-                var drWentityStyle2 = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.General).FirstOrDefault();
+                var drWentityStyle2 = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.TextStyle).FirstOrDefault();
                 if (drWentityStyle2 != null)
                 {
                     SetTextStyle(preferencesBuilder, drWentityStyle2);
@@ -222,9 +222,9 @@ namespace ValvaNia.ElectrodeDrawing
             // widths are kept rather than reset.
             if (varLineWidth != NXOpen.Annotations.LineWidth.Undefined)
             {
-                builder.AnnotationStyle.LetteringStyle.DimensionTextLineWidth = varLineWidth;
-                builder.AnnotationStyle.LetteringStyle.AppendedTextLineWidth = varLineWidth;
-                builder.AnnotationStyle.LetteringStyle.ToleranceTextLineWidth = varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.DimensionTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.AppendedTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.ToleranceTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
             }
         }
 
@@ -246,7 +246,7 @@ namespace ValvaNia.ElectrodeDrawing
             // Unlike the dimension style, general text falls back to Normal width when none is
             // configured.
             if (varLineWidth != NXOpen.Annotations.LineWidth.Undefined)
-                builder.AnnotationStyle.LetteringStyle.GeneralTextLineWidth = varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.GeneralTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
             else
                 builder.AnnotationStyle.LetteringStyle.GeneralTextLineWidth = NXOpen.Annotations.LineWidth.Normal;
             builder.AnnotationStyle.LetteringStyle.GeneralTextSize = textstyle.FontSize;

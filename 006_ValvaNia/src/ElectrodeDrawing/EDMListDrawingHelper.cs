@@ -126,7 +126,7 @@ namespace ValvaNia.ElectrodeDrawing
                 builder.ScaleDenominator = 1;
                 builder.Units = DrawingSheetBuilder.SheetUnits.Metric;
                 builder.Name = sheetD.SheetName;
-                builder.ProjectionAngle = progectionAngle;
+                builder.ProjectionAngle = (NXOpen.Drawings.DrawingSheetBuilder.SheetProjectAngle)progectionAngle;
 
                 var newSheet = builder.Commit() as DraftingDrawingSheet;
 
@@ -198,8 +198,8 @@ namespace ValvaNia.ElectrodeDrawing
             // The view is committed only when its style actually differs from the imported one.
             if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.WireframeResultIntersection)
             {
-                if (viewD.HiddenlineFont) { NewView.Style.HiddenLines.HiddenlineFont = Preferences.Font.Hidden; }
-                NewView.Style.Shading.RenderingStyle = viewD.NxShadingRenderingStyle;
+                if (viewD.HiddenlineFont) { NewView.Style.HiddenLines.HiddenlineFont = NXOpen.Preferences.Font.Hidden; }
+                NewView.Style.Shading.RenderingStyle = (NXOpen.Preferences.ShadingRenderingStyleOption)viewD.NxShadingRenderingStyle;
                 NewView.Commit();
             }
             #endregion

@@ -198,8 +198,8 @@ namespace ValvaNia.ElectrodeDrawing
 
         public class EDMElectrodeCenterPointCoomparer : IComparer<EDMElectrodeCenterPoint>
         {
-            private SortTypeEnum _sortType = SortTypeEnum.Ascending;
-            private SortXYTypeEnum _sortXYType = SortXYTypeEnum.XY;
+            private SortTypeEnum _sortType = SortTypeEnum.Asc;
+            private SortXYTypeEnum _sortXYType = SortXYTypeEnum.X;
             public EDMElectrodeCenterPointCoomparer(SortTypeEnum sortType, SortXYTypeEnum sortXYType)
             {
                 this._sortType = sortType;
@@ -228,7 +228,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 else
                 {
-                    if (_sortXYType == SortXYTypeEnum.XY)
+                    if (_sortXYType == SortXYTypeEnum.X)
                     {
                         result = x.VX.CompareTo(y.VX);
                         if (result == 0)
@@ -246,7 +246,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                 }
 
-                return _sortType == SortTypeEnum.Ascending ? result : -result;
+                return _sortType == SortTypeEnum.Asc ? result : -result;
             }
         }
 
@@ -478,15 +478,15 @@ namespace ValvaNia.ElectrodeDrawing
 
             // Y-side lists order by VX then VY and X-side lists by VY then VX. The left and front
             // halves run descending and the others ascending, as set per list below.
-            Y_EDMFrontLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.XY));
-            Y_EDMFrontRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.XY));
-            Y_EDMBackLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.XY));
-            Y_EDMBackRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.XY));
+            Y_EDMFrontLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.X));
+            Y_EDMFrontRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.X));
+            Y_EDMBackLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.X));
+            Y_EDMBackRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.X));
 
-            X_EDMLeftFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.YX));
-            X_EDMLeftBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.YX));
-            X_EDMRightFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.YX));
-            X_EDMRightBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.YX));
+            X_EDMLeftFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.Y));
+            X_EDMLeftBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.Y));
+            X_EDMRightFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.Y));
+            X_EDMRightBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.Y));
 
             // Balancing rule: when two halves of a side differ by more than 3, move half the
             // difference (integer division) from the larger list to the smaller. For example, 9
@@ -598,15 +598,15 @@ namespace ValvaNia.ElectrodeDrawing
 
 
             // Sorted again because moved entries were appended at the end of the receiving list.
-            Y_EDMFrontLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.XY));
-            Y_EDMFrontRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.XY));
-            Y_EDMBackLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.XY));
-            Y_EDMBackRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.XY));
+            Y_EDMFrontLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.X));
+            Y_EDMFrontRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.X));
+            Y_EDMBackLefts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.X));
+            Y_EDMBackRights.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.X));
 
-            X_EDMLeftFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.YX));
-            X_EDMLeftBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.YX));
-            X_EDMRightFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Descending, SortXYTypeEnum.YX));
-            X_EDMRightBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Ascending, SortXYTypeEnum.YX));
+            X_EDMLeftFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.Y));
+            X_EDMLeftBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.Y));
+            X_EDMRightFronts.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Desc, SortXYTypeEnum.Y));
+            X_EDMRightBacks.Sort(new EDMElectrodeCenterPointCoomparer(SortTypeEnum.Asc, SortXYTypeEnum.Y));
         }
 
         //初始化视图

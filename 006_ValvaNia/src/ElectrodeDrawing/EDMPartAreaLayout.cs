@@ -90,7 +90,7 @@ namespace ValvaNia.ElectrodeDrawing
 
             // First angle puts the top view in the band next to area.Y and the front view against
             // the far edge. Third angle swaps the two bands.
-            if (DrawingConfig.ProjectionAngle == SheetProjectionAngle.FirstAngle)
+            if (DrawingConfig.ProjectionAngle == SheetProjectionAngle.First)
             {
                 // X is shifted right by the coordinate-dimension width and the angle-tag width to
                 // leave room for their text. Y centres the view in its band as band centre minus

@@ -86,7 +86,7 @@ namespace ValvaNia.ElectrodeDrawing
             float frontViewHeight = (float)((Data.PartArea.Height - Interval) * (ElectrodeAndPartViewSize.Height / (ElectrodeAndPartViewSize.Width + ElectrodeAndPartViewSize.Height)));
             // First angle puts the top view in the band that starts at PartArea.Y and the front
             // view in the far band. The other projection swaps them.
-            if (Data.ProjectionAngle == GalnoZo.Config.SheetProjectionAngle.FirstAngle)
+            if (Data.ProjectionAngle == GalnoZo.Config.SheetProjectionAngle.First)
             {
                 // In the horizontal case, both views start after a left margin for the coordinate
                 // labels and angle tags, and each is centred within its own band.

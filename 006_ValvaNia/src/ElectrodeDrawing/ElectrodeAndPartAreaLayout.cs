@@ -267,7 +267,7 @@ namespace ValvaNia.ElectrodeDrawing
             float val1 = (ElectrodeArea.Height - Interval) * (ElectrodeViewSize.Width / (ElectrodeViewSize.Width + ElectrodeViewSize.Height));
             float val2 = (ElectrodeArea.Height - Interval) * (ElectrodeViewSize.Height / (ElectrodeViewSize.Width + ElectrodeViewSize.Height));
 
-            if (this.angleProjection == SheetProjectionAngle.FirstAngle)
+            if (this.angleProjection == SheetProjectionAngle.First)
             {
                 // A horizontal electrode has its views left-aligned, each centred in its own band.
                 if (this.isHorizontal)//电极横向

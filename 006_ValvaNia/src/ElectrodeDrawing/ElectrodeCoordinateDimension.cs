@@ -564,16 +564,16 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     switch (directionType)
                     {
-                        case ChamferDirectionType.Anw:
+                        case ChamferDirectionType.LeftTop:
                             sideNotesNw.Add(item);
                             break;
-                        case ChamferDirectionType.Asw:
+                        case ChamferDirectionType.LeftBottom:
                             sideNotesSw.Add(item);
                             break;
-                        case ChamferDirectionType.Ane:
+                        case ChamferDirectionType.RightTop:
                             sideNotesNe.Add(item);
                             break;
-                        case ChamferDirectionType.Ase:
+                        case ChamferDirectionType.RightBottom:
                             sideNotesSe.Add(item);
                             break;
                         // An item with no chamfer direction is dropped here after its sort values
@@ -586,16 +586,16 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     switch (directionType)
                     {
-                        case ChamferDirectionType.Anw:
+                        case ChamferDirectionType.LeftTop:
                             edgeNotesNw.Add(item);
                             break;
-                        case ChamferDirectionType.Asw:
+                        case ChamferDirectionType.LeftBottom:
                             edgeNotesSw.Add(item);
                             break;
-                        case ChamferDirectionType.Ane:
+                        case ChamferDirectionType.RightTop:
                             edgeNotesNe.Add(item);
                             break;
-                        case ChamferDirectionType.Ase:
+                        case ChamferDirectionType.RightBottom:
                             edgeNotesSe.Add(item);
                             break;
                         case ChamferDirectionType.None:
@@ -659,7 +659,7 @@ namespace ValvaNia.ElectrodeDrawing
                 double offsetX, offsetY;
                 // North corners use 20 along X and 30 along Y. South corners use 25 along X and 15
                 // along Y.
-                if (directionType == ChamferDirectionType.Anw || directionType == ChamferDirectionType.Ane)
+                if (directionType == ChamferDirectionType.LeftTop || directionType == ChamferDirectionType.RightTop)
                 {
                     offsetY = 30;
                     offsetX = 20;
@@ -694,7 +694,7 @@ namespace ValvaNia.ElectrodeDrawing
                 leaderNote.LabelText = item.DimensionNoteName;
                 // West corners get the leader on the right side of the text, and east corners on
                 // the left.
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Anw)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.LeftTop)
                     leaderNote.LocationType = LeaderNoteBase.LeaderSide.Right;
                 else
                     leaderNote.LocationType = LeaderNoteBase.LeaderSide.Left;
@@ -716,19 +716,19 @@ namespace ValvaNia.ElectrodeDrawing
 
             switch (ChamferDirectionType)
             {
-                case ChamferDirectionType.Anw:
+                case ChamferDirectionType.LeftTop:
                     dx = face.WcsPoint[0] - overboxInfo.WcsMinX;
                     dy = overboxInfo.WcsMaxY - face.WcsPoint[1];
                     break;
-                case ChamferDirectionType.Asw:
+                case ChamferDirectionType.LeftBottom:
                     dx = face.WcsPoint[0] - overboxInfo.WcsMinX;
                     dy = face.WcsPoint[1] - overboxInfo.WcsMinY;
                     break;
-                case ChamferDirectionType.Ane:
+                case ChamferDirectionType.RightTop:
                     dx = overboxInfo.WcsMaxX - face.WcsPoint[0];
                     dy = overboxInfo.WcsMaxY - face.WcsPoint[1];
                     break;
-                case ChamferDirectionType.Ase:
+                case ChamferDirectionType.RightBottom:
                     dx = overboxInfo.WcsMaxX - face.WcsPoint[0];
                     dy = face.WcsPoint[1] - overboxInfo.WcsMinY;
                     break;
@@ -765,19 +765,19 @@ namespace ValvaNia.ElectrodeDrawing
 
             switch (ChamferDirectionType)
             {
-                case ChamferDirectionType.Anw:
+                case ChamferDirectionType.LeftTop:
                     dx = face.WcsPoint[0] - overboxInfo.WcsMinX;
                     dz = overboxInfo.WcsMaxZ - face.WcsPoint[1];
                     break;
-                case ChamferDirectionType.Asw:
+                case ChamferDirectionType.LeftBottom:
                     dx = face.WcsPoint[0] - overboxInfo.WcsMinX;
                     dz = face.WcsPoint[1] - overboxInfo.WcsMinZ;
                     break;
-                case ChamferDirectionType.Ane:
+                case ChamferDirectionType.RightTop:
                     dx = overboxInfo.WcsMaxX - face.WcsPoint[0];
                     dz = overboxInfo.WcsMaxZ - face.WcsPoint[1];
                     break;
-                case ChamferDirectionType.Ase:
+                case ChamferDirectionType.RightBottom:
                     dx = overboxInfo.WcsMaxX - face.WcsPoint[0];
                     dz = face.WcsPoint[1] - overboxInfo.WcsMinZ;
                     break;
@@ -829,7 +829,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // restarts.
                 var posFrom = _CurrViewData.ViewCenterPoint[1] + dim.ViewPointSortY * _Scale;
 
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Anw)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.LeftTop)
                 {
                     posX = _BeginXMax;
                     // If the column reaches the point's X, it moves a further 3 units outward.
@@ -854,7 +854,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // +4, and north notes above it with an offset of +2.
                 var posTo = _CurrViewData.ViewCenterPoint[1] + (faceData.WcsPoint[1] - _ArtWorkViewCenterZ) * _Scale;
                 double indexZ;
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Ase)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.RightBottom)
                 {
                     indexZ = -0.5;
                     if (textPosY > posTo)
@@ -898,7 +898,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                 leaderNote.TextPoint = new Point3d(posX, textPosY, 0);
                 leaderNote.LabelText = dim.DimensionNoteName;
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Anw)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.LeftTop)
                     leaderNote.LocationType = LeaderNoteBase.LeaderSide.Right;
                 else
                     leaderNote.LocationType = LeaderNoteBase.LeaderSide.Left;
@@ -925,7 +925,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                 double posFrom;
 
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Ase)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.RightBottom)
                 {
                     posFrom = _BeginYMin;
                     // If the row reaches the point's height, it moves further out: 2 units down,
@@ -952,7 +952,7 @@ namespace ValvaNia.ElectrodeDrawing
                 double indexX;
                 // West notes are kept left of the face and step left. East notes are kept right of
                 // it and step right.
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Anw)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.LeftTop)
                 {
                     indexX = -0.5;
                     if (textPosX > facePosX)
@@ -1001,7 +1001,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                 leaderNote.TextPoint = new Point3d(textPosX, posFrom, 0);
                 leaderNote.LabelText = dim.DimensionNoteName;
-                if (directionType == ChamferDirectionType.Asw || directionType == ChamferDirectionType.Anw)
+                if (directionType == ChamferDirectionType.LeftBottom || directionType == ChamferDirectionType.LeftTop)
                     leaderNote.LocationType = LeaderNoteBase.LeaderSide.Right;
                 else
                     leaderNote.LocationType = LeaderNoteBase.LeaderSide.Left;
@@ -1019,29 +1019,29 @@ namespace ValvaNia.ElectrodeDrawing
             string text = string.Empty;
             switch (directionType)
             {
-                case ChamferDirectionType.Anw:
-                case ChamferDirectionType.Ane:
+                case ChamferDirectionType.LeftTop:
+                case ChamferDirectionType.RightTop:
                     text = ElectrodeDrawingRes.C_Top;
                     break;
-                case ChamferDirectionType.Asw:
-                case ChamferDirectionType.Ase:
+                case ChamferDirectionType.LeftBottom:
+                case ChamferDirectionType.RightBottom:
                     text = ElectrodeDrawingRes.C_Bottom;
                     break;
                 default:
                     {
-                        if ((directionType & ChamferDirectionType.Anw) != 0 && (directionType & ChamferDirectionType.Ane) != 0)
+                        if ((directionType & ChamferDirectionType.LeftTop) != 0 && (directionType & ChamferDirectionType.RightTop) != 0)
                         {
                             text = ElectrodeDrawingRes.C_Top;
                         }
-                        if ((directionType & ChamferDirectionType.Asw) != 0 && (directionType & ChamferDirectionType.Ase) != 0)
+                        if ((directionType & ChamferDirectionType.LeftBottom) != 0 && (directionType & ChamferDirectionType.RightBottom) != 0)
                         {
                             text = ElectrodeDrawingRes.C_Bottom;
                         }
-                        if ((directionType & ChamferDirectionType.Anw) != 0 && (directionType & ChamferDirectionType.Asw) != 0)
+                        if ((directionType & ChamferDirectionType.LeftTop) != 0 && (directionType & ChamferDirectionType.LeftBottom) != 0)
                         {
                             text = ElectrodeDrawingRes.C_Left;
                         }
-                        if ((directionType & ChamferDirectionType.Ane) != 0 && (directionType & ChamferDirectionType.Ase) != 0)
+                        if ((directionType & ChamferDirectionType.RightTop) != 0 && (directionType & ChamferDirectionType.RightBottom) != 0)
                         {
                             text = ElectrodeDrawingRes.C_Right;
                         }

@@ -224,7 +224,7 @@ namespace ValvaNia.ElectrodeDrawing
             foreach (var nxObj in sheet.ElectrodeNxObjects)
             {
                 if (nxObj == null) continue;
-                if (nxObj.CheckPropertyExist("WorkpiecePosition"))
+                if (PropertyTool.CheckPropertyExist(nxObj, "WorkpiecePosition"))
                 {
                     return true;
                 }

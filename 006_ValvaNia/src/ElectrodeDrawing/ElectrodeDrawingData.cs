@@ -1363,10 +1363,10 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     co.CylinderFaceTag = face.Tag;
                 }
-                else if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumChamford.ToString()))
+                else if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumChamfer.ToString()))
                 {
                     co.DatumChamferTags.Add(face.Tag);
-                    var state = PropertyTool.GetAttribute(face, DatumFaceEnum.DatumChamford.ToString());
+                    var state = PropertyTool.GetAttribute(face, DatumFaceEnum.DatumChamfer.ToString());
                     // A chamfer face whose attribute holds int 1 is the primary chamfer. Without
                     // one, the first chamfer face found is used.
                     if (state != null && state is int && (int)state == 1)
@@ -1391,7 +1391,7 @@ namespace ValvaNia.ElectrodeDrawing
         {
             // A face counts as a datum when it carries the plane, chamfer or side attribute.
             if (PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumPlane.ToString())
-                || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumChamford.ToString())
+                || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumChamfer.ToString())
                 || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumSide.ToString()))
                 return true;
             return false;
@@ -1515,7 +1515,7 @@ namespace ValvaNia.ElectrodeDrawing
                 DetailedBox data = new DetailedBox(item, 0);
                 surfaces.Add(data);
             }
-            surfaces.Sort(new DetailedBoxComparer(ComparerTypeEnum.BaseZMaxToZMin, SortTypeEnum.ASC));
+            surfaces.Sort(new DetailedBoxComparer(ComparerTypeEnum.BaseZMaxToZMin, SortTypeEnum.Asc));
 
 
             DisplayPart.WCS.SetOriginAndMatrix(sheet.SheetCoordinates.OriginPoint, sheet.SheetCoordinates.ElectrodeM3x3);

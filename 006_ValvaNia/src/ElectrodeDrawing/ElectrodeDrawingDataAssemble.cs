@@ -247,7 +247,7 @@ namespace ValvaNia.ElectrodeDrawing
 					//MultipleBody
 					if (attribute.Object_Type == ObjectTypeEnum.MultipleBody || attribute.Object_Type == ObjectTypeEnum.MultipleBody2)
 					{
-						sheet = AddMultiBodyElectrode(comp);
+						sheet = AddMultiBodyElectrode(new NXObject[] { comp });
 						sheets.Add(attribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition.ToString(), sheet);
 					}
 					else

@@ -27,7 +27,7 @@ namespace ValvaNia.ElectrodeDrawing
                 bool existMultiBody = false;
                 foreach (Body body in pair.Value)
                 {
-                    var attribute = body.GetProperty<ElectrodeAttribute>();
+                    var attribute = PropertyTool.GetProperty<ElectrodeAttribute>(body);
 
                     // One Holder or Mounting body is enough to flag the whole group as multi-body.
                     // The flag is applied after the loop.
@@ -112,7 +112,7 @@ namespace ValvaNia.ElectrodeDrawing
                 if (body.Layer < 1 || body.Layer > 256) continue;
                 int layerStatus;
                 ufs.Layer.AskStatus(body.Layer, out layerStatus);
-                if (layerStatus == 4 || body.IsElectrode()) continue;
+                if (layerStatus == 4 || PropertyTool.IsElectrode(body)) continue;
                 if (string.IsNullOrEmpty(body.Name) || body.IsBlanked)
                 {
                     hideParts.Add(body);
@@ -207,8 +207,8 @@ namespace ValvaNia.ElectrodeDrawing
             foreach (Tag tag in pts)
             {
                 Body body = ufs.GetObjectManager().GetTaggedObject(tag) as Body;
-                var electrodeAttribute = body.GetProperty<ElectrodeAttribute>();
-                var multiBodyAttribute = body.GetProperty<MultiBodyElectrodeAttribute>();
+                var electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(body);
+                var multiBodyAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(body);
                 // A new sheet is created only when the body matches neither key form. Otherwise
                 // the body is appended to the sheet it matches.
                 if (!strSheetsDics.ContainsKey(electrodeAttribute.Electorde_ID)
@@ -218,7 +218,7 @@ namespace ValvaNia.ElectrodeDrawing
                     if (electrodeAttribute.Object_Type == ObjectTypeEnum.Holder
                         || electrodeAttribute.Object_Type == ObjectTypeEnum.Mounting)
                     {
-                        sheet = AddMultiBodyElectrode(body);
+                        sheet = AddMultiBodyElectrode(new NXObject[] { body });
                         strSheetsDics.Add(electrodeAttribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition, sheet);
                     }
                     else
@@ -285,7 +285,7 @@ namespace ValvaNia.ElectrodeDrawing
                 DisplayPart.WCS.SetOriginAndMatrix(sheet.SheetCoordinates.OriginPoint, topM3x3);
                 var box = new ValvaNia.Utils.Data.DetailedBox(itembody.Tag, Tag.Null);
 
-                var attribute = itembody.GetProperty<ElectrodeAttribute>();
+                var attribute = PropertyTool.GetProperty<ElectrodeAttribute>(itembody);
                 // The reference point is the box centre in X and Y, shifted by the fixture
                 // offsets, at the top Z. For example, WcsMinX 10, length 40 and offset X 2 give
                 // 28; WcsMinY -5, width 30 and offset Y 1 give 11.

@@ -204,13 +204,13 @@ namespace ValvaNia.ElectrodeDrawing
         {
             GetSettingData();
             Highlight(false);
-            treeManager?.SaveColumnLayout();
+            treeManager?.SaveColumnLayout(true);
             return 0;
         }
         public override int Cancel_cb()
         {
             Highlight(false);
-            treeManager?.SaveColumnLayout();
+            treeManager?.SaveColumnLayout(true);
             // Cancel also ends the surrounding function chain.
             ValvaNia.Utils.FunctionChainBridge.CancelFunctionChain();
             return base.Cancel_cb();

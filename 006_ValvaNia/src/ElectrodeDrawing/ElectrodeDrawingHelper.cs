@@ -648,7 +648,7 @@ namespace ValvaNia.ElectrodeDrawing
                 builder1.ScaleDenominator = 1;
                 builder1.Units = DrawingSheetBuilder.SheetUnits.Metric;
                 builder1.Name = sheetD.SheetName;
-                builder1.ProjectionAngle = progectionAngle;
+                builder1.ProjectionAngle = (NXOpen.Drawings.DrawingSheetBuilder.SheetProjectAngle)progectionAngle;
                 var createSheet = builder1.Commit() as NXOpen.Drawings.DraftingDrawingSheet;
                 // The first builder is destroyed before the second is created. The finally block
                 // destroys whichever builder builder1 holds last.
@@ -721,7 +721,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     newView.Style.HiddenLines.HiddenlineFont = NXOpen.Preferences.Font.Invisible;
                 }
-                newView.Style.Shading.RenderingStyle = viewD.NxShadingRenderingStyle;
+                newView.Style.Shading.RenderingStyle = (NXOpen.Preferences.ShadingRenderingStyleOption)viewD.NxShadingRenderingStyle;
                 newView.Commit();
             }
             EraseObjects(newView, viewD);
@@ -982,7 +982,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.CoordinateTable:
+                case ViewLableTypeEnum.Coordinate:
                     // The double-workstation table is used only for a multi-body electrode with
                     // more than one coordinate; otherwise the single table is used.
                     if (data.DrawingConfig.WorkstationType == WorkstationEnum.Double && sheetD.MultiBodyElectrode != null && sheetD.ElectrodeCoordinates.Count > 1)
@@ -1067,7 +1067,7 @@ namespace ValvaNia.ElectrodeDrawing
                     ? (imageDatas.Count > 6 ? 3 : 2)
                     : int.MaxValue;
                 var coordinateTableLabel = sheetD.ParentDrawingData?.DrawingConfig?.ViewLabels?
-                    .FirstOrDefault(label => label.ViewLableType == ViewLableTypeEnum.CoordinateTable);
+                    .FirstOrDefault(label => label.ViewLableType == ViewLableTypeEnum.Coordinate);
                 // With a double-workstation table, rows are right-anchored inside the table's
                 // horizontal bounds. The first row's center sits gap plus half an image below
                 // tableTopY, and later rows step downward.

@@ -113,7 +113,7 @@ namespace ValvaNia.ElectrodeDrawing
             switch (MultiAttribute.Jump_Direction)
             {
                 //横向
-                case JumpDirectionEnum.Horizontal:
+                case JumpDirectionEnum.X:
                     // Horizontal walks row by row. The Z lift index is the row, except in a single
                     // row, where it is the column so the lift still steps. For 2×3: cells 1–3 get
                     // index 0 and cells 4–6 get index 1.
@@ -132,7 +132,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     break;
                 //纵向
-                case JumpDirectionEnum.Vertical:
+                case JumpDirectionEnum.Y:
                     // Vertical walks column by column. The Z lift index is the column, or the row
                     // when there is only one column.
                     for (int c = 0; c < MultiAttribute.Matrix_Colunm; c++)

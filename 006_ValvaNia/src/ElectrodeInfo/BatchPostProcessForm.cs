@@ -252,7 +252,7 @@ namespace ValvaNia.ElectrodeInfo
                     if (switchingPart)
                     {
                         if (switchCompleted)
-                            CAM.ElectrodeProgramCamNavigatorV2.EndPartSwitch(part);
+                            CAM.ElectrodeProgramCamNavigatorV2.EndPartSwitch(part, null, true);
                         else
                             CAM.ElectrodeProgramCamNavigatorV2.AbortPartSwitch();
                     }

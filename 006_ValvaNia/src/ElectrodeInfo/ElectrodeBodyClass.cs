@@ -75,7 +75,7 @@ namespace ValvaNia.ElectrodeInfo
             {
                 foreach (var item in Session.GetSession().Parts.Work.Bodies.ToArray())
                 {
-                    if (!item.IsElectrode())
+                    if (!PropertyTool.IsElectrode(item))
                     {
                         continue;
                     }
@@ -111,7 +111,7 @@ namespace ValvaNia.ElectrodeInfo
                     }
                 }
 
-                if (!tag1.IsElectrode())
+                if (!PropertyTool.IsElectrode(tag1))
                 {
                     continue;
                 }
@@ -174,7 +174,7 @@ namespace ValvaNia.ElectrodeInfo
                         if (item is Body)
                         {
 
-                            var atr = item.GetProperty<ElectrodeAttribute>();
+                            var atr = PropertyTool.GetProperty<ElectrodeAttribute>(item);
                             if ((atr.Object_Type == ObjectTypeEnum.GeneralElectrode
                                 || atr.Object_Type == ObjectTypeEnum.AlienElectrode
                                 || atr.Object_Type == ObjectTypeEnum.MultiBodiesElectrode
@@ -198,7 +198,7 @@ namespace ValvaNia.ElectrodeInfo
                     {
                         continue;
                     }
-                    var atr = item.GetProperty<ElectrodeAttribute>();
+                    var atr = PropertyTool.GetProperty<ElectrodeAttribute>(item);
                     if ((atr.Object_Type == ObjectTypeEnum.GeneralElectrode
                                 || atr.Object_Type == ObjectTypeEnum.AlienElectrode
                                 || atr.Object_Type == ObjectTypeEnum.MultiBodiesElectrode
@@ -521,7 +521,7 @@ namespace ValvaNia.ElectrodeInfo
                 // SetElectrodePartFilePath overrides the cache.
                 if (string.IsNullOrEmpty(electrodePartFilePath))
                 {
-                    if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.LocalComputerTransmission)
+                    if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Layer)
                     {
 
                         electrodePartFilePath = LocalFileManager.GetElectrodeExportPartFilePath(this.ElectrodeMakePartPath, ElectrodeId + ".prt");

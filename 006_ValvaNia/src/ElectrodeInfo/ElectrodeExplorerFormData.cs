@@ -319,7 +319,7 @@ namespace ValvaNia.ElectrodeInfo
                 catch (Exception)
                 { }
                 screen.PngBitmap.Save(fileName);
-                item.ElectrodeGraphic.Picture = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.PICTURE);
+                item.ElectrodeGraphic.Picture = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.Image);
                 // The PNG is only a carrier. Its content is kept in ElectrodeGraphic and the file
                 // is removed.
                 System.IO.File.Delete(fileName);
@@ -330,7 +330,7 @@ namespace ValvaNia.ElectrodeInfo
                 screen.ModelingScreen("Isometric");
                 fileName = LocalFileManager.GetElectrodeOtherFilePath(ElectrodeMakePartPath, ElectrodeMakePartName, item.Attribute.Electorde_ID + "Isometric.png");
                 screen.PngBitmap.Save(fileName);
-                item.ElectrodeGraphic.IsometricPicture = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.PICTURE);
+                item.ElectrodeGraphic.IsometricPicture = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.Image);
                 System.IO.File.Delete(fileName);
 
                 #endregion
@@ -366,7 +366,7 @@ namespace ValvaNia.ElectrodeInfo
                 var result = ExportTools.ExportStp(item.ElectrodePart.FullPath, fileName);
                 if (result.Success)
                 {
-                    item.ElectrodeGraphic.StpFile = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.STP);
+                    item.ElectrodeGraphic.StpFile = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.Stp);
                     System.IO.File.Delete(fileName);
                 }
                 return result;
@@ -398,7 +398,7 @@ namespace ValvaNia.ElectrodeInfo
                 {
                     // The JT file is deleted only after a successful export and read. On failure
                     // it stays on disk.
-                    item.ElectrodeGraphic.JtFile = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.JT);
+                    item.ElectrodeGraphic.JtFile = LocalFileManager.GetFileContent(fileName, item.Attribute.Mould_ID, FileInformationTypeEnum.Jt);
                     System.IO.File.Delete(fileName);
                 }
                 return result;

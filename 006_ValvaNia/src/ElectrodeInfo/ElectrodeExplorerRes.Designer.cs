@@ -647,6 +647,18 @@ namespace ValvaNia.ElectrodeInfo {
             }
         }
         
+        internal static string All_Materials {
+            get {
+                return ResourceManager.GetString("All_Materials", resourceCulture);
+            }
+        }
+        
+        internal static string Do_you_want_to_delete_this_data {
+            get {
+                return ResourceManager.GetString("Do_you_want_to_delete_this_data", resourceCulture);
+            }
+        }
+        
         internal static string Value {
             get {
                 return ResourceManager.GetString("Value", resourceCulture);

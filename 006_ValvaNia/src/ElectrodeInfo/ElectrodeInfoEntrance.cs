@@ -50,7 +50,7 @@ namespace ValvaNia.ElectrodeInfo
                 throw new InvalidOperationException("当前没有打开的部件，无法读取电极项目信息。请先打开电极图档后再执行。");
             }
 
-            ElectrodeProjectInformaion info = display.GetProperty<ElectrodeProjectInformaion>();
+            ElectrodeProjectInformaion info = PropertyTool.GetProperty<ElectrodeProjectInformaion>(display);
             // The stored value is returned only when mold number, prefix and materials are all
             // non-empty. Tolerance and the other fields are not checked. Otherwise a fresh object
             // is built, and no field is merged from the stored one.
@@ -68,8 +68,8 @@ namespace ValvaNia.ElectrodeInfo
             // Mold number and prefix are extracted from the display part's JournalIdentifier with
             // regexes. A caller-supplied regex replaces only the prefix pattern; null falls back
             // to the configured one.
-            info.Mold_Number = display.JournalIdentifier.GetRegexByValue(config.RegularExpressionForMoldNumber);
-            info.Electrode_Number_Prefix = display.JournalIdentifier.GetRegexByValue(electrodeNumberPrefixRegex ?? config.RegularExpressionForElectrodeNumberPrefixes);
+            info.Mold_Number = PubTools.GetRegexByValue(display.JournalIdentifier, config.RegularExpressionForMoldNumber);
+            info.Electrode_Number_Prefix = PubTools.GetRegexByValue(display.JournalIdentifier, electrodeNumberPrefixRegex ?? config.RegularExpressionForElectrodeNumberPrefixes);
 
             // 取默认电极基准台模板，从其中拿材料和公差。
             ElectrodeBaseConfig defaultTemplate = config.DefaultElectrodeBaseConfig;
@@ -121,7 +121,7 @@ namespace ValvaNia.ElectrodeInfo
             // 需要处理的实体（排除电极）
             foreach (Body body in Session.GetSession().Parts.Work.Bodies)
             {
-                if (body.IsElectrode())
+                if (PropertyTool.IsElectrode(body))
                 {
                     continue;
                 }
@@ -173,7 +173,7 @@ namespace ValvaNia.ElectrodeInfo
                 for (int i = 0; i < num; i++)
                 {
                     var selected = UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
-                    if (selected.Tag.IsElectrode())
+                    if (PropertyTool.IsElectrode(selected.Tag))
                     {
                         continue;
                     }
@@ -265,7 +265,7 @@ namespace ValvaNia.ElectrodeInfo
             {
                 if (csys == null || csys.IsTemporary) continue;
                 bool isDefault = false;
-                var defaultObj = csys.GetAttribute("Default_Coordinates");
+                var defaultObj = PropertyTool.GetAttribute(csys, "Default_Coordinates");
                 if (defaultObj != null) { isDefault = (bool)defaultObj; }
 
                 if (isDefault)
@@ -291,7 +291,7 @@ namespace ValvaNia.ElectrodeInfo
                 for (int i = 0; i < num; i++)
                 {
                     var selected = UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
-                    if (!selected.Tag.IsElectrode())
+                    if (!PropertyTool.IsElectrode(selected.Tag))
                     {
                         continue;
                     }
@@ -368,7 +368,7 @@ namespace ValvaNia.ElectrodeInfo
             TaggedObject taggedObject = NXObjectManager.Get(_object);
             if (taggedObject is Component || taggedObject is Body)
             {
-                if (_object.IsElectrode())
+                if (PropertyTool.IsElectrode(_object))
                 {
                     return 1;
                 }
@@ -463,7 +463,7 @@ namespace ValvaNia.ElectrodeInfo
                     // get the chosen file path and the part's electrode attribute.
                     ElectrodeInfoData data = new ElectrodeInfoData("", "");
                     data.SetElectrodePartFilePath(function);
-                    data.SetAttribute(part.GetProperty<ElectrodeAttribute>());
+                    data.SetAttribute(PropertyTool.GetProperty<ElectrodeAttribute>(part));
                     data.ElectrodePart = part;
 
                     electrodeInfoDatas.Add(data);
@@ -540,7 +540,7 @@ namespace ValvaNia.ElectrodeInfo
                 ElectrodeInfoData electrodeInfoData = new ElectrodeInfoData(part.FullPath, part.JournalIdentifier);
                 electrodeInfoData.Graphic = new ElectrodeGraphicData
                 {
-                    Attribute = tempBody.GetProperty<ElectrodeAttribute>(),
+                    Attribute = PropertyTool.GetProperty<ElectrodeAttribute>(tempBody),
                     Bodys = item.Value
                 };
                 electrodeInfoData.Graphic.CalcMultiWorkGaps();
@@ -594,7 +594,7 @@ namespace ValvaNia.ElectrodeInfo
 
             Dictionary<string, List<Component>> elecComponents = GetElectrodeComponents() ?? new Dictionary<string, List<Component>>();
 
-            EvdatroAssAttribute evdatroAssAttribute = part.GetProperty<EvdatroAssAttribute>();
+            EvdatroAssAttribute evdatroAssAttribute = PropertyTool.GetProperty<EvdatroAssAttribute>(part);
 
             foreach (var item in elecComponents)
             {
@@ -603,7 +603,7 @@ namespace ValvaNia.ElectrodeInfo
                 Component tempComponent = item.Value[0];
 
                 ElectrodeInfoData electrodeInfoData = new ElectrodeInfoData(part.FullPath, part.JournalIdentifier);
-                var elecAttribute = tempComponent.GetProperty<ElectrodeAttribute>();
+                var elecAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(tempComponent);
 
                 // 没有读取到部件属性的电极跳过
                 if (elecAttribute.Object_Type == DormeTia.ObjectTypeEnum.GeneralElectrode)
@@ -627,7 +627,7 @@ namespace ValvaNia.ElectrodeInfo
                     var part1 = tempComponent.Prototype as Part;
                     // This writes Mould_ID onto the electrode's prototype part, so reading graphic
                     // data has a side effect on the electrode part files loaded in the session.
-                    part1.SetAttribute("Mould_ID", elecAttribute.Mould_ID);
+                    PropertyTool.SetAttribute(part1, "Mould_ID", elecAttribute.Mould_ID);
                 }
 
                 electrodeInfoData.Graphic = new ElectrodeGraphicData
@@ -676,8 +676,8 @@ namespace ValvaNia.ElectrodeInfo
                         continue;
                     }
 
-                    ElectrodeAttribute elecAttribute = selectedItem.GetProperty<ElectrodeAttribute>();
-                    if (selectedItem.IsElectrode())
+                    ElectrodeAttribute elecAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(selectedItem);
+                    if (PropertyTool.IsElectrode(selectedItem))
                     {
                         if (!electrodeComponents.ContainsKey(elecAttribute.Electorde_ID))
                         {
@@ -718,8 +718,8 @@ namespace ValvaNia.ElectrodeInfo
                     ufSession.Layer.AskStatus(childComponent.Layer, out int iprmsk);
                     if (iprmsk == 4) { continue; }
 
-                    ElectrodeAttribute elecAttribute = childComponent.GetProperty<ElectrodeAttribute>();
-                    if (childComponent.IsElectrode())
+                    ElectrodeAttribute elecAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(childComponent);
+                    if (PropertyTool.IsElectrode(childComponent))
                     {
                         if (!electrodeComponents.ContainsKey(childComponent.DisplayName))
                         {

@@ -30,7 +30,8 @@ namespace ValvaNia.ElectrodeInfo
             StartPosition = FormStartPosition.CenterParent;
 
             ucFilter = new UcElectrodeInfoFilter { Dock = DockStyle.Top, Visible = false };
-            ucFilter.ElectrodeListFilterDTO = new ElectrodeInfoListFilter();
+            // The date pickers are bound to the filter's dates, so they start as today's range.
+            ucFilter.ElectrodeListFilterDTO = new ElectrodeInfoListFilter { StartDate = DateTime.Today, EndDate = DateTime.Today.AddDays(1).AddSeconds(-1) };
             ucFilter.GetData += UcFilter_GetData;
 
             lvElectrodes = new ListView { Dock = DockStyle.Fill, View = System.Windows.Forms.View.Details, CheckBoxes = true, FullRowSelect = true };

@@ -143,7 +143,7 @@ namespace ValvaNia.ElectrodeInfo
         private string ExportCopyLayerXt()
         {
             var body = this.electrodePart.Bodies.ToArray()
-                           .FirstOrDefault(item => item.CheckPropertyExist("CuttingBody")) ??
+                           .FirstOrDefault(item => PropertyTool.CheckPropertyExist(item, "CuttingBody")) ??
                        this.electrodePart.Bodies.ToArray()
                            .FirstOrDefault(item => item.Layer != 1 && ValvaNia.Utils.PropertyTool.IsElectrode(item));
 
@@ -152,7 +152,7 @@ namespace ValvaNia.ElectrodeInfo
                 throw new InvalidOperationException("机明 X_T 导出失败：电极 Part 中没有复制层电极体。");
             }
 
-            var xtFullName = LocalFileManager.GetElectrodeExportXTFilePath(
+            var xtFullName = LocalFileManager.GetElectrodeExportCAMFilePath(
                 this.ElectrodeFullFileName,
                 this.ElectrodeProperty.Electorde_ID + ".x_t");
             // The export goes to a GUID-named temp file in the target directory, then replaces or

@@ -746,7 +746,7 @@ namespace ValvaNia.ElectrodeInfo
             // example, 40.04 against 40.0 rounds equal, so there is no turn.
             if (config.IsCopyLayerYBigTurnLongDirection)
             {
-                var box = new DetailedBox(sourceTags[0]);
+                var box = new DetailedBox(sourceTags[0], NXOpen.Tag.Null);
                 if (Math.Round(box.WcsWidth, 1) > Math.Round(box.WcsLength, 1))
                 {
                     // Turns are about the WCS Z axis through OriginPoint. This 90-degree turn and

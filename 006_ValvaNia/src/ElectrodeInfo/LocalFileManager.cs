@@ -364,10 +364,10 @@ namespace ValvaNia.ElectrodeInfo
         }
 
         /// <summary>
-        /// X_T files of an electrode go to the configured CAM folder beside the electrode part,
+        /// CAM files of an electrode (CAM part, X_T) go to the configured CAM folder beside the electrode part,
         /// under the work part's name when subfolders are on.
         /// </summary>
-        public static string GetElectrodeExportXTFilePath(string ElectrodeMakePartPath, string fileName)
+        public static string GetElectrodeExportCAMFilePath(string ElectrodeMakePartPath, string fileName)
         {
             string filePath;
             if (ConfigData.Config.CreateElectrodeSubfolders)

@@ -167,7 +167,7 @@ namespace ValvaNia.ElectrodeInitialize
             // A stored component record is returned as is; otherwise mould and part numbers come
             // from the configured patterns, falling back to the whole part identifier when a
             // pattern does not match.
-            if (mouldBase != null && mouldBase.Object_Type == DormeTia.ObjectTypeEnum.Component)
+            if (mouldBase != null && mouldBase.Object_Type == DormeTia.ObjectTypeEnum.PartAssemblyComponents)
             {
                 return mouldBase;
             }

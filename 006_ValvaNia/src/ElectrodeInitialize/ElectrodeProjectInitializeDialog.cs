@@ -104,9 +104,9 @@ namespace ValvaNia.ElectrodeInitialize
                 }
 
 
-                // The component name field is only hidden in Regardless mode. It is never shown
+                // The component name field is only hidden in Layer mode. It is never shown
                 // again from here.
-                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Regardless)
+                if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
                 {
                     ((UIBlock)stringComponentName).GetProperties().SetLogical("Show", false);
                 }

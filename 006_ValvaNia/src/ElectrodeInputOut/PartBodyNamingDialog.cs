@@ -291,7 +291,7 @@ namespace ValvaNia.ElectrodeInputOut
             if (string.IsNullOrWhiteSpace(bodayName))
             {
                 Part part = theSession.Parts.Display;
-                var pro = part?.GetProperty<ElectrodeProjectInformaion>();
+                var pro = (part == null ? null : PropertyTool.GetProperty<ElectrodeProjectInformaion>(part));
                 bodayName = pro?.Electrode_Number_Prefix;
                 if (string.IsNullOrWhiteSpace(bodayName))
                 {
@@ -646,7 +646,7 @@ namespace ValvaNia.ElectrodeInputOut
             foreach (Tag tag in ids)
             {
                 Body body = ufs.GetObjectManager().GetTaggedObject(tag) as Body;
-                if (body == null || body.IsElectrode() || !existingTags.Add(body.Tag))
+                if (body == null || PropertyTool.IsElectrode(body) || !existingTags.Add(body.Tag))
                     continue;
 
                 Data.Bodys.Add(body);

@@ -135,7 +135,7 @@ namespace ValvaNia.ElectrodeTools
                 // The extrude height is the face box's WCS height plus 50, so a height of 20 gives
                 // 70. It is passed as text and as a number, alongside -150.
                 var height = this._data.FaceBox.WcsHeight + 50;
-                var body = facelist.ToArray().GetExtrudBodyTag(this._data.Vec3d, "-150", -150, height.ToString(), height);
+                var body = BodyTools.GetExtrudBodyTag(facelist.ToArray(), this._data.Vec3d, "-150", -150, height.ToString(), height);
                 this._tool = body.Select(b => b.Tag).ToArray();
 
                 // The tool bodies are trimmed first against the helper face, then at TopPoint

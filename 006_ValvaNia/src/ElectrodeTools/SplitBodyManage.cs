@@ -2,7 +2,7 @@ using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.Features;
-using NXOpen.PlaneTypes;
+using static NXOpen.PlaneTypes;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using System;

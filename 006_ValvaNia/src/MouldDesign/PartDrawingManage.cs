@@ -141,7 +141,7 @@ namespace ValvaNia.MouldDesign
 
         private static PartDrawingData CreateData(Part sourcePart, MouldDesignConfig config)
         {
-            PartPropertyInfo property = sourcePart.GetProperty<PartPropertyInfo>();
+            PartPropertyInfo property = PropertyTool.GetProperty<PartPropertyInfo>(sourcePart);
             // Blank properties are filled in so the drawing title block has values.
             if (string.IsNullOrWhiteSpace(property.Id))
             {

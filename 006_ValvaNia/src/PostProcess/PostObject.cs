@@ -84,7 +84,7 @@ namespace ValvaNia.PostProcess
       // Selection is read before the groups are walked, because the selection rules in
       // OrganizePartData use it.
       CurSelectGroups = respectNxSelection ? GetCurSelects() : new List<NCGroup>();
-      ProgramAttribute = ownerPart.GetProperty<ProgramBillAttribute>();
+      ProgramAttribute = PropertyTool.GetProperty<ProgramBillAttribute>(ownerPart);
       OwnerPart = ownerPart;
       Template = template;
       ResId = ProgramAttribute.Electorde_ID;
@@ -114,7 +114,7 @@ namespace ValvaNia.PostProcess
       // A part with no CAM setup yields only its own id. Names are joined with commas in
       // first-seen order, e.g. "E1,E1_R".
       if (ownerPart == null) return string.Empty;
-      var attr = ownerPart.GetProperty<ProgramBillAttribute>();
+      var attr = PropertyTool.GetProperty<ProgramBillAttribute>(ownerPart);
       string eid = ((DormeTia.ElectrodeAttribute)attr)?.Electorde_ID;
       if (string.IsNullOrEmpty(eid)) eid = ownerPart.JournalIdentifier;
       if (ownerPart.CAMSetup == null) return eid ?? string.Empty;

@@ -426,6 +426,16 @@ namespace ValvaNia.Utils
         }
 
         /// <summary>
+        /// Puts the work part's WCS back on the absolute coordinate system: origin (0,0,0) and
+        /// the identity orientation.
+        /// </summary>
+        public static void WcsToAbs()
+        {
+            Matrix3x3 absM3 = new Matrix3x3 { Xx = 1, Xy = 0, Xz = 0, Yx = 0, Yy = 1, Yz = 0, Zx = 0, Zy = 0, Zz = 1 };
+            Session.GetSession().Parts.Work.WCS.SetOriginAndMatrix(new Point3d(0, 0, 0), absM3);
+        }
+
+        /// <summary>
         /// 获取绝对的坐标系
         /// </summary>
         /// <returns></returns>

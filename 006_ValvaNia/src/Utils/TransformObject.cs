@@ -7,7 +7,7 @@ namespace ValvaNia.Utils
     /// </summary>
     public class TransformObject
     {
-        public TransformObject(Tag[] OriginalTags, TransTypeEnum TranType, int DesLayer)
+        public TransformObject(Tag[] OriginalTags, TransTypeEnum TranType, int DesLayer = 0)
         {
             this.OriginalTags = OriginalTags;
             this.TranType = TranType;

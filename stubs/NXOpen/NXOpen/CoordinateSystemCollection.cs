@@ -18,6 +18,12 @@ namespace NXOpen
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
+        /// <summary>The coordinate systems of the part (every one made in it that still exists).</summary>
+        public CoordinateSystem[] ToArray()
+        {
+            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(System.Linq.Enumerable.OfType<CoordinateSystem>(Utilities.NXObjectManager.All()), c => c.OwningPart == owner));
+        }
+
         internal CoordinateSystemCollection(BasePart owner) { this.owner = owner; }
 
         public CartesianCoordinateSystem CreateCoordinateSystem(Xform xform, SmartObject.UpdateOption option)

@@ -7,5 +7,9 @@ namespace NXOpen
         public DxfdwgCreator CreateDxfdwgCreator() { return new DxfdwgCreator(); }
 
         public StepCreator CreateStepCreator() { return new StepCreator(); }
+
+        public IgesCreator CreateIgesCreator() { return new IgesCreator(); }
+
+        public Catiav5Creator CreateCatiav5Creator() { return new Catiav5Creator(); }
     }
 }

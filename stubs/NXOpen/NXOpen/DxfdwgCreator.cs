@@ -10,6 +10,10 @@ namespace NXOpen
 
         public enum OutputFileTypeOption { Dxf, Dwg }
 
+        public enum ExportDataOption { Modeling, Drawing }
+
+        public ExportDataOption ExportData { get; set; }
+
         public partial class ObjectTypeSelection
         {
             public bool Curves { get; set; }

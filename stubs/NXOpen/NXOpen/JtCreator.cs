@@ -6,9 +6,9 @@ namespace NXOpen
     /// <summary>Exports the work part to JT: the stand-in writes a file naming the part.</summary>
     public partial class JtCreator : Builder
     {
-        public enum FileStructure { Monolithic, PerPart, FullShattered }
+        public enum FileStructure { Monolithic, PerPart, FullShattered, Single }
 
-        public enum PmiOption { None, PartPmi, PartAndAssemblyPmi }
+        public enum PmiOption { None, PartPmi, PartAndAssemblyPmi, IncludeSolidModelGeometryAndPmi }
 
         public FileStructure JtfileStructure { get; set; } = FileStructure.Monolithic;
 
@@ -17,6 +17,16 @@ namespace NXOpen
         public string OutputJtFile { get; set; } = string.Empty;
 
         public string ConfigFile { get; set; } = string.Empty;
+
+        public string LighweightLabel { get; set; } = string.Empty;
+
+        public bool JtParts { get; set; }
+
+        public bool AutolowLod { get; set; }
+
+        public bool AsmStructure { get; set; }
+
+        public bool PreciseGeom { get; set; }
 
         public override NXObject Commit()
         {

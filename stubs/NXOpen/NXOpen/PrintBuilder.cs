@@ -7,7 +7,7 @@ namespace NXOpen
     /// <summary>Prints sheets on a printer: the stand-in writes the print job to standard output.</summary>
     public partial class PrintBuilder : Builder
     {
-        public enum PaperSize { Letter, Legal, A4, A3, A2, A1, A0, B4, B3, Custom }
+        public enum PaperSize { Letter, Legal, A4, A3, A2, A1, A0, B4, B3, Custom, SizeA4, SizeA3 }
 
         public enum OrientationOption { Portrait, Landscape }
 

@@ -12,7 +12,7 @@ namespace NXOpen
 
         public enum Width { StandardWidths, SingleWidth, CustomThreeWidths, CustomPalette }
 
-        public enum SizeOption { ScaleFactor, Dimensions, Custom }
+        public enum SizeOption { ScaleFactor, Dimensions, Custom, User }
 
         public double Scale { get; set; }
 

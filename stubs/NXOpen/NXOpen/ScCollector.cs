@@ -15,5 +15,15 @@ namespace NXOpen
         }
 
         public void GetRules(out SelectionIntentRule[] currentRules) { currentRules = rules.ToArray(); }
+
+        /// <summary>The objects the rules chose, each once, in rule order.</summary>
+        public TaggedObject[] GetObjects()
+        {
+            var objects = new List<TaggedObject>();
+            foreach (SelectionIntentRule rule in rules)
+                foreach (TaggedObject obj in rule.Objects)
+                    if (!objects.Contains(obj)) objects.Add(obj);
+            return objects.ToArray();
+        }
     }
 }

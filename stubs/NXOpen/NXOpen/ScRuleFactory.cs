@@ -10,6 +10,8 @@ namespace NXOpen
 
         public FaceDumbRule CreateRuleFaceDumb(Face[] faces) { return new FaceDumbRule { Objects = faces }; }
 
+        public EdgeTangentRule CreateRuleEdgeTangent(Edge startEdge, Edge endEdge, bool isFromStart, double angleTolerance, bool hasSameConvexity, bool allowLaminarEdge) { return new EdgeTangentRule { Objects = endEdge != null ? new TaggedObject[] { startEdge, endEdge } : new TaggedObject[] { startEdge } }; }
+
         public EdgeBoundaryRule CreateRuleEdgeBoundary(Face[] faces) { return new EdgeBoundaryRule { Objects = faces }; }
 
         public CurveDumbRule CreateRuleBaseCurveDumb(IBaseCurve[] curves) { return new CurveDumbRule { Objects = System.Array.ConvertAll(curves, c => (TaggedObject)c) }; }

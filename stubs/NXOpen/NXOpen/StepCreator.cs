@@ -23,6 +23,19 @@ namespace NXOpen
 
         public bool FileSaveFlag { get; set; }
 
+        /// <summary>Which objects are exported (all, or the selected ones).</summary>
+        public ObjectSelector ExportSelectionBlock { get; } = new ObjectSelector();
+
+        /// <summary>Which kinds of objects are exported.</summary>
+        public partial class ObjectTypeSelection
+        {
+            public bool Solids { get; set; }
+            public bool Surfaces { get; set; }
+            public bool Curves { get; set; }
+        }
+
+        public ObjectTypeSelection ObjectTypes { get; } = new ObjectTypeSelection();
+
         public override NXObject Commit()
         {
             string temp = OutputFile + ".tmp";

@@ -34,6 +34,13 @@ namespace NXOpen
             return csys;
         }
 
+        /// <summary>Puts the WCS on an object: a coordinate system's origin and axes, or an arc's centre.</summary>
+        public void SetCoordinateSystem(NXObject obj)
+        {
+            if (obj is CoordinateSystem c) SetOriginAndMatrix(c.Origin, c.Orientation.Element);
+            else if (obj is Arc a) Origin = a.CenterPoint;
+        }
+
         public void SetOriginAndMatrix(Point3d origin, Matrix3x3 matrix)
         {
             CoordinateSystem.Origin = origin;

@@ -374,7 +374,7 @@ namespace ValvaNia.ET.RibStrengthenSide
                 }
                 if (tags_f.Count > 0)
                 {
-                    FaceDataComparer un = new FaceDataComparer(SortTypeEnum.升序);
+                    FaceDataComparer un = new FaceDataComparer(SortTypeEnum.Asc);
                     tags_f.Sort(un);
                     NXOpen.TaggedObject face = NXOpen.Utilities.NXObjectManager.Get(tags_f[0].NxTag);
                     return face as NXOpen.Face;

@@ -227,7 +227,7 @@ namespace ValvaNia.ET.RibStrengthenSide
             List<DetailedBox> boxs = new List<DetailedBox>();
             foreach (Tag tag in existBodyEdges)
             {
-                DetailedBox box = new DetailedBox(tag);
+                DetailedBox box = new DetailedBox(tag, Tag.Null);
                 if (Math.Round(box.WcsPoint1[2], 3) != Math.Round(box.WcsPoint2[2], 3)) //ALine 可能因为生成阵列问题导致不在正位置上
                 {
                     double lx = Math.Round(box.WcsPoint1[0], 3);

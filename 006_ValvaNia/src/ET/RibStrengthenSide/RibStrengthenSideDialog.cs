@@ -448,6 +448,17 @@ namespace ValvaNia.ET.RibStrengthenSide
             }
         }
 
+        /// <summary>
+        ///   Looks up a localized string similar to The offset exceeds the original body range. The maximum allowable value is.
+        /// </summary>
+        internal static string The_offset_exceeds_the_original_body_range_The_maximum_allowable_value_is
+        {
+            get
+            {
+                return ResourceManager.GetString("The_offset_exceeds_the_original_body_range_The_maximum_allowable_value_is", resourceCulture);
+            }
+        }
+
         internal static string R_angle_on_both_sides
         {
             get

@@ -78,28 +78,31 @@ namespace ValvaNia.Export.DataExportTools
                         // InputFile comes from the prototype's full path. That path is what
                         // Get3DOutFileName turns into the output name.
                         exportStep.InputFile = ((NXOpen.Part)c2.Prototype).FullPath;
+                        exportStep.Execute(0);
                     }
                     bool catia = data.CATIA;
                     if (catia)
                     {
-                        ExportCATIA exportCATIA = new ExportCATIA(current, ExportTypeEnum.Catia);
+                        ExporeCatiaV5 exportCATIA = new ExporeCatiaV5(current, ExportTypeEnum.Catia);
                         exportCATIA.Destination = data.WorkPath;
                         exportCATIA.AfterExportRenamed = data.AfterExportRenamed;
                         exportCATIA.LookCharacters = data.LookCharacters;
                         exportCATIA.ReplaceCharacters = data.ReplaceCharacters;
                         NXOpen.Assemblies.Component c3 = (NXOpen.Assemblies.Component)current.NXObject;
                         exportCATIA.InputFile = ((NXOpen.Part)c3.Prototype).FullPath;
+                        exportCATIA.Execute(0);
                     }
                     bool igs = data.IGS;
                     if (igs)
                     {
-                        ExportIGS exportIGS = new ExportIGS(current, ExportTypeEnum.Igs);
+                        ValvaNia.ViewConvert.ToCATIA.Model.ExportIges exportIGS = new ValvaNia.ViewConvert.ToCATIA.Model.ExportIges(current, ExportTypeEnum.Igs);
                         exportIGS.Destination = data.WorkPath;
                         exportIGS.AfterExportRenamed = data.AfterExportRenamed;
                         exportIGS.LookCharacters = data.LookCharacters;
                         exportIGS.ReplaceCharacters = data.ReplaceCharacters;
                         NXOpen.Assemblies.Component c4 = (NXOpen.Assemblies.Component)current.NXObject;
                         exportIGS.InputFile = ((NXOpen.Part)c4.Prototype).FullPath;
+                        exportIGS.Execute(0);
                     }
                     bool x_T = data.X_T;
                     if (x_T)
@@ -111,6 +114,7 @@ namespace ValvaNia.Export.DataExportTools
                         exportX_T.ReplaceCharacters = data.ReplaceCharacters;
                         NXOpen.Assemblies.Component c5 = (NXOpen.Assemblies.Component)current.NXObject;
                         exportX_T.InputFile = ((NXOpen.Part)c5.Prototype).FullPath;
+                        exportX_T.Export(0);
                     }
                 }
             }
@@ -120,43 +124,47 @@ namespace ValvaNia.Export.DataExportTools
                 // Drawing exports run in the drafting application, so each drawing branch switches
                 // to it first.
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
-                ExportDrawings exportDrawings = new ExportDrawings(ExportTypeEnum.Dwg);
+                Export2D exportDrawings = new Export2D(ExportTypeEnum.Dwg);
                 // Every drawing format shares one destination and one set of rename settings with
                 // the 3D exports.
                 exportDrawings.Destination = data.WorkPath;
                 exportDrawings.AfterExportRenamed = data.AfterExportRenamed;
                 exportDrawings.LookCharacters = data.LookCharacters;
                 exportDrawings.ReplaceCharacters = data.ReplaceCharacters;
+                for (int i = 0; i < exportDrawings.ItemCount; i++) exportDrawings.Execute(i);
             }
             bool dxf = data.DXF;
             if (dxf)
             {
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
-                ExportDrawings exportDrawings2 = new ExportDrawings(ExportTypeEnum.Dxf);
+                Export2D exportDrawings2 = new Export2D(ExportTypeEnum.Dxf);
                 exportDrawings2.Destination = data.WorkPath;
                 exportDrawings2.AfterExportRenamed = data.AfterExportRenamed;
                 exportDrawings2.LookCharacters = data.LookCharacters;
                 exportDrawings2.ReplaceCharacters = data.ReplaceCharacters;
+                for (int i = 0; i < exportDrawings2.ItemCount; i++) exportDrawings2.Execute(i);
             }
             bool pdf = data.PDF;
             if (pdf)
             {
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
-                ExportDrawings exportDrawings3 = new ExportDrawings(ExportTypeEnum.PDF);
+                Export2D exportDrawings3 = new Export2D(ExportTypeEnum.PDF);
                 exportDrawings3.Destination = data.WorkPath;
                 exportDrawings3.AfterExportRenamed = data.AfterExportRenamed;
                 exportDrawings3.LookCharacters = data.LookCharacters;
                 exportDrawings3.ReplaceCharacters = data.ReplaceCharacters;
+                for (int i = 0; i < exportDrawings3.ItemCount; i++) exportDrawings3.Execute(i);
             }
             bool print = data.Print;
             if (print)
             {
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
-                ExportDrawings exportDrawings4 = new ExportDrawings(ExportTypeEnum.Print);
+                Export2D exportDrawings4 = new Export2D(ExportTypeEnum.Print);
                 exportDrawings4.Destination = data.WorkPath;
                 exportDrawings4.AfterExportRenamed = data.AfterExportRenamed;
                 exportDrawings4.LookCharacters = data.LookCharacters;
                 exportDrawings4.ReplaceCharacters = data.ReplaceCharacters;
+                for (int i = 0; i < exportDrawings4.ItemCount; i++) exportDrawings4.Execute(i);
             }
         }
     }

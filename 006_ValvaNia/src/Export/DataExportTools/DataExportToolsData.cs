@@ -83,7 +83,7 @@ namespace ValvaNia.Export.DataExportTools
             var childs = work.ComponentAssembly.RootComponent.GetChildren();
             foreach (var item in childs)
             {
-                var attribute = item.GetProperty<ElectrodeAttribute>();
+                var attribute = PropertyTool.GetProperty<ElectrodeAttribute>(item);
                 if(attribute.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents)
                 {
                     // Children sharing a display name are listed once; the first one found fixes

@@ -106,7 +106,7 @@ namespace ValvaNia.Export.DataExportTools
                             NXOpen.PrintBuilder.PaperSize printersize = NXOpen.PrintBuilder.PaperSize.SizeA4;
                             NXOpen.PrintBuilder.OrientationOption orientationOption = NXOpen.PrintBuilder.OrientationOption.Portrait;
                             ElectrodeDrawingConfig elcsysConfig = ConfigData.Config.DefaultElectrodeDrawingConfig;
-                            if (elcsysConfig.Orientation == PaperOrientationEnum.PORTRAIT)
+                            if (elcsysConfig.Orientation == PaperOrientationEnum.Portrait)
                             {
                                 orientationOption = NXOpen.PrintBuilder.OrientationOption.Portrait;
                             }

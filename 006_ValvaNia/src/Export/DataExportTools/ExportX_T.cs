@@ -68,7 +68,7 @@ namespace ValvaNia.Export.DataExportTools
                         NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)this.owner.NXObject;
                         NXOpen.PartLoadStatus PartLoadStatus;
                         NXOpen.Session session = NXOpen.Session.GetSession();
-                        NXOpen.Parts parts = session.Parts;
+                        NXOpen.PartCollection parts = session.Parts;
                         NXOpen.Part prototype = (NXOpen.Part)component.Prototype;
                         // Making the prototype the displayed part means Parts.Display.Bodies below
                         // lists this component's own bodies, not those of the assembly.

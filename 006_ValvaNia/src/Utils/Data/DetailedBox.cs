@@ -126,7 +126,7 @@ namespace ValvaNia.Utils.Data
         /// 构造函数
         /// </summary>
         /// <param name="tag">要包围的实体</param>
-        public DetailedBox(NXOpen.Tag tag, NXOpen.Tag csys)
+        public DetailedBox(NXOpen.Tag tag, NXOpen.Tag csys = NXOpen.Tag.Null)
         {
             this.Tag = tag;
             // A Null csys measures the box in the work part WCS. The box is computed immediately

@@ -8,6 +8,12 @@ namespace NXOpen.Assemblies
     {
         internal readonly List<Component> children = new List<Component>();
 
+        /// <summary>The occurrence of a prototype object in this component (the stand-in shares the object itself).</summary>
+        public NXObject FindOccurrence(NXObject prototypeObject)
+        {
+            return prototypeObject != null && Prototype is BasePart p && prototypeObject.OwningPart == p ? prototypeObject : null;
+        }
+
         public string DisplayName { get; set; } = string.Empty;
 
         public override string Name { get { return base.Name != string.Empty ? base.Name : DisplayName; } set { base.Name = value; } }

@@ -9,7 +9,7 @@ namespace NXOpen.CAM
     public partial class GeometrySet : TaggedObject
     {
         public ScCollector ScCollector { get; set; } = new ScCollector();
-        /// <summary>The objects the set's rules chose (the stand-in keeps no rule evaluation: none).</summary>
-        public TaggedObject[] GetItems() { return new TaggedObject[0]; }
+        /// <summary>The objects the set's rules chose.</summary>
+        public TaggedObject[] GetItems() { return ScCollector.GetObjects(); }
     }
 }

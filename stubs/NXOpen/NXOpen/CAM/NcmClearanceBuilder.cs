@@ -12,5 +12,6 @@ namespace NXOpen.CAM
         public ClearanceTypes ClearanceType { get; set; } = ClearanceTypes.Automatic;
         public double SafeDistance { get; set; }
         public Plane PlaneXform { get; set; }
+        public NXObject Axis { get; set; }
     }
 }

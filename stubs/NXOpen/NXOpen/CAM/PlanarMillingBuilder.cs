@@ -8,6 +8,10 @@ namespace NXOpen.CAM
     /// <summary>Edits a planar milling operation.</summary>
     public partial class PlanarMillingBuilder : MillOperationBuilder
     {
+        public NcmPlanarBuilder NonCuttingBuilder { get { return P<NcmPlanarBuilder>("NonCutting"); } }
+
+        public BoundaryPlanarMill PartBoundary { get { return P<BoundaryPlanarMill>("PartBoundary"); } }
+
         public MultiplePassesBuilder MultiplePasses { get { return P<MultiplePassesBuilder>("MultiplePasses"); } }
     }
 }

@@ -24,7 +24,20 @@ namespace NXOpen.UF
             }
         }
 
+        /// <summary>Highlights (1) or unhighlights (0) each of the first count objects.</summary>
+        public void SetHighlights(int count, Tag[] objects, int highlight)
+        {
+            for (int i = 0; objects != null && i < count && i < objects.Length; i++) SetHighlight(objects[i], highlight);
+        }
+
         public void Refresh() { }
+
+        /// <summary>The colour's name and RGB values (0..1); the stand-in's palette is a mid grey.</summary>
+        public void AskColor(int color, int colorModel, out string colorName, double[] values)
+        {
+            colorName = "Color" + color;
+            if (values != null) for (int i = 0; i < values.Length && i < 3; i++) values[i] = 0.5;
+        }
 
         public void AddItemToDisplay(Tag item) { }
 

@@ -10,6 +10,16 @@ namespace NXOpen.UF
             vertexCount = 2;
         }
 
+        /// <summary>Points along a curve, x y z after one another: a line gives its two ends; other curves,
+        /// whose geometry is not computed, give none.</summary>
+        public void AskCurvePoints(Tag curve, double chordTolerance, double angleTolerance, double stepTolerance, out int pointCount, out double[] points)
+        {
+            var line = NXOpen.Utilities.NXObjectManager.Get(curve) as NXOpen.Line;
+            if (line == null) { pointCount = 0; points = new double[0]; return; }
+            points = new[] { line.StartPoint.X, line.StartPoint.Y, line.StartPoint.Z, line.EndPoint.X, line.EndPoint.Y, line.EndPoint.Z };
+            pointCount = 2;
+        }
+
         /// <summary>The box of an object as min x, y, z then max x, y, z (geometry is not computed: all zero).</summary>
         public void AskBoundingBox(Tag obj, double[] box)
         {

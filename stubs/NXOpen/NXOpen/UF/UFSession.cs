@@ -27,6 +27,8 @@ namespace NXOpen.UF
 
         public UFDisp Disp { get; } = new UFDisp();
 
+        public UFFacet Facet { get; } = new UFFacet();
+
         public UFCsys Csys { get; } = new UFCsys();
 
         public UFMtx3 Mtx3 { get; } = new UFMtx3();

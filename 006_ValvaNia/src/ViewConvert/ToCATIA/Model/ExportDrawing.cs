@@ -84,7 +84,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                                 // Horizontal maps to Portrait and any other value to Landscape, as
                                 // the config is read here.
                                 if (defaultElectrodeDrawingConfig.Orientation ==
-                                    GalnoZo.Config.PaperOrientationEnum.Horizontal)
+                                    GalnoZo.Config.PaperOrientationEnum.Landscape)
                                 {
                                     side = NXOpen.PrintBuilder.OrientationOption.Portrait;
                                 }

@@ -1,0 +1,27 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.Annotations
+{
+    /// <summary>Makes or edits a drafting note: Commit puts the note (its text, style and
+    /// origin) in the part.</summary>
+    public partial class DraftingNoteBuilder : Builder
+    {
+        public enum TextAlign { Left, Center, Right }
+
+        private readonly BasePart owner;
+        private readonly Annotation edited;
+
+        internal DraftingNoteBuilder(BasePart owner, Annotation edited) { this.owner = owner; this.edited = edited; }
+
+        public StyleBuilder Style { get; } = new StyleBuilder();
+        public OriginBuilder Origin { get; } = new OriginBuilder();
+        public TextWithSymbolsBuilder Text { get; } = new TextWithSymbolsBuilder();
+        public LeaderBuilder Leader { get; } = new LeaderBuilder();
+        public TextAlign TextAlignment { get; set; }
+
+        public override NXObject Commit()
+        {
+            committedObject = AnnotationManager.Place(edited ?? new Note(), owner, Origin, Text.TextBlock.GetText());
+            return committedObject;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.Annotations
+{
+    public partial class LetteringPreferences : TaggedObject
+    {
+        public double DimDimLineSpaceFactor { get; set; }
+
+        public void Dispose() { }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.Annotations
+{
+    public partial class SimpleDraftingAid : Annotation
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the CAD host's API (not the host): only what the add-in calls.
+namespace NXOpen.Preferences
+{
+    public partial class PartVisualizationColorSetting
+    {
+        public bool MonochromeDisplay { get; set; }
+
+        public bool ShowWidths { get; set; }
+    }
+}

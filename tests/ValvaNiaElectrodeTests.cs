@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using DormeTia;
 using DormeTia.Server;
@@ -99,6 +100,37 @@ namespace Tests
                 Assert.Same(filter, sent);
                 Assert.Equal("E-01", filter.Keyword);
                 Assert.Equal(FilterTypeEnum.Keyword, filter.FilterType);
+            }
+        }
+
+        /// <summary>
+        /// The upload window keeps a work log per part in a side file beside the part: what is
+        /// logged and saved for a part is read back the next time the part's log is loaded.
+        /// </summary>
+        [Fact]
+        public void PartWorkLogIsSavedBesideThePartAndReadBack()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                NXOpen.Part part = NXOpen.Session.GetSession().Parts.NewDisplay(Path.Combine(dir, "M100-core.prt"));
+                WorkInformation.LoadInformation(part);
+                Assert.Empty(WorkInformation.Information.Logs);
+                var when = new DateTime(2026, 3, 4, 5, 6, 7);
+                WorkInformation.Information.Logs.Add(new WorkInformation.Log(when, "Upload coordinates"));
+                WorkInformation.SaveInformation(part);
+                Assert.True(File.Exists(Path.Combine(dir, "M100-core.anew")));
+
+                WorkInformation.Information.Logs.Clear();
+                WorkInformation.LoadInformation(part);
+                WorkInformation.Log log = Assert.Single(WorkInformation.Information.Logs);
+                Assert.Equal("Upload coordinates", log.LogName);
+                Assert.Equal(when, log.LogDate);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }

@@ -52,7 +52,13 @@ namespace DormeTia
         MultiBodiesElectrode,
         [Multilingual("Rough And Fine", "粗精一体电极", "粗细一体電極")]
         [EnumMember]
-        RoughAndFineElectrode
+        RoughAndFineElectrode,
+        /// <summary>
+        /// A component that stands for another part file (its Project_Path), opened with the
+        /// assembly when OpenAssociatedComponents is set.
+        /// </summary>
+        [EnumMember]
+        Associated_Part
 
 
     }

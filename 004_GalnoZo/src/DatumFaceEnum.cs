@@ -28,6 +28,29 @@ namespace GalnoZo
         /// <summary>
         /// 顶部不允许有间隙的平面.
         /// </summary>
-        CheckNotGapFace=13
+        CheckNotGapFace=13,
+        /// <summary>
+        /// Face markers the electrode base and non-standard electrode commands write and read
+        /// (the member name is the face attribute title).
+        /// </summary>
+        FaceA = 14,
+        FaceAA = 15,
+        FaceB = 16,
+        FaceD = 17,
+        FaceDD = 18,
+        FaceF = 19,
+        FaceFF = 20,
+        FaceReference = 21,
+        FaceAuxiliary = 22,
+        FaceDatumSide = 23,
+        XYPlaneAttributeName = 24,
+        BottomBaseFaceAttributeName = 25,
+        BottomFaceAttributeName = 26,
+        TopFaceAttributeName = 27,
+        SideFaceAttributeName = 28,
+        LeftFracePlaneAttributeName = 29,
+        RightDatumPlaneAttributeFaceName = 30,
+        BackFeaturePlaneAttributeName = 31,
+        FrontFaceAttributeName = 32
     }
 }

@@ -16,6 +16,19 @@ namespace GalnoZo
         /// <summary>
         /// 电极
         /// </summary>
-        Z_Electrode
+        Z_Electrode,
+        /// <summary>
+        /// Category names the electrode commands file electrode layers under (the member name is
+        /// the category name).
+        /// </summary>
+        ElectrodeAndSupportLayer,
+        ElectrodeLayer,
+        ElectrodeLayerCopy,
+        Steel,
+        Copper,
+        Graph,
+        电极通用,
+        QT,
+        引用集
     }
 }

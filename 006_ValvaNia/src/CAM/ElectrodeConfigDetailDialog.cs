@@ -195,7 +195,7 @@ namespace ValvaNia.CAM
                 else if (block == enumScheme)
                 {
                     var enviromentType = enumScheme.ValueAsString;
-                    var step = enviromentType.GetEnumValueByDisplayText<OperationStepEnum>();
+                    var step = GalnoZo.PubClass.GetEnumValueByDisplayText<OperationStepEnum>(enviromentType);
                     // Any value not matched by a case falls back to roughing.
                     switch (step)
                     {
@@ -298,7 +298,7 @@ namespace ValvaNia.CAM
 
                 else if (block == buttonAdd)
                 {
-                    var step = enumScheme.ValueAsString.GetEnumValueByDisplayText<OperationStepEnum>();
+                    var step = GalnoZo.PubClass.GetEnumValueByDisplayText<OperationStepEnum>(enumScheme.ValueAsString);
                     foreach (var item in selectTempleItems)
                     {
                         // Items taken from the template are stamped with the step chosen in

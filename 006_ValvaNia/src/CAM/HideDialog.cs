@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using NXOpen;
+using BlockStyler = NXOpen.BlockStyler;
 using NXOpen.BlockStyler;
 using NXOpen.Utilities;
 using System.Security.Cryptography;

@@ -14,6 +14,7 @@ using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
+using Button = NXOpen.BlockStyler.Button;
 
 namespace ValvaNia.CAM
 {
@@ -183,7 +184,7 @@ namespace ValvaNia.CAM
                     // arr[0] is the entered name and arr[1] is the tool library name for the new
                     // scheme. A name that is empty after trimming cancels creation without a
                     // message.
-                    var newName = Data.GetManufacturingSchemeName();
+                    var newName = Data.GetManufacturingSchemeName(null, false);
                     var arr = NewManufacturingSchemeDialog.GetString(Data.Schemes, newName);
                     newName = arr[0];
                     newName = newName.Trim();
@@ -486,7 +487,7 @@ namespace ValvaNia.CAM
                             var node = treeManufacturingSchemeManager.GetNode(item);
                             selectedNodes.Add(node);
                         }
-                        treeScheme.SelectNodes(selectedNodes.ToArray());
+                        treeScheme.SelectNodes(selectedNodes.ToArray(), true, true);
                     }
                 }
                 else if (block == btExportScheme)
@@ -507,7 +508,7 @@ namespace ValvaNia.CAM
                         }
                         helper.ExportXML(exportList);
                     }
-                    treeScheme.SelectNodes(selectedNodes.ToArray());
+                    treeScheme.SelectNodes(selectedNodes.ToArray(), true, true);
                 }
                 else if (block == btAddItem)
                 {
@@ -736,7 +737,7 @@ namespace ValvaNia.CAM
                             var node = treeManufacturingSchemeItemManager.NodeObjects[item];
                             selectedNodes.Add(node);
                         }
-                        treeSchemeItems.SelectNodes(selectedNodes.ToArray());
+                        treeSchemeItems.SelectNodes(selectedNodes.ToArray(), true, true);
                     }
                 }
                 else if (block == btItemUp)
@@ -888,7 +889,7 @@ namespace ValvaNia.CAM
                         if (treeManufacturingSchemeItemManager.NodeObjects.Count > 0)
                         {
                             SetSchemeItemButton(true, true);
-                            treeSchemeItems.SelectNode(treeManufacturingSchemeItemManager.NodeObjects.First().Value);
+                            treeSchemeItems.SelectNode(treeManufacturingSchemeItemManager.NodeObjects.First().Value, true, true);
                         }
                         else
                         {
@@ -1383,7 +1384,7 @@ namespace ValvaNia.CAM
                     var newNode = treeManufacturingSchemeItemManager.NodeObjects[item];
                     newNodes.Add(newNode);
                 }
-                tree.SelectNodes(newNodes.ToArray());
+                tree.SelectNodes(newNodes.ToArray(), true, true);
 
                 return true;
             }

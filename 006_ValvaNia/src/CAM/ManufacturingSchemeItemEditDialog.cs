@@ -275,8 +275,8 @@ namespace ValvaNia.CAM
             List<string> items = new List<string>();
             foreach (OperationStepEnum item in Enum.GetValues(typeof(OperationStepEnum)))
             {
-                // OperationStepEnum.接刀_半精 及之后的工序步骤不需要
-                if (item < OperationStepEnum.接刀_半精)
+                // OperationStepEnum.SemiFinishing 及之后的工序步骤不需要
+                if (item < OperationStepEnum.SemiFinishing)
                 {
                     string itemText = PubClass.GetItemDispName(item.GetType().GetField(item.ToString()));
                     items.Add(itemText);

@@ -4,6 +4,7 @@ using GalnoZo.Utils;
 using DormeTia;
 using ValvaNia.Base;
 using NXOpen;
+using BlockStyler = NXOpen.BlockStyler;
 using NXOpen.BlockStyler;
 using System;
 using System.Collections.Generic;
@@ -294,7 +295,7 @@ namespace ValvaNia.CAM
 
                 ColumnInfo column = new ColumnInfo(
                     propertyName: prop.Name,
-                    displayName: displayName,
+                    displayText: displayName,
                     width: attr.ColumnWidth,
                     index: attr.ColumnIndex
                 );

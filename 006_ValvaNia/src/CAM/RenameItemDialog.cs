@@ -1,5 +1,6 @@
 using System;
 using NXOpen;
+using BlockStyler = NXOpen.BlockStyler;
 using NXOpen.BlockStyler;
 using NXOpen.Utilities;
 using System.Security.Cryptography;

@@ -190,8 +190,8 @@ namespace ValvaNia.CAM
             var builder = WorkPart.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(Operation);
             var boundaryManager = builder.TrimBoundary;
             return new OperationBuilderContext(opType, builder,
-                boundarySet: null,
-                planarBoundaryManager: boundaryManager);
+                boundary: null,
+                boundaryPlanarMill: boundaryManager);
         }
 
         #endregion
@@ -258,14 +258,14 @@ namespace ValvaNia.CAM
             }
 
             List<ColumnInfo> columns = new List<ColumnInfo>();
-            columns.Add(new ColumnInfo("Method", TrimBoundaryRes.Method, 80));
-            columns.Add(new ColumnInfo("Type", TrimBoundaryRes.Type, 80));
-            columns.Add(new ColumnInfo("ToolSide", TrimBoundaryRes.Tool_Side, 80));
+            columns.Add(new ColumnInfo("Method", TrimBoundaryRes.Method, 80, 0));
+            columns.Add(new ColumnInfo("Type", TrimBoundaryRes.Type, 80, 1));
+            columns.Add(new ColumnInfo("ToolSide", TrimBoundaryRes.Tool_Side, 80, 2));
             treeBoundaryManager =
                 new TreeManager<BoundaryDisplay>(treeBoundary, boundaryKey, columns.ToArray());
 
             List<ColumnInfo> columnItems = new List<ColumnInfo>();
-            columnItems.Add(new ColumnInfo("ItemName", TrimBoundaryRes.Item, 80));
+            columnItems.Add(new ColumnInfo("ItemName", TrimBoundaryRes.Item, 80, 0));
             treeMemberManager =
                 new TreeManager<ItemDisplay>(treeMember, memberKey, columnItems.ToArray());
 

@@ -54,9 +54,9 @@ namespace ValvaNia.ElectrodeAssembly
         UFSession ufSession = UFSession.GetUFSession();
 
         /// <summary>
-        /// ElectrodeAssemblyComponent对象
+        /// ElectrodeAssemblyData对象
         /// </summary>
-        public ElectrodeAssemblyComponent AssemblyComponent { get; set; }
+        public ElectrodeAssemblyData AssemblyComponent { get; set; }
 
         /// <summary>
         /// 窗口初始化时构建Tree
@@ -71,7 +71,7 @@ namespace ValvaNia.ElectrodeAssembly
             treeControlList.InsertColumn(5, ComponentManagerRes.Creator, 120);
             treeControlList.InsertColumn(6, ComponentManagerRes.CreateAt, 120);
             treeControlList.InsertColumn(7, ComponentManagerRes.Object_type, 120);
-            foreach (MtComponent item in AssemblyComponent.GetComponents())
+            foreach (MtComponent item in AssemblyComponent.mtComponents)
             {
                 AddRootNode(item);
             }
@@ -234,7 +234,7 @@ namespace ValvaNia.ElectrodeAssembly
                     {
                         return 0;
                     }
-                    List<MtComponent> subassemblys = AssemblyComponent.AddSubassemblies(selectedComponent, tags);
+                    List<MtComponent> subassemblys = AssemblyComponent.AddPart(selectedComponent, tags);
                     foreach (MtComponent item in subassemblys)
                     {
                         AddChildNode(selectedNode, item, "Mt_Part_Component2");
@@ -251,7 +251,7 @@ namespace ValvaNia.ElectrodeAssembly
                     }
                     // The tree node is removed only when the assembly delete succeeds, which keeps
                     // the tree and the data in step.
-                    if (AssemblyComponent.DeleteComponent(selectedComponent))
+                    if (AssemblyComponent.RemoveComponent(selectedComponent))
                     {
                         treeControlList.DeleteNode(selectedNode);
                         buttonDelete.GetProperties().SetLogical("Enable", false);
@@ -399,7 +399,7 @@ namespace ValvaNia.ElectrodeAssembly
                     Component component = taggedObject as Component;
                     // Rejects components whose lowercased display name is already in the
                     // assembly's name list, so no component is registered twice.
-                    if (AssemblyComponent.GetComponentNames().Contains(component.DisplayName.ToLower()))
+                    if (AssemblyComponent.namelist.Contains(component.DisplayName.ToLower()))
                     {
                         return UFConstants.UF_UI_SEL_REJECT;
                     }

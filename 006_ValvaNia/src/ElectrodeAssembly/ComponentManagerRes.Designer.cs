@@ -163,5 +163,29 @@ namespace ValvaNia.ElectrodeAssembly
             }
         }
         
+        internal static string Please_Select_Body
+        {
+            get
+            {
+                return ResourceManager.GetString("Please_Select_Body", resourceCulture);
+            }
+        }
+        
+        internal static string Please_enter_the_subcomponent_name
+        {
+            get
+            {
+                return ResourceManager.GetString("Please_enter_the_subcomponent_name", resourceCulture);
+            }
+        }
+        
+        internal static string please_rename_it
+        {
+            get
+            {
+                return ResourceManager.GetString("please_rename_it", resourceCulture);
+            }
+        }
+        
     }
 }

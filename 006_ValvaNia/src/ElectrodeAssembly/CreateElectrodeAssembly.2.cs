@@ -358,11 +358,11 @@ namespace ValvaNia.ElectrodeAssembly
                 return;
             }
             NXOpen.Session theSession = NXOpen.Session.GetSession();
-            ElectrodeAssemblyDialog theDialog = new ElectrodeAssemblyDialog();
-            theDialog.data = new ElectrodeAssemblyData();
+            ComponentManagerDialog theDialog = new ComponentManagerDialog();
+            theDialog.AssemblyComponent = new ElectrodeAssemblyData();
             // The component tree is filled before the dialog is shown, so the dialog opens with
             // the current electrode assemblies already listed.
-            theDialog.data.GetmCompnonts();
+            theDialog.AssemblyComponent.GetmCompnonts();
             theDialog.Show(NXOpen.BlockStyler.BlockDialog.DialogMode.Edit);
         }
     }
@@ -445,7 +445,7 @@ namespace ValvaNia.ElectrodeAssembly
                 // Only an electrode assembly has its prototype part closed before removal, which
                 // unloads its file and all its changes along with it; other components are only
                 // removed from the assembly.
-                if (property != null && property.Object_Type == ObjectTypeEnum.ELECTRODE_ASSEMBLY_COMPONENTS)
+                if (property != null && property.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents)
                 {
                     if (component.Prototype != null)
                     {
@@ -484,7 +484,7 @@ namespace ValvaNia.ElectrodeAssembly
             {
                 MtComponent component;
                 PartAssemblyComponents property =   Utils.PropertyTool.GetProperty<PartAssemblyComponents>(comp);
-                if(property != null && property.Object_Type == ObjectTypeEnum.ELECTRODE_ASSEMBLY_COMPONENTS)
+                if(property != null && property.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents)
                 {
                     component = new MtComponent()
                     {
@@ -537,8 +537,8 @@ namespace ValvaNia.ElectrodeAssembly
             {
               
                 PartAssemblyComponents property = Utils.PropertyTool.GetProperty<PartAssemblyComponents>(comp);
-                if(property!= null && (property.Object_Type == ObjectTypeEnum.ASSEMBLY_OR_COMPONENTS ||
-                    property.Object_Type == ObjectTypeEnum.ASSEMBLY_AND_COMPONENTS))
+                if(property!= null && (property.Object_Type == ObjectTypeEnum.PartAssemblyComponents ||
+                    property.Object_Type == ObjectTypeEnum.PartAssemblyComponents))
                 {
                     MtComponent subcomponent = new MtComponent()
                     {

@@ -145,7 +145,7 @@ namespace ValvaNia.ElectrodeAssembly
 
                             var iresponse = new DesignComponent();
                             iresponse.Project_Path = sprototypePart.FullPath;
-                            iresponse.Object_Type = ObjectTypeEnum.DesignComponent;
+                            iresponse.Object_Type = ObjectTypeEnum.DesingAssemblyComponents;
                             // The new instance is tagged with the source file path so it can be
                             // traced back to its prototype.
                             ValvaNia.Utils.PropertyTool.SetProperty(iresponse, sresponse);
@@ -162,7 +162,7 @@ namespace ValvaNia.ElectrodeAssembly
                 tp.Customer = data.CustomerInformation;
                 tp.Designer = data.Designers;
                 tp.Materials = data.PartMaterial;
-                tp.Object_Type = ObjectTypeEnum.ElectrodeAssembly;
+                tp.Object_Type = ObjectTypeEnum.ElectrodeAssemblyComponents;
                 // No null check here. A missing automation server config throws, the catch returns
                 // null, and Main stops looping.
                 tp.Creator = GalnoZo.Config.ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
@@ -175,7 +175,7 @@ namespace ValvaNia.ElectrodeAssembly
                 component1.NxComponent = component;
                 component1.ComponentType = MtComponentTypeEnum.ElectrodeComponent;
                 component1.ObjectProerty = tp;
-                ComponentManagerData.GetChildrnComponent(component1);
+                ElectrodeAssemblyData.CreateComponent(component1);
 
                 NXOpen.Session.GetSession().Parts.SetWork(workPart);
                 return component1;
@@ -242,7 +242,7 @@ namespace ValvaNia.ElectrodeAssembly
             component1.NxComponent = component;
             component1.ComponentType = MtComponentTypeEnum.ElectrodeComponent;
             component1.ObjectProerty = info;
-            ComponentManagerData.GetChildrnComponent(component1);
+            ElectrodeAssemblyData.CreateComponent(component1);
             return component1;
         }
         /// <summary>

@@ -1449,9 +1449,9 @@ namespace ValvaNia.ElectrodeBase
 
             doubleRoundCorners.GetProperties().SetDouble("Value", Data.BaseConfig.RoundedCorner);
             // 倒角方向设置
-            if (Data.BaseConfig.ChamferDirection == ChamferDirectionType.Global)
+            if (Data.BaseConfig.ChamferDirection == ChamferDirectionType.None)
             {
-                // In Global mode the current toggle states win: they are copied into Data and
+                // With no configured chamfer corners the current toggle states win: they are copied into Data and
                 // previewed.
                 Data.LeftTop = toggleLeftTop.GetProperties().GetLogical("Value");
                 Data.RightTop = toggleRightTop.GetProperties().GetLogical("Value");
@@ -1462,7 +1462,7 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                // Outside Global mode, Data's stored corners are written to the toggles, and no
+                // With configured corners, Data's stored corners are written to the toggles, and no
                 // preview is drawn at this point.
                 toggleLeftTop.GetProperties().SetLogical("Value", Data.LeftTop);
                 toggleLeftBottom.GetProperties().SetLogical("Value", Data.LeftBot);

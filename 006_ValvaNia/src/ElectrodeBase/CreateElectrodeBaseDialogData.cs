@@ -580,7 +580,7 @@ namespace ValvaNia.ElectrodeBase
         /// <summary>
         /// 多个基座引用共享一个补铜座
         /// </summary>
-        public NonStandardMiddleTypeEnum SelectMiddleType { get; set; } = NonStandardMiddleTypeEnum.None;
+        public NonStandardMiddleTypeEnum SelectMiddleType { get; set; } = NonStandardMiddleTypeEnum.Face;
 
         /// <summary>
         /// 镜向Z轴偏移补长
@@ -618,7 +618,7 @@ namespace ValvaNia.ElectrodeBase
         /// <summary>
         /// 设计侧面偏移方式
         /// </summary>
-        public DesignOffsetEnums DesignGapType { get; set; } = DesignOffsetEnums.MaxOffset;
+        public DesignOffsetEnums DesignGapType { get; set; } = DesignOffsetEnums.AllOffset;
         /// <summary>
         /// 测头
         /// </summary>

@@ -653,7 +653,7 @@ namespace ValvaNia.ElectrodeBase
             }
             if (faceDataLst.Count > 0)
             {
-                faceDataLst.Sort(new FaceDataComparer(SortTypeEnum.Z));
+                faceDataLst.Sort(new FaceDataComparer(SortTypeEnum.Asc));
                 PropertyTool.SetAttribute(faceDataLst[0].NxTag, DatumFaceEnum.BottomBaseFaceAttributeName.ToString(), 1);
                 Data.ElectrodeData.GraphicData.Base_Plane_tag = faceDataLst[0].NxTag;
             }

@@ -583,17 +583,17 @@ namespace ValvaNia.ElectrodeBase
 
                     //rotation
                     var rant = 0;
-                    // Config names map to angles about the WCS Z axis: CCW 90 → -90, CCW 180 →
-                    // 180, CCW 270 → 90. Any other value means no rotation.
+                    // The configured clockwise turn maps to angles about the WCS Z axis: 90 (Left) → -90,
+                    // 180 (Back) → 180, 270 (Right) → 90. Any other value means no rotation.
                     switch (GalnoZo.Config.ConfigData.Config.DefaultElectrodeBaseConfig.ExportElectordeRotatesClockwise)
                     {
-                        case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.CounterClockwiseRotate90:
+                        case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Left:
                             rant = -90;
                             break;
-                        case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.CounterClockwiseRotate180:
+                        case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Back:
                             rant = 180;
                             break;
-                        case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.CounterClockwiseRotate270:
+                        case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Right:
                             rant = 90;
                             break;
                     }

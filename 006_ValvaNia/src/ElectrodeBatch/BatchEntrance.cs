@@ -37,11 +37,11 @@ namespace ValvaNia.ElectrodeBatch
                     // Cancel is also returned when the user opens column settings; in that case
                     // the work data is applied as settings and the dialog reopens instead of
                     // closing.
-                    if ((dialog.ReturnResult() & DialogResultEnum.ColumnSetting) == DialogResultEnum.ColumnSetting)
+                    if ((dialog.DialogResult & DialogResultEnum.ColumnSetting) == DialogResultEnum.ColumnSetting)
                     {
-                        dialog.GetWorkData()?.ToSetting();
+                        dialog.TreeManager?.ToSetting();
                     }
-                    else if (dialog.ReturnResult() != DialogResultEnum.ColumnSetting)
+                    else if (dialog.DialogResult != DialogResultEnum.ColumnSetting)
                     {
                         break;
                     }

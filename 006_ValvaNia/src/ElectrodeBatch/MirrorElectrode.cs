@@ -34,7 +34,7 @@ namespace ValvaNia.ElectrodeBatch {
         private List<ElectrodeleBodyData> AllElectrodes;
         private UFSession ufs = UFSession.GetUFSession();
         // 标记是否为装配模式
-        private bool isAssembleMode = GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.AssembleMode;
+        private bool isAssembleMode = GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Assemble;
         // 记录每个电极的联动镜像体，用于预览时删除
         private Dictionary<ElectrodeleBodyData, List<Tag>> LinkedBodyTags { get; set; } = new Dictionary<ElectrodeleBodyData, List<Tag>>();
 

@@ -241,16 +241,16 @@ namespace ValvaNia.ElectrodeBatch
             {
                 if (PropertyTool.IsElectrode((NXObject)selectedObject))
                 {
-                    return UF_UI_SEL_ACCEPT;
+                    return UFConstants.UF_UI_SEL_ACCEPT;
                 }
                 else
                 {
-                    return UF_UI_SEL_REJECT;
+                    return UFConstants.UF_UI_SEL_REJECT;
                 }
             }
             else
             {
-                return UF_UI_SEL_ACCEPT;
+                return UFConstants.UF_UI_SEL_ACCEPT;
             }
 
         }

@@ -79,7 +79,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
 
                     ElectrodeContactSurfaceAnalysisHelperBase ecsaHelper = null;
                     //精确模式
-                    if (data.ContactFaceType == GalnoZo.ContactFaceTypeEnum.Precise)
+                    if (data.ContactFaceType == GalnoZo.ContactFaceTypeEnum.Accurate)
                     {
                         ecsaHelper = new ElectrodeContactSurfaceAnalysisHelperAccurate(data);
                     }

@@ -28,7 +28,7 @@ namespace ValvaNia.ElectrodeDrawing
         {
             if (String.IsNullOrEmpty(view)) { return Tag.Null; }
             Part workPart = Session.GetSession().Parts.Work;
-            ValvaNia.ElectrodeDrawing.DraftingHelper.MyDraftingView draftingView = DraftingHelper.GetDraftingView(view);
+            DraftingView draftingView = workPart.DraftingViews.FindObject(view);
             Associativity associativity = workPart.Annotations.NewAssociativity();
             associativity.FirstObject = NXObjectManager.Get(nxobject);
             associativity.ObjectView = draftingView;

@@ -341,7 +341,7 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 // A blank header name produces no note, but the column's rows are still placed.
                 if (!string.IsNullOrEmpty(column.Name))
-                    DimensionHelper.AddNoteByObject(column);
+                    DimensionHelper.AddNoteByObject(column, null);
                 int rowIndex = 1;
                 foreach (CoordViewLable row in column.Rows)
                 {
@@ -413,7 +413,7 @@ namespace ValvaNia.ElectrodeDrawing
             if (!tn.IsChamferDirection)
             {
                 if (!string.IsNullOrEmpty(tn.Name))
-                    DimensionHelper.AddNoteByObject(tn);
+                    DimensionHelper.AddNoteByObject(tn, null);
                 return;
             }
 

@@ -280,5 +280,131 @@ namespace ValvaNia.ElectrodeDrawing {
                 return ResourceManager.GetString("Workpiece_Setting_Remark", resourceCulture);
             }
         }
+        
+        internal static string BlankZAxis_Annotation {
+            get {
+                return ResourceManager.GetString("BlankZAxis_Annotation", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_C_Angle {
+            get {
+                return ResourceManager.GetString("EDM_C_Angle", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Direction {
+            get {
+                return ResourceManager.GetString("EDM_Direction", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Fine {
+            get {
+                return ResourceManager.GetString("EDM_Fine", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Qty {
+            get {
+                return ResourceManager.GetString("EDM_Qty", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Rough {
+            get {
+                return ResourceManager.GetString("EDM_Rough", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Roughness {
+            get {
+                return ResourceManager.GetString("EDM_Roughness", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Semi {
+            get {
+                return ResourceManager.GetString("EDM_Semi", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_X {
+            get {
+                return ResourceManager.GetString("EDM_X", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Y {
+            get {
+                return ResourceManager.GetString("EDM_Y", resourceCulture);
+            }
+        }
+        
+        internal static string EDM_Z {
+            get {
+                return ResourceManager.GetString("EDM_Z", resourceCulture);
+            }
+        }
+        
+        internal static string Electrodes_without_multi_body_property {
+            get {
+                return ResourceManager.GetString("Electrodes_without_multi_body_property", resourceCulture);
+            }
+        }
+        
+        internal static string Layer {
+            get {
+                return ResourceManager.GetString("Layer", resourceCulture);
+            }
+        }
+        
+        internal static string MaxZ_Annotation {
+            get {
+                return ResourceManager.GetString("MaxZ_Annotation", resourceCulture);
+            }
+        }
+        
+        internal static string MinHeight_Annotation {
+            get {
+                return ResourceManager.GetString("MinHeight_Annotation", resourceCulture);
+            }
+        }
+        
+        internal static string OrbitPattern {
+            get {
+                return ResourceManager.GetString("OrbitPattern", resourceCulture);
+            }
+        }
+        
+        internal static string Quick_no_workpiece {
+            get {
+                return ResourceManager.GetString("Quick_no_workpiece", resourceCulture);
+            }
+        }
+        
+        internal static string Quick_select_workpiece {
+            get {
+                return ResourceManager.GetString("Quick_select_workpiece", resourceCulture);
+            }
+        }
+        
+        internal static string Quick_workpiece_item_format {
+            get {
+                return ResourceManager.GetString("Quick_workpiece_item_format", resourceCulture);
+            }
+        }
+        
+        internal static string Workpiece_center_is_not_centered_or_unilateral {
+            get {
+                return ResourceManager.GetString("Workpiece_center_is_not_centered_or_unilateral", resourceCulture);
+            }
+        }
+        
+        internal static string Workstation {
+            get {
+                return ResourceManager.GetString("Workstation", resourceCulture);
+            }
+        }
     }
 }

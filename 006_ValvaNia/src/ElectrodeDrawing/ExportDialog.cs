@@ -73,7 +73,7 @@ namespace ValvaNia.ElectrodeDrawing
             // earlier showing.
             nodeDataMap.Clear();
             List<ColumnInfo> defaultColumns = new List<ColumnInfo>();
-            ColumnInfo nameColumn = new ColumnInfo(nameof(ElectrodeInfoData.ElectrodeId), "Electrode", 200);
+            ColumnInfo nameColumn = new ColumnInfo(nameof(ElectrodeInfoData.ElectrodeId), "Electrode", 200, 0);
             defaultColumns.Add(nameColumn);
 
             treeManager = new TreeManager<object>(tree_controlElectrodes, CustomizeGuiKey, defaultColumns.ToArray());

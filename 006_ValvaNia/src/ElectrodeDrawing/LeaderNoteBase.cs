@@ -32,6 +32,10 @@ namespace ValvaNia.ElectrodeDrawing
         /// </summary>
         public double FontSize { get; set; }
         /// <summary>
+        /// 字体名称（空时用默认字体）
+        /// </summary>
+        public string FontName { get; set; }
+        /// <summary>
         /// 箭头尖端位置
         /// </summary>
         public NXOpen.Point3d ArrowsPoint { get; set; }

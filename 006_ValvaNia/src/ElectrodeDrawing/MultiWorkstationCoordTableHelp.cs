@@ -110,7 +110,7 @@ namespace ValvaNia.ElectrodeDrawing
                 cell.LabelPositionY  = top - 3;
                 cell.AlignmentPosition = AlignmentPositionNX.TopCenter;
                 if (string.IsNullOrWhiteSpace(label?.FontName) && chinese) cell.FontName = "chinesef";
-                DimensionHelper.AddNoteByObject(cell);
+                DimensionHelper.AddNoteByObject(cell, null);
                 hx += scaledWidth;
             }
 
@@ -148,7 +148,7 @@ namespace ValvaNia.ElectrodeDrawing
                     // start with a minus sign, use helios. CJK cells use chinesef.
                     if (string.IsNullOrWhiteSpace(column.Label?.FontName) && !column.IsChinese && IsNumeric(values[columnIndex]))
                         cell.FontName = "helios";
-                    DimensionHelper.AddNoteByObject(cell);
+                    DimensionHelper.AddNoteByObject(cell, null);
                     hx += scaledWidth;
                 }
             }

@@ -760,13 +760,13 @@ namespace ValvaNia.ElectrodeInfo
             var angle = 0;
             switch (config.ExportElectordeRotatesClockwise)
             {
-                case ExportElectordeRotatesClockwiseEnum.TurnLeft90:
+                case ExportElectordeRotatesClockwiseEnum.Left:
                     angle = -90;
                     break;
-                case ExportElectordeRotatesClockwiseEnum.TurnRight180:
+                case ExportElectordeRotatesClockwiseEnum.Back:
                     angle = 180;
                     break;
-                case ExportElectordeRotatesClockwiseEnum.TurnLeft90And:
+                case ExportElectordeRotatesClockwiseEnum.Right:
                     angle = 90;
                     break;
             }

@@ -42,17 +42,17 @@ namespace ValvaNia.ElectrodeInfo
         #region 部件信息文件
 
         /// <summary>
-        /// Both part-information methods only forward to ElectrodeInfoManageData and add no checks
+        /// Both part-information methods only forward to WorkInformation and add no checks
         /// of their own.
         /// </summary>
         public static void SaveInformationFile(BasePart part)
         {
-            ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager.ElectrodeInfoManageData.SaveInformation(part);
+            WorkInformation.SaveInformation(part);
         }
 
         public static void LoadInformationFile(BasePart part)
         {
-            ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager.ElectrodeInfoManageData.LoadInformation(part);
+            WorkInformation.LoadInformation(part);
         }
 
         #endregion
@@ -487,9 +487,9 @@ namespace ValvaNia.ElectrodeInfo
                 }
 
                 dataFile.ModifyAt = DateTime.Now;
-                // Serialization is done as DataFileBase, so the derived types must be handled by
-                // the serializer through the base type.
-                SerializerHelper.SecureSerializeToFile<DataFileBase>(dataFile, fileNamePath);
+                // Serialized as its own type: a serializer made for DataFileBase refuses the derived
+                // data files, so every save would fail.
+                SerializerHelper.SecureSerializeToFile((dynamic)dataFile, fileNamePath);
                 return true;
             }
             catch (Exception)

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager;
 
 namespace ValvaNia.ElectrodeInfo
 {
@@ -47,7 +46,7 @@ namespace ValvaNia.ElectrodeInfo
             btCancel.Enabled = false;
             Part workPart = Session.GetSession().Parts.Display;
             // The logs come from the displayed part, so this must run before LoadLogs.
-            ElectrodeInfoManageData.LoadInformation(workPart);
+            WorkInformation.LoadInformation(workPart);
             LoadData();
             LoadLogs();
             // This runs after InitForm so that stored widths replace the designer widths. Each
@@ -174,11 +173,11 @@ namespace ValvaNia.ElectrodeInfo
             lvUpdateLogs.Items.Clear();
             // Walking the stored list backwards lists the newest log first. An empty list leaves
             // the view blank.
-            int end = ElectrodeInfoManageData.Information.Records.Count - 1;
+            int end = WorkInformation.Information.Logs.Count - 1;
             for(int i = end; i >= 0; i--)
             {
-                ElectrodeInfoManageData.ManageRecord log = ElectrodeInfoManageData.Information.Records[i];
-                lvUpdateLogs.Items.Add(log.Content).SubItems.Add(log.Date.ToString());
+                WorkInformation.Log log = WorkInformation.Information.Logs[i];
+                lvUpdateLogs.Items.Add(log.LogName).SubItems.Add(log.LogDate.ToString());
             }
             lvUpdateLogs.Refresh();
         }
@@ -371,9 +370,9 @@ namespace ValvaNia.ElectrodeInfo
             Part workPart = Session.GetSession().Parts.Display;
             // The end entry is logged for every outcome, including error and cancel. It is saved
             // to the part displayed now, before any message box appears.
-            ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_task_end));
+            WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_task_end));
             LoadLogs();
-            ElectrodeInfoManageData.SaveInformation(workPart);
+            WorkInformation.SaveInformation(workPart);
             // RunWorkerCompletedEventArgs.Result throws when Error is set or the run was
             // cancelled, so Error and Cancelled must be tested before Result is read. Keep this
             // order.
@@ -443,14 +442,14 @@ namespace ValvaNia.ElectrodeInfo
             // An empty list skips its step and its log entry.
             if (coordinates.Count > 0)
             {
-                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Coordinates));
+                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Coordinates));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeCoordinateBill(coordinates, bw, data.server);
                 // A negative Result stops all remaining steps. Steps that already succeeded stay
                 // uploaded and keep their saved UploadAt. ResultInfo becomes e.Result, which is
                 // shown as a warning.
                 if (ret.Result < 0)
                 {
-                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
+                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }
@@ -471,11 +470,11 @@ namespace ValvaNia.ElectrodeInfo
 
             if (graphics.Count > 0)
             {
-                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Electrode_Graphic_Files));
+                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Electrode_Graphic_Files));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeGraphicFiles(graphics, bw, data.server);
                 if (ret.Result < 0)
                 {
-                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
+                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }
@@ -494,11 +493,11 @@ namespace ValvaNia.ElectrodeInfo
 
             if (checkDatas.Count > 0)
             {
-                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Check_Bills));
+                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Check_Bills));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateCheckBill(checkDatas, bw, data.server);
                 if (ret.Result < 0)
                 {
-                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
+                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }
@@ -517,11 +516,11 @@ namespace ValvaNia.ElectrodeInfo
 
             if (programs.Count > 0)
             {
-                ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ElectrodeExplorerRes.Upload_Program_Bills));
+                WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ElectrodeExplorerRes.Upload_Program_Bills));
                 RunResult ret = GalnoZo.Server.Server.ServerEntrance.UpdateProgramBill(programs, bw, data.server);
                 if (ret.Result < 0)
                 {
-                    ElectrodeInfoManageData.Information.Records.Add(new ElectrodeInfoManageData.ManageRecord(DateTime.Now, ret.ResultInfo));
+                    WorkInformation.Information.Logs.Add(new WorkInformation.Log(DateTime.Now, ret.ResultInfo));
                     e.Result = ret.ResultInfo;
                     return;
                 }

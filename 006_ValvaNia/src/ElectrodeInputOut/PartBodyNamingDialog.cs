@@ -296,12 +296,12 @@ namespace ValvaNia.ElectrodeInputOut
                 if (string.IsNullOrWhiteSpace(bodayName))
                 {
                     var name = theSession.Parts.Work.JournalIdentifier;
-                    bodayName = name.GetRegexByPro(Config.RegularExpressionForPartNumber);
+                    bodayName = PubTools.GetRegexByPro(name, GalnoZo.Config.ConfigData.Config.RegularExpressionForPartNumber);
                     // GetRegexByPro returning the identifier unchanged is treated as no match, so
                     // GetRegexByValue is tried instead.
                     if (bodayName == name)
                     {
-                        bodayName = name.GetRegexByValue(Config.RegularExpressionForPartNumber);
+                        bodayName = PubTools.GetRegexByValue(name, GalnoZo.Config.ConfigData.Config.RegularExpressionForPartNumber);
                     }
                 }
 

@@ -4,6 +4,7 @@ using NXOpen.Assemblies;
 using NXOpen.UF;
 using ValvaNia.Utils;
 using ValvaNia.Entity;
+using ValvaNia.Dialog.ElectrodeTools;
 
 namespace ValvaNia.ElectrodeTools
 {

@@ -217,7 +217,7 @@ namespace ValvaNia.PartCheckPoint
                 * (workSize.Height / (workSize.Width + workSize.Height)));
             // First-angle puts the top view at the low-Y end of the area and the front view at the
             // high-Y end. The other branch swaps them.
-            if (Template.ProjectionAngle == SheetProjectionAngle.FirstAngle)
+            if (Template.ProjectionAngle == SheetProjectionAngle.First)
             {
                 if (isHorizontal)
                 {

@@ -839,19 +839,19 @@ namespace ValvaNia.PartCheckPoint
             originZ += this.OrderConfig.ZOffset;
             switch ((int)this.OrderConfig.CoordinateReferencePositionType)
             {
-                case (int)CoordinateReferencePositionTypeEnum.左上:
+                case (int)CoordinateReferencePositionTypeEnum.TopLeft:
                     originalCoordinate = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMinX, detailedBox.WcsMaxY, originZ });
                     break;
-                case (int)CoordinateReferencePositionTypeEnum.左下:
+                case (int)CoordinateReferencePositionTypeEnum.BottomLeft:
                     originalCoordinate = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMinX, detailedBox.WcsMinY, originZ });
                     break;
-                case (int)CoordinateReferencePositionTypeEnum.右上:
+                case (int)CoordinateReferencePositionTypeEnum.TopRight:
                     originalCoordinate = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMaxX, detailedBox.WcsMaxY, originZ });
                     break;
-                case (int)CoordinateReferencePositionTypeEnum.右下:
+                case (int)CoordinateReferencePositionTypeEnum.BottomRight:
                     originalCoordinate = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMaxX, detailedBox.WcsMinY, originZ });
                     break;
-                case (int)CoordinateReferencePositionTypeEnum.中心:
+                case (int)CoordinateReferencePositionTypeEnum.Center:
                     originalCoordinate = CalcTools.GetAbsPoint3d(new double[] { (detailedBox.WcsMinX + detailedBox.WcsMaxX) / 2, (detailedBox.WcsMinY + detailedBox.WcsMaxY) / 2, originZ });
                     break;
                 case (int)CoordinateReferencePositionTypeEnum.距离:

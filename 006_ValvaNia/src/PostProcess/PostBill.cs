@@ -372,18 +372,18 @@ namespace ValvaNia.PostProcess
             {
                 if (face.SolidFaceType != Face.FaceType.Planar)
                     continue;
-                if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlane.ToString()))
+                if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlan.ToString()))
                     DatumPlaneTags.Add(face.Tag);
                 else if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFace.ToString()))
                     DatumFaceTags.Add(face.Tag);
 
-                if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFaceXPlus.ToString())
-                    || ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFaceXMinus.ToString())
-                    || ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFaceYPlus.ToString())
-                    || ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFaceYMinus.ToString()))
+                if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumRight.ToString())
+                    || ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumLeft.ToString())
+                    || ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumBack.ToString())
+                    || ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumFront.ToString()))
                     DatumFaceXYTags.Add(face.Tag);
 
-                if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlaneZ.ToString()))
+                if (ValvaNia.Utils.PropertyTool.CheckPropertyExist(face, DatumFaceEnum.ZDirPlan.ToString()))
                     DatumPlaneZTags.Add(face.Tag);
             }
 
@@ -516,7 +516,7 @@ namespace ValvaNia.PostProcess
             // Returns false, with a warning, when nothing at all is selected.
             if (!isSelect)
             {
-                WringInfos.Add(BillName + ValvaNia.Properties.PostProcessRes.Please_check_the_programs_that_need_post_processing);
+                WringInfos.Add(BillName + PostProcessRes.Please_check_the_programs_that_need_post_processing);
             }
             return isSelect;
         }
@@ -571,11 +571,11 @@ namespace ValvaNia.PostProcess
                 var gougeCheckResults = op.GougeCheckResults;
                 if (gougeCheckResults.NumberGouges > 0)
                 {
-                    info.Add($"{op.JournalIdentifier}{string.Format(ValvaNia.Properties.PostProcessRes.Found_gouge_motions, gougeCheckResults.NumberGouges)}");
+                    info.Add($"{op.JournalIdentifier}{string.Format(PostProcessRes.Found_gouge_motions, gougeCheckResults.NumberGouges)}");
                 }
                 if (gougeCheckResults.NumberHolderCollisions > 0)
                 {
-                    info.Add($"{op.JournalIdentifier}{string.Format(ValvaNia.Properties.PostProcessRes.The_tool_holder_collided_with_gouging_movements, gougeCheckResults.NumberHolderCollisions)}");
+                    info.Add($"{op.JournalIdentifier}{string.Format(PostProcessRes.The_tool_holder_collided_with_gouging_movements, gougeCheckResults.NumberHolderCollisions)}");
                 }
             }
             WringInfos.AddRange(info);
@@ -625,7 +625,7 @@ namespace ValvaNia.PostProcess
                             var flag = MergeRowData(onxSheetTableRowData, rowData);
                             if (!flag)
                             {
-                                var varw = onxSheetTableRowData.ProgramGroupName + ValvaNia.Properties.PostProcessRes.The_program_group_changes_tools_multiple_times;
+                                var varw = onxSheetTableRowData.ProgramGroupName + PostProcessRes.The_program_group_changes_tools_multiple_times;
                                 if (!WringInfos.Contains(varw))
                                     WringInfos.Add(varw);
                             }
@@ -650,12 +650,12 @@ namespace ValvaNia.PostProcess
 
             if (tNCountsNotTheSame.Count > 0)
             {
-                WringInfos.Add(ValvaNia.Properties.PostProcessRes.The_following_tool_numbers_are_inconsistent_in_output_Please_reset_the_tool_numbers);
+                WringInfos.Add(PostProcessRes.The_following_tool_numbers_are_inconsistent_in_output_Please_reset_the_tool_numbers);
                 WringInfos.AddRange(tNCountsNotTheSame);
             }
             if (toolNos.Count > 0 && IsElectorde)
             {
-                WringInfos.Add(ValvaNia.Properties.PostProcessRes.The_following_cutting_tools_do_not_have_tool_numbers_Please_reset_the_tool_numbers);
+                WringInfos.Add(PostProcessRes.The_following_cutting_tools_do_not_have_tool_numbers_Please_reset_the_tool_numbers);
                 WringInfos.AddRange(toolNos);
             }
             return WringInfos.Count == 0;

@@ -219,8 +219,8 @@ namespace ValvaNia.PostProcess
               if (!billNames.ContainsKey(postBill.BillName))
               {
                 postBill.ResName = ResolveResName(groupChild, ResId, Template);
-                var ncRemarks = groupChild.GetAttribute("NCRemarks");
-                var ncRemarksOwnerId = groupChild.GetAttribute("NCRemarksOwnerId");
+                var ncRemarks = PropertyTool.GetAttribute(groupChild, "NCRemarks");
+                var ncRemarksOwnerId = PropertyTool.GetAttribute(groupChild, "NCRemarksOwnerId");
                 // Remarks stored with a different owner id are ignored.
                 if (ncRemarks != null && ncRemarksOwnerId != null && ncRemarksOwnerId.ToString() == ResId)
                 {
@@ -256,29 +256,29 @@ namespace ValvaNia.PostProcess
               postNXObject.ProgramGroupName = memberChild.Name;
               postNXObject.NXNcGroup = ncSubGroup;
               postNXObject.Selected = postBill.Selected;
-              var gougeTrusted = ncSubGroup.GetAttribute("GougeCheckTrusted");
+              var gougeTrusted = PropertyTool.GetAttribute(ncSubGroup, "GougeCheckTrusted");
               postNXObject.GougeCheckTrusted = gougeTrusted is bool && (bool)gougeTrusted;
               // 从 NX 属性读取 GougeCheck 状态（仅在已校验时读取）
-              var hasChecked = ncSubGroup.GetAttribute("HasGougeChecked");
+              var hasChecked = PropertyTool.GetAttribute(ncSubGroup, "HasGougeChecked");
               if (hasChecked != null)
               {
                 // A present attribute that is not a bool still counts as checked.
                 postNXObject.HasGougeChecked = !(hasChecked is bool) || (bool)hasChecked;
-                var passed = ncSubGroup.GetAttribute("GougeCheckPassed");
+                var passed = PropertyTool.GetAttribute(ncSubGroup, "GougeCheckPassed");
                 postNXObject.GougeCheckPassed = passed != null && (bool)passed;
-                var info = ncSubGroup.GetAttribute("GougeCheckInfo");
+                var info = PropertyTool.GetAttribute(ncSubGroup, "GougeCheckInfo");
                 postNXObject.GougeCheckInfo = info != null ? info.ToString() : null;
-                var toolName = ncSubGroup.GetAttribute("GougeCheckFailedToolName");
+                var toolName = PropertyTool.GetAttribute(ncSubGroup, "GougeCheckFailedToolName");
                 postNXObject.GougeCheckFailedToolName = toolName != null ? toolName.ToString() : null;
               }
-              var remark = ncSubGroup.GetAttribute("Remarks");
+              var remark = PropertyTool.GetAttribute(ncSubGroup, "Remarks");
               if (remark != null)
               {
                 postNXObject.Remarks = remark.ToString();
               }
               else
               {
-                postNXObject.Remarks = ncSubGroup.GetAttribute("Remarks") as string;
+                postNXObject.Remarks = PropertyTool.GetAttribute(ncSubGroup, "Remarks") as string;
               }
               if (IsElectorde)
               {
@@ -307,8 +307,8 @@ namespace ValvaNia.PostProcess
     /// </summary>
     static string ResolveResName(NCGroup programGroup, string resId, GalnoZo.Config.ProgramBillTemplateConfig template)
     {
-      var manual = programGroup.GetAttribute("ResName");
-      var resOwner = programGroup.GetAttribute("ResNameOwnerId");
+      var manual = PropertyTool.GetAttribute(programGroup, "ResName");
+      var resOwner = PropertyTool.GetAttribute(programGroup, "ResNameOwnerId");
       // A manual name is used only if its owner id equals resId and it differs from both resId and
       // the group name.
       string manualStr = (manual != null && resOwner != null && resOwner.ToString() == resId) ? manual.ToString() : null;
@@ -513,9 +513,9 @@ namespace ValvaNia.PostProcess
 
     private void ReadWorkpieceRemark(NCGroup ncgroup, PostBill postBill)
     {
-      var xtype = ncgroup.GetAttribute("WorkpieceSettingXType");
-      var ytype = ncgroup.GetAttribute("WorkpieceSettingYType");
-      var ztype = ncgroup.GetAttribute("WorkpieceSettingZType");
+      var xtype = PropertyTool.GetAttribute(ncgroup, "WorkpieceSettingXType");
+      var ytype = PropertyTool.GetAttribute(ncgroup, "WorkpieceSettingYType");
+      var ztype = PropertyTool.GetAttribute(ncgroup, "WorkpieceSettingZType");
       if (xtype != null)
       {
         // The stored values are unboxed straight to the enums. A missing attribute keeps the

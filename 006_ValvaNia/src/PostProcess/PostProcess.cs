@@ -101,7 +101,7 @@ namespace ValvaNia.PostProcess
                     // 获取属性失败，保持不带ID
                 }
                 // 根据是否有 ID 确定目标程序单类型
-                SheetProgramTemplateType targetType = hasElectrodeId ? SheetProgramTemplateType.条码带id程序单 : SheetProgramTemplateType.条码程序单;
+                SheetProgramTemplateType targetType = hasElectrodeId ? SheetProgramTemplateType.Program : SheetProgramTemplateType.Program;
                 // 单项还是往复
                 var direction = ConfigData.Config.DefaultProgramBillDirection;
                 // Fallback order: type and direction both matching, then type alone, then the

@@ -263,7 +263,7 @@ namespace ValvaNia.PostProcess
 
             // An electrode ID or any CU/GR group selects ComplexElectrodePath. Anything else
             // selects SimpleElectrode.
-            actualType = hasCu ? SheetProgramTemplateType.ComplexElectrodePath : SheetProgramTemplateType.SimpleElectrode;
+            actualType = hasCu ? SheetProgramTemplateType.Program : SheetProgramTemplateType.Program;
 
             // 若当前模板类型与图档实际类型不匹配，则切换到同方向下的对应模板（与工序标识新旧规则一致）
             UnidirectionalProgram dir = ConfigData.Config.DefaultProgramBillDirection;
@@ -303,7 +303,7 @@ namespace ValvaNia.PostProcess
             // Only in batch mode for SimpleElectrode parts, ResId is replaced by the template's
             // regex match. An empty match keeps the old id. This runs before the output path is
             // built, so the folder uses the new id.
-            if (BatchProcessing && actualType == SheetProgramTemplateType.SimpleElectrode)
+            if (BatchProcessing && actualType == SheetProgramTemplateType.Program)
             {
                 string newId = PropertyTool.GetIdByRegex(this.PostPart.ResId, Template.StillExpressionForPartNumber);
                 if (!string.IsNullOrEmpty(newId)) this.PostPart.ResId = newId;

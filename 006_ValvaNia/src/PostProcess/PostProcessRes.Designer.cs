@@ -1,4 +1,4 @@
-namespace ValvaNia.PostProcess
+﻿namespace ValvaNia.PostProcess
 {
     /// <summary>
     ///   一个强类型的资源类，用于查找本地化的字符串等。
@@ -393,6 +393,391 @@ namespace ValvaNia.PostProcess
             get
             {
                 return ResourceManager.GetString("Workpiece_Setting_Remark", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Attachment Not Loaded: {0}.
+        /// </summary>
+        internal static string Attachment_Not_Loaded
+        {
+            get
+            {
+                return ResourceManager.GetString("Attachment_Not_Loaded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Auto Save Part Failed: {0}.
+        /// </summary>
+        internal static string Auto_Save_Part_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("Auto_Save_Part_Failed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Batch Cancel Gouge Check Trust: {0}.
+        /// </summary>
+        internal static string Batch_Cancel_Gouge_Check_Trust
+        {
+            get
+            {
+                return ResourceManager.GetString("Batch_Cancel_Gouge_Check_Trust", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Batch Trust Programs For Gouge Check: {0}.
+        /// </summary>
+        internal static string Batch_Trust_Programs_For_Gouge_Check
+        {
+            get
+            {
+                return ResourceManager.GetString("Batch_Trust_Programs_For_Gouge_Check", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Bill ID.
+        /// </summary>
+        internal static string Bill_ID
+        {
+            get
+            {
+                return ResourceManager.GetString("Bill_ID", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel Gouge Check Trust.
+        /// </summary>
+        internal static string Cancel_Gouge_Check_Trust
+        {
+            get
+            {
+                return ResourceManager.GetString("Cancel_Gouge_Check_Trust", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Centering Method.
+        /// </summary>
+        internal static string CenteringMethod
+        {
+            get
+            {
+                return ResourceManager.GetString("CenteringMethod", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm.
+        /// </summary>
+        internal static string ConfirmTitle
+        {
+            get
+            {
+                return ResourceManager.GetString("ConfirmTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm the bill names: {0}.
+        /// </summary>
+        internal static string Confirm_BillNames_Message
+        {
+            get
+            {
+                return ResourceManager.GetString("Confirm_BillNames_Message", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create At.
+        /// </summary>
+        internal static string CreateAt
+        {
+            get
+            {
+                return ResourceManager.GetString("CreateAt", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create Machine Directory Failed: {0} {1}.
+        /// </summary>
+        internal static string Create_Machine_Directory_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("Create_Machine_Directory_Failed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create Output Directory Failed Message: {0} {1}.
+        /// </summary>
+        internal static string Create_Output_Directory_Failed_Message
+        {
+            get
+            {
+                return ResourceManager.GetString("Create_Output_Directory_Failed_Message", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Drawing Export Failed: {0} {1}.
+        /// </summary>
+        internal static string Drawing_Export_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("Drawing_Export_Failed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Get Latest Document Number Failed: {0}.
+        /// </summary>
+        internal static string Get_Latest_Document_Number_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("Get_Latest_Document_Number_Failed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Gouge Check.
+        /// </summary>
+        internal static string Gouge_Check
+        {
+            get
+            {
+                return ResourceManager.GetString("Gouge_Check", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Gouge Check Trusted.
+        /// </summary>
+        internal static string Gouge_Check_Trusted
+        {
+            get
+            {
+                return ResourceManager.GetString("Gouge_Check_Trusted", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Local Post Process File Uploaded: {0}.
+        /// </summary>
+        internal static string Local_Post_Process_File_Uploaded
+        {
+            get
+            {
+                return ResourceManager.GetString("Local_Post_Process_File_Uploaded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Missing Bill Description Message: {0} {1}.
+        /// </summary>
+        internal static string Missing_Bill_Description_Message
+        {
+            get
+            {
+                return ResourceManager.GetString("Missing_Bill_Description_Message", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to NC File Not Loaded: {0}.
+        /// </summary>
+        internal static string NC_File_Not_Loaded
+        {
+            get
+            {
+                return ResourceManager.GetString("NC_File_Not_Loaded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to NC Program Sheet Pdf Upload Failed: {0} {1}.
+        /// </summary>
+        internal static string NC_Program_Sheet_Pdf_Upload_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("NC_Program_Sheet_Pdf_Upload_Failed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to NC Remarks.
+        /// </summary>
+        internal static string NC_Remarks
+        {
+            get
+            {
+                return ResourceManager.GetString("NC_Remarks", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Overcut Check.
+        /// </summary>
+        internal static string Overcut_Check
+        {
+            get
+            {
+                return ResourceManager.GetString("Overcut_Check", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Overcut Check Failed Stop Process.
+        /// </summary>
+        internal static string Overcut_Check_Failed_Stop_Process
+        {
+            get
+            {
+                return ResourceManager.GetString("Overcut_Check_Failed_Stop_Process", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Overcut Check Process Error: {0} {1}.
+        /// </summary>
+        internal static string Overcut_Check_Process_Error
+        {
+            get
+            {
+                return ResourceManager.GetString("Overcut_Check_Process_Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Part Image Not Loaded.
+        /// </summary>
+        internal static string Part_Image_Not_Loaded
+        {
+            get
+            {
+                return ResourceManager.GetString("Part_Image_Not_Loaded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Part Screenshot Failed: {0} {1}.
+        /// </summary>
+        internal static string Part_Screenshot_Failed
+        {
+            get
+            {
+                return ResourceManager.GetString("Part_Screenshot_Failed", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Path Error.
+        /// </summary>
+        internal static string Path_Error
+        {
+            get
+            {
+                return ResourceManager.GetString("Path_Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please open the drawing to be uploaded.
+        /// </summary>
+        internal static string Please_open_the_drawing_to_be_uploaded
+        {
+            get
+            {
+                return ResourceManager.GetString("Please_open_the_drawing_to_be_uploaded", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select at least one post processing machine tool.
+        /// </summary>
+        internal static string Please_select_at_least_one_post_processing_machine_tool
+        {
+            get
+            {
+                return ResourceManager.GetString("Please_select_at_least_one_post_processing_machine_tool", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Require WorkshopDocument Or PostProcess.
+        /// </summary>
+        internal static string Require_WorkshopDocument_Or_PostProcess
+        {
+            get
+            {
+                return ResourceManager.GetString("Require_WorkshopDocument_Or_PostProcess", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Res Name.
+        /// </summary>
+        internal static string ResName
+        {
+            get
+            {
+                return ResourceManager.GetString("ResName", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Res ID.
+        /// </summary>
+        internal static string Res_ID
+        {
+            get
+            {
+                return ResourceManager.GetString("Res_ID", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Skip NC Output Due To Overcut Check: {0}.
+        /// </summary>
+        internal static string Skip_NC_Output_Due_To_Overcut_Check
+        {
+            get
+            {
+                return ResourceManager.GetString("Skip_NC_Output_Due_To_Overcut_Check", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The program cannot be uploaded without electrodes being dotted.
+        /// </summary>
+        internal static string The_program_cannot_be_uploaded_without_electrodes_being_dotted
+        {
+            get
+            {
+                return ResourceManager.GetString("The_program_cannot_be_uploaded_without_electrodes_being_dotted", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Trust Program For Gouge Check.
+        /// </summary>
+        internal static string Trust_Program_For_Gouge_Check
+        {
+            get
+            {
+                return ResourceManager.GetString("Trust_Program_For_Gouge_Check", resourceCulture);
             }
         }
     }

@@ -61,7 +61,7 @@ public class PostProcessingMachineDialog : DialogBase
     {
         get
         {
-            return PostProcess.PostProcessRes.ResourceManager;
+            return PostProcessRes.ResourceManager;
         }
     }
     public override void initialize_cb()
@@ -122,8 +122,8 @@ public class PostProcessingMachineDialog : DialogBase
     {
         List<ColumnInfo> columns = new List<ColumnInfo>();
         columns.Add(new ColumnInfo("Name", "Name", 200, 0));
-        columns.Add(new ColumnInfo("PostName", PostProcess.PostProcessRes.Post_name, 150, 1));
-        columns.Add(new ColumnInfo("Extension", PostProcess.PostProcessRes.Extension, 100, 2));
+        columns.Add(new ColumnInfo("PostName", PostProcessRes.Post_name, 150, 1));
+        columns.Add(new ColumnInfo("Extension", PostProcessRes.Extension, 100, 2));
         treeManager = new TreeManager<object>(this.tree_control0, customizeKey, columns.ToArray());
 
         addDataToTreeControl();
@@ -137,7 +137,7 @@ public class PostProcessingMachineDialog : DialogBase
         _dictNodes.Clear();
 
         var rootData = ValvaNia.Utils.ReflectionTool.GetDynamic("ParentNodeData", new List<string>() { "Name", "PostName", "Extension" });
-        ValvaNia.Utils.ReflectionTool.SetDynamicProperty(rootData, "Name", PostProcess.PostProcessRes.Machine);
+        ValvaNia.Utils.ReflectionTool.SetDynamicProperty(rootData, "Name", PostProcessRes.Machine);
         ValvaNia.Utils.ReflectionTool.SetDynamicProperty(rootData, "PostName", "");
         ValvaNia.Utils.ReflectionTool.SetDynamicProperty(rootData, "Extension", "");
         // The root carries no template and is not in _dictNodes, so checking it alone never adds a

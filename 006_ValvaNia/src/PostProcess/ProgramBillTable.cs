@@ -120,7 +120,7 @@ namespace ValvaNia.PostProcess
         {
             switch (viewLable.ViewLableType)
             {
-                case ViewLableTypeEnum.String:
+                case ViewLableTypeEnum.Property:
                     var roV = string.Empty;
                     if (viewLable.Name == "Materials" && PostBill.ProgramAttribute != null)
                     {
@@ -213,7 +213,7 @@ namespace ValvaNia.PostProcess
                     viewLable.Name = roV;
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.QRCode:
+                case ViewLableTypeEnum.NumberQRCodde:
                     if (viewLable.Name == "QRCode" && PostBill?.ParentPostPart != null)
                     {
                         // The QR content is the first non-blank BillId, and BillName when there is
@@ -252,17 +252,17 @@ namespace ValvaNia.PostProcess
                         DimensionHelper.AddQRCode(viewLable, PostBill.DisplayPart, Template.SilentDrawingOnPostProcess);
                     }
                     break;
-                case ViewLableTypeEnum.DateTime:
+                case ViewLableTypeEnum.Date:
                     // "yyyy/M/d" gives the month and day without leading zeros.
                     viewLable.Name = viewLable.FormatDate(DateTime.Now, "yyyy/M/d");
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.Page:
+                case ViewLableTypeEnum.PageNumber:
                     // Example: the second of three pages shows "Page:2/3".
                     viewLable.Name = $"Page:{viewPage.PageIndex}/{viewPage.PageCount}";
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.Operator:
+                case ViewLableTypeEnum.Mapper:
                     viewLable.Name = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
@@ -274,15 +274,15 @@ namespace ValvaNia.PostProcess
                     viewLable.Name = WrapPathLabel(GetNcPathLabelValue(), Template.NCPathWrapCharacterCount);
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.RemarkX:
+                case ViewLableTypeEnum.WorkpieceSettingX:
                     viewLable.Name = PostBill.WorkpieceRemarkData.RemarkX;
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.RemarkY:
+                case ViewLableTypeEnum.WorkpieceSettingY:
                     viewLable.Name = PostBill.WorkpieceRemarkData.RemarkY;
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.RemarkZ:
+                case ViewLableTypeEnum.WorkpieceSettingZ:
                     // With Z zero at the workpiece top, the label shows the display name of Top
                     // followed by "=0.000" instead of RemarkZ.
                     viewLable.Name = PostBill.DrawingZZeroAtWorkpieceTop
@@ -295,7 +295,7 @@ namespace ValvaNia.PostProcess
                     viewLable.Name = PostBill.TotalCutTime.ToString("f1");
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.WorkpiecePartVIDSize:
+                case ViewLableTypeEnum.WorkpieceSize:
                     if (viewLable.Name == "WorkpieceType")
                     {
                         viewLable.Name = "Steel";
@@ -312,11 +312,11 @@ namespace ValvaNia.PostProcess
                     }
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.WorkpiecePartMaterials:
+                case ViewLableTypeEnum.WorkpieceType:
                     viewLable.Name = "Steel";
                     DimensionHelper.AddNoteByObject(viewLable);
                     break;
-                case ViewLableTypeEnum.WorkpiecePartLayer:
+                case ViewLableTypeEnum.PartLayer:
                     if (PostBill.BodyTags != null && PostBill.BodyTags.Count > 0)
                     {
                         // Only the first body's layer is shown. An empty list or a tag that is not

@@ -79,7 +79,7 @@ public class ProgramRemarkDialog : DialogBase
     {
         get
         {
-            return PostProcess.PostProcessRes.ResourceManager;
+            return PostProcessRes.ResourceManager;
         }
     }
     public override void initialize_cb()
@@ -115,7 +115,7 @@ public class ProgramRemarkDialog : DialogBase
         List<ColumnInfo> columns = new List<ColumnInfo>();
         columns.Add(new ColumnInfo("Name", "Name", 200, 0));
         columns.Add(new ColumnInfo("Type", "Type", 120, 1));
-        columns.Add(new ColumnInfo("MtRemark", PostProcess.PostProcessRes.Mt_Remark, 150, 2));
+        columns.Add(new ColumnInfo("MtRemark", PostProcessRes.Mt_Remark, 150, 2));
         treeManager = new TreeManager<object>(this.tree_control0, customizeKey, columns.ToArray());
 
 
@@ -123,7 +123,7 @@ public class ProgramRemarkDialog : DialogBase
         RefreshDynamicBlock();
         // Preset remarks come from a string split on ';' or ','; for example "a;b,,c" gives a, b
         // and c, with empty entries dropped.
-        programRemarks = Data.Template.ProgramRemarks.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        programRemarks = string.Join(";", Data.Template.ProgramRemarks).Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
     }
 
     void AddTreeControlNodes(PostPart part)
@@ -135,7 +135,7 @@ public class ProgramRemarkDialog : DialogBase
             ValvaNia.Utils.ReflectionTool.SetDynamicProperty(nodeData, "Type", bill.MCSName);
             // The remark column of a bill row shows whether the part is an electrode rather than a
             // user remark.
-            ValvaNia.Utils.ReflectionTool.SetDynamicProperty(nodeData, "MtRemark", part.IsElectorde ? PostProcess.PostProcessRes.Electrode : PostProcess.PostProcessRes.Part);
+            ValvaNia.Utils.ReflectionTool.SetDynamicProperty(nodeData, "MtRemark", part.IsElectorde ? PostProcessRes.Electrode : PostProcessRes.Part);
             var parentNode = treeManager?.CreateNode(null, null, nodeData, "Group",0,true);
             if (parentNode != null)
             {

@@ -33,6 +33,7 @@ namespace NXOpen
                 File.WriteAllText(FullPath, "part " + Leaf);
             }
             IsModified = false;
+            Session.GetSession().Parts.RaisePartSaved(this);
             if (close == CloseAfterSave.True) Close(CloseWholeTree.False, CloseModified.CloseModified, null);
             return new PartSaveStatus();
         }

@@ -9,6 +9,9 @@ namespace NXOpen
     {
         public enum DialogType { Error, Information, Question, Warning }
 
+        /// <summary>The answers Show returns for a question.</summary>
+        public enum Response { Yes = 1, No = 2 }
+
         public int Show(string title, DialogType type, string message)
         {
             Console.WriteLine("[{0}] {1}: {2}", type, title, message);

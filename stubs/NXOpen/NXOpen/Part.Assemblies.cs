@@ -3,7 +3,7 @@ using NXOpen.Assemblies;
 
 namespace NXOpen
 {
-    public partial class Part
+    public partial class BasePart
     {
         private ComponentAssembly componentAssembly;
 

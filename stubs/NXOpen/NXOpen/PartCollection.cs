@@ -56,7 +56,9 @@ namespace NXOpen
             Part part = FindByPath(fullPath);
             if (part != null) return part;
             if (!File.Exists(fullPath)) throw new NXException("File not found: " + fullPath, 1020001);
-            return Add(fullPath);
+            part = Add(fullPath);
+            RaisePartOpened(part);
+            return part;
         }
 
         public Part Open(string fullPath, out PartLoadStatus loadStatus)

@@ -25,6 +25,8 @@ namespace NXOpen
 
         public void DeleteUndoMark(UndoMarkId markId, string name) { UndoMarks.Remove(markId); }
 
+        public void SetUndoMarkName(UndoMarkId markId, string name) { if (UndoMarks.ContainsKey(markId)) UndoMarks[markId] = name; }
+
         /// <summary>Goes back to a mark: the marks set after it are dropped (the model itself is not rolled back).</summary>
         public void UndoToMark(UndoMarkId markId, string name)
         {

@@ -10,8 +10,8 @@ namespace NXOpen.Annotations
 
         public OriginBuilder Origin { get; } = new OriginBuilder();
         public string SymbolFile { get; private set; } = string.Empty;
-        public double Scale { get; set; } = 1.0;
-        public double Angle { get; set; }
+        public Expression Scale { get; } = new Expression();
+        public Expression Angle { get; } = new Expression();
         public bool HorizontalFlip { get; set; }
         public bool VerticalFlip { get; set; }
 

@@ -40,5 +40,7 @@ namespace NXOpen.Annotations
         public double ToleranceNxTextCharacterSpaceFactor { get; set; } = 1.0;
         public double ToleranceTextAspectRatio { get; set; } = 1.0;
         public double ToleranceTextSymbolAspectRatio { get; set; } = 1.0;
+        /// <summary>The slant of the text, in degrees.</summary>
+        public double Angle { get; set; }
     }
 }

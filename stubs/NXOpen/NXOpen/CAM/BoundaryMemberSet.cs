@@ -8,6 +8,6 @@ namespace NXOpen.CAM
     /// <summary>One member (curve or edge) of a boundary set.</summary>
     public partial class BoundaryMemberSet : TaggedObject
     {
-        public IBaseCurve Curve { get; internal set; }
+        public NXObject Curve { get; internal set; }
     }
 }

@@ -8,6 +8,6 @@ namespace NXOpen.CAM
     /// <summary>A milling boundary set's feed settings.</summary>
     public partial class BoundaryMillingMemberSet : BoundarySet
     {
-        public enum FeedUnitTypes { None, PerMinute, PerRevolution }
+        public enum FeedUnitTypes { None, PerMinute, PerRevolution, Cpm = PerMinute, Cpl = PerRevolution }
     }
 }

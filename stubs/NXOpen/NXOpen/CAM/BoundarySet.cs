@@ -19,6 +19,6 @@ namespace NXOpen.CAM
         public PointList PointList { get; } = new PointList();
         public BoundaryMemberSet[] BoundaryMemberList { get; internal set; } = new BoundaryMemberSet[0];
         /// <summary>Makes the set's members from a chain of curves.</summary>
-        public void AppendCurves(IBaseCurve[] curves, Point3d pickPoint, Matrix3x3 viewMatrix) { var members = new List<BoundaryMemberSet>(BoundaryMemberList); foreach (IBaseCurve curve in curves) members.Add(new BoundaryMemberSet { Curve = curve }); BoundaryMemberList = members.ToArray(); }
+        public void AppendCurves(NXObject[] curves, Point3d pickPoint, Matrix3x3 viewMatrix) { var members = new List<BoundaryMemberSet>(BoundaryMemberList); foreach (NXObject curve in curves) members.Add(new BoundaryMemberSet { Curve = curve }); BoundaryMemberList = members.ToArray(); }
     }
 }

@@ -8,7 +8,7 @@ namespace NXOpen.CAM
     /// <summary>A boundary set of a planar milling operation: custom stock, tolerances and feed.</summary>
     public partial class BoundarySetPlanarMill : BoundarySet
     {
-        public enum FeedUnitTypes { None, PerMinute, PerRevolution }
+        public enum FeedUnitTypes { None, PerMinute, PerRevolution, Cpm = PerMinute, Cpl = PerRevolution }
         public bool CustomStock { get; set; }
         public double Stock { get; set; }
         public bool CustomTolerance { get; set; }

@@ -110,9 +110,15 @@ namespace NXOpen.CAM
         }
 
         /// <summary>A feeds builder over the given objects (its values are kept on the first object).</summary>
-        public FeedsBuilder CreateFeedsBuilder(CAMObject[] objects) { return new FeedsBuilder { Target = objects != null && objects.Length > 0 ? objects[0] : null, Objects = objects }; }
+        public ObjectsFeedsBuilder CreateFeedsBuilder(CAMObject[] objects) { return new ObjectsFeedsBuilder(new FeedsBuilder { Target = objects != null && objects.Length > 0 ? objects[0] : null, Objects = objects }); }
 
         public GougeCheckBuilder CreateGougeCheckBuilder(CAMObject[] objects) { return new GougeCheckBuilder { Objects = objects }; }
+
+        /// <summary>Gouge-checks the operations (the stand-in's check, as GougeCheckBuilder.Commit).</summary>
+        public void GougeCheck(CAMObject[] objects, bool checkHolder, bool listGouges, bool pauseOnGouge, double tolerance)
+        {
+            new GougeCheckBuilder { Objects = objects, CheckToolAndHolder = checkHolder }.Commit();
+        }
 
         /// <summary>Objects buffered for a later paste (the host's cut/copy buffer).</summary>
         internal CAMObject[] Buffer { get; private set; } = new CAMObject[0];

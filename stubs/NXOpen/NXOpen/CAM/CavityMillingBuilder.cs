@@ -8,5 +8,7 @@ namespace NXOpen.CAM
     /// <summary>Edits a cavity milling operation.</summary>
     public partial class CavityMillingBuilder : MillOperationBuilder
     {
+        public StepoverBuilder BndStepover { get { return P<StepoverBuilder>("BndStepover"); } }
+
     }
 }

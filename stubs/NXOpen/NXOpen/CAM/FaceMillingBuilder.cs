@@ -8,6 +8,7 @@ namespace NXOpen.CAM
     /// <summary>Edits a face milling operation.</summary>
     public partial class FaceMillingBuilder : MillOperationBuilder
     {
+        public StepoverBuilder BndStepover { get { return P<StepoverBuilder>("BndStepover"); } }
         public InheritableToolDepBuilder DepthPerCut { get { return P<InheritableToolDepBuilder>("DepthPerCut"); } }
     }
 }

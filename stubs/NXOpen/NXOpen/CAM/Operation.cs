@@ -19,6 +19,11 @@ namespace NXOpen.CAM
 
         public void ResetGougeChecking() { GougeCheckResults = null; }
 
+        public enum GougeCheckStatusTypes { NotChecked, NoGouges, Gouges }
+
+        /// <summary>Whether the last gouge check found gouges.</summary>
+        public GougeCheckStatusTypes GougeCheckStatus { get { return GougeCheckResults == null ? GougeCheckStatusTypes.NotChecked : GougeCheckResults.NumberGouges > 0 ? GougeCheckStatusTypes.Gouges : GougeCheckStatusTypes.NoGouges; } }
+
         public Status GetStatus() { return status; }
 
         public double GetToolpathTime() { return toolpathTime; }

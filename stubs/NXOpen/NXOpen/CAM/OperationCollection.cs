@@ -72,6 +72,8 @@ namespace NXOpen.CAM
 
         public FaceMillingBuilder CreateFaceMillingBuilder(CAMObject operation) { return new FaceMillingBuilder { Target = operation }; }
 
+        public FeatureMillingBuilder CreateFeatureMillingBuilder(CAMObject operation) { return new FeatureMillingBuilder { Target = operation }; }
+
         public VolumeBased25dMillingOperationBuilder CreateVolumeBased25dMillingOperationBuilder(CAMObject operation) { return new VolumeBased25dMillingOperationBuilder { Target = operation }; }
 
         /// <summary>The operation of that name; throws as the host does when there is none.</summary>

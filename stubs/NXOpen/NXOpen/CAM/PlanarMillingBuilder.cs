@@ -8,7 +8,12 @@ namespace NXOpen.CAM
     /// <summary>Edits a planar milling operation.</summary>
     public partial class PlanarMillingBuilder : MillOperationBuilder
     {
+        public StepoverBuilder BndStepover { get { return P<StepoverBuilder>("BndStepover"); } }
+
         public NcmPlanarBuilder NonCuttingBuilder { get { return P<NcmPlanarBuilder>("NonCutting"); } }
+
+        /// <summary>Planar milling keeps its trim boundaries as planar boundary sets.</summary>
+        public new BoundaryPlanarMill TrimBoundary { get { return P<BoundaryPlanarMill>("TrimBoundaryPlanar"); } }
 
         public BoundaryPlanarMill PartBoundary { get { return P<BoundaryPlanarMill>("PartBoundary"); } }
 

@@ -7,6 +7,6 @@ namespace NXOpen.UF
 {
     public enum CamBoundaryType
     {
-        CamBoundaryTypeOpen, CamBoundaryTypeClosed
+        CamBoundaryTypeOpen, CamBoundaryTypeClosed, BoundaryTypeOpen = CamBoundaryTypeOpen, BoundaryTypeClosed = CamBoundaryTypeClosed
     }
 }

@@ -8,8 +8,8 @@ namespace NXOpen.UF
     /// <summary>Boundaries of operations, kept per object and geometry type; each boundary keeps its data and items.</summary>
     public partial class UFCambnd
     {
-        public struct AppData { public bool has_stock; public double stock; public bool has_tolerances; public double[] tolerances; public bool has_feedrate; public CamFeedrateUnit feedrate_unit; public double feedrate_value; public bool has_blank_distance; public double blank_distance; public bool has_tool_position; public int tool_position; }
-        public struct BoundaryData { public CamBoundaryType boundary_type; public int plane_type; public double[] origin; public double[] matrix; public CamMaterialSide material_side; public bool ignore_holes; public bool ignore_islands; public bool ignore_chamfers; public AppData[] app_data; }
+        public struct AppData { public int has_stock; public double stock; public int has_tolerances; public double[] tolerances; public int has_feedrate; public CamFeedrateUnit feedrate_unit; public double feedrate_value; public int has_blank_distance; public double blank_distance; public int has_tool_position; public int tool_position; }
+        public struct BoundaryData { public CamBoundaryType boundary_type; public int plane_type; public double[] origin; public double[] matrix; public CamMaterialSide material_side; public int ignore_holes; public int ignore_islands; public int ignore_chamfers; public AppData[] app_data; }
         private sealed class Bnd : TaggedObject { public BoundaryData Data; public List<Tag> Items = new List<Tag>(); }
         private readonly Dictionary<KeyValuePair<Tag, CamGeomType>, List<Bnd>> boundaries = new Dictionary<KeyValuePair<Tag, CamGeomType>, List<Bnd>>();
         private List<Bnd> Of(Tag obj, CamGeomType type) { var key = new KeyValuePair<Tag, CamGeomType>(obj, type); List<Bnd> list; if (!boundaries.TryGetValue(key, out list)) boundaries[key] = list = new List<Bnd>(); return list; }

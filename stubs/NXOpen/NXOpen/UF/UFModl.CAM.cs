@@ -20,6 +20,23 @@ namespace NXOpen.UF
             pointCount = 2;
         }
 
+        /// <summary>Point and unit tangent of a curve at a parameter (0 to 1): a line is evaluated along its
+        /// ends; other curves, whose geometry is not computed, answer the origin. Normals, torsion and radius of
+        /// curvature are those of a straight line (zero).</summary>
+        public void AskCurveProps(Tag curve, double parameter, double[] point, double[] tangent, double[] principalNormal, double[] binormal, out double torsion, out double radiusOfCurvature)
+        {
+            var line = NXOpen.Utilities.NXObjectManager.Get(curve) as NXOpen.Line;
+            Point3d a = line != null ? line.StartPoint : new Point3d();
+            Point3d b = line != null ? line.EndPoint : new Point3d();
+            double dx = b.X - a.X, dy = b.Y - a.Y, dz = b.Z - a.Z;
+            double length = System.Math.Sqrt(dx * dx + dy * dy + dz * dz);
+            point[0] = a.X + parameter * dx; point[1] = a.Y + parameter * dy; point[2] = a.Z + parameter * dz;
+            tangent[0] = length == 0 ? 0 : dx / length; tangent[1] = length == 0 ? 0 : dy / length; tangent[2] = length == 0 ? 0 : dz / length;
+            for (int i = 0; i < 3; i++) { principalNormal[i] = 0; binormal[i] = 0; }
+            torsion = 0;
+            radiusOfCurvature = 0;
+        }
+
         /// <summary>The box of an object as min x, y, z then max x, y, z (geometry is not computed: all zero).</summary>
         public void AskBoundingBox(Tag obj, double[] box)
         {

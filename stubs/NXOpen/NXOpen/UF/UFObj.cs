@@ -48,9 +48,24 @@ namespace NXOpen.UF
             if (NXObjectManager.Get(obj) is DisplayableObject d) d.Translucency = translucency;
         }
 
+        /// <summary>The object's layer, colour and blank status.</summary>
+        public void AskDisplayProperties(Tag obj, out DispProps props)
+        {
+            props = new DispProps();
+            if (NXObjectManager.Get(obj) is DisplayableObject d) { props.layer = d.Layer; props.color = d.Color; props.blank_status = d.IsBlanked ? 1 : 0; }
+        }
+
         public void SetColor(Tag obj, int color)
         {
             if (NXObjectManager.Get(obj) is DisplayableObject d) d.Color = color;
+        }
+
+        /// <summary>The object's name; an object without a name raises error 1155001, as the host does.</summary>
+        public void AskName(Tag obj, out string name)
+        {
+            NXObject o = NXObjectManager.Get(obj) as NXObject;
+            if (o == null || string.IsNullOrEmpty(o.Name)) throw new NXException("The object has no name", 1155001);
+            name = o.Name;
         }
 
         public void SetName(Tag obj, string name)

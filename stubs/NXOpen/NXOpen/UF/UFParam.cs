@@ -16,6 +16,8 @@ namespace NXOpen.UF
         public void SetIntValue(Tag obj, int param, int value) { Of(obj)[param] = value; }
         public void AskIntValue(Tag obj, int param, out int value) { value = Get<int>(obj, param); }
         public void SetTagValue(Tag obj, int param, Tag value) { Of(obj)[param] = value; }
+        public void SetStrValue(Tag obj, int param, string value) { Of(obj)[param] = value; }
+        public void AskStrValue(Tag obj, int param, out string value) { value = Get<string>(obj, param) ?? string.Empty; }
         public void AskTagValue(Tag obj, int param, out Tag value) { value = Get<Tag>(obj, param); }
         public void Set2dValue(Tag obj, int param, double[] value) { Of(obj)[param] = value == null ? null : (double[])value.Clone(); }
         /// <summary>Copies the stored pair into the array given (left as it is when none is stored).</summary>

@@ -18,6 +18,8 @@ namespace NXOpen.UF
 
         public UFCam Cam { get; } = new UFCam();
 
+        public UFOper Oper { get; } = new UFOper();
+
         public UFSetup Setup { get; } = new UFSetup();
 
         public UFCutter Cutter { get; } = new UFCutter();

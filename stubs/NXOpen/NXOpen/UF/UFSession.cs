@@ -29,6 +29,8 @@ namespace NXOpen.UF
 
         public UFFacet Facet { get; } = new UFFacet();
 
+        public UFTabnot Tabnot { get; } = new UFTabnot();
+
         public UFCsys Csys { get; } = new UFCsys();
 
         public UFMtx3 Mtx3 { get; } = new UFMtx3();

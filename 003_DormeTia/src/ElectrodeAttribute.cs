@@ -689,6 +689,30 @@ namespace DormeTia
         public double Matrix_DYC { get; set; }
 
         /// <summary>
+        /// 矩阵DZC (Z step per line, used when Line_Height_Z is on)
+        /// </summary>
+        [Multilingual(
+        @"Matrix DZC",
+
+        "矩阵DZC",
+        "マトリックスDZC"
+        )]
+        [DataMember]
+        public double Matrix_DZC { get; set; }
+
+        /// <summary>
+        /// Z向线高 (each line of the array is raised by Matrix_DZC)
+        /// </summary>
+        [Multilingual(
+        @"Line Height Z",
+
+        "Z向线高",
+        "Z方向ライン高さ"
+        )]
+        [DataMember]
+        public bool Line_Height_Z { get; set; }
+
+        /// <summary>
         /// 矩阵列
         /// </summary>
         [Multilingual(

@@ -58,7 +58,22 @@ namespace DormeTia
         /// assembly when OpenAssociatedComponents is set.
         /// </summary>
         [EnumMember]
-        Associated_Part
+        Associated_Part,
+        /// <summary>
+        /// Cone electrode: its stored gaps are kept when the electrode information is edited.
+        /// </summary>
+        [EnumMember]
+        Cone,
+        /// <summary>
+        /// Compound cone electrode: as Cone; the rough count shown follows its rough gap.
+        /// </summary>
+        [EnumMember]
+        CompoundCone,
+        /// <summary>
+        /// Standard part: its layer is filed under the general electrode category (电极通用).
+        /// </summary>
+        [EnumMember]
+        StandardPartOne
 
 
     }
@@ -210,7 +225,13 @@ namespace DormeTia
         Face,
         [EnumMember]
         [Multilingual("Point", "点", "Point", "点")]
-        Point
+        Point,
+        /// <summary>
+        /// 钢件分中 (the non-standard electrode's layer is filed under Steel)
+        /// </summary>
+        [EnumMember]
+        [Multilingual("Steel middle", "钢件分中", "Steel middle", "鋼の中心")]
+        GenerateSteelMiddleType
     }
 
     /// <summary>
@@ -493,7 +514,12 @@ namespace DormeTia
         /// 单边
         /// </summary>
         [EnumMember][Multilingual("UNI", "单边", "UNI", "片側")]
-        Unilateral
+        Unilateral,
+        /// <summary>
+        /// Mould (third-party) electrode: left out of the batch point check.
+        /// </summary>
+        [EnumMember][Multilingual("Mold", "模具", "Mold", "金型")]
+        mold
     }
     /// <summary>
     /// 多齿模式

@@ -2,13 +2,15 @@
 // under a folder it is given, loads the add-in from there, calls MtImsV2.MainClass.Startup() and
 // runs the menu actions named on its command line.
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace NxHost
 {
     public static class Program
     {
-        /// <summary>NxHost ROOT [ACTION ...]</summary>
+        /// <summary>NxHost ROOT [ACTION ...]; exit code 1 when an action failed.</summary>
         public static int Main(string[] args)
         {
             if (args.Length == 0)
@@ -16,42 +18,103 @@ namespace NxHost
                 Console.WriteLine("usage: NxHost ROOT [ACTION ...]");
                 return 2;
             }
-            string root = Path.GetFullPath(args[0]);
+            // The host's program runs from ROOT/NXBIN, as the CAD host's does: jobs find the
+            // host's UGII and MACH folders beside the program's folder.
+            string nxbin = Path.Combine(Path.GetFullPath(args[0]), "NXBIN");
+            if (Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar) != nxbin)
+            {
+                CopyFiles(AppDomain.CurrentDomain.BaseDirectory, nxbin);
+                string arguments = string.Join(" ", new[] { Path.Combine(nxbin, "NxHost.exe"), Path.GetFullPath(args[0]) }.Concat(args.Skip(1)).Select(a => "\"" + a + "\""));
+                using (Process program = Process.Start(new ProcessStartInfo("mono", arguments) { UseShellExecute = false }))
+                {
+                    program.WaitForExit();
+                    return program.ExitCode;
+                }
+            }
+            int failed;
+            string[] names = Start(args[0], args.Skip(1).ToArray(), out failed);
+            Console.WriteLine("{0} menu actions registered", names.Length);
+            return failed == 0 ? 0 : 1;
+        }
+
+        /// <summary>
+        /// Lays out the host's folders under root, starts the add-in from root/application in an
+        /// app domain of its own, and runs the named actions there. Returns the names of the menu
+        /// actions the add-in registered; failed counts the actions that threw.
+        /// </summary>
+        public static string[] Start(string root, string[] actions, out int failed)
+        {
+            root = Path.GetFullPath(root);
             // The add-in runs from ROOT/application; its start-up files go to ROOT/startup.
             string application = Path.Combine(root, "application");
             Directory.CreateDirectory(application);
-            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
-                File.Copy(file, Path.Combine(application, Path.GetFileName(file)), true);
+            Directory.CreateDirectory(Path.Combine(root, "startup"));
+            CopyFiles(AppDomain.CurrentDomain.BaseDirectory, application);
+            // The host's own files that jobs read: fonts, colour table, the CAM template list.
+            Directory.CreateDirectory(Path.Combine(root, "UGII", "ugfonts"));
+            CreateBlank(Path.Combine(root, "UGII", "ugcolor.cdf"));
+            CreateBlank(Path.Combine(root, "MACH", "resource", "template_set", "cam_general.opt"));
+            Directory.CreateDirectory(Path.Combine(root, "MACH", "resource", "postprocessor"));
+            Environment.SetEnvironmentVariable("UGII_BASE_DIR", root);
             Environment.SetEnvironmentVariable("UGII_CAM_BASE_DIR", Path.Combine(root, "MACH"));
             Environment.SetEnvironmentVariable("UGII_CAM_POST_DIR", Path.Combine(root, "MACH", "resource", "postprocessor"));
             if (Environment.GetEnvironmentVariable("UGII_LANG") == null)
                 Environment.SetEnvironmentVariable("UGII_LANG", "english");
 
-            AppDomain host = AppDomain.CreateDomain("NX", null, new AppDomainSetup { ApplicationBase = application });
-            host.SetData("actions", args);
+            AppDomain host = AppDomain.CreateDomain("NX", null, new AppDomainSetup { ApplicationBase = application + Path.DirectorySeparatorChar });
+            host.SetData("actions", actions);
             host.DoCallBack(Run);
-            return (int)host.GetData("result");
+            failed = (int)host.GetData("failed");
+            return (string[])host.GetData("names");
         }
 
+        private static void CopyFiles(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string file in Directory.GetFiles(from))
+                File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+        }
+
+        private static void CreateBlank(string file)
+        {
+            if (File.Exists(file)) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, string.Empty);
+        }
+
+        /// <summary>
+        /// Runs inside the add-in's app domain. Before the add-in starts, its automation server
+        /// settings (as read from application/Config.xml) are pointed at the replacement server on
+        /// this machine: 127.0.0.1, port NXHOST_SERVER_PORT (8024 when unset).
+        /// </summary>
         private static void Run()
         {
-            var args = (string[])AppDomain.CurrentDomain.GetData("actions");
+            var actions = (string[])AppDomain.CurrentDomain.GetData("actions");
+            int port;
+            if (!int.TryParse(Environment.GetEnvironmentVariable("NXHOST_SERVER_PORT"), out port)) port = 8024;
+            foreach (GalnoZo.Config.AutomationServerConfig server in GalnoZo.Config.ConfigData.Config.AutomationServerConfigs)
+            {
+                server.ServerIpAddress = "127.0.0.1";
+                server.ServerPort = port;
+            }
+
             Console.WriteLine("Startup returned {0}", MtImsV2.MainClass.Startup());
             var menus = NXOpen.UI.GetUI().MenuBarManager;
-            int result = 0;
-            for (int i = 1; i < args.Length; i++)
+            int failed = 0;
+            foreach (string action in actions)
             {
                 try
                 {
-                    Console.WriteLine("{0} returned {1}", args[i], menus.RunAction(args[i]));
+                    Console.WriteLine("{0} returned {1}", action, menus.RunAction(action));
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("{0} failed: {1}", args[i], ex);
-                    result = 1;
+                    Console.WriteLine("{0} failed: {1}", action, ex);
+                    failed++;
                 }
             }
-            AppDomain.CurrentDomain.SetData("result", result);
+            AppDomain.CurrentDomain.SetData("names", menus.ActionNames.ToArray());
+            AppDomain.CurrentDomain.SetData("failed", failed);
         }
     }
 }

@@ -2,6 +2,7 @@ using ValvaNia.Base;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;
 using NXOpen;
+using BlockStyler = NXOpen.BlockStyler;
 using NXOpen.CAM;
 using NXOpen.UF;
 using System;
@@ -37,7 +38,7 @@ namespace ValvaNia.CAM
         private BlockStyler.DoubleBlock doubleDepthPerCut;// Type of block: Double
         private BlockStyler.ListBox list_box0;// Type of block: List Box
 
-        private UF.UFSession uFSession;
+        private NXOpen.UF.UFSession uFSession;
         private string SelectedName { get; set; }
         private Operation Operation { get; set; }
         private List<CamFace> CamFaces { get; set; } = new List<CamFace>();
@@ -109,7 +110,7 @@ namespace ValvaNia.CAM
             InitStepoverTypesMap();
             InitParamValueIntentMap();
             InitParamClvRangeTypeMap();
-            uFSession = UF.UFSession.GetUFSession();
+            uFSession = NXOpen.UF.UFSession.GetUFSession();
 
         }
         private static void InitRangeTypesMap()
@@ -304,7 +305,7 @@ namespace ValvaNia.CAM
                 {
                     // The range type is changed natively first. The controls are then refilled
                     // from a fresh builder, which also reloads cut_levels through AskCutLevel.
-                    UF.UFSession.GetUFSession().CutLevels.SetRangeType(Operation.Tag, ParamClvRangeTypeMap[enumRangeType.ValueAsString], ref cut_levels);
+                    NXOpen.UF.UFSession.GetUFSession().CutLevels.SetRangeType(Operation.Tag, ParamClvRangeTypeMap[enumRangeType.ValueAsString], ref cut_levels);
                     uFSession.Obj.AskTypeAndSubtype(Operation.Tag, out int operation_type1, out int operation_subtype);
 
                     switch (operation_subtype)

@@ -1324,11 +1324,11 @@ namespace ValvaNia.ElectrodeBase
             attr.Processing_Retreat_Distance = Math.Round(ProcessingRetractDistance, 2);
             attr.EDM_Retreat_DistanceRemark = GetSideDirectioin(SideDirectionType);
 
-            // A non-standard middle type or any cut datum stores the simpler base object type.
-            attr.Object_Type = SelectMiddleType == NonStandardMiddleTypeEnum.NonStandard ||
+            // A point-centred (non-standard) middle type or any cut datum stores the special-shaped type.
+            attr.Object_Type = SelectMiddleType == NonStandardMiddleTypeEnum.Point ||
                                CutDatumX != CutDatumType.None || CutDatumY != CutDatumType.None
-                ? ObjectTypeEnum.SimpleElectrodeBase
-                : ObjectTypeEnum.ElectrodeBase;
+                ? ObjectTypeEnum.AlienElectrode
+                : ObjectTypeEnum.GeneralElectrode;
             attr.Remarks = ElectrodeUse();
 
             attr.ObjectWeight = GetMassWeight();
@@ -1350,10 +1350,10 @@ namespace ValvaNia.ElectrodeBase
             attr.Design_Gap_Type = DesignGapType;
 
             //平面检验中分平面数量
-            if (SelectMiddleType == NonStandardMiddleTypeEnum.NonStandard)
+            if (SelectMiddleType == NonStandardMiddleTypeEnum.Point)
             {
                 //自定义
-                attr.MiddleType = MiddleTypeEnum.Custom_Attribute;
+                attr.MiddleType = MiddleTypeEnum.Point;
             }
             else
             {
@@ -1361,12 +1361,12 @@ namespace ValvaNia.ElectrodeBase
                 if (ElectrodeData.GraphicData.BaseDatumFaces.Count == 4)
                 {
                     //四分
-                    attr.MiddleType = MiddleTypeEnum.four_minute;
+                    attr.MiddleType = MiddleTypeEnum.Symmetry;
                 }
                 else
                 {
                     //二分
-                    attr.MiddleType = MiddleTypeEnum.two_part;
+                    attr.MiddleType = MiddleTypeEnum.Unilateral;
                 }
             }
 

@@ -1232,5 +1232,85 @@ namespace ValvaNia.ElectrodeBase
 				return ResourceManager.GetString("Workstation", resourceCulture);
 			}
 		}
+
+		internal static string BaseSizeTooSmallForCarve
+		{
+			get
+			{
+				return ResourceManager.GetString("BaseSizeTooSmallForCarve", resourceCulture);
+			}
+		}
+
+		internal static string CannotGetFaceBody
+		{
+			get
+			{
+				return ResourceManager.GetString("CannotGetFaceBody", resourceCulture);
+			}
+		}
+
+		internal static string CannotGetSelectedObject
+		{
+			get
+			{
+				return ResourceManager.GetString("CannotGetSelectedObject", resourceCulture);
+			}
+		}
+
+		internal static string CannotReadElectrodeAttributeConfirmElectrode
+		{
+			get
+			{
+				return ResourceManager.GetString("CannotReadElectrodeAttributeConfirmElectrode", resourceCulture);
+			}
+		}
+
+		internal static string CannotReadElectrodeAttributeConfirmFaceBelongs
+		{
+			get
+			{
+				return ResourceManager.GetString("CannotReadElectrodeAttributeConfirmFaceBelongs", resourceCulture);
+			}
+		}
+
+		internal static string CannotReadElectrodeBaseConfig
+		{
+			get
+			{
+				return ResourceManager.GetString("CannotReadElectrodeBaseConfig", resourceCulture);
+			}
+		}
+
+		internal static string CarveHint
+		{
+			get
+			{
+				return ResourceManager.GetString("CarveHint", resourceCulture);
+			}
+		}
+
+		internal static string NoCarveContentConfigured
+		{
+			get
+			{
+				return ResourceManager.GetString("NoCarveContentConfigured", resourceCulture);
+			}
+		}
+
+		internal static string PleaseSelectCarveFace
+		{
+			get
+			{
+				return ResourceManager.GetString("PleaseSelectCarveFace", resourceCulture);
+			}
+		}
+
+		internal static string QuickCarveCharactersException
+		{
+			get
+			{
+				return ResourceManager.GetString("QuickCarveCharactersException", resourceCulture);
+			}
+		}
 	}
 }

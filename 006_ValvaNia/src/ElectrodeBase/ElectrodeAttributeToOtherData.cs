@@ -131,10 +131,10 @@ namespace ValvaNia.ElectrodeBase
             var attr = PropertyTool.GetAttribute(nxObject, "Object_Type");
             if (attr == null) return false;
             var value = attr.ToString();
-            return value == ObjectTypeEnum.ELECTRODE.ToString()
-                || value == ObjectTypeEnum.MULTI_QUANTITY.ToString()
-                || value == ObjectTypeEnum.ELECTRODE_ASSEMBLY.ToString()
-                || value == ObjectTypeEnum.MULTIPLE_ASSEMBLY.ToString();
+            return value == ObjectTypeEnum.GeneralElectrode.ToString()
+                || value == ObjectTypeEnum.AlienElectrode.ToString()
+                || value == ObjectTypeEnum.MultiBodiesElectrode.ToString()
+                || value == ObjectTypeEnum.RoughAndFineElectrode.ToString();
         }
 
         /// <summary>将电极属性转换为目标属性（LANRELOR/UP）。</summary>
@@ -427,7 +427,7 @@ namespace ValvaNia.ElectrodeBase
                 线割 = Contains(remark, "线割") ? 1 : 0,
                 X长 = length >= width ? 1 : 0,
                 基准象限 = GetBaseQuadrant(source.BaseChamferDirection),
-                基准台倒角 = source.BaseChamferDirection == ChamferDirectionType.DIFFERENT ? 0 : 2,
+                基准台倒角 = source.BaseChamferDirection == ChamferDirectionType.None ? 0 : 2,
                 基准台圆角 = 2,
                 电极长 = height,
                 FIXTURE_OFFSET_W = source.Fixture_Center_Offset_Y,
@@ -495,7 +495,7 @@ namespace ValvaNia.ElectrodeBase
                 EleVersionID = string.Empty,
                 基准平面扣火花位 = source.Gap_Offset_Body ? 1 : 0,
                 备注列表 = 1,
-                装配 = source.Object_Type == ObjectTypeEnum.ELECTRODE_ASSEMBLY ? 1 : 0,
+                装配 = source.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents ? 1 : 0,
                 急件 = Contains(remark, "急件") ? 1 : 0,
                 修模 = Contains(remark, "修模") ? 1 : 0,
                 新模 = Contains(remark, "新模") ? 1 : 0,
@@ -652,17 +652,17 @@ namespace ValvaNia.ElectrodeBase
         private static bool Contains(string source, string value) => !string.IsNullOrEmpty(source) && source.IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0;
 
         /// <summary>
-        /// ALL and any unlisted direction both map to quadrant 0.
+        /// None and any unlisted direction both map to quadrant 0.
         /// </summary>
         private static int GetBaseQuadrant(ChamferDirectionType direction)
         {
             switch (direction)
             {
-                case ChamferDirectionType.XAZB: return 1;
-                case ChamferDirectionType.XAZC: return 2;
-                case ChamferDirectionType.XCZD: return 3;
-                case ChamferDirectionType.XBZD: return 4;
-                case ChamferDirectionType.ALL: return 0;
+                case ChamferDirectionType.RightTop: return 1;
+                case ChamferDirectionType.LeftTop: return 2;
+                case ChamferDirectionType.LeftBottom: return 3;
+                case ChamferDirectionType.RightBottom: return 4;
+                case ChamferDirectionType.None: return 0;
                 default: return 0;
             }
         }

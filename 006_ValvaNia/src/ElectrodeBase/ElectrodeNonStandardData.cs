@@ -111,16 +111,16 @@ namespace ValvaNia.ElectrodeBase
             var allFaces = body.GetFaces();
             switch (OtherAttributeTypeToLanrelor)
             {
-                case OtherAttributeTypeToLanrelorEnum.SideFaceConsideredDatumFace:
+                case OtherAttributeTypeToLanrelorEnum.QuickCam:
                    
                     foreach (var face in allFaces)
                     {
                         if(face.SolidFaceType!= Face.FaceType.Planar)
                             continue;
                         var faceTag = face.Tag;
-                        // The face-type string is read from the attribute titled BASE_TOP. Only
-                        // the first BASE_TOP face is kept, and BASE_BOT faces are ignored.
-                        var baseFaceType = (string)PropertyTool.GetAttribute(faceTag, QuickBaseFaceTypeEnum.BASE_TOP.ToString());
+                        // The face-type string is read from the attribute titled QUICK_BASE_FACE_TYPE.
+                        // Only the first BASE_TOP face is kept, and BASE_BOT faces are ignored.
+                        var baseFaceType = (string)PropertyTool.GetAttribute(faceTag, QuickBaseFaceTypeEnum.QUICK_BASE_FACE_TYPE.ToString());
                         switch (baseFaceType)
                         {
                             case "BASE_TOP":
@@ -140,9 +140,8 @@ namespace ValvaNia.ElectrodeBase
                         }
                     }
                   break;
-                case OtherAttributeTypeToLanrelorEnum.Datum:
                 case OtherAttributeTypeToLanrelorEnum.None:
-                    // In these modes, presence of a named attribute decides membership. One face
+                    // In this mode, presence of a named attribute decides membership. One face
                     // can land in several lists.
                     foreach (var face in allFaces)
                     {
@@ -280,11 +279,11 @@ namespace ValvaNia.ElectrodeBase
                         var multiplier = allSideFace.Key - 20;
                         if (multiplier > 0)
                         {
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightXYPositive, SortTypeEnum.Desc));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.WcsMaxY, SortTypeEnum.Desc));
                         }
                         else
                         {
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightXYPositive, SortTypeEnum.Asc));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.WcsMaxY, SortTypeEnum.Asc));
                         }
                     }
                     else
@@ -292,11 +291,11 @@ namespace ValvaNia.ElectrodeBase
                         var multiplier = allSideFace.Key - 10;
                         if (multiplier > 0)
                         {                         
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightYXPositive, SortTypeEnum.Desc));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.WcsMaxX, SortTypeEnum.Desc));
                         }
                         else
                         {                          
-                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.HeightYXPositive, SortTypeEnum.Asc));
+                            allSideFace.Value.Sort(new ValvaNia.Utils.Compare.DetailedBoxComparer(ComparerTypeEnum.WcsMaxX, SortTypeEnum.Asc));
                         }
                     }
                 }

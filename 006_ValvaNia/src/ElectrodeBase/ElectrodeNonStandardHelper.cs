@@ -9,7 +9,6 @@ using ValvaNia.Utils;
 using ValvaNia.Utils.Data;
 using NXOpen;
 using NXOpen.UF;
-using Debug = ValvaNia.Utils.Debug;
 
 namespace ValvaNia.ElectrodeBase
 {

@@ -406,21 +406,21 @@ namespace ValvaNia.ElectrodeBase
             }
 
             //火花间隙偏移量定义
-            if (Data.IsSparkGapOffset && ranges.HasFlag(DormeTia.EngravingRangeType.OffsetAmountDefinitionOfSparkGap)
+            if (Data.IsSparkGapOffset && ranges.HasFlag(DormeTia.EngravingRangeType.SparkGapDeductDefinition)
                 && !string.IsNullOrWhiteSpace(Data.BaseConfig.SparkGapDeductDefinition))
             {
                 txts.Add(Data.BaseConfig.SparkGapDeductDefinition);
             }
 
             //非火花间隙偏移量定义
-            else if (!Data.IsSparkGapOffset && ranges.HasFlag(DormeTia.EngravingRangeType.OffsetAmountOfNonSparkGapDefinition)
+            else if (!Data.IsSparkGapOffset && ranges.HasFlag(DormeTia.EngravingRangeType.NonSparkGapDeductDefinition)
                 && !string.IsNullOrWhiteSpace(Data.BaseConfig.NonSparkGapDeductDefinition))
             {
                 txts.Add(Data.BaseConfig.NonSparkGapDeductDefinition);
             }
 
             //加工电极ID 雕刻
-            if (ranges.HasFlag(DormeTia.EngravingRangeType.ProcessLabelNumber))
+            if (ranges.HasFlag(DormeTia.EngravingRangeType.ElectrodeID))
             {
                 var iD = ValvaNia.ElectrodeTools.CarveCharacters.FormatEngravingElectrodeId(Data.ElectrodeId, Data.BaseConfig.Regularexpressionfornumberingofengravingelectrodes);
                 txts.Add(iD);
@@ -437,26 +437,26 @@ namespace ValvaNia.ElectrodeBase
             if (ea.Semi_Finish_Count > 0) gaps.Add((ea.Semi_Finish_Gap, ea.Semi_Finish_Count, "S"));
             foreach (var gap in gaps)
             {
-                var showDeduct = ranges.HasFlag(DormeTia.EngravingRangeType.ElectrodeOffsetAloneHasDownForming);
-                var showStep = ranges.HasFlag(DormeTia.EngravingRangeType.ElectordeOffsetAloneHasStep);
+                var showDeduct = ranges.HasFlag(DormeTia.EngravingRangeType.SparkGap);
+                var showStep = ranges.HasFlag(DormeTia.EngravingRangeType.ProcessingCount);
                 var gapText = ValvaNia.ElectrodeTools.CarveCharacters.FormatConfiguredGapText(gap.Gap, gap.Count, gap.Tag, showDeduct, showStep);
                 if(!string.IsNullOrEmpty(gapText))
                     eaTxts.Add(gapText);
             }
-            if ((ranges.HasFlag(DormeTia.EngravingRangeType.ElectrodeOffsetAloneHasDownForming) ||
-                ranges.HasFlag(DormeTia.EngravingRangeType.ElectordeOffsetAloneHasStep)) && eaTxts.Count > 0)
+            if ((ranges.HasFlag(DormeTia.EngravingRangeType.SparkGap) ||
+                ranges.HasFlag(DormeTia.EngravingRangeType.ProcessingCount)) && eaTxts.Count > 0)
             {
                 txts.Add(string.Join(" ", eaTxts));
             }
 
             //轨道方式雕刻
-            if (ranges.HasFlag(DormeTia.EngravingRangeType.OrbitingMode) && !string.IsNullOrWhiteSpace(Data.OrbitMode))
+            if (ranges.HasFlag(DormeTia.EngravingRangeType.ElectrodeDischargeShakingMode) && !string.IsNullOrWhiteSpace(Data.OrbitMode))
             {
                 txts.Add(Data.OrbitMode);
             }
 
             //粗糙度
-            if (ranges.HasFlag(DormeTia.EngravingRangeType.Roughness) && !string.IsNullOrWhiteSpace(Data.Roughness))
+            if (ranges.HasFlag(DormeTia.EngravingRangeType.DischargeRoughnessVdi) && !string.IsNullOrWhiteSpace(Data.Roughness))
             {
                 txts.Add(Data.Roughness.Trim());
             }
@@ -479,11 +479,11 @@ namespace ValvaNia.ElectrodeBase
             ValvaNia.Utils.Data.FaceData surfaceData;
             switch (Data.BaseConfig.CarveFaceEnum)
             {
-                case GalnoZo.Config.ElectrodeBaseCarveFaceEnum.Shape:
+                case GalnoZo.Config.ElectrodeBaseCarveFaceEnum.BackFace:
                     surfaceData = new Utils.Data.FaceData(GraphicData.Base_Back_tag);
                     break;
-                case GalnoZo.Config.ElectrodeBaseCarveFaceEnum.Down:
-                    // For the Down face, the WCS is turned 90° about X, then 180° about Z. The
+                case GalnoZo.Config.ElectrodeBaseCarveFaceEnum.SideFace:
+                    // For the side face, the WCS is turned 90° about X, then 180° about Z. The
                     // first side face whose WCS normal rounds to a positive Z is used.
                     Data.PartASM.WCS.Rotate(NXOpen.WCS.Axis.XAxis, 90);
                     Data.PartASM.WCS.Rotate(NXOpen.WCS.Axis.ZAxis, 180);
@@ -720,7 +720,7 @@ namespace ValvaNia.ElectrodeBase
             }
 
             //非标中间基体 
-            if (Data.SelectMiddleType == DormeTia.NonStandardMiddleTypeEnum.Nonstandard)
+            if (Data.SelectMiddleType == DormeTia.NonStandardMiddleTypeEnum.Point)
             {
                 var p3 = Data.ElectrodeData.GraphicData.BaseAbsPoint;
                 NXOpen.Tag point;

@@ -43,12 +43,12 @@ namespace ValvaNia.ElectrodeBase
                 data.AddSelectBody();
 
                 // Reopens the conversion dialog until ToConvert succeeds or the user cancels.
-                // Picking the OtherElectrode type, or a failed conversion, keeps the loop going.
+                // Leaving the type at None, or a failed conversion, keeps the loop going.
                 while (true)
                 {
                     if (dialog.Show(NXOpen.BlockStyler.BlockDialog.DialogMode.Create) == NXOpen.Selection.Response.Ok)
                     {
-                        if (data.OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.OtherElectrode)
+                        if (data.OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.None)
                         {
                             NXOpen.UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Information, OtherElectrodeAttributeToLanrelorRes.Please_select_the_attribute_type);
                         }

@@ -227,10 +227,10 @@ namespace ValvaNia.ElectrodeBase
 
             switch (MultiBodyAttribute.Object_Type)
             {
-                case ObjectTypeEnum.TUBE:
+                case ObjectTypeEnum.MultiBodiesElectrode:
                     break;
-                case ObjectTypeEnum.STOCKPACK:
-                    // Empty entries are dropped, so "A,,B," gives [A, B]. TUBE leaves the list
+                case ObjectTypeEnum.RoughAndFineElectrode:
+                    // Empty entries are dropped, so "A,,B," gives [A, B]. MultiBodiesElectrode leaves the list
                     // empty as set in the constructor.
                     SparkGapTypes = MultiBodyAttribute.Spark_Gap_Types.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     break;
@@ -243,7 +243,7 @@ namespace ValvaNia.ElectrodeBase
                     {
                         MultiBodyElectrodeAttribute a = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
 
-                        if (a.Object_Type == ObjectTypeEnum.TUBE || a.Object_Type == ObjectTypeEnum.STOCKPACK)
+                        if (a.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || a.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
                             cpoList.Add(a.WorkpiecePosition);
                     }
                     if (cpoList.Count == 0) { cpoList.Add(0); }
@@ -261,7 +261,7 @@ namespace ValvaNia.ElectrodeBase
             // 组合/吸塑依次执行火花位
             switch (MultiBodyAttribute.Object_Type)
             {
-                case ObjectTypeEnum.STOCKPACK:
+                case ObjectTypeEnum.RoughAndFineElectrode:
                     {
                         // Every gap is cleared first, so a stage that is not enabled ends with a
                         // gap of 0.
@@ -328,8 +328,8 @@ namespace ValvaNia.ElectrodeBase
                         }
                         break;
                     }
-                // Same rules as STOCKPACK.
-                case ObjectTypeEnum.TUBE:
+                // Same rules as RoughAndFineElectrode.
+                case ObjectTypeEnum.MultiBodiesElectrode:
                     {
                         attribute.Rough_Gap = 0.0;
                         attribute.Semi_Finish_Gap = 0.0;
@@ -396,7 +396,7 @@ namespace ValvaNia.ElectrodeBase
                     {
                         MultiBodyElectrodeAttribute a = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
 
-                        if (a.Object_Type == ObjectTypeEnum.TUBE || a.Object_Type == ObjectTypeEnum.STOCKPACK)
+                        if (a.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || a.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
                             cpoList.Add(a.WorkpiecePosition);
                     }
                     if (cpoList.Count == 0) { cpoList.Add(0); }
@@ -406,7 +406,7 @@ namespace ValvaNia.ElectrodeBase
             }
 
             // 多电极间隙，才需要
-            if (MultiBodyAttribute.Object_Type == ObjectTypeEnum.STOCKPACK || MultiBodyAttribute.Object_Type == ObjectTypeEnum.TUBE)
+            if (MultiBodyAttribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode || MultiBodyAttribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode)
             {
                 // These group settings overwrite the electrode's own values only for stock-pack
                 // and tube sets.
@@ -418,19 +418,19 @@ namespace ValvaNia.ElectrodeBase
                 attribute.EDM_Remaining_Height = MultiBodyAttribute.EDM_Remaining_Height_Multi;
                 attribute.Processing_Area = MultiBodyAttribute.Processing_Area_Multi;
 
-                // ROW selects the row shape type for either set. Otherwise only STOCKPACK sets a
-                // type, and a TUBE keeps whatever EDMShapeMultiBodyType it already had.
-                if (MultiBodyAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.ROW)
+                // JumpCoordMove selects the row shape type for either set. Otherwise only RoughAndFineElectrode sets a
+                // type, and a MultiBodiesElectrode keeps whatever EDMShapeMultiBodyType it already had.
+                if (MultiBodyAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
                 {
-                    if (MultiBodyAttribute.Object_Type == ObjectTypeEnum.STOCKPACK)
-                        attribute.EDMShapeMultiBodyType = EDMShapeTypeEnum.STOCKPACK_ROW.ToString();
+                    if (MultiBodyAttribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
+                        attribute.EDMShapeMultiBodyType = EDMShapeTypeEnum.RoughFineJump.ToString();
                     else
-                        attribute.EDMShapeMultiBodyType = EDMShapeTypeEnum.TUBE_ROW.ToString();
+                        attribute.EDMShapeMultiBodyType = EDMShapeTypeEnum.MultiMatrixJump.ToString();
                 }
                 else
                 {
-                    if (MultiBodyAttribute.Object_Type == ObjectTypeEnum.STOCKPACK)
-                        attribute.EDMShapeMultiBodyType = EDMShapeTypeEnum.STOCKPACK.ToString();
+                    if (MultiBodyAttribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
+                        attribute.EDMShapeMultiBodyType = EDMShapeTypeEnum.RoughFine.ToString();
                 }
             }
             else
@@ -483,7 +483,7 @@ namespace ValvaNia.ElectrodeBase
         public void CreateBmp()
         {
             // Only stock-pack and tube sets get a drawing. Any other type clears the path.
-            if (MultiBodyAttribute.Object_Type != ObjectTypeEnum.STOCKPACK && MultiBodyAttribute.Object_Type != ObjectTypeEnum.TUBE)
+            if (MultiBodyAttribute.Object_Type != ObjectTypeEnum.RoughAndFineElectrode && MultiBodyAttribute.Object_Type != ObjectTypeEnum.MultiBodiesElectrode)
             {
                 BmpPath = string.Empty;
             }

@@ -275,9 +275,9 @@ namespace ValvaNia.ElectrodeBase
         public override int apply_cb()
         {
             ReadData();
-            if (MultiBodyType == MultiBodyTypeEnum.MTRF)
+            if (MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode)
             {
-                // A null EleRec counts as having neither pole type. MTRF needs at least one "R"
+                // A null EleRec counts as having neither pole type. RoughAndFineElectrode needs at least one "R"
                 // and one "F" record.
                 bool hasRough = Data.EleRec != null && Data.EleRec.Any(e => e.PoleType == "R");
                 bool hasFinish = Data.EleRec != null && Data.EleRec.Any(e => e.PoleType == "F");
@@ -287,9 +287,9 @@ namespace ValvaNia.ElectrodeBase
                     return 1;
                 }
             }
-            else if (MultiBodyType == MultiBodyTypeEnum.FW)
+            else if (MultiBodyType == MultiBodyTypeEnum.MultiBodiesElectrode)
             {
-                // FW needs spacing on at least one axis. With both at 0, CalcNumRange would
+                // MultiBodiesElectrode needs spacing on at least one axis. With both at 0, CalcNumRange would
                 // collapse the array to 1 x 1.
                 if (MultiAttribute.Matrix_DXC == 0 && MultiAttribute.Matrix_DYC == 0)
                 {
@@ -381,9 +381,9 @@ namespace ValvaNia.ElectrodeBase
             DoubleDZC.GetProperties().SetDouble("Value", MultiAttribute.Matrix_DZC);
             IntegerXCol.GetProperties().SetInteger("Value", MultiAttribute.Matrix_Colunm);
             IntegerYRow.GetProperties().SetInteger("Value", MultiAttribute.Matrix_Row);
-            // LT_HX and LT_YX mark a saved multi-body setup, which LoadSetup restores. Any other
+            // MultiBodiesElectrode and RoughAndFineElectrode mark a saved multi-body setup, which LoadSetup restores. Any other
             // type starts from the base electrode attributes.
-            if (MultiAttribute.Object_Type != ObjectTypeEnum.LT_HX && MultiAttribute.Object_Type != ObjectTypeEnum.LT_YX)
+            if (MultiAttribute.Object_Type != ObjectTypeEnum.MultiBodiesElectrode && MultiAttribute.Object_Type != ObjectTypeEnum.RoughAndFineElectrode)
             {
                 ElectrodeGapTemplate GapTemplate = ConfigData.Config.DefaultElectrodeBaseConfig.DefaultElectrodeGapConfig;
 
@@ -432,7 +432,7 @@ namespace ValvaNia.ElectrodeBase
         }
 
         /// <summary>
-        /// Restores a saved multi-body setup. Range strings are restored only for MTRF; other types
+        /// Restores a saved multi-body setup. Range strings are restored only for RoughAndFineElectrode; other types
         /// get blank ranges.
         /// </summary>
         private void LoadSetup()
@@ -452,7 +452,7 @@ namespace ValvaNia.ElectrodeBase
             stringProcessingMethod.GetProperties().SetString("WideValue", MultiAttribute.Processing_Method_Multi);
             doubleEDMHeight.GetProperties().SetDouble("Value", MultiAttribute.EDM_Remaining_Height_Multi);
             doubleDimension.GetProperties().SetDouble("Value", MultiAttribute.Processing_Area_Multi);
-            if (MultiBodyType == MultiBodyTypeEnum.MTRF)
+            if (MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode)
             {
                 enumGapType.GetProperties().SetEnum("Value", (int)MultiAttribute.Multi_Body_Gap_Type);
                 strRoughRange.GetProperties().SetString("Value", MultiAttribute.Rough_Range.ToString());
@@ -485,9 +485,9 @@ namespace ValvaNia.ElectrodeBase
                     // Object_Type is parsed by member name, so every MultiBodyTypeEnum member
                     // needs a same-named ObjectTypeEnum member. Otherwise Enum.Parse throws.
                     MultiAttribute.Object_Type = (ObjectTypeEnum)Enum.Parse(typeof(ObjectTypeEnum), MultiBodyType.ToString());
-                    if (MultiBodyType == MultiBodyTypeEnum.FW)
+                    if (MultiBodyType == MultiBodyTypeEnum.MultiBodiesElectrode)
                     {
-                        // FW takes its stage flags from the base electrode: a stage is used only
+                        // MultiBodiesElectrode takes its stage flags from the base electrode: a stage is used only
                         // if its count there is above 0.
                         MultiAttribute.Use_Rough_Multi = Data.ElectrodeData.Attribute.Rough_Count > 0;
                         MultiAttribute.Use_Semi_Finish_Multi = Data.ElectrodeData.Attribute.Semi_Finish_Count > 0;
@@ -787,9 +787,9 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         private void SetShowTab()
         {
-            // DY and DELTAY disable every array, gap and attribute group and drop the temporary
+            // GeneralElectrode and AlienElectrode disable every array, gap and attribute group and drop the temporary
             // preview bodies.
-            if (MultiBodyType == MultiBodyTypeEnum.DY || MultiBodyType == MultiBodyTypeEnum.DELTAY)
+            if (MultiBodyType == MultiBodyTypeEnum.GeneralElectrode || MultiBodyType == MultiBodyTypeEnum.AlienElectrode)
             {
                 GroupArrys.Enable = false;
                 groupJump.Enable = false;
@@ -800,9 +800,9 @@ namespace ValvaNia.ElectrodeBase
                 enumJumpDirection.Enable = false;
                 MultiPreview.DelTmpEleBlocks();
             }
-            else if (MultiBodyType == MultiBodyTypeEnum.MTRF)
+            else if (MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode)
             {
-                // MTRF always uses rough and fine, matching apply_cb's need for both R and F
+                // RoughAndFineElectrode always uses rough and fine, matching apply_cb's need for both R and F
                 // poles; only semi-finish is optional.
                 MultiAttribute.Use_Rough_Multi = true;
                 MultiAttribute.Use_Fine_Multi = true;
@@ -818,7 +818,7 @@ namespace ValvaNia.ElectrodeBase
                 SetShowJumpTab();
                 SetShowGapTab();
             }
-            else if (MultiBodyType == MultiBodyTypeEnum.FW)
+            else if (MultiBodyType == MultiBodyTypeEnum.MultiBodiesElectrode)
             {
                 GroupArrys.Enable = true;
                 groupSingleBody.Enable = true;
@@ -830,13 +830,13 @@ namespace ValvaNia.ElectrodeBase
                 group1.Enable = true;
                 enumJumpDirection.Enable = true;
                 enumGapType.Enable = false;
-                // FW fixes the gap type to DeviationAssign and locks the selector.
-                MultiAttribute.Multi_Body_Gap_Type = MultiBodyGapTypeEnum.DeviationAssign;
+                // MultiBodiesElectrode fixes the gap type to Limits and locks the selector.
+                MultiAttribute.Multi_Body_Gap_Type = MultiBodyGapTypeEnum.Limits;
                 enumGapType.GetProperties().SetEnum("Value", (int)MultiAttribute.Multi_Body_Gap_Type);
                 SetShowJumpTab();
             }
             // The three stage toggles are refreshed from MultiAttribute for every type, including
-            // DY and DELTAY.
+            // GeneralElectrode and AlienElectrode.
             useRough.GetProperties().SetLogical("Value", MultiAttribute.Use_Rough_Multi);
             useFine.GetProperties().SetLogical("Value", MultiAttribute.Use_Fine_Multi);
             useSemiFinish.GetProperties().SetLogical("Value", MultiAttribute.Use_Semi_Finish_Multi);
@@ -871,13 +871,13 @@ namespace ValvaNia.ElectrodeBase
         }
 
         /// <summary>
-        /// Skip mode enables the jump group and locks semi-finish, the gap type and Assign.
-        /// Otherwise the gap type is selectable only for MTRF, and SetShowGapTab then has the last
+        /// JumpCoordMove mode enables the jump group and locks semi-finish, the gap type and Assign.
+        /// Otherwise the gap type is selectable only for RoughAndFineElectrode, and SetShowGapTab then has the last
         /// word on Assign.
         /// </summary>
         private void SetShowJumpTab()
         {
-            if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.Skip)
+            if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
             {
                 groupJump.Enable = true;
                 buttonAssign.Enable = false;
@@ -890,7 +890,7 @@ namespace ValvaNia.ElectrodeBase
             else
             {
                 groupJump.Enable = false;
-                enumGapType.Enable = MultiBodyType == MultiBodyTypeEnum.MTRF;
+                enumGapType.Enable = MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode;
                 buttonAssign.Enable = true;
                 SetShowGapTab();
             }
@@ -898,20 +898,20 @@ namespace ValvaNia.ElectrodeBase
         }
 
         /// <summary>
-        /// DeviationAssign fills the stages through the range lists, while UserAssign locks them
+        /// Limits fills the stages through the range lists, while Assign locks them
         /// and opens Assign. Other gap types leave the enable states unchanged.
         /// </summary>
         private void SetShowGapTab()
         {
-            if (MultiAttribute.Multi_Body_Gap_Type == MultiBodyGapTypeEnum.DeviationAssign)
+            if (MultiAttribute.Multi_Body_Gap_Type == MultiBodyGapTypeEnum.Limits)
             {
                 buttonAssign.Enable = false;
                 strFineRange.Enable = true;
                 strRoughRange.Enable = true;
-                useSemiFinish.Enable = MultiBodyType == MultiBodyTypeEnum.MTRF;
+                useSemiFinish.Enable = MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode;
                 EnableGag();
             }
-            else if (MultiAttribute.Multi_Body_Gap_Type == MultiBodyGapTypeEnum.UserAssign)
+            else if (MultiAttribute.Multi_Body_Gap_Type == MultiBodyGapTypeEnum.Assign)
             {
                 buttonAssign.Enable = true;
                 strFineRange.Enable = false;
@@ -939,7 +939,7 @@ namespace ValvaNia.ElectrodeBase
 
         /// <summary>
         /// Rotate 180 locks the array to one body: the counts and spacing are disabled and the
-        /// coordinate mode is forced to OneToOne. CalcNumRange then treats the array as 1 x 1.
+        /// coordinate mode is forced to AutoCoordMove. CalcNumRange then treats the array as 1 x 1.
         /// </summary>
         private void SetShowIsRotate180()
         {
@@ -954,7 +954,7 @@ namespace ValvaNia.ElectrodeBase
                 enumGapType.Enable = false;
                 enumCoordMove.Enable = false;
                 enumJumpDirection.Enable = false;
-                MultiAttribute.Generate_Coord_Type = MultiBodyGenerateCoordEnum.OneToOne;
+                MultiAttribute.Generate_Coord_Type = MultiBodyGenerateCoordEnum.AutoCoordMove;
                 enumCoordMove.GetProperties().SetEnum("Value", (int)MultiAttribute.Generate_Coord_Type);
                 SetShowJumpTab();
             }
@@ -983,7 +983,7 @@ namespace ValvaNia.ElectrodeBase
 
         /// <summary>
         /// Rebuilds the rough, semi-finish and fine range lists from the array size and keeps each
-        /// stored range inside its list. For MTRF with 3 columns, 2 rows, OneToOne and no
+        /// stored range inside its list. For RoughAndFineElectrode with 3 columns, 2 rows, AutoCoordMove and no
         /// semi-finish, num is 6. The fine list is just "6" and the rough list is 5,4,3,2,1, with
         /// Rough_Range defaulting to 5. Other types get emptied lists.
         /// </summary>
@@ -1013,15 +1013,15 @@ namespace ValvaNia.ElectrodeBase
                 // goes by row. With at least two of each, the user's jump direction is kept.
                 if (MultiAttribute.Matrix_Colunm < 2)
                 {
-                    MultiAttribute.Jump_Direction = JumpDirectionEnum.ColJump;
+                    MultiAttribute.Jump_Direction = JumpDirectionEnum.Y;
                 }
                 else if (MultiAttribute.Matrix_Row < 2)
                 {
-                    MultiAttribute.Jump_Direction = JumpDirectionEnum.RowJump;
+                    MultiAttribute.Jump_Direction = JumpDirectionEnum.X;
                 }
                 enumJumpDirection.GetProperties().SetEnum("Value", (int)MultiAttribute.Jump_Direction);
             }
-            if (MultiBodyType != MultiBodyTypeEnum.MTRF)
+            if (MultiBodyType != MultiBodyTypeEnum.RoughAndFineElectrode)
             {
                 strFineRange.GetProperties().SetStrings("ListItems", new string[] { "" });
                 strSemiFinishRange.GetProperties().SetStrings("ListItems", new string[] { "" });
@@ -1034,11 +1034,11 @@ namespace ValvaNia.ElectrodeBase
             else
             {
                 int num = MultiAttribute.Matrix_Colunm * MultiAttribute.Matrix_Row;
-                // In Skip mode only one line of the array is counted. For 4 columns x 3 rows,
-                // RowJump gives num 4 and ColJump gives num 3.
-                if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.Skip)
+                // In JumpCoordMove mode only one line of the array is counted. For 4 columns x 3 rows,
+                // X gives num 4 and Y gives num 3.
+                if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
                 {
-                    if (MultiAttribute.Jump_Direction == JumpDirectionEnum.RowJump)
+                    if (MultiAttribute.Jump_Direction == JumpDirectionEnum.X)
                     {
                         num = MultiAttribute.Matrix_Colunm;
                     }
@@ -1138,7 +1138,7 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         private void CreatePreview()
         {
-            if (MultiBodyType == MultiBodyTypeEnum.DY || MultiBodyType == MultiBodyTypeEnum.DELTAY)
+            if (MultiBodyType == MultiBodyTypeEnum.GeneralElectrode || MultiBodyType == MultiBodyTypeEnum.AlienElectrode)
             {
                 this.drawingArea0.GetProperties().SetFile("Image", "");
                 MultiPreview.DelTmpEleBlocks();

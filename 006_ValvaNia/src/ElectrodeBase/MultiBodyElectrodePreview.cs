@@ -43,8 +43,8 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         public bool CheckPreviewIsInterfere()
         {
-            if (!Data.InterfereCheck || !(Data.MultiBodyAttribute.Object_Type == ObjectTypeEnum.Multi_on_multi ||
-                Data.MultiBodyAttribute.Object_Type == ObjectTypeEnum.Multi_electrode))
+            if (!Data.InterfereCheck || !(Data.MultiBodyAttribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode ||
+                Data.MultiBodyAttribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode))
             {
                 return false;
             }

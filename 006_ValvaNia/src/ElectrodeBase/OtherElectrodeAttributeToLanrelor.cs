@@ -53,8 +53,8 @@ namespace ValvaNia.ElectrodeBase
                 {
                     AvailableTypes = new GalnoZo.OtherAttributeTypeToLanrelorEnum[]
                     {
-                        GalnoZo.OtherAttributeTypeToLanrelorEnum.NXNorlerio,
-                        GalnoZo.OtherAttributeTypeToLanrelorEnum.UPPART_MOLD_BODY_TYPE_ELECTRODE
+                        GalnoZo.OtherAttributeTypeToLanrelorEnum.NorlerioAttribute,
+                        GalnoZo.OtherAttributeTypeToLanrelorEnum.UPAttribute
                     },
                     DialogTitle = OtherElectrodeAttributeToLanrelorRes.ConvertToOtherTargetTitle
                 };
@@ -142,10 +142,10 @@ namespace ValvaNia.ElectrodeBase
             // throws, and Main shows the message as an error.
             switch (configuredType)
             {
-                case GalnoZo.BatchOtherAttributeTargetTypeEnum.NXNorlerio:
-                    return GalnoZo.OtherAttributeTypeToLanrelorEnum.NXNorlerio;
-                case GalnoZo.BatchOtherAttributeTargetTypeEnum.UPPART_MOLD_BODY_TYPE_ELECTRODE:
-                    return GalnoZo.OtherAttributeTypeToLanrelorEnum.UPPART_MOLD_BODY_TYPE_ELECTRODE;
+                case GalnoZo.BatchOtherAttributeTargetTypeEnum.NorlerioAttribute:
+                    return GalnoZo.OtherAttributeTypeToLanrelorEnum.NorlerioAttribute;
+                case GalnoZo.BatchOtherAttributeTargetTypeEnum.UPAttribute:
+                    return GalnoZo.OtherAttributeTypeToLanrelorEnum.UPAttribute;
                 default:
                     throw new InvalidOperationException(OtherElectrodeAttributeToLanrelorRes.ConvertToOtherBatchInvalidTarget);
             }
@@ -156,8 +156,8 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         public static void Run(GalnoZo.OtherAttributeTypeToLanrelorEnum targetType)
         {
-            // UnDefault means no target was chosen, so the batch stops before any file is opened.
-            if (targetType == GalnoZo.OtherAttributeTypeToLanrelorEnum.UnDefault)
+            // None means no target was chosen, so the batch stops before any file is opened.
+            if (targetType == GalnoZo.OtherAttributeTypeToLanrelorEnum.None)
             {
                 NXOpen.UI.GetUI().NXMessageBox.Show(
                     BatchTitle,
@@ -666,7 +666,7 @@ namespace ValvaNia.ElectrodeBase
             {
                 switch (this.OtherAttributeTypeToLanrelor)
                 {
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.Lanrelor:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.QuickCam:
                         // For this type a body passes when ATTR_NAME_MARK is "ELECTRODE" or
                         // ELE_BLANK_SIZE exists.
                         object attribute = PropertyTool.GetAttribute(btag, "ATTR_NAME_MARK");
@@ -675,37 +675,37 @@ namespace ValvaNia.ElectrodeBase
                             return false;
                         }
                         break;
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.GarrazoMJTHXMove:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.NxTool:
                         if (!PropertyTool.CheckPropertyExist(btag, "IsElectrode"))
                         {
                             return false;
                         }
                         break;
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.UPPART_MOLD_BODY_TYPE_ELECTRODE:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.UPAttribute:
                         if (!PropertyTool.CheckPropertyExist(btag, "UP_PART_MOLD_BADY_TYPE"))
                         {
                             return false;
                         }
                         break;
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.CHANGZHOUHANTUOElectrodeConfg:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.XCAttribute:
                         if (!PropertyTool.CheckPropertyExist(btag, "电极名字"))
                         {
                             return false;
                         }
                         break;
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.ExcelElectrodeConfg:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.JUAttribute:
                         if (!PropertyTool.CheckPropertyExist(btag, "ELEC_MAT_NAME"))
                         {
                             return false;
                         }
                         break;
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.TECHNO_MACRO_INFO_ELECTRODE:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.EvdatroAttribute:
                         if (!PropertyTool.CheckPropertyExist(btag, "IsEleTopAss"))
                         {
                             return false;
                         }
                         break;
-                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.NXNorlerio:
+                    case GalnoZo.OtherAttributeTypeToLanrelorEnum.NorlerioAttribute:
                         if (!PropertyTool.IsNxNorlerioAttribute(btag))
                         {
                             return false;

@@ -424,7 +424,7 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.PleaseSelectOtherProcessingElectrodeAttributeNameType;
+                OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.None;
             }
 
             int customSelect = enumCustomProperties.GetProperties().GetEnum("Value");
@@ -460,14 +460,14 @@ namespace ValvaNia.ElectrodeBase
                 displayTypes.Clear();
                 var emumType = typeof(OtherAttributeTypeToLanrelorEnum);
                 // The placeholder goes in first so that index 0 always means no selection.
-                eleList.Add(PubClass.GetItemDispName(emumType.GetField(OtherAttributeTypeToLanrelorEnum.PleaseSelectOtherProcessingElectrodeAttributeNameType.ToString())));
+                eleList.Add(PubClass.GetItemDispName(emumType.GetField(OtherAttributeTypeToLanrelorEnum.None.ToString())));
 
                 // A null AvailableTypes shows every enum value. The placeholder is skipped even
                 // when it is passed in.
                 var visibleTypes = AvailableTypes ?? Enum.GetValues(emumType).Cast<OtherAttributeTypeToLanrelorEnum>();
                 foreach (OtherAttributeTypeToLanrelorEnum type in visibleTypes)
                 {
-                    if (type == OtherAttributeTypeToLanrelorEnum.PleaseSelectOtherProcessingElectrodeAttributeNameType)
+                    if (type == OtherAttributeTypeToLanrelorEnum.None)
                         continue;
                     displayTypes.Add(type);
                     var itemDispName = PubClass.GetItemDispName(emumType.GetField(type.ToString()));
@@ -479,7 +479,7 @@ namespace ValvaNia.ElectrodeBase
                 //自定义属性转换配置
                 List<string> customList = [];
                 displayAttributeConvertConfigs.Clear();
-                customList.Add(PubClass.GetItemDispName(emumType.GetField(OtherAttributeTypeToLanrelorEnum.PleaseSelectOtherProcessingElectrodeAttributeNameType.ToString())));
+                customList.Add(PubClass.GetItemDispName(emumType.GetField(OtherAttributeTypeToLanrelorEnum.None.ToString())));
 
                 enumCustomProperties.GetProperties().SetEnumMembers("Value", customList.ToArray());
                 enumCustomProperties.GetProperties().SetInteger("NumberOfColumns", 1);

@@ -217,14 +217,14 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 UI.GetUI().NXMessageBox.Show("SetDimensionStyle FontName", NXMessageBox.DialogType.Error, ex.ToString());
             }
-            var varLineWidth = textstyle.LineWidth;
+            var varLineWidth = (NXOpen.Annotations.LineWidth)textstyle.LineWidth;
             // Undefined means no width was configured, so the dimension, appended and tolerance
             // widths are kept rather than reset.
             if (varLineWidth != NXOpen.Annotations.LineWidth.Undefined)
             {
-                builder.AnnotationStyle.LetteringStyle.DimensionTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
-                builder.AnnotationStyle.LetteringStyle.AppendedTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
-                builder.AnnotationStyle.LetteringStyle.ToleranceTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.DimensionTextLineWidth = varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.AppendedTextLineWidth = varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.ToleranceTextLineWidth = varLineWidth;
             }
         }
 
@@ -242,11 +242,11 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 UI.GetUI().NXMessageBox.Show("SetTextStyle FontName", NXMessageBox.DialogType.Error, ex.ToString());
             }
-            var varLineWidth = textstyle.LineWidth;
+            var varLineWidth = (NXOpen.Annotations.LineWidth)textstyle.LineWidth;
             // Unlike the dimension style, general text falls back to Normal width when none is
             // configured.
             if (varLineWidth != NXOpen.Annotations.LineWidth.Undefined)
-                builder.AnnotationStyle.LetteringStyle.GeneralTextLineWidth = (NXOpen.Annotations.LineWidth)varLineWidth;
+                builder.AnnotationStyle.LetteringStyle.GeneralTextLineWidth = varLineWidth;
             else
                 builder.AnnotationStyle.LetteringStyle.GeneralTextLineWidth = NXOpen.Annotations.LineWidth.Normal;
             builder.AnnotationStyle.LetteringStyle.GeneralTextSize = textstyle.FontSize;

@@ -540,7 +540,7 @@ namespace ValvaNia.ElectrodeDrawing
             //尽量靠内清理标注
             switch (cr.EDMListDirection)
             {
-                case EDMListDirectionEnum.前左:
+                case EDMListDirectionEnum.FrontLeft:
                     px = -offCenter;
                     // The distinct 0.01 to 0.04 offsets make each direction's start row or column
                     // a separate dictionary key, so the directions do not share occupancy lists.
@@ -550,13 +550,13 @@ namespace ValvaNia.ElectrodeDrawing
                     px = GetX(px, ref py, offCenterText, asmSheetData.Y_EDMFrontLefts.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Left;
                     break;
-                case EDMListDirectionEnum.前右:
+                case EDMListDirectionEnum.FrontRight:
                     px = offCenter;
                     py = -globalOffsetCenterText - 0.02;
                     px = GetX(px, ref py, offCenterText, asmSheetData.Y_EDMFrontRights.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Right;
                     break;
-                case EDMListDirectionEnum.后左:
+                case EDMListDirectionEnum.BackLeft:
                     px = -offCenter;
                     py = globalOffsetCenterText + 0.03;
                     // Back rows start above the outline. A negative Offset wraps them toward the
@@ -564,13 +564,13 @@ namespace ValvaNia.ElectrodeDrawing
                     px = GetX(px, ref py, -offCenterText, asmSheetData.Y_EDMBackLefts.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Left;
                     break;
-                case EDMListDirectionEnum.后右:
+                case EDMListDirectionEnum.BackRight:
                     px = offCenter;
                     py = globalOffsetCenterText + 0.04;
                     px = GetX(px, ref py, -offCenterText, asmSheetData.Y_EDMBackRights.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Right;
                     break;
-                case EDMListDirectionEnum.左前:
+                case EDMListDirectionEnum.LeftFront:
                     px = -globalOffsetCenter - 0.01;
                     py = -offCenterText;
                     // Left columns wrap right by one bubble size and right columns wrap left,
@@ -578,19 +578,19 @@ namespace ValvaNia.ElectrodeDrawing
                     py = GetY(ref px, py, numRange, asmSheetData.X_EDMLeftFronts.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Left;
                     break;
-                case EDMListDirectionEnum.左后:
+                case EDMListDirectionEnum.LeftBack:
                     px = -globalOffsetCenter - 0.02;
                     py = offCenterText;
                     py = GetY(ref px, py, numRange, asmSheetData.X_EDMLeftBacks.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Left;
                     break;
-                case EDMListDirectionEnum.右前:
+                case EDMListDirectionEnum.RightFront:
                     px = globalOffsetCenter + 0.03;
                     py = -offCenterText;
                     py = GetY(ref px, py, -numRange, asmSheetData.X_EDMRightFronts.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Right;
                     break;
-                case EDMListDirectionEnum.右后:
+                case EDMListDirectionEnum.RightBack:
                     px = globalOffsetCenter + 0.04;
                     py = offCenterText;
                     py = GetY(ref px, py, -numRange, asmSheetData.Y_EDMBackRights.Count);

@@ -63,7 +63,7 @@ namespace ValvaNia.ElectrodeDrawing
 
             _TextNote.Rows = new List<CoordViewLable>();
 
-            _TextNote.AlignmentPosition = AlignmentPositionNX.MiddleCenter;
+            _TextNote.AlignmentPosition = AlignmentPositionNX.MidCenter;
             int coordWidth = 12;
 
             List<CoordViewLable> columLabels = new List<CoordViewLable>();
@@ -446,9 +446,9 @@ namespace ValvaNia.ElectrodeDrawing
             public bool IsChamferDirection { get; set; }
 
             /// <summary>
-            /// A cell whose direction is never set draws the NorthEast shape.
+            /// A cell whose direction is never set draws the LeftBottom shape.
             /// </summary>
-            public ChamferDirectionType ChamferDirection { get; set; } = ChamferDirectionType.NorthEast;
+            public ChamferDirectionType ChamferDirection { get; set; } = ChamferDirectionType.LeftBottom;
 
             public PointF TempPositionF { get; set; }
 

@@ -1021,7 +1021,7 @@ namespace ValvaNia.ElectrodeDrawing
                         co.Angle = CalcTools.GetAngle(p1, p2, p3);//电极角度
                     }
 
-                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.ArbitraryAngle;
+                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.SlantClamping;
                     co.EDMDirection = "XYZ";
                     // An arbitrary-angle electrode is always drawn in the part top view. Its angle
                     // is only computed when a +Z or -Z direction face was tagged on the electrode.
@@ -1141,11 +1141,11 @@ namespace ValvaNia.ElectrodeDrawing
             // "-Z" direction and has no start point.
             switch (sheet.Attribute.Processing_Side_Direction)
             {
-                case EDMSideDirectionEnum.None:
+                case EDMSideDirectionEnum.MinusZ:
                     //只有设置了侧面加工方向电极图才显示EDM装夹数据
                     return;
 
-                case EDMSideDirectionEnum.ZX:
+                case EDMSideDirectionEnum.PlusX:
                     rotationDir = CalcTools.AbsDirToWcsDir(new double[] { 1, 0, 0 }, co.BackMatrix);
 
                     // co.Angle is matched exactly against 0, 90, 180 and 270. Any other angle,
@@ -1178,7 +1178,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     break;
 
-                case EDMSideDirectionEnum.FX:
+                case EDMSideDirectionEnum.MinusX:
                     rotationDir = CalcTools.AbsDirToWcsDir(new double[] { -1, 0, 0 }, co.BackMatrix);
 
                     switch (co.Angle)
@@ -1208,7 +1208,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     break;
 
-                case EDMSideDirectionEnum.ZY:
+                case EDMSideDirectionEnum.PlusY:
                     rotationDir = CalcTools.AbsDirToWcsDir(new double[] { 0, 1, 0 }, co.BackMatrix);
                     switch (co.Angle)
                     {
@@ -1237,7 +1237,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     break;
 
-                case EDMSideDirectionEnum.FY:
+                case EDMSideDirectionEnum.MinusY:
                     rotationDir = CalcTools.AbsDirToWcsDir(new double[] { 0, -1, 0 }, co.BackMatrix);
 
                     switch (co.Angle)
@@ -1268,7 +1268,7 @@ namespace ValvaNia.ElectrodeDrawing
                     break;
 
                 //非正方向的任意角度
-                case EDMSideDirectionEnum.Other:
+                case EDMSideDirectionEnum.ThreeAxis:
                     co.EDMDirection = "XYZ";
                     rotationDir = CalcTools.AbsDirToWcsDir(new double[] { sheet.Attribute.Retreat_Vector_X, sheet.Attribute.Retreat_Vector_Y, sheet.Attribute.Retreat_Vector_Z }, co.BackMatrix);
                     break;
@@ -1341,7 +1341,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
 
                 //获取基面信息
-                if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlane.ToString()))
+                if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumPlan.ToString()))
                 {
                     // The attributes are tested in a fixed order, so a face carrying several of
                     // them counts only for the first one matched.
@@ -1359,7 +1359,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     co.MinusZDirPlanTag = face.Tag;
                 }
-                else if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.Cylinder.ToString()))
+                else if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.CylinderFace.ToString()))
                 {
                     co.CylinderFaceTag = face.Tag;
                 }
@@ -1390,7 +1390,7 @@ namespace ValvaNia.ElectrodeDrawing
         private bool CheckDatumPlan(Tag ftag)
         {
             // A face counts as a datum when it carries the plane, chamfer or side attribute.
-            if (PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumPlane.ToString())
+            if (PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumPlan.ToString())
                 || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumChamfer.ToString())
                 || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumSide.ToString()))
                 return true;

@@ -2,6 +2,7 @@ using GalnoZo.Config;
 using DormeTia;
 using ValvaNia.ElectrodeBase;
 using ValvaNia.Utils;
+using static ValvaNia.Utils.SelectObjtctTools;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.Drawings;

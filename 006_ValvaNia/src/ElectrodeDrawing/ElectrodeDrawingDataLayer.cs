@@ -3,6 +3,7 @@ using System.Linq;
 using NXOpen;
 using DormeTia;
 using ValvaNia.Utils;
+using static ValvaNia.Utils.SelectObjtctTools;
 
 namespace ValvaNia.ElectrodeDrawing
 {

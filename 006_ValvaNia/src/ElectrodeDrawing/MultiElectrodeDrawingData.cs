@@ -104,7 +104,7 @@ namespace ValvaNia.ElectrodeDrawing
             DisplayPart = Session.GetSession().Parts.Display;
             DrawingDatas = new List<ElectrodeDrawingData>();
             DrawingConfig = ConfigData.Config.DefaultElectrodeDrawingConfig;
-            FineGraphics = DrawingConfig.NXViewRepresentation == NXGeneralViewRepresentationOption.Fine;//是否精细显示
+            FineGraphics = DrawingConfig.NXViewRepresentation == NXGeneralViewRepresentationOption.Exact;//是否精细显示
             UseContactSurface = DrawingConfig.UseContactSurfaceAnalysis;
             IsElectrodeInterferenceCheck = DrawingConfig.IsElectrodeInterferenceCheck;
             ExportPDF = DrawingConfig.ExportPDF;
@@ -160,7 +160,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     // Objects are grouped by their WorkpiecePosition attribute value; every object
                     // must carry this attribute as a number.
-                    int pos = (int)(nxo.GetAttribute("WorkpiecePosition"));//是否读到我在码头已经赋予的每个体的工位label信息（0，1，2，3）
+                    int pos = (int)(PropertyTool.GetAttribute(nxo, "WorkpiecePosition"));//是否读到我在码头已经赋予的每个体的工位label信息（0，1，2，3）
                     if (!goups.ContainsKey(pos))
                         goups.Add(pos, new List<NXObject>());
                     goups[pos].Add(nxo);

@@ -298,20 +298,20 @@ namespace ValvaNia.ElectrodeDrawing
             var gapTypes = (attribute.Spark_Gap_Types ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             // The per-body gap list is used only in single-gap mode, and only when it has exactly
             // one entry per body. Otherwise the range limits decide.
-            bool useGapTypes = attribute.Multi_Body_Gap_Type == MultiBodyGapTypeEnum.SingleGap && gapTypes.Length == total;
+            bool useGapTypes = attribute.Multi_Body_Gap_Type == MultiBodyGapTypeEnum.Assign && gapTypes.Length == total;
             int rough = 0;
             int semi = 0;
             int fine = 0;
             for (int index = 1; index <= total; index++)
             {
                 string type;
-                if (attribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.Columns)
+                if (attribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
                 {
                     // A pass is one run along the jump direction. Its first index is always rough,
                     // and so are indexes up to Rough_Range within the pass. With 3 per pass and
                     // Rough_Range 1, the indexes 1..6 give R F F R F F. This branch never yields
                     // semi.
-                    int firstPassCount = attribute.Jump_Direction == JumpDirectionEnum.Column ? attribute.Matrix_Colunm : attribute.Matrix_Row;
+                    int firstPassCount = attribute.Jump_Direction == JumpDirectionEnum.X ? attribute.Matrix_Colunm : attribute.Matrix_Row;
                     int pass = index % firstPassCount;
                     bool isPassStart = (index - 1) % firstPassCount == 0;
                     type = isPassStart || (pass > 0 && pass <= attribute.Rough_Range) ? "R" : "F";

@@ -726,7 +726,7 @@ namespace ValvaNia.ElectrodeInfo
                 try
                 {
                     NXOpen.Session session = NXOpen.Session.GetSession();
-                    loadedPart = session.Parts.OpenBaseDisplay(prtPath, out loadStatus) as Part;
+                    loadedPart = session.Parts.OpenBaseDisplay(prtPath, out loadStatus) as NXOpen.Part;
                 }
                 finally
                 {

@@ -10,6 +10,7 @@ using Ex = DocumentFormat.OpenXml.Spreadsheet;
 using GalnoZo.Config.Report;
 using DormeTia.Server;
 using ValvaNia.Utils;
+using TableColumn = GalnoZo.Config.Report.TableColumn;
 
 namespace ValvaNia.ElectrodeInfo
 {
@@ -596,9 +597,9 @@ namespace ValvaNia.ElectrodeInfo
                 case LabelTypeEnum.Title:
                     // Only Title labels get a style other than 0.
                     return 2; // 大字体粗体样式
-                case LabelTypeEnum.Custom:
+                case LabelTypeEnum.Text:
                     return 0; // 普通样式
-                case LabelTypeEnum.Barcode:
+                case LabelTypeEnum.Field:
                     return 0; // 普通样式
                 case LabelTypeEnum.QRCode:
                     return 0; // 默认样式
@@ -662,10 +663,10 @@ namespace ValvaNia.ElectrodeInfo
                 case LabelTypeEnum.Title:
                     value = label.DisplayText;
                     break;
-                case LabelTypeEnum.Custom:
+                case LabelTypeEnum.Text:
                     value = label.DisplayText;
                     break;
-                case LabelTypeEnum.Barcode:
+                case LabelTypeEnum.Field:
                     value = GetExcelCellValue(Data, label.Name, label.FormatString);
                     break;
                 case LabelTypeEnum.QRCode:

@@ -26,7 +26,7 @@ namespace ValvaNia.MouldDesign
         public PartDrawingTemplateConfig Template { get; set; }
         public PartPropertyInfo Property { get; set; } = new PartPropertyInfo();
         public PartDrawingGeometryType GeometryType { get; set; } = PartDrawingGeometryType.Core;
-        public SheetProjectionAngle ProjectionAngle { get; set; } = SheetProjectionAngle.FirstAngle;
+        public SheetProjectionAngle ProjectionAngle { get; set; } = SheetProjectionAngle.First;
         public string ParentDrawingName { get; set; } = string.Empty;
         public bool CreateParentDrawing { get; set; }
         public bool ExistingParentDrawing { get; set; }

@@ -131,7 +131,7 @@ namespace ValvaNia.MouldDesign
             List<Assemblies.Component> leaves = new List<Assemblies.Component>();
             // Children are pushed in reverse so they pop in their original order, giving a
             // depth-first walk in tree order.
-            Stack<Assemblies.Component> stack = new Stack<Assemblies.Component>(root.GetChildren().Reverse());
+            Stack<Assemblies.Component> stack = new Stack<Assemblies.Component>(Enumerable.Reverse(root.GetChildren()));
 
             while (stack.Count > 0)
             {

@@ -730,7 +730,7 @@ namespace ValvaNia.PostProcess
             // Keeps only the types whose StockValue is at least the stock. The first after sorting
             // by ProgramMachiningTypeConfigSort is used. An empty string means no type covers this
             // stock.
-            var machiningTypes = _template.ProgramMachiningTypes.Where(p => p.StockValue >= stock).ToList();
+            var machiningTypes = _template.ProgramMachiningTypes.Where(p => ProgramMachiningTypeConfig.TryParseStockValue(p.StockValue, out double minimum, out double maximum, out bool isRange) && maximum >= stock).ToList();
             if (machiningTypes.Count > 0)
             {
                 machiningTypes.Sort(new ProgramMachiningTypeConfigSort());

@@ -147,6 +147,15 @@ namespace ValvaNia.Properties
 			}
 		}
 
+		internal static Bitmap Mt_Delete
+		{
+			get 
+			{
+				object obj = ResourceManager.GetObject("Mt_Delete", resourceCulture);
+				return ((Bitmap)(obj));
+			}
+		}
+
 		internal static Bitmap Mt_In
 		{
 			get 

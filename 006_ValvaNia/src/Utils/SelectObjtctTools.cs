@@ -310,6 +310,12 @@ namespace ValvaNia.Utils
                     selObjMask.Add(mask);
                 }
 
+                if ((selectTypeEnum & SelectTypeEnum.SheetBody) != 0)
+                {
+                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_solid_type, object_subtype = 0, solid_type = (int)UFConstants.UF_UI_SEL_FEATURE_SHEET_BODY };
+                    selObjMask.Add(mask);
+                }
+
                 if ((selectTypeEnum & SelectTypeEnum.Face) != 0)
                 {
                     var mask = new UFUi.Mask() { object_type = 71, object_subtype = 2 };
@@ -472,7 +478,12 @@ namespace ValvaNia.Utils
             /// <summary>
             /// The next free bit; any new value must also be a power of two to combine cleanly.
             /// </summary>
-            Component = 256
+            Component = 256,
+
+            /// <summary>
+            ///     片体被选择
+            /// </summary>
+            SheetBody = 512
         }
         #endregion        
         #endregion

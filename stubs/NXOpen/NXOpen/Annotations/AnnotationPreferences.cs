@@ -8,9 +8,9 @@ namespace NXOpen.Annotations
         private LineAndArrowPreferences lineAndArrow = new LineAndArrowPreferences();
         private LetteringPreferences lettering = new LetteringPreferences();
 
-        public double StandardFontCharacterSpaceFactor { get; private set; } = 1.0;
+        public CharacterSpaceFactor StandardFontCharacterSpaceFactor { get; private set; } = new CharacterSpaceFactor { General = 1, Dimension = 1, Tolerance = 1, Appended = 1 };
 
-        public double NxFontCharacterSpaceFactor { get; private set; } = 1.0;
+        public CharacterSpaceFactor NxFontCharacterSpaceFactor { get; private set; } = new CharacterSpaceFactor { General = 1, Dimension = 1, Tolerance = 1, Appended = 1 };
 
         public DimensionPreferences GetDimensionPreferences() { return dimension.Copy(); }
 
@@ -24,8 +24,8 @@ namespace NXOpen.Annotations
 
         public void SetLetteringPreferences(LetteringPreferences preferences) { lettering = preferences; }
 
-        public void SetStandardFontCharacterSpaceFactor(double factor) { StandardFontCharacterSpaceFactor = factor; }
+        public void SetStandardFontCharacterSpaceFactor(CharacterSpaceFactor factor) { StandardFontCharacterSpaceFactor = factor; }
 
-        public void SetNxFontCharacterSpaceFactor(double factor) { NxFontCharacterSpaceFactor = factor; }
+        public void SetNxFontCharacterSpaceFactor(CharacterSpaceFactor factor) { NxFontCharacterSpaceFactor = factor; }
     }
 }

@@ -15,6 +15,7 @@ namespace NXOpen.BlockStyler
             object value;
             if (!values.TryGetValue(name, out value) || value == null) return default(T);
             if (value is T) return (T)value;
+            if (value is string text && typeof(T) == typeof(int[])) return (T)(object)System.Array.ConvertAll(text.Split(new[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries), v => int.Parse(v, CultureInfo.InvariantCulture));
             return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
         }
 

@@ -9,6 +9,7 @@ namespace NXOpen.UF
         public const int UF_UI_SEL_FEATURE_ANY_EDGE = 1;
         public const int UF_UI_SEL_FEATURE_ANY_FACE = 20;
         public const int UF_UI_SEL_FEATURE_BODY = 27;
+        public const int UF_UI_SEL_FEATURE_SHEET_BODY = 35;
         public const int UF_UI_SEL_SUCCESS = 0;
         public const int UF_UI_FROM_CUSTOM = 4;
         public const int UF_OBJ_NOT_BLANKED = 0;

@@ -880,7 +880,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 .Concat(this.ElectrodeShapePoints).Concat(this.ElectrodeReverseSideCheckPoints))
             {
                 point.ElectrodeId = this.EleAttribute.Electorde_ID;
-                bill.CheckPoints.Add(point);
+                bill.CheckPoints.Add(ToCheckPoint(point));
             }
             packet.CheckBills.Add(bill);
             this.EleAttribute.Tolerance_Maximum = this.UpperTolerance;
@@ -889,6 +889,21 @@ namespace ValvaNia.ElectrodeCheckPoint
             LocalFileManager.SaveNxFacePointData(packet);
         }
         #endregion
+
+        /// <summary>
+        /// A plain CheckPoint copy of a view point: the file holds CheckPoint records only (the
+        /// serializer does not know the view point type).
+        /// </summary>
+        private static CheckPoint ToCheckPoint(ViewCheckPoint point)
+        {
+            CheckPoint copy = new CheckPoint();
+            foreach (System.Reflection.PropertyInfo property in typeof(CheckPoint).GetProperties())
+            {
+                if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+                    property.SetValue(copy, property.GetValue(point));
+            }
+            return copy;
+        }
 
         /// <summary>Removes the markers and styli and restores face colours and the part's view.</summary>
         public void Destroy()

@@ -277,5 +277,95 @@ namespace ValvaNia.ElectrodeCheckPoint
                 return ResourceManager.GetString("Z-axis_datum_plane_spark_gap_deduction", resourceCulture);
             }
         }
+        /// <summary>
+        ///   Looks up a localized string similar to The drawing has been downloaded; opening it.
+        /// </summary>
+        internal static string DrawingDownloadCompleteOpening
+        {
+            get
+            {
+                return ResourceManager.GetString("DrawingDownloadCompleteOpening", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The drawing is loaded; reading its information.
+        /// </summary>
+        internal static string DrawingLoadCompleteReadingInfo
+        {
+            get
+            {
+                return ResourceManager.GetString("DrawingLoadCompleteReadingInfo", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The drawing could not be loaded: no work part.
+        /// </summary>
+        internal static string DrawingLoadFailedCannotGetWorkPart
+        {
+            get
+            {
+                return ResourceManager.GetString("DrawingLoadFailedCannotGetWorkPart", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The drawing could not be loaded; please check the file.
+        /// </summary>
+        internal static string DrawingLoadFailedCheckFile
+        {
+            get
+            {
+                return ResourceManager.GetString("DrawingLoadFailedCheckFile", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The drawing number does not match the electrode: {0}.
+        /// </summary>
+        internal static string DrawingNumberMismatch
+        {
+            get
+            {
+                return ResourceManager.GetString("DrawingNumberMismatch", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The electrode analysis data is not loaded.
+        /// </summary>
+        internal static string ElectrodeAnalysisDataNotLoaded
+        {
+            get
+            {
+                return ResourceManager.GetString("ElectrodeAnalysisDataNotLoaded", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The electrode attribute data is missing.
+        /// </summary>
+        internal static string ElectrodeAttributeDataMissing
+        {
+            get
+            {
+                return ResourceManager.GetString("ElectrodeAttributeDataMissing", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The electrode has not been checked; there is no report.
+        /// </summary>
+        internal static string ElectrodeNotCheckedNoReport
+        {
+            get
+            {
+                return ResourceManager.GetString("ElectrodeNotCheckedNoReport", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The electrode has not been measured; there is no report data.
+        /// </summary>
+        internal static string ElectrodeNotMeasuredNoReportData
+        {
+            get
+            {
+                return ResourceManager.GetString("ElectrodeNotMeasuredNoReportData", resourceCulture);
+            }
+        }
     }
 }

@@ -670,7 +670,7 @@ namespace ValvaNia.MouldDesign
                 // Vertical offset is half the scaled width plus the full scaled height plus one
                 // spacing. Example: at scale 1 with W 100, H 50 and spacing 10, a third-angle
                 // front view sits 110 below topY.
-                double y = data.ProjectionAngle == SheetProjectionAngle.FirstAngle
+                double y = data.ProjectionAngle == SheetProjectionAngle.First
                     ? topY + data.PartBox.WcsWidth * scale / 2.0 + data.PartBox.WcsHeight * scale + spacing
                     : topY - data.PartBox.WcsWidth * scale / 2.0 - data.PartBox.WcsHeight * scale - spacing;
                 frontView = CreateProjected(topView, new Point3d(topX, y, 0));
@@ -678,7 +678,7 @@ namespace ValvaNia.MouldDesign
 
             if (data.ViewBack)
             {
-                double y = data.ProjectionAngle == SheetProjectionAngle.FirstAngle
+                double y = data.ProjectionAngle == SheetProjectionAngle.First
                     ? topY - data.PartBox.WcsWidth * scale / 2.0 - data.PartBox.WcsHeight * scale - spacing
                     : topY + data.PartBox.WcsWidth * scale / 2.0 + data.PartBox.WcsHeight * scale + spacing;
                 backView = CreateProjected(topView, new Point3d(topX, y, 0));
@@ -689,7 +689,7 @@ namespace ValvaNia.MouldDesign
                 // Horizontal offset is half the scaled length, two spacings and half the scaled
                 // height. Example: with L 200, H 50 and spacing 10 at scale 1, the offset is 100 +
                 // 20 + 25 = 145.
-                double x = data.ProjectionAngle == SheetProjectionAngle.FirstAngle
+                double x = data.ProjectionAngle == SheetProjectionAngle.First
                     ? topX - data.PartBox.WcsLength * scale / 2.0 - spacing * 2.0 - data.PartBox.WcsHeight * scale / 2.0
                     : topX + data.PartBox.WcsLength * scale / 2.0 + spacing * 2.0 + data.PartBox.WcsHeight * scale / 2.0;
                 rightView = CreateProjected(topView, new Point3d(x, topY, 0));
@@ -697,7 +697,7 @@ namespace ValvaNia.MouldDesign
 
             if (data.ViewLeft)
             {
-                double x = data.ProjectionAngle == SheetProjectionAngle.FirstAngle
+                double x = data.ProjectionAngle == SheetProjectionAngle.First
                     ? topX + data.PartBox.WcsLength * scale / 2.0 + spacing * 2.0 + data.PartBox.WcsHeight * scale / 2.0
                     : topX - data.PartBox.WcsLength * scale / 2.0 - spacing * 2.0 - data.PartBox.WcsHeight * scale / 2.0;
                 leftView = CreateProjected(topView, new Point3d(x, topY, 0));
@@ -726,7 +726,7 @@ namespace ValvaNia.MouldDesign
         {
             double scale = 1.0 / scaleDenominator;
             PartDrawingTemplateConfig template = data.Template;
-            if (data.ProjectionAngle == SheetProjectionAngle.FirstAngle)
+            if (data.ProjectionAngle == SheetProjectionAngle.First)
             {
                 if (data.ViewRight)
                 {

@@ -1,5 +1,10 @@
 using System;
 using System.IO;
+using DormeTia;
+using NXOpen;
+using ValvaNia.ElectrodeCheckPoint;
+using ValvaNia.Entity;
+using ValvaNia.ElectrodeInfo;
 using ValvaNia.PostProcess;
 using Xunit;
 
@@ -85,6 +90,55 @@ namespace Tests
                 File.Delete(single);
                 File.Delete(heidenhain);
             }
+        }
+
+        /// <summary>
+        /// An electrode's measuring points are saved to its check-point file (through
+        /// LocalFileManager) and read back: the file holds one bill with every point, and opening
+        /// it gives the part the saved stylus and tolerances.
+        /// </summary>
+        [Fact]
+        public void ElectrodeCheckPoints_AreSavedToTheElectrodesFileAndReadBack()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "valva_cpt_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Part part = Session.GetSession().Parts.NewDisplay(Path.Combine(dir, "E100-01.prt"));
+                string id = "E100-01-" + Guid.NewGuid().ToString("N").Substring(0, 6);
+                var saved = new ElectordeCheckPointPart(part)
+                {
+                    EleAttribute = new ElectrodeAttribute { Electorde_ID = id },
+                    MainProbeStylus = "D2-40",
+                    UpperTolerance = 0.02,
+                    LowerTolerance = -0.01,
+                };
+                saved.DatumPlanePoints.Add(new ViewCheckPoint { PointId = 909, AbsPoint = new double[] { 1, 2, 3 }, Direction = new double[] { 0, 0, 1 }, ToleranceMax = 0.02, ToleranceMin = -0.01 });
+                saved.ElectrodeShapePoints.Add(new ViewCheckPoint { PointId = 1, AbsPoint = new double[] { 4, 5, -6 }, Direction = new double[] { 1, 0, 0 }, ToleranceMax = 0.02, ToleranceMin = -0.01 });
+                saved.SaveCheckPointToFile();
+
+                var packet = LocalFileManager.ReadNxFacePointData(id);
+                Assert.NotNull(packet);
+                Assert.Single(packet.CheckBills);
+                Assert.Equal(new[] { 909, 1 }, packet.CheckBills[0].CheckPoints.ConvertAll(p => p.PointId).ToArray());
+                Assert.Equal(-6, packet.CheckBills[0].CheckPoints[1].Z, 6);
+
+                PropertyTool_SetElectrodeId(part, id);
+                var opened = new ElectordeCheckPointPart(part);
+                opened.OpenCheckPointFromFile();
+                Assert.Equal("D2-40", opened.MainProbeStylus);
+                Assert.Equal(0.02, opened.UpperTolerance, 6);
+                Assert.Equal(-0.01, opened.LowerTolerance, 6);
+            }
+            finally
+            {
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
+        private static void PropertyTool_SetElectrodeId(Part part, string id)
+        {
+            ValvaNia.Utils.PropertyTool.SetProperty(new ElectrodeAttribute { Electorde_ID = id }, part);
         }
     }
 }

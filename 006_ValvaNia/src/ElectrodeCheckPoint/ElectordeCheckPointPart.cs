@@ -814,7 +814,7 @@ namespace ValvaNia.ElectrodeCheckPoint
         {
             if (!this.IsLoadDataFinish)
                 return;
-            if (this.AllCheckPoints.Count == 0)
+            if (this.AllCheckPoints.Count == 0 && !LoadSavedPoints())
                 CreateCheckPointData();
         }
 
@@ -826,15 +826,72 @@ namespace ValvaNia.ElectrodeCheckPoint
         {
             SetStartOriginalCoordinate();
             SetCurPinGroup();
+            // Saved points are taken as they are when the template says so, else when the user
+            // agrees; a retest always makes new points.
+            bool hasSaved = !this.IsReTest && SavedPoints().Count > 0;
+            if (this.AllCheckPoints.Count == 0 && hasSaved &&
+                (this.CheckPointConfig.IsDirectlyLoadSavedCheckPoint ||
+                 UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Question, ToolsRes.Load_saved_points) == (int)NXMessageBox.Response.Yes))
+                LoadSavedPoints();
             if (this.AllCheckPoints.Count == 0 && !this.IsManualCheckPoint)
                 CreateCheckPointData();
+        }
+
+        private List<CheckPoint> SavedPoints()
+        {
+            return this.loadedPacket?.CheckBills?.LastOrDefault()?.CheckPoints ?? new List<CheckPoint>();
+        }
+
+        /// <summary>
+        /// Rebuilds the points of the saved file (their marker, stylus and list by number range);
+        /// false when the file holds none.
+        /// </summary>
+        private bool LoadSavedPoints()
+        {
+            List<CheckPoint> saved = SavedPoints();
+            if (saved.Count == 0)
+                return false;
+            foreach (CheckPoint source in saved)
+            {
+                ViewCheckPoint point = new ViewCheckPoint();
+                foreach (System.Reflection.PropertyInfo property in typeof(CheckPoint).GetProperties())
+                {
+                    if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+                        property.SetValue(point, property.GetValue(source));
+                }
+                point.AbsPoint = CalcTools.GetAbsPoint(new[] { source.X, source.Y, source.Z });
+                point.Direction = new[] { source.I, source.J, source.K };
+                CheckPinData pin = this.allCheckPins.FirstOrDefault(p => p.PinBodyAttribute.Check_Head_Name == source.CheckHeadName && p.PinBodyAttribute.Check_Pin_Name == source.CheckPinName);
+                if (pin != null)
+                    point.CheckPin = pin;
+                this.ufs.Curve.CreatePoint(point.AbsPoint, out Tag pointTag);
+                if (this.CheckPointConfig.PointTagColor > 0)
+                    this.ufs.Obj.SetColor(pointTag, this.CheckPointConfig.PointTagColor);
+                point.PointTag = pointTag;
+                this.PointTags.Add(pointTag);
+                this.AllCheckPoints.Add(point);
+                if (point.PointId >= 909)
+                    this.DatumPlanePoints.Add(point);
+                else if (point.PointId >= 901)
+                    this.DatumSideFacePoints.Add(point);
+                else if (point.PointId >= 801)
+                    this.EDMDatumPlaneZCheckPoints.Add(point);
+                else if (point.PointId >= 501)
+                {
+                    point.IsReverseSide = true;
+                    this.ElectrodeReverseSideCheckPoints.Add(point);
+                }
+                else
+                    this.ElectrodeShapePoints.Add(point);
+            }
+            return true;
         }
         #endregion
 
         #region file
         private CheckDataPacket loadedPacket;
 
-        /// <summary>Reads the electrode's saved check-point file; its points are rebuilt by Analyze when the template allows it.</summary>
+        /// <summary>Reads the electrode's saved check-point file (craft, stylus, tolerances); Preview and the dialog start rebuild its points.</summary>
         public void OpenCheckPointFromFile()
         {
             if (this.ElectrodePart == null)

@@ -73,7 +73,12 @@ namespace DormeTia
         /// Standard part: its layer is filed under the general electrode category (电极通用).
         /// </summary>
         [EnumMember]
-        StandardPartOne
+        StandardPartOne,
+        /// <summary>
+        /// Runner-wire electrode: its material bill keeps only the fine count.
+        /// </summary>
+        [EnumMember]
+        RunnerWire
 
 
     }

@@ -502,17 +502,17 @@ namespace ValvaNia.ElectrodeCheckPoint
                         break;
                 }
             }
-            // isYCompare false sorts by TheoryX first; true sorts by TheoryY first. SortTypeEnum.X
+            // isYCompare false sorts by TheoryX first; true sorts by TheoryY first. SortTypeEnum.Asc
             // keeps ascending order, and any other value reverses it. So FrontLeft runs by
             // descending X and FrontRight by ascending X.
-            cryFrontLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Y));
-            cryFrontRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.X));
-            cryBackLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Y));
-            cryBackRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.X));
-            crxLeftFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Y));
-            crxLeftBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.X));
-            crxRightFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Y));
-            crxRightBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.X));
+            cryFrontLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Desc));
+            cryFrontRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Asc));
+            cryBackLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Desc));
+            cryBackRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Asc));
+            crxLeftFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Desc));
+            crxLeftBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Asc));
+            crxRightFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Desc));
+            crxRightBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Asc));
             // If one list of a pair holds more than 3 points over the other, half the difference
             // moves across. 9 against 2 differs by 7, so 3 move. A difference of 3 or less is left
             // as is. Moved results get CheckResultDirection rewritten, because CalcPointNotes
@@ -618,14 +618,14 @@ namespace ValvaNia.ElectrodeCheckPoint
                 }
             }
             // Sort again, because moved results were appended to the end of the receiving list.
-            cryFrontLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Y));
-            cryFrontRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.X));
-            cryBackLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Y));
-            cryBackRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.X));
-            crxLeftFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Y));
-            crxLeftBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.X));
-            crxRightFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Y));
-            crxRightBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.X));
+            cryFrontLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Desc));
+            cryFrontRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Asc));
+            cryBackLefts.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Desc));
+            cryBackRights.Sort(new ElectrodeCheckResultComparer(false, SortTypeEnum.Asc));
+            crxLeftFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Desc));
+            crxLeftBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Asc));
+            crxRightFronts.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Desc));
+            crxRightBacks.Sort(new ElectrodeCheckResultComparer(true, SortTypeEnum.Asc));
         }
         /// <summary>
         /// Decides which of eight note groups a result falls in, and stores it in
@@ -723,7 +723,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 _sortType = sortType;
             }
             private bool _isYCompare = false;
-            private SortTypeEnum _sortType = SortTypeEnum.X;
+            private SortTypeEnum _sortType = SortTypeEnum.Asc;
 
             /// <summary>
             /// In ascending order, nulls sort before other results. The other coordinate breaks
@@ -760,7 +760,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                             result = x.TheoryX.CompareTo(y.TheoryX);
                     }
                 }
-                return _sortType == SortTypeEnum.X ? result : -result;
+                return _sortType == SortTypeEnum.Asc ? result : -result;
             }
         }
         #endregion

@@ -1825,5 +1825,175 @@ namespace PelvaLio.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] AddGroupDialog {
+            get {
+                object obj = ResourceManager.GetObject("AddGroupDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] CreateTextNodeDialog {
+            get {
+                object obj = ResourceManager.GetObject("CreateTextNodeDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] DynamicCircleDialog {
+            get {
+                object obj = ResourceManager.GetObject("DynamicCircleDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] DynamicGeometryAttributesDialog {
+            get {
+                object obj = ResourceManager.GetObject("DynamicGeometryAttributesDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] ElectrodeConfigDetailDialog {
+            get {
+                object obj = ResourceManager.GetObject("ElectrodeConfigDetailDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] EngagePointDialog {
+            get {
+                object obj = ResourceManager.GetObject("EngagePointDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] HideDiolog {
+            get {
+                object obj = ResourceManager.GetObject("HideDiolog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] ManufacturingSchemeDialog {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingSchemeDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] ManufacturingSchemeItemEditDialog {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingSchemeItemEditDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] ManufacturingSchemeItemSelectToolDialog {
+            get {
+                object obj = ResourceManager.GetObject("ManufacturingSchemeItemSelectToolDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] NewManufacturingSchemeDialog {
+            get {
+                object obj = ResourceManager.GetObject("NewManufacturingSchemeDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] OperationSetCutLevelDialog {
+            get {
+                object obj = ResourceManager.GetObject("OperationSetCutLevelDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] RenameItemDialog {
+            get {
+                object obj = ResourceManager.GetObject("RenameItemDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] SetAreaDialog {
+            get {
+                object obj = ResourceManager.GetObject("SetAreaDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] SetCutDirectionDialog {
+            get {
+                object obj = ResourceManager.GetObject("SetCutDirectionDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] SurfaceOffsetDialog {
+            get {
+                object obj = ResourceManager.GetObject("SurfaceOffsetDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] TrimBoundaryDialog {
+            get {
+                object obj = ResourceManager.GetObject("TrimBoundaryDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
     }
 }

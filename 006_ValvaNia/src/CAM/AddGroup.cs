@@ -20,12 +20,12 @@ namespace ValvaNia.CAM
         private Enumeration enum0;// Block type: Enumeration
 
         Dictionary<string, OperationStepEnum> textToEnum = new Dictionary<string, OperationStepEnum>() {
-            { AddGroupRes.Roughing, OperationStepEnum.ROUGH },
-            { AddGroupRes.RestRoughing, OperationStepEnum.RESTROUGH },
-            { AddGroupRes.Datum, OperationStepEnum.DATUM },
-            { AddGroupRes.SemiFinishing, OperationStepEnum.SEMIFINISH },
-            { AddGroupRes.Finishing, OperationStepEnum.FINISH },
-            { AddGroupRes.TextEngraving,OperationStepEnum.TEXT},
+            { AddGroupRes.Roughing, OperationStepEnum.Roughing },
+            { AddGroupRes.RestRoughing, OperationStepEnum.RestRoughing },
+            { AddGroupRes.Datum, OperationStepEnum.Datum },
+            { AddGroupRes.SemiFinishing, OperationStepEnum.SemiFinishing },
+            { AddGroupRes.Finishing, OperationStepEnum.Finishing },
+            { AddGroupRes.TextEngraving,OperationStepEnum.TextEngraving},
              { AddGroupRes.Unclassified,OperationStepEnum.Unclassified}
         };
 

@@ -87,7 +87,7 @@ namespace ValvaNia.CAM
 
             var lines = new List<string>();
 
-            if (engravingRange.HasFlag(ElectrodeProgramEngravingRangeType.ElectrodeProgram) &&
+            if (engravingRange.HasFlag(ElectrodeProgramEngravingRangeType.ElectrodeID) &&
                 !string.IsNullOrWhiteSpace(electrodeId))
             {
                 lines.Add(electrodeId.Trim());
@@ -95,7 +95,7 @@ namespace ValvaNia.CAM
 
             // ヘルパーフラグ
             bool sparkGapFlag = engravingRange.HasFlag(ElectrodeProgramEngravingRangeType.SparkGap);
-            bool countingFlag = engravingRange.HasFlag(ElectrodeProgramEngravingRangeType.Counting);
+            bool countingFlag = engravingRange.HasFlag(ElectrodeProgramEngravingRangeType.ProcessingCount);
             // A null suffix is treated as empty, so no branch has to check it.
             string suffix = stageSuffix ?? string.Empty;
 
@@ -241,7 +241,7 @@ namespace ValvaNia.CAM
     public class CreateTextNodeDialog : DialogBase
     {
         #region 控件
-        public CreateTextNodeHelper _createNoteHel;
+        public CreateTextNodeManage.CreateTextNodeHelper _createNoteHel;
         private Toggle toggleF;
         private StringBlock stringF;
         private Toggle toggleSF;
@@ -360,7 +360,7 @@ namespace ValvaNia.CAM
 
                     // The helper exists only after Data has been loaded. Until then, update_cb's
                     // preview call is a no-op.
-                    _createNoteHel = new CreateTextNodeHelper(Data);
+                    _createNoteHel = new CreateTextNodeManage.CreateTextNodeHelper(Data);
                     _createNoteHel.Preview(true);
                 }
             }

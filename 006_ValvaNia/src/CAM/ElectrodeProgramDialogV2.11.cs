@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using static ValvaNia.Base.GetEntityHelper;
 
 using ValvaNia.Base;
 using GalnoZo.CAM;
@@ -15,7 +14,6 @@ using NXOpen.BlockStyler;
 using NXOpen.UF;
 using NXOpen.Utilities;
 
-using static MtCamDllNX1872.CamModelHelper;
 using NXOpen.CAM;
 using GalnoZo.Config;
 

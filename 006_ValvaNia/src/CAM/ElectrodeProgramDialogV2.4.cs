@@ -1,5 +1,5 @@
 using GalnoZo.CAM;
-using GalnoZo.Config.ConfigData;
+using GalnoZo.Config;
 using GalnoZo.Utils;
 using MtCAM = ValvaNia.CAM;
 using ValvaNia.Base;

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Globals = ValvaNia.Base.DialogBase.Globals;
 using System.Windows.Forms;
 using System.Linq;
 using System.Collections.Generic;

@@ -12,8 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static GalnoZo.PubClass;
-using static ValvaNia.Entity.CamParameterEntity;
-using Action = ValvaNia.Entity.Action;
 using Tool = GalnoZo.CAM.Tool;
 
 namespace ValvaNia.CAM

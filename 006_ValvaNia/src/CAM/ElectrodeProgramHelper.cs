@@ -1,5 +1,5 @@
 using GalnoZo.CAM;
-using GalnoZo.CAM.ManufacturingSchemeItem;
+using static GalnoZo.CAM.ManufacturingSchemeItem;
 using ValvaNia.CAM.Data;
 using ValvaNia.CAM.Helper;
 using ValvaNia.Utils;
@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Tool = NXOpen.CAM.Tool;
 
 namespace ValvaNia.CAM
 {

@@ -14,7 +14,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
-using static ValvaNia.CAM.Data.JobData;
 using Point3d = NXOpen.Point3d;
 
 namespace ValvaNia.CAM

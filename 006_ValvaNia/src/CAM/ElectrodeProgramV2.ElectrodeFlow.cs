@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using GalnoZo.CAM;
-using GalnoZo.Config.ConfigData;
+using GalnoZo.Config;
 using ValvaNia.CAM.Data;
 using NXOpen;
 using NXOpen.CAM;

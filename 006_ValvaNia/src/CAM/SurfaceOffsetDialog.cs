@@ -6,7 +6,6 @@ using NXOpen;
 using NXOpen.BlockStyler;
 using ValvaNia.Base;
 using GalnoZo.CAM;
-using GalnoZo.Config.ConfigData;
 using NXOpen.CAM;
 using NXOpen.Features;
 using NXOpen.Utilities;

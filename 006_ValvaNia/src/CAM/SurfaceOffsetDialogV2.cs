@@ -6,7 +6,6 @@ using NXOpen.BlockStyler;
 using NXOpen.CAM;
 using NXOpen.Features;
 using NXOpen.GeometricUtilities;
-using NXOpen.SmartObject;
 using NXOpen.UF;
 using NXOpen.Utilities;
 using System;

@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
 namespace NXOpen
 {
-    public partial class Part
+    public partial class BasePart
     {
         private CurveCollection curves;
 

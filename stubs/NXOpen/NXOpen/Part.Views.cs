@@ -3,10 +3,7 @@ namespace NXOpen
 {
     public partial class Part
     {
-        private ModelingViewCollection modelingViews;
         private ViewCollection views;
-
-        public ModelingViewCollection ModelingViews { get { return modelingViews ?? (modelingViews = new ModelingViewCollection(this)); } }
 
         public ViewCollection Views { get { return views ?? (views = new ViewCollection(this)); } }
     }

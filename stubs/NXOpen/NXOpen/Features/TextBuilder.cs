@@ -5,7 +5,7 @@ namespace NXOpen.Features
     /// Commit makes the feature, which keeps the string, font and frame (no curves are drawn).</summary>
     public partial class TextBuilder : FeatureBuilder
     {
-        public enum ScriptOptions { Western, Chinese, Latin }
+        public enum ScriptOptions { Western, Chinese, Latin, None }
 
         private readonly Text edited;
 

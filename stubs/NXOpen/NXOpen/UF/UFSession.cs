@@ -27,6 +27,8 @@ namespace NXOpen.UF
 
         public UFDisp Disp { get; } = new UFDisp();
 
+        public UFView View { get; } = new UFView();
+
         public UFFacet Facet { get; } = new UFFacet();
 
         public UFTabnot Tabnot { get; } = new UFTabnot();

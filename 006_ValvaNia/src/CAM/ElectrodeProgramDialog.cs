@@ -60,7 +60,7 @@ namespace ValvaNia.CAM
         bool _scanningHeightUserSet = false;
         double? _scanningHeightUserValue = null;
         string _originalElectrodeId = null;
-        List<Tool> _tempTools = new List<Tool>();
+        List<GalnoZo.CAM.Tool> _tempTools = new List<GalnoZo.CAM.Tool>();
 
         // 获取电极程序数据
         ElectrodeProgram _electrodeProgram => ElectrodeProgram.Instance;

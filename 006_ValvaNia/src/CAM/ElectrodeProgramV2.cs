@@ -296,7 +296,7 @@ namespace ValvaNia.CAM
                             var postProcessRequested = dialog.PostProcessRequested;
                             NotifyBatchStart(Instance.electrodeState.ElectrodeList.Count);
 
-                            ElectrodeProgramV2.ElectrodeBatchProjectResultV2 completedResult = null;
+                            ElectrodeBatchProjectResultV2 completedResult = null;
                             string prepareIssue = null;
                             try
                             {

@@ -41,6 +41,14 @@ namespace ValvaNia.Utils
             m3.Zz = 1;
             return m3;
         }
+
+        /// <summary>
+        /// Matrix3x3 as the 9-value array the UF calls take (row by row: Xx..Zz)
+        /// </summary>
+        public static double[] GetMatrix(Matrix3x3 m3)
+        {
+            return new double[] { m3.Xx, m3.Xy, m3.Xz, m3.Yx, m3.Yy, m3.Yz, m3.Zx, m3.Zy, m3.Zz };
+        }
         #endregion
 
         #region 几何体最小外接盒(长方体)类工具方法

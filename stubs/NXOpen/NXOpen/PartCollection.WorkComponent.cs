@@ -9,5 +9,14 @@ namespace NXOpen
             loadStatus = new PartLoadStatus();
             SetWork(component != null && component.Prototype is BasePart part ? part : Display);
         }
+        public enum RefsetOption { Entire, Current }
+
+        public enum WorkComponentOption { Given, Visible }
+
+        /// <summary>As SetWorkComponent(component, out status); the reference-set and visibility options change nothing in the stand-in.</summary>
+        public void SetWorkComponent(Assemblies.Component component, RefsetOption refsetOption, WorkComponentOption workComponentOption, out PartLoadStatus loadStatus)
+        {
+            SetWorkComponent(component, out loadStatus);
+        }
     }
 }

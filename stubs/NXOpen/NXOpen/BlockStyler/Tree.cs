@@ -12,9 +12,9 @@ namespace NXOpen.BlockStyler
 
         public enum ControlType { None, ListBox, ComboBox }
 
-        public enum EditControlOption { Accept, Reject, Cancel }
+        public enum EditControlOption { Accept, Reject, Cancel, AcceptControl }
 
-        public enum BeginLabelEditState { Allow, Disallow, Veto, Abort }
+        public enum BeginLabelEditState { Allow, Disallow, Veto, Abort, Continue, Cancel }
 
         public enum EndLabelEditState { AcceptText, RejectText }
 

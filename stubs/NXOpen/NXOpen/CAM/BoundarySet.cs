@@ -9,7 +9,7 @@ namespace NXOpen.CAM
     public partial class BoundarySet : TaggedObject
     {
         public enum BoundaryTypes { Closed, Open }
-        public enum ToolSideTypes { Inside, Outside }
+        public enum ToolSideTypes { Inside, Outside, InsideOrLeft, OutsideOrRight }
         public enum PlaneTypes { Automatic, UserDefined }
         public BoundaryTypes BoundaryType { get; set; } = BoundaryTypes.Closed;
         public ToolSideTypes ToolSide { get; set; } = ToolSideTypes.Inside;

@@ -9,7 +9,7 @@ namespace NXOpen.CAM
     {
         public enum View { ProgramOrder, MachineTool, Geometry, MachineMethod }
 
-        public enum Paste { Before, After, Inside }
+        public enum Paste { Before, After, Inside, Below }
 
         private readonly Dictionary<View, NCGroup> roots = new Dictionary<View, NCGroup>();
 

@@ -3,7 +3,7 @@ namespace NXOpen.Preferences
 {
     public partial class PartVisualizationLine
     {
-        public bool ShowWidths { get; private set; }
+        public bool ShowWidths { get; set; }
 
         public double WidthScale { get; private set; } = 1.0;
 

@@ -10,7 +10,7 @@ namespace NXOpen.UF
     {
         public struct AppData { public bool has_stock; public double stock; public bool has_tolerances; public double[] tolerances; public bool has_feedrate; public CamFeedrateUnit feedrate_unit; public double feedrate_value; public bool has_offset; public double offset; }
         public enum CustomPointType { RegionStart, CutRegionStart, PreDrill }
-        public struct CustomPoint { public double[] point; public double[] vector; }
+        public struct CustomPoint { public double[] point; public double[] vector; public Tag point_tag; }
         internal readonly Dictionary<KeyValuePair<Tag, CamGeomType>, List<Tag>> items = new Dictionary<KeyValuePair<Tag, CamGeomType>, List<Tag>>();
         internal readonly Dictionary<KeyValuePair<Tag, CustomPointType>, List<CustomPoint>> points = new Dictionary<KeyValuePair<Tag, CustomPointType>, List<CustomPoint>>();
         public void AppendItems(Tag obj, CamGeomType type, int count, Tag[] entities, AppData[] appData) { var key = new KeyValuePair<Tag, CamGeomType>(obj, type); List<Tag> list; if (!items.TryGetValue(key, out list)) items[key] = list = new List<Tag>(); for (int i = 0; i < count; i++) list.Add(entities[i]); }

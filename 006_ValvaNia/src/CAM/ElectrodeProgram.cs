@@ -747,8 +747,8 @@ namespace ValvaNia.CAM
             // Looked up again after Destroy, because the builder's committed object is not kept.
             var orientGeometryMCS = (OrientGeometry)camSetup.CAMGroupCollection.FindObject("MCS");
 
-            electrodeAttribute = bodiesOnElectrodeLayer[0].GetProperty<ElectrodeAttribute>();
-            NxToolAttribute toolAttribute = bodiesOnElectrodeLayer[0].ReadNxToolAttribute(electrodeAttribute);
+            electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(bodiesOnElectrodeLayer[0]);
+            NxToolAttribute toolAttribute = PropertyTool.ReadNxToolAttribute(bodiesOnElectrodeLayer[0], electrodeAttribute);
 
             FeatureGeometry ncWorkGroup;
             try
@@ -1483,7 +1483,7 @@ namespace ValvaNia.CAM
             electrode = dataAnalysis.Analysis();
             electrode.DatumPlaneProtect = datumPlaneProtect;
             electrode.FloorStock = eleGap;
-            electrodeAttribute = bodiesOnElectrodeLayer[0].GetProperty<ElectrodeAttribute>();
+            electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(bodiesOnElectrodeLayer[0]);
         }
 
         public void SetDatumPlaneProtect(double datumPlaneProtect)
@@ -1520,7 +1520,7 @@ namespace ValvaNia.CAM
                     return false;
                 }
 
-                electrodeAttribute = bodiesOnElectrodeLayer[0].GetProperty<ElectrodeAttribute>();
+                electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(bodiesOnElectrodeLayer[0]);
             }
 
             // Fails without a message when the attribute has no electrode id. The id names the

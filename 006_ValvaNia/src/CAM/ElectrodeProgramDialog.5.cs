@@ -67,8 +67,8 @@ namespace ValvaNia.CAM
                 }
                 else if (block == enumToolLibrary) { _electrodeProgram.ToolLibraryName = enumToolLibrary.ValueAsString; _workingScheme.ToolLibrary = enumToolLibrary.ValueAsString; }
                 else if (block == stringSparkGap) { }
-                else if (block == buttonPrevious) { _electrodeProgram.GetPreviousElectrode(); displays = _electrodeProgram.GetElectrodeDisplays(); treeWorkpieceManager.RefreshNode(deinit: true); treeTemplateManager.ClearNode(); }
-                else if (block == buttonNext) { _electrodeProgram.GetNextElectrode(); displays = _electrodeProgram.GetElectrodeDisplays(); treeWorkpieceManager.RefreshNode(deinit: true); treeTemplateManager.ClearNode(); }
+                else if (block == buttonPrevious) { _electrodeProgram.GetPreviousElectrode(); displays = _electrodeProgram.GetElectrodeDisplays(); treeWorkpieceManager.RefreshNode(true); treeTemplateManager.ClearNode(); }
+                else if (block == buttonNext) { _electrodeProgram.GetNextElectrode(); displays = _electrodeProgram.GetElectrodeDisplays(); treeWorkpieceManager.RefreshNode(true); treeTemplateManager.ClearNode(); }
                 else if (block == buttonApply)
                 {
                     // All step buttons and Analyze and Auto are disabled for the rest of this
@@ -450,7 +450,7 @@ namespace ValvaNia.CAM
                         }
                         _workingScheme.RebuildFlatList();
                         displays = _electrodeProgram.GetElectrodeDisplays();
-                        treeWorkpieceManager.RefreshNode(deinit: true);
+                        treeWorkpieceManager.RefreshNode(true);
                         try
                         {
                             TaggedObject[] deleteObjArray = new TaggedObject[1];

@@ -54,7 +54,7 @@ namespace ValvaNia.CAM
             this.CamSetup = NXOpen.Session.GetSession().Parts.Work.CAMSetup;
             this.camHelper = new ElectrodeProgramHelper(this.Data, this.WorkingScheme);
             this.electrodeProgram = new ElectrodeProgram();
-            this.electrodeAttribute = this.electrodeProgram.bodiesOnElectrodeLayer[0].GetProperty<DormeTia.ElectrodeAttribute>();
+            this.electrodeAttribute = PropertyTool.GetProperty<DormeTia.ElectrodeAttribute>(this.electrodeProgram.bodiesOnElectrodeLayer[0]);
             this.WorkPart = NXOpen.Session.GetSession().Parts.Work;
         }
 

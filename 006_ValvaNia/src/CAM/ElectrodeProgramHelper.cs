@@ -615,7 +615,7 @@ namespace ValvaNia.CAM
         private void SetPlanarFacesWithVolumeBuilder(Operation operation, List<Face> faces)
         {
             // This replaces the first cut-area set with exactly the given faces.
-            VolumeBased25DMillingOperationBuilder volumeBased25DMillingOperationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateVolumeBased25dMillingOperationBuilder(operation);
+            VolumeBased25dMillingOperationBuilder volumeBased25DMillingOperationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateVolumeBased25dMillingOperationBuilder(operation);
 
             GeometrySet geometrySet = volumeBased25DMillingOperationBuilder.CutAreaGeometry.GeometryList.FindItem(0);
             FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(faces.ToArray());

@@ -24,6 +24,9 @@ namespace ValvaNia.Entity
 		/// <summary>
 		/// 手动选择
 		/// </summary>
-		SelectTool = 0x0008
+		SelectTool = 0x0008,
+		Edit = 0x0010,
+		BatchElectrode = 0x0020,
+		ManuColumnSetting = 0x0040
 	}
 }

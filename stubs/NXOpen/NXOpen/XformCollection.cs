@@ -9,6 +9,12 @@ namespace NXOpen
 
         internal XformCollection(BasePart owner) { this.owner = owner; }
 
+        /// <summary>An xform from an origin and an orientation matrix (its X and Y rows are the axes).</summary>
+        public Xform CreateXform(Point3d origin, Matrix3x3 orientation, SmartObject.UpdateOption option, double scale)
+        {
+            return CreateXform(origin, new Vector3d(orientation.Xx, orientation.Xy, orientation.Xz), new Vector3d(orientation.Yx, orientation.Yy, orientation.Yz), option, scale);
+        }
+
         /// <summary>An xform from an origin and X and Y axes (normalised; Z = X x Y).</summary>
         public Xform CreateXform(Point3d origin, Vector3d xDirection, Vector3d yDirection, SmartObject.UpdateOption option, double scale)
         {

@@ -106,5 +106,26 @@ namespace Tests
             Assert.True(ValvaNia.CAM.ToolHelper.IsCompatibleNxToolType(d10, tools[0]));
             Assert.False(ValvaNia.CAM.ToolHelper.IsCompatibleNxToolType(d10, tools[1]));
         }
+
+        /// <summary>
+        /// Renaming a program item: the rename dialog is laid out from its layout resource and
+        /// gives back the name the user typed into its stringNewName block.
+        /// </summary>
+        [Fact]
+        public void RenameItem_ReturnsTheNameTypedIntoTheDialog()
+        {
+            string answers = Path.Combine(Path.GetTempPath(), "valva_cam2_" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(answers, "[RenameItemDialog]\nstringNewName = E7-SF-NEW\n");
+            string previous = Environment.GetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS");
+            Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", answers);
+            try
+            {
+                Assert.Equal("E7-SF-NEW", ValvaNia.CAM.RenameItem.Main());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", previous);
+            }
+        }
     }
 }

@@ -52,7 +52,7 @@ namespace ValvaNia.CAM
             {
                 item.DefaultTool = "";
             }
-            item.OperationStep = GetEnumAttributeOrDefault<OperationStepEnum>(operation, "StepType", OperationStepEnum.精加工);
+            item.OperationStep = GetEnumAttributeOrDefault<OperationStepEnum>(operation, "StepType", OperationStepEnum.Finishing);
             item.MachiningMethod = GetEnumAttributeOrDefault<CuttingParameterTypeEnum>(operation, "MachiningMethod", CuttingParameterTypeEnum.铜公加工);
 
             ufSession.Param.AskDoubleValue(operation.Tag, 265, out var partSideStock);

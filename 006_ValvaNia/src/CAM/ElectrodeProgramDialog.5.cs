@@ -471,11 +471,11 @@ namespace ValvaNia.CAM
                 }
                 else if (block == buttonShowMore) { group2.Show = !group2.Show; if (group2.Show) buttonShowMore.Bitmap = "Mt_Fold.24"; else buttonShowMore.Bitmap = "Mt_Expand.24"; }
                 else if (block == buttonShowDetailed) { showDetail = !showDetail; RefreshCurrentDetailView(); }
-                else if (block == buttonRough) AddManufacturingStep(OperationStepEnum.R);
-                else if (block == buttonRestRough) AddManufacturingStep(OperationStepEnum.Q);
-                else if (block == buttonDatum) AddManufacturingStep(OperationStepEnum.D);
-                else if (block == buttonSemiFinish) AddManufacturingStep(OperationStepEnum.S);
-                else if (block == buttonFinish) AddManufacturingStep(OperationStepEnum.F);
+                else if (block == buttonRough) AddManufacturingStep(OperationStepEnum.Roughing);
+                else if (block == buttonRestRough) AddManufacturingStep(OperationStepEnum.RestRoughing);
+                else if (block == buttonDatum) AddManufacturingStep(OperationStepEnum.Datum);
+                else if (block == buttonSemiFinish) AddManufacturingStep(OperationStepEnum.SemiFinishing);
+                else if (block == buttonFinish) AddManufacturingStep(OperationStepEnum.Finishing);
                 else if (block == buttonEngraving) AddManufacturingStep(OperationStepEnum.TextEngraving);
                 else if (block == buttonGenerate) GenerateSelectOperation();
                 else if (block == buttonAddGroup)
@@ -949,7 +949,7 @@ namespace ValvaNia.CAM
                                 // stepover type decides which pair of parameter writes is used.
                                 if (o.Stepover != 0d)
                                 {
-                                    if (o.StepoverType == StepoverTypeEnum.MaximumCutDistance)
+                                    if (o.StepoverType == StepoverTypeEnum.Constant)
                                     {
                                         UFSession.GetUFSession().Param.SetIntValue(hcm.Tag, 270, 1);
                                         UFSession.GetUFSession().Param.SetDoubleValue(hcm.Tag, 272, o.Stepover);

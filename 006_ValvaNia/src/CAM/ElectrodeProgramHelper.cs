@@ -270,39 +270,39 @@ namespace ValvaNia.CAM
 
             switch (useStrategy)
             {
-                // VitrualBoundary and CircleExternalDashedLine leave the operation's geometry
+                // ManualSelection and CircleExternalDashedLine leave the operation's geometry
                 // untouched.
-                case SelectionStrategyEnum.VitrualBoundary:
+                case SelectionStrategyEnum.ManualSelection:
                     break;
 
                 case SelectionStrategyEnum.ElectrodeBody:
                     ApplyElectrodeBodyStrategy(operation, itemData);
                     break;
 
-                case SelectionStrategyEnum.DatumPlan:
+                case SelectionStrategyEnum.DatumPlane:
                     SetDatumPlan(operation);
                     break;
 
-                case SelectionStrategyEnum.SurfaceManufacturing:
+                case SelectionStrategyEnum.AllFaces:
                     ApplyAllFacesStrategy(operation, itemData);
                     break;
 
-                case SelectionStrategyEnum.PlanarFaces:
+                case SelectionStrategyEnum.AllPlanarFaces:
                     ApplyAllPlanarFacesStrategy(operation, itemData);
                     break;
 
-                case SelectionStrategyEnum.ElectrodeSubsurfaceCurve:
+                case SelectionStrategyEnum.DutamBoundary:
                     AddBoundaryFromFace(operation, Data.DatumPlan.NxTag, Data.detailedBox.MinZ, itemData);
                     break;
 
-                case SelectionStrategyEnum.DatumPlanFillet:
+                case SelectionStrategyEnum.DutamFillet:
                     SetDatumPlanFillet(operation, itemData);
                     break;
 
                 case SelectionStrategyEnum.CircleExternalDashedLine:
                     break;
 
-                case SelectionStrategyEnum.ElectrodeSolid:
+                case SelectionStrategyEnum.DatumBody:
                     ApplyDatumBodyStrategy(operation, itemData);
                     break;
 
@@ -318,19 +318,19 @@ namespace ValvaNia.CAM
                     SetCutAreaFromCamFaces(operation, Data.SteepFaces);
                     break;
 
-                case SelectionStrategyEnum.ConvexFaces:
+                case SelectionStrategyEnum.Convex:
                     SetCutAreaFromCamFaces(operation, Data.Convex);
                     break;
 
-                case SelectionStrategyEnum.ConcaveFaces:
+                case SelectionStrategyEnum.Concave:
                     SetCutAreaFromCamFaces(operation, Data.Concave);
                     break;
 
-                case SelectionStrategyEnum.ElectrodeZLevelTop:
+                case SelectionStrategyEnum.EleTopBoundary:
                     ApplyEleTopBoundaryStrategy(operation, itemData);
                     break;
 
-                case SelectionStrategyEnum.DatumSteepFaces:
+                case SelectionStrategyEnum.DutamSteepFaces:
                     SetDatumSteepFaces(operation, itemData);
                     break;
 
@@ -342,7 +342,7 @@ namespace ValvaNia.CAM
                     SetDatumPlanBoundaryMultiLayer(operation, itemData);
                     break;
 
-                case SelectionStrategyEnum.ElectrodeAllBoundedPlanes:
+                case SelectionStrategyEnum.EleAllBoundedPlaneBoundary:
                     SetEleAllBoundedPlaneBoundary(operation);
                     break;
 
@@ -351,7 +351,7 @@ namespace ValvaNia.CAM
                     SetEleAllBoundedPlaneBoundary(operation);
                     break;
 
-                case SelectionStrategyEnum.DatumZLevel:
+                case SelectionStrategyEnum.DatumPlaneTopBoundary:
                     AddBoundaryFromFace(operation, Data.DatumPlan.NxTag, Data.DatumZLevel, itemData);
                     break;
             }
@@ -1163,7 +1163,7 @@ namespace ValvaNia.CAM
             // selects profile with ParamProfileStep.
             if (item.Stepover != 0 && Subtype != 210)
             {
-                if (item.StepoverType == StepoverTypeEnum.PercentTool)
+                if (item.StepoverType == StepoverTypeEnum.ToolFlat)
                 {
                     UFSession.GetUFSession().Param.SetIntValue(operation.Tag, ParamCutPattern, CutPatternZigZag);
                     UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, ParamStepDistance, item.Stepover);
@@ -1290,8 +1290,8 @@ namespace ValvaNia.CAM
             {
                 Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
                 UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
-                if (itemData.SelectionStrategy == SelectionStrategyEnum.ElectrodeSubsurfaceCurve
-                    || (itemData.SelectionStrategy == SelectionStrategyEnum.PlanarFaces))
+                if (itemData.SelectionStrategy == SelectionStrategyEnum.DutamBoundary
+                    || (itemData.SelectionStrategy == SelectionStrategyEnum.AllPlanarFaces))
                 {
                     //限制面刀路
                     if (UseDatumSurroundSpark)
@@ -1337,7 +1337,7 @@ namespace ValvaNia.CAM
                 }
                 else
                 {
-                    if (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlan)
+                    if (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlane)
                     {
                         // For DatumPlan finishing, the extra stock is written only when
                         // UseDatumSpark is set. Side and floor stock are rewritten with the item's
@@ -1351,8 +1351,8 @@ namespace ValvaNia.CAM
                         UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, ParamFloorStock,
                             itemData.PartFloorStock);
                     }
-                    else if (itemData.SelectionStrategy == SelectionStrategyEnum.ElectrodeSubsurfaceCurve
-                        || (itemData.SelectionStrategy == SelectionStrategyEnum.PlanarFaces))///限制面刀路
+                    else if (itemData.SelectionStrategy == SelectionStrategyEnum.DutamBoundary
+                        || (itemData.SelectionStrategy == SelectionStrategyEnum.AllPlanarFaces))///限制面刀路
                     {
                         if (UseDatumSurroundSpark)
                         {
@@ -1366,7 +1366,7 @@ namespace ValvaNia.CAM
                         }
                     }
                     else if (itemData.SelectionStrategy == SelectionStrategyEnum.ElectrodeGeometryBoundary
-                           || (itemData.SelectionStrategy == SelectionStrategyEnum.DatumZLevel))
+                           || (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlaneTopBoundary))
                     {
                         UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, ParamSideStock,
                             itemData.PartSideStock);
@@ -1427,7 +1427,7 @@ namespace ValvaNia.CAM
                     {
                         Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
                         UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
-                        if (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlan)
+                        if (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlane)
                         {
                             UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, ParamSideStock,
                                 itemData.PartSideStock);
@@ -1444,7 +1444,7 @@ namespace ValvaNia.CAM
                                     itemData.PartFloorStock);
                             }
                         }
-                        else if (itemData.SelectionStrategy == SelectionStrategyEnum.PlanarFaces)
+                        else if (itemData.SelectionStrategy == SelectionStrategyEnum.AllPlanarFaces)
                         {
                             //限制面刀路
                             if (UseDatumSurroundSpark)
@@ -1463,8 +1463,8 @@ namespace ValvaNia.CAM
                             UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, ParamFloorStock,
                                 itemData.PartFloorStock + sparkGap);
                         }
-                        else if (itemData.SelectionStrategy == SelectionStrategyEnum.ElectrodeSubsurfaceCurve
-                            || (itemData.SelectionStrategy == SelectionStrategyEnum.DatumZLevel))
+                        else if (itemData.SelectionStrategy == SelectionStrategyEnum.DutamBoundary
+                            || (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlaneTopBoundary))
                         {
                             if (UseDatumSurroundSpark)
                             {

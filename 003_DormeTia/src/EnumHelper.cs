@@ -321,6 +321,31 @@ namespace DormeTia
         Mould = 10,
         [EnumMember]
         Base64Image = 11,
+        /// <summary>
+        /// 打点数据图片
+        /// </summary>
+        [EnumMember]
+        打点数据图片 = 12,
+        /// <summary>
+        /// 工装图
+        /// </summary>
+        [EnumMember]
+        工装图 = 13,
+        /// <summary>
+        /// 电极程序图纸 (DWG)
+        /// </summary>
+        [EnumMember]
+        Electrode_DWG_Program_File = 14,
+        /// <summary>
+        /// 电极NC程序
+        /// </summary>
+        [EnumMember]
+        Electrode_NC_Program_File = 15,
+        /// <summary>
+        /// 电极截图
+        /// </summary>
+        [EnumMember]
+        Electrode_SnapShot_Image_File = 16,
 
     }
 
@@ -587,7 +612,12 @@ namespace DormeTia
         /// 当前WCS
         /// </summary>
         [EnumMember][Multilingual("Current WCS", "当前WCS", "現在のWCS")]
-        CurrentWCS
+        CurrentWCS,
+        /// <summary>
+        /// 距离 (origin kept at the captured position)
+        /// </summary>
+        [EnumMember][Multilingual("Distance", "距离", "距離")]
+        距离
     }
     /// <summary>
     /// 铝板校检多体类型枚举
@@ -622,7 +652,31 @@ namespace DormeTia
         /// </summary>
         [EnumMember]
         [Multilingual("Part Check","零件检测", "部品検査")]
-        PartCheck
+        PartCheck,
+        /// <summary>
+        /// SCMM检测 (one check point per datum side)
+        /// </summary>
+        [EnumMember]
+        [Multilingual("SCMM","SCMM", "SCMM")]
+        SCMM,
+        /// <summary>
+        /// 型腔检测
+        /// </summary>
+        [EnumMember]
+        [Multilingual("Cavity","型腔", "キャビティ")]
+        Cavity,
+        /// <summary>
+        /// 自动打点
+        /// </summary>
+        [EnumMember]
+        [Multilingual("Automatic Points","自动打点", "自動打点")]
+        自动打点,
+        /// <summary>
+        /// 单面检测
+        /// </summary>
+        [EnumMember]
+        [Multilingual("Single-side Check","单面检测", "片面検査")]
+        dan_mian_jian_ce
     }
 
     /// <summary>

@@ -94,6 +94,71 @@ namespace GalnoZo.CAM
             [Multilingual("Planar and Non-Steep Faces", "平面+非陡峭面", "平面＋非急斜面")]
             [EnumMember]
             PlanarAndNonSteepFaces = 23,
+            // 24 on: strategies the electrode programming code tests for by name (appended, so
+            // stored numbers keep their meaning).
+            [Multilingual("Circle External Dashed Line", "圆外虚线", "円外破線")]
+            [EnumMember]
+            CircleExternalDashedLine = 24,
+            [Multilingual("All Body Planar Faces Boundary MultiLayer", "所有形体平面边界多层", "全形状平面境界マルチレイヤー")]
+            [EnumMember]
+            ElectrodeAllBoundedPlanesMultiLayer = 25,
+            [Multilingual("Mill All Pockets First", "先铣所有型腔", "全ポケット先行")]
+            [EnumMember]
+            先MillAllPockets = 26,
+            [Multilingual("Mill All Pockets First, Separate Toolpaths", "先铣所有型腔单独出刀", "全ポケット先行（個別出力）")]
+            [EnumMember]
+            先MillAllPockets单独出刀 = 27,
+            [Multilingual("Plunge Milling", "插铣", "突っ込み加工")]
+            [EnumMember]
+            ImmergeMillingMethod = 28,
+            [Multilingual("Plunge Milling 2", "插铣2", "突っ込み加工2")]
+            [EnumMember]
+            ImmergeMillingMethod2 = 29,
+            [Multilingual("Classic Pocket Planar Finish", "经典型腔平面精加工", "クラシックポケット平面仕上げ")]
+            [EnumMember]
+            ClassicPocketPlanarFinishis = 30,
+            [Multilingual("Textured Surface", "纹理面", "テクスチャ面")]
+            [EnumMember]
+            TexturTexturedSurface = 31,
+            [Multilingual("Non-Cut", "不切削", "非切削")]
+            [EnumMember]
+            NonCut = 32,
+            [Multilingual("Inspection Geometry", "检测几何体", "検査形状")]
+            [EnumMember]
+            InspectionGeometry = 33,
+            [Multilingual("Housing Geometry", "壳体几何体", "ハウジング形状")]
+            [EnumMember]
+            HousingGeometry = 34,
+            [Multilingual("PCB Circuit Graph", "PCB电路图", "PCB回路図")]
+            [EnumMember]
+            PCBCircuitGraph = 35,
+            [Multilingual("Scan Back 1", "回扫1", "スキャンバック1")]
+            [EnumMember]
+            ScanBack1 = 36,
+            [Multilingual("Scan Back 2", "回扫2", "スキャンバック2")]
+            [EnumMember]
+            ScanBack2 = 37,
+            [Multilingual("Flexible Boundary", "柔性边界", "フレキシブル境界")]
+            [EnumMember]
+            FlexibleBndry = 38,
+            [Multilingual("Side Faces", "侧面", "側面")]
+            [EnumMember]
+            SideFaces = 39,
+            [Multilingual("Planar Top Face", "平面顶面", "平面上面")]
+            [EnumMember]
+            Planar_TopFace = 40,
+            [Multilingual("Side and Planar Top Faces", "侧面+平面顶面", "側面＋平面上面")]
+            [EnumMember]
+            Sid_Plane_TopFace = 41,
+            [Multilingual("Hybrid Side and Plane", "侧面与平面混合", "側面と平面ハイブリッド")]
+            [EnumMember]
+            Hybrid_SideandPlane = 42,
+            [Multilingual("Side Faces and Holes", "侧面+孔", "側面＋穴")]
+            [EnumMember]
+            SideFaces_Hole = 43,
+            [Multilingual("Cavity Faces", "型腔面", "キャビティ面")]
+            [EnumMember]
+            CavitySfaces = 44,
 
         }
         /// <summary>

@@ -130,7 +130,7 @@ namespace ValvaNia.CAM
             item.SpindleSpeed = operationBuilder.FeedsBuilder.SpindleRpmBuilder.Value;
             item.FeedRate = operationBuilder.FeedsBuilder.FeedCutBuilder.Value;
             operationBuilder.Destroy();
-            var selectionStrategyTag = GetEnumAttributeOrDefault<ManufacturingSchemeItem.SelectionStrategyEnum>(operation, "SelectionStrategy", ManufacturingSchemeItem.SelectionStrategyEnum.策略1小刀面优先匹配);
+            var selectionStrategyTag = GetEnumAttributeOrDefault<ManufacturingSchemeItem.SelectionStrategyEnum>(operation, "SelectionStrategy", ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection);
             item.SelectionStrategy = selectionStrategyTag;
         }
         /// <summary>

@@ -267,7 +267,7 @@ namespace ValvaNia.CAM
             {
                 case "PLANAR_FINISH":
                     // 平面精加工通常需要切削区域
-                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.Selection)
+                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection)
                     {
                         var faces = new List<NXOpen.Face>();
                         foreach (var face in this.Data.DirectionTopFaces_NonDatum)
@@ -280,7 +280,7 @@ namespace ValvaNia.CAM
 
                 case "DATUM_PLANAR_FINISH":
                     // 基准面精加工
-                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.Selection)
+                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection)
                     {
                         var datumFaces = new List<NXOpen.Face> { this.Data.DatumPlan.Face };
                         camHelper.SetCutArea(operation, datumFaces);
@@ -289,7 +289,7 @@ namespace ValvaNia.CAM
 
                 case "DATUM_DEBURRING":
                     // 基准面去毛刺
-                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.Selection)
+                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection)
                     {
                         camHelper.AddBoundaryFromFace(operation, this.Data.DatumPlan.NxTag, this.Data.detailedBox.MinZ, item);
                     }
@@ -297,7 +297,7 @@ namespace ValvaNia.CAM
 
                 case "ZLEVEL_FINISH_ENGAGE_RETRACT":
                     // Z层精加工
-                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.Selection)
+                    if (item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection)
                     {
                         var verticalFaces = new List<NXOpen.Face>();
                         foreach (var face in this.Data.VerticalFace)

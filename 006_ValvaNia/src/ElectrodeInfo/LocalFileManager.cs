@@ -762,6 +762,25 @@ namespace ValvaNia.ElectrodeInfo
         }
 
         /// <summary>
+        /// 读取钢料检查点文件 (null when there is none or it cannot be read)
+        /// </summary>
+        public static PartCheckDataPacket ReadNxFacePartPointData(string partId)
+        {
+            string filePath = GetPartCheckPointFilePath(partId);
+            PartCheckDataPacket packet = null;
+            try
+            {
+                packet = ReadDataFormFile<PartCheckDataPacket>(filePath);
+            }
+            catch (Exception)
+            {
+                File.Delete(filePath);
+            }
+
+            return packet;
+        }
+
+        /// <summary>
         /// 钢料检查点文件路径
         /// </summary>
         /// <param name="partId"></param>

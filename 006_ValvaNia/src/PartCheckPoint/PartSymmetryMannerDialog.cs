@@ -159,13 +159,13 @@ namespace ValvaNia.PartCheckPoint
             // Column 1 of each tree shows the layer or the body count; both are set through
             // SetColumnDisplayText(1, ...).
             var columnInfos = new List<ColumnInfo>();
-            columnInfos.Add(new ColumnInfo("Name", PartCheckPointRes.Check_data_order, 200));
+            columnInfos.Add(new ColumnInfo("Name", PartCheckPointRes.Check_data_order, 200, 0));
             columnInfos.Add(new ColumnInfo("Layer", "Layer", 70, 1));
             this.treeOrderManager = new TreeManager<object>(
                 this.tree_control0, customizeOrderKey,
                 columnInfos.ToArray());
             columnInfos = new List<ColumnInfo>();
-            columnInfos.Add(new ColumnInfo("Name", PartCheckPointRes.Workstation, 160));
+            columnInfos.Add(new ColumnInfo("Name", PartCheckPointRes.Workstation, 160, 0));
             columnInfos.Add(new ColumnInfo("Quantity", "Quantity", 70, 1));
             this.treeWorkpieceManager = new TreeManager<object>(
                 this.tree_control01, customizeWorkpieceKey,
@@ -662,7 +662,7 @@ namespace ValvaNia.PartCheckPoint
                 Data.CheckPart.OrderConfig.ZBottom = false;
                 Data.CheckPart.OrderConfig.ZTop = false;
             }
-            else if (checkType == PartCheckTypeEnum.dui_cheng_jian_ce)
+            else if (checkType == PartCheckTypeEnum.PartSymmetry)
             {
                 if (toggleZDoesNotMove != null)
                 {

@@ -66,18 +66,18 @@ namespace  ValvaNia.PartCheckPoint
                 switch (DatumFaceCount)
                 {
                     case 2:
-                        return CheckPointCenterTypeEnum.TwoDimensionalProjection;
+                        return CheckPointCenterTypeEnum.Two;
                     case 3:
                         // With three faces, having both -X and +X means the third face is a Y
                         // side.
                         if (DatumFacesLeft.Count > 0 && DatumFacesRight.Count > 0)
-                            return CheckPointCenterTypeEnum.ThreeDimensionalProjection;
-                        return CheckPointCenterTypeEnum.ThreeEdged;
+                            return CheckPointCenterTypeEnum.XThree;
+                        return CheckPointCenterTypeEnum.YThree;
                     case 4:
-                        return CheckPointCenterTypeEnum.AlsoEdged;
-                    // Zero or one datum face, including the cylinder case, also yields AlsoEdged.
+                        return CheckPointCenterTypeEnum.Middle;
+                    // Zero or one datum face, including the cylinder case, also yields Middle.
                     default:
-                        return CheckPointCenterTypeEnum.AlsoEdged;
+                        return CheckPointCenterTypeEnum.Middle;
                 }
             }
         }

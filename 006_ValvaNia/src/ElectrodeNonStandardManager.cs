@@ -140,7 +140,7 @@ public class ElectrodeNonStandardManager
             ElectrodeNonStandardData dataNonSTD = new ElectrodeNonStandardData()
             {
                 EleData = eleData,
-                OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.快速生成电极
+                OtherAttributeTypeToLanrelor = OtherAttributeTypeToLanrelorEnum.QuickCam
             };
             dataNonSTD.Initrial();
             dataNonSTD.CalcRoughcast(true);
@@ -190,7 +190,7 @@ public class ElectrodeNonStandardManager
                     sc.PngBitmap.Save(pngfile);
                     sc.Destroy();
                     eleData.ElectrodeData.ImageFile = LocalFileManager.GetFileContent(pngfile,
-                        eleData.ElectrodeData.Attribute.Mould_ID, FileInformationTypeEnum.尺寸简图);
+                        eleData.ElectrodeData.Attribute.Mould_ID, FileInformationTypeEnum.Image);
                     File.Delete(pngfile);
                 }
                 catch (Exception e)
@@ -348,7 +348,7 @@ public class ElectrodeNonStandardManager
             }
 
             //快速生成时精、粗放电次数默认补1
-            if (ana.OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.快速生成电极)
+            if (ana.OtherAttributeTypeToLanrelor == OtherAttributeTypeToLanrelorEnum.QuickCam)
             {
                 if (aminfo.Fine_Count == 0)
                 {

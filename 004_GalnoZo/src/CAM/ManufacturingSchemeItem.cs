@@ -159,6 +159,39 @@ namespace GalnoZo.CAM
             [Multilingual("Cavity Faces", "型腔面", "キャビティ面")]
             [EnumMember]
             CavitySfaces = 44,
+            [Multilingual("Select Faces (Cavity Mill)", "选择面（型腔铣）", "面選択（キャビティミル）")]
+            [EnumMember]
+            SELECT_FACES_CAVITY_MILL = 45,
+            [Multilingual("Select Faces (Face Milling)", "选择面（面铣）", "面選択（フェースミル）")]
+            [EnumMember]
+            SELECT_FACES_FACE_MILLING = 46,
+            [Multilingual("Select Faces (Planar Milling)", "选择面（平面铣）", "面選択（平面ミル）")]
+            [EnumMember]
+            SELECT_FACES_PLANAR_MILLING = 47,
+            [Multilingual("Select Faces (Rest Milling)", "选择面（残料铣）", "面選択（残り加工）")]
+            [EnumMember]
+            SELECT_FACES_REST_MILLING = 48,
+            [Multilingual("Select Faces (Rest Mill Floor)", "选择面（残料铣底面）", "面選択（残り加工底面）")]
+            [EnumMember]
+            SELECT_FACES_RST_MILL_FLOOR = 49,
+            [Multilingual("Select Surface", "选择曲面", "曲面選択")]
+            [EnumMember]
+            SELECT_SURFACE = 50,
+            [Multilingual("Custom Surface Along Curve", "沿曲线自定义曲面", "曲線沿いカスタム曲面")]
+            [EnumMember]
+            CUSTOM_SURFACE_ALONG_CURVE = 51,
+            [Multilingual("Automatic Face Detection", "自动识别面", "面自動検出")]
+            [EnumMember]
+            AUTOMATIC_FACE_DETECTION = 52,
+            [Multilingual("Select Surface (Solid Input)", "选择曲面（实体输入）", "曲面選択（ソリッド入力）")]
+            [EnumMember]
+            SELECT_SURFACE_OPTIONS_WITH_SOLID_INPUT = 53,
+            [Multilingual("Select Surface (Curve Input)", "选择曲面（曲线输入）", "曲面選択（曲線入力）")]
+            [EnumMember]
+            SELECT_SURFACE_OPTIONS_WITH_CURVE_INPUT = 54,
+            [Multilingual("Custom Independent Planar Surface", "自定义独立平面", "カスタム独立平面")]
+            [EnumMember]
+            UF_SCENAR_SEL_CUSTOM_SURF_INDEP_PLANAR = 55,
 
         }
         /// <summary>

@@ -50,5 +50,11 @@ namespace GalnoZo.CAM
         [MultilingualAttribute("Unclassified ", "未分类", "未分類")]
         [EnumMember]
         Unclassified = 6,
+        /// <summary>
+        /// 参考 (reference-tool step: its operations keep their tool and stock)
+        /// </summary>
+        [MultilingualAttribute("Reference", "参考", "参照")]
+        [EnumMember]
+        Reference = 7,
     }
 }

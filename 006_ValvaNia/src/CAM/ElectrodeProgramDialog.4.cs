@@ -53,7 +53,7 @@ namespace ValvaNia.CAM
                 item.DefaultTool = "";
             }
             item.OperationStep = GetEnumAttributeOrDefault<OperationStepEnum>(operation, "StepType", OperationStepEnum.Finishing);
-            item.MachiningMethod = GetEnumAttributeOrDefault<CuttingParameterTypeEnum>(operation, "MachiningMethod", CuttingParameterTypeEnum.铜公加工);
+            item.MachiningMethod = GetEnumAttributeOrDefault<CuttingParameterTypeEnum>(operation, "MachiningMethod", CuttingParameterTypeEnum.Null);
 
             ufSession.Param.AskDoubleValue(operation.Tag, 265, out var partSideStock);
             ufSession.Param.AskDoubleValue(operation.Tag, 264, out var partFloorStock);

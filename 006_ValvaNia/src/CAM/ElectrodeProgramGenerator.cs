@@ -175,10 +175,10 @@ namespace ValvaNia.CAM
         {
             return stepType switch
             {
-                OperationStepEnum.PreProcessEngraving => 0, // R
-                OperationStepEnum.SecondEngraving => 1,     // S
-                OperationStepEnum.FinishEngraving => 2,     // F
-                OperationStepEnum.Firstcuttingstep => 2,     // F
+                OperationStepEnum.Roughing => 0, // R
+                OperationStepEnum.SemiFinishing => 1,     // S
+                OperationStepEnum.Finishing => 2,     // F
+                OperationStepEnum.TextEngraving => 2,     // F
                 _ => -1 // 未知类型
             };
         }

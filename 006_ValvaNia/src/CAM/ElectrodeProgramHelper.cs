@@ -1243,10 +1243,10 @@ namespace ValvaNia.CAM
         /// </summary>
         public static readonly Dictionary<FeedUnitTypeEnum, FeedRateUnit> FeedRateUnits = new Dictionary<FeedUnitTypeEnum, FeedRateUnit>
             {
-                { FeedUnitTypeEnum.PerMinute, FeedRateUnit.PerMinute },
-                { FeedUnitTypeEnum.PerTooth, FeedRateUnit.PerTooth },
-                { FeedUnitTypeEnum.PerSpindle, FeedRateUnit.PerSpindle },
-                { FeedUnitTypeEnum.PerRev, FeedRateUnit.PerRev },
+                { FeedUnitTypeEnum.Rapid, FeedRateUnit.Rapid },
+                { FeedUnitTypeEnum.None, FeedRateUnit.None },
+                { FeedUnitTypeEnum.Mmpm, FeedRateUnit.PerMinute },
+                { FeedUnitTypeEnum.Mmpr, FeedRateUnit.PerRev },
                 { FeedUnitTypeEnum.PercentCut, FeedRateUnit.PercentCut }
             };
 

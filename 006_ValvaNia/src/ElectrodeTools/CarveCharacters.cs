@@ -337,15 +337,15 @@ namespace ValvaNia.ElectrodeTools
             }
 
             var engravingRange = config.EngravingRange;
-            bool showElectrodeId = engravingRange.HasFlag(EngravingRangeType.ElectrodeId);
-            bool showFine = engravingRange.HasFlag(EngravingRangeType.Fine);
-            bool showSemiFinish = engravingRange.HasFlag(EngravingRangeType.Semi_finish);
-            bool showMold = engravingRange.HasFlag(EngravingRangeType.Mold);
+            bool showElectrodeId = engravingRange.HasFlag(EngravingRangeType.ElectrodeID);
+            bool showFine = engravingRange.HasFlag(EngravingRangeType.SparkGap);
+            bool showSemiFinish = engravingRange.HasFlag(EngravingRangeType.ProcessingCount);
+            bool showMold = engravingRange.HasFlag(EngravingRangeType.ElectrodeDischargeShakingMode);
             string electrodeId = FormatEngravingElectrodeId(eleAttribute.Electorde_ID, config.Regularexpressionfornumberingofengravingelectrodes);
 
             List<string> texts = new List<string>();
 
-            if (engravingRange.HasFlag(EngravingRangeType.WorkstationCount))
+            if (engravingRange.HasFlag(EngravingRangeType.CurrentWorkstation))
             {
                 string workstationText = GetCurrentWorkstationText(NXObjectManager.Get(electrodeTag) as NXOpen.NXObject);
                 if (!string.IsNullOrEmpty(workstationText))
@@ -362,7 +362,7 @@ namespace ValvaNia.ElectrodeTools
             if (showFine || showSemiFinish)
             {
                 List<string> gapTexts = new List<string>();
-                // The Fine flag is passed as showSparkGap and the Semi_finish flag as
+                // The SparkGap flag is passed as showSparkGap and the ProcessingCount flag as
                 // showQuantity, so together they choose the format for all three F, R and S
                 // entries. The entries are joined in F, R, S order into one text.
                 AddConfiguredGapText(gapTexts, eleAttribute.Fine_Gap, eleAttribute.Fine_Count, "F", showFine, showSemiFinish);
@@ -379,7 +379,7 @@ namespace ValvaNia.ElectrodeTools
                 texts.Add(eleAttribute.Shake_Method);
             }
 
-            if (engravingRange.HasFlag(EngravingRangeType.SurfaceRoughness) && !string.IsNullOrWhiteSpace(eleAttribute.Surface_Roughness))
+            if (engravingRange.HasFlag(EngravingRangeType.DischargeRoughnessVdi) && !string.IsNullOrWhiteSpace(eleAttribute.Surface_Roughness))
             {
                 texts.Add(eleAttribute.Surface_Roughness.Trim());
             }
@@ -476,7 +476,7 @@ namespace ValvaNia.ElectrodeTools
             var engravingRange = config.EngravingRange;
             var texts = new List<string>();
 
-            if (engravingRange.HasFlag(EngravingRangeType.WorkstationCount))
+            if (engravingRange.HasFlag(EngravingRangeType.CurrentWorkstation))
             {
                 // The workstation text may be empty when there is no position. RemoveAll below
                 // drops it.
@@ -486,26 +486,26 @@ namespace ValvaNia.ElectrodeTools
             }
             // Only one of the two deduct definitions is added: the spark-gap one when the body has
             // the gap offset, and the non-spark-gap one when it does not.
-            if (eleAttribute.Gap_Offset_Body && engravingRange.HasFlag(EngravingRangeType.SparkGap)
+            if (eleAttribute.Gap_Offset_Body && engravingRange.HasFlag(EngravingRangeType.SparkGapDeductDefinition)
                 && !string.IsNullOrWhiteSpace(config.SparkGapDeductDefinition))
             {
                 texts.Add(config.SparkGapDeductDefinition);
             }
-            else if (!eleAttribute.Gap_Offset_Body && engravingRange.HasFlag(EngravingRangeType.NonSparkGap)
+            else if (!eleAttribute.Gap_Offset_Body && engravingRange.HasFlag(EngravingRangeType.NonSparkGapDeductDefinition)
                      && !string.IsNullOrWhiteSpace(config.NonSparkGapDeductDefinition))
             {
                 texts.Add(config.NonSparkGapDeductDefinition);
             }
 
-            if (engravingRange.HasFlag(EngravingRangeType.ElectrodeId))
+            if (engravingRange.HasFlag(EngravingRangeType.ElectrodeID))
             {
                 string electrodeId = FormatEngravingElectrodeId(eleAttribute.Electorde_ID,
                     config.Regularexpressionfornumberingofengravingelectrodes);
                 if (!string.IsNullOrWhiteSpace(electrodeId)) texts.Add(electrodeId);
             }
 
-            bool showFine = engravingRange.HasFlag(EngravingRangeType.Fine);
-            bool showSemiFinish = engravingRange.HasFlag(EngravingRangeType.Semi_finish);
+            bool showFine = engravingRange.HasFlag(EngravingRangeType.SparkGap);
+            bool showSemiFinish = engravingRange.HasFlag(EngravingRangeType.ProcessingCount);
             if (showFine || showSemiFinish)
             {
                 List<string> gapTexts = new List<string>();
@@ -514,11 +514,11 @@ namespace ValvaNia.ElectrodeTools
                 AddConfiguredGapText(gapTexts, eleAttribute.Semi_Finish_Gap, eleAttribute.Semi_Finish_Count, "S", showFine, showSemiFinish);
                 if (gapTexts.Count > 0) texts.Add(string.Join(" ", gapTexts));
             }
-            if (engravingRange.HasFlag(EngravingRangeType.Mold) && !string.IsNullOrWhiteSpace(eleAttribute.Shake_Method))
+            if (engravingRange.HasFlag(EngravingRangeType.ElectrodeDischargeShakingMode) && !string.IsNullOrWhiteSpace(eleAttribute.Shake_Method))
             {
                 texts.Add(eleAttribute.Shake_Method);
             }
-            if (engravingRange.HasFlag(EngravingRangeType.SurfaceRoughness)
+            if (engravingRange.HasFlag(EngravingRangeType.DischargeRoughnessVdi)
                 && !string.IsNullOrWhiteSpace(eleAttribute.Surface_Roughness))
             {
                 texts.Add(eleAttribute.Surface_Roughness.Trim());
@@ -608,7 +608,7 @@ namespace ValvaNia.ElectrodeTools
             var carveFaceEnum = ConfigData.Config.DefaultElectrodeBaseConfig.CarveFaceEnum;
             switch (carveFaceEnum)
             {
-                case ElectrodeBaseCarveFaceEnum.TopFace:
+                case ElectrodeBaseCarveFaceEnum.BackFace:
                     faceData = new FaceData(topFaceTag);
                     break;
                 case ElectrodeBaseCarveFaceEnum.SideFace:

@@ -6,5 +6,8 @@ namespace NXOpen
         public NXObject[] Sheets { get; private set; } = new NXObject[0];
 
         public void SetSheets(NXObject[] sheets) { Sheets = sheets ?? new NXObject[0]; }
+        /// <summary>CGM files printed instead of sheets.</summary>
+        public string[] Cgms { get; private set; } = new string[0];
+        public void SetCgms(string[] cgms) { Cgms = cgms ?? new string[0]; }
     }
 }

@@ -38,7 +38,7 @@ namespace NXOpen
 
         public override NXObject Commit()
         {
-            string sheets = string.Join(",", SourceBuilder.Sheets.Select(s => s.Name));
+            string sheets = string.Join(",", SourceBuilder.Sheets.Select(s => s.Name).Concat(SourceBuilder.Cgms.Select(c => Path.GetFileName(c))));
             if (Append && File.Exists(Filename)) File.AppendAllText(Filename, "% sheet " + sheets + "\n");
             else File.WriteAllText(Filename, "%PDF-1.4\n% sheet " + sheets + "\n");
             return null;

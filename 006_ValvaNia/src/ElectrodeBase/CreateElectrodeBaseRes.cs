@@ -1312,5 +1312,37 @@ namespace ValvaNia.ElectrodeBase
 				return ResourceManager.GetString("QuickCarveCharactersException", resourceCulture);
 			}
 		}
+
+		internal static string WorkPartEmptyCannotAnalyze
+		{
+			get
+			{
+				return ResourceManager.GetString("WorkPartEmptyCannotAnalyze", resourceCulture);
+			}
+		}
+
+		internal static string NoMeasurementPointsForType
+		{
+			get
+			{
+				return ResourceManager.GetString("NoMeasurementPointsForType", resourceCulture);
+			}
+		}
+
+		internal static string ViewDeleteFailedSkip
+		{
+			get
+			{
+				return ResourceManager.GetString("ViewDeleteFailedSkip", resourceCulture);
+			}
+		}
+
+		internal static string ViewCleanupReminder
+		{
+			get
+			{
+				return ResourceManager.GetString("ViewCleanupReminder", resourceCulture);
+			}
+		}
 	}
 }

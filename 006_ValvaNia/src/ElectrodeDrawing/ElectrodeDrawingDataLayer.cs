@@ -194,10 +194,10 @@ namespace ValvaNia.ElectrodeDrawing
             }
 
 
-            SelectNxObjectClass selModle = new SelectNxObjectClass(selectType: SelectTypeEnum.Body);
+            SelectNxObjectClass selModle = new SelectNxObjectClass(SelectTypeEnum.Body, ExcludeNonSelectEnum.NonElectrode);
             selModle.ExcludeNonSelect = ExcludeNonSelectEnum.NonElectrode;
             Tag[] pts = new Tag[0];
-            pts = selModle.SelectNxObjects(ToolsRes.Please_select_electrodes, ToolsRes.Please_select_electrodes);
+            pts = selModle.SelectNxObjects(ToolsRes.Please_select_electrodes, ToolsRes.Please_select_electrodes, true);
 
             if (pts == null || pts.Length == 0)
             {

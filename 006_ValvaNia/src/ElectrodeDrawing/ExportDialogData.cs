@@ -806,7 +806,7 @@ namespace ValvaNia.ElectrodeDrawing
                     operationResult.Messages = item.Attribute.Electorde_ID + " Stp Error";
                     return operationResult;
                 }
-                if (Utils.PrtFile2StpFile.ConvertPrtToStp(script, electroStpFilePath, item.Attribute.Electorde_ID + ".log"))
+                if (Utils.PrtFile2StpFile.ConvertPrtToStp(script, electroStpFilePath, item.Attribute.Electorde_ID + ".log", string.Empty))
                 {
                     // The STP content is read into ElectrodeGraphic before the local file is
                     // deleted. The upload carries that content, not the file.
@@ -916,7 +916,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 // Unlike the STP upload path, the STP file is kept here. ToExport adds its path to
                 // SingleCamStpFiles for upload.
-                if (!Utils.PrtFile2StpFile.ConvertPrtToStp(script, electroStpFilePath, item.Attribute.Electorde_ID + ".log"))
+                if (!Utils.PrtFile2StpFile.ConvertPrtToStp(script, electroStpFilePath, item.Attribute.Electorde_ID + ".log", string.Empty))
                 {
                     operationResult.Messages = item.Attribute.Electorde_ID + " Stp Error";
                 }

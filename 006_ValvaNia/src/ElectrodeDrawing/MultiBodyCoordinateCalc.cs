@@ -62,7 +62,7 @@ namespace ValvaNia.ElectrodeDrawing
             _Coord.Dimension = (decimal)MultiAttribute.Processing_Area_Multi;
             _Coord.ElectrodeType = MultiAttribute.Electrode_Shape_Multi;
             //根据界面配置
-            if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.Jump)
+            if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
             {
                 // Jump mode sets the shape for every object type. Other modes only set it to None
                 // for annular sparks and otherwise keep the incoming shape.
@@ -93,9 +93,9 @@ namespace ValvaNia.ElectrodeDrawing
             // Any generate type not listed leaves Coords empty.
             switch (MultiAttribute.Generate_Coord_Type)
             {
-                case MultiBodyGenerateCoordEnum.Auto: CalcAutoCoordMove(); break;
-                case MultiBodyGenerateCoordEnum.Manual: ClacManualCoordMove(); break;
-                case MultiBodyGenerateCoordEnum.Jump: ClacJumpCoordMove(); break;
+                case MultiBodyGenerateCoordEnum.AutoCoordMove: CalcAutoCoordMove(); break;
+                case MultiBodyGenerateCoordEnum.ManualCoordMove: ClacManualCoordMove(); break;
+                case MultiBodyGenerateCoordEnum.JumpCoordMove: ClacJumpCoordMove(); break;
             }
         }
         /// <summary>

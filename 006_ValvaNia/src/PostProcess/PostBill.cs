@@ -218,7 +218,89 @@ namespace ValvaNia.PostProcess
         //是否有程序更新
         public bool ProgramUpdate { get; set; }
 
+        /// <summary>
+        /// 所属后处理部件
+        /// </summary>
+        public PostPart ParentPostPart { get; set; }
+
+        /// <summary>
+        /// 图层 (steel: trailing number of the program group name; 0 = none)
+        /// </summary>
+        public int TargetLayer { get; set; }
+
+        /// <summary>
+        /// 工件名称 (shown and uploaded instead of the bill name when set)
+        /// </summary>
+        public string ResName { get; set; }
+
+        /// <summary>
+        /// 程序备注
+        /// </summary>
+        public string NCRemarks { get; set; }
+
+        /// <summary>
+        /// Owner of the ResName / NCRemarks kept on the program group (the part's ResId):
+        /// the names of these two are the attribute titles.
+        /// </summary>
+        public string ResNameOwnerId => ParentPostPart?.ResId;
+        public string NCRemarksOwnerId => ParentPostPart?.ResId;
+
+        /// <summary>
+        /// 分中方式 entered by the user (empty: derived, see GetSymmerMethod)
+        /// </summary>
+        public string CenteringMethod { get; set; }
+
+        /// <summary>
+        /// 标注Z值的点
+        /// </summary>
+        public List<double[]> ZPoints { get; set; } = new List<double[]>();
+
+        /// <summary>
+        /// 是否标注Z值
+        /// </summary>
+        public bool LabelZ { get; set; }
+
+        /// <summary>
+        /// 部件截图
+        /// </summary>
+        public string PartImageFile { get; set; }
+
+        /// <summary>
+        /// 过切检查失败 (its failed groups are deselected)
+        /// </summary>
+        public bool HasGougeCheckFailed { get; private set; }
+
+        /// <summary>
+        /// The bill's bodies: the visible bodies, only those on TargetLayer when it is set and holds any.
+        /// </summary>
+        public List<Tag> BodyTags
+        {
+            get
+            {
+                if (DisplayPartTags == null) return null;
+                if (TargetLayer <= 0) return DisplayPartTags;
+                var onLayer = DisplayPartTags.Where(t => (NXOpen.Utilities.NXObjectManager.Get(t) as Body)?.Layer == TargetLayer).ToList();
+                return onLayer.Count > 0 ? onLayer : DisplayPartTags;
+            }
+        }
+
+        /// <summary>
+        /// Z zero of the drawing at the workpiece top (MCS origin on the top face).
+        /// </summary>
+        public bool DrawingZZeroAtWorkpieceTop => Math.Abs(Z_Offset) < 0.001;
+
+        /// <summary>
+        /// Faces picked as finding (side) faces through PrepareSideSelection.
+        /// </summary>
+        private ElectrodeDrawing.WorkpieceData _sideSelection;
+
         #region 构造函数
+
+        public PostBill(PostPart parentPostPart, ProgramBillAttribute programAttribute, bool isElectorde)
+            : this(programAttribute, isElectorde)
+        {
+            ParentPostPart = parentPostPart;
+        }
 
         /// <summary>
         /// Reads the work part's CAM setup at construction time. Later gouge checks use this
@@ -261,12 +343,12 @@ namespace ValvaNia.PostProcess
         /// <summary>
         /// 计算数据
         /// </summary>
-        public bool CalcData(ProgramBillTemplateConfig template)
+        public bool CalcData(ProgramBillTemplateConfig template, bool electrodeToolLengthUseDepth)
         {
             _template = template;
             if (IsElectorde)
             {
-                ToolLengthUseDepth = _template.ElectrodeToolLengthUseDepth;
+                ToolLengthUseDepth = electrodeToolLengthUseDepth;
             }
 
             DisplayPart = NXOpen.Session.GetSession().Parts.Display;
@@ -283,6 +365,8 @@ namespace ValvaNia.PostProcess
             // Merges all visible body boxes into one part box. FindingFace defaults to it only
             // when no finding face was assigned before CalcData.
             PartsViewBox = ValvaNia.Utils.CalcTools.MergerDetailedBox(boxes.ToArray());
+            if (FindingFace == null && _sideSelection != null && _sideSelection.SymmetryFaces.Count > 0)
+                FindingFace = ValvaNia.Utils.CalcTools.MergerDetailedBox(_sideSelection.SymmetryFaces.Select(t => new DetailedBox(t)).ToArray());
             if (FindingFace == null)
                 FindingFace = PartsViewBox;
             // Only the first visible body is searched for datum faces. DisplayPartTags must not be
@@ -525,8 +609,12 @@ namespace ValvaNia.PostProcess
         /// 过切检查
         /// </summary>
         /// <returns></returns>
-        public bool GougeCheck(bool ToolCollisionCheck)
+        public bool GougeCheck(bool ToolCollisionCheck, bool batchProcessing, bool gougeCheck, bool automaticBatchConfigChecks)
         {
+            // Gouges count when gouge checking is on; holder collisions when tool collision
+            // checking is on (alone or through the automatic batch checks).
+            bool countGouges = gougeCheck;
+            bool countCollisions = ToolCollisionCheck && (gougeCheck || automaticBatchConfigChecks);
             // Only programs selected in selected groups are checked. Operations are gathered for
             // reading results, and their parent groups are passed to the builder.
             var operations = new List<NXOpen.CAM.CAMObject>();
@@ -555,6 +643,8 @@ namespace ValvaNia.PostProcess
             catch (Exception ex)
             {
                 info.Add(ex.Message);
+                WringInfos.AddRange(info);
+                HasGougeCheckFailed = true;
                 return false;
             }
             finally
@@ -569,19 +659,190 @@ namespace ValvaNia.PostProcess
                 // NXObjects would fail here.
                 var op = item as Operation;
                 var gougeCheckResults = op.GougeCheckResults;
-                if (gougeCheckResults.NumberGouges > 0)
+                bool failed = false;
+                if (countGouges && gougeCheckResults.NumberGouges > 0)
                 {
                     info.Add($"{op.JournalIdentifier}{string.Format(PostProcessRes.Found_gouge_motions, gougeCheckResults.NumberGouges)}");
+                    failed = true;
                 }
-                if (gougeCheckResults.NumberHolderCollisions > 0)
+                if (countCollisions && gougeCheckResults.NumberHolderCollisions > 0)
                 {
                     info.Add($"{op.JournalIdentifier}{string.Format(PostProcessRes.The_tool_holder_collided_with_gouging_movements, gougeCheckResults.NumberHolderCollisions)}");
+                    failed = true;
+                }
+                // The program and its group record the result; a failed group is taken out of the output.
+                foreach (var group in GroupPostNXObjects)
+                {
+                    foreach (var postObject in group.PostNXObjects.Where(p => p.NXObjects.Contains(item)))
+                    {
+                        postObject.HasGougeChecked = true;
+                        if (!failed) continue;
+                        postObject.GougeCheckPassed = false;
+                        postObject.GougeCheckInfo = info.LastOrDefault();
+                        postObject.GougeCheckFailedToolName = postObject.ToolName;
+                        group.Selected = false;
+                        HasGougeCheckFailed = true;
+                    }
                 }
             }
             WringInfos.AddRange(info);
             // True only when no gouges and no holder collisions are found.
             return info.Count == 0;
         }
+        /// <summary>
+        /// ResId the bill is uploaded under: an electrode bill is named after its electrode,
+        /// a steel bill belongs to the part.
+        /// </summary>
+        public string GetUploadResId()
+        {
+            if (IsElectorde && !string.IsNullOrEmpty(BillName))
+                return BillName;
+            return ParentPostPart?.ResId ?? BillName;
+        }
+
+        /// <summary>
+        /// 分中方式: the entered one, else the electrode's centering type, else the workpiece
+        /// setting (X/Y/Z) of the sheet.
+        /// </summary>
+        public string GetSymmerMethod()
+        {
+            if (!string.IsNullOrEmpty(CenteringMethod))
+                return CenteringMethod;
+            if (IsElectorde && ProgramAttribute != null)
+                return ProgramAttribute.MiddleTypeName;
+            return WorkpieceRemarkData?.RemarkTypeString();
+        }
+
+        /// <summary>
+        /// 工件名称: names of the displayed workpiece bodies (component display name, else body
+        /// name), electrodes left out, joined with ",".
+        /// </summary>
+        public string GetWorkpieceName()
+        {
+            var names = new List<string>();
+            foreach (var tag in DisplayPartTags ?? new List<Tag>())
+            {
+                if (PropertyTool.IsElectrode(tag))
+                    continue;
+                var body = NXOpen.Utilities.NXObjectManager.Get(tag) as Body;
+                if (body == null)
+                    continue;
+                string name = body.OwningComponent != null ? body.OwningComponent.DisplayName : body.Name;
+                if (!string.IsNullOrEmpty(name) && !names.Contains(name))
+                    names.Add(name);
+            }
+            return string.Join(",", names);
+        }
+
+        /// <summary>
+        /// Workpiece data of the bill's bodies for picking the finding (side) faces; the picked
+        /// faces give FindingFace in CalcData. Null when the bill shows no body.
+        /// </summary>
+        public ElectrodeDrawing.WorkpieceData PrepareSideSelection()
+        {
+            if (DisplayPart == null)
+                DisplayPart = NXOpen.Session.GetSession().Parts.Display;
+            if (DisplayPart == null)
+                return null;
+            if (DisplayPartTags == null)
+                DisplayPartTags = GetDisplayBodyTags();
+            var tags = BodyTags;
+            if (tags == null || tags.Count == 0)
+                return null;
+            var data = new ElectrodeDrawing.WorkpieceData(null);
+            foreach (var tag in tags)
+            {
+                var obj = NXOpen.Utilities.NXObjectManager.Get(tag) as NXObject;
+                if (obj == null) continue;
+                data.PartNXobjects.Add(obj);
+                data.PartsBodyTags.Add(tag);
+                data.PartBoxs.Add(new DetailedBox(tag));
+            }
+            if (data.PartBoxs.Count == 0)
+                return null;
+            data.SymmetryPartBox = ValvaNia.Utils.CalcTools.MergerDetailedBox(data.PartBoxs.ToArray());
+            data.SelectFaceType = SelectFaceTypeEnum.Side;
+            if (_sideSelection != null)
+                data.SymmetryFaces.AddRange(_sideSelection.SymmetryFaces);
+            _sideSelection = data;
+            FindingFace = null;
+            return data;
+        }
+
+        /// <summary>
+        /// 最短刀长: the collision analysis of the selected programs' tools (template settings);
+        /// each program takes its tool's minimum length. False, with the analysis' message, when a
+        /// tool does not pass.
+        /// </summary>
+        public bool CalculateMinToolLength()
+        {
+            var posts = GroupPostNXObjects.Where(g => g.Selected).SelectMany(g => g.PostNXObjects).Where(p => p.Selected).ToList();
+            var operations = posts.SelectMany(p => p.NXObjects).OfType<Operation>().Distinct().ToList();
+            if (operations.Count == 0)
+                return true;
+            try
+            {
+                var analyzer = new ToolCollisionLengthAnalyzer(NXOpen.Session.GetSession().Parts.Work, new ToolCollisionLengthAnalyzer.Options
+                {
+                    CheckHolder = _template?.ToolCollisionCheck ?? true,
+                    StockMode = _template?.GougeCheckStockMode ?? GougeCheckStockModeEnum.Auto,
+                    UserDefinedStock = _template?.GougeCheckStockValue ?? 0,
+                    ApplyChanges = _template?.AutoAdjustToolLength ?? false,
+                    HolderOffsetMode = _template?.ToolHolderOffsetMode ?? ToolHolderOffsetModeEnum.BasedOnMinimumToolLength,
+                    ToolLengthAllowance = _template?.MinToolLengthAllowance ?? 0.1,
+                    FluteLengthAllowance = _template?.MinFluteLengthAllowance ?? 0
+                });
+                bool passed = true;
+                foreach (var result in analyzer.Analyze(operations))
+                {
+                    ToolCollisionLengthAnalyzer.WriteAttributes(result);
+                    foreach (var post in posts.Where(p => p.NXObjects.Any(o => result.Operations.Contains(o as Operation))))
+                    {
+                        post.MinToolLength = result.MinToolLength;
+                        post.ToolLengthAdded = result.ToolLengthAdded;
+                    }
+                    if (result.IsApplicable && !result.Passed)
+                    {
+                        WringInfos.Add(BillName + ": " + result.Information);
+                        passed = false;
+                    }
+                }
+                return passed;
+            }
+            catch (Exception ex)
+            {
+                WringInfos.Add(BillName + ": " + ex.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Builder of a parametric milling tool (null when the tool has none).
+        /// </summary>
+        internal static MillingToolBuilder CreateCompatibleMillingToolBuilder(UFSession ufs, Tool tool)
+        {
+            if (tool == null)
+                return null;
+            try
+            {
+                return NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMGroupCollection.CreateMillToolBuilder(tool);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Length of the tool's shank (its tapered shank; 0 without one).
+        /// </summary>
+        internal static double ReadToolShankTotalLength(UFSession ufs, Tool tool, MillingToolBuilder builder)
+        {
+            if (builder == null || !builder.UseTaperedShank)
+                return 0.0;
+            return builder.TaperedShankLengthBuilder.Value;
+        }
+
         /// <summary>
         /// 计算程序数据
         /// </summary>

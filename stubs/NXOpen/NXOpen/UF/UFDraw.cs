@@ -6,7 +6,7 @@ namespace NXOpen.UF
     /// <summary>Drafting calls: views imported onto sheets and moved (nothing is drawn).</summary>
     public partial class UFDraw
     {
-        public enum ViewStatus { Selectable, Expanded, Active }
+        public enum ViewStatus { Selectable, Expanded, Active, NewView }
 
         /// <summary>How an imported view is set up.</summary>
         public struct ViewInfo

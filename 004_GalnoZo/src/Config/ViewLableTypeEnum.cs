@@ -117,5 +117,10 @@ namespace GalnoZo.Config
         //Workpiece Type
         [MultilingualAttribute("Workpiece Type", "工件类型 ", "Workpiece Size", "ワークピースのタイプ")]
         WorkpieceType,
+
+        //标题栏信息 (title block labels: nothing is drawn for them on the check result sheet)
+        //Title block information
+        [MultilingualAttribute("Title block information", "标题栏信息", "Title block information", "表題欄情報")]
+        TitleBlockInformation,
     }
 }

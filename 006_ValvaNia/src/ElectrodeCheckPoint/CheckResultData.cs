@@ -31,7 +31,7 @@ namespace ValvaNia.ElectrodeCheckPoint
     /// </summary>
     public class CheckResultData
     {
-        public ResultDataEnum ResultDataType { get; set; } = ResultDataEnum.ELEComp;
+        public ResultDataEnum ResultDataType { get; set; } = ResultDataEnum.Electrode;
         public ElectrodeInformation ElectrodeInfo { get; set; }
         public List<ElectrodeCheckResult> CheckResults { get; set; }//选择类型检测结果XYZ
         public List<ElectrodeCheckResult> BasePointCheckResult { get; set; }//基准点检测结果
@@ -1244,7 +1244,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             public List<LeaderNoteObject> LeaderNoteObjects { get; set; } = new List<LeaderNoteObject>();
             public CoordinateObject CoordinatePoint { get; set; }
             public bool HiddenlineFont { get; set; } = false;
-            public NxShadingRenderingStyleOption NxShadingRenderingStyle { get; set; } = NxShadingRenderingStyleOption.AsSolid;
+            public NxShadingRenderingStyleOption NxShadingRenderingStyle { get; set; } = NxShadingRenderingStyleOption.FullyShaded;
             public BaseView CreatedNewView { get; set; }
         }
         #endregion

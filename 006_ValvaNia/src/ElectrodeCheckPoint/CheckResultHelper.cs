@@ -541,16 +541,16 @@ namespace ValvaNia.ElectrodeCheckPoint
             ufSession.Draw.ImportView(newSheet.Tag, model.Tag, pt, ref viewInfo, out newView);
 
             DraftingView v = NXOpen.Utilities.NXObjectManager.Get(newView) as DraftingView;
-            viewD.CreatedNewView = v;
+            viewD.CreatedNewView = v as BaseView;
 
             //隐藏线改为不显示
-            if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.Artwork)
+            if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.Wireframe)
             {
                 if (viewD.HiddenlineFont)
                 {
                     v.Style.HiddenLines.HiddenlineFont = global::NXOpen.Preferences.Font.Invisible;
                 }
-                v.Style.Shading.RenderingStyle = viewD.NxShadingRenderingStyle;
+                v.Style.Shading.RenderingStyle = (NXOpen.Preferences.ShadingRenderingStyleOption)viewD.NxShadingRenderingStyle;
                 v.Commit();
             }
 
@@ -573,7 +573,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             {
                 //绘制自定义字段
                 ViewLable vlable = null;
-                if (mLabel.ViewLableType == ViewLableTypeEnum.Customized)
+                if (mLabel.ViewLableType == ViewLableTypeEnum.Property)
                 {
                     bool isNext = false;
                     // A customized label whose Name equals a MeasurementResultData property gets
@@ -614,24 +614,24 @@ namespace ValvaNia.ElectrodeCheckPoint
         {
             switch (viewLable.ViewLableType)
             {
-                case ViewLableTypeEnum.Customized:
+                case ViewLableTypeEnum.Property:
                     // Unmatched customized labels are placed against the opened electrode part.
                     DimensionHelper.AddNoteByObject(viewLable, currentData.ElePart);
                     break;
                 // Nothing is drawn for title block labels.
                 case ViewLableTypeEnum.TitleBlockInformation:
                     break;
-                case ViewLableTypeEnum.DateUpdate:
+                case ViewLableTypeEnum.Date:
                     // Uses the current culture's short date format.
                     viewLable.Name = DateTime.Now.ToShortDateString();
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.PageCurrent:
+                case ViewLableTypeEnum.PageNumber:
                     // Page 2 of 3 sheets reads "Page:2/3".
                     viewLable.Name = string.Format("Page:{0}/{1}", sheetD.PageNumber, currentData.Sheetds.Count); ;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.DrawBy:
+                case ViewLableTypeEnum.Mapper:
                     viewLable.Name = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
@@ -661,7 +661,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 dWorkSheetBuilder.ScaleDenominator = 1;
                 dWorkSheetBuilder.Units = DrawingSheetBuilder.SheetUnits.Metric;
                 dWorkSheetBuilder.Name = SheetName;
-                dWorkSheetBuilder.ProjectionAngle = progectionAngle;
+                dWorkSheetBuilder.ProjectionAngle = (DrawingSheetBuilder.SheetProjectAngle)progectionAngle;
                 DraftingDrawingSheet dWorkSheet = dWorkSheetBuilder.Commit() as DraftingDrawingSheet;
                 // The name is applied a second time through an edit builder on the committed
                 // sheet. The finally block destroys that second builder.
@@ -780,7 +780,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                     string pdf = cgm.Replace(".cgm", ".pdf");
                     if (CgmFile2PdfFile.ConvertCgmToPdf(cgm, pdf))
                     {
-                        FileContent fileData = LocalFileManager.GetFileContent(pdf, currentData.ElectrodeInfo.MouldId, FileInformationTypeEnum.Other);
+                        FileContent fileData = LocalFileManager.GetFileContent(pdf, currentData.ElectrodeInfo.MouldId, FileInformationTypeEnum.QC_PDF);
                         fileDatas.Add(fileData);
                     }
                     else

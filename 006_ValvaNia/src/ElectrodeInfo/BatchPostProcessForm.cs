@@ -706,7 +706,7 @@ namespace ValvaNia.ElectrodeInfo
                         continue;
                     }
                     CAM.ElectrodeProgramBugLogV2.WriteStep("批量后处理：内核调用 BEGIN | 部件=" + prtFile);
-                    var listLog = PostProcess.PostProcess.ToPostProcessNoUI(steelPart, cbUpload.Checked, GougeCheck: cbGougeCheck.Checked, ToolCollision: cbToolCollisionCheck.Checked, CreateShopDoc: cbShopDocumentation.Checked);
+                    var listLog = PostProcess.PostProcess.ToPostProcessNoUI(steelPart, cbUpload.Checked, gougeCheck: cbGougeCheck.Checked, toolCollisionCheck: cbToolCollisionCheck.Checked, shopDocumentation: cbShopDocumentation.Checked);
                     CAM.ElectrodeProgramBugLogV2.WriteStep("批量后处理：内核调用 END | 部件=" + prtFile + " | 消息数=" + listLog.Count);
                     CAM.ElectrodeProgramBugLogV2.WriteStep("批量后处理：处理返回 " + prtFile);
                     PostProcessDiagnostics.State(itemPrefix + " 完成", steelPart);
@@ -770,7 +770,7 @@ namespace ValvaNia.ElectrodeInfo
                         }
                     });
                     CAM.ElectrodeProgramBugLogV2.WriteStep("批量后处理：内核调用 BEGIN | 部件=" + infoData.Attribute.Electorde_ID);
-                    var listLog = PostProcess.PostProcess.ToPostProcessNoUI(infoData.ElectrodePart, cbUpload.Checked, GougeCheck: cbGougeCheck.Checked, ToolCollision: cbToolCollisionCheck.Checked, CreateShopDoc: cbShopDocumentation.Checked);
+                    var listLog = PostProcess.PostProcess.ToPostProcessNoUI(infoData.ElectrodePart, cbUpload.Checked, gougeCheck: cbGougeCheck.Checked, toolCollisionCheck: cbToolCollisionCheck.Checked, shopDocumentation: cbShopDocumentation.Checked);
                     CAM.ElectrodeProgramBugLogV2.WriteStep("批量后处理：内核调用 END | 部件=" + infoData.Attribute.Electorde_ID + " | 消息数=" + listLog.Count);
                     CAM.ElectrodeProgramBugLogV2.WriteStep("批量后处理：处理返回 " + infoData.Attribute.Electorde_ID);
                     PostProcessDiagnostics.State(itemPrefix + " 完成", infoData.ElectrodePart);

@@ -722,7 +722,7 @@ namespace ValvaNia.PostProcess
             var names = new List<string>();
             foreach (var tag in DisplayPartTags ?? new List<Tag>())
             {
-                if (PropertyTool.IsElectrode(tag))
+                if (ValvaNia.Utils.PropertyTool.IsElectrode(tag))
                     continue;
                 var body = NXOpen.Utilities.NXObjectManager.Get(tag) as Body;
                 if (body == null)
@@ -761,7 +761,7 @@ namespace ValvaNia.PostProcess
             if (data.PartBoxs.Count == 0)
                 return null;
             data.SymmetryPartBox = ValvaNia.Utils.CalcTools.MergerDetailedBox(data.PartBoxs.ToArray());
-            data.SelectFaceType = SelectFaceTypeEnum.Side;
+            data.SelectFaceType = ValvaNia.Entity.SelectFaceTypeEnum.Side;
             if (_sideSelection != null)
                 data.SymmetryFaces.AddRange(_sideSelection.SymmetryFaces);
             _sideSelection = data;
@@ -1323,7 +1323,7 @@ namespace ValvaNia.PostProcess
             var topOrFrontHeight = (float)((_template.ViewArea.Height - _template.TopAndFontViewInterval) * (partsSize.Height / (partsSize.Width + partsSize.Height)));
             // Projection-angle layout with the top view at ViewArea.Y and the front view at the
             // far end. The other branch swaps the two views vertically.
-            if (_template.ProjectionAngle == SheetProjectionAngle.ProjectionAngle12)
+            if (_template.ProjectionAngle == SheetProjectionAngle.First)
             {
                 //根据视图区域求绝对坐标
                 if (isHorizontal)

@@ -157,7 +157,7 @@ public class PostProcessDialog : DialogBase
                 else
                 {
                     var partTemplate = Config.ProgramBillTemplateConfigs
-                                          .FirstOrDefault(t => t.ProgramType == SheetProgramTemplateType.Part)
+                                          .FirstOrDefault(t => t.ProgramType == SheetProgramTemplateType.Steelworkpiece)
                                       ?? Config.DefaultProgramBillTemplate;
                     templateExpression = partTemplate.StillExpressionForPartNumber;
                 }
@@ -513,7 +513,7 @@ public class PostProcessDialog : DialogBase
     /// </summary>
     private void LoadBaseData()
     {
-        var targetType = Data.PostPart.IsElectorde ? SheetProgramTemplateType.Electorde : SheetProgramTemplateType.Part;
+        var targetType = Data.PostPart.IsElectorde ? SheetProgramTemplateType.Program : SheetProgramTemplateType.Steelworkpiece;
         var currentDirection = Config.DefaultProgramBillDirection;
 
         if (Data.Template != null)
@@ -1528,7 +1528,7 @@ public class PostProcessDialog : DialogBase
                 int enumValue = enum0.GetProperties().GetEnum("Value");
                 // The block's enum indices must match UnidirectionalProgram values.
                 var selectedDirection = (UnidirectionalProgram)enumValue;
-                var targetType = Data.PostPart.IsElectorde ? SheetProgramTemplateType.Electorde : SheetProgramTemplateType.Part;
+                var targetType = Data.PostPart.IsElectorde ? SheetProgramTemplateType.Program : SheetProgramTemplateType.Steelworkpiece;
 
                 // 重新加载模板列表（按方向过滤）
                 LoadTemplateList(targetType, selectedDirection);

@@ -61,6 +61,13 @@ namespace ValvaNia.ElectrodeAssembly
     {
         public CreateElectrodeAssemblyData data { get; set; }
 
+        public ControlViewModel Data { get { return data as ControlViewModel; } }
+
+        public void BindData(ControlViewModel viewModel)
+        {
+            data = viewModel;
+        }
+
         #region Private Members
 
 

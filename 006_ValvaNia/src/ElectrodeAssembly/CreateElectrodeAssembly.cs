@@ -7,12 +7,10 @@ using System.Windows.Forms;
 using GalnoZo.Config;
 using DormeTia;
 using ValvaNia.Utils;
-using NVxnZJv7Jy7giSFktvt;
 using NXOpen;
 using NXOpen.Assemblies;
 using NXOpen.UF;
 using NXOpen.Utilities;
-using Ve6PkdDoi4tuTtVbK6A;
 namespace ValvaNia.ElectrodeAssembly
 {
 
@@ -32,7 +30,7 @@ namespace ValvaNia.ElectrodeAssembly
 				PropertyTool.ReadPropertyToObject(propertyToObject, workPart);
 				// The command is refused when the displayed part is already tagged as an electrode
 				// matrix or assembly, which stops an assembly being nested in another.
-				bool flag2 = propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeMatrix || propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssembly;
+				bool flag2 = propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents || propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents;
 				if (flag2)
 				{
 					UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Warning, CreateElectrodeAssemblyRes.The_electrode_assembly_exists);
@@ -133,7 +131,7 @@ namespace ValvaNia.ElectrodeAssembly
 				// then deleted in CreateAssemblyPart.
 				if (!flag || (flag && MessageBox.Show(text + "\r\n" + CreateElectrodeAssemblyRes.The_file_already_exists, CreateElectrodeAssemblyRes.Electrode_assembly_already_exists, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK))
 				{
-					CreateAssemblyPart(text, data.ComponentName, workPart, ObjectTypeEnum.ElectrodeMatrix, data);
+					CreateAssemblyPart(text, data.ComponentName, workPart, ObjectTypeEnum.ElectrodeAssemblyComponents, data);
 				}
 			}
 			catch (Exception ex)
@@ -171,7 +169,7 @@ namespace ValvaNia.ElectrodeAssembly
 				Component component = part.ComponentAssembly.AddMasterPartComponent(workPart, "None", "", origin, orientation, refsetOption, out loadStatus);
 				DesignComponent designComponent = new DesignComponent();
 				designComponent.Project_Path = workPart.FullPath;
-				designComponent.Object_Type = ObjectTypeEnum.DesignComponent;
+				designComponent.Object_Type = ObjectTypeEnum.DesingAssemblyComponents;
 				PropertyTool.SetProperty(designComponent, component);
 				// The folder must exist before SaveAs, since the path combines design root,
 				// temperature part, mould and electrode folder.

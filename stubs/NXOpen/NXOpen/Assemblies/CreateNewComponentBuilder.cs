@@ -4,9 +4,9 @@ namespace NXOpen.Assemblies
     /// <summary>Makes a new part from objects of the work part and adds it to the work part as a component.</summary>
     public partial class CreateNewComponentBuilder : Builder
     {
-        public enum ComponentReferenceSetType { EntirePartOnly, Other, UseReferenceSetName }
-        public enum ComponentOriginType { Wcs, Absolute, WorkCoordinateSystem = Wcs }
-        public enum ComponentLayerOptionType { Original, WorkLayer, AsSpecified }
+        public enum ComponentReferenceSetType { EntirePartOnly, Other, UseReferenceSetName, UseLayer }
+        public enum ComponentOriginType { Wcs, Absolute, WorkCoordinateSystem = Wcs, WCS = Wcs }
+        public enum ComponentLayerOptionType { Original, WorkLayer, AsSpecified, FilterWorkLayers }
 
         internal Part Owner { get; set; }
 

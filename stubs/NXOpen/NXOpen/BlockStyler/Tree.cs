@@ -18,7 +18,7 @@ namespace NXOpen.BlockStyler
 
         public enum EndLabelEditState { AcceptText, RejectText }
 
-        public enum ColumnSortOption { Unsorted, Ascending, Descending, Alphabetical, Numerical }
+        public enum ColumnSortOption { Unsorted, Ascending, Descending, Alphabetical, Numerical, Numeric = Numerical }
 
         public enum ScrollCenter { Undefined, Horizontal, Vertical, Both }
 

@@ -6,6 +6,11 @@ namespace NXOpen.UF
     /// <summary>Drafting calls: views imported onto sheets and moved (nothing is drawn).</summary>
     public partial class UFDraw
     {
+        /// <summary>Drawing display state: 1 modeling view, 2 drawing sheet.</summary>
+        public int DisplayState { get; private set; } = 1;
+
+        public void SetDisplayState(int state) { DisplayState = state; }
+
         public enum ViewStatus { Selectable, Expanded, Active, NewView }
 
         /// <summary>How an imported view is set up.</summary>

@@ -78,7 +78,23 @@ namespace DormeTia
         /// Runner-wire electrode: its material bill keeps only the fine count.
         /// </summary>
         [EnumMember]
-        RunnerWire
+        RunnerWire,
+        /// <summary>
+        /// Mirrored copy of an electrode body (batch mirror); the copy types below are the copies
+        /// made in assembly mode (component, root component, template component).
+        /// </summary>
+        [EnumMember]
+        [Multilingual("Copy electrode", "复制电极", "複製電極")]
+        CopyElectrode,
+        [EnumMember]
+        [Multilingual("Assembly copy electrode", "装配复制电极", "アセンブリ複製電極")]
+        AssembleCopyElectrode,
+        [EnumMember]
+        [Multilingual("Assembly root copy electrode", "装配根复制电极", "アセンブリルート複製電極")]
+        AssembleRootCopyElectrode,
+        [EnumMember]
+        [Multilingual("Assembly template copy electrode", "装配模板复制电极", "アセンブリテンプレート複製電極")]
+        AssembleTplCopyElectrode
 
 
     }

@@ -48,6 +48,11 @@ namespace GalnoZo
         /// 无
         /// </summary>
         [MultilingualAttribute("None", "无", "None", "None")]
-        None = 99
+        None = 99,
+        /// <summary>
+        /// 其他01 (given to mirrored electrodes)
+        /// </summary>
+        [MultilingualAttribute("Other 01", "其他01", "Other 01", "その他01")]
+        Other01 = 100
     }
 }

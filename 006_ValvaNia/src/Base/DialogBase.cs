@@ -14,7 +14,7 @@ namespace ValvaNia.Base
      * 块UI样式 对话框 基类
     */
 
-    public abstract class DialogBase
+    public abstract class DialogBase : IDisposable
     {
         /// <summary>
         /// Static, so every dialog instance shares one session and UI. Each constructor reassigns

@@ -498,7 +498,7 @@ namespace ValvaNia.CAM
                             NXOpen.CAM.NCGroup fOperationGroupV2 = rOperationGroupV2.GetParent();
 
                             // F 父组：find 或 create
-                            NXOpen.CAM.NCGroup fSparkChild = GetOrCreateNCGroup(camSetup, fOperationGroupV2, fParentNameV2);
+                            NXOpen.CAM.NCGroup fSparkChild = _camProgramService.GetOrCreateNCGroup(camSetup, fOperationGroupV2, fParentNameV2);
 
                             List<NXOpen.CAM.NCGroup> existingFGroups = fSparkChild.GetMembers().OfType<NXOpen.CAM.NCGroup>().ToList();
 
@@ -510,7 +510,7 @@ namespace ValvaNia.CAM
                                 // 预期的 F 子组名 = R 子组名换前缀 (R->F)
                                 string expectedFName = rSub.Name.Replace($"-{ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName}", $"-{ConfigData.Config.DefaultElectrodeProgramTemplate.FinishOperationGroupName}");
                                 preservedFGroupNamesV2.Add(expectedFName);
-                                GetOrCreateNCGroup(camSetup, fSparkChild, expectedFName);
+                                _camProgramService.GetOrCreateNCGroup(camSetup, fSparkChild, expectedFName);
                             }
 
                             // 更新已有的 F 组成员列表
@@ -588,7 +588,7 @@ namespace ValvaNia.CAM
                                 string expectedFName = rSub.Name.Replace($"-{ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName}", $"-{ConfigData.Config.DefaultElectrodeProgramTemplate.FinishOperationGroupName}");
                                 preservedFGroupNamesV2.Add(expectedFName);
 
-                                NXOpen.CAM.NCGroup fChild = GetOrCreateNCGroup(camSetup, fSparkChild, expectedFName);
+                                NXOpen.CAM.NCGroup fChild = _camProgramService.GetOrCreateNCGroup(camSetup, fSparkChild, expectedFName);
 
                                 foreach (var op in rSub.GetMembers().OfType<NXOpen.CAM.Operation>())
                                 {
@@ -691,7 +691,7 @@ namespace ValvaNia.CAM
                             // Toolpaths are generated only for operations collected and validated
                             // under the R and F groups. A collection failure rolls everything
                             // back.
-                            if (!TryCollectValidatedToolpathOperations(
+                            if (!_camProgramService.TryCollectValidatedToolpathOperations(
                                 camSetup, rGroupNameV2, fParentNameV2, out opsToGenerateV2, out operationCollectionErrorV2))
                             {
                                 theUI.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Error, "完成项目已停止并回滚：" + operationCollectionErrorV2);
@@ -700,7 +700,7 @@ namespace ValvaNia.CAM
                             ElectrodeProgramLogV2.Write("PROJECT", "完成项目：F 工序重建完成，开始生成 R/F 刀路 | 工序数=" + opsToGenerateV2.Count.ToString(CultureInfo.InvariantCulture) + " | 部件=" + SafeWorkPartName());
                             // A toolpath generation failure is logged and shown, and the finally
                             // block undoes the whole rebuild.
-                            if (!TryGenerateToolpathsSafely(camSetup, opsToGenerateV2, out String generationError))
+                            if (!_camProgramService.TryGenerateToolpathsSafely(camSetup, opsToGenerateV2, out String generationError))
                             {
                                 ElectrodeProgramLogV2.Write("PROJECT", "完成项目：刀路生成失败并回滚 | " + generationError);
                                 theUI.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Error, "完成项目刀路生成失败，已回滚：" + generationError);
@@ -1532,7 +1532,7 @@ namespace ValvaNia.CAM
                         {
                             // The F-key listener is stopped while visibility is toggled and always
                             // restarted in finally. The early return skips the ID check below.
-                            ElectrodeFKeyManagerV2.Stop();
+                            ElectrodeFKeyManager.Stop();
                             ToggleDialogVisibility();
                         }
                         catch (Exception ex)

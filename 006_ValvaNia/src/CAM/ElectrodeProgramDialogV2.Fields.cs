@@ -86,6 +86,7 @@ namespace ValvaNia.CAM
         readonly ElectrodeProgramLoadedProgramServiceV2 _loadedProgramService = new ElectrodeProgramLoadedProgramServiceV2();
         readonly ElectrodeProgramExecutionStateV2 _executionState = new ElectrodeProgramExecutionStateV2();
         readonly ElectrodeProgramGenerationServiceV2 _generationService = new ElectrodeProgramGenerationServiceV2();
+        readonly ElectrodeProgramCamProgramServiceV2 _camProgramService = new ElectrodeProgramCamProgramServiceV2();
         readonly CutAreaFaceTransferServiceV2 _cutAreaFaceTransferService = new CutAreaFaceTransferServiceV2();
         readonly ElectrodeProgramTreeMutationServiceV2 _treeMutationService;
         readonly ElectrodeProgramLoadedProgramMutationServiceV2 _loadedProgramMutationService;
@@ -104,11 +105,11 @@ namespace ValvaNia.CAM
             _treeMutationService = new ElectrodeProgramTreeMutationServiceV2(_loadedProgramService);
             _loadedProgramMutationService = new ElectrodeProgramLoadedProgramMutationServiceV2(_loadedProgramService);
             _loadedProgramCompletionService = new ElectrodeProgramLoadedProgramCompletionServiceV2(
-                _loadedProgramService, new ElectrodeProgramCamProgramServiceV2());
+                _loadedProgramService, _camProgramService);
             _generationCoordinator = new ElectrodeProgramGenerationCoordinatorV2(_executionState, SetGenerationButtonsEnabled);
             _toolService = new ElectrodeProgramToolServiceV2(
                 (title, type, message) => NXOpen.UI.GetUI().NXMessageBox.Show(title, type, message),
-                ex => ShowCallbackErrorSafely(ex));
+                ex => ShowCallbackErrorSafely(ElectrodeProgramRes.Tip, ex));
             _operationValidator = new ElectrodeProgramOperationValidatorV2(
                 () => NXOpen.Session.GetSession().Parts.Work?.CAMSetup,
                 (type, message) => NXOpen.UI.GetUI().NXMessageBox.Show(ElectrodeProgramRes.Tip, type, message),
@@ -117,10 +118,10 @@ namespace ValvaNia.CAM
                 columnId => treeProgram.GetColumnTitle(columnId),
                 item => treeProgramManager.UpdateNode(item),
                 () => _workingScheme.MarkAsCreated(),
-                ex => ShowCallbackErrorSafely(ex));
+                ex => ShowCallbackErrorSafely(ElectrodeProgramRes.Tip, ex));
             _drawingAreaImagePresenter = new ElectrodeProgramImagePresenterV2(
                 file => drawingArea0.GetProperties().SetFile("Image", file ?? ""),
-                ex => ShowCallbackErrorSafely(ex));
+                ex => ShowCallbackErrorSafely(ElectrodeProgramRes.Tip, ex));
         }
     }
 }

@@ -1344,5 +1344,77 @@ namespace ValvaNia.ElectrodeBase
 				return ResourceManager.GetString("ViewCleanupReminder", resourceCulture);
 			}
 		}
+
+		internal static string Prompt
+		{
+			get
+			{
+				return ResourceManager.GetString("Prompt", resourceCulture);
+			}
+		}
+
+		internal static string FileAlreadyExists
+		{
+			get
+			{
+				return ResourceManager.GetString("FileAlreadyExists", resourceCulture);
+			}
+		}
+
+		internal static string RenameError
+		{
+			get
+			{
+				return ResourceManager.GetString("RenameError", resourceCulture);
+			}
+		}
+
+		internal static string LayerNameDuplicate
+		{
+			get
+			{
+				return ResourceManager.GetString("LayerNameDuplicate", resourceCulture);
+			}
+		}
+
+		internal static string NoAvailableLayer
+		{
+			get
+			{
+				return ResourceManager.GetString("NoAvailableLayer", resourceCulture);
+			}
+		}
+
+		internal static string AssembleMirrorFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("AssembleMirrorFailed", resourceCulture);
+			}
+		}
+
+		internal static string ElectrodeDataInitFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ElectrodeDataInitFailed", resourceCulture);
+			}
+		}
+
+		internal static string ElectrodeCreateFailed
+		{
+			get
+			{
+				return ResourceManager.GetString("ElectrodeCreateFailed", resourceCulture);
+			}
+		}
+
+		internal static string MirrorElectrodeAutoCreateException
+		{
+			get
+			{
+				return ResourceManager.GetString("MirrorElectrodeAutoCreateException", resourceCulture);
+			}
+		}
 	}
 }

@@ -262,8 +262,8 @@ namespace ValvaNia.ElectrodeBatch
                     if (selectElectrodes != null && selectElectrodes.Count > 0)
                     {
                         var attribute = PropertyTool.GetProperty<ElectrodeAttribute>((NXOpen.NXObject)selectElectrodes[0]);
-                        if((attribute.Object_Type == ObjectTypeEnum.Left_Electrode) || attribute.Object_Type == ObjectTypeEnum.Right_Electrode ||
-                            attribute.Object_Type == ObjectTypeEnum.Core_Boss || attribute.Object_Type == ObjectTypeEnum.Mix_Electrode)
+                        if((attribute.Object_Type == ObjectTypeEnum.GeneralElectrode) || attribute.Object_Type == ObjectTypeEnum.AlienElectrode ||
+                            attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || attribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
                         {
                             stringName.Value=attribute.Electorde_ID;
                         }

@@ -400,7 +400,7 @@ namespace ValvaNia.ElectrodeBatch
                     // ignored. The first face that matches wins.
                     if (faceBox.WcsLength > 5 && faceBox.WcsWidth > 5)
                     {
-                        dataNonSTD.EleData.SelectMiddleType = NonStandardMiddleTypeEnum.Side;
+                        dataNonSTD.EleData.SelectMiddleType = NonStandardMiddleTypeEnum.Face;
                         dataNonSTD.DatumPlans.Add(face.Tag);
                         break;
                     }
@@ -413,7 +413,7 @@ namespace ValvaNia.ElectrodeBatch
         /// </summary>
         private void AutoSetDatumFaces(ElectrodeNonStandardData dataNonSTD, Body mirroredBody)
         {
-            if (dataNonSTD.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Side)
+            if (dataNonSTD.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Face)
             {
                 if (dataNonSTD.DatumPlans.Count > 0)
                 {

@@ -23,22 +23,22 @@ namespace ValvaNia.ElectrodeDrawing
 
         public void InitNxToolDrawingStyle()
         {
-            // A None style type means the part preferences are not touched at all.
-            if (_drawingConfig.DrawingStyleType == DrawingStyleEnum.None) return;
+            // A Default (NX default) style type means the part preferences are not touched at all.
+            if (_drawingConfig.DrawingStyleType == DrawingStyleEnum.Default) return;
             var workPart = Session.GetSession().Parts.Work;
             try
             {
-                // Hidden-line display is always turned on; Closed and unknown types leave the
+                // Hidden-line display is always turned on; none and unknown types leave the
                 // hidden-line font as it is.
                 workPart.ViewPreferences.HiddenLines.Hiddenline = true;
                 switch (_drawingConfig.DashedShowType)
                 {
-                    case DashedShowTypeEnum.Closed:
+                    case DashedShowTypeEnum.none:
                         break;
-                    case DashedShowTypeEnum.VisibleStyle:
+                    case DashedShowTypeEnum.Dashed:
                         workPart.ViewPreferences.HiddenLines.HiddenlineFont = NXOpen.Preferences.Font.Dashed;
                         break;
-                    case DashedShowTypeEnum.WhiteDashedLine:
+                    case DashedShowTypeEnum.Invisible:
                         workPart.ViewPreferences.HiddenLines.HiddenlineFont = NXOpen.Preferences.Font.Invisible;
                         break;
                     default:
@@ -259,9 +259,9 @@ namespace ValvaNia.ElectrodeDrawing
 
         public void SetNxToolDwgBackColor()
         {
-            // The same None check as in InitNxToolDrawingStyle keeps the background unchanged when
+            // The same Default check as in InitNxToolDrawingStyle keeps the background unchanged when
             // no style is selected.
-            if (_drawingConfig.DrawingStyleType == DrawingStyleEnum.None)
+            if (_drawingConfig.DrawingStyleType == DrawingStyleEnum.Default)
                 return;
             // The background is changed only when monochrome display is off and a color id is
             // configured; an id of 0 or less leaves the current background untouched.

@@ -16,6 +16,21 @@ namespace ValvaNia.Entity
 		/// 底面.
 		/// </summary>
 		[Multilingual("BOT", "底面", "BOT", "BOT")]
-		Bottom = 1		
+		Bottom = 1,
+		/// <summary>
+		/// 自动 (top or bottom, whichever sits at Z 0).
+		/// </summary>
+		[Multilingual("Auto", "自动", "Auto", "自動")]
+		Auto = 2,
+		/// <summary>
+		/// 参考.
+		/// </summary>
+		[Multilingual("REF", "参考", "REF", "参考")]
+		Reference = 3,
+		/// <summary>
+		/// 底面抬高.
+		/// </summary>
+		[Multilingual("Lift from base", "底面抬高", "Lift from base", "底面から持ち上げ")]
+		LiftfromBase = 4
 	}
 }

@@ -94,7 +94,30 @@ namespace DormeTia
         AssembleRootCopyElectrode,
         [EnumMember]
         [Multilingual("Assembly template copy electrode", "装配模板复制电极", "アセンブリテンプレート複製電極")]
-        AssembleTplCopyElectrode
+        AssembleTplCopyElectrode,
+        /// <summary>
+        /// Holder / mounting body of a multi-body electrode group (the drawing flags the group
+        /// as multi-body when one is found).
+        /// </summary>
+        [EnumMember]
+        Holder,
+        [EnumMember]
+        Mounting,
+        /// <summary>
+        /// Large multi-component electrode (its image is added to the drawing like a shaped one).
+        /// </summary>
+        [EnumMember]
+        MultiCompTypeLarge,
+        /// <summary>
+        /// Annular-spark multi-body electrode (spiral EDM shape).
+        /// </summary>
+        [EnumMember]
+        Annular_Spark,
+        /// <summary>
+        /// Coordinate multi-body object: counts come from the multi-body layout.
+        /// </summary>
+        [EnumMember]
+        Coord
 
 
     }
@@ -277,6 +300,15 @@ namespace DormeTia
         LeftBottom = 4,
         [EnumMember][Multilingual("Right Bottom", "右下", "Right Bottom", "ライトボトム")]
         RightBottom = 8,
+        // Side of the electrode the datum chamfer faces, in the electrode's own frame (drawing).
+        [EnumMember][Multilingual("Front","前", "Front", "前")]
+        Front = 16,
+        [EnumMember][Multilingual("Right","右", "Right", "右")]
+        Right = 32,
+        [EnumMember][Multilingual("Back","后", "Back", "後")]
+        After = 64,
+        [EnumMember][Multilingual("Left","左", "Left", "左")]
+        Left = 128,
 
     }
     /// <summary>
@@ -362,6 +394,11 @@ namespace DormeTia
         /// </summary>
         [EnumMember]
         Electrode_SnapShot_Image_File = 16,
+        /// <summary>
+        /// 电极MU (the electrode's own part file as it stands, taken without writing a copy)
+        /// </summary>
+        [EnumMember]
+        电极MU = 17,
 
     }
 
@@ -425,7 +462,19 @@ namespace DormeTia
         /// 多齿矩阵
         /// </summary>
         MultiMatrixJump,
-        SingleBody
+        SingleBody,
+        /// <summary>
+        /// 螺旋 (annular-spark multi-body)
+        /// </summary>
+        Spiral,
+        /// <summary>
+        /// 圆周
+        /// </summary>
+        Circular,
+        /// <summary>
+        /// 无
+        /// </summary>
+        None
     }
     /// <summary>
     /// 电极刻字范围
@@ -565,7 +614,12 @@ namespace DormeTia
         /// Mould (third-party) electrode: left out of the batch point check.
         /// </summary>
         [EnumMember][Multilingual("Mold", "模具", "Mold", "金型")]
-        mold
+        mold,
+        /// <summary>
+        /// 八面 (eight-sided): the export takes the bounding-box centre as origin.
+        /// </summary>
+        [EnumMember][Multilingual("Octagon", "八面", "Octagon", "八面")]
+        八面
     }
     /// <summary>
     /// 多齿模式
@@ -650,6 +704,16 @@ namespace DormeTia
         /// </summary>
         [EnumMember]
         Assign,
+        /// <summary>
+        /// 按模型 (gap cells from the multi-body layout)
+        /// </summary>
+        [EnumMember]
+        Model,
+        /// <summary>
+        /// 按工件 (gap cells from the workpiece's spark gaps)
+        /// </summary>
+        [EnumMember]
+        Workpiece,
     }
     /// <summary>
     /// 铝板检测类型枚举

@@ -51,6 +51,14 @@ namespace GalnoZo
         LeftFracePlaneAttributeName = 29,
         RightDatumPlaneAttributeFaceName = 30,
         BackFeaturePlaneAttributeName = 31,
-        FrontFaceAttributeName = 32
+        FrontFaceAttributeName = 32,
+        // Face attribute names of the exported datum faces (XY min/max X, X/Y min/max, Z max).
+        XY_MinX = 33,
+        XY_MaxX = 34,
+        XMax = 35,
+        XMin = 36,
+        YMax = 37,
+        YMin = 38,
+        ZMax = 39
     }
 }

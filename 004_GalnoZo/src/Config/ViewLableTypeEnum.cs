@@ -122,5 +122,13 @@ namespace GalnoZo.Config
         //Title block information
         [MultilingualAttribute("Title block information", "标题栏信息", "Title block information", "表題欄情報")]
         TitleBlockInformation,
+
+        //通用注释 (plain note with the label's own text)
+        [MultilingualAttribute("Generic notes", "通用注释", "Generic notes", "一般注記")]
+        GenericNotes,
+
+        //图纸保存路径 (nothing is drawn for it)
+        [MultilingualAttribute("Drawing save path", "图纸保存路径", "Drawing save path", "図面保存パス")]
+        DrawingSavePath,
     }
 }

@@ -274,7 +274,7 @@ namespace ValvaNia.CAM
             // and fails the check.
             bool hasTemplate = ConfigData.Config?.ProgramBillTemplateConfigs?.Any(template =>
                 template != null
-                && template.ProgramType == SheetProgramTemplateType.ElectrodeProgram
+                && template.ProgramType == SheetProgramTemplateType.Program
                 && string.Equals(template.Name, templateName, StringComparison.OrdinalIgnoreCase)) == true;
             if (!hasTemplate)
             {

@@ -812,7 +812,7 @@ namespace ValvaNia.CAM
                 }
                 else if (block == buttonRestRough)
                 {
-                    this.AddManufacturingStep(OperationStepEnum.RestRough);
+                    this.AddManufacturingStep(OperationStepEnum.RestRoughing);
                 }
                 else if (block == buttonDatum)
                 {
@@ -894,7 +894,7 @@ namespace ValvaNia.CAM
                     {
                         theUI.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Information, ElectrodeProgramRes.SelectOperationFirst);
                     }
-                    else if (!this.CanSetArea(item))
+                    else if (!CanSetArea(item))
                     {
                         theUI.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Information, ElectrodeProgramRes.OpCannotSetCutArea);
                     }

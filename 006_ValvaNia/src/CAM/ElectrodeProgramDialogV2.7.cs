@@ -201,11 +201,11 @@ namespace ValvaNia.CAM
         {
             switch (toolType)
             {
-                case ToolTypeEnum.圆鼻刀:
+                case ToolTypeEnum.ROUND_NOSE_MILL:
                     return 0;
-                case ToolTypeEnum.球刀:
+                case ToolTypeEnum.BALL_MILL:
                     return 1;
-                case ToolTypeEnum.平刀:
+                case ToolTypeEnum.MILL:
                     return 2;
                 default:
                     return 3;
@@ -289,7 +289,7 @@ namespace ValvaNia.CAM
                 }
                 else
                 {
-                    string[] nominalDiameter = PubClass.GetEnumDisplayOptions(typeof(StepoverTypeEnum));
+                    string[] nominalDiameter = GalnoZo.PubClass.GetEnumDisplayOptions(typeof(StepoverTypeEnum));
 
                     // The enum value is used directly as the option index. StepoverTypeEnum values
                     // must therefore line up with the order of GetEnumDisplayOptions.

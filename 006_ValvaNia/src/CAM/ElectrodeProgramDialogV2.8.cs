@@ -11,6 +11,7 @@ using ValvaNia.Base;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.CAM;
+using Tool = NXOpen.CAM.Tool;
 using NXOpen.UF;
 
 namespace ValvaNia.CAM
@@ -77,7 +78,7 @@ namespace ValvaNia.CAM
             item.OperationStep = GetEnumAttributeOrDefault<GalnoZo.CAM.OperationStepEnum>(
                 operation, "StepType", GalnoZo.CAM.OperationStepEnum.Roughing);
             item.MachiningMethod = GetEnumAttributeOrDefault<GalnoZo.CAM.CuttingParameterTypeEnum>(
-                operation, "MachiningMethod", GalnoZo.CAM.CuttingParameterTypeEnum.MillSemiFinish);
+                operation, "MachiningMethod", GalnoZo.CAM.CuttingParameterTypeEnum.SemiFinishContour);
 
             // Persisted scheme stock wins. For older parts that only have effective stock, that
             // stock is only logged and the item keeps its existing side and floor stock values.
@@ -102,7 +103,7 @@ namespace ValvaNia.CAM
             item.SelectionStrategy = GetEnumAttributeOrDefault(
                 operation,
                 "SelectionStrategy",
-                ManufacturingSchemeItem.SelectionStrategyEnum.AreaShape);
+                ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection);
 
             MillOperationBuilder builder = null;
 

@@ -73,16 +73,16 @@ namespace ValvaNia.CAM
             }
             // A body without the attribute gets a fresh one, so gaps and names start from
             // defaults.
-            EleProperty = body.GetProperty<ElectrodeAttribute>() ?? new ElectrodeAttribute();
+            EleProperty = PropertyTool.GetProperty<ElectrodeAttribute>(body) ?? new ElectrodeAttribute();
             ElectrodeMaterialTraceLogV2.WriteAttribute("PROPERTY_READ", EleProperty);
             // NX 铜料交换工具应作为铜电列表的一行管理；普通实体仍可独立建工序。
             // 这一步必须放在页面绑定属性之前，避免扫描后后续 SetProperty/GetProperty
             // 把电极名称等页面回写字段覆盖回“可添加工序”。
-            if (EleProperty.Object_Type == ObjectTypeEnum.ElectrodeNotDefined && PropertyTool.ReadNxToolAttribute(body, EleProperty) != null)
+            if (EleProperty.Object_Type == ObjectTypeEnum.unknown && PropertyTool.ReadNxToolAttribute(body, EleProperty) != null)
             {
                 // The converted attribute is written back to the body before page fields are bound
                 // to it.
-                EleProperty.SetProperty(body);
+                PropertyTool.SetProperty(EleProperty, body);
                 ElectrodeMaterialTraceLogV2.WriteAttribute("PROPERTY_AFTER_EXTERNAL_CONVERT", EleProperty);
             }
 
@@ -96,7 +96,7 @@ namespace ValvaNia.CAM
             var workpieceColumns = new List<ColumnInfo>
             {
                 new ColumnInfo(nameof(ValvaNia.CAM.ElectrodeDisplay.Name), "Name", 150, 0),
-                new ColumnInfo(nameof(ValvaNia.CAM.ElectrodeDisplay.StateDisplay), GalnoZo.ControlModel.ElectrodeProgramRes.StateDisplay, 150, 1)
+                new ColumnInfo(nameof(ValvaNia.CAM.ElectrodeDisplay.StateDisplay), ElectrodeProgramRes.StateDisplay, 150, 1)
             };
             treeWorkpieceManager = new TreeManager<ValvaNia.CAM.ElectrodeDisplay>(treeWorkpiece, workpieceCustomizeKey, workpieceColumns.ToArray());
             displays = _electrodeProgram.GetElectrodeDisplays();
@@ -364,7 +364,7 @@ namespace ValvaNia.CAM
                     }
                     _workingScheme.LastCreateScheme = _workingScheme.CurrentScheme
                         .Where(item => item != null && previewItems.Contains(item))
-                        .Select(item => GalnoZo.Utils.CloneTool.ToClone<ValvaNia.CAM.Data.OperationItemData>(item))
+                        .Select(item => GalnoZo.Utils.CloneTool.ToClone<OperationItemData>(item))
                         .ToList();
                 }
                 else
@@ -548,9 +548,9 @@ namespace ValvaNia.CAM
         {
             var config = ConfigData.Config;
             var templates = (config?.ProgramBillTemplateConfigs ?? new List<GalnoZo.Config.ProgramBillTemplateConfig>())
-                .Where(template => template != null && template.ProgramType == GalnoZo.Config.SheetProgramTemplateType.ElectrodeProgram)
+                .Where(template => template != null && template.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Program)
                 .ToList();
-            var direction = config?.DefaultProgramBillDirection ?? GalnoZo.Config.UnidirectionalProgram.Unidirectional;
+            var direction = config?.DefaultProgramBillDirection ?? GalnoZo.Config.UnidirectionalProgram.Vertical;
             var directionTemplates = templates
                 .Where(template => template.ProgramTypeUnidirectional == direction)
                 .ToList();

@@ -1070,9 +1070,9 @@ namespace ValvaNia.CAM
             if (candidateFaces != null && candidateFaces.Count > 0)
                 return false;
 
-            return item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.FacePlanarFinish
-                || item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.FaceBoundaryPlanarFinish
-                || item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.TopFacePlanarFinish;
+            return item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.AllPlanarFaces
+                || item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.EleAllBoundedPlaneBoundary
+                || item.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.Planar_TopFace;
         }
 
         private string BuildMissingPlanarTopFacesReason()

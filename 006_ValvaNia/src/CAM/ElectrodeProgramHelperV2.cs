@@ -30,11 +30,11 @@ namespace ValvaNia.CAM
         /// </summary>
         public static readonly Dictionary<FeedUnitTypeEnum, FeedRateUnit> FeedRateUnits = new Dictionary<FeedUnitTypeEnum, FeedRateUnit>
         {
-            { FeedUnitTypeEnum.MillimeterPerMinute, FeedRateUnit.Rapid },
-            { FeedUnitTypeEnum.MillimeterPerRevolution, FeedRateUnit.None },
-            { FeedUnitTypeEnum.FeetPerMinute, FeedRateUnit.PerMinute },
-            { FeedUnitTypeEnum.InchPerMinute, FeedRateUnit.PerRevolution },
-            { FeedUnitTypeEnum.InchPerRevolution, FeedRateUnit.PerTooth }
+            { FeedUnitTypeEnum.Rapid, FeedRateUnit.Rapid },
+            { FeedUnitTypeEnum.None, FeedRateUnit.None },
+            { FeedUnitTypeEnum.Mmpm, FeedRateUnit.PerMinute },
+            { FeedUnitTypeEnum.Mmpr, FeedRateUnit.PerRev },
+            { FeedUnitTypeEnum.PercentCut, FeedRateUnit.PercentCut }
         };
 
         /// <summary>
@@ -438,7 +438,7 @@ namespace ValvaNia.CAM
             ReportStage($"设置策略：{itemData.SelectionStrategy}");
             switch (itemData.SelectionStrategy)
             {
-                case ManufacturingSchemeItem.SelectionStrategyEnum.NONE:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.ManualSelection:
                     // 无策略；PLANAR_BASE3D 模板工序仍需设置指定壁
                     if (IsPlanarBase3DOperation(itemData.OperationName))
                     {
@@ -457,75 +457,75 @@ namespace ValvaNia.CAM
                 case ManufacturingSchemeItem.SelectionStrategyEnum.AllFaces:
                     ApplyAllFacesStrategy(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.AllPlaneFaces:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.AllPlanarFaces:
                     ApplyAllPlanarFacesStrategy(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumPlaneBoundary:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.DutamBoundary:
                     // 基准平面边界
                     AddBoundaryFromFace(operation, Data.DatumPlan.NxTag, Data.detailedBox.MinZ, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumPlaneFillet:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.DutamFillet:
                     // 基准平面以上倒圆角刀路，比如半精加工的时候
                     SetDatumPlanFillet(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.PlanarAreaS1:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.CircleExternalDashedLine:
                     // 已废弃
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.ElectrodeBodyBoundaryArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumBody:
                     ApplyDatumBodyStrategy(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.LowBoundaryArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.NonSteepFaces:
                     // 电极非陡峭面和水平底面——清角使用，清角策略
                     SetCutAreaFromCamFaces(operation, Data.NonSteepFaces);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.VerticalArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.VerticalFaces:
                     // 电极垂直面
                     SetCutAreaFromCamFaces(operation, Data.VerticalFace);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.SteepAndVerticalArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.SteepFaces:
                     // 电极陡峭面
                     SetCutAreaFromCamFaces(operation, Data.SteepFaces);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.SteepAndVerticalToolAxisArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.VerticalAndSteepFaces:
                     // 电极垂直面+陡峭面，用于对垂直面和陡峭面的笔式清角
                     SetCutAreaFromCamFaces(operation, Data.VerticalFace, Data.SteepFaces);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.HorizontalDirectionArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.PlanarAndNonSteepFaces:
                     // 基准以上的水平面与非陡峭面
                     SetCutAreaFromCamFaces(operation, Data.DirectionTopFaces_NonDatum, Data.NonSteepFaces);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.ConvexArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.Convex:
                     // 电极凸起
                     SetCutAreaFromCamFaces(operation, Data.Convex);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.ConcaveArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.Concave:
                     // 电极凹槽
                     SetCutAreaFromCamFaces(operation, Data.Concave);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumPlaneToTopBoundaryArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.EleTopBoundary:
                     // 基准面到顶部轮廓边界
                     ApplyEleTopBoundaryStrategy(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumSteepArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.DutamSteepFaces:
                     // 基准面以上陡峭面
                     SetDatumSteepFaces(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.ElectrodeBodyArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.ElectrodeGeometryBoundary:
                     ApplyElectrodeGeometryBoundary(operation);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumPlaneBoundaryMultiLayer:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumPlanBoundaryMultiLayer:
                     SetDatumPlanBoundaryMultiLayer(operation, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.D12EleBody:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.EleAllBoundedPlaneBoundary:
                     SetEleAllBoundedPlaneBoundary(operation);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.GeometryHorizontalFaceArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.ElectrodeAllBoundedPlanesMultiLayer:
                     SetEleAllBoundedPlaneBoundary(operation);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.GeometryDatumPlaneBoundaryArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.DatumPlaneTopBoundary:
                     AddBoundaryFromFace(operation, Data.DatumPlan.NxTag, Data.DatumZLevel, itemData);
                     break;
-                case ManufacturingSchemeItem.SelectionStrategyEnum.PlanarBase3DArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.ElectrodeOuterSideWalls:
                     // 指定壁模式：定义 WallGeometry，不覆盖 CutAreaGeometry，也不改动切削层参数。
                     SetPlanarBase3DWallGeometry(operation);
                     break;
@@ -572,14 +572,14 @@ namespace ValvaNia.CAM
             switch (selectionStrategy)
             {
                 case ManufacturingSchemeItem.SelectionStrategyEnum.AllFaces:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.AllPlaneFaces:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.SteepAndVerticalArea:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.LowBoundaryArea:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.VerticalArea:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.ConvexArea:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.ConcaveArea:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.SteepAndVerticalToolAxisArea:
-                case ManufacturingSchemeItem.SelectionStrategyEnum.HorizontalDirectionArea:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.AllPlanarFaces:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.SteepFaces:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.NonSteepFaces:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.VerticalFaces:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.Convex:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.Concave:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.VerticalAndSteepFaces:
+                case ManufacturingSchemeItem.SelectionStrategyEnum.PlanarAndNonSteepFaces:
                     return true;
                 default:
                     return false;

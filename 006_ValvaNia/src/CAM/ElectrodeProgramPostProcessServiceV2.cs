@@ -489,7 +489,7 @@ namespace ValvaNia.CAM
             {
                 return templates.FirstOrDefault(
                     template => template != null &&
-                                template.ProgramType == SheetProgramTemplateType.PostDocumentation &&
+                                template.ProgramType == SheetProgramTemplateType.Program &&
                                 string.Equals(template.Name, templateName, StringComparison.OrdinalIgnoreCase));
             }
 
@@ -497,21 +497,21 @@ namespace ValvaNia.CAM
             // template with that direction, else any post-documentation template. Direction
             // defaults to ZpProgram.
             var direction = config?.DefaultProgramBillDirection
-                            ?? UnidirectionalProgram.ZpProgram;
+                            ?? UnidirectionalProgram.Vertical;
             var defaultTemplate = config?.DefaultProgramBillTemplate;
             if (defaultTemplate != null &&
-                defaultTemplate.ProgramType == SheetProgramTemplateType.PostDocumentation &&
+                defaultTemplate.ProgramType == SheetProgramTemplateType.Program &&
                 defaultTemplate.ProgramTypeUnidirectional == direction)
             {
                 return defaultTemplate;
             }
             return templates.FirstOrDefault(
                        template => template != null &&
-                                   template.ProgramType == SheetProgramTemplateType.PostDocumentation &&
+                                   template.ProgramType == SheetProgramTemplateType.Program &&
                                    template.ProgramTypeUnidirectional == direction) ??
                    templates.FirstOrDefault(
                        template => template != null &&
-                                   template.ProgramType == SheetProgramTemplateType.PostDocumentation);
+                                   template.ProgramType == SheetProgramTemplateType.Program);
         }
 
         private static List<MachineTemplate> ResolveMachines(

@@ -219,7 +219,7 @@ namespace ValvaNia.CAM
                 loadStatus2?.Dispose();
             }
 
-            if (!TryGetWorkPart(out activeWorkPart, stopTask: false)
+            if (!TryGetWorkPart(out activeWorkPart, false)
                 || !IsSamePart(activeWorkPart, currentPart))
             {
                 ShowMessageSafe("当前电极未能成为工作部件，操作已停止。", NXOpen.NXMessageBox.DialogType.Error);
@@ -244,7 +244,7 @@ namespace ValvaNia.CAM
                 // Switching into Manufacturing can change the work part, so it is read again and
                 // compared. The setup is then taken from that part when it has one.
                 SwitchApplicationAndVerify("UG_APP_MANUFACTURING");
-                if (!TryGetWorkPart(out activeWorkPart, stopTask: false)
+                if (!TryGetWorkPart(out activeWorkPart, false)
                     || !IsSamePart(activeWorkPart, currentPart))
                 {
                     throw new InvalidOperationException("进入加工模块后当前工作部件发生变化。");
@@ -386,7 +386,7 @@ namespace ValvaNia.CAM
         public void GetElectrodeBodyFile()
         {
             NXOpen.Part part = null;
-            TryGetWorkPart(out part, stopTask: false);
+            TryGetWorkPart(out part, false);
             string startPath = part?.FullPath;
 
             string[] files = ShowOpenFileDialog(startPath);

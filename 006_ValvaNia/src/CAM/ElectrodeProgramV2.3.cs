@@ -385,13 +385,13 @@ namespace ValvaNia.CAM
             // The MCS is looked up again by name after the commit, and the workpiece is created
             // under that object.
             OrientGeometry mcsGroup3 = (OrientGeometry)camSetup.CAMGroupCollection.FindObject("MCS");
-            electrodeAttribute = electrodeBody.GetProperty<ElectrodeAttribute>() ?? new ElectrodeAttribute();
+            electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(electrodeBody) ?? new ElectrodeAttribute();
 
             // If the body has no stored attribute type, it is filled from the body's NX
             // attributes.
-            if (electrodeAttribute.Object_Type == ObjectTypeEnum.None)
+            if (electrodeAttribute.Object_Type == ObjectTypeEnum.unknown)
             {
-                electrodeBody.ReadNxToolAttribute(electrodeAttribute);
+                PropertyTool.ReadNxToolAttribute(electrodeBody, electrodeAttribute);
             }
 
 

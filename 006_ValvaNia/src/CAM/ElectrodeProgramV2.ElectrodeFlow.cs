@@ -7,6 +7,7 @@ using GalnoZo.Config;
 using ValvaNia.CAM.Data;
 using NXOpen;
 using NXOpen.CAM;
+using Tool = NXOpen.CAM.Tool;
 using NXOpen.Features;
 using NXOpen.UF;
 

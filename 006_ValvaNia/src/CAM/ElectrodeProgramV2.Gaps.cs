@@ -5,6 +5,7 @@ using DormeTia;
 using GalnoZo.CAM;
 using GalnoZo.Config;
 using ValvaNia.CAM.Data;
+using ValvaNia.CAM.Helper;
 using ValvaNia.Utils;
 using NXOpen;
 using NXOpen.CAM;

@@ -196,7 +196,7 @@ namespace ValvaNia.ElectrodeDrawing
 
             #region 设置隐藏线的线型
             // The view is committed only when its style actually differs from the imported one.
-            if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.WireframeResultIntersection)
+            if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.Wireframe)
             {
                 if (viewD.HiddenlineFont) { NewView.Style.HiddenLines.HiddenlineFont = NXOpen.Preferences.Font.Hidden; }
                 NewView.Style.Shading.RenderingStyle = (NXOpen.Preferences.ShadingRenderingStyleOption)viewD.NxShadingRenderingStyle;
@@ -344,7 +344,7 @@ namespace ValvaNia.ElectrodeDrawing
                 if (!string.IsNullOrEmpty(item.DisplayText))
                 {
                     ellp.Name = item.DisplayText;
-                    ellp.ViewLableType = ViewLableTypeEnum.Text;
+                    ellp.ViewLableType = ViewLableTypeEnum.GenericNotes;
                 }
 
                 CreateLabel(ellp, sheetD);
@@ -355,14 +355,14 @@ namespace ValvaNia.ElectrodeDrawing
         {
             switch (viewLable.ViewLableType)
             {
-                case ViewLableTypeEnum.ElectrodeName:
+                case ViewLableTypeEnum.Property:
 
                     // Only the electrode name note gets the display part. The other notes get
                     // null.
                     DimensionHelper.AddNoteByObject(viewLable, data.DisplayPart);
 
                     break;
-                case ViewLableTypeEnum.PartQrCode:
+                case ViewLableTypeEnum.NumberQRCodde:
 
                     this.SheetAddPartQrCode(viewLable, sheetD);
                     break;
@@ -378,28 +378,28 @@ namespace ValvaNia.ElectrodeDrawing
                     DimensionHelper.AddNoteByObject(viewLable, null);
 
                     break;
-                case ViewLableTypeEnum.Creator:
+                case ViewLableTypeEnum.Mapper:
 
                     viewLable.Name = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.ComponentName:
+                case ViewLableTypeEnum.MoldParts:
                     viewLable.Name = string.Join(Environment.NewLine, sheetD.ParentDrawingData.Workpiece.ComponentNames);
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.Part_Path:
+                case ViewLableTypeEnum.PartPath:
                     viewLable.Name = data.DisplayPart.FullPath;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.RemarkX:
+                case ViewLableTypeEnum.WorkpieceSettingX:
                     viewLable.Name = sheetD.ParentDrawingData.WorkpieceRemarkData.RemarkX;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.RemarkY:
+                case ViewLableTypeEnum.WorkpieceSettingY:
                     viewLable.Name = sheetD.ParentDrawingData.WorkpieceRemarkData.RemarkY;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.RemarkZ:
+                case ViewLableTypeEnum.WorkpieceSettingZ:
                     viewLable.Name = sheetD.ParentDrawingData.WorkpieceRemarkData.RemarkZ;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
@@ -407,7 +407,7 @@ namespace ValvaNia.ElectrodeDrawing
                     viewLable.Name = string.Join(",", sheetD.ParentDrawingData.Workpiece.PartLayers.ToArray());
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.Text:
+                case ViewLableTypeEnum.GenericNotes:
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 default:

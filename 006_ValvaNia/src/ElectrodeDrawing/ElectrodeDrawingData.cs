@@ -143,10 +143,10 @@ namespace ValvaNia.ElectrodeDrawing
             ElectrodeEnums = new List<ObjectTypeEnum>();
             Sheets = new List<SheetData>();
             AsmListSheets = new List<EDMListSheetData>();
-            ElectrodeEnums.Add(ObjectTypeEnum.BLADE);
-            ElectrodeEnums.Add(ObjectTypeEnum.DIE_SINKER);
-            ElectrodeEnums.Add(ObjectTypeEnum.EDM_LIST_ELECTRODE);
-            ElectrodeEnums.Add(ObjectTypeEnum.WORN);
+            ElectrodeEnums.Add(ObjectTypeEnum.GeneralElectrode);
+            ElectrodeEnums.Add(ObjectTypeEnum.AlienElectrode);
+            ElectrodeEnums.Add(ObjectTypeEnum.MultiBodiesElectrode);
+            ElectrodeEnums.Add(ObjectTypeEnum.RoughAndFineElectrode);
 
             DisplayPart = Session.GetSession().Parts.Display;
             PartPoint = DisplayPart.WCS.CoordinateSystem.Origin;
@@ -297,7 +297,7 @@ namespace ValvaNia.ElectrodeDrawing
                     // Any other type counts against it.
                     foreach (ElectrodeAttribute component in item.CheckAttributes)
                     {
-                        if (component.Object_Type != ObjectTypeEnum.EDM_LIST_ELECTRODE && component.Object_Type != ObjectTypeEnum.WORN)
+                        if (component.Object_Type != ObjectTypeEnum.MultiBodiesElectrode && component.Object_Type != ObjectTypeEnum.RoughAndFineElectrode)
                         {
                             bladeCount++;
                         }
@@ -422,7 +422,7 @@ namespace ValvaNia.ElectrodeDrawing
             bool isOk = true;
             // A layer clash is reported and makes the result false, but the calculation still goes
             // on.
-            if (ConfigData.Config.ElectrodeManagementType != ElectrodeManagementTypeEnum.NBG)
+            if (ConfigData.Config.ElectrodeManagementType != ElectrodeManagementTypeEnum.Assemble)
             {
                 foreach (var item in Sheets)
                 {
@@ -660,7 +660,7 @@ namespace ValvaNia.ElectrodeDrawing
             view.OpenLayers.Add(sheet.MainElectrodeLayer);
             view.Scale = sheet.electrodeArea.GetElectrodeViewScale();
             view.HiddenlineFont = true;
-            view.NxShadingRenderingStyle = NxShadingRenderingStyleOption.ShadedWithEdges;
+            view.NxShadingRenderingStyle = NxShadingRenderingStyleOption.FullyShaded;
             RectangleF rect1 = sheet.electrodeArea.GetElectrodeTopView();
             view.ViewCenterPoint = new double[] { rect1.X + rect1.Width / 2, rect1.Y + rect1.Height / 2, 0 };
             sheet.Views.Add(view);
@@ -695,7 +695,7 @@ namespace ValvaNia.ElectrodeDrawing
             view.OpenLayers.Add(sheet.MainElectrodeLayer);
             view.Scale = sheet.partAreaLayout.GetElectrodeIsometricViewScale();
             view.HiddenlineFont = true;
-            view.NxShadingRenderingStyle = NxShadingRenderingStyleOption.ShadedWithEdges;
+            view.NxShadingRenderingStyle = NxShadingRenderingStyleOption.FullyShaded;
             RectangleF rect5 = sheet.partAreaLayout.GetElectrodeIsometricView();
             view.ViewCenterPoint = new double[] { rect5.X + rect5.Width / 2, rect5.Y + rect5.Height / 2, 0 };
             sheet.Views.Add(view);
@@ -835,7 +835,7 @@ namespace ValvaNia.ElectrodeDrawing
                 //计算电极基准点倒角基完坐标
                 co.FirstChamferDirectionEnum = GetChamferLocation(co.DatumChamferTag);
 
-                co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.NoSetting;
+                co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.TopClamping;
                 CalcEdmDirectioinCoordinate(sheet, co);
             }
             else
@@ -858,7 +858,7 @@ namespace ValvaNia.ElectrodeDrawing
                 if (Math.Round(angX, 1) == 0)
                 {
                     //X方向装夹
-                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.X;
+                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.SideClamping;
                     co.EDMDirection = "-X";
                     co.ViewDirection = ViewTypeEnum.PartRightView;
                     double[] dira = new double[] { -1, 0, 0 };
@@ -890,7 +890,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
 
                     //-X方向装夹
-                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.X;
+                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.SideClamping;
                     co.EDMDirection = "+X";
                     co.ViewDirection = ViewTypeEnum.PartLeftView;
                     double[] dira = new double[] { 1, 0, 0 };
@@ -917,7 +917,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
 
                     //Y方向装夹
-                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.X;
+                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.SideClamping;
                     co.EDMDirection = "-Y";
                     co.ViewDirection = ViewTypeEnum.PartBackView;
                     double[] dira1 = new double[] { 0, -1, 0 };
@@ -944,7 +944,7 @@ namespace ValvaNia.ElectrodeDrawing
                 else if (Math.Round(angY, 1) == 180)
                 {
                     //-Y方向装夹
-                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.X;
+                    co.EDMElectrodeFixtureDirection = EDMElectrodeFixtureDirectionEnum.SideClamping;
                     co.EDMDirection = "+Y";
                     co.ViewDirection = ViewTypeEnum.PartFrontView;
                     double[] dira1 = new double[] { 0, 1, 0 };
@@ -1347,7 +1347,7 @@ namespace ValvaNia.ElectrodeDrawing
                     // them counts only for the first one matched.
                     co.DatumPlaneTags.Add(face.Tag);
                 }
-                else if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.DatumSide.ToString()))
+                else if (PropertyTool.CheckPropertyExist(face, DatumFaceEnum.FaceDatumSide.ToString()))
                 {
                     co.DatumSideTags.Add(face.Tag);
                 }
@@ -1392,7 +1392,7 @@ namespace ValvaNia.ElectrodeDrawing
             // A face counts as a datum when it carries the plane, chamfer or side attribute.
             if (PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumPlan.ToString())
                 || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumChamfer.ToString())
-                || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.DatumSide.ToString()))
+                || PropertyTool.CheckPropertyExist(ftag, DatumFaceEnum.FaceDatumSide.ToString()))
                 return true;
             return false;
         }
@@ -1515,7 +1515,7 @@ namespace ValvaNia.ElectrodeDrawing
                 DetailedBox data = new DetailedBox(item, 0);
                 surfaces.Add(data);
             }
-            surfaces.Sort(new DetailedBoxComparer(ComparerTypeEnum.BaseZMaxToZMin, SortTypeEnum.Asc));
+            surfaces.Sort(new DetailedBoxComparer(ComparerTypeEnum.MaxZ, SortTypeEnum.Asc));
 
 
             DisplayPart.WCS.SetOriginAndMatrix(sheet.SheetCoordinates.OriginPoint, sheet.SheetCoordinates.ElectrodeM3x3);

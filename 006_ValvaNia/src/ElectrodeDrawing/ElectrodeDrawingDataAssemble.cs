@@ -246,7 +246,7 @@ namespace ValvaNia.ElectrodeDrawing
 				{
 					SheetData sheet = null;
 					//MultipleBody
-					if (attribute.Object_Type == ObjectTypeEnum.MultipleBody || attribute.Object_Type == ObjectTypeEnum.MultipleBody2)
+					if (attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode)
 					{
 						sheet = AddMultiBodyElectrode(new NXObject[] { comp });
 						sheets.Add(attribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition.ToString(), sheet);
@@ -261,7 +261,7 @@ namespace ValvaNia.ElectrodeDrawing
 				}
 				else
 				{
-					if (attribute.Object_Type == ObjectTypeEnum.MultipleBody || attribute.Object_Type == ObjectTypeEnum.MultipleBody2)
+					if (attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode)
 						sheets[attribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition.ToString()].ElectrodeNxObjects.Add(comp);
 					else
 						sheets[attribute.Electorde_ID].ElectrodeNxObjects.Add(comp);

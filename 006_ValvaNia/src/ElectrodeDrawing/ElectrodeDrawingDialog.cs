@@ -90,7 +90,7 @@ namespace ValvaNia.ElectrodeDrawing
             toggleExportPDF.GetProperties().SetLogical("Value", Data.ExportPDF);
             toggleOverwritePreviousEDMListDrawings.GetProperties().SetLogical("Value", Data.IsOverwritePreviousEDMListDrawings);
 
-            if (config.ElectrodeManagementType == ElectrodeManagementTypeEnum.PartModeling)
+            if (config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
             {
                 buttonNewDrawing.GetProperties().SetString("Tooltip", ElectrodeDrawingRes.Quick_select_workpiece);
             }
@@ -489,7 +489,7 @@ namespace ValvaNia.ElectrodeDrawing
         /// </summary>
         bool TryHandleQuickWorkpieceSelection()
         {
-            if (config.ElectrodeManagementType != ElectrodeManagementTypeEnum.PartModeling) return false;
+            if (config.ElectrodeManagementType != ElectrodeManagementTypeEnum.Layer) return false;
 
             EnsureQuickWorkpieces();
             // With no named workpiece bodies, the user is told and the manual path is used.

@@ -344,7 +344,7 @@ namespace ValvaNia.ElectrodeDrawing
                                 var result = CgmFile2PdfFile.ConvertCgmToPdf(file, pdfFilePath);//转pdf
                                 if (result)
                                 {
-                                    var fileContentPdf = LocalFileManager.GetFileContent(pdfFilePath, sheet.Attribute.Mould_ID, FileInformationTypeEnum.出模图_PDF);//转二进制数据                                   
+                                    var fileContentPdf = LocalFileManager.GetFileContent(pdfFilePath, sheet.Attribute.Mould_ID, FileInformationTypeEnum.PDF);//转二进制数据                                   
                                     // Keeps one PDF entry per file name within the bill.
                                     var oldFiles = electrodeCoord.PdfFiles.Where(p => p.FileName == fileContentPdf.FileName).ToList();
                                     foreach (FileContent ole in oldFiles)
@@ -398,7 +398,7 @@ namespace ValvaNia.ElectrodeDrawing
                                     {
                                         pdfSaveModelId = dwgData.Sheets[0].Attribute.Mould_ID;
                                     }
-                                    var fileContentPdf = LocalFileManager.GetFileContent(pdfFilePath, pdfSaveModelId, FileInformationTypeEnum.出模图_PDF);
+                                    var fileContentPdf = LocalFileManager.GetFileContent(pdfFilePath, pdfSaveModelId, FileInformationTypeEnum.PDF);
                                     var oldFiles = fileDatas.Where(p => p.FileName == fileContentPdf.FileName).ToList();
                                     foreach (FileContent ole in oldFiles)
                                     {
@@ -715,7 +715,7 @@ namespace ValvaNia.ElectrodeDrawing
             // ViewDimension and ViewAngleDimension place their annotations in this view.
             viewD.CreatedNewView = newView;
             // The view is committed only when its style was actually changed.
-            if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.Off)
+            if (viewD.HiddenlineFont || viewD.NxShadingRenderingStyle != NxShadingRenderingStyleOption.Wireframe)
             {
                 if (viewD.HiddenlineFont)
                 {
@@ -915,11 +915,11 @@ namespace ValvaNia.ElectrodeDrawing
             switch (vlable.Name)
             {
                 case "Rough_Count":
-                    if (attr.Object_Type == ObjectTypeEnum.Shapes)
+                    if (attr.Object_Type == ObjectTypeEnum.AlienElectrode)
                         vlable.Name = "";
                     break;
                 case "Semi_Finish_Count":
-                    if (attr.Object_Type == ObjectTypeEnum.Shapes)
+                    if (attr.Object_Type == ObjectTypeEnum.AlienElectrode)
                         vlable.Name = "";
                     break;
                 case "Surface_Roughness":
@@ -953,10 +953,10 @@ namespace ValvaNia.ElectrodeDrawing
         {
             switch (viewLable.ViewLableType)
             {
-                case ViewLableTypeEnum.Attribute: //在图纸上添加属性标记
+                case ViewLableTypeEnum.Property: //在图纸上添加属性标记
                     DimensionHelper.AddNoteByObject(viewLable, sheetD.ElectrodeNxObjects[0]);
                     break;
-                case ViewLableTypeEnum.QRCode:
+                case ViewLableTypeEnum.NumberQRCodde:
                     DimensionHelper.AddQRCode(viewLable, sheetD.ElectrodeNxObjects[0]);
                     break;
                 case ViewLableTypeEnum.Date:
@@ -968,11 +968,11 @@ namespace ValvaNia.ElectrodeDrawing
                     viewLable.Name = string.Format("Page:{0}/{1}", sheetD.PageNumber, sheetD.ParentDrawingData.Sheets.Count);
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.Author:
+                case ViewLableTypeEnum.Mapper:
                     viewLable.Name = GalnoZo.Config.ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.WorkpieceName:
+                case ViewLableTypeEnum.MoldParts:
                     // One component per line, with the coordinate name added to the last line,
                     // e.g. "A" + newline + "B_CS1".
                     viewLable.Name = string.Join(Environment.NewLine, sheetD.ParentDrawingData.Workpiece.ComponentNames);
@@ -985,7 +985,7 @@ namespace ValvaNia.ElectrodeDrawing
                 case ViewLableTypeEnum.Coordinate:
                     // The double-workstation table is used only for a multi-body electrode with
                     // more than one coordinate; otherwise the single table is used.
-                    if (data.DrawingConfig.WorkstationType == WorkstationEnum.Double && sheetD.MultiBodyElectrode != null && sheetD.ElectrodeCoordinates.Count > 1)
+                    if (data.DrawingConfig.WorkstationType == WorkstationEnum.MultiStation && sheetD.MultiBodyElectrode != null && sheetD.ElectrodeCoordinates.Count > 1)
                     {
                         float pageWidth1 = data.DrawingConfig.PageSize.Width;
                         var ch1 = new MultiWorkstationCoordTableHelp(sheetD.ElectrodeCoordinates, viewLable, data.DrawingConfig.DimensionDecimalPlaces, pageWidth1, data.DrawingConfig.MultiWorkstationCoordColumnLabels);
@@ -997,13 +997,13 @@ namespace ValvaNia.ElectrodeDrawing
                         ch.CreateTableLeaderNotes();
                     }
                     break;
-                case ViewLableTypeEnum.FilePath:
+                case ViewLableTypeEnum.PartPath:
                     viewLable.Name = sheetD.ParentDrawingData.DisplayPart.FullPath;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.DrawingSavePath:
                     break;
-                case ViewLableTypeEnum.MainLayer:
+                case ViewLableTypeEnum.ElectrodeLayer:
                     viewLable.Name = sheetD.MainElectrodeLayer.ToString();
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
@@ -1011,18 +1011,18 @@ namespace ValvaNia.ElectrodeDrawing
                     viewLable.Name = string.Join(",", sheetD.ParentDrawingData.Workpiece.PartLayers.ToArray());
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.MultiBodiesImage:
+                case ViewLableTypeEnum.MultiBodiesElectrode:
                     AddMultiBodiesImage(viewLable, sheetD);
                     break;
-                case ViewLableTypeEnum.LeaderNoteX:
+                case ViewLableTypeEnum.WorkpieceSettingX:
                     viewLable.Name = sheetD.ParentDrawingData.WorkpieceRemarkData.RemarkX;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.LeaderNoteY:
+                case ViewLableTypeEnum.WorkpieceSettingY:
                     viewLable.Name = sheetD.ParentDrawingData.WorkpieceRemarkData.RemarkY;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
-                case ViewLableTypeEnum.LeaderNoteZ:
+                case ViewLableTypeEnum.WorkpieceSettingZ:
                     viewLable.Name = sheetD.ParentDrawingData.WorkpieceRemarkData.RemarkZ;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
@@ -1060,7 +1060,7 @@ namespace ValvaNia.ElectrodeDrawing
                 double leftLimit = 5d;
                 double rightLimit = sheetWidth - 5d;
                 bool rightAnchoredDoubleWorkstation = false;
-                bool isDoubleWorkstationPdf = sheetD.ParentDrawingData?.DrawingConfig?.WorkstationType == WorkstationEnum.Double;
+                bool isDoubleWorkstationPdf = sheetD.ParentDrawingData?.DrawingConfig?.WorkstationType == WorkstationEnum.MultiStation;
                 // Double workstation puts 2 images per row, or 3 when there are more than 6.
                 // Otherwise a row wraps only at the sheet edge.
                 int imagesPerRow = isDoubleWorkstationPdf
@@ -1165,7 +1165,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     var attr = PropertyTool.GetProperty<DormeTia.MultiBodyElectrodeAttribute>(electrodeObject);
                     if (attr == null || (attr.Object_Type != ObjectTypeEnum.MultiCompTypeLarge
-                        && attr.Object_Type != ObjectTypeEnum.Shapes))
+                        && attr.Object_Type != ObjectTypeEnum.AlienElectrode))
                     {
                         continue;
                     }
@@ -1220,7 +1220,7 @@ namespace ValvaNia.ElectrodeDrawing
                     SystemScale = systemScale > 0d ? systemScale : 1d
                 };
                 data.ElectrodeData.Attribute = electrodeAttr;
-                if (attr.Object_Type == ObjectTypeEnum.Shapes)
+                if (attr.Object_Type == ObjectTypeEnum.AlienElectrode)
                 {
                     // Empty entries are dropped, e.g. "A,,B" gives ["A", "B"].
                     data.SparkGapTypes = (attr.Spark_Gap_Types ?? "")

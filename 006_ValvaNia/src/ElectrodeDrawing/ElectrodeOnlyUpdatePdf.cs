@@ -490,7 +490,7 @@ namespace ValvaNia.ElectrodeDrawing
                     string pdfPath = cgmPath.Replace(".cgm", ".pdf");
                     if (CgmFile2PdfFile.ConvertCgmToPdf(cgmPath, pdfPath))
                     {
-                        FileContent content = LocalFileManager.GetFileContent(pdfPath, item.Attribute.Mould_ID, FileInformationTypeEnum.MOLD_DRAWING_PDF_FILE);
+                        FileContent content = LocalFileManager.GetFileContent(pdfPath, item.Attribute.Mould_ID, FileInformationTypeEnum.PDF);
                         if (content != null)
                         {
                             pdfContents.Add(content);
@@ -564,7 +564,7 @@ namespace ValvaNia.ElectrodeDrawing
                     string pdfPath = cgmPath.Replace(".cgm", ".pdf");
                     if (CgmFile2PdfFile.ConvertCgmToPdf(cgmPath, pdfPath))
                     {
-                        FileContent content = LocalFileManager.GetFileContent(pdfPath, moldNumber, FileInformationTypeEnum.MOLD_DRAWING_PDF_FILE);
+                        FileContent content = LocalFileManager.GetFileContent(pdfPath, moldNumber, FileInformationTypeEnum.PDF);
                         if (content != null)
                         {
                             fileContents.Add(content);

@@ -139,7 +139,7 @@ namespace ValvaNia.ElectrodeDrawing
                             if (Utils.CgmFile2PdfFile.ConvertCgmToPdf(cgmFilePath, pdfFilePath))
                             {
 
-                                DormeTia.Server.FileContent fileContentPdf = LocalFileManager.GetFileContent(pdfFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.电极图纸);
+                                DormeTia.Server.FileContent fileContentPdf = LocalFileManager.GetFileContent(pdfFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.PDF);
 
                                 // PDFs with the same file name are removed first, so repeated
                                 // exports replace the entry instead of adding duplicates.
@@ -197,7 +197,7 @@ namespace ValvaNia.ElectrodeDrawing
                             AddLog(item.Attribute.Electorde_ID + " prt", opResult);
                             errorInfos.Add(item.Attribute.Electorde_ID + ".prt " + opResult.Messages);
                         }
-                        else if (item.ElectrodePart != null && GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.MD002)
+                        else if (item.ElectrodePart != null && GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Layer)
                         {
                             item.ElectrodePart.Close(BasePart.CloseWholeTree.False, BasePart.CloseModified.DontCloseModified, null);
                             item.ElectrodePart = null;
@@ -275,7 +275,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                         // Only MD002 closes the part. ElectrodePart is cleared in every case so
                         // the item no longer refers to it.
-                        if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.MD002)
+                        if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Layer)
                         {
                             item.ElectrodePart.Close(BasePart.CloseWholeTree.False, BasePart.CloseModified.DontCloseModified, null);
                         }
@@ -426,7 +426,7 @@ namespace ValvaNia.ElectrodeDrawing
                 OperationResult operationResult = ElectrodeInfo.ExportTools.ExportJT(item.ElectrodePart.FullPath, jtFilePath);
                 if (operationResult.Success)
                 {
-                    item.ElectrodeGraphic.JtFile = LocalFileManager.GetFileContent(jtFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.电极JT);
+                    item.ElectrodeGraphic.JtFile = LocalFileManager.GetFileContent(jtFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.Jt);
                     Thread.Sleep(100);
                     DeleteTemporaryExportFile(jtFilePath);
                 }
@@ -476,7 +476,7 @@ namespace ValvaNia.ElectrodeDrawing
                 string orientation;
                 // The config chooses whether Picture is a top or an isometric view.
                 // IsometricPicture is always taken from a second, isometric screenshot.
-                bool uploadIsometric = GalnoZo.Config.ConfigData.Config.Uploadelectrodethumbnail == DormeTia.UploadelectrodethumbnailEnum.使用等轴测截图;
+                bool uploadIsometric = GalnoZo.Config.ConfigData.Config.Uploadelectrodethumbnail == DormeTia.UploadelectrodethumbnailEnum.Tfriso;
                 if (uploadIsometric)
                 {
                     canned = View.Canned.Isometric;
@@ -514,7 +514,7 @@ namespace ValvaNia.ElectrodeDrawing
                 nxScreenImage.PngBitmap.Save(pngFilePath);
                 // Each PNG is read into ElectrodeGraphic and then deleted, so no image stays on
                 // disk.
-                item.ElectrodeGraphic.Picture = LocalFileManager.GetFileContent(pngFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.图片JPEG);
+                item.ElectrodeGraphic.Picture = LocalFileManager.GetFileContent(pngFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.Image);
                 File.Delete(pngFilePath);
 
                 nxScreenImage.ModelingScreen("Isometric");
@@ -524,7 +524,7 @@ namespace ValvaNia.ElectrodeDrawing
                     return new OperationResult(item.Attribute.Electorde_ID + "Isometric.png 导出失败：导出路径为空（电极图档路径或名称为空）。");
                 }
                 nxScreenImage.PngBitmap.Save(pngFilePath);
-                item.ElectrodeGraphic.IsometricPicture = LocalFileManager.GetFileContent(pngFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.图片JPEG);
+                item.ElectrodeGraphic.IsometricPicture = LocalFileManager.GetFileContent(pngFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.Image);
                 File.Delete(pngFilePath);
                 return new OperationResult();
             }
@@ -558,7 +558,7 @@ namespace ValvaNia.ElectrodeDrawing
             }
             // Under MD001 no file is written. The electrode part must already be open under
             // "<ID>.prt", and its current file is taken as the part file.
-            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.MD001)
+            if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Assemble)
             {
                 string electrodePartFileName = item.Attribute.Electorde_ID + ".prt";
                 item.ElectrodePart = Utils.PubTools.GetPart(electrodePartFileName);
@@ -810,7 +810,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     // The STP content is read into ElectrodeGraphic before the local file is
                     // deleted. The upload carries that content, not the file.
-                    item.ElectrodeGraphic.StpFile = LocalFileManager.GetFileContent(electroStpFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.电极STP);
+                    item.ElectrodeGraphic.StpFile = LocalFileManager.GetFileContent(electroStpFilePath, item.Attribute.Mould_ID, DormeTia.FileInformationTypeEnum.Stp);
                     Thread.Sleep(100);
                     DeleteTemporaryExportFile(electroStpFilePath);
                 }
@@ -882,11 +882,11 @@ namespace ValvaNia.ElectrodeDrawing
                 // either way. Any other enum value leaves the body unturned.
                 switch (GalnoZo.Config.ConfigData.Config.DefaultElectrodeBaseConfig.ExportElectordeRotatesClockwise)
                 {
-                    case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.顺时针90度:
+                    case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Left:
                         clockwiseRotation = -90; break;
-                    case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.顺时针180度:
+                    case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Back:
                         clockwiseRotation = 180; break;
-                    case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.顺时针270度:
+                    case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Right:
                         clockwiseRotation = 90; break;
                 }
                 if (clockwiseRotation != 0)

@@ -140,7 +140,7 @@ namespace ValvaNia.ElectrodeDrawing
             // In multiple-workstation mode every multi-body sheet is merged into DrawingDatas[0],
             // which must already exist. The list is cleared so the per-position split below never
             // runs twice on the same objects.
-            if (DrawingConfig != null && DrawingConfig.WorkstationType == WorkstationEnum.MultipleWorkstations)
+            if (DrawingConfig != null && DrawingConfig.WorkstationType == WorkstationEnum.MultiStation)
             {
                 foreach (var item in MultiBodySheetDatas)
                 {

@@ -226,7 +226,7 @@ namespace ValvaNia.ElectrodeDrawing
             // Only Multi and Coord objects use counts derived from the multi-body layout. For
             // other objects the counts come from the electrode attribute and are shown only when
             // their gap is non-zero.
-            bool isMulti = multiAttribute != null && (multiAttribute.Object_Type == ObjectTypeEnum.Multi || multiAttribute.Object_Type == ObjectTypeEnum.Coord);
+            bool isMulti = multiAttribute != null && (multiAttribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || multiAttribute.Object_Type == ObjectTypeEnum.Coord);
             var toothCounts = isMulti ? GetToothCounts(multiAttribute) : (attr.Rough_Count, attr.Semi_Finish_Count, attr.Fine_Count);
             // Gaps within 0.0001 of zero print as blank cells.
             string roughGap = Math.Abs(attr.Rough_Gap) > 0.0001 ? attr.Rough_Gap.ToString(numFmt) : "";
@@ -281,7 +281,7 @@ namespace ValvaNia.ElectrodeDrawing
             int total = attribute.Use_Rotate_180 ? 1 : attribute.Matrix_Row * attribute.Matrix_Colunm;
             if (total <= 0) return (0, 0, 0);
 
-            if (attribute.Object_Type == ObjectTypeEnum.Multi)
+            if (attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode)
             {
                 return (
                     attribute.Use_Rough_Multi ? total : 0,

@@ -85,7 +85,7 @@ namespace ValvaNia.ElectrodeDrawing
         /// <summary>
         /// Shading渲染样式
         /// </summary>
-        public NxShadingRenderingStyleOption NxShadingRenderingStyle { get; set; } = NxShadingRenderingStyleOption.WhiteModel;
+        public NxShadingRenderingStyleOption NxShadingRenderingStyle { get; set; } = NxShadingRenderingStyleOption.Wireframe;
 
         /// <summary>
         /// Leaves ParentSheetData, ViewMatrix, ViewCenterPoint and CreatedNewView null; the list
@@ -235,7 +235,7 @@ namespace ValvaNia.ElectrodeDrawing
         /// <summary>
         /// 导体电极夹具方向
         /// </summary>
-        public GalnoZo.EDMElectrodeFixtureDirectionEnum EDMElectrodeFixtureDirection { get; set; } = GalnoZo.EDMElectrodeFixtureDirectionEnum.None;
+        public GalnoZo.EDMElectrodeFixtureDirectionEnum EDMElectrodeFixtureDirection { get; set; } = GalnoZo.EDMElectrodeFixtureDirectionEnum.TopClamping;
         /// <summary>
         /// X方向多视点排序
         /// </summary>

@@ -2391,7 +2391,7 @@ namespace ValvaNia.PostProcess
                 builder.ScaleDenominator = 1;
                 builder.Units = DrawingSheetBuilder.SheetUnits.Metric;
                 builder.Name = SheetName;
-                builder.ProjectionAngle = progectionAngle; //第一视角
+                builder.ProjectionAngle = (NXOpen.Drawings.DrawingSheetBuilder.SheetProjectAngle)progectionAngle; //第一视角
                 // The first commit creates the sheet.
                 var drawingSheet = builder.Commit() as DraftingDrawingSheet;
 
@@ -2469,7 +2469,7 @@ namespace ValvaNia.PostProcess
                 if (Array.IndexOf(curViews, v.ViewName) != -1)//如果存在视图
                 {
                     // The existing view's tag.
-                    ufs.View.AskTagOfViewName(v.ViewName, out tag);
+                    ufs.View.AskTagOfViewName(v.ViewName, ref tag);
                     // The work view's tag.
                     ufs.View.AskWorkView(out NXOpen.Tag workViwTag);
                     if (workViwTag != tag)
@@ -2578,7 +2578,7 @@ namespace ValvaNia.PostProcess
             {
                 if (Array.IndexOf(curViews, v.ViewName) != -1)
                 {
-                    ufs.View.AskTagOfViewName(v.ViewName, out tag);
+                    ufs.View.AskTagOfViewName(v.ViewName, ref tag);
                     ufs.View.AskWorkView(out NXOpen.Tag workViwTag);
                     if (workViwTag != tag)
                     {

@@ -148,7 +148,7 @@ namespace ValvaNia.PostProcess
                         // barcode asterisks.
                         roV = PostBill.ResName ?? "";
                         viewLable.Name = roV;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "Electorde_ID" && PostBill.ProgramAttribute != null)
@@ -161,21 +161,21 @@ namespace ValvaNia.PostProcess
                             roV = PostBill.BillName ?? PostBill.DisplayPart?.Name ?? PostBill.ParentPostPart?.ResId ?? "";
                         }
                         viewLable.Name = roV;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "NCRemarks" || viewLable.Name == "NCRemarks")
                     {
                         roV = PostBill.NCRemarks ?? "";
                         viewLable.Name = roV;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "SymmerMethod")
                     {
                         roV = string.IsNullOrEmpty(PostBill.CenteringMethod) ? PostBill.GetSymmerMethod() ?? "" : PostBill.CenteringMethod;
                         viewLable.Name = roV;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "BillId")
@@ -184,7 +184,7 @@ namespace ValvaNia.PostProcess
                         // An empty bill ID adds no note at all.
                         if (string.IsNullOrEmpty(roV)) break;
                         viewLable.Name = roV;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (PostBill.ProgramAttribute != null)
@@ -211,7 +211,7 @@ namespace ValvaNia.PostProcess
                     }
 
                     viewLable.Name = roV;
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.NumberQRCodde:
                     if (viewLable.Name == "QRCode" && PostBill?.ParentPostPart != null)
@@ -255,32 +255,32 @@ namespace ValvaNia.PostProcess
                 case ViewLableTypeEnum.Date:
                     // "yyyy/M/d" gives the month and day without leading zeros.
                     viewLable.Name = viewLable.FormatDate(DateTime.Now, "yyyy/M/d");
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.PageNumber:
                     // Example: the second of three pages shows "Page:2/3".
                     viewLable.Name = $"Page:{viewPage.PageIndex}/{viewPage.PageCount}";
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.Mapper:
                     viewLable.Name = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.PartPath:
                     viewLable.Name = WrapPathLabel(GetPartPathLabelValue(), Template.PartPathWrapCharacterCount);
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.NCPath:
                     viewLable.Name = WrapPathLabel(GetNcPathLabelValue(), Template.NCPathWrapCharacterCount);
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.WorkpieceSettingX:
                     viewLable.Name = PostBill.WorkpieceRemarkData.RemarkX;
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.WorkpieceSettingY:
                     viewLable.Name = PostBill.WorkpieceRemarkData.RemarkY;
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.WorkpieceSettingZ:
                     // With Z zero at the workpiece top, the label shows the display name of Top
@@ -288,12 +288,12 @@ namespace ValvaNia.PostProcess
                     viewLable.Name = PostBill.DrawingZZeroAtWorkpieceTop
                         ? PubClass.GetItemDispName(typeof(ValvaNia.Entity.WorkpieceSettingZTypeEnum).GetField(ValvaNia.Entity.WorkpieceSettingZTypeEnum.Top.ToString())) + "=0.000"
                         : PostBill.WorkpieceRemarkData.RemarkZ;
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.TotalCutTime:
                     // One decimal in the current culture, e.g. 12.34 becomes "12.3".
                     viewLable.Name = PostBill.TotalCutTime.ToString("f1");
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.WorkpieceSize:
                     if (viewLable.Name == "WorkpieceType")
@@ -310,11 +310,11 @@ namespace ValvaNia.PostProcess
                     {
                         viewLable.Name = string.Empty;
                     }
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.WorkpieceType:
                     viewLable.Name = "Steel";
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.PartLayer:
                     if (PostBill.BodyTags != null && PostBill.BodyTags.Count > 0)
@@ -335,7 +335,7 @@ namespace ValvaNia.PostProcess
                     {
                         viewLable.Name = "";
                     }
-                    DimensionHelper.AddNoteByObject(viewLable);
+                    DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
             }
         }

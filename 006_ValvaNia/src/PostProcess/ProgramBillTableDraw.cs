@@ -92,7 +92,7 @@ namespace ValvaNia.PostProcess
                         viewLable.LabelPositionX = startX;
                         // Text sits at the vertical middle of its row.
                         viewLable.LabelPositionY = y - RowHeight / 2;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         startX += Columns[j].ViewColumnWidth;
                     }
                 }
@@ -109,7 +109,7 @@ namespace ValvaNia.PostProcess
                         viewLable.Name = cell.DisplayText;
                         viewLable.LabelPositionX = startX;
                         viewLable.LabelPositionY = y - RowHeight / 2;
-                        DimensionHelper.AddNoteByObject(viewLable);
+                        DimensionHelper.AddNoteByObject(viewLable, null);
                         startX += Columns[j].ViewColumnWidth;
                     }
                 }

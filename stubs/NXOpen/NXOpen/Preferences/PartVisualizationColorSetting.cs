@@ -5,6 +5,8 @@ namespace NXOpen.Preferences
     {
         public bool MonochromeDisplay { get; set; }
 
+        public int MonochromeBackgroundColor { get; set; }
+
         public bool ShowWidths { get; set; }
     }
 }

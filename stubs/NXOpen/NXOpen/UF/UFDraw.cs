@@ -11,7 +11,7 @@ namespace NXOpen.UF
 
         public void SetDisplayState(int state) { DisplayState = state; }
 
-        public enum ViewStatus { Selectable, Expanded, Active, NewView }
+        public enum ViewStatus { Selectable, Expanded, Active, NewView, ActiveView = Active }
 
         /// <summary>How an imported view is set up.</summary>
         public struct ViewInfo

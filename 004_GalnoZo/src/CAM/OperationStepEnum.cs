@@ -56,5 +56,16 @@ namespace GalnoZo.CAM
         [MultilingualAttribute("Reference", "参考", "参照")]
         [EnumMember]
         Reference = 7,
+        // 8 on: steps the V2 electrode programming code names (appended, stored numbers keep
+        // their meaning).
+        [MultilingualAttribute("Boss", "凸台", "ボス")]
+        [EnumMember]
+        Boss = 8,
+        [MultilingualAttribute("FineFinishing", "精光", "精密仕上げ")]
+        [EnumMember]
+        FineFinish = 9,
+        [MultilingualAttribute("Corner Clearing P999", "清根 P999", "隅取り P999")]
+        [EnumMember]
+        P999 = 10,
     }
 }

@@ -44,7 +44,7 @@ namespace ValvaNia.CAM
             this.program=program??throw new ArgumentNullException("program");
             nxMainWindow=ValvaNia.Utils.NxMainWindowHelper.GetNxMainWindowHandle();
             Text=ElectrodeProgramRes.BatchProgramTitle;StartPosition=FormStartPosition.CenterScreen;MinimumSize=new Size(940,420);Size=new Size(1200,560);
-            electrodeList=new ListView{Dock=DockStyle.Fill,View=View.Details,FullRowSelect=true,CheckBoxes=true,HideSelection=false,ShowItemToolTips=true,MultiSelect=true,GridLines=true}; 
+            electrodeList=new ListView{Dock=DockStyle.Fill,View=System.Windows.Forms.View.Details,FullRowSelect=true,CheckBoxes=true,HideSelection=false,ShowItemToolTips=true,MultiSelect=true,GridLines=true}; 
             electrodeList.Columns.Add(ElectrodeProgramRes.BatchElectrodeColumn,185);electrodeList.Columns.Add(ElectrodeProgramRes.BatchSchemeColumn,240);electrodeList.Columns.Add(ElectrodeProgramRes.BatchStatusColumn,100);electrodeList.Columns.Add(ElectrodeProgramRes.BatchSaveColumn,80);electrodeList.Columns.Add(ElectrodeProgramRes.BatchResultColumn,300);electrodeList.Columns.Add(ElectrodeProgramRes.BatchPostProcess,100);electrodeList.Columns.Add(ElectrodeProgramRes.BatchPostSettings,170);
             electrodeList.SelectedIndexChanged+=ElectrodeList_SelectedIndexChanged;
             // Check state is recorded by part Tag rather than row index, so it survives index
@@ -67,7 +67,7 @@ namespace ValvaNia.CAM
             partSyncTimer=new Timer{Interval=250};
             // Syncing is skipped while any operation runs or NX is locked, so indices never shift
             // under a running command.
-            partSyncTimer.Tick+=(sender,args)=>{if(commandRunning||generating||postProcessing||schemeTransitionPending||synchronizingParts||!Visible||IsDisposed)return;try{if(NXOpen.UI.GetUI().AskLockStatus()!=NXOpen.UI.Status.Lock)SynchronizeOpenParts();}catch(Exception ex){ElectrodeProgramV2.WriteHostException("同步批量图档失败",ex);}};
+            partSyncTimer.Tick+=(sender,args)=>{if(commandRunning||generating||postProcessing||schemeTransitionPending||synchronizingParts||!Visible||IsDisposed)return;try{if(NXOpen.UI.GetUI().AskLockStatus()!=NXOpen.UI.Status.Locked)SynchronizeOpenParts();}catch(Exception ex){ElectrodeProgramV2.WriteHostException("同步批量图档失败",ex);}};
             partSyncTimer.Start();
         }
         protected override void Dispose(bool disposing) {if(disposing){partSyncTimer?.Dispose();schemeTransitionTimer?.Dispose();}base.Dispose(disposing);}
@@ -138,7 +138,7 @@ namespace ValvaNia.CAM
             try
             {
                 // A locked NX UI aborts the command. The exception is shown by the catch below.
-                if(NXOpen.UI.GetUI().AskLockStatus()==NXOpen.UI.Status.Lock)throw new InvalidOperationException(ElectrodeProgramRes.BatchNxBusy);
+                if(NXOpen.UI.GetUI().AskLockStatus()==NXOpen.UI.Status.Locked)throw new InvalidOperationException(ElectrodeProgramRes.BatchNxBusy);
                 // Syncing first makes indices used by the action refer to the parts open right
                 // now.
                 SynchronizeOpenParts();
@@ -461,7 +461,7 @@ namespace ValvaNia.CAM
                     if(IsDisposed||Disposing){EndSchemeTransition();return;}
                     if(DateTime.UtcNow>=deadline)throw new InvalidOperationException(string.Format(ElectrodeProgramRes.BatchSchemeOpenTimeout,
                         session.ApplicationName+(transition.RequestError==null?string.Empty:"。"+transition.RequestError.Message)));
-                    if(NXOpen.UI.GetUI().AskLockStatus()==NXOpen.UI.Status.Lock)return;
+                    if(NXOpen.UI.GetUI().AskLockStatus()==NXOpen.UI.Status.Locked)return;
                     // Keeps waiting until `Advance` returns true.
                     if(!transition.Advance())return;
                     // The transition must end before `RunNxCommand`, which returns without doing

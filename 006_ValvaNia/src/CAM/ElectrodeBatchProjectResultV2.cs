@@ -15,6 +15,8 @@ namespace ValvaNia.CAM
         public string Message { get; set; }
         public bool PartSaved { get; set; }
         public string SaveError { get; set; }
+        /// <summary>The operation batch the electrode's generation produced.</summary>
+        public OperationBatchResultV2 OperationResult { get; set; }
 
         /// <summary>One line: file, result, saved or not, and the message when there is one.</summary>
         public string BuildLine()

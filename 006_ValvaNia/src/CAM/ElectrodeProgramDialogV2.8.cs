@@ -548,8 +548,7 @@ namespace ValvaNia.CAM
 
                         var opResult = _electrodeProgram.AddOperation(
                             _workingScheme,
-                            operationGroupName,
-                            processChildren: true);
+                            operationGroupName);
                         // The scheme item is removed again when the NX operation could not be
                         // created, so the scheme and the part stay in step.
                         if (!opResult.IsSuccess)

@@ -135,9 +135,7 @@ namespace ValvaNia.CAM
 
             OperationBatchResultV2 result = request.Program.CreatePreviewOperation(
                 request.WorkingScheme,
-                true,
-                addEntryMove: false,
-                addExitMove: false);
+                true);
             // Scanning height is synced only after a successful preview.
             if (result.IsSuccess)
             {

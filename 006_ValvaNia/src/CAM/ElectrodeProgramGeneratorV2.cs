@@ -286,7 +286,7 @@ namespace ValvaNia.CAM
                 : camHelper.ValidateTool(item.DefaultTool, StockType, SparkGap);
             if (tool == null)
             {
-                tool = ValvaNia.CreateCamTools.Electrode.CAMOperationMethod.CreateTool(
+                tool = CAMOperationMethod.CreateTool(
                     item.DefaultTool, WorkingScheme.ToolLibrary, isBossOp ? 0 : SparkGap,
                     "LanrelorCamV1");
             }

@@ -237,7 +237,7 @@ namespace ValvaNia.CAM
 
             try
             {
-                CAMGroup camGroup = CamSetup.CAMGroupCollection.FindObject(toolName);
+                CAMObject camGroup = CamSetup.CAMGroupCollection.FindObject(toolName);
                 // An exact hit must still pass IsValidTool, so a tool from another part or with a
                 // different name is rejected. A FindObject failure falls through to the
                 // enumeration.

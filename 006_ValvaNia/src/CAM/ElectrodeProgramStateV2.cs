@@ -224,6 +224,16 @@ public class ElectrodeProgramStateV2
         return ownedParts.ToList();
     }
 
+    /// <summary>Forgets every owned part the predicate matches.</summary>
+    public void RemoveOwnedParts(Predicate<NXOpen.Part> match)
+    {
+        foreach (NXOpen.Part part in ownedParts.Where(candidate => match(candidate)).ToList())
+        {
+            try { ownedPartTags.Remove(part.Tag); } catch (Exception) { }
+            ownedParts.Remove(part);
+        }
+    }
+
     public void ForgetClosedOwnedPart(NXOpen.Part part, NXOpen.Tag tag)
     {
         // The tag is passed in separately so that a part which can no longer report its tag can

@@ -110,7 +110,7 @@ namespace ValvaNia.CAM
 
             // Every managed part except the target is closed. A close failure is logged and the
             // loop moves on to the next part.
-            NXOpen.Part[] managedPartsToClose = electrodeState.OwnedParts
+            NXOpen.Part[] managedPartsToClose = electrodeState.GetOwnedPartsSnapshot()
                 .Where(part => !ReferenceEquals(part, currentPart))
                 .ToArray();
             foreach (NXOpen.Part managedPart in managedPartsToClose)

@@ -693,7 +693,7 @@ namespace ValvaNia.CAM
                 }
                 // Sorting errors are swallowed so that they cannot change the batch result or
                 // block MarkAsCreated.
-                SortOperations(scheme, executionResult.SuccessfulOperations.ToList());
+                SortOperations(scheme);
             }
             catch (Exception) { }
 

@@ -19,12 +19,11 @@ namespace ValvaNia.CAM
     /// </summary>
     public partial class ElectrodeProgramV2
     {
-        /// <summary>The result of the last preview/creation batch.</summary>
-        public OperationBatchResultV2 LastBatchResult { get; private set; }
-
+        /// <summary>Keeps a preview/creation batch result for the current electrode (see HasFailedOperationBatch).</summary>
         private OperationBatchResultV2 SetLastBatchResult(OperationBatchResultV2 result)
         {
-            LastBatchResult = result;
+            LastOperationBatchResult = result;
+            lastOperationBatchElectrodeIndex = electrodeState.CurrentIndex;
             return result;
         }
 
@@ -188,6 +187,77 @@ namespace ValvaNia.CAM
                     CAMOperationMethod.CreateTool(toolName, workingScheme.ToolLibrary, sparkGap);
                 }
                 createdNames.Add(toolName);
+            }
+        }
+
+        /// <summary>Completes the project for every electrode in the list.</summary>
+        public ElectrodeBatchProjectResultV2 CompleteBatchProject()
+        {
+            return CompleteBatchProjectCore(Enumerable.Range(0, electrodeState.ElectrodeList.Count).ToArray());
+        }
+
+        /// <summary>
+        /// A generate or post-process request of the batch window for the given electrodes; the
+        /// window is disabled meanwhile. True when a project completion ran and succeeded.
+        /// </summary>
+        private static bool ExecuteBatchNonModal(int[] indices, bool postProcessRequested, bool beginCompletion,
+            out ElectrodeBatchProjectResultV2 completedResult, System.Windows.Forms.Form hostForm)
+        {
+            completedResult = null;
+            if (indices == null || indices.Length == 0) return false;
+            if (hostForm != null) hostForm.Enabled = false;
+            try
+            {
+                if (beginCompletion)
+                {
+                    completedResult = Instance.CompleteBatchProjectCore(indices);
+                    if (!completedResult.IsSuccess)
+                    {
+                        NotifyBatchFinished(completedResult);
+                        return false;
+                    }
+                }
+                if (postProcessRequested)
+                {
+                    var postProcessResult = new ElectrodeProgramPostProcessServiceV2().ProcessBatch(
+                        Instance.electrodeState.ElectrodeList,
+                        Instance.GetPageSnapshots(),
+                        ConfigData.Config.UploadElectrodeData,
+                        index => Instance.ActivateElectrode(index),
+                        indices);
+                    if (completedResult != null) NotifyBatchFinished(completedResult, postProcessResult.BuildSummary());
+                    else WriteToListingWindow(new[] { postProcessResult.BuildSummary() }, true);
+                }
+                else if (completedResult != null)
+                {
+                    NotifyBatchFinished(completedResult);
+                }
+                return completedResult != null && completedResult.IsSuccess;
+            }
+            catch (Exception ex)
+            {
+                WriteHostException("批量窗口执行失败", ex);
+                return false;
+            }
+            finally
+            {
+                if (hostForm != null && !hostForm.IsDisposed) hostForm.Enabled = true;
+            }
+        }
+
+        /// <summary>Opens the electrode page of one electrode of the batch window to edit its scheme.</summary>
+        private static void OpenBatchSchemeEditor(int index)
+        {
+            if (!Instance.ActivateElectrode(index)) return;
+            var dialog = new ElectrodeProgramDialogV2 { SchemeEditingOnly = true };
+            try
+            {
+                dialog.Show();
+            }
+            finally
+            {
+                dialog.Cleanup();
+                dialog.Dispose();
             }
         }
 

@@ -345,8 +345,7 @@ namespace ValvaNia.CAM
                             if (prepareIssue != null)
                             {
                                 WriteToListingWindow(
-                                    new[] { "电极自动编程：批量生成异常中止。", "异常：" + prepareIssue },
-                                    acquireExclusiveAccess: false);
+                                    new[] { "电极自动编程：批量生成异常中止。", "异常：" + prepareIssue });
                                 ShowMessageSafe("电极自动编程 - 批量中止",
                                     "批量生成过程中出现异常，已停止：" + prepareIssue + Environment.NewLine
                                     + "详情见 NX 信息窗口与 ElectrodeProgramDebug.log。",
@@ -646,7 +645,7 @@ namespace ValvaNia.CAM
                             + " | 有CAM组装=" + (camSetup != null && camSetup.Tag != NXOpen.Tag.Null ? "是" : "否"));
                         if (ownerPart != null && camSetup != null && camSetup.Tag != NXOpen.Tag.Null)
                         {
-                            if (!TryShowCurrentCamNavigator(ownerPart, camSetup, out var issue, refreshObject: false))
+                            if (!ElectrodeProgramCamNavigatorV2.TryRestoreAfterCompletedBatch(ownerPart, camSetup, out var issue))
                             {
                                 ShowMessageSafe("批量项目已保存，但工序导航器未能自动显示：" + issue,
                                     NXMessageBox.DialogType.Warning);

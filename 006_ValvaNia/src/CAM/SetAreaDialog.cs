@@ -19,7 +19,7 @@ namespace ValvaNia.CAM
     public class SetAreaDialog : DialogBase
     {
         // ---- fields ----
-        private SelectObject selection0;  // id="selection0"
+        private NXOpen.BlockStyler.SelectObject selection0;  // id="selection0"
         private NXOpen.BlockStyler.Group group1;  // id="group1"
         private Toggle toggleEqualRadius;  // id="toggleEqualRadius"
         private Toggle toggleSameColor;  // id="toggleSameColor"
@@ -331,7 +331,7 @@ namespace ValvaNia.CAM
             try
             {
                 // 初始化UI块引用
-                selection0 = (SelectObject)theDialog.TopBlock.FindBlock("selection0");
+                selection0 = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection0");
                 group1 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group1");
                 toggleEqualRadius = (Toggle)theDialog.TopBlock.FindBlock("toggleEqualRadius");
                 toggleSameColor = (Toggle)theDialog.TopBlock.FindBlock("toggleSameColor");

@@ -21,7 +21,7 @@ namespace ValvaNia.ElectrodeBase
         FaceCollector ElectrodeArea;
         Button buttonElectrodeArea;
         DoubleBlock doubleDimension;
-        SelectObject selectionFace;
+        NXOpen.BlockStyler.SelectObject selectionFace;
         Tree tree_control0;
         Group group;
         ObjectColorPicker colorPickerRough;
@@ -59,7 +59,7 @@ namespace ValvaNia.ElectrodeBase
                 ElectrodeArea = (FaceCollector)theDialog.TopBlock.FindBlock("ElectrodeArea");
                 buttonElectrodeArea = (Button)theDialog.TopBlock.FindBlock("buttonElectrodeArea");
                 doubleDimension = (DoubleBlock)theDialog.TopBlock.FindBlock("doubleDimension");
-                selectionFace = (SelectObject)theDialog.TopBlock.FindBlock("selectionFace");
+                selectionFace = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selectionFace");
                 tree_control0 = (Tree)theDialog.TopBlock.FindBlock("tree_control0");
                 tree_control0.SortRootNodes = false;
                 group = (Group)theDialog.TopBlock.FindBlock("group");

@@ -263,7 +263,7 @@ namespace ValvaNia.ElectrodeBatch
             scrolledWindow1 = (ScrolledWindow)theDialog.TopBlock.FindBlock("scrolledWindow1");
             tree_control0 = (Tree)theDialog.TopBlock.FindBlock("tree_control0");
             scrolledWindow = (ScrolledWindow)theDialog.TopBlock.FindBlock("scrolledWindow");
-            selection0 = (SelectObject)theDialog.TopBlock.FindBlock("selection0");
+            selection0 = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection0");
             plane0 = (SpecifyPlane)theDialog.TopBlock.FindBlock("plane0");
             group0 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group0");
             stringStartName = (StringBlock)theDialog.TopBlock.FindBlock("stringStartName");

@@ -333,6 +333,21 @@ namespace ValvaNia.ElectrodeDrawing
         /// <summary>
         /// 初始化写入坐标系名称
         /// </summary>
+        /// <summary>
+        /// The angles (degrees) the X, Y and Z axes of the matrix make with the absolute X, Y and
+        /// Z axes, one array per matrix axis.
+        /// </summary>
+        protected static void GetScreenAngle(Matrix3x3 matrix, out double[] xAngle, out double[] yAngle, out double[] zAngle)
+        {
+            double[][] abs = { new double[] { 1, 0, 0 }, new double[] { 0, 1, 0 }, new double[] { 0, 0, 1 } };
+            double[] x = { matrix.Xx, matrix.Xy, matrix.Xz };
+            double[] y = { matrix.Yx, matrix.Yy, matrix.Yz };
+            double[] z = { matrix.Zx, matrix.Zy, matrix.Zz };
+            xAngle = abs.Select(a => CalcTools.GetAngle(x, a)).ToArray();
+            yAngle = abs.Select(a => CalcTools.GetAngle(y, a)).ToArray();
+            zAngle = abs.Select(a => CalcTools.GetAngle(z, a)).ToArray();
+        }
+
         public void InitWcsName()
         {
             SelectedCoordinateName = null;

@@ -95,6 +95,17 @@ namespace ValvaNia.ElectrodeDrawing
                 buttonNewDrawing.GetProperties().SetString("Tooltip", ElectrodeDrawingRes.Quick_select_workpiece);
             }
         }
+        /// <summary>
+        /// Shows the drawing data's current template (the list itself is filled in
+        /// initialize_cb) with its workstation type and export-part default.
+        /// </summary>
+        void LoadBaseData()
+        {
+            if (Data.DrawingConfig == null) return;
+            stringTemplate.GetProperties().SetString("Value", Data.DrawingConfig.Name);
+            enumWorkstationType.GetProperties().SetEnum("Value", (int)Data.DrawingConfig.WorkstationType);
+            toggleExportPart.GetProperties().SetLogical("Value", Data.DrawingConfig.ExportWorkpiecePrt);
+        }
         void ChangeButtonEdit(bool isEdit)
         {
             buttonSelectPart.Enable = isEdit;

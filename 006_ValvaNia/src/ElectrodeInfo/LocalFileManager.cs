@@ -14,6 +14,24 @@ namespace ValvaNia.ElectrodeInfo
     /// </summary>
     public class LocalFileManager
     {
+        /// <summary>
+        /// The loaded part whose file is the given path (compared as full paths, ignoring case),
+        /// or null when no loaded part has that file.
+        /// </summary>
+        public static Part GetOpenedPartByPath(string fullPath)
+        {
+            if (string.IsNullOrEmpty(fullPath)) return null;
+            string wanted = Path.GetFullPath(fullPath);
+            foreach (Part part in Session.GetSession().Parts)
+            {
+                if (!string.IsNullOrEmpty(part.FullPath) && string.Equals(Path.GetFullPath(part.FullPath), wanted, StringComparison.OrdinalIgnoreCase))
+                {
+                    return part;
+                }
+            }
+            return null;
+        }
+
         #region GER WaterLine
         /// <summary>
         ///  获取文件内容

@@ -21,7 +21,7 @@ namespace ValvaNia.Export
         private Enumeration sourceMode;
         private FileSelection sourceFile;
         private Enumeration exportScope;
-        private SelectObject selectedObjects;
+        private NXOpen.BlockStyler.SelectObject selectedObjects;
         private Enumeration outputUnit;
         private DoubleBlock chordalTolerance;
         private DoubleBlock angularTolerance;
@@ -98,7 +98,7 @@ namespace ValvaNia.Export
             sourceMode = (Enumeration)theDialog.TopBlock.FindBlock("enum01");
             sourceFile = (FileSelection)theDialog.TopBlock.FindBlock("nativeFileBrowser0");
             exportScope = (Enumeration)theDialog.TopBlock.FindBlock("enum02");
-            selectedObjects = (SelectObject)theDialog.TopBlock.FindBlock("selection0");
+            selectedObjects = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection0");
             outputUnit = (Enumeration)theDialog.TopBlock.FindBlock("enum03");
             chordalTolerance = (DoubleBlock)theDialog.TopBlock.FindBlock("double0");
             angularTolerance = (DoubleBlock)theDialog.TopBlock.FindBlock("double01");

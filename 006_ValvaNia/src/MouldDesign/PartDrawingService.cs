@@ -591,7 +591,7 @@ namespace ValvaNia.MouldDesign
 
                 builder.Destroy();
                 builder = data.DrawingPart.DraftingDrawingSheets.CreateDraftingDrawingSheetBuilder(committedSheet);
-                builder.ProjectionAngle = data.ProjectionAngle;
+                builder.ProjectionAngle = (DrawingSheetBuilder.SheetProjectAngle)data.ProjectionAngle;
                 builder.Name = sheetName;
                 builder.Commit();
                 return committedSheet;

@@ -19,11 +19,11 @@ namespace ValvaNia.SetWcs
         public SetWcsData Data { get; set; }
         public SetWcsHelper SWHel { get; set; }
         private Enumeration enumPosition;
-        private SelectObject selectionPlane;
+        private NXOpen.BlockStyler.SelectObject selectionPlane;
         private Separator separator0;
-        private SelectObject selectionMainBody;
+        private NXOpen.BlockStyler.SelectObject selectionMainBody;
         private Enumeration enumSelectType;
-        private SelectObject selectionCylinder;
+        private NXOpen.BlockStyler.SelectObject selectionCylinder;
         private Enumeration enumPointPosition;
         private ReverseDirection direction0;
         private Enumeration enumRotateAxis;
@@ -82,11 +82,11 @@ namespace ValvaNia.SetWcs
             try
             {
                 enumPosition = (Enumeration)theDialog.TopBlock.FindBlock("enumPosition");
-                selectionPlane = (SelectObject)theDialog.TopBlock.FindBlock("selectionPlane");
+                selectionPlane = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selectionPlane");
                 separator0 = (Separator)theDialog.TopBlock.FindBlock("separator0");
-                selectionMainBody = (SelectObject)theDialog.TopBlock.FindBlock("selectionMainBody");
+                selectionMainBody = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selectionMainBody");
                 enumSelectType = (Enumeration)theDialog.TopBlock.FindBlock("enumSelectType");
-                selectionCylinder = (SelectObject)theDialog.TopBlock.FindBlock("selectionCylinder");
+                selectionCylinder = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selectionCylinder");
                 enumPointPosition = (Enumeration)theDialog.TopBlock.FindBlock("enumPointPosition");
                 direction0 = (NXOpen.BlockStyler.ReverseDirection)theDialog.TopBlock.FindBlock("direction0");
                 enumRotateAxis = (Enumeration)theDialog.TopBlock.FindBlock("enumRotateAxis");

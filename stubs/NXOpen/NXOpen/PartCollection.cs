@@ -12,6 +12,8 @@ namespace NXOpen
     {
         private readonly List<Part> parts = new List<Part>();
 
+        protected override IEnumerable Items { get { return parts.ToList(); } }
+
         public Part Work { get; private set; }
 
         public Part Display { get; private set; }

@@ -20,7 +20,7 @@ namespace ValvaNia.ET.CreateElectrodeBody
         #region Class data
         private NXOpen.BlockStyler.Group group0;// Block type: Group
         private Enumeration enumSelectFilters;// Block type: Enumeration
-        private SelectObject selection_Object;// Block type: Selection
+        private NXOpen.BlockStyler.SelectObject selection_Object;// Block type: Selection
         private IntegerBlock integerOffsetValue;// Block type: Integer
         private Toggle toggleBoolSubtract;// Block type: Toggle
         private LayerBlock layerLayerOptions;// Block type: LayerOptions
@@ -129,7 +129,7 @@ namespace ValvaNia.ET.CreateElectrodeBody
                 group0 = (NXOpen.BlockStyler.Group)theDialog.TopBlock.FindBlock("group0");
                 #region 选择
                 enumSelectFilters = (Enumeration)theDialog.TopBlock.FindBlock("enumSelectFilters");
-                selection_Object = (SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
+                selection_Object = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection_Object");
                 #endregion
                 #region 偏移
                 integerOffsetValue = (IntegerBlock)theDialog.TopBlock.FindBlock("integerOffsetValue");

@@ -9,5 +9,8 @@ namespace NXOpen.BlockStyler
         public string Value { get { return properties.GetString("Value") ?? string.Empty; } set { properties.SetString("Value", value); } }
 
         internal override void TakeAnswer(string answer) { Value = answer; }
+
+        /// <summary>Whether the dialog keeps the value for its next opening.</summary>
+        public bool RetainValue { get { return properties.GetLogical("RetainValue"); } set { properties.SetLogical("RetainValue", value); } }
     }
 }

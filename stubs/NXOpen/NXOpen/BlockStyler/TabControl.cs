@@ -6,6 +6,7 @@ namespace NXOpen.BlockStyler
 {
     public partial class TabControl : UIBlock
     {
-
+        /// <summary>The index of the page shown.</summary>
+        public int ActivePage { get { return properties.GetInteger("ActivePage"); } set { properties.SetInteger("ActivePage", value); } }
     }
 }

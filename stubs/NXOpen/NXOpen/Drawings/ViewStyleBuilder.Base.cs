@@ -6,5 +6,7 @@ namespace NXOpen.Drawings
         public ViewStyleBaseBuilder ViewStyleBase { get; } = new ViewStyleBaseBuilder();
 
         public ViewStyleOrientationBuilder ViewStyleOrientation { get; } = new ViewStyleOrientationBuilder();
+
+        public ViewStyleGeneralSettingsBuilder ViewStyleGeneral { get; } = new ViewStyleGeneralSettingsBuilder();
     }
 }

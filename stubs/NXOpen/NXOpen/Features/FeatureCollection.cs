@@ -9,6 +9,8 @@ namespace NXOpen.Features
 
         public BasePart Owner { get { return owner; } }
 
+        protected override System.Collections.IEnumerable Items { get { return ToArray(); } }
+
         public MoveObjectBuilder CreateMoveObjectBuilder(Feature moveObject) { return new MoveObjectBuilder(); }
 
         /// <summary>A builder that edits the datum plane feature given, or makes a new one when it is null.</summary>

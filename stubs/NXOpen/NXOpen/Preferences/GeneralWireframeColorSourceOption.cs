@@ -2,5 +2,5 @@
 namespace NXOpen.Preferences
 {
     /// <summary>Where a view's wireframe colours come from.</summary>
-    public enum GeneralWireframeColorSourceOption { Body, Part }
+    public enum GeneralWireframeColorSourceOption { Body, Part, Unique }
 }

@@ -9,9 +9,10 @@ namespace NXOpen.UF
     public partial class UFCamtext
     {
         private readonly Dictionary<Tag, List<Tag>> items = new Dictionary<Tag, List<Tag>>();
-        public void AskItems(Tag obj, out int count, out Tag[] texts) { List<Tag> list; texts = items.TryGetValue(obj, out list) ? list.ToArray() : new Tag[0]; count = texts.Length; }
+        /// <summary>The operation's text items; each item pointer stands for the text entity's tag.</summary>
+        public void AskItems(Tag obj, out int count, out IntPtr[] texts) { List<Tag> list; texts = items.TryGetValue(obj, out list) ? list.Select(t => new IntPtr((long)(uint)t)).ToArray() : new IntPtr[0]; count = texts.Length; }
         public void DeleteGeometry(Tag obj) { items.Remove(obj); }
-        public void AskItemEntity(Tag item, out Tag entity) { entity = item; }
+        public void AskItemEntity(IntPtr item, ref Tag entity) { entity = (Tag)(uint)item.ToInt64(); }
         public void AppendItems(Tag obj, int count, Tag[] texts) { List<Tag> list; if (!items.TryGetValue(obj, out list)) items[obj] = list = new List<Tag>(); for (int i = 0; i < count; i++) list.Add(texts[i]); }
     }
 }

@@ -117,7 +117,27 @@ namespace DormeTia
         /// Coordinate multi-body object: counts come from the multi-body layout.
         /// </summary>
         [EnumMember]
-        Coord
+        Coord,
+        /// <summary>
+        /// Blank (unmachined stock) electrode: the contact-surface analysis skips it.
+        /// </summary>
+        [EnumMember]
+        BlankElectrode,
+        /// <summary>
+        /// 编制电极: the fast contact-surface analysis skips it.
+        /// </summary>
+        [EnumMember]
+        编制电极,
+        /// <summary>
+        /// 油杯 (oil cup): the geometric fast contact-surface analysis skips it.
+        /// </summary>
+        [EnumMember]
+        OilCup,
+        /// <summary>
+        /// 车削 (turned) electrode: the geometric-distance contact-surface analysis skips it.
+        /// </summary>
+        [EnumMember]
+        TurnCut
 
 
     }
@@ -805,6 +825,16 @@ namespace DormeTia
         /// </summary>
         [Multilingual("Outbound", "出库", "Outbound", "出庫")]
         Outbound,
+        /// <summary>
+        /// Recorded or checked within the range.
+        /// </summary>
+        [Multilingual("Record or check", "登记或检测", "Record or check", "登録または検査")]
+        RecordOrCheck,
+        /// <summary>
+        /// Recorded within the range.
+        /// </summary>
+        [Multilingual("Record date", "登记日期", "Record date", "登録日")]
+        RecordDate
     }
 
     /// <summary>
@@ -839,7 +869,11 @@ namespace DormeTia
         /// <summary>
         /// 搜索
         /// </summary>
-        Search
+        Search,
+        /// <summary>
+        /// Filter by a date range (StartDate..EndDate of the chosen DateType).
+        /// </summary>
+        FilterByTime
     }
 
 

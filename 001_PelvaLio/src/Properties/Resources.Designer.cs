@@ -1995,5 +1995,50 @@ namespace PelvaLio.Properties {
             }
         }
         
+        
+        public static byte[] ElectrodeReportDialog {
+            get {
+                object obj = ResourceManager.GetObject("ElectrodeReportDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        public static byte[] ElectrodeTransDialog {
+            get {
+                object obj = ResourceManager.GetObject("ElectrodeTransDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        public static byte[] LabelPositionDesignerDialog {
+            get {
+                object obj = ResourceManager.GetObject("LabelPositionDesignerDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        public static byte[] PartAssemblyDialog {
+            get {
+                object obj = ResourceManager.GetObject("PartAssemblyDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        public static byte[] SubNewPartDialog {
+            get {
+                object obj = ResourceManager.GetObject("SubNewPartDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[] (block-dialog layout).
+        /// </summary>
+        public static byte[] DrawingInformationSupplymentDialog {
+            get {
+                object obj = ResourceManager.GetObject("DrawingInformationSupplymentDialog", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
     }
 }

@@ -192,6 +192,31 @@ namespace GalnoZo.CAM
             [Multilingual("Custom Independent Planar Surface", "自定义独立平面", "カスタム独立平面")]
             [EnumMember]
             UF_SCENAR_SEL_CUSTOM_SURF_INDEP_PLANAR = 55,
+            // 56 on: strategies whose offset faces the surface offset dialog adds to the cut area.
+            [Multilingual("Boolean Union", "布尔合并", "ブール和")]
+            [EnumMember]
+            布尔union = 56,
+            [Multilingual("Boolean Subtract", "布尔减去", "ブール差")]
+            [EnumMember]
+            布尔Subtract = 57,
+            [Multilingual("Boolean Union (Faces)", "布尔合并（面）", "ブール和（面）")]
+            [EnumMember]
+            布尔union_face = 58,
+            [Multilingual("Boolean Subtract (Faces)", "布尔减去（面）", "ブール差（面）")]
+            [EnumMember]
+            布尔Subtract_face = 59,
+            [Multilingual("Boolean Union (Faces, Ignore Holes)", "布尔合并（面，忽略孔）", "ブール和（面、穴無視）")]
+            [EnumMember]
+            布尔union_Face_IgnoreHole = 60,
+            [Multilingual("Boolean Subtract (Faces, Ignore Holes)", "布尔减去（面，忽略孔）", "ブール差（面、穴無視）")]
+            [EnumMember]
+            布尔Subtract_Face_IgnoreHole = 61,
+            [Multilingual("Simple", "简易", "簡易")]
+            [EnumMember]
+            简易 = 62,
+            [Multilingual("Box and Body", "方与体", "箱と体")]
+            [EnumMember]
+            方与体 = 63,
 
         }
         /// <summary>

@@ -130,5 +130,9 @@ namespace GalnoZo.Config
         //图纸保存路径 (nothing is drawn for it)
         [MultilingualAttribute("Drawing save path", "图纸保存路径", "Drawing save path", "図面保存パス")]
         DrawingSavePath,
+
+        //无 (a new label whose type is not chosen yet)
+        [MultilingualAttribute("None", "无", "None", "なし")]
+        None,
     }
 }

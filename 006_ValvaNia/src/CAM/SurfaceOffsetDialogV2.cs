@@ -19,7 +19,7 @@ namespace ValvaNia.CAM
     /// <summary>
     /// 曲面偏置对话框
     /// </summary>
-    public class SurfaceOffsetDialogV2 : DialogBase
+    public class SurfaceOffsetDialogV2 : DialogBase, IDisposable
     {
         #region 私有字段
 
@@ -315,7 +315,7 @@ namespace ValvaNia.CAM
                 {
                     // Index 0 is erased on every pass because each erase shortens the list; the
                     // loop ends when no default part geometry entry is left.
-                    geometryList.Erase(0, ObjectList.DeleteOption.False);
+                    geometryList.Erase(0, ObjectList.DeleteOption.NoDelete);
                 }
 
                 // 创建新的部件几何规则

@@ -108,7 +108,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
             List<Tag> allEleTags = new List<Tag>();
 
             //多电极分析
-            bool isMultiElectrode = sheetD.Attribute.Object_Type == ObjectTypeEnum.MultiBodyElectrode;
+            bool isMultiElectrode = sheetD.Attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode;
             try
             {
                 // Only multi-body electrodes get moved copies, and those copies are tested ahead

@@ -87,6 +87,35 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
             }
         }
 
+        /// <summary>
+        /// An electrode face the user has excluded from the analysis by giving it one of the two
+        /// exclusion colours of the check-point template.
+        /// </summary>
+        protected bool IsExclusionFace(Tag face)
+        {
+            if (face == Tag.Null) return false;
+            var obj = NXObjectManager.Get(face) as DisplayableObject;
+            if (obj == null) return false;
+            return obj.Color == Data.ExclusionFaceColorID || obj.Color == Data.ExclusionFaceColorID2;
+        }
+
+        /// <summary>
+        /// Drops the excluded faces from a contact-face list.
+        /// </summary>
+        protected void RemoveExclusionFaces(List<Face> faces)
+        {
+            faces?.RemoveAll(face => face != null && IsExclusionFace(face.Tag));
+        }
+
+        /// <summary>
+        /// The electrode fit faces that get the contact colour: every one found, less the excluded
+        /// faces (they keep their exclusion colour).
+        /// </summary>
+        protected Tag[] GetColorableElectrodeFaceTags()
+        {
+            return AllEleFaceFittags.Where(tag => !IsExclusionFace(tag)).ToArray();
+        }
+
         protected void AddPartFaceFittingTag(Tag partFace)
         {
             if (!AllPartFaceFittags.Contains(partFace)) AllPartFaceFittags.Add(partFace);

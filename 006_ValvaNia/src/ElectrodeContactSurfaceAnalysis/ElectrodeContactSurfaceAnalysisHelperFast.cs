@@ -88,7 +88,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
             Point3d originalOrigin = NXOpen.Session.GetSession().Parts.Work.WCS.Origin;
             Matrix3x3 originalMatrix = NXOpen.Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
             List<Tag> tagBodys = new List<Tag>();
-            bool isMulti = sheet.Attribute.Object_Type == ObjectTypeEnum.复合电极;
+            bool isMulti = sheet.Attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode;
             try
             {
                 if (isMulti && sheet.MultiBodyElectrode != null)

@@ -79,11 +79,11 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
                 ufs.Ui.SetStatus(ElectrodeContactSurfaceAnalysisRes.Color_Electrode_Contact_Surface);
                 // Colouring runs only after every sheet is analysed, because the face lists are
                 // filled across all sheets.
-                SolidColorTool.SetObjColor(GetColorableElectrodeFaceTags(), Data.ElectrodeFaceColorID);
+                SolidColorTool.SetObjColor(GetColorableElectrodeFaceTags(), Data.ElectrodeFaceColorID, 0);
                 if (Data.IsPartFaceSetColor)
                 {
                     ufs.Ui.SetStatus(ElectrodeContactSurfaceAnalysisRes.Color_Steel_Workpiece_Contact_Surface);
-                    SolidColorTool.SetObjColor(this.AllPartFaceFittags.ToArray(), Data.PartFaceColorID);
+                    SolidColorTool.SetObjColor(this.AllPartFaceFittags.ToArray(), Data.PartFaceColorID, 0);
                 }
                 coloringSw.Stop();
                 // 为每个电极对象写入上传状态属性
@@ -139,7 +139,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
             Matrix3x3 originalWcsMatrix = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
             //  克隆独立复制对象
             List<Tag> cureleTags = new List<Tag>();
-            bool IsMuitEle = sheetD.Attribute.Object_Type == DormeTia.ObjectTypeEnum.Multiple;
+            bool IsMuitEle = sheetD.Attribute.Object_Type == DormeTia.ObjectTypeEnum.MultiBodiesElectrode;
             try
             {
                 if (IsMuitEle)
@@ -543,7 +543,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
                     if (!WaringInformations.Contains(no)) { WaringInformations.Add(no); }
                     // The face is recoloured and stays out of the fit groups, because continue
                     // skips the key lookup.
-                    SolidColorTool.SetObjColor(iE, 186);
+                    SolidColorTool.SetObjColor(iE, 186, 0);
                     continue;
                 }
                 string key = PropertyTool.GetAttribute(iE, "Contact")?.ToString() ?? string.Empty;

@@ -51,11 +51,11 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
                 ufs.Ui.SetStatus(ElectrodeContactSurfaceAnalysisRes.Color_Electrode_Contact_Surface);
                 // Colouring runs once, after all sheets, so a face hit by several electrodes is
                 // coloured only once.
-                Utils.SolidColorTool.SetObjColor(GetColorableElectrodeFaceTags(), Data.ElectrodeFaceColorID);
+                Utils.SolidColorTool.SetObjColor(GetColorableElectrodeFaceTags(), Data.ElectrodeFaceColorID, 0);
                 if (Data.IsPartFaceSetColor)
                 {
                     ufs.Ui.SetStatus(ElectrodeContactSurfaceAnalysisRes.Color_Steel_Workpiece_Contact_Surface);
-                    Utils.SolidColorTool.SetObjColor(AllPartFaceFittags.ToArray(), Data.PartFaceColorID);
+                    Utils.SolidColorTool.SetObjColor(AllPartFaceFittags.ToArray(), Data.PartFaceColorID, 0);
                 }
                 WaringInformations.Add(string.Format(
                     ElectrodeContactSurfaceAnalysisRes.Geo_fast_analysis));
@@ -98,7 +98,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
             Point3d wcsOrigin = Session.GetSession().Parts.Work.WCS.Origin;
             Matrix3x3 wcsMatrix = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
             List<Tag> eleBlocksTags = new List<Tag>();
-            bool isMultiBlocks = sheetD.Attribute.Object_Type == DormeTia.ObjectTypeEnum.MultiBlock;
+            bool isMultiBlocks = sheetD.Attribute.Object_Type == DormeTia.ObjectTypeEnum.MultiBodiesElectrode;
             try
             {
                 if (isMultiBlocks && sheetD.MultiBodyElectrode != null)
@@ -289,7 +289,7 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
                         ElectrodeContactSurfaceAnalysisRes.Bad_faces_detected_on_red_face_of_electrode,
                         id, "EleFaceFitAnatag " + ex.Message + ex.StackTrace);
                     if (!WaringInformations.Contains(msg)) { WaringInformations.Add(msg); }
-                    Utils.SolidColorTool.SetObjColor(tag, 186);
+                    Utils.SolidColorTool.SetObjColor(tag, 186, 0);
                     continue;
                 }
                 string faceTag = (Utils.PropertyTool.GetAttribute(tag, "Contact")?.ToString()) ?? string.Empty;

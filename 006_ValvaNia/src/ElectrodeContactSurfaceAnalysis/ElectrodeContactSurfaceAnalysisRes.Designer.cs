@@ -101,5 +101,80 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis {
                 return ResourceManager.GetString("Part_contact_surface_color", resourceCulture);
             }
         }
+
+        internal static string Analyze_Electrode_Contact_Surface {
+            get {
+                return ResourceManager.GetString("Analyze_Electrode_Contact_Surface", resourceCulture);
+            }
+        }
+        
+        internal static string Color_Electrode_Contact_Surface {
+            get {
+                return ResourceManager.GetString("Color_Electrode_Contact_Surface", resourceCulture);
+            }
+        }
+        
+        internal static string Color_Steel_Workpiece_Contact_Surface {
+            get {
+                return ResourceManager.GetString("Color_Steel_Workpiece_Contact_Surface", resourceCulture);
+            }
+        }
+        
+        internal static string Detailed_Analysis {
+            get {
+                return ResourceManager.GetString("Detailed_Analysis", resourceCulture);
+            }
+        }
+        
+        internal static string Time_elapsed_for_calculating_contact_surfaces_of_electrodes {
+            get {
+                return ResourceManager.GetString("Time_elapsed_for_calculating_contact_surfaces_of_electrodes", resourceCulture);
+            }
+        }
+        
+        internal static string Electrode_may_contain_bad_faces_analysis_aborted {
+            get {
+                return ResourceManager.GetString("Electrode_may_contain_bad_faces_analysis_aborted", resourceCulture);
+            }
+        }
+        
+        internal static string Electrode_has_no_contact_with_part_analysis_failed {
+            get {
+                return ResourceManager.GetString("Electrode_has_no_contact_with_part_analysis_failed", resourceCulture);
+            }
+        }
+        
+        internal static string Bad_faces_detected_on_red_face_of_electrode {
+            get {
+                return ResourceManager.GetString("Bad_faces_detected_on_red_face_of_electrode", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 几何快速分析.
+        /// </summary>
+        internal static string Geo_fast_analysis {
+            get {
+                return ResourceManager.GetString("Geo_fast_analysis", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 共 {0} 个电极，用时 {1:0.00} 秒.
+        /// </summary>
+        internal static string electrodes_time {
+            get {
+                return ResourceManager.GetString("electrodes_time", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to 包容盒预过滤 跳过/检查：{0}/{1}.
+        /// </summary>
+        internal static string BBox_prefilter_skipped {
+            get {
+                return ResourceManager.GetString("BBox_prefilter_skipped", resourceCulture);
+            }
+        }
     }
 }

@@ -351,25 +351,25 @@ namespace ValvaNia.LabelPositionDesigner
                 case "ProgramBill":
                     var programBill = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Program
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.MultiDirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Vertical);
                     labels = programBill?.FirstPageTableHeadLabels;
                     break;
                 case "SteelworkpieceBill":
                     var steelBill = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Steelworkpiece
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.MultiDirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Vertical);
                     labels = steelBill?.FirstPageTableHeadLabels;
                     break;
                 case "ElectrodeLandscape":
                     var elecLandscape = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Program
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Unidirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Horizontal);
                     labels = elecLandscape?.FirstPageTableHeadLabels;
                     break;
                 case "PartLandscape":
                     var partLandscape = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Steelworkpiece
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Unidirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Horizontal);
                     labels = partLandscape?.FirstPageTableHeadLabels;
                     break;
                 case "PartSymmetry":
@@ -401,25 +401,25 @@ namespace ValvaNia.LabelPositionDesigner
                 case "ProgramBill":
                     var programBill = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Program
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.MultiDirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Vertical);
                     if (programBill != null) programBill.FirstPageTableHeadLabels = labels;
                     break;
                 case "SteelworkpieceBill":
                     var steelBill = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Steelworkpiece
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.MultiDirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Vertical);
                     if (steelBill != null) steelBill.FirstPageTableHeadLabels = labels;
                     break;
                 case "ElectrodeLandscape":
                     var elecLandscape = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Program
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Unidirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Horizontal);
                     if (elecLandscape != null) elecLandscape.FirstPageTableHeadLabels = labels;
                     break;
                 case "PartLandscape":
                     var partLandscape = GalnoZo.Config.ConfigData.Config.ProgramBillTemplateConfigs
                         .FirstOrDefault(p => p.ProgramType == GalnoZo.Config.SheetProgramTemplateType.Steelworkpiece
-                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Unidirectional);
+                            && p.ProgramTypeUnidirectional == GalnoZo.Config.UnidirectionalProgram.Horizontal);
                     if (partLandscape != null) partLandscape.FirstPageTableHeadLabels = labels;
                     break;
                 case "PartSymmetry":
@@ -436,11 +436,11 @@ namespace ValvaNia.LabelPositionDesigner
 
         private GalnoZo.Config.PartCheckPointTemplate GetPartCheckPointTemplate(string key)
         {
-            // PartSymmetry selects the ImsCheck template; every other key reaching here selects
-            // FinalCheck.
+            // PartSymmetry selects the PartSymmetry template; every other key reaching here selects
+            // PartCheck.
             DormeTia.PartCheckTypeEnum checkType = key == "PartSymmetry"
-                ? DormeTia.PartCheckTypeEnum.ImsCheck
-                : DormeTia.PartCheckTypeEnum.FinalCheck;
+                ? DormeTia.PartCheckTypeEnum.PartSymmetry
+                : DormeTia.PartCheckTypeEnum.PartCheck;
 
             return GalnoZo.Config.ConfigData.Config.PartCheckPointTemplates
                 .FirstOrDefault(template => template.PartCheckType == checkType);

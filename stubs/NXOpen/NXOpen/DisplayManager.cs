@@ -4,5 +4,10 @@ namespace NXOpen
     public partial class DisplayManager
     {
         public DisplayModification NewDisplayModification() { return new DisplayModification(); }
+
+        public void BlankObjects(DisplayableObject[] objects)
+        {
+            foreach (DisplayableObject o in objects ?? new DisplayableObject[0]) o?.Blank();
+        }
     }
 }

@@ -50,5 +50,41 @@ namespace Tests
             line.Drawing();
             Assert.Equal(new[] { "(2,-997,0)-(2,1003,0)" }, line.Lines.Select(Edge).ToArray());
         }
+
+        /// <summary>
+        /// Workpiece setting remark of the electrode drawing: with Auto, a box centred on X is
+        /// "symmetry" and one with a side at 0 on Y is "unilateral"; the Z remark follows the
+        /// chosen Z type (bottom gives the bottom height with 3 decimals, lift-from-base the lift
+        /// text, reference the type's name).
+        /// </summary>
+        [Fact]
+        public void WorkpieceRemark_AutoXYFromBox_ZFollowsChosenType()
+        {
+            var box = new ValvaNia.Utils.Data.DetailedBox { WcsMinX = -10, WcsMaxX = 10, WcsMinY = 0, WcsMaxY = 20, WcsMinZ = -3.2, WcsMaxZ = 5 };
+            var data = new ValvaNia.ElectrodeDrawing.WorkpieceSettingRemarkData
+            {
+                WorkpieceSettingXType = ValvaNia.Entity.WorkpieceSettingXYTypeEnum.Auto,
+                WorkpieceSettingYType = ValvaNia.Entity.WorkpieceSettingXYTypeEnum.Auto,
+                WorkpieceSettingZType = ValvaNia.Entity.WorkpieceSettingZTypeEnum.Bottom,
+            };
+            string Name(Type t, object v) => GalnoZo.PubClass.GetItemDispName(t.GetField(v.ToString()));
+            var xy = typeof(ValvaNia.Entity.WorkpieceSettingXYTypeEnum);
+            var z = typeof(ValvaNia.Entity.WorkpieceSettingZTypeEnum);
+
+            data.GetWorkpieceRemark(box);
+            Assert.Equal(Name(xy, ValvaNia.Entity.WorkpieceSettingXYTypeEnum.Symmetry), data.RemarkX);
+            Assert.Equal(Name(xy, ValvaNia.Entity.WorkpieceSettingXYTypeEnum.Unilateral), data.RemarkY);
+            Assert.Equal(Name(z, ValvaNia.Entity.WorkpieceSettingZTypeEnum.Bottom) + "=-3.200", data.RemarkZ);
+
+            data.WorkpieceSettingZType = ValvaNia.Entity.WorkpieceSettingZTypeEnum.Reference;
+            data.GetWorkpieceRemark(box);
+            Assert.Equal(Name(z, ValvaNia.Entity.WorkpieceSettingZTypeEnum.Reference), data.RemarkZ);
+
+            data.WorkpieceSettingZType = ValvaNia.Entity.WorkpieceSettingZTypeEnum.LiftfromBase;
+            data.RemarkZ = null;
+            data.GetWorkpieceRemark(box);
+            Assert.False(string.IsNullOrEmpty(data.RemarkZ));
+            Assert.NotEqual(Name(z, ValvaNia.Entity.WorkpieceSettingZTypeEnum.Reference), data.RemarkZ);
+        }
     }
 }

@@ -10,6 +10,7 @@ using ValvaNia.CAM.Data;
 using NXOpen;
 using NXOpen.BlockStyler;
 using NXOpen.CAM;
+using ValvaNia.Entity;
 
 namespace ValvaNia.CAM
 {
@@ -20,9 +21,6 @@ namespace ValvaNia.CAM
     /// </summary>
     public partial class ElectrodeProgramDialogV2
     {
-        /// <summary>Scanning height shown when the part has none stored (as the batch flow uses).</summary>
-        private const double DefaultScanningHeight = 3.0;
-
         /// <summary>An action a shortcut asked for, run by ElectrodeProgramV2 after the dialog closes.</summary>
         Action _pendingShortcutAction;
 
@@ -42,9 +40,29 @@ namespace ValvaNia.CAM
             return 0;
         }
 
+        /// <summary>
+        /// Loads the page (as the V1 dialog does once it is shown): scheme, program and workpiece
+        /// trees from the current electrode. A failed load is reported and leaves the buttons off.
+        /// </summary>
         public override void dialogShown_cb()
         {
-            StartFKeyListenerManaged();
+            _baseDataLoadedSuccessfully = false;
+            try
+            {
+                LoadBaseDataCore();
+                _baseDataLoadedSuccessfully = true;
+                DialogResult = DialogResultEnum.Ok;
+                SetDialogTitle(EleProperty?.Electorde_ID);
+                StartFKeyListenerManaged();
+            }
+            catch (Exception ex)
+            {
+                ElectrodeProgramLogV2.WriteException("PAGE", "加载电极页面失败 | 部件=" + SafeWorkPartName(), ex);
+                ShowCallbackErrorSafely(ElectrodeProgramRes.Tip, ex);
+                SetButton(false);
+                SetGroupButton(false);
+                ButtonEnable(false);
+            }
         }
 
         /// <summary>Stops the dialog's timers and listeners; runs once the dialog has closed.</summary>

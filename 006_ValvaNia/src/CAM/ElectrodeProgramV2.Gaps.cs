@@ -71,7 +71,7 @@ namespace ValvaNia.CAM
         /// <summary>Hides the operation navigator before the displayed CAM part changes under it.</summary>
         private static void PrepareNavigatorForCamPartSwitch(Session session)
         {
-            if (session?.ApplicationName == "UG_APP_MANUFACTURING")
+            if (string.Equals(session?.ApplicationName, "UG_APP_MANUFACTURING", StringComparison.OrdinalIgnoreCase))
             {
                 ElectrodeProgramCamNavigatorV2.HideNavigatorSafely();
             }

@@ -373,7 +373,7 @@ namespace ValvaNia.CAM
             return -1;
         }
 
-        private void SyncGeometrySelection(SelectObject selection, Tag tag)
+        private void SyncGeometrySelection(NXOpen.BlockStyler.SelectObject selection, Tag tag)
         {
             if (tag != Tag.Null)
             {
@@ -622,7 +622,7 @@ namespace ValvaNia.CAM
         /// an edge is replaced by a smart point on the edge at the parameter closest to the pick
         /// point, since the level needs a single height.
         /// </summary>
-        private NXObject GetSelectedLevelGeometry(SelectObject selection)
+        private NXObject GetSelectedLevelGeometry(NXOpen.BlockStyler.SelectObject selection)
         {
             var selected = selection.GetSelectedObjects().SingleOrDefault();
             if (selected == null || selected.Tag == Tag.Null)

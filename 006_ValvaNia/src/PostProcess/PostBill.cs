@@ -615,6 +615,7 @@ namespace ValvaNia.PostProcess
             // checking is on (alone or through the automatic batch checks).
             bool countGouges = gougeCheck;
             bool countCollisions = ToolCollisionCheck && (gougeCheck || automaticBatchConfigChecks);
+            HasGougeCheckFailed = false;
             // Only programs selected in selected groups are checked. Operations are gathered for
             // reading results, and their parent groups are passed to the builder.
             var operations = new List<NXOpen.CAM.CAMObject>();

@@ -127,5 +127,46 @@ namespace Tests
                 Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", previous);
             }
         }
+
+        /// <summary>
+        /// Electrode programming (V2) keeps each electrode page's settings and scheme on the part:
+        /// a saved page state reads back whole, and a later, shorter save replaces it.
+        /// </summary>
+        [Fact]
+        public void ElectrodeProgramPageState_SavedOnThePartReadsBackTheLastSave()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "valva_ep_" + Guid.NewGuid().ToString("N") + ".prt");
+            Part part = Session.GetSession().Parts.NewDisplay(path);
+            var first = new ValvaNia.CAM.ElectrodeProgramPageSnapshotV2
+            {
+                ElectrodeId = "E7", ToolLibrary = "LIB-A", RoughGap = 0.15, EnableFinish = true, FinishGap = 0.05,
+                McsName = "MCS_E7", ScanHeightUserSet = true, ScanHeightUserValue = 4.5
+            };
+            var group = new ValvaNia.CAM.ElectrodeProgramStepGroupSnapshotV2 { StepType = GalnoZo.CAM.OperationStepEnum.Roughing, DisplayName = "E7-R" };
+            for (int i = 0; i < 6; i++)
+            {
+                group.Items.Add(new ValvaNia.CAM.OperationItemData { OperationName = "CAVITY_MILL_" + i, DefaultTool = "D10R0.5", PartSideStock = 0.2 + i, DepthPerCut = 0.3 });
+            }
+            first.Groups.Add(group);
+            ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.SaveToObject(part, ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.Encode(first));
+
+            var read = ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.Decode(ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.LoadFromObject(part));
+            Assert.Equal("E7", read.ElectrodeId);
+            Assert.Equal("MCS_E7", read.McsName);
+            Assert.Equal(0.15, read.RoughGap);
+            Assert.True(read.EnableFinish);
+            Assert.Equal(4.5, read.ScanHeightUserValue);
+            Assert.Equal("E7-R", read.Groups.Single().DisplayName);
+            Assert.Equal(new[] { 0.2, 1.2, 2.2, 3.2, 4.2, 5.2 }, read.Groups.Single().Items.Select(x => x.PartSideStock).ToArray());
+            Assert.Equal("D10R0.5", read.Groups.Single().Items[5].DefaultTool);
+
+            // A shorter save (no groups) leaves older chunks behind; only the new state is read.
+            var second = new ValvaNia.CAM.ElectrodeProgramPageSnapshotV2 { ElectrodeId = "E7", ScanHeightUserSet = null };
+            ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.SaveToObject(part, ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.Encode(second));
+            read = ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.Decode(ValvaNia.CAM.ElectrodeProgramPageSnapshotStoreV2.LoadFromObject(part));
+            Assert.Empty(read.Groups);
+            Assert.Null(read.ScanHeightUserSet);
+            Assert.Equal("WCS", read.McsName);
+        }
     }
 }

@@ -300,6 +300,18 @@ namespace DormeTia
         public bool Gap_Offset_Body { get; set; }
 
         /// <summary>
+        /// 基准留缝（扣火花间隙时基准的偏置）
+        /// </summary>
+        [DataMember]
+        public double BaseSparkGapOffset { get; set; }
+
+        /// <summary>
+        /// 描述（生成方式，如 Quick）
+        /// </summary>
+        [DataMember]
+        public string Depict { get; set; }
+
+        /// <summary>
         /// 人工放电加工
         /// </summary>
         [Multilingual(

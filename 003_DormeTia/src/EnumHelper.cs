@@ -137,7 +137,12 @@ namespace DormeTia
         /// 车削 (turned) electrode: the geometric-distance contact-surface analysis skips it.
         /// </summary>
         [EnumMember]
-        TurnCut
+        TurnCut,
+        /// <summary>
+        /// 镶件 (insert): its bill carries no rough or semi-finish passes.
+        /// </summary>
+        [EnumMember]
+        镶件
 
 
     }

@@ -329,19 +329,19 @@ public class ElectrodeNonStandardManager
             //顶胚的倒角方式
             ChamferDirectionType chamferDirectionType = 0;
             if (d.LeftTop)
-                chamferDirectionType |= ChamferDirectionType.左上R角;
+                chamferDirectionType |= ChamferDirectionType.LeftTop;
             if (d.RightTop)
-                chamferDirectionType |= ChamferDirectionType.右上R角;
+                chamferDirectionType |= ChamferDirectionType.RightTop;
             if (d.LeftBot)
-                chamferDirectionType |= ChamferDirectionType.左下R角;
+                chamferDirectionType |= ChamferDirectionType.LeftBottom;
             if (d.RightBot)
-                chamferDirectionType |= ChamferDirectionType.右下R角;
+                chamferDirectionType |= ChamferDirectionType.RightBottom;
             aminfo.BaseChamferDirection = chamferDirectionType;
             try
             {
                 // A failure here leaves MiddleType unchanged and does not stop the rest of the
                 // fill.
-                aminfo.MiddleType = d.SelectMiddleType;
+                aminfo.MiddleType = (MiddleTypeEnum)Enum.Parse(typeof(MiddleTypeEnum), d.SelectMiddleType.ToString());
             }
             catch (Exception)
             {
@@ -402,7 +402,7 @@ public class ElectrodeNonStandardManager
         /// </summary>
         static string GetIsShaped(ElectrodeNonStandardData data)
         {
-            if (data.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.指定中心坐标)
+            if (data.EleData.SelectMiddleType == NonStandardMiddleTypeEnum.Point)
                 return "PoinetCoords";
 
             int count = data.DatumFaces.Count;

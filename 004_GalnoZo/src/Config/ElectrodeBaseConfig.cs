@@ -1151,6 +1151,20 @@ namespace GalnoZo.Config
         public bool AutoFillSparkGapOffsetToNCRemark { get; set; } = false;
 
         /// <summary>
+        /// 火花间隙扣体时记录基准留缝
+        /// </summary>
+        [ConfigType("Options 3", "选项3", "オプション3")]
+        [Multilingual("Record the datum gap offset when the spark gap is offset", "火花间隙扣体时记录基准留缝", "火花ギャップ控除時に基準オフセットを記録")]
+        public bool GapOffsetBodyEnabled { get; set; } = false;
+
+        /// <summary>
+        /// 基准留缝
+        /// </summary>
+        [ConfigType("Options 3", "选项3", "オプション3")]
+        [Multilingual("Datum gap offset", "基准留缝", "基準オフセット")]
+        public double BaseGapOffset { get; set; }
+
+        /// <summary>
         /// 火花间隙扣体定义描述
         /// </summary>
         [ConfigType("Options 3", "选项3", "オプション3")]

@@ -180,6 +180,26 @@ namespace ValvaNia.Config
         }
 
         #region Control Event Handlers
+        /// <summary>
+        /// The add button: each selected property of the program bill is placed on the current
+        /// drawing sheet as a note showing the work part's attribute of that name.
+        /// </summary>
+        private void OkButton()
+        {
+            Part workPart = theSession.Parts.Work;
+            currDrawingSheet = workPart.DrawingSheets.CurrentDrawingSheet;
+            if (currDrawingSheet == null)
+            {
+                theUI.NXMessageBox.Show("提示", NXMessageBox.DialogType.Information, "请先打开图纸");
+                return;
+            }
+            foreach (Node node in tree_controlLabels.GetSelectedNodes())
+            {
+                PropertyNameData propertyNameData;
+                if (nodeToPropertyNameData.TryGetValue(node, out propertyNameData))
+                    ElectrodeDrawing.DimensionHelper.AddNoteByObject(new ViewLable { Name = propertyNameData.Name }, workPart);
+            }
+        }
         #endregion
         public DrawingTemplateDialog()
         {

@@ -36,7 +36,7 @@ namespace ValvaNia.ElectrodeAssembly
         private Group groupMode;
         private Enumeration enumWorkMode;
         private Group groupComponent;
-        private SelectObject selectionObjects;
+        private NXOpen.BlockStyler.SelectObject selectionObjects;
         private Label labelComponentName;
         private StringBlock stringComponentName;
         private Label labelEnglishName;
@@ -95,7 +95,7 @@ namespace ValvaNia.ElectrodeAssembly
             groupMode = (Group)theDialog.TopBlock.FindBlock("group3");
             enumWorkMode = (Enumeration)theDialog.TopBlock.FindBlock("enumWorkMode");
             groupComponent = (Group)theDialog.TopBlock.FindBlock("group");
-            selectionObjects = (SelectObject)theDialog.TopBlock.FindBlock("selection0");
+            selectionObjects = (NXOpen.BlockStyler.SelectObject)theDialog.TopBlock.FindBlock("selection0");
             labelComponentName = (Label)theDialog.TopBlock.FindBlock("labelComName");
             stringComponentName = (StringBlock)theDialog.TopBlock.FindBlock("stringComName");
             labelEnglishName = (Label)theDialog.TopBlock.FindBlock("labelDepictA");
@@ -385,7 +385,7 @@ namespace ValvaNia.ElectrodeAssembly
             CurrentComponent.ObjectProperty.Part_ID = id;
             ((ElectrodeAssemblyComponents)CurrentComponent.ObjectProperty).Mould_ID = Data.MouldId;
             ((ElectrodeAssemblyComponents)CurrentComponent.ObjectProperty).Object_Name = CurrentComponent.Description;
-            ((ElectrodeAssemblyComponents)CurrentComponent.ObjectProperty).Object_Type = ObjectTypeEnum.PARTASSEMBLY;
+            ((ElectrodeAssemblyComponents)CurrentComponent.ObjectProperty).Object_Type = ObjectTypeEnum.PartAssemblyComponents;
             CurrentComponent.ParentComponent = selectedComponent;
             selectedComponent.Childrens.Add(CurrentComponent);
 
@@ -691,7 +691,7 @@ namespace ValvaNia.ElectrodeAssembly
                 Designer = designer,
                 CreateAt = DateTime.Now,
                 DateModified = DateTime.Now,
-                Object_Type = ObjectTypeEnum.PARTASSEMBLY
+                Object_Type = ObjectTypeEnum.PartAssemblyComponents
             };
         }
 

@@ -327,7 +327,7 @@ namespace ValvaNia.ElectrodeAssembly
             // The node's own property object is modified in place. Part_ID is kept when already
             // set, and otherwise the component name is used.
             PartAssemblyComponents property = data.ObjectProperty ?? new PartAssemblyComponents();
-            property.Object_Type = ObjectTypeEnum.Assembly;
+            property.Object_Type = ObjectTypeEnum.PartAssemblyComponents;
             property.Part_ID = string.IsNullOrWhiteSpace(property.Part_ID) ? data.ComponentName : property.Part_ID;
             property.Object_Name = string.IsNullOrWhiteSpace(data.Description) ? data.ComponentName : data.Description;
             // Counts all selected objects, not only bodies. A node without objects writes 0.

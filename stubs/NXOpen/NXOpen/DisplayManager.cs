@@ -9,5 +9,10 @@ namespace NXOpen
         {
             foreach (DisplayableObject o in objects ?? new DisplayableObject[0]) o?.Blank();
         }
+
+        public void UnblankObjects(DisplayableObject[] objects)
+        {
+            foreach (DisplayableObject o in objects ?? new DisplayableObject[0]) o?.Unblank();
+        }
     }
 }

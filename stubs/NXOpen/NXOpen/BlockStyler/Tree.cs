@@ -8,7 +8,7 @@ namespace NXOpen.BlockStyler
     /// <summary>A tree list block: columns, nodes, selection and the callbacks set on it.</summary>
     public partial class Tree : UIBlock
     {
-        public enum NodeInsertOption { First, Last, AlwaysFirst, AlwaysLast, Sort, Append = Last }
+        public enum NodeInsertOption { First, Last, AlwaysFirst, AlwaysLast, Sort, Append = Last, NodeInsertOptionAlwaysLast = AlwaysLast }
 
         public enum ControlType { None, ListBox, ComboBox }
 

@@ -21,9 +21,9 @@ namespace NxHost
             // The host's program runs from ROOT/NXBIN, as the CAD host's does: jobs find the
             // host's UGII and MACH folders beside the program's folder.
             string nxbin = Path.Combine(Path.GetFullPath(args[0]), "NXBIN");
-            if (Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar) != nxbin)
+            if (HostFolder != nxbin)
             {
-                CopyFiles(AppDomain.CurrentDomain.BaseDirectory, nxbin);
+                CopyFiles(HostFolder, nxbin);
                 string arguments = string.Join(" ", new[] { Path.Combine(nxbin, "NxHost.exe"), Path.GetFullPath(args[0]) }.Concat(args.Skip(1)).Select(a => "\"" + a + "\""));
                 using (Process program = Process.Start(new ProcessStartInfo("mono", arguments) { UseShellExecute = false }))
                 {
@@ -49,7 +49,7 @@ namespace NxHost
             string application = Path.Combine(root, "application");
             Directory.CreateDirectory(application);
             Directory.CreateDirectory(Path.Combine(root, "startup"));
-            CopyFiles(AppDomain.CurrentDomain.BaseDirectory, application);
+            CopyFiles(HostFolder, application);
             // The host's own files that jobs read: fonts, colour table, the CAM template list.
             Directory.CreateDirectory(Path.Combine(root, "UGII", "ugfonts"));
             CreateBlank(Path.Combine(root, "UGII", "ugcolor.cdf"));
@@ -67,6 +67,9 @@ namespace NxHost
             failed = (int)host.GetData("failed");
             return (string[])host.GetData("names");
         }
+
+        /// <summary>The folder of the host's build output (NxHost.exe and the add-in's assemblies).</summary>
+        private static string HostFolder { get { return Path.GetDirectoryName(Path.GetFullPath(typeof(Program).Assembly.Location)); } }
 
         private static void CopyFiles(string from, string to)
         {

@@ -48,6 +48,7 @@ namespace Tests
             finally
             {
                 server.Stop();
+                Directory.Delete(root, true);
                 for (int i = 0; i < HostVariables.Length; i++) Environment.SetEnvironmentVariable(HostVariables[i], saved[i]);
             }
         }

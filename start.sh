@@ -12,8 +12,8 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
   apt-get update -q
   DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth
 fi
-dotnet build examples/NxHost/NxHost.csproj -c Debug -nologo -v q
-dotnet build stubs/AutomationServer/AutomationServer.csproj -c Debug -nologo -v q
+dotnet build examples/NxHost/NxHost.csproj -c Debug -nologo -v q -clp:ErrorsOnly
+dotnet build stubs/AutomationServer/AutomationServer.csproj -c Debug -nologo -v q -clp:ErrorsOnly
 root=$(realpath -m "$1")
 shift
 mkdir -p "$root/server/data" "$root/server/update"

@@ -91,7 +91,7 @@ namespace ValvaNia.CAM
                 if (camHelper == null) camHelper = new ElectrodeProgramHelper(_workingScheme);
                 foreach (OperationItemData item in items)
                 {
-                    Operation operation = FindOperation(item.OperationName);
+                    Operation operation = OperationHelper.FindOperation(item.OperationName);
                     if (operation != null) camHelper.SetReferenceTool(operation, item.ReferenceTool);
                 }
             }
@@ -120,48 +120,15 @@ namespace ValvaNia.CAM
             treeProgramManager.CurrentNode = null;
         }
 
-        private static Operation FindOperation(string operationName)
-        {
-            if (string.IsNullOrEmpty(operationName)) return null;
-            try { return Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(operationName) as Operation; }
-            catch (Exception) { return null; }
-        }
-
-        /// <summary>The first TOP_ROUGH operation of the current scheme (its name starts with the template name).</summary>
+        /// <summary>The first TOP_ROUGH operation of the current scheme.</summary>
         private OperationItemData FindTopRoughOperation()
         {
-            return _workingScheme?.CurrentScheme?.FirstOrDefault(i => i?.OperationName != null
-                && i.OperationName.StartsWith("TOP_ROUGH", StringComparison.OrdinalIgnoreCase));
+            return OperationHelper.FindTopRoughOperation(_workingScheme?.CurrentScheme);
         }
 
-        /// <summary>
-        /// Keeps the scanning height and the top rough operation's blank distance the same: a
-        /// height the user set (or read from the part) is written to the operation; otherwise the
-        /// operation's blank distance is shown.
-        /// </summary>
         private void SyncScanningHeightFromTopRough()
         {
-            OperationItemData topRough = FindTopRoughOperation();
-            if (topRough == null || doubleScanningHeight == null) return;
-            Operation operation = FindOperation(topRough.OperationName);
-            if (operation == null) return;
-            try
-            {
-                MillOperationBuilder builder = OperationHelper.GetOperationBuilder(operation as MillOperation);
-                if (builder == null) return;
-                if (_scanningHeightUserSet && _scanningHeightUserValue.HasValue)
-                {
-                    builder.CutParameters.BlankDistance.Value = _scanningHeightUserValue.Value;
-                    builder.Commit();
-                    doubleScanningHeight.Value = _scanningHeightUserValue.Value;
-                }
-                else
-                {
-                    doubleScanningHeight.Value = builder.CutParameters.BlankDistance.Value;
-                }
-                builder.Destroy();
-            }
-            catch (Exception) { }
+            OperationHelper.SyncScanningHeight(_workingScheme?.CurrentScheme, doubleScanningHeight, _scanningHeightUserSet, _scanningHeightUserValue);
         }
 
         /// <summary>No stored height: the default is shown and counts as not set by the user.</summary>

@@ -182,7 +182,7 @@ namespace ValvaNia.CAM
         /// <summary>The operation of a row whose cut area faces can be copied or replaced.</summary>
         private bool TryResolveAreaTransferOperation(OperationItemData item, out Operation operation, out string error)
         {
-            operation = FindOperation(item?.OperationName);
+            operation = OperationHelper.FindOperation(item?.OperationName);
             if (operation == null)
             {
                 error = ElectrodeProgramRes.SelectOperationFirst;
@@ -214,48 +214,15 @@ namespace ValvaNia.CAM
             if (saved != null) value.DefaultTool = saved.DefaultTool;
         }
 
-        private static Operation FindOperation(string operationName)
-        {
-            if (string.IsNullOrEmpty(operationName)) return null;
-            try { return Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(operationName) as Operation; }
-            catch (Exception) { return null; }
-        }
-
-        /// <summary>The first TOP_ROUGH operation of the current scheme (its name starts with the template name).</summary>
+        /// <summary>The first TOP_ROUGH operation of the current scheme.</summary>
         private OperationItemData FindTopRoughOperation()
         {
-            return _workingScheme?.CurrentScheme?.FirstOrDefault(i => i?.OperationName != null
-                && i.OperationName.StartsWith("TOP_ROUGH", StringComparison.OrdinalIgnoreCase));
+            return OperationHelper.FindTopRoughOperation(_workingScheme?.CurrentScheme);
         }
 
-        /// <summary>
-        /// Keeps the scanning height and the top rough operation's blank distance the same: a
-        /// height the user set (or read from the part) is written to the operation; otherwise the
-        /// operation's blank distance is shown.
-        /// </summary>
         private void SyncScanningHeightFromTopRough()
         {
-            OperationItemData topRough = FindTopRoughOperation();
-            if (topRough == null || doubleScanningHeight == null) return;
-            Operation operation = FindOperation(topRough.OperationName);
-            if (operation == null) return;
-            try
-            {
-                MillOperationBuilder builder = OperationHelper.GetOperationBuilder(operation as MillOperation);
-                if (builder == null) return;
-                if (_scanningHeightUserSet && _scanningHeightUserValue.HasValue)
-                {
-                    builder.CutParameters.BlankDistance.Value = _scanningHeightUserValue.Value;
-                    builder.Commit();
-                    doubleScanningHeight.Value = _scanningHeightUserValue.Value;
-                }
-                else
-                {
-                    doubleScanningHeight.Value = builder.CutParameters.BlankDistance.Value;
-                }
-                builder.Destroy();
-            }
-            catch (Exception) { }
+            OperationHelper.SyncScanningHeight(_workingScheme?.CurrentScheme, doubleScanningHeight, _scanningHeightUserSet, _scanningHeightUserValue);
         }
 
         /// <summary>Every member of a CAM group, subgroups before their contents, depth first.</summary>
@@ -283,7 +250,7 @@ namespace ValvaNia.CAM
             {
                 if (!groupNodes.Contains(node.ParentNode)) items.Add(TryGetItem(node));
             }
-            List<Operation> operations = items.Select(i => FindOperation(i?.OperationName)).Where(o => o != null).Distinct().ToList();
+            List<Operation> operations = items.Select(i => OperationHelper.FindOperation(i?.OperationName)).Where(o => o != null).Distinct().ToList();
             if (operations.Count == 0) return;
             CAMSetup camSetup = Session.GetSession().Parts.Work.CAMSetup;
             if (!_camProgramService.TryGenerateToolpathsSafely(camSetup, operations, out string error))

@@ -16,6 +16,51 @@ namespace ValvaNia.CAM
     /// </summary>
     public class OperationHelper
     {
+        /// <summary>An operation of the work part's CAM setup by name, or null.</summary>
+        public static Operation FindOperation(string operationName)
+        {
+            if (string.IsNullOrEmpty(operationName)) return null;
+            try { return Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(operationName) as Operation; }
+            catch (Exception) { return null; }
+        }
+
+        /// <summary>The first TOP_ROUGH operation of a scheme (its name starts with the template name).</summary>
+        public static OperationItemData FindTopRoughOperation(IEnumerable<OperationItemData> scheme)
+        {
+            return scheme?.FirstOrDefault(i => i?.OperationName != null
+                && i.OperationName.StartsWith("TOP_ROUGH", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Keeps the scanning height and the top rough operation's blank distance the same: a
+        /// height the user set (or read from the part) is written to the operation; otherwise the
+        /// operation's blank distance is shown.
+        /// </summary>
+        public static void SyncScanningHeight(IEnumerable<OperationItemData> scheme, NXOpen.BlockStyler.DoubleBlock scanningHeight, bool userSet, double? userValue)
+        {
+            OperationItemData topRough = FindTopRoughOperation(scheme);
+            if (topRough == null || scanningHeight == null) return;
+            Operation operation = FindOperation(topRough.OperationName);
+            if (operation == null) return;
+            try
+            {
+                MillOperationBuilder builder = GetOperationBuilder(operation as MillOperation);
+                if (builder == null) return;
+                if (userSet && userValue.HasValue)
+                {
+                    builder.CutParameters.BlankDistance.Value = userValue.Value;
+                    builder.Commit();
+                    scanningHeight.Value = userValue.Value;
+                }
+                else
+                {
+                    scanningHeight.Value = builder.CutParameters.BlankDistance.Value;
+                }
+                builder.Destroy();
+            }
+            catch (Exception) { }
+        }
+
         /// <summary>
         /// Walks nested groups depth-first and appends every MillOperation found to the caller's
         /// list. The list is not cleared, so existing entries stay, and Contains keeps an operation

@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
-# Starts the add-in through the host stand-in: ./start.sh ROOT [ACTION ...]
+# Starts the add-in through the host stand-in: ./start.sh ROOT [PART.prt | ACTION ...]
 # Builds, starts the automation server replacement on a free loopback port (data in ROOT/server),
 # then runs examples/NxHost: Startup with ROOT as the host's folder, then the named menu actions.
 set -euo pipefail
 cd "$(dirname "$0")"
 if [ $# -lt 1 ]; then
-  echo "usage: ./start.sh ROOT [ACTION ...]   (e.g. ./start.sh run Mt_Reset_Resource_Files)"
+  echo "usage: ./start.sh ROOT [PART.prt | ACTION ...]   (e.g. ./start.sh run parts/M100.prt Mt_Part_List)"
   exit 2
 fi
 if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then

@@ -1,6 +1,6 @@
 // A short host example over the NXOpen stand-in (not the CAD host): it lays out the host's folders
 // under a folder it is given, loads the add-in from there, calls MtImsV2.MainClass.Startup() and
-// runs the menu actions named on its command line.
+// runs the menu actions named on its command line; a *.prt argument opens that part first.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -10,12 +10,12 @@ namespace NxHost
 {
     public static class Program
     {
-        /// <summary>NxHost ROOT [ACTION ...]; exit code 1 when an action failed.</summary>
+        /// <summary>NxHost ROOT [PART.prt | ACTION ...]; exit code 1 when an action failed.</summary>
         public static int Main(string[] args)
         {
             if (args.Length == 0)
             {
-                Console.WriteLine("usage: NxHost ROOT [ACTION ...]");
+                Console.WriteLine("usage: NxHost ROOT [PART.prt | ACTION ...]");
                 return 2;
             }
             // The host's program runs from ROOT/NXBIN, as the CAD host's does: jobs find the
@@ -108,6 +108,11 @@ namespace NxHost
             {
                 try
                 {
+                    if (action.EndsWith(".prt", StringComparison.OrdinalIgnoreCase))
+                    {
+                        OpenPart(Path.Combine(Environment.GetEnvironmentVariable("UGII_BASE_DIR"), action));
+                        continue;
+                    }
                     Console.WriteLine("{0} returned {1}", action, menus.RunAction(action));
                 }
                 catch (Exception ex)
@@ -118,6 +123,21 @@ namespace NxHost
             }
             AppDomain.CurrentDomain.SetData("names", menus.ActionNames.ToArray());
             AppDomain.CurrentDomain.SetData("failed", failed);
+        }
+
+        /// <summary>
+        /// File > Open of a part (a path relative to ROOT or full): it becomes the display and work
+        /// part; when the file does not exist, File > New makes a part of that name.
+        /// </summary>
+        private static void OpenPart(string file)
+        {
+            NXOpen.PartCollection parts = NXOpen.Session.GetSession().Parts;
+            NXOpen.PartLoadStatus status;
+            if (File.Exists(file))
+                parts.OpenActiveDisplay(file, NXOpen.DisplayPartOption.AllowAdditional, out status);
+            else
+                parts.NewDisplay(file);
+            Console.WriteLine("{0} {1}: {2} bodies", File.Exists(file) ? "Opened" : "New part", file, parts.Work.Bodies.ToArray().Length);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.IO;
 
 namespace NXOpen
 {
-    /// <summary>A part held in memory; Save writes its file so that it can be found on disk.</summary>
+    /// <summary>A part held in memory; Save writes its part file (PartFile), Open reads it back.</summary>
     public partial class BasePart : NXObject
     {
         public enum SaveComponents { False, True }
@@ -26,12 +26,7 @@ namespace NXOpen
 
         public PartSaveStatus Save(SaveComponents saveChildComponents, CloseAfterSave close)
         {
-            if (FullPath != string.Empty)
-            {
-                string dir = Path.GetDirectoryName(FullPath);
-                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-                File.WriteAllText(FullPath, "part " + Leaf);
-            }
+            if (FullPath != string.Empty) PartFile.Write((Part)this, FullPath);
             IsModified = false;
             Session.GetSession().Parts.RaisePartSaved(this);
             if (close == CloseAfterSave.True) Close(CloseWholeTree.False, CloseModified.CloseModified, null);

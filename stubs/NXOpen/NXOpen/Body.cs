@@ -9,6 +9,9 @@ namespace NXOpen
         internal readonly List<Face> faces = new List<Face>();
         internal readonly List<Edge> edges = new List<Edge>();
 
+        /// <summary>The stored box (x0 y0 z0 x1 y1 z1, two corners) a part file gives; null when none.</summary>
+        internal double[] Box;
+
         public bool IsSolidBody { get; set; } = true;
 
         public bool IsConvergentBody { get; set; }

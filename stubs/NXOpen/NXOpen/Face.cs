@@ -11,6 +11,11 @@ namespace NXOpen
 
         internal Body Body { get; set; }
 
+        /// <summary>The stored geometry a part file gives: box (two corners), a point, the normal, the radius.</summary>
+        internal double[] Box, Point, Normal;
+
+        internal double Radius;
+
         public FaceType SolidFaceType { get; set; } = FaceType.Planar;
 
         public Body GetBody() { return Body; }

@@ -59,6 +59,7 @@ namespace NXOpen
             if (part != null) return part;
             if (!File.Exists(fullPath)) throw new NXException("File not found: " + fullPath, 1020001);
             part = Add(fullPath);
+            PartFile.Read(part, fullPath);
             RaisePartOpened(part);
             return part;
         }

@@ -22,7 +22,30 @@ namespace NXOpen
 
         public Face[] GetFaces() { return faces.ToArray(); }
 
-        public Edge[] GetEdges() { return edges.ToArray(); }
+        /// <summary>The edges; a body with a stored box and no edges gets the box's twelve.</summary>
+        public Edge[] GetEdges()
+        {
+            if (edges.Count == 0 && Box != null) StoredGeometry.MakeBoxEdges(this);
+            return edges.ToArray();
+        }
+
+        /// <summary>The stored box and faces (with their names, attributes and geometry) of another body.</summary>
+        internal void CopyShape(Body from)
+        {
+            IsSolidBody = from.IsSolidBody;
+            Box = from.Box == null ? null : (double[])from.Box.Clone();
+            foreach (Face f in from.faces)
+            {
+                Face face = (Face)f.CopyForStandIn();
+                face.Body = this;
+                face.SolidFaceType = f.SolidFaceType;
+                face.Box = f.Box == null ? null : (double[])f.Box.Clone();
+                face.Point = f.Point == null ? null : (double[])f.Point.Clone();
+                face.Normal = f.Normal == null ? null : (double[])f.Normal.Clone();
+                face.Radius = f.Radius;
+                faces.Add(face);
+            }
+        }
 
         /// <summary>Adds a face to this body (the stand-in's way to build a body).</summary>
         public Face AddFace()

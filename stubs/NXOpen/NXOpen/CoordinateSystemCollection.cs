@@ -30,13 +30,15 @@ namespace NXOpen
         {
             CartesianCoordinateSystem csys = new CartesianCoordinateSystem { Origin = xform.Origin, OwningPart = owner };
             csys.Orientation.Element = xform.Orientation;
+            Keep(csys);
             return csys;
         }
 
         public CartesianCoordinateSystem CreateCoordinateSystem(Point3d origin, Matrix3x3 matrix, bool temporary)
         {
-            CartesianCoordinateSystem csys = new CartesianCoordinateSystem { Origin = origin, OwningPart = owner };
+            CartesianCoordinateSystem csys = new CartesianCoordinateSystem { Origin = origin, OwningPart = owner, IsTemporary = temporary };
             csys.Orientation.Element = matrix;
+            if (!temporary) Keep(csys);
             return csys;
         }
     }

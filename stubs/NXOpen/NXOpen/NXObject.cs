@@ -54,15 +54,21 @@ namespace NXOpen
 
         public virtual string JournalIdentifier { get { return Name != string.Empty ? Name : "HANDLE R-" + (uint)Tag; } }
 
-        /// <summary>A new object of the same kind, part, name, layer and attributes (the stand-in's copy).</summary>
+        /// <summary>A new object of the same kind, part, name, layer, colour and attributes, a body with its stored shape (the stand-in's copy).</summary>
         internal NXObject CopyForStandIn()
         {
             NXObject copy = (NXObject)System.Activator.CreateInstance(GetType(), true);
             copy.Name = Name;
             copy.OwningPart = OwningPart;
             copy.attributes.AddRange(attributes);
-            if (this is DisplayableObject d) ((DisplayableObject)copy).Layer = d.Layer;
+            if (this is DisplayableObject d)
+            {
+                ((DisplayableObject)copy).Layer = d.Layer;
+                ((DisplayableObject)copy).Color = d.Color;
+                ((DisplayableObject)copy).Translucency = d.Translucency;
+            }
             if (copy is Body body && OwningPart is Part part) part.Bodies.Adopt(body);
+            if (copy is Body shape) shape.CopyShape((Body)this);
             return copy;
         }
 

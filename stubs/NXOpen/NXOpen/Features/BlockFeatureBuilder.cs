@@ -1,7 +1,7 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
 namespace NXOpen.Features
 {
-    /// <summary>A block: makes a new body; the sizes are kept as expressions' text.</summary>
+    /// <summary>A block: makes a new body with the block's stored box and faces; the sizes are kept as expressions' text (numbers or expression names).</summary>
     public partial class BlockFeatureBuilder : FeatureBuilder
     {
         internal BlockFeatureBuilder(BasePart owner) : base(owner) { }
@@ -22,8 +22,20 @@ namespace NXOpen.Features
 
         public void SetHeight(string height) { Height = height; }
 
-        public void SetOrientation(Vector3d xDirection, Vector3d yDirection) { }
+        private double[] x = { 1, 0, 0 }, y = { 0, 1, 0 };
 
-        protected override Feature MakeFeature() { return FeatureCollection.NewFeature(owner, "BLOCK", true); }
+        public void SetOrientation(Vector3d xDirection, Vector3d yDirection)
+        {
+            x = new[] { xDirection.X, xDirection.Y, xDirection.Z };
+            y = new[] { yDirection.X, yDirection.Y, yDirection.Z };
+        }
+
+        protected override Feature MakeFeature()
+        {
+            Feature feature = FeatureCollection.NewFeature(owner, "BLOCK", true);
+            Point3d o = OriginPoint != null ? OriginPoint.Coordinates : new Point3d();
+            StoredGeometry.MakeBlock(feature.bodies[0], new[] { o.X, o.Y, o.Z }, x, y, new[] { StoredGeometry.Value(owner, Length), StoredGeometry.Value(owner, Width), StoredGeometry.Value(owner, Height) });
+            return feature;
+        }
     }
 }

@@ -16,5 +16,17 @@ namespace NXOpen.Features
         public bool UseHoleDiameter { get; set; }
 
         public Plane CapPlane { get; set; }
+
+        /// <summary>Removes the collected faces from their bodies.</summary>
+        protected override Feature MakeFeature()
+        {
+            foreach (Face face in System.Linq.Enumerable.OfType<Face>(FaceCollector.GetObjects()))
+            {
+                if (face.GetBody() != null) face.GetBody().faces.Remove(face);
+                foreach (Edge edge in face.edges) edge.faces.Remove(face);
+                Utilities.NXObjectManager.Unregister(face.Tag);
+            }
+            return base.MakeFeature();
+        }
     }
 }

@@ -1,7 +1,12 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
 namespace NXOpen.GeometricAnalysis
 {
-    /// <summary>Checks two bodies for interference: geometry is not computed, so none is found.</summary>
+    /// <summary>
+    /// Checks two bodies for interference from their stored boxes: overlapping boxes interfere,
+    /// touching ones meet only at faces. The interfering faces are the faces of each body whose
+    /// stored box touches the other body's box; the interference solid (made by Commit) is a body
+    /// with the common box.
+    /// </summary>
     public partial class SimpleInterference : Builder
     {
         public enum Result { OnlyEdgesOrFacesInterfere, NoInterference, InterferenceExists, CannotPerformCheck }
@@ -20,10 +25,45 @@ namespace NXOpen.GeometricAnalysis
 
         public SelectBody SecondBody { get; } = new SelectBody();
 
-        public Result PerformCheck() { return Result.NoInterference; }
+        private readonly System.Collections.Generic.List<NXObject> results = new System.Collections.Generic.List<NXObject>();
+        private double[] common;
 
-        public NXObject[] GetInterferenceResults() { return new NXObject[0]; }
+        public Result PerformCheck()
+        {
+            results.Clear();
+            double[] first = StoredGeometry.BoxOf(FirstBody.Value), second = StoredGeometry.BoxOf(SecondBody.Value);
+            common = StoredGeometry.Overlap(first, second);
+            if (common == null) return Result.NoInterference;
+            if (InterferenceType == InterferenceMethod.InterferingFaces)
+            {
+                foreach (var pair in new[] { new { body = FirstBody.Value, other = second }, new { body = SecondBody.Value, other = first } })
+                {
+                    foreach (Face face in pair.body.GetFaces())
+                    {
+                        if (StoredGeometry.Overlap(StoredGeometry.BoxOf(face), pair.other) == null) continue;
+                        results.Add(face);
+                        if (FaceInterferenceType == FaceInterferenceMethod.FirstPairOnly) break;
+                    }
+                }
+            }
+            return StoredGeometry.HasVolume(common) ? Result.InterferenceExists : Result.OnlyEdgesOrFacesInterfere;
+        }
 
-        public void Reset() { }
+        /// <summary>With InterferenceSolid, a body with the common box in the part.</summary>
+        public override NXObject Commit()
+        {
+            if (InterferenceType == InterferenceMethod.InterferenceSolid && common != null && OwningPart is Part part)
+            {
+                Body body = part.Bodies.Add();
+                body.Box = common;
+                results.Add(body);
+                committedObject = body;
+            }
+            return committedObject;
+        }
+
+        public NXObject[] GetInterferenceResults() { return results.ToArray(); }
+
+        public void Reset() { results.Clear(); }
     }
 }

@@ -3,11 +3,14 @@ namespace NXOpen.UF
 {
     public partial class UFModl
     {
-        /// <summary>The end points of an edge (geometry is not computed: both at the origin) and how many vertices it has.</summary>
+        /// <summary>The stored end points of an edge and how many vertices it has (1 for a closed one).</summary>
         public void AskEdgeVerts(Tag edge, double[] point1, double[] point2, out int vertexCount)
         {
-            for (int i = 0; i < 3; i++) { point1[i] = 0; point2[i] = 0; }
-            vertexCount = 2;
+            Edge e = NXOpen.Utilities.NXObjectManager.Get(edge) as Edge;
+            Point3d a = e != null ? e.StartPoint : new Point3d(), b = e != null ? e.EndPoint : new Point3d();
+            point1[0] = a.X; point1[1] = a.Y; point1[2] = a.Z;
+            point2[0] = b.X; point2[1] = b.Y; point2[2] = b.Z;
+            vertexCount = e != null && e.SolidEdgeType == Edge.EdgeType.Circular ? 1 : 2;
         }
 
         /// <summary>Points along a curve, x y z after one another: a line gives its two ends; other curves,
@@ -37,10 +40,11 @@ namespace NXOpen.UF
             radiusOfCurvature = 0;
         }
 
-        /// <summary>The box of an object as min x, y, z then max x, y, z (geometry is not computed: all zero).</summary>
+        /// <summary>The stored box of an object as min x, y, z then max x, y, z (all zero when none is stored).</summary>
         public void AskBoundingBox(Tag obj, double[] box)
         {
-            for (int i = 0; i < box.Length; i++) box[i] = 0;
+            double[] stored = StoredGeometry.BoxOf(NXOpen.Utilities.NXObjectManager.Get(obj));
+            for (int i = 0; i < box.Length; i++) box[i] = stored != null && i < 6 ? stored[i] : 0;
         }
     }
 }

@@ -6,12 +6,22 @@ using NXOpen.Utilities;
 namespace NXOpen.UF
 {
     /// <summary>Solid modelling calls: each primitive makes a feature with a new body in the work
-    /// part (no geometry is computed); interference is never found.</summary>
+    /// part (a block and a cylinder store their box and faces); interference is told from stored boxes.</summary>
     public partial class UFModl
     {
-        public void CreateBlock1(FeatureSigns sign, double[] cornerPoint, string[] edgeLengths, out Tag block) { block = NewBodyFeature("BLOCK").Tag; }
+        public void CreateBlock1(FeatureSigns sign, double[] cornerPoint, string[] edgeLengths, out Tag block)
+        {
+            Features.BodyFeature feature = NewBodyFeature("BLOCK");
+            StoredGeometry.MakeBlock(feature.bodies[0], cornerPoint, new double[] { 1, 0, 0 }, new double[] { 0, 1, 0 }, edgeLengths.Select(l => StoredGeometry.Value(feature.OwningPart, l)).ToArray());
+            block = feature.Tag;
+        }
 
-        public void CreateCylinder(FeatureSigns sign, Tag targetBody, double[] origin, string height, string diameter, double[] direction, out Tag cylinder) { cylinder = NewBodyFeature("CYLINDER").Tag; }
+        public void CreateCylinder(FeatureSigns sign, Tag targetBody, double[] origin, string height, string diameter, double[] direction, out Tag cylinder)
+        {
+            Features.BodyFeature feature = NewBodyFeature("CYLINDER");
+            StoredGeometry.MakeCylinder(feature.bodies[0], origin, direction, StoredGeometry.Value(feature.OwningPart, height), StoredGeometry.Value(feature.OwningPart, diameter));
+            cylinder = feature.Tag;
+        }
 
         public void CreateCone1(FeatureSigns sign, double[] origin, string height, string[] diameters, double[] direction, out Tag cone) { cone = NewBodyFeature("CONE").Tag; }
 
@@ -31,10 +41,15 @@ namespace NXOpen.UF
             features = NXObjectManager.All().OfType<Features.Feature>().Where(f => b != null && f.GetBodies().Contains(b)).Select(f => f.Tag).ToArray();
         }
 
-        /// <summary>results[i]: 1 interferes, 2 does not, 3 touches; geometry is not computed, so 2.</summary>
+        /// <summary>results[i]: 1 interferes, 2 does not, 3 touches, told from the stored boxes.</summary>
         public void CheckInterference(Tag targetBody, int numBodies, Tag[] toolBodies, int[] results)
         {
-            for (int i = 0; i < numBodies && i < results.Length; i++) results[i] = 2;
+            double[] target = StoredGeometry.BoxOf(NXObjectManager.Get(targetBody));
+            for (int i = 0; i < numBodies && i < results.Length; i++)
+            {
+                double[] common = StoredGeometry.Overlap(target, StoredGeometry.BoxOf(NXObjectManager.Get(toolBodies[i])));
+                results[i] = common == null ? 2 : StoredGeometry.HasVolume(common) ? 1 : 3;
+            }
         }
 
         /// <summary>The target keeps its tag; the tool stays when retained.</summary>

@@ -1,12 +1,36 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
 namespace NXOpen.UF
 {
-    /// <summary>Modelling calls: geometry is not computed, so they answer zero values.</summary>
+    /// <summary>Modelling calls: geometry is not computed; the asks answer from the stored boxes and faces (StoredGeometry), zero where nothing is stored.</summary>
     public partial class UFModl
     {
+        /// <summary>
+        /// The stored box seen along the axes of csys (the absolute axes when it is not a
+        /// coordinate system): its corners are taken along those axes; minCorner is absolute.
+        /// </summary>
         public void AskBoundingBoxExact(Tag obj, Tag csys, double[] minCorner, double[,] directions, double[] distances)
         {
-            for (int i = 0; i < 3; i++) directions[i, i] = 1.0;
+            CoordinateSystem c = Utilities.NXObjectManager.Get(csys) as CoordinateSystem;
+            Matrix3x3 r = c != null ? c.Orientation.Element : new Matrix3x3 { Xx = 1, Yy = 1, Zz = 1 };
+            double[][] axes = { StoredGeometry.Axes(r, 0), StoredGeometry.Axes(r, 1), StoredGeometry.Axes(r, 2) };
+            double[] box = StoredGeometry.BoxOf(Utilities.NXObjectManager.Get(obj)) ?? new double[6];
+            double[] low = { double.MaxValue, double.MaxValue, double.MaxValue }, high = { double.MinValue, double.MinValue, double.MinValue };
+            for (int n = 0; n < 8; n++)
+            {
+                double[] p = { box[(n & 1) * 3], box[((n >> 1) & 1) * 3 + 1], box[((n >> 2) & 1) * 3 + 2] };
+                for (int i = 0; i < 3; i++)
+                {
+                    double along = axes[i][0] * p[0] + axes[i][1] * p[1] + axes[i][2] * p[2];
+                    low[i] = System.Math.Min(low[i], along);
+                    high[i] = System.Math.Max(high[i], along);
+                }
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                minCorner[i] = axes[0][i] * low[0] + axes[1][i] * low[1] + axes[2][i] * low[2];
+                distances[i] = high[i] - low[i];
+                for (int j = 0; j < 3; j++) directions[i, j] = axes[i][j];
+            }
         }
 
         /// <summary>The faces of an edge (as the stand-in's model holds them).</summary>
@@ -23,18 +47,35 @@ namespace NXOpen.UF
             edges = f == null ? new Tag[0] : System.Array.ConvertAll(f.GetEdges(), e => e.Tag);
         }
 
-        /// <summary>Geometry is not computed: the distance is 0 at the origin.</summary>
+        /// <summary>The distance between the stored boxes of the two objects and their nearest points (0 where they overlap or nothing is stored).</summary>
         public void AskMinimumDist(Tag object1, Tag object2, int guess1Given, double[] guess1, int guess2Given, double[] guess2, out double minDist, double[] point1, double[] point2)
         {
-            minDist = 0;
+            double[] a = StoredGeometry.BoxOf(Utilities.NXObjectManager.Get(object1)) ?? new double[6];
+            double[] b = StoredGeometry.BoxOf(Utilities.NXObjectManager.Get(object2)) ?? new double[6];
+            minDist = StoredGeometry.Distance(a, b, point1, point2);
         }
 
-        /// <summary>Face type 22 (planar) with zero point, direction and box.</summary>
+        /// <summary>
+        /// The stored face: type (16 cylindrical, 17 conical, 18 spherical, 19 revolved, 20
+        /// parametric, 22 planar, 23 blending, 65 offset), point (the box centre when none is
+        /// stored), normal or axis direction (0 0 1 when none), box and radius.
+        /// </summary>
         public void AskFaceData(Tag face, out int type, double[] point, double[] dir, double[] box, out double radius, out double radData, out int normDir)
         {
-            type = 22;
-            radius = 0;
-            radData = 0;
+            Face f = Utilities.NXObjectManager.Get(face) as Face;
+            Face.FaceType kind = f != null ? f.SolidFaceType : Face.FaceType.Planar;
+            type = kind == Face.FaceType.Cylindrical ? 16 : kind == Face.FaceType.Conical ? 17 : kind == Face.FaceType.Spherical ? 18
+                : kind == Face.FaceType.SurfaceOfRevolution ? 19 : kind == Face.FaceType.Blending ? 23 : kind == Face.FaceType.Offset ? 65
+                : kind == Face.FaceType.Planar ? 22 : 20;
+            double[] b = f == null ? null : StoredGeometry.BoxOf(f);
+            for (int i = 0; i < 3; i++)
+            {
+                point[i] = f != null && f.Point != null ? f.Point[i] : b != null ? (b[i] + b[i + 3]) / 2 : 0;
+                dir[i] = f != null && f.Normal != null ? f.Normal[i] : i == 2 ? 1 : 0;
+            }
+            for (int i = 0; i < 6 && i < box.Length; i++) box[i] = b != null ? b[i] : 0;
+            radius = f != null ? f.Radius : 0;
+            radData = radius;
             normDir = 1;
         }
 
@@ -93,9 +134,10 @@ namespace NXOpen.UF
 
         public void DeleteObjectParms(Tag[] objects) { }
 
-        /// <summary>The tool body is consumed by the target body.</summary>
+        /// <summary>The tool body is consumed by the target body (whose stored box grows to hold both).</summary>
         public void UniteBodies(Tag target, Tag tool)
         {
+            if (Utilities.NXObjectManager.Get(target) is Body t && Utilities.NXObjectManager.Get(tool) is Body u) t.Box = StoredGeometry.Union(t.Box, StoredGeometry.BoxOf(u));
             if (Utilities.NXObjectManager.Get(tool) is Body b && b.OwningPart is Part part) part.Bodies.Remove(b);
             Utilities.NXObjectManager.Unregister(tool);
         }

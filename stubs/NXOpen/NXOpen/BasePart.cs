@@ -27,6 +27,9 @@ namespace NXOpen
         public PartSaveStatus Save(SaveComponents saveChildComponents, CloseAfterSave close)
         {
             if (FullPath != string.Empty) PartFile.Write((Part)this, FullPath);
+            if (saveChildComponents == SaveComponents.True && ComponentAssembly.RootComponent != null)
+                foreach (Assemblies.Component c in ComponentAssembly.RootComponent.GetChildren())
+                    if (c.Prototype is BasePart child && child != this) child.Save(SaveComponents.True, CloseAfterSave.False);
             IsModified = false;
             Session.GetSession().Parts.RaisePartSaved(this);
             if (close == CloseAfterSave.True) Close(CloseWholeTree.False, CloseModified.CloseModified, null);

@@ -9,7 +9,8 @@ namespace NXOpen.UF
     public partial class UFParam
     {
         private readonly Dictionary<Tag, Dictionary<int, object>> values = new Dictionary<Tag, Dictionary<int, object>>();
-        private Dictionary<int, object> Of(Tag obj) { Dictionary<int, object> d; if (!values.TryGetValue(obj, out d)) { d = new Dictionary<int, object>(); values[obj] = d; } return d; }
+        /// <summary>The values stored for an object, by parameter index (the part file reads and writes them).</summary>
+        internal Dictionary<int, object> Of(Tag obj) { Dictionary<int, object> d; if (!values.TryGetValue(obj, out d)) { d = new Dictionary<int, object>(); values[obj] = d; } return d; }
         private T Get<T>(Tag obj, int param) { object v; return Of(obj).TryGetValue(param, out v) && v is T ? (T)v : default(T); }
         public void SetDoubleValue(Tag obj, int param, double value) { Of(obj)[param] = value; }
         public void AskDoubleValue(Tag obj, int param, out double value) { value = Get<double>(obj, param); }

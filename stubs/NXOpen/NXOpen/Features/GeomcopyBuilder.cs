@@ -2,7 +2,8 @@
 namespace NXOpen.Features
 {
     /// <summary>Copies geometry by a transform (translate, rotate, mirror ...): CommitFeature makes
-    /// the copies as new bodies of the part on the work layer (their shape is not computed).</summary>
+    /// the copies as new bodies of the part on the work layer with the source's stored shape; a
+    /// mirror copy's stored geometry is reflected in the mirror plane.</summary>
     public partial class GeomcopyBuilder : FeatureBuilder
     {
         public enum TransformTypes { Translate, Rotate, Mirror, AlongPath, CsysToCsys }
@@ -38,11 +39,27 @@ namespace NXOpen.Features
                         copy.IsSolidBody = body.IsSolidBody;
                         copy.Layer = part.Layers.WorkLayer;
                         copy.Color = body.Color;
+                        copy.CopyShape(body);
+                        if (Type == TransformTypes.Mirror && MirrorPlane != null) StoredGeometry.Transform(copy, Reflection(MirrorPlane));
                         feature.bodies.Add(copy);
                     }
                 }
             }
             return feature;
+        }
+
+        /// <summary>The 3x4 matrix of the reflection in a plane: I - 2nn, moved by 2(o.n)n.</summary>
+        private static double[] Reflection(Plane plane)
+        {
+            double[] n = StoredGeometry.Unit(new[] { plane.Normal.X, plane.Normal.Y, plane.Normal.Z });
+            double d = plane.Origin.X * n[0] + plane.Origin.Y * n[1] + plane.Origin.Z * n[2];
+            var m = new double[12];
+            for (int i = 0; i < 3; i++)
+            {
+                for (int j = 0; j < 3; j++) m[i * 4 + j] = (i == j ? 1 : 0) - 2 * n[i] * n[j];
+                m[i * 4 + 3] = 2 * d * n[i];
+            }
+            return m;
         }
     }
 }

@@ -11,14 +11,33 @@ namespace NXOpen.UF
         }
 
         /// <summary>
-        /// Imports a part file into the work part as a group. No geometry is read, so the group is
-        /// empty.
+        /// Imports a part file into the work part as a group: the bodies its part file holds, their
+        /// stored geometry placed at destPoint along the axes of destCsys (X, Y, Z) and scaled.
         /// </summary>
         public void Import(string partName, ref ImportPartModes modes, double[] destCsys, double[] destPoint, double scale, out Tag group)
         {
             if (!System.IO.File.Exists(partName)) throw new NXException("File not found: " + partName, 1020001);
-            Tag[] none = new Tag[0];
-            UFSession.GetUFSession().Group.CreateGroup(none, 0, out group);
+            Part work = Session.GetSession().Parts.Work;
+            Part source = new Part { FullPath = partName };
+            source.OwningPart = source;
+            PartFile.Read(source, partName);
+            double[] x = { destCsys[0], destCsys[1], destCsys[2] }, y = { destCsys[3], destCsys[4], destCsys[5] };
+            double[][] axes = { x, y, destCsys.Length >= 9 ? new[] { destCsys[6], destCsys[7], destCsys[8] } : StoredGeometry.Cross(x, y) };
+            double[] m = new double[12];
+            for (int i = 0; i < 3; i++)
+            {
+                for (int j = 0; j < 3; j++) m[i * 4 + j] = scale * axes[j][i];
+                m[i * 4 + 3] = destPoint[i];
+            }
+            var bodies = new System.Collections.Generic.List<Tag>();
+            foreach (Body body in source.Bodies.ToArray())
+            {
+                work.Bodies.Adopt(body);
+                foreach (Face face in body.GetFaces()) face.OwningPart = work;
+                StoredGeometry.Transform(body, m);
+                bodies.Add(body.Tag);
+            }
+            UFSession.GetUFSession().Group.CreateGroup(bodies.ToArray(), bodies.Count, out group);
         }
     }
 }

@@ -12,13 +12,15 @@ namespace NXOpen.BlockStyler
     /// (attribute BlockID, id or name) and a type (attribute Type, BlockType or class: the name of a
     /// block class of this namespace, e.g. Toggle) makes one block; its other attributes, and child
     /// elements &lt;Property name=".." value=".."/&gt;, give the block's starting properties.
+    /// A layout attribute EnumMembers="a,b,c" gives an enumeration's members (Value is the index).
     /// Show() runs the callbacks in the host's order: initialize, dialog shown, then each of the
     /// user's answers followed by update, then OK; it returns Response.Ok (Cancel when a callback
     /// cancelled). The user's answers come from the file named by the environment variable
-    /// NX_STUB_DIALOG_ANSWERS: lines "blockId = value" ('#' starts a comment); a line "[Name]"
-    /// starts answers only for the dialog whose layout file is Name.dlx (lines before any such
-    /// line are for every dialog). A selection block's value is a comma-separated list of object
-    /// tags (numbers) or names; a button's value is ignored (the button is pressed).
+    /// NX_STUB_DIALOG_ANSWERS (see Answers): each showing takes the next section "[Name]" (Name
+    /// the layout file's name without .dlx) and its lines "blockId = value"; a showing with no
+    /// section left is closed with Cancel, as a user closes it. A selection block's value is a
+    /// comma-separated list of object tags (numbers) or names; a button's value is ignored (the
+    /// button is pressed).
     /// </summary>
     public partial class BlockDialog : TaggedObject
     {
@@ -125,15 +127,24 @@ namespace NXOpen.BlockStyler
         public Selection.Response Show(DialogMode mode)
         {
             closedWith = null;
+            string dialogName = Path.GetFileNameWithoutExtension(LayoutFile);
+            List<KeyValuePair<string, string>> answers = Answers.Take(dialogName);
             initializeHandler?.Invoke();
             dialogShownHandler?.Invoke();
-            foreach (KeyValuePair<string, string> answer in ReadAnswers())
+            if (answers == null)
+            {
+                if (closedWith != null) return closedWith.Value;
+                Console.WriteLine("[BlockDialog] {0}: no answers left, closed with Cancel", dialogName);
+                PerformCancel();
+                return Selection.Response.Cancel;
+            }
+            foreach (KeyValuePair<string, string> answer in answers)
             {
                 if (closedWith != null) return closedWith.Value;
                 UIBlock block = TopBlock.FindBlock(answer.Key);
                 if (block == null)
                 {
-                    Console.WriteLine("[BlockDialog] {0}: no block {1}", Path.GetFileName(LayoutFile), answer.Key);
+                    Console.WriteLine("[BlockDialog] {0}: no block {1}", dialogName, answer.Key);
                     continue;
                 }
                 block.TakeAnswer(answer.Value);
@@ -148,29 +159,6 @@ namespace NXOpen.BlockStyler
         internal bool Accepts(UIBlock block, TaggedObject obj)
         {
             return filterHandler == null || filterHandler(block, obj) != 0;
-        }
-
-        private IEnumerable<KeyValuePair<string, string>> ReadAnswers()
-        {
-            List<KeyValuePair<string, string>> answers = new List<KeyValuePair<string, string>>();
-            string file = Environment.GetEnvironmentVariable(AnswersVariable);
-            if (string.IsNullOrEmpty(file) || !File.Exists(file)) return answers;
-            string dialogName = Path.GetFileNameWithoutExtension(LayoutFile);
-            bool mine = true;
-            foreach (string raw in File.ReadAllLines(file))
-            {
-                string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#")) continue;
-                if (line.StartsWith("[") && line.EndsWith("]"))
-                {
-                    mine = string.Equals(line.Substring(1, line.Length - 2).Trim(), dialogName, StringComparison.OrdinalIgnoreCase);
-                    continue;
-                }
-                int eq = line.IndexOf('=');
-                if (!mine || eq <= 0) continue;
-                answers.Add(new KeyValuePair<string, string>(line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim()));
-            }
-            return answers;
         }
 
         public void PerformApply()

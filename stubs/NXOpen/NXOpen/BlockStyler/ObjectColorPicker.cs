@@ -6,6 +6,9 @@ namespace NXOpen.BlockStyler
 {
     public partial class ObjectColorPicker : UIBlock
     {
+        /// <summary>Unset, the picker holds colour 1, as the host's does.</summary>
+        public ObjectColorPicker() { properties.Set("Value", new[] { 1 }); }
+
         public int[] GetValue() { return properties.Get<int[]>("Value") ?? new[] { 1 }; }
 
         public void SetValue(int[] value) { properties.Set("Value", value); }

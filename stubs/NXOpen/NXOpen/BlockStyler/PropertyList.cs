@@ -5,7 +5,9 @@ using System.Globalization;
 
 namespace NXOpen.BlockStyler
 {
-    /// <summary>A block's properties by name; the typed members of the blocks read and write the same store.</summary>
+    /// <summary>A block's properties by name; the typed members of the blocks read and write the same store.
+    /// WideValue is the same text as Value. A text (from the layout or an answer) is read as a list
+    /// split at commas, a point or vector as "x,y,z".</summary>
     public partial class PropertyList : IDisposable
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -13,18 +15,27 @@ namespace NXOpen.BlockStyler
         internal T Get<T>(string name)
         {
             object value;
-            if (!values.TryGetValue(name, out value) || value == null) return default(T);
+            if (!values.TryGetValue(Key(name), out value) || value == null) return default(T);
             if (value is T) return (T)value;
             if (value is string text && typeof(T) == typeof(int[])) return (T)(object)System.Array.ConvertAll(text.Split(new[] { ',', ' ' }, System.StringSplitOptions.RemoveEmptyEntries), v => int.Parse(v, CultureInfo.InvariantCulture));
+            if (value is string list && typeof(T) == typeof(string[])) return (T)(object)System.Array.ConvertAll(list.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries), v => v.Trim());
+            if (value is string xyz && (typeof(T) == typeof(Point3d) || typeof(T) == typeof(Vector3d)))
+            {
+                double[] c = System.Array.ConvertAll(xyz.Split(','), v => double.Parse(v, NumberStyles.Float, CultureInfo.InvariantCulture));
+                return typeof(T) == typeof(Point3d) ? (T)(object)new Point3d(c[0], c[1], c[2]) : (T)(object)new Vector3d(c[0], c[1], c[2]);
+            }
+            if (value is string flag && typeof(T) == typeof(bool)) return (T)(object)UIBlock.ParseBool(flag);
             return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
         }
 
         internal T Get<T>(string name, T fallback)
         {
-            return values.ContainsKey(name) ? Get<T>(name) : fallback;
+            return values.ContainsKey(Key(name)) ? Get<T>(name) : fallback;
         }
 
-        internal void Set(string name, object value) { values[name] = value; }
+        internal void Set(string name, object value) { values[Key(name)] = value; }
+
+        private static string Key(string name) { return name == "WideValue" ? "Value" : name; }
 
         public string[] GetPropertyNames() { return new List<string>(values.Keys).ToArray(); }
 
@@ -78,10 +89,13 @@ namespace NXOpen.BlockStyler
 
         public string GetFile(string name) { return Get<string>(name); }
 
-        /// <summary>The members of an enumeration property; its value is the index of the chosen member.</summary>
-        public void SetEnumMembers(string name, string[] members) { Set(name + "\u0001Members", members ?? new string[0]); }
+        /// <summary>The members of an enumeration property (of Value under "EnumMembers", as the layout
+        /// gives them); its value is the index of the chosen member.</summary>
+        public void SetEnumMembers(string name, string[] members) { Set(MembersKey(name), members ?? new string[0]); }
 
-        public string[] GetEnumMembers(string name) { return Get<string[]>(name + "\u0001Members") ?? new string[0]; }
+        public string[] GetEnumMembers(string name) { return Get<string[]>(MembersKey(name)) ?? new string[0]; }
+
+        private static string MembersKey(string name) { return name == "Value" ? "EnumMembers" : name + "EnumMembers"; }
 
         /// <summary>The chosen member's text; empty when the index is outside the members.</summary>
         public string GetEnumAsString(string name)

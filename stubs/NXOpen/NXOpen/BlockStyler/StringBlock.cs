@@ -8,6 +8,7 @@ namespace NXOpen.BlockStyler
     {
         public string Value { get { return properties.GetString("Value") ?? string.Empty; } set { properties.SetString("Value", value); } }
 
+        /// <summary>The typed text: Value and WideValue (the same property).</summary>
         internal override void TakeAnswer(string answer) { Value = answer; }
 
         /// <summary>Whether the dialog keeps the value for its next opening.</summary>

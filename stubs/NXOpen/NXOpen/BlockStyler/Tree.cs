@@ -176,9 +176,14 @@ namespace NXOpen.BlockStyler
         public void Redraw(bool redraw) { }
 
         /// <summary>An answer is the display text (column 0) of the node to select; the select
-        /// callback runs for it. "a/b" names a child b of node a.</summary>
+        /// callback runs for it. "a/b" names a child b of node a. Ending in " [x]" (checked, state 2)
+        /// or " [ ]" (unchecked, state 1), the answer clicks the node's check box instead when its
+        /// state is another: the state change callback runs with the node's state, as the host's
+        /// does, and sets the new one (the box flips by itself when there is no such callback).</summary>
         internal override void TakeAnswer(string answer)
         {
+            int state = answer.EndsWith("[x]", StringComparison.OrdinalIgnoreCase) ? 2 : answer.EndsWith("[ ]") ? 1 : 0;
+            if (state != 0) answer = answer.Substring(0, answer.Length - 3).Trim();
             Node node = null;
             List<Node> level = topNodes;
             foreach (string part in answer.Split('/'))
@@ -186,6 +191,13 @@ namespace NXOpen.BlockStyler
                 node = level.FirstOrDefault(n => n.DisplayText == part.Trim());
                 if (node == null) throw new NXException("No node " + answer + " in " + Name);
                 level = node.children;
+            }
+            if (state != 0)
+            {
+                if (node.GetState() == state) return;
+                if (OnStateChange != null) OnStateChange(this, node, node.GetState());
+                else node.SetState(state);
+                return;
             }
             foreach (Node n in GetSelectedNodes()) n.Selected = false;
             SelectNode(node, true, true);

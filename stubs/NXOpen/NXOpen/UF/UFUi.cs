@@ -4,8 +4,12 @@ using System.Linq;
 
 namespace NXOpen.UF
 {
-    /// <summary>The function library's user interface: there is no user, so a pick returns the
-    /// objects of UI.SelectionManager (cancel when there are none) and other prompts answer cancel.</summary>
+    /// <summary>The function library's user interface. Each pick takes the next section of its kind
+    /// left in the answers file (see BlockStyler.Answers); with none left, the pick is cancelled:
+    /// "[Pick]" objects = names or tags (a face also as BODY/n), kept when the pick's masks and
+    /// filter callback let them through; "[Point]" point = x,y,z (PickPoint, PointSubfunction,
+    /// SpecifyScreenPosition); "[Csys]" origin = x,y,z and matrix = the X and Y axes (and Z),
+    /// nine or six numbers (identity when not given). Other prompts answer cancel.</summary>
     public partial class UFUi
     {
         public enum SelMaskAction { SelMaskDisableSpecific, SelMaskEnableSpecific, SelMaskClearAndEnableSpecific, SelMaskAllAndDisableSpecific }
@@ -42,6 +46,7 @@ namespace NXOpen.UF
         public const int Back = 1, Cancel = 2, Ok = 3, ObjectSelected = 4, ObjectSelectedByName = 5;
 
         private SelFilterFnT filter;
+        private Mask[] masks;
 
         public string Status { get; private set; }
 
@@ -71,43 +76,96 @@ namespace NXOpen.UF
 
         public void WriteListingWindow(string text) { Console.Write(text); }
 
-        public void SetSelMask(IntPtr select, SelMaskAction action, int count, Mask[] masks) { }
+        public void SetSelMask(IntPtr select, SelMaskAction action, int count, Mask[] masks) { this.masks = masks.Take(count).ToArray(); }
 
         public void SetSelProcs(IntPtr select, SelFilterFnT filterProc, object selCb, IntPtr userData) { filter = filterProc; }
 
-        private Tag[] Picked(SelInitFnT init)
+        /// <summary>The objects of the next [Pick] section that the masks and the filter let through.</summary>
+        private Tag[] Picked(string message, SelInitFnT init)
         {
             filter = null;
+            masks = null;
             init?.Invoke(IntPtr.Zero, IntPtr.Zero);
-            return UI.GetUI().SelectionManager.Selected.Select(o => o.Tag)
+            var answer = BlockStyler.Answers.Take("Pick");
+            if (answer == null)
+            {
+                Console.WriteLine("[Pick] {0}: no answers left, cancelled", message);
+                return null;
+            }
+            string objects = BlockStyler.Answers.Value(answer, "objects");
+            Tag[] picked = Selection.FindAll(objects)
+                .Where(o => masks == null || masks.Length == 0 || masks.Any(m => Selection.Fits(o, m.object_type, m.object_subtype, m.solid_type)))
+                .Select(o => o.Tag)
                 .Where(t => filter == null || filter(t, new int[2], IntPtr.Zero, IntPtr.Zero) != 0).ToArray();
+            Console.WriteLine("[Pick] {0}: {1} ({2} taken)", message, objects, picked.Length);
+            return picked;
         }
 
         public void SelectWithSingleDialog(string message, string title, int scope, SelInitFnT initProc, IntPtr userData, out int response, out Tag obj, double[] cursor, out Tag view)
         {
-            Tag[] picked = Picked(initProc);
-            obj = picked.Length > 0 ? picked[0] : Tag.Null;
-            response = picked.Length > 0 ? ObjectSelected : Cancel;
+            Tag[] picked = Picked(message, initProc);
+            obj = picked != null && picked.Length > 0 ? picked[0] : Tag.Null;
+            response = obj != Tag.Null ? ObjectSelected : Cancel;
             view = Tag.Null;
         }
 
         public void SelectWithClassDialog(string message, string title, int scope, SelInitFnT initProc, IntPtr userData, out int response, out int count, out Tag[] objects)
         {
-            objects = Picked(initProc);
+            objects = Picked(message, initProc);
+            response = objects != null ? Ok : Cancel;
+            objects = objects ?? new Tag[0];
             count = objects.Length;
-            response = count > 0 ? Ok : Cancel;
         }
 
-        public int PickPoint(string message, double[] point) { return Cancel; }
+        /// <summary>The point of the next [Point] section (null when none is left).</summary>
+        private static bool PickedPoint(string message, double[] point)
+        {
+            var answer = BlockStyler.Answers.Take("Point");
+            if (answer == null)
+            {
+                Console.WriteLine("[Point] {0}: no answers left, cancelled", message);
+                return false;
+            }
+            Numbers(BlockStyler.Answers.Value(answer, "point"), 3).CopyTo(point, 0);
+            return true;
+        }
 
-        public int PointSubfunction(string message, int[] mode, int pointDisplayMode, double[] point) { return Cancel; }
+        private static double[] Numbers(string text, int count)
+        {
+            double[] numbers = (text ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            if (numbers.Length < count) throw new NXException("Give " + count + " numbers: " + text);
+            return numbers;
+        }
 
-        public int PickCsys(string message, ref int irc, double[] csysMatrix, double[] origin) { return Cancel; }
+        /// <summary>A picked point answers 5, as its callers take it.</summary>
+        public int PickPoint(string message, double[] point) { return PickedPoint(message, point) ? 5 : Cancel; }
 
+        public int PointSubfunction(string message, int[] mode, int pointDisplayMode, double[] point) { return PickedPoint(message, point) ? 5 : Cancel; }
+
+        /// <summary>The coordinate system of the next [Csys] section: origin, and the matrix's rows
+        /// (X, Y, Z axes; Z made from X and Y when six numbers are given). Answers Ok.</summary>
+        public int PickCsys(string message, ref int irc, double[] csysMatrix, double[] origin)
+        {
+            var answer = BlockStyler.Answers.Take("Csys");
+            if (answer == null)
+            {
+                Console.WriteLine("[Csys] {0}: no answers left, cancelled", message);
+                return Cancel;
+            }
+            string o = BlockStyler.Answers.Value(answer, "origin");
+            string m = BlockStyler.Answers.Value(answer, "matrix");
+            (o != null ? Numbers(o, 3) : new double[3]).CopyTo(origin, 0);
+            double[] x = m != null ? Numbers(m, 6) : new double[] { 1, 0, 0, 0, 1, 0 };
+            double[] matrix = x.Length >= 9 ? x : new[] { x[0], x[1], x[2], x[3], x[4], x[5], x[1] * x[5] - x[2] * x[4], x[2] * x[3] - x[0] * x[5], x[0] * x[4] - x[1] * x[3] };
+            Array.Copy(matrix, csysMatrix, 9);
+            return Ok;
+        }
+
+        /// <summary>A position placed from the next [Point] section answers 1, as its callers take it.</summary>
         public void SpecifyScreenPosition(string message, MotionFnT motionCb, IntPtr motionCbData, double[] screenPos, out Tag viewTag, out int response)
         {
             viewTag = Tag.Null;
-            response = Cancel;
+            response = PickedPoint(message, screenPos) ? 1 : Cancel;
         }
     }
 }

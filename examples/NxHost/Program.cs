@@ -10,7 +10,7 @@ namespace NxHost
 {
     public static class Program
     {
-        /// <summary>NxHost ROOT [PART.prt | ACTION ...]; exit code 1 when an action failed.</summary>
+        /// <summary>NxHost ROOT [PART.prt | ACTION | module=NAME | right-click[=CONTEXT] ...]; exit code 1 when an action failed.</summary>
         public static int Main(string[] args)
         {
             if (args.Length == 0)
@@ -113,7 +113,21 @@ namespace NxHost
                         OpenPart(Path.Combine(Environment.GetEnvironmentVariable("UGII_BASE_DIR"), action));
                         continue;
                     }
+                    // module=drafting (modeling, manufacturing): the user switches the module.
+                    if (action.StartsWith("module=", StringComparison.OrdinalIgnoreCase))
+                    {
+                        NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_" + action.Substring(7).ToUpperInvariant());
+                        Console.WriteLine("Module {0}", NXOpen.Session.GetSession().ApplicationName);
+                        continue;
+                    }
+                    // right-click[=CONTEXT]: the add-in's context menu callbacks configure the menu.
+                    if (action.StartsWith("right-click", StringComparison.OrdinalIgnoreCase))
+                    {
+                        Console.WriteLine("Context menu: {0}", string.Join(", ", menus.RightClick(action.Contains("=") ? action.Substring(action.IndexOf('=') + 1) : string.Empty)));
+                        continue;
+                    }
                     Console.WriteLine("{0} returned {1}", action, menus.RunAction(action));
+                    RunWindows();
                 }
                 catch (Exception ex)
                 {
@@ -123,6 +137,21 @@ namespace NxHost
             }
             AppDomain.CurrentDomain.SetData("names", menus.ActionNames.ToArray());
             AppDomain.CurrentDomain.SetData("failed", failed);
+        }
+
+        /// <summary>
+        /// Windows the add-in left open (modeless) run on the message loop, as in the host, until
+        /// the user has closed them all.
+        /// </summary>
+        private static void RunWindows()
+        {
+            if (System.Windows.Forms.Application.OpenForms.Count == 0) return;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) => { if (System.Windows.Forms.Application.OpenForms.Count == 0) System.Windows.Forms.Application.ExitThread(); };
+                timer.Start();
+                System.Windows.Forms.Application.Run();
+            }
         }
 
         /// <summary>

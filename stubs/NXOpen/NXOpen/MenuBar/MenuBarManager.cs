@@ -45,6 +45,16 @@ namespace NXOpen.MenuBar
         {
             contextMenus[name] = callback;
         }
+
+        /// <summary>A right click: the context menu is made and every registered callback
+        /// configures it, with props.Context the context clicked on. Returns the menu's entries.</summary>
+        public List<string> RightClick(string context)
+        {
+            ContextMenu menu = new ContextMenu();
+            foreach (ConfigureContextMenu callback in contextMenus.Values)
+                callback(menu, new ContextMenuProperties { Context = context });
+            return menu.Entries;
+        }
     }
 
     public class MenuButton

@@ -189,7 +189,7 @@ namespace NXOpen.BlockStyler
             foreach (string part in answer.Split('/'))
             {
                 node = level.FirstOrDefault(n => n.DisplayText == part.Trim());
-                if (node == null) throw new NXException("No node " + answer + " in " + Name);
+                if (node == null) throw new NXException("No node " + answer + " in " + Name + " (there: " + string.Join(", ", level.Select(n => n.DisplayText)) + ")");
                 level = node.children;
             }
             if (state != 0)

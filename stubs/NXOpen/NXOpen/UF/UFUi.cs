@@ -126,7 +126,9 @@ namespace NXOpen.UF
                 Console.WriteLine("[Point] {0}: no answers left, cancelled", message);
                 return false;
             }
-            Numbers(BlockStyler.Answers.Value(answer, "point"), 3).CopyTo(point, 0);
+            string text = BlockStyler.Answers.Value(answer, "point");
+            Array.Copy(Numbers(text, 3), point, 3);
+            Console.WriteLine("[Point] {0}: {1}", message, text);
             return true;
         }
 

@@ -12,7 +12,8 @@ namespace Tests
     /// Reads the parts' sources as built (each project's src/**/*.cs less its Compile Remove list,
     /// its .resx files by LogicalName) and checks the resource classes against their .resx: every
     /// key a resource class reads for a member that other code uses has an entry, and every string
-    /// that code passes to string.Format has a placeholder for each argument.
+    /// that code passes to string.Format has a placeholder for each argument; every form finds the
+    /// entries its designer code applies and reads.
     /// </summary>
     public class ResourceTests
     {
@@ -83,6 +84,28 @@ namespace Tests
                     if (placeholders < arguments)
                         faults.Add(source.Key + ": " + m.Groups[1].Value + "." + m.Groups[2].Value + " has " + placeholders + " placeholders for " + arguments + " arguments");
                 }
+            Assert.True(faults.Count == 0, string.Join("\n", faults));
+        }
+
+        [Fact]
+        public void FormsFindTheirResources()
+        {
+            List<KeyValuePair<string, string>> sources;
+            Dictionary<string, Dictionary<string, string>> resx;
+            ReadParts(out sources, out resx);
+            List<string> faults = new List<string>();
+            foreach (KeyValuePair<string, string> source in sources)
+            {
+                Match manager = Regex.Match(source.Value, @"ComponentResourceManager\(typeof\((\w+)\)\)");
+                if (!manager.Success) continue;
+                string name = Regex.Match(source.Value, @"namespace\s+([\w.]+)").Groups[1].Value + "." + manager.Groups[1].Value;
+                Dictionary<string, string> entries;
+                if (!resx.TryGetValue(name, out entries)) { faults.Add(source.Key + ": no " + name + ".resx"); continue; }
+                foreach (Match m in Regex.Matches(source.Value, @"resources\.ApplyResources\([^,]+,\s*""([^""]+)""\)"))
+                    if (!entries.Keys.Any(k => k.StartsWith(m.Groups[1].Value + "."))) faults.Add(source.Key + ": nothing for " + m.Groups[1].Value);
+                foreach (Match m in Regex.Matches(source.Value, @"resources\.GetObject\(""([^""]+)""\)"))
+                    if (!entries.ContainsKey(m.Groups[1].Value)) faults.Add(source.Key + ": no entry " + m.Groups[1].Value);
+            }
             Assert.True(faults.Count == 0, string.Join("\n", faults));
         }
 

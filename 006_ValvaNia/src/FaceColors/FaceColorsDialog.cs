@@ -65,12 +65,11 @@ namespace ValvaNia.FaceColors
         {
             try
             {
-                // Data is rebuilt each time the dialog appears. GetColorData then overwrites every
-                // ColorID with the picker defaults before SetFaceStr writes them back, so picker
-                // values win over any set by the constructor.
+                // Data is rebuilt from the settings each time the dialog appears. SetFaceStr pushes
+                // the configured colours into the pickers first; GetColorData then reads them back.
                 Data = new FaceColorsData(ColorCount);
-                GetColorData();
                 SetFaceStr();
+                GetColorData();
                 GetSelect();
             }
             catch (Exception ex)

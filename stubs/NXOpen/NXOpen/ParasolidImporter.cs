@@ -3,7 +3,7 @@ using System.IO;
 
 namespace NXOpen
 {
-    /// <summary>Imports a Parasolid file: the file must exist; its solid comes in as a new body of the part.</summary>
+    /// <summary>Imports a Parasolid file: the file must exist; its bodies come into the part.</summary>
     public partial class ParasolidImporter : Importer
     {
         private readonly Part owner;
@@ -13,9 +13,20 @@ namespace NXOpen
         public override NXObject Commit()
         {
             if (!File.Exists(FileName)) throw new NXException("File not found: " + FileName, 1020001);
-            Body body = owner.Bodies.Add();
-            committedObject = body;
-            return body;
+            // A file in the stand-in's part file form brings its bodies (with their faces);
+            // any other file one new body.
+            Part source = new Part { FullPath = FileName };
+            PartFile.Read(source, FileName);
+            Body[] bodies = source.Bodies.ToArray();
+            if (bodies.Length == 0) bodies = new[] { owner.Bodies.Add() };
+            else
+                foreach (Body b in bodies)
+                {
+                    owner.Bodies.Adopt(b);
+                    foreach (Face f in b.GetFaces()) f.OwningPart = owner;
+                }
+            committedObject = bodies[0];
+            return bodies[0];
         }
     }
 }

@@ -1,9 +1,15 @@
 // Stand-in for the CAD host's API (not the host): only what the add-in calls.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace NXOpen.Features
 {
     public partial class Feature
     {
-        /// <summary>The objects the feature made (its bodies in the stand-in).</summary>
-        public NXObject[] GetEntities() { return GetBodies(); }
+        /// <summary>The curves the feature made (a projected curve's lines).</summary>
+        internal readonly List<NXObject> curves = new List<NXObject>();
+
+        /// <summary>The objects the feature made (its bodies and curves in the stand-in).</summary>
+        public NXObject[] GetEntities() { return GetBodies().Concat(curves).ToArray(); }
     }
 }

@@ -10,9 +10,19 @@ namespace NXOpen.Features
 
         public ScCollector TargetBodyCollector { get; set; }
 
+        /// <summary>Each target body is cut in two, as UFModl.SplitBody does: the body keeps its
+        /// tag and a new body in the same part is the other piece (no geometry is computed).</summary>
         protected override Feature MakeFeature()
         {
-            return new SplitBody { OwningPart = owner, FeatureType = "SPLIT_BODY" };
+            var feature = new SplitBody { OwningPart = owner, FeatureType = "SPLIT_BODY" };
+            foreach (TaggedObject target in TargetBodyCollector != null ? TargetBodyCollector.GetObjects() : new TaggedObject[0])
+            {
+                if (!(target is Body body) || !(body.OwningPart is Part part)) continue;
+                Body piece = part.Bodies.Add();
+                piece.IsSolidBody = body.IsSolidBody;
+                feature.bodies.Add(piece);
+            }
+            return feature;
         }
     }
 }

@@ -1,6 +1,7 @@
 // A short host example over the NXOpen stand-in (not the CAD host): it lays out the host's folders
 // under a folder it is given, loads the add-in from there, calls MtImsV2.MainClass.Startup() and
-// runs the menu actions named on its command line; a *.prt argument opens that part first.
+// runs the menu actions named on its command line; a *.prt argument opens that part first,
+// "save" saves the parts in memory.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -113,6 +114,11 @@ namespace NxHost
                         OpenPart(Path.Combine(Environment.GetEnvironmentVariable("UGII_BASE_DIR"), action));
                         continue;
                     }
+                    if (action == "save")
+                    {
+                        SaveParts();
+                        continue;
+                    }
                     Console.WriteLine("{0} returned {1}", action, menus.RunAction(action));
                 }
                 catch (Exception ex)
@@ -123,6 +129,16 @@ namespace NxHost
             }
             AppDomain.CurrentDomain.SetData("names", menus.ActionNames.ToArray());
             AppDomain.CurrentDomain.SetData("failed", failed);
+        }
+
+        /// <summary>File > Save All: every part in memory is written to its part file.</summary>
+        private static void SaveParts()
+        {
+            foreach (NXOpen.Part part in NXOpen.Session.GetSession().Parts.ToArray())
+            {
+                part.Save(NXOpen.BasePart.SaveComponents.False, NXOpen.BasePart.CloseAfterSave.False);
+                Console.WriteLine("Saved {0}", part.FullPath);
+            }
         }
 
         /// <summary>

@@ -17,10 +17,7 @@ namespace NXOpen
         /// <summary>A point from a point expression "Point(x,y,z)" (its right hand side).</summary>
         public Point CreatePoint(Expression expression, SmartObject.UpdateOption option)
         {
-            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(expression.RightHandSide ?? string.Empty, @"\(\s*([-+0-9.eE]+)\s*,\s*([-+0-9.eE]+)\s*,\s*([-+0-9.eE]+)\s*\)");
-            System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
-            Point3d p = m.Success ? new Point3d(double.Parse(m.Groups[1].Value, c), double.Parse(m.Groups[2].Value, c), double.Parse(m.Groups[3].Value, c)) : new Point3d();
-            return new Point { Coordinates = p, OwningPart = owner };
+            return new Point { Coordinates = Point.Parse(expression.RightHandSide), OwningPart = owner, Source = expression };
         }
 
         public void RemoveParameters(Point point) { }

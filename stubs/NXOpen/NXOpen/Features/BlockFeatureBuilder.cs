@@ -33,8 +33,15 @@ namespace NXOpen.Features
         protected override Feature MakeFeature()
         {
             Feature feature = FeatureCollection.NewFeature(owner, "BLOCK", true);
-            Point3d o = OriginPoint != null ? OriginPoint.Coordinates : new Point3d();
-            StoredGeometry.MakeBlock(feature.bodies[0], new[] { o.X, o.Y, o.Z }, x, y, new[] { StoredGeometry.Value(owner, Length), StoredGeometry.Value(owner, Width), StoredGeometry.Value(owner, Height) });
+            Point origin = OriginPoint;
+            double[] xAxis = x, yAxis = y;
+            string length = Length, width = Width, height = Height;
+            feature.Remake = () =>
+            {
+                Point3d o = origin != null ? origin.Placed() : new Point3d();
+                StoredGeometry.MakeBlock(feature.bodies[0], new[] { o.X, o.Y, o.Z }, xAxis, yAxis, new[] { StoredGeometry.Value(owner, length), StoredGeometry.Value(owner, width), StoredGeometry.Value(owner, height) });
+            };
+            feature.Remake();
             return feature;
         }
     }

@@ -24,7 +24,16 @@ namespace NXOpen.Features
         {
             Feature feature = FeatureCollection.NewFeature(owner, "CYLINDER", true);
             Vector3d d = Axis != null && Axis.Direction != null ? Axis.Direction.Vector : new Vector3d(0, 0, 1);
-            StoredGeometry.MakeCylinder(feature.bodies[0], new[] { Origin.X, Origin.Y, Origin.Z }, new[] { d.X, d.Y, d.Z }, StoredGeometry.Value(owner, Height.RightHandSide), StoredGeometry.Value(owner, Diameter.RightHandSide));
+            Point point = Axis?.Point;
+            Point3d given = Origin;
+            string height = Height.RightHandSide, diameter = Diameter.RightHandSide;
+            feature.Remake = () =>
+            {
+                // An origin given by a point expression follows it.
+                Point3d o = point != null && point.Source != null ? point.Placed() : given;
+                StoredGeometry.MakeCylinder(feature.bodies[0], new[] { o.X, o.Y, o.Z }, new[] { d.X, d.Y, d.Z }, StoredGeometry.Value(owner, height), StoredGeometry.Value(owner, diameter));
+            };
+            feature.Remake();
             return feature;
         }
     }

@@ -130,9 +130,15 @@ namespace NXOpen.UF
         }
 
         /// <summary>Drops the bodies' parameters; the bodies stay (no feature history is kept).</summary>
-        public void DeleteBodyParms(Tag[] bodies) { }
+        /// <summary>The bodies lose their parameters: the features that made them no longer follow
+        /// their expressions on update.</summary>
+        public void DeleteBodyParms(Tag[] bodies) { DeleteObjectParms(bodies); }
 
-        public void DeleteObjectParms(Tag[] objects) { }
+        public void DeleteObjectParms(Tag[] objects)
+        {
+            foreach (Features.Feature feature in System.Linq.Enumerable.OfType<Features.Feature>(NXOpen.Utilities.NXObjectManager.All()))
+                if (feature.bodies.Exists(b => System.Array.IndexOf(objects, b.Tag) >= 0)) feature.Remake = null;
+        }
 
         /// <summary>The tool body is consumed by the target body (whose stored box grows to hold both).</summary>
         public void UniteBodies(Tag target, Tag tool)
@@ -142,7 +148,15 @@ namespace NXOpen.UF
             Utilities.NXObjectManager.Unregister(tool);
         }
 
-        public void Update() { }
+        /// <summary>Updates the work part's model: blocks and cylinders made from expressions take
+        /// the expressions' present values.</summary>
+        public void Update()
+        {
+            Part work = Session.GetSession().Parts.Work;
+            if (work == null) return;
+            foreach (Features.Feature feature in work.Features.ToArray())
+                if (feature.Remake != null && feature.bodies.Count > 0 && NXOpen.Utilities.NXObjectManager.Get(feature.bodies[0].Tag) != null) feature.Remake();
+        }
 
         public void CreatePlane(double[] origin, double[] normal, out Tag plane)
         {

@@ -91,7 +91,7 @@ namespace Tests
         {
             using (var run = new JobRun())
             {
-                Parts(run, "A", "AA", "B", "C", "D", "E", "F");
+                Parts(run, "A", "AA", "B", "C", "D", "E", "EE", "F");
                 run.Answers(string.Join("\n",
                     "[FaceColorsDialog]", "toggle1 = yes", "face_select0 = A1_TOP",
                     "[FaceColorsDialog]", "colorPick1 = 20", "toggle1 = yes", "face_select0 = AA1_TOP",
@@ -100,10 +100,12 @@ namespace Tests
                     "[Pick]", "objects = D1_TOP, D2_TOP",
                     "[Pick]", "objects = E1, E2",
                     "[SetWcsDialog]", "enumPosition = 1", "enumPointPosition = 2",
+                    "[Pick]", "objects = EE1",
+                    "[SetWcsDialog]", "enumRotateAxis = 2", "buttonRotate = 1", "enumPointPosition = 6",
                     "[ExportOBJDialog]"));
 
                 run.Run("parts/A.prt", "Mt_Face_Color", "parts/AA.prt", "Mt_Face_Color", "parts/B.prt", "Mt_Set_Face_Translucency",
-                    "parts/C.prt", "Mt_Delete_Face_Attributes", "parts/D.prt", "Mt_Flatten_The_Curve", "parts/E.prt", "Mt_Set_Wcs",
+                    "parts/C.prt", "Mt_Delete_Face_Attributes", "parts/D.prt", "Mt_Flatten_The_Curve", "parts/E.prt", "Mt_Set_Wcs", "parts/EE.prt", "Mt_Set_Wcs",
                     "parts/F.prt", "Mt_ExportOBJ", "save");
 
                 Assert.Equal(0, run.ExitCode);
@@ -124,6 +126,9 @@ namespace Tests
                 Assert.Contains("line 30 -10 0 50 -10 0", d);
                 // Bottom, bottom left of both electrodes' box.
                 Assert.Contains("wcs -20 -10 -5 1 0 0 0 1 0", run.Read("parts/E.prt"));
+                // Turned a quarter about Z (X along Y, Y along -X), then top right of EE1 as the
+                // turned WCS sees it: absolute (-20, 10, 40).
+                Assert.Matches(@"wcs -20 10 40 [-0-9.E]+ 1 0 -1 [-0-9.E]+ 0\n", run.Read("parts/EE.prt").Replace("\r", ""));
                 // Two triangles for each of the five faces with a box, and a face report.
                 string obj = run.Read("parts/F.obj");
                 Assert.Equal(10, Regex.Matches(obj, "^f ", RegexOptions.Multiline).Count);
@@ -142,7 +147,7 @@ namespace Tests
                 run.Answers(string.Join("\n",
                     "[Pick]", "objects = P1, P2", "[Point]", "point = 0, 0, 10", "[Pick]", "objects =",
                     "[Pick]", "objects = Q1", "[Point]", "point = -20, -10, 10", "[Point]", "point = 20, -10, 10", "[Point]", "point = 20, 10, 12", "[Pick]", "objects =",
-                    "[Pick]", "objects = R1_TOP", "[Pick]", "objects = R2", "[Pick]", "objects =",
+                    "[Pick]", "objects = R1_TOP", "[Pick]", "objects = R1_TOP, R2", "[Pick]", "objects =",
                     "[Pick]", "objects = T1, T2", "[Point]", "point = -30, 0, 10", "[Point]", "point = 60, 0, 10", "[Pick]", "objects =",
                     "[Pick]", "objects = U1", "[Point]", "point = -30, -20, 10", "[Point]", "point = 60, 20, 10", "[Pick]", "objects ="));
 
@@ -152,7 +157,8 @@ namespace Tests
                 Assert.Equal(0, run.ExitCode);
                 Assert.Equal(5, Bodies(run.Read("parts/P.prt")));
                 Assert.Equal(4, Bodies(run.Read("parts/Q.prt")));
-                // R1 is split at its top face; R2, picked after the split, is deleted; the face stays.
+                // R1 is split at its top face; after the split the delete pick takes bodies only:
+                // R2 is deleted, the face used stays.
                 string r = run.Read("parts/R.prt");
                 Assert.Equal(3, Bodies(r));
                 Assert.Null(Item(r, "body R2"));

@@ -4,7 +4,7 @@ namespace NXOpen
     /// <summary>The part's work coordinate system (absolute unless moved).</summary>
     public partial class WCS : DisplayableObject
     {
-        public enum Axis { XAxis, YAxis, ZAxis, XPositive = XAxis, YPositive = YAxis, ZPositive = ZAxis }
+        public enum Axis { XAxis = 1, YAxis, ZAxis, XPositive = XAxis, YPositive = YAxis, ZPositive = ZAxis }
 
         /// <summary>Turns the WCS about one of its axes by angle degrees.</summary>
         public void Rotate(Axis axis, double angle)

@@ -306,8 +306,8 @@ namespace Tests
 
         /// <summary>
         /// The mistakes the jobs check for: no part open, the wrong module, a pick the filter
-        /// refuses, a cancelled point, a zero tolerance, nothing picked. Each job stops or goes back
-        /// and changes nothing.
+        /// refuses, a cancelled point, a zero tolerance, nothing picked, a top face for a side.
+        /// Each job stops or goes back and changes nothing.
         /// </summary>
         [Fact]
         public void HarmlessMistakesChangeNothing()
@@ -321,11 +321,12 @@ namespace Tests
                     "[Pick]", "objects = X1", "[Pick]", "objects =",
                     "[ExportOBJDialog]", "double0 = 0",
                     "[Pick]", "objects =",
-                    "[Pick]", "objects = X2"));
+                    "[Pick]", "objects = X2",
+                    "[Pick]", "objects = RIBX_TOP", "[RibStrengthenSideDialog]", "[Pick]", "objects ="));
 
                 run.Run("Mt_Face_Color", "parts/X.prt", "module=drafting", "Mt_Delete_Body_Attributes", "module=modeling",
                     "Mt_Create_Electrode_Body", "Mt_Point_Split_Body", "Mt_ExportOBJ", "Mt_Set_Wcs",
-                    "parts/XR.prt", "Mt_Rib_Strengthen_Top", "save");
+                    "parts/XR.prt", "Mt_Rib_Strengthen_Top", "Mt_Side_Reinforcement", "save");
 
                 Assert.Equal(0, run.ExitCode);
                 Assert.Contains("Open Part", run.Output);
@@ -339,7 +340,8 @@ namespace Tests
                 Assert.Contains("IsElectrode", Item(x, "body X1"));
                 Assert.DoesNotContain("wcs ", x);
                 Assert.Null(run.Read("parts/X.obj"));
-                // An electrode is not a rib: the pick takes nothing and the job ends.
+                // An electrode is not a rib: the pick takes nothing and the job ends. A top face is
+                // not a side: no side block.
                 Assert.Contains("(0 taken)", run.Output);
                 Assert.Equal(1, Bodies(run.Read("parts/XR.prt")));
                 Assert.Contains("box 0 0 0 4 30 10", Item(run.Read("parts/XR.prt"), "body RIBX"));

@@ -263,6 +263,7 @@ namespace Tests
                 run.File("parts/imp/E6.prt", "nxpart\n");
                 var typist = new Thread(() => TypeInFileWindow("\"" + e5 + "\" \"" + e6 + "\""));
                 typist.Start();
+                run.TimeoutSeconds = 60;
 
                 run.Run("parts/N.prt", "Mt_Importer_To_Part");
                 typist.Join();
@@ -278,8 +279,14 @@ namespace Tests
             }
         }
 
-        /// <summary>Waits for the add-in's file window on this display and types the names into it.</summary>
+        /// <summary>Waits for the add-in's file window on this display and types the names into it
+        /// (with xdotool; without it the window stays open and the run ends at its timeout).</summary>
         private static void TypeInFileWindow(string names)
+        {
+            try { TypeIn(names); } catch (System.ComponentModel.Win32Exception) { }
+        }
+
+        private static void TypeIn(string names)
         {
             for (int i = 0; i < 240; i++)
             {

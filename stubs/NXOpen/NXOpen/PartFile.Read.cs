@@ -49,6 +49,18 @@ namespace NXOpen
                             current = e;
                             break;
                         }
+                        case "wcs":
+                        {
+                            double[] v = Numbers(rest, 9);
+                            part.WCS.SetOriginAndMatrix(new Point3d(v[0], v[1], v[2]), new Matrix3x3 { Xx = v[3], Xy = v[4], Xz = v[5], Yx = v[6], Yy = v[7], Yz = v[8], Zx = v[4] * v[8] - v[5] * v[7], Zy = v[5] * v[6] - v[3] * v[8], Zz = v[3] * v[7] - v[4] * v[6] });
+                            break;
+                        }
+                        case "line":
+                        {
+                            double[] v = Numbers(rest, 6);
+                            part.Curves.CreateLine(new Point3d(v[0], v[1], v[2]), new Point3d(v[3], v[4], v[5]));
+                            break;
+                        }
                         case "body":
                             body = part.Bodies.Add();
                             body.SetName(rest);

@@ -1206,15 +1206,16 @@ namespace MtImsV2
             {
                 if (wizard.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
-                    string dir = System.IO.Path.Combine(GalnoZo.PubClass.GetBaseParentPath(), "Config");
-                    string path = System.IO.Path.Combine(dir, "SystemConfig.xml");
-                    // CreateDirectory does nothing if the Config folder already exists.
+                    // The settings file ConfigData reads: Config.xml beside the add-in.
+                    string dir = AppDomain.CurrentDomain.BaseDirectory;
+                    string path = System.IO.Path.Combine(dir, "Config.xml");
+                    // CreateDirectory does nothing if the folder already exists.
                     System.IO.Directory.CreateDirectory(dir);
-                    // The previous file is copied to SystemConfig.xml.bak, overwriting the older
+                    // The previous file is copied to Config.xml.bak, overwriting the older
                     // backup. A failed copy is ignored and the save still goes ahead.
                     if (System.IO.File.Exists(path))
                     {
-                        try { System.IO.File.Copy(path, System.IO.Path.Combine(dir, "SystemConfig.xml.bak"), true); } catch (Exception) { }
+                        try { System.IO.File.Copy(path, System.IO.Path.Combine(dir, "Config.xml.bak"), true); } catch (Exception) { }
                     }
                     // Writes the same instance that ConfigData.Config holds, so after OK the
                     // running session and the file hold the same settings.

@@ -144,9 +144,8 @@ namespace GalnoZo.Config
         public static Boolean SaveLoginConfig()
         {
 
-            // Serializes the field rather than the property, so it saves whatever the LoginConfig
-            // getter or setter last stored.
-            RunResult result = PubClass.Serialize(LoginConfigFile, loginConfig);
+            // Serializes through the property, which reads or makes the login settings first.
+            RunResult result = PubClass.Serialize(LoginConfigFile, LoginConfig);
             // A non-zero Result is shown in a message box and reported as false.
             if (result.Result != 0)
             {

@@ -523,10 +523,12 @@ namespace GalnoZo.Config
             cb.DisplayMember = "Text";
             cb.ValueMember = "Value";
             cb.DropDownStyle = ComboBoxStyle.DropDownList;
-            cb.DataBindings.Add("SelectedValue", this.source, pi.Name, true);
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.Controls.Add(cb, 0, table.RowStyles.Count - 1);
             cb.Dock = DockStyle.Fill;
+            // Bound once the combo is on the table, as the other combos are: bound before, the
+            // first value set on it is lost when its list is filled.
+            cb.DataBindings.Add("SelectedValue", this.source, pi.Name, true);
         }
 
         private void AddSingleControlByBaseList(System.Attribute at, PropertyInfo pi, TableLayoutPanel table)

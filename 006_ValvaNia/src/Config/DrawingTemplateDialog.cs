@@ -172,6 +172,7 @@ namespace ValvaNia.Config
                     theUI.NXMessageBox.Show("提示", NXMessageBox.DialogType.Information, "请选择要删除的节点");
                     return 0;
                 }
+                DeleteButton(NodeData);
             }
           
     
@@ -199,6 +200,29 @@ namespace ValvaNia.Config
                 if (nodeToPropertyNameData.TryGetValue(node, out propertyNameData))
                     ElectrodeDrawing.DimensionHelper.AddNoteByObject(new ViewLable { Name = propertyNameData.Name }, workPart);
             }
+        }
+
+        /// <summary>
+        /// The delete button: the notes of the work part that show a selected property of the
+        /// program bill (placed by the add button) are deleted.
+        /// </summary>
+        private void DeleteButton(Node[] nodes)
+        {
+            Part workPart = theSession.Parts.Work;
+            List<TaggedObject> notes = new List<TaggedObject>();
+            foreach (Node node in nodes)
+            {
+                PropertyNameData propertyNameData;
+                if (!nodeToPropertyNameData.TryGetValue(node, out propertyNameData))
+                    continue;
+                foreach (NXOpen.Annotations.Note note in workPart.Notes)
+                {
+                    if (string.Join(string.Empty, note.GetText()).Contains("<W@" + propertyNameData.Name + ">"))
+                        notes.Add(note);
+                }
+            }
+            theSession.UpdateManager.AddObjectsToDeleteList(notes.ToArray());
+            theSession.UpdateManager.DoUpdate(theSession.SetUndoMark(Session.MarkVisibility.Visible, "Delete"));
         }
         #endregion
         public DrawingTemplateDialog()

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GalnoZo.Config;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The start and the settings jobs. Windows run in this process (under Xvfb) and are answered
+    /// as a user does: the test's timer presses their buttons while they show.
+    /// </summary>
+    public class SettingsJobsTests
+    {
+        /// <summary>Startup with uploads on reads the server's system settings into Config.xml.</summary>
+        [Fact]
+        public void StartupReadsTheServerSystemSettingsIntoTheSettingsFile()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                string file = Path.Combine(run.Root, "application", "Config.xml");
+                InHost(run, () =>
+                {
+                    ConfigData.Config.UploadElectrodeData = true;
+                    ConfigData.SaveConfig();
+                });
+                run.File("server/data/El_SystemConfig.json", "[{\"id\":1,\"ConfigType\":\"Electrode\",\"ItemType\":\"DefaultRetreatDistance\",\"ItemValue\":\"7.5\"}]");
+
+                run.Run("Mt_Open_Work_Path");
+
+                Assert.Equal(0, run.ExitCode);
+                Assert.Contains("Please open a file", run.Output);
+                Assert.Contains("<DefaultRetreatDistance>7.5</DefaultRetreatDistance>", File.ReadAllText(file));
+            }
+        }
+
+        /// <summary>
+        /// Mt_System_Config shows the file's value in an enumeration combo, and OK writes it back
+        /// with the login settings.
+        /// </summary>
+        [Fact]
+        public void SystemConfigShowsTheSavedValueAndOkWritesItBack()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                InHost(run, () =>
+                {
+                    ConfigData.Config.DefaultProgramBillDirection = UnidirectionalProgram.Horizontal;
+                    object shown = null;
+                    WhileShown<ConfigForm>(form =>
+                    {
+                        ComboBox combo = Controls(form).OfType<ComboBox>().First(c => c.DataBindings.Cast<Binding>().Any(b => b.BindingMemberInfo.BindingField == "DefaultProgramBillDirection"));
+                        shown = combo.SelectedValue;
+                        Controls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    }, () => MtImsV2.MainClass.Mt_System_Config(null));
+
+                    Assert.Equal(UnidirectionalProgram.Horizontal, shown);
+                });
+                Assert.Contains("<DefaultProgramBillDirection>Horizontal</DefaultProgramBillDirection>", run.Read("application/Config.xml"));
+                Assert.NotNull(run.Read("application/LoginConfig.xml"));
+            }
+        }
+
+        /// <summary>The wizard's choices go to Config.xml, the file read at the next start.</summary>
+        [Fact]
+        public void WizardFinishSavesTheChoicesToTheSettingsFile()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                InHost(run, () =>
+                {
+                    // The host's colour table is read beside the host's program; this process's
+                    // program is the test runner, so the table's background entry is given here.
+                    typeof(GalnoZo.Config.NxColorDialog.NxColorDataHelper).GetField("_NxToolColros", BindingFlags.Static | BindingFlags.NonPublic)
+                        .SetValue(null, new Dictionary<int, GalnoZo.Config.NxColorDialog.MtNxColorData> { { 0, new GalnoZo.Config.NxColorDialog.MtNxColorData { ColorName = "Background" } } });
+                    ConfigData.Config.ElectrodeManagementType = ElectrodeManagementTypeEnum.Assemble;
+                    MtImsV2.MainClass.Mt_Lanrelor_Wizard_Config(null);
+                    var wizard = Application.OpenForms.OfType<ValvaNia.PritarixWizard.WizardForm>().Single();
+                    var steps = (System.Collections.IList)Field(wizard, "steps");
+                    ((RadioButton)Field(steps[0], "radLayer")).Checked = true;
+                    var next = (Button)Field(wizard, "btnNext");
+                    while (next.Visible) next.PerformClick();
+                    WhileShown<Form>(box => box.DialogResult = DialogResult.OK, () => ((Button)Field(wizard, "btnFinish")).PerformClick());
+                });
+                Assert.Contains("<ElectrodeManagementType>Layer</ElectrodeManagementType>", run.Read("application/Config.xml"));
+            }
+        }
+
+        /// <summary>
+        /// Runs body in an app domain based at ROOT/application, as the add-in runs in the host,
+        /// after a run has laid ROOT out and released the add-in's files there.
+        /// </summary>
+        private static void InHost(JobRun run, CrossAppDomainDelegate body)
+        {
+            AppDomain host = AppDomain.CreateDomain("NX", null, new AppDomainSetup { ApplicationBase = Path.Combine(run.Root, "application") + Path.DirectorySeparatorChar });
+            try { host.DoCallBack(body); }
+            finally { AppDomain.Unload(host); }
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in Controls(c)) yield return child;
+            }
+        }
+
+        /// <summary>
+        /// Runs the action; while a window of type T shows (opened by it, modal), answer is done
+        /// once to it, as the user does.
+        /// </summary>
+        private static void WhileShown<T>(Action<T> answer, Action action) where T : Form
+        {
+            var answered = new HashSet<Form>();
+            using (var timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (T form in Application.OpenForms.OfType<T>().Where(f => f.Modal && f.Visible && answered.Add(f)).ToList())
+                        answer(form);
+                };
+                timer.Start();
+                action();
+            }
+        }
+    }
+}

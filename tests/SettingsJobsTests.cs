@@ -93,6 +93,32 @@ namespace Tests
         }
 
         /// <summary>
+        /// Mt_Update_Lanrelor, answered Yes: the server's update is downloaded and unpacked beside
+        /// the add-in's folder, and the update script is written.
+        /// </summary>
+        [Fact]
+        public void UpdateDownloadsAndUnpacksTheServersUpdate()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                run.File("server/update/Lanrelor.txt", "9.0.0.0");
+                using (var zip = System.IO.Compression.ZipFile.Open(Path.Combine(run.Root, "server", "update", "Lanrelor.zip"), System.IO.Compression.ZipArchiveMode.Create))
+                using (var writer = new StreamWriter(zip.CreateEntry("application/ValvaNia.txt").Open()))
+                    writer.Write("new version");
+                InHost(run, () => WhileShown<Form>(box => box.DialogResult = DialogResult.Yes, () =>
+                {
+                    MtImsV2.MainClass.Mt_Update_Lanrelor(null);
+                    // The download runs in the background and reports to this window thread.
+                    string extracted = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "NewVersion", "extracted", "application", "ValvaNia.txt");
+                    for (int i = 0; i < 100 && !File.Exists(extracted); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+                }));
+                Assert.Equal("new version", run.Read("NewVersion/extracted/application/ValvaNia.txt"));
+                Assert.Contains("xcopy", run.Read("MtUpdate.bat"));
+            }
+        }
+
+        /// <summary>
         /// Runs body in an app domain based at ROOT/application, as the add-in runs in the host,
         /// after a run has laid ROOT out and released the add-in's files there.
         /// </summary>

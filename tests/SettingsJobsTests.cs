@@ -119,19 +119,61 @@ namespace Tests
         }
 
         /// <summary>
+        /// Mt_Language_Config: Simplified Chinese applied to the add-in switches its texts to that
+        /// language in this session.
+        /// </summary>
+        [Fact]
+        public void LanguageConfigAppliesTheChosenLanguageToTheAddIn()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                InHost(run, () =>
+                {
+                    WhileShown<Form>(form =>
+                    {
+                        if (!(form is PelvaLio.LanguageConfig.NxLanguageConfigForm))
+                        {
+                            form.DialogResult = DialogResult.OK;
+                            return;
+                        }
+                        var languages = (ComboBox)Field(form, "_cmbLanguage");
+                        languages.SelectedItem = languages.Items.Cast<object>().First(i => ((PelvaLio.LanguageConfig.NxLanguageOption)Field(i, "Option")).Code == "simpl_chinese");
+                        ((Button)Field(form, "_btnApplyToAddin")).PerformClick();
+                        form.Close();
+                    }, () => MtImsV2.MainClass.Mt_Language_Config(null));
+
+                    Assert.Equal("simpl_chinese", Environment.GetEnvironmentVariable("UGII_LANG"));
+                    Assert.EndsWith("SimpleChinese.lng", NXOpen.UF.UFSession.GetUFSession().Text.LoadedTranslationFiles.Last());
+                });
+            }
+        }
+
+        /// <summary>
         /// Runs body in an app domain based at ROOT/application, as the add-in runs in the host,
         /// after a run has laid ROOT out and released the add-in's files there.
         /// </summary>
         private static void InHost(JobRun run, CrossAppDomainDelegate body)
         {
             AppDomain host = AppDomain.CreateDomain("NX", null, new AppDomainSetup { ApplicationBase = Path.Combine(run.Root, "application") + Path.DirectorySeparatorChar });
-            try { host.DoCallBack(body); }
+            try
+            {
+                host.SetData("body", body);
+                host.DoCallBack(RunBody);
+                if (host.GetData("failure") != null) throw new Xunit.Sdk.XunitException((string)host.GetData("failure"));
+            }
             finally { AppDomain.Unload(host); }
+        }
+
+        private static void RunBody()
+        {
+            try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))(); }
+            catch (Exception e) { AppDomain.CurrentDomain.SetData("failure", e.ToString()); }
         }
 
         private static object Field(object owner, string name)
         {
-            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         private static IEnumerable<Control> Controls(Control parent)
@@ -154,8 +196,10 @@ namespace Tests
             {
                 timer.Tick += (s, e) =>
                 {
+                    // Answered from the window's own message loop, so that a window the answer
+                    // opens is answered in turn.
                     foreach (T form in Application.OpenForms.OfType<T>().Where(f => f.Modal && f.Visible && answered.Add(f)).ToList())
-                        answer(form);
+                        form.BeginInvoke(answer, form);
                 };
                 timer.Start();
                 action();

@@ -150,6 +150,35 @@ namespace Tests
         }
 
         /// <summary>
+        /// Mt_About_Ims shows the add-in's version; Mt_Open_Custom_Path offers one button a
+        /// configured shortcut path, and Cancel closes it.
+        /// </summary>
+        [Fact]
+        public void AboutShowsTheVersionAndCustomPathsOfferTheConfiguredPaths()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                InHost(run, () =>
+                {
+                    string about = null;
+                    WhileShown<Form>(form => { about = string.Join("\n", Controls(form).Select(c => c.Text)); form.Close(); }, () => MtImsV2.MainClass.Mt_About_Ims(null));
+                    Assert.Contains(typeof(ValvaNia.AboutBox).Assembly.GetName().Version.ToString(), about);
+
+                    ConfigData.Config.FastPath = "/tmp; /opt";
+                    string[] offered = null;
+                    WhileShown<Form>(form =>
+                    {
+                        var buttons = Controls(form).OfType<Button>().ToList();
+                        offered = buttons.Take(buttons.Count - 1).Select(b => b.Text).ToArray();
+                        buttons.Last().PerformClick();
+                    }, () => MtImsV2.MainClass.Mt_Open_Custom_Path(null));
+                    Assert.Equal(new[] { "/tmp", "/opt" }, offered);
+                });
+            }
+        }
+
+        /// <summary>
         /// Runs body in an app domain based at ROOT/application, as the add-in runs in the host,
         /// after a run has laid ROOT out and released the add-in's files there.
         /// </summary>

@@ -180,23 +180,41 @@ namespace Tests
 
         /// <summary>
         /// Runs body in an app domain based at ROOT/application, as the add-in runs in the host,
-        /// after a run has laid ROOT out and released the add-in's files there.
+        /// after a run has laid ROOT out and released the add-in's files there. As in NxHost, the
+        /// automation server settings point at the replacement, started on this machine meanwhile.
         /// </summary>
         private static void InHost(JobRun run, CrossAppDomainDelegate body)
         {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
             AppDomain host = AppDomain.CreateDomain("NX", null, new AppDomainSetup { ApplicationBase = Path.Combine(run.Root, "application") + Path.DirectorySeparatorChar });
-            try
+            using (var server = new AutomationServer.Server(port, Path.Combine(run.Root, "server", "data"), Path.Combine(run.Root, "server", "update")))
             {
-                host.SetData("body", body);
-                host.DoCallBack(RunBody);
-                if (host.GetData("failure") != null) throw new Xunit.Sdk.XunitException((string)host.GetData("failure"));
+                server.Start();
+                try
+                {
+                    host.SetData("body", body);
+                    host.SetData("port", port);
+                    host.DoCallBack(RunBody);
+                    if (host.GetData("failure") != null) throw new Xunit.Sdk.XunitException((string)host.GetData("failure"));
+                }
+                finally { AppDomain.Unload(host); }
             }
-            finally { AppDomain.Unload(host); }
         }
 
         private static void RunBody()
         {
-            try { ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))(); }
+            try
+            {
+                foreach (AutomationServerConfig server in ConfigData.Config.AutomationServerConfigs)
+                {
+                    server.ServerIpAddress = "127.0.0.1";
+                    server.ServerPort = (int)AppDomain.CurrentDomain.GetData("port");
+                }
+                ((CrossAppDomainDelegate)AppDomain.CurrentDomain.GetData("body"))();
+            }
             catch (Exception e) { AppDomain.CurrentDomain.SetData("failure", e.ToString()); }
         }
 

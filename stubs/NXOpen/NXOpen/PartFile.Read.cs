@@ -77,6 +77,7 @@ namespace NXOpen
                             break;
                         case "origin":
                             if (current is CoordinateSystem c) c.Origin = StoredGeometry.ToPoint(Numbers(rest, 3));
+                            else if (current is Annotations.Annotation a) a.AnnotationOrigin = StoredGeometry.ToPoint(Numbers(rest, 3));
                             else { View v = (View)current; v.SetRotationTranslationScale(v.Matrix, StoredGeometry.ToPoint(Numbers(rest, 3)), v.Scale); }
                             break;
                         case "matrix":
@@ -134,6 +135,11 @@ namespace NXOpen
                             current = view;
                             break;
                         }
+                        case "note":
+                            current = new Annotations.Note { OwningPart = part };
+                            current.SetName(rest);
+                            break;
+                        case "text": ((Annotations.Annotation)current).text.Add(rest); break;
                         case "camsetup": current = part.CreateCamSetup(rest); break;
                         case "program":
                         case "tool":

@@ -537,15 +537,16 @@ namespace ValvaNia.ElectrodeAssembly
                 return;
             }
             Component[] components = part.ComponentAssembly.RootComponent.GetChildren();
-            // The walk recurses into every child whose type marks it as an assembly or component,
-            // which builds the whole part tree under one electrode assembly; children of any other
-            // type are left out together with everything below them.
+            // The walk recurses into every child whose type marks it as a part assembly or a design
+            // component (CreateComponent tags the parts it copies in as design components), which
+            // builds the whole part tree under one electrode assembly; children of any other type
+            // are left out together with everything below them.
             foreach (Component comp in components)
             {
               
                 PartAssemblyComponents property = Utils.PropertyTool.GetProperty<PartAssemblyComponents>(comp);
                 if(property!= null && (property.Object_Type == ObjectTypeEnum.PartAssemblyComponents ||
-                    property.Object_Type == ObjectTypeEnum.PartAssemblyComponents))
+                    property.Object_Type == ObjectTypeEnum.DesingAssemblyComponents))
                 {
                     MtComponent subcomponent = new MtComponent()
                     {

@@ -29,8 +29,8 @@ namespace ValvaNia.ElectrodeAssembly
 				ElectrodeAssemblyComponents propertyToObject = new ElectrodeAssemblyComponents();
 				PropertyTool.ReadPropertyToObject(propertyToObject, workPart);
 				// The command is refused when the displayed part is already tagged as an electrode
-				// matrix or assembly, which stops an assembly being nested in another.
-				bool flag2 = propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents || propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents;
+				// or program assembly, which stops an assembly being nested in another.
+				bool flag2 = propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents || propertyToObject.Object_Type == ObjectTypeEnum.ProgramAssemblyComponents;
 				if (flag2)
 				{
 					UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Warning, CreateElectrodeAssemblyRes.The_electrode_assembly_exists);

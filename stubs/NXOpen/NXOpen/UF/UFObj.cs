@@ -35,6 +35,10 @@ namespace NXOpen.UF
         {
             TaggedObject o = NXObjectManager.Get(obj);
             if (o is Body body && body.OwningPart is Part part) part.Bodies.Remove(body);
+            // A feature that made bodies (a block, a cylinder) takes them with it.
+            if (o is Features.Feature feature)
+                foreach (Body made in feature.bodies)
+                    if (made.OwningPart is Part owner) owner.Bodies.Remove(made);
             NXObjectManager.Unregister(obj);
         }
 

@@ -18,11 +18,13 @@ namespace NXOpen.UF
             matrix[11] = translation[2];
         }
 
-        /// <summary>Each csys is nine values: origin, X axis, Y axis.</summary>
+        /// <summary>Each csys is nine values: origin, X axis, Y axis. The matrix maps coordinates
+        /// given in refCsys into destCsys, so objects it moves go from destCsys onto refCsys (the
+        /// add-in's relocations pass the absolute system as refCsys to bring a part to it).</summary>
         public void CreateCsysMappingMatrix(double[] refCsys, double[] destCsys, double[] matrix, out int status)
         {
             Func<double[], int, double[]> part = (c, i) => new[] { c[i], c[i + 1], c[i + 2] };
-            double[] m = StoredGeometry.Mapping(part(refCsys, 0), part(refCsys, 3), part(refCsys, 6), part(destCsys, 0), part(destCsys, 3), part(destCsys, 6));
+            double[] m = StoredGeometry.Mapping(part(destCsys, 0), part(destCsys, 3), part(destCsys, 6), part(refCsys, 0), part(refCsys, 3), part(refCsys, 6));
             Array.Copy(m, matrix, Math.Min(m.Length, matrix.Length));
             status = 0;
         }

@@ -106,16 +106,24 @@ namespace NXOpen
             SetUserAttribute(new AttributeInformation { Title = title, Type = AttributeType.Boolean, BooleanValue = value }, option);
         }
 
+        /// <summary>The object an attribute is read from: a component without one of that title reads
+        /// its part's, as the host shows a part's attributes on the components that use it.</summary>
+        private NXObject Holder(string title, AttributeType type)
+        {
+            return FindAttribute(title, type) < 0 && this is Assemblies.Component c && c.Prototype is NXObject part ? part : this;
+        }
+
         public bool HasUserAttribute(string title, AttributeType type, int index)
         {
-            return FindAttribute(title, type) >= 0;
+            return Holder(title, type).FindAttribute(title, type) >= 0;
         }
 
         public AttributeInformation GetUserAttribute(string title, AttributeType type, int index)
         {
-            int i = FindAttribute(title, type);
+            NXObject holder = Holder(title, type);
+            int i = holder.FindAttribute(title, type);
             if (i < 0) throw new NXException("Attribute not found: " + title);
-            return attributes[i];
+            return holder.attributes[i];
         }
 
         public AttributeInformation[] GetUserAttributes()

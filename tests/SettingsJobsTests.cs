@@ -39,6 +39,30 @@ namespace Tests
         }
 
         /// <summary>
+        /// Mt_Drawing_Template places a note a selected property on the open sheet, and its delete
+        /// button deletes the notes of the selected property; with no node selected it only asks
+        /// for one.
+        /// </summary>
+        [Fact]
+        public void DrawingTemplatePlacesAndDeletesNotesOnTheSheet()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/P1.prt", "nxpart\nbody STEEL\n  box 0 0 0 100 50 20\nsheet SHEET1\n  size 297 420\n");
+                run.Answers("[DrawingTemplateDialog]\ntree_controlLabels = Mold number\nbuttonadd = 1\ntree_controlLabels = Electrode number\nbuttonadd = 1\n"
+                    + "[DrawingTemplateDialog]\ntree_controlLabels = Mold number\nbuttondelect = 1\n[DrawingTemplateDialog]\nbuttondelect = 1\n");
+
+                run.Run(part, "module=drafting", "Mt_Drawing_Template", "Mt_Drawing_Template", "Mt_Drawing_Template", "save");
+
+                Assert.Equal(0, run.ExitCode);
+                string saved = run.Read("parts/P1.prt");
+                Assert.DoesNotContain("<W@Mould_ID>", saved);
+                Assert.Contains("text <W@Electorde_ID>", saved);
+                Assert.Contains("请选择要删除的节点", run.Output);
+            }
+        }
+
+        /// <summary>
         /// Mt_System_Config shows the file's value in an enumeration combo, and OK writes it back
         /// with the login settings.
         /// </summary>

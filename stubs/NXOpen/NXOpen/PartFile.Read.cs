@@ -106,6 +106,8 @@ namespace NXOpen
                             sheet = new Drawings.DraftingDrawingSheet { OwningPart = part };
                             sheet.SetName(rest);
                             part.DrawingSheets.sheets.Add(sheet);
+                            // The part opens on its first sheet, as the host reopens the sheet last shown.
+                            if (part.DrawingSheets.CurrentDrawingSheet == null) part.DrawingSheets.CurrentDrawingSheet = sheet;
                             current = sheet;
                             break;
                         case "size":

@@ -15,7 +15,10 @@ namespace Tests
     /// </summary>
     public class SettingsJobsTests
     {
-        /// <summary>Startup with uploads on reads the server's system settings into Config.xml.</summary>
+        /// <summary>
+        /// Startup with uploads on reads the server's system settings into Config.xml, and
+        /// registers the context menu; without a part, Mt_Open_Work_Path asks for one.
+        /// </summary>
         [Fact]
         public void StartupReadsTheServerSystemSettingsIntoTheSettingsFile()
         {
@@ -30,10 +33,13 @@ namespace Tests
                 });
                 run.File("server/data/El_SystemConfig.json", "[{\"id\":1,\"ConfigType\":\"Electrode\",\"ItemType\":\"DefaultRetreatDistance\",\"ItemValue\":\"7.5\"}]");
 
-                run.Run("Mt_Open_Work_Path");
+                run.Run("Mt_Open_Work_Path", "right-click", "right-click=Assemblies.ComponentAssembly", "module=drafting", "right-click");
 
                 Assert.Equal(0, run.ExitCode);
                 Assert.Contains("Please open a file", run.Output);
+                // The context menu Startup registers offers the EDM direction in modeling only,
+                // and not on the assembly navigator.
+                Assert.Equal(new[] { "Mt_Edit_Electrode_EDM_Direction, -", "", "" }, run.Output.Split('\n').Where(l => l.StartsWith("Context menu:")).Select(l => l.Substring(13).Trim()));
                 Assert.Contains("<DefaultRetreatDistance>7.5</DefaultRetreatDistance>", File.ReadAllText(file));
             }
         }

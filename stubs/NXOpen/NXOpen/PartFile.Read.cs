@@ -89,6 +89,7 @@ namespace NXOpen
                             break;
                         case "origin":
                             if (current is CoordinateSystem c) c.Origin = StoredGeometry.ToPoint(Numbers(rest, 3));
+                            else if (current is Annotations.Annotation a) a.AnnotationOrigin = StoredGeometry.ToPoint(Numbers(rest, 3));
                             else { View v = (View)current; v.SetRotationTranslationScale(v.Matrix, StoredGeometry.ToPoint(Numbers(rest, 3)), v.Scale); }
                             break;
                         case "matrix":
@@ -117,6 +118,8 @@ namespace NXOpen
                             sheet = new Drawings.DraftingDrawingSheet { OwningPart = part };
                             sheet.SetName(rest);
                             part.DrawingSheets.sheets.Add(sheet);
+                            // The part opens on its first sheet, as the host reopens the sheet last shown.
+                            if (part.DrawingSheets.CurrentDrawingSheet == null) part.DrawingSheets.CurrentDrawingSheet = sheet;
                             current = sheet;
                             break;
                         case "size":
@@ -146,6 +149,11 @@ namespace NXOpen
                             current = view;
                             break;
                         }
+                        case "note":
+                            current = new Annotations.Note { OwningPart = part };
+                            current.SetName(rest);
+                            break;
+                        case "text": ((Annotations.Annotation)current).text.Add(rest); break;
                         case "camsetup": current = part.CreateCamSetup(rest); break;
                         case "program":
                         case "tool":

@@ -114,6 +114,7 @@ namespace NxHost
                         OpenPart(Path.Combine(Environment.GetEnvironmentVariable("UGII_BASE_DIR"), action));
                         continue;
                     }
+                    // save: File > Save All, as the user saves what the actions changed.
                     if (action == "save")
                     {
                         SaveParts();
@@ -124,15 +125,6 @@ namespace NxHost
                     {
                         NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_" + action.Substring(7).ToUpperInvariant());
                         Console.WriteLine("Module {0}", NXOpen.Session.GetSession().ApplicationName);
-                        continue;
-                    }
-                    // save: File > Save, as the user saves what the actions changed: the display part
-                    // and its components.
-                    if (action.Equals("save", StringComparison.OrdinalIgnoreCase))
-                    {
-                        NXOpen.Part display = NXOpen.Session.GetSession().Parts.Display;
-                        display?.Save(NXOpen.BasePart.SaveComponents.True, NXOpen.BasePart.CloseAfterSave.False);
-                        Console.WriteLine("Saved {0}", display != null ? display.FullPath : "nothing (no part open)");
                         continue;
                     }
                     // right-click[=CONTEXT]: the add-in's context menu callbacks configure the menu.

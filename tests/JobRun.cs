@@ -83,9 +83,10 @@ namespace Tests
                     p.BeginErrorReadLine();
                     if (!p.WaitForExit(TimeoutSeconds * 1000))
                     {
-                        // NxHost runs the add-in in a second process (from ROOT/NXBIN): end both.
-                        using (Process.Start("pkill", "-KILL -P " + p.Id)) { }
-                        p.Kill();
+                        // NxHost runs the add-in in a second process (from ROOT/NXBIN), which holds
+                        // the output open: end every process of this ROOT.
+                        using (Process kill = Process.Start(new ProcessStartInfo("pkill", "-KILL -f \"" + Root + "\"") { UseShellExecute = false }))
+                            kill.WaitForExit();
                         output.AppendLine("[JobRun] ended after " + TimeoutSeconds + " s");
                     }
                     p.WaitForExit();

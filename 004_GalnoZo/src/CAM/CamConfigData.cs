@@ -91,6 +91,7 @@ namespace GalnoZo.CAM
             config.ManufacturingSchemes.AddRange(InitManufacturingSchemes()); ;
             config.Holders.AddRange(InitHolders());
             config.MachineTools.AddRange(InitMachineTemplate());
+            config.ManufacturingScenarios.AddRange(InitManufacturingScenarios());
             config.ConfigPreset.ConfigurationPreset.AddRange(InitConfigurationPreset());
             config.ConfigPreset.SchemeGuid = config.ManufacturingSchemes[1].Guid;
             config.ConfigPreset.ToolLibraryName = config.ManufacturingSchemes[1].ToolLibraryName;
@@ -209,7 +210,8 @@ namespace GalnoZo.CAM
             ManufacturingScenario manufacturing_scenario = new ManufacturingScenario()
             {
                 Name = "铜电极加工",
-                ToolLibraryGuid = "fd98655b-2284-494e-8274-6bda335f9937",
+                // The first library (电极高速机刀库): InitToolLibrarys gives it a new Guid, so its seed Guid is taken from the config.
+                ToolLibraryGuid = config.ToolLibrarys[0].Guid,
                 Description = "铜电极加工",
                 ScenarioType = ScenarioTypeEnum.CopperElectrode,
                 ManufacturingSchemeItems =

@@ -100,7 +100,9 @@ namespace ValvaNia.CAM
         {
             // Column layout is saved on both apply and cancel, so it persists either way.
             treeOperationApplication.SaveColumnLayout(true);
-            if (_IsEdit)
+            // A template with no operations (the blank placeholder) lists nothing; the configured
+            // operations are then kept.
+            if (_IsEdit && Data.Operations.Count > 0)
             {
                 // The configuration receives the same DataItems list that the tree edits,
                 // including its reordering. It is saved before Data.Save.

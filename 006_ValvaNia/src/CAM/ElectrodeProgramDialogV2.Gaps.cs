@@ -52,6 +52,11 @@ namespace ValvaNia.CAM
                 LoadBaseDataCore();
                 _baseDataLoadedSuccessfully = true;
                 DialogResult = DialogResultEnum.Ok;
+                // The ID field shows the electrode's ID, as the V1 page fills it; the empty-ID
+                // check of update_cb restores it from _originalElectrodeId.
+                if (!string.IsNullOrEmpty(EleProperty?.Electorde_ID))
+                    stringElectrodeId.GetProperties().SetString("Value", EleProperty.Electorde_ID);
+                _originalElectrodeId = stringElectrodeId.GetProperties().GetString("Value");
                 SetDialogTitle(EleProperty?.Electorde_ID);
                 StartFKeyListenerManaged();
             }

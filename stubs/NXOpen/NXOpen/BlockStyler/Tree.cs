@@ -179,9 +179,12 @@ namespace NXOpen.BlockStyler
         /// callback runs for it. "a/b" names a child b of node a. Ending in " [x]" (checked, state 2)
         /// or " [ ]" (unchecked, state 1), the answer clicks the node's check box instead when its
         /// state is another: the state change callback runs with the node's state, as the host's
-        /// does, and sets the new one (the box flips by itself when there is no such callback).</summary>
+        /// does, and sets the new one (the box flips by itself when there is no such callback).
+        /// Starting with "+", the node is added to the selection (a Ctrl+click).</summary>
         internal override void TakeAnswer(string answer)
         {
+            bool add = answer.StartsWith("+");
+            if (add) answer = answer.Substring(1).Trim();
             int state = answer.EndsWith("[x]", StringComparison.OrdinalIgnoreCase) ? 2 : answer.EndsWith("[ ]") ? 1 : 0;
             if (state != 0) answer = answer.Substring(0, answer.Length - 3).Trim();
             Node node = null;
@@ -199,7 +202,7 @@ namespace NXOpen.BlockStyler
                 else node.SetState(state);
                 return;
             }
-            foreach (Node n in GetSelectedNodes()) n.Selected = false;
+            if (!add) foreach (Node n in GetSelectedNodes()) n.Selected = false;
             SelectNode(node, true, true);
         }
 

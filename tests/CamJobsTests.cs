@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
@@ -87,6 +89,81 @@ namespace Tests
                 Assert.NotEqual((string)source.Element("Guid"), (string)copy.Element("Guid"));
                 Assert.Equal(source.Element("ManufacturingSchemeItems").Elements().Count(), copy.Element("ManufacturingSchemeItems").Elements().Count());
                 Assert.DoesNotContain(schemes, s => (string)s.Element("Name") == "Empty scheme");
+            }
+        }
+
+        /// <summary>
+        /// An electrode part as a user writes it: one body with its faces, a CAM setup with two
+        /// tools (D10 with a shank, D4R2 without), MCS and workpiece, the electrode's program with a
+        /// rough and a finish stage holding two operations each.
+        /// </summary>
+        private static string ElectrodePart(string id, int d10NumberInOperations = 1)
+        {
+            return "nxpart\n"
+                + "attribute string Electorde_ID = " + id + "\n"
+                + "attribute string Rough_Materials = CU\n"
+                + "attribute string Fine_Materials = CU\n"
+                + "body E1\n  layer 1\n  box -20 -10 -5 20 10 40\n  attribute string Electorde_ID = " + id + "\n"
+                + "  face TOP\n    type planar\n    point 0 0 40\n    normal 0 0 1\n    box -20 -10 40 20 10 40\n"
+                + "  face BASE\n    type planar\n    point 0 0 10\n    normal 0 0 1\n    box -25 -15 10 25 15 10\n"
+                + "  face SIDE\n    type planar\n    point 20 0 25\n    normal 1 0 0\n    box 20 -10 10 20 10 40\n"
+                + "  face BOTTOM\n    type planar\n    point 0 0 -5\n    normal 0 0 -1\n    box -25 -15 -5 25 15 -5\n"
+                + "camsetup mill_contour\n"
+                + "tool D10\n  subtype mill_contour MILL\n  param 1000 real 10\n  param 1001 real 75\n  param 1002 real 25\n  param 1038 integer 1\n  param 1040 integer 1\n"
+                + "  value TlHeightBuilder real 50\n  value TlFluteLnBuilder real 25\n  value UseTaperedShank integer 1\n  value TaperedShankLengthBuilder real 30\n"
+                + "tool D4R2\n  subtype mill_contour BALL_MILL\n  param 1000 real 4\n  param 1001 real 50\n  param 1002 real 12\n  param 1038 integer 2\n  param 1040 integer 2\n"
+                + "geometry MCS\n  subtype mill_contour MCS\n"
+                + "geometry " + id + "-W\n  parent MCS\n  subtype mill_contour WORKPIECE\n"
+                + "program " + id + "\n  subtype mill_contour PROGRAM\n"
+                + "program " + id + "R\n  parent " + id + "\n  subtype mill_contour PROGRAM\n"
+                + "program " + id + "F\n  parent " + id + "\n  subtype mill_contour PROGRAM\n"
+                + Operation("TOP_ROUGH", "CAVITY_MILL", id + "R", "D10", id, d10NumberInOperations, "2.5 800")
+                + Operation("CONTOUR_ROUGH", "CAVITY_MILL", id + "R", "D10", id, d10NumberInOperations, "3 900")
+                + Operation("CONTOUR_FINISH", "CONTOUR_AREA", id + "F", "D4R2", id, 2, "6 2400")
+                + Operation("ZLEVEL_FINISH", "ZLEVEL_PROFILE", id + "F", "D4R2", id, 2, "4 1500");
+        }
+
+        private static string Operation(string name, string subtype, string program, string tool, string id, int toolNumber, string toolpath)
+        {
+            return "operation " + name + "\n  subtype mill_contour " + subtype + "\n  parent program " + program + "\n  parent tool " + tool
+                + "\n  parent geometry " + id + "-W\n  status complete\n  toolpath " + toolpath
+                + "\n  param 1038 integer " + toolNumber + "\n  param 1040 integer " + toolNumber + "\n";
+        }
+
+        [Fact]
+        public void ElectrodeProgram_GroupedRemarkedReportedAndPostProcessed()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
+                run.Answers("[ProgramRemarkDialog]\n"
+                    // A stage row is selected too: only the program rows take the remark.
+                    + "tree_control0 = M100-E1/M100-E1R\ntree_control0 = +M100-E1/M100-E1R/M100-E1R1\ntree_control0 = +M100-E1/M100-E1F/M100-E1F1\n"
+                    + "stringRemark = Polish the datum\n"
+                    + "[ReportMinToolLengthDialog]\ntoggleGougeCheck = 1\ntoggleCheckHolder = 1\nenumReport = 2\n"
+                    + "[PostProcessDialog]\ntoggleUpload = 1\n");
+                string output = run.Run(part, "Mt_Quick_Program_Grouping", "Mt_Program_Remark", "Mt_Report_Min_Tool_Length", "Mt_Post_Process");
+
+                Assert.Equal(0, run.ExitCode);
+                // Report_Min_Tool_Length: D10 has a shank and gets lengths, D4R2 has neither shank nor holder.
+                Assert.Contains("刀具: D10  操作: TOP_ROUGH, CONTOUR_ROUGH", output);
+                Assert.Contains("原刀长: 50.000", output);
+                Assert.Contains("完成 1 把刀具的最短刀长/刃长计算，1 把刀具无刀柄和夹持器。", output);
+                // Post_Process saved the part: the grouping (one sub-group per run of a tool), the
+                // remarks on the program groups, the program sheet.
+                string saved = run.Read("parts/E1.prt");
+                Assert.Contains("program M100-E1R1\n  parent M100-E1R\n", saved);
+                Assert.Contains("program M100-E1F1\n  parent M100-E1F\n", saved);
+                Assert.Contains("operation TOP_ROUGH\n  subtype mill_contour CAVITY_MILL\n  parent program M100-E1R1\n", saved);
+                Assert.Contains("operation ZLEVEL_FINISH\n  subtype mill_contour ZLEVEL_PROFILE\n  parent program M100-E1F1\n", saved);
+                Assert.Equal(2, saved.Split('\n').Count(l => l.EndsWith("Remarks = Polish the datum")));
+                Assert.Contains("sheet M100-E1\n", saved);
+                // ... and uploaded the bill with its two programs and their NC files.
+                string bills = run.Read("server/data/Nc_ProgramBill.json");
+                Assert.Contains("\"ResId\": \"M100-E1\"", bills);
+                Assert.Contains("\"FileName\": \"M100-E1R1\"", bills);
+                Assert.Contains("\"FileName\": \"M100-E1F1\"", bills);
+                Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.Root, "server", "data", "Files"), "M100-E1R1.nc", SearchOption.AllDirectories));
             }
         }
     }

@@ -20,6 +20,12 @@ namespace Tests
             return XDocument.Parse(text).Root;
         }
 
+        /// <summary>A text of the add-in's resources (ValvaNia), as the English run shows it.</summary>
+        private static string Text(string resources, string key)
+        {
+            return new System.Resources.ResourceManager(resources, typeof(ValvaNia.CAM.QuickProgramGrouping).Assembly).GetString(key, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         private static string[] Names(XElement config, string list, string item)
         {
             return config.Element(list).Elements(item).Select(e => (string)e.Element("Name")).ToArray();
@@ -164,6 +170,36 @@ namespace Tests
                 Assert.Contains("\"FileName\": \"M100-E1R1\"", bills);
                 Assert.Contains("\"FileName\": \"M100-E1F1\"", bills);
                 Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.Root, "server", "data", "Files"), "M100-E1R1.nc", SearchOption.AllDirectories));
+            }
+        }
+
+        [Fact]
+        public void CamJobs_StopAtTheMistakesTheyCheckFor()
+        {
+            using (var run = new JobRun())
+            {
+                string noCam = Path.Combine(run.Root, "parts", "NoCam.prt");
+                // The second electrode's D10 operations carry tool number 3, unlike their tool (1).
+                string part = run.File("parts/E2.prt", ElectrodePart("M100-E2", 3));
+                run.Answers("[ReportMinToolLengthDialog]\n[PostProcessDialog]\ntoggleUpload = 1\n");
+                string output = run.Run(noCam, "Mt_Quick_Program_Grouping", "Mt_Upload_Program_PDF",
+                    part, "Mt_Test_B", "Mt_Test_B", "Mt_Report_Min_Tool_Length", "Mt_Post_Process");
+
+                Assert.Equal(0, run.ExitCode);
+                // A part without a CAM setup; the upload setting left off.
+                Assert.Contains(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingOpenCamPart"), output);
+                Assert.Contains(Text("ValvaNia.Utils.ToolsRes", "Please_set_the_upload_data_first"), output);
+                // Grouping twice: the second time there is nothing left to group.
+                Assert.Contains(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingNoGroups"), output);
+                // The report with the gouge check off asks for it.
+                Assert.Contains("请先启用过切检查", output);
+                Assert.DoesNotContain("报告刀长:", output);
+                // Post-processing lists the operations whose tool number differs and posts nothing.
+                Assert.Contains(Text("ValvaNia.PostProcess.PostProcessRes", "The_following_tool_numbers_are_inconsistent_in_output_Please_reset_the_tool_numbers"), output);
+                Assert.Contains("TOP_ROUGH  D10", output);
+                Assert.DoesNotContain("CONTOUR_FINISH  D4R2", output);
+                Assert.Null(run.Read("server/data/Nc_ProgramBill.json"));
+                Assert.DoesNotContain("sheet M100-E2", run.Read("parts/E2.prt"));
             }
         }
     }

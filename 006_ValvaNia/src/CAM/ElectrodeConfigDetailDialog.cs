@@ -121,6 +121,8 @@ namespace ValvaNia.CAM
         public override void dialogShown_cb()
         {
             // Distinct suffixes on the same key keep the two trees' saved column layouts apart.
+            // Both trees' nodes are made with state 1, an unticked check box: items are added and
+            // removed by ticking them (the state change callbacks).
             treeSchemeManager = new TreeManager<ManufacturingSchemeItem>(treeScheme, customizeKey + "_scheme");
             treeSchemeManager.ImageField = "OperationTypeName";
             treeTempleManger = new TreeManager<ManufacturingSchemeItem>(treeTemple, customizeKey + "_temple");
@@ -156,7 +158,7 @@ namespace ValvaNia.CAM
             RefreshTempleNode();
 
             treeSchemeManager.DataSource = editSchemeItems;
-            treeSchemeManager.RefreshNode(true);
+            treeSchemeManager.RefreshNode(true, 1);
         }
         public override int ok_cb()
         {
@@ -223,7 +225,7 @@ namespace ValvaNia.CAM
                     }
                     RefreshTempleNode();
                     treeSchemeManager.DataSource = editSchemeItems;
-                    treeSchemeManager.RefreshNode(true);
+                    treeSchemeManager.RefreshNode(true, 1);
                     // Both selections hold items of the step shown before. Clearing them stops a
                     // later Add or Remove from acting on another step's items.
                     selectTempleItems.Clear();
@@ -244,7 +246,7 @@ namespace ValvaNia.CAM
                         editSchemeItems[i].StepIndex = i + 1;
                     }
                     RefreshTempleNode();
-                    treeSchemeManager.RefreshNode(true);
+                    treeSchemeManager.RefreshNode(true, 1);
                     selectSchemeItems.Clear();
                     selectTempleItems.Clear();
 
@@ -265,7 +267,7 @@ namespace ValvaNia.CAM
                             {
                                 editSchemeItems[i].StepIndex = i + 1;
                             }
-                            treeSchemeManager.RefreshNode(true);
+                            treeSchemeManager.RefreshNode(true, 1);
                             // RefreshNode rebuilds the tree nodes, so the node for the moved item
                             // is looked up again and reselected. This keeps the current row and
                             // the Up/Down buttons on the moved item.
@@ -289,7 +291,7 @@ namespace ValvaNia.CAM
                             {
                                 editSchemeItems[i].StepIndex = i + 1;
                             }
-                            treeSchemeManager.RefreshNode(true);
+                            treeSchemeManager.RefreshNode(true, 1);
                             var node = treeSchemeManager.NodeObjects[treeSchemeManager.CurrentDataRow];
                             treeScheme.SelectNode(node, true, true);
                         }
@@ -313,7 +315,7 @@ namespace ValvaNia.CAM
                         editSchemeItems[i].StepIndex = i + 1;
                     }
                     RefreshTempleNode();
-                    treeSchemeManager.RefreshNode(true);
+                    treeSchemeManager.RefreshNode(true, 1);
                     selectTempleItems.Clear();
                     selectSchemeItems.Clear();
                 }
@@ -487,7 +489,7 @@ namespace ValvaNia.CAM
             // the step being edited, so operations just added drop out of it.
             SeparateCommonAndUniqueItems(editSchemeItems, editTempleItems, true);
             treeTempleManger.DataSource = editTempleItems;
-            treeTempleManger.RefreshNode(true);
+            treeTempleManger.RefreshNode(true, 1);
 
         }
         public void SeparateCommonAndUniqueItems(List<ManufacturingSchemeItem> common, List<ManufacturingSchemeItem> unique, bool isModifyUnique)

@@ -202,5 +202,23 @@ namespace Tests
                 Assert.DoesNotContain("sheet M100-E2", run.Read("parts/E2.prt"));
             }
         }
+
+        [Fact]
+        public void ConfigurationPreset_AddsTheTickedTemplateOperationsToTheStepAndNothingWhenNoneIsTicked()
+        {
+            using (var run = new JobRun())
+            {
+                run.Answers("[ElectrodeConfigDetailDialog]\ntreeTemple = PLANAR_FINISH [x]\ntreeTemple = CONTOUR_ROUGH_REF [x]\nbuttonAdd = 1\n"
+                    + "[ElectrodeConfigDetailDialog]\nbuttonAdd = 1\n");
+                run.Run("Mt_ConfigurationPreset", "Mt_ConfigurationPreset");
+
+                XElement rough = CamConfig(run).Element("ConfigPreset").Element("ConfigurationPreset").Elements("PresetItem").First();
+                Assert.Equal("Roughing", (string)rough.Element("Step"));
+                XElement[] items = rough.Element("Items").Elements().ToArray();
+                Assert.Equal(new[] { "Top Rough", "Contour Testing", "Contour Rough", "Datum Rough", "Planar Finish", "Contour Rough Ref" }, items.Select(i => (string)i.Element("Name")).ToArray());
+                Assert.Equal(new[] { "5", "6" }, items.Skip(4).Select(i => (string)i.Element("StepIndex")).ToArray());
+                Assert.All(items, i => Assert.Equal("Roughing", (string)i.Element("OperationStep")));
+            }
+        }
     }
 }

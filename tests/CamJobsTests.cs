@@ -220,5 +220,42 @@ namespace Tests
                 Assert.All(items, i => Assert.Equal("Roughing", (string)i.Element("OperationStep")));
             }
         }
+
+        /// <summary>The CAM template the settings name (LanrelorCamV1.prt), as a user gives it: operations with their tools and stock.</summary>
+        private const string CamTemplate = "nxpart\ncamsetup mill_contour\n"
+            + "tool D10\n  subtype mill_contour MILL\n  param 1000 real 10\ntool D6\n  subtype mill_contour MILL\n  param 1000 real 6\n"
+            + "program PROGRAM\n  subtype mill_contour PROGRAM\n"
+            + "operation TOP_ROUGH\n  subtype mill_contour CAVITY_MILL\n  parent program PROGRAM\n  parent tool D10\n  param 264 real 0.3\n  param 265 real 0.3\n"
+            + "operation PLANAR_FINISH\n  subtype mill_planar PLANAR_MILL\n  parent program PROGRAM\n  parent tool D6\n"
+            + "operation FLOOR_FINISH\n  subtype mill_planar FLOOR_WALL\n  parent program PROGRAM\n  parent tool D6\n  param 264 real 0.02\n";
+
+        [Fact]
+        public void OperationApplication_ListsTheTemplatesOperationsAndKeepsTheSettingsWhenTheTemplateHasNone()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Path.Combine(run.Root, "parts", "E1.prt");
+                // No template given: the blank placeholder lists nothing, and OK keeps the 23 configured operations.
+                run.Answers("[ManufacturingScenarioDialog]\n[OperationApplicationDialog]\n");
+                run.Run(part, "Mt_Manufacturing_Scenario", "Mt_Operation_Application");
+                Assert.Equal(23, CamConfig(run).Element("OperationApplications").Elements().Count());
+
+                run.File("application/LanrelorCamV1.prt", CamTemplate);
+                run.Answers("[OperationApplicationDialog]\ntreeOperation = FLOOR_FINISH\nbtRename = 1\ntreeOperation = PLANAR_FINISH\nbtRename = 1\n"
+                    + "[InputStringDialog]\nstringValue = FLOOR_FINISH_D6\n[InputStringDialog]\nstringValue = TOP_ROUGH\n");
+                string output = run.Run(part, "Mt_Operation_Application");
+
+                // A name another operation has is refused.
+                Assert.Contains("TOP_ROUGH", output.Split('\n').Single(l => l.StartsWith("[Warning]")));
+                XElement[] applications = CamConfig(run).Element("OperationApplications").Elements().ToArray();
+                Assert.Equal(new[] { "TOP_ROUGH", "PLANAR_FINISH", "FLOOR_FINISH_D6" }, applications.Select(a => (string)a.Element("OperationName")).ToArray());
+                // A configured operation keeps its name and step; the stock and tool come from the template.
+                Assert.Equal(new[] { "Top Rough", "Roughing", "D10", "0.3", "LanrelorCamV1" },
+                    new[] { "Name", "OperationStep", "DefaultTool", "PartFloorStock", "OperationTemplate" }.Select(n => (string)applications[0].Element(n)).ToArray());
+                Assert.Equal("face_milling", (string)applications[2].Element("OperationTypeName"));
+                // The template part is saved with the renamed operation.
+                Assert.Contains("operation FLOOR_FINISH_D6\n", run.Read("application/LanrelorCamV1.prt"));
+            }
+        }
     }
 }

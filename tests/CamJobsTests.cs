@@ -257,5 +257,23 @@ namespace Tests
                 Assert.Contains("operation FLOOR_FINISH_D6\n", run.Read("application/LanrelorCamV1.prt"));
             }
         }
+
+        [Fact]
+        public void CamNewTool_MakesTheChosenLibraryToolsLessTheRoughGapInManufacturingOnly()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
+                run.Answers("[CreateNegativeToolDialog]\nenumToolTemplate = 电极通用刀库\ntree_control0 = MILL/D10\ntree_control0 = +MILL/D8\n"
+                    + "toggleNotGap = 0\nuseRough = 1\nRoughGap = -0.1\n[ToolLibraryDialog]\nbuttonImportFromNx = 1\n");
+                // First in modelling, where the job asks for manufacturing; then there. The tools it
+                // made in the part are seen by importing them into a library.
+                string output = run.Run(part, "Mt_Cam_New_Tool", "module=manufacturing", "Mt_Cam_New_Tool", "Mt_Tool_Library");
+
+                Assert.Contains(Text("ValvaNia.CreateCamTools.CreateNegativeToolRes", "Switch_to_Manufacturing"), output);
+                XElement[] tools = CamConfig(run).Descendants("Tool").Where(t => ((string)t.Element("ToolName")).Contains("_SG")).ToArray();
+                Assert.Equal(new[] { "D10_SG0.1", "D8_SG0.1" }, tools.Select(t => (string)t.Element("ToolName")).OrderBy(n => n).ToArray());
+            }
+        }
     }
 }

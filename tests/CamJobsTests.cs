@@ -275,5 +275,44 @@ namespace Tests
                 Assert.Equal(new[] { "D10_SG0.1", "D8_SG0.1" }, tools.Select(t => (string)t.Element("ToolName")).OrderBy(n => n).ToArray());
             }
         }
+
+        /// <summary>
+        /// Starts a user at the Windows Forms file dialog titled title (on the run's display): once
+        /// it shows, they type the file names into it and press Enter.
+        /// </summary>
+        private static Process ChooseFiles(JobRun run, string title, params string[] files)
+        {
+            string script = run.File("user.sh", "for i in $(seq 60); do w=$(xdotool search --onlyvisible --name '" + title + "' | head -1); "
+                + "[ -n \"$w\" ] && break; sleep 1; done\n[ -n \"$w\" ] || exit 1\nsleep 1\nxdotool windowfocus $w\n"
+                + "xdotool type --delay 10 '" + string.Join(" ", files.Select(f => "\"" + f + "\"")) + "'\nxdotool key Return\n");
+            return Process.Start(new ProcessStartInfo("bash", script) { UseShellExecute = false });
+        }
+
+        [Fact]
+        public void BatchQuickProgramGrouping_GroupsAndSavesEachChosenPartInManufacturingOnly()
+        {
+            using (var run = new JobRun())
+            {
+                string e1 = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
+                string e2 = run.File("parts/E2.prt", ElectrodePart("M100-E2"));
+                string output;
+                using (Process user = ChooseFiles(run, Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingBatchSelectFiles"), e1, e2))
+                {
+                    output = run.Run("Mt_Batch_Quick_Program_Grouping", "module=manufacturing", "Mt_Test_A");
+                    user.WaitForExit(10000);
+                }
+
+                // In modelling the job asks for manufacturing first.
+                Assert.Contains(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingBatchSwitchToManufacturing"), output);
+                Assert.Contains(string.Format(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingBatchSummary"), 2, 0, 0), output);
+                foreach (string id in new[] { "M100-E1", "M100-E2" })
+                {
+                    string saved = run.Read("parts/" + id.Substring(5) + ".prt");
+                    Assert.Contains("program " + id + "R1\n  parent " + id + "R\n", saved);
+                    Assert.Contains("program " + id + "F1\n  parent " + id + "F\n", saved);
+                    Assert.Contains("operation CONTOUR_ROUGH\n  subtype mill_contour CAVITY_MILL\n  parent program " + id + "R1\n", saved);
+                }
+            }
+        }
     }
 }

@@ -314,5 +314,32 @@ namespace Tests
                 }
             }
         }
+
+        [Fact]
+        public void Analysis_ColoursTheElectrodesFacesByKindAndAsksAgainWithoutADatumFace()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
+                string box = run.File("parts/E9.prt", "nxpart\nbody E9\n  layer 1\n  box 0 0 0 10 10 10\n");
+                run.Answers("[PostProcessDialog]\n");
+                // The analysed part is saved by grouping and post-processing its programs.
+                string output = run.Run(box, "Mt_Analysis", part, "Mt_Analysis", "Mt_Quick_Program_Grouping", "Mt_Post_Process");
+
+                Assert.Equal(0, run.ExitCode);
+                // A body without faces has no datum face: nothing is analysed.
+                Assert.Contains("[Information] Tip: 请先分析电极实体。", output);
+                string saved = run.Read("parts/E1.prt");
+                // The highest upward flat face is the datum, the lower one a top face, then the
+                // vertical and the bottom face: the settings' colours of each kind.
+                foreach (var face in new[] { "TOP 143", "BASE 108", "SIDE 211", "BOTTOM 181" })
+                {
+                    string[] f = face.Split(' ');
+                    string block = saved.Substring(saved.IndexOf("  face " + f[0] + "\n"));
+                    Assert.Contains("    color " + f[1] + "\n", block.Substring(0, block.IndexOf("    normal")));
+                }
+                Assert.Contains("geometry MCS\n  subtype mill_contour MCS\n  mcs 0 0 0 1 0 0 0 1 0 0 0 1\n", saved);
+            }
+        }
     }
 }

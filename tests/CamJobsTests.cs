@@ -277,15 +277,21 @@ namespace Tests
         }
 
         /// <summary>
-        /// Starts a user at the Windows Forms file dialog titled title (on the run's display): once
-        /// it shows, they type the file names into it and press Enter.
+        /// Starts a user at a Windows Forms window titled title (on the run's display): once it
+        /// shows, the xdotool commands given run ($w is the window).
         /// </summary>
-        private static Process ChooseFiles(JobRun run, string title, params string[] files)
+        private static Process User(JobRun run, string title, params string[] xdotool)
         {
             string script = run.File("user.sh", "for i in $(seq 60); do w=$(xdotool search --onlyvisible --name '" + title + "' | head -1); "
-                + "[ -n \"$w\" ] && break; sleep 1; done\n[ -n \"$w\" ] || exit 1\nsleep 1\nxdotool windowfocus $w\n"
-                + "xdotool type --delay 10 '" + string.Join(" ", files.Select(f => "\"" + f + "\"")) + "'\nxdotool key Return\n");
+                + "[ -n \"$w\" ] && break; sleep 1; done\n[ -n \"$w\" ] || exit 1\nsleep 1\n"
+                + string.Concat(xdotool.Select(x => "xdotool " + x + "\nsleep 2\n")));
             return Process.Start(new ProcessStartInfo("bash", script) { UseShellExecute = false });
+        }
+
+        /// <summary>The user types the files into the file dialog titled title and presses Enter.</summary>
+        private static Process ChooseFiles(JobRun run, string title, params string[] files)
+        {
+            return User(run, title, "windowfocus $w", "type --delay 10 '" + string.Join(" ", files.Select(f => "\"" + f + "\"")) + "'", "key Return");
         }
 
         [Fact]
@@ -339,6 +345,30 @@ namespace Tests
                     Assert.Contains("    color " + f[1] + "\n", block.Substring(0, block.IndexOf("    normal")));
                 }
                 Assert.Contains("geometry MCS\n  subtype mill_contour MCS\n  mcs 0 0 0 1 0 0 0 1 0 0 0 1\n", saved);
+            }
+        }
+
+        [Fact]
+        public void UploadProgramPdf_UploadsTheProgramSheetOfThePostProcessedPart()
+        {
+            using (var run = new JobRun())
+            {
+                // The user turns the upload on in the settings (Attributes, Electrode information
+                // storage, Upload Electrode Data, OK), then posts the electrode and uploads its sheet.
+                using (Process user = User(run, "Pritarix System Config", "mousemove --window $w 450 65 click 1", "mousemove --window $w 27 102 click 1",
+                    "mousemove --window $w 833 638 click 1", "search --onlyvisible --name '^OK$' mousemove --window %1 20 10 click 1"))
+                {
+                    run.Run("Mt_System_Config");
+                    user.WaitForExit(10000);
+                }
+                Assert.Contains("<UploadElectrodeData>true</UploadElectrodeData>", run.Read("application/Config.xml"));
+                string part = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
+                run.Answers("[PostProcessDialog]\ntoggleUpload = 1\n[SelectProgramBillDialog]\n");
+                run.Run(part, "Mt_Quick_Program_Grouping", "Mt_Post_Process", "Mt_Upload_Program_PDF");
+
+                Assert.Equal(0, run.ExitCode);
+                string[] annexes = Directory.GetFiles(Path.Combine(run.Root, "server", "data", "Files", "CncAnnex"), "*.pdf", SearchOption.AllDirectories);
+                Assert.Equal("M100-E1.pdf", Path.GetFileName(annexes.Single()));
             }
         }
     }

@@ -22,7 +22,7 @@ namespace NXOpen.CAM
             roots[View.ProgramOrder] = CAMGroupCollection.MakeGroup<NCGroup>(null, View.ProgramOrder, "NC_PROGRAM");
             roots[View.MachineTool] = CAMGroupCollection.MakeGroup<NCGroup>(null, View.MachineTool, "GENERIC_MACHINE");
             roots[View.Geometry] = CAMGroupCollection.MakeGroup<NCGroup>(null, View.Geometry, "GEOMETRY");
-            roots[View.MachineMethod] = CAMGroupCollection.MakeGroup<NCGroup>(null, View.MachineMethod, "METHOD");
+            roots[View.MachineMethod] = CAMGroupCollection.MakeGroup<Method>(null, View.MachineMethod, "METHOD");
         }
 
         /// <summary>The template the setup was made from.</summary>

@@ -24,10 +24,26 @@ namespace NXOpen.UF
             }
         }
 
-        public void ReinitOpt(string optFile) { }
+        /// <summary>Reloads the CAM options: the template parts its file lists (a line each, as the add-in registers them).</summary>
+        public void ReinitOpt(string optFile)
+        {
+            if (!System.IO.File.Exists(optFile)) return;
+            foreach (string line in System.IO.File.ReadAllLines(optFile).Select(l => l.Trim()))
+                if (line.EndsWith(".prt", StringComparison.OrdinalIgnoreCase)) OptAddTemplatePart(line);
+        }
         public void OptAddTemplatePart(string part) { if (!templateParts.Contains(part)) templateParts.Add(part); }
-        /// <summary>The subtypes a template offers (those objects were made with so far; none are read from template files).</summary>
-        public void OptAskSubtypes(string template, OptStypeCls cls, out int count, out string[] names) { List<string> list; names = subtypes.TryGetValue(template ?? string.Empty, out list) ? list.ToArray() : new string[0]; count = names.Length; }
+        /// <summary>The subtypes a template offers: the operations its registered template part file names (the stand-in's part form), then those objects were made with so far.</summary>
+        public void OptAskSubtypes(string template, OptStypeCls cls, out int count, out string[] names)
+        {
+            string part = templateParts.FirstOrDefault(p => string.Equals(System.IO.Path.GetFileNameWithoutExtension(p.Replace('\\', '/')), template, StringComparison.OrdinalIgnoreCase));
+            var list = new List<string>();
+            if (part != null && System.IO.File.Exists(part))
+                list.AddRange(System.IO.File.ReadAllLines(part).Where(l => l.StartsWith("operation ")).Select(l => l.Substring(10).Trim()));
+            List<string> learned;
+            if (subtypes.TryGetValue(template ?? string.Empty, out learned)) list.AddRange(learned.Except(list));
+            names = list.ToArray();
+            count = names.Length;
+        }
         internal void Learn(string template, string subtype) { List<string> list; if (!subtypes.TryGetValue(template ?? string.Empty, out list)) subtypes[template ?? string.Empty] = list = new List<string>(); if (!list.Contains(subtype)) list.Add(subtype); }
     }
 }

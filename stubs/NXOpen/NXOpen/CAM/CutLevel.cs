@@ -19,7 +19,8 @@ namespace NXOpen.CAM
         public InheritableToolDepBuilder CommonDepth { get; } = new InheritableToolDepBuilder();
         public double TopZc { get; set; }
         internal TaggedObject TopGeometry { get; private set; }
-        public void InitializeData() { }
+        /// <summary>Makes the automatic levels: one range (at the current top) when there is none, as the host's first range.</summary>
+        public void InitializeData() { if (ranges.Count == 0) ranges.Add(new Range { Bottom = TopZc, DepthPerCut = GlobalDepthPerCut.DistanceBuilder.Value }); }
         /// <summary>Sets the depth per cut of every range to the global one.</summary>
         public void ApplyGlobalDepthPerCut() { for (int i = 0; i < ranges.Count; i++) { Range r = ranges[i]; r.DepthPerCut = GlobalDepthPerCut.DistanceBuilder.Value; ranges[i] = r; } }
         /// <summary>Adds a range whose bottom is at the object given (no geometry: at the current top).</summary>

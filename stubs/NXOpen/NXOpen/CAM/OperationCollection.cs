@@ -52,7 +52,7 @@ namespace NXOpen.CAM
         public Operation Create(NCGroup program, NCGroup method, NCGroup tool, NCGroup geometry, string template, string subtype, UseDefaultName useDefault, string name)
         {
             string opName = useDefault == UseDefaultName.True || string.IsNullOrEmpty(name) ? UniqueName(subtype) : name;
-            Type type = KindOf(subtype);
+            Type type = KindOf(UF.UFSession.GetUFSession().Cam.TemplateSubtype(template, subtype));
             UF.UFSession.GetUFSession().Cam.Learn(template, subtype);
             Operation operation = MakeOperation(type, template, subtype, opName);
             CAMSetup.Place(CAMSetup.View.ProgramOrder, operation, program ?? Setup.GetRoot(CAMSetup.View.ProgramOrder), CAMSetup.Paste.Inside);

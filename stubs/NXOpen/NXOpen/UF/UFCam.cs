@@ -44,6 +44,16 @@ namespace NXOpen.UF
             names = list.ToArray();
             count = names.Length;
         }
+        /// <summary>The subtype an operation of a template part was made with (its part file's subtype line); the name itself when the template has no such operation.</summary>
+        internal string TemplateSubtype(string template, string name)
+        {
+            string part = templateParts.FirstOrDefault(p => string.Equals(System.IO.Path.GetFileNameWithoutExtension(p.Replace('\\', '/')), template, StringComparison.OrdinalIgnoreCase));
+            string[] lines = part != null && System.IO.File.Exists(part) ? System.IO.File.ReadAllLines(part) : new string[0];
+            int at = Array.IndexOf(lines, "operation " + name);
+            string subtype = lines.Skip(at + 1).TakeWhile(l => l.StartsWith(" ")).FirstOrDefault(l => l.Trim().StartsWith("subtype "));
+            return at < 0 || subtype == null ? name : subtype.Trim().Split(' ').Last();
+        }
+
         internal void Learn(string template, string subtype) { List<string> list; if (!subtypes.TryGetValue(template ?? string.Empty, out list)) subtypes[template ?? string.Empty] = list = new List<string>(); if (!list.Contains(subtype)) list.Add(subtype); }
     }
 }

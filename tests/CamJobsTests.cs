@@ -278,12 +278,13 @@ namespace Tests
 
         /// <summary>
         /// Starts a user at a Windows Forms window titled title (on the run's display): once it
-        /// shows, the xdotool commands given run ($w is the window).
+        /// shows, the xdotool commands given run ($w is the window); it exits 1 when the window or
+        /// a command fails.
         /// </summary>
         private static Process User(JobRun run, string title, params string[] xdotool)
         {
             string script = run.File("user.sh", "for i in $(seq 60); do w=$(xdotool search --onlyvisible --name '" + title + "' | head -1); "
-                + "[ -n \"$w\" ] && break; sleep 1; done\n[ -n \"$w\" ] || exit 1\nsleep 1\n"
+                + "[ -n \"$w\" ] && break; sleep 1; done\n[ -n \"$w\" ] || exit 1\nset -e\nsleep 1\n"
                 + string.Concat(xdotool.Select(x => "xdotool " + x + "\nsleep 2\n")));
             return Process.Start(new ProcessStartInfo("bash", script) { UseShellExecute = false });
         }
@@ -369,6 +370,63 @@ namespace Tests
                 Assert.Equal(0, run.ExitCode);
                 string[] annexes = Directory.GetFiles(Path.Combine(run.Root, "server", "data", "Files", "CncAnnex"), "*.pdf", SearchOption.AllDirectories);
                 Assert.Equal("M100-E1.pdf", Path.GetFileName(annexes.Single()));
+            }
+        }
+
+        /// <summary>The CAM template with every operation the settings' schemes and applications name, as a user gives it.</summary>
+        private static string FullCamTemplate()
+        {
+            string[] rough = { "TOP_ROUGH", "CONTOUR_TESTING", "CONTOUR_ROUGH", "DATUM_ROUGH", "CONTOUR_ROUGH_REF" };
+            string[] planar = { "PLANAR_FINISH", "PLANAR_FINISH_SELECT", "DATUM_PLANAR_FINISH", "DATUM_FINISH", "VERTICAL_PLANAR_FINISH", "DATUM_DEBURRING", "PLANAR_FINISH_SEL_SURF", "PLANAR_BASE3D", "PLANAR_TEXT" };
+            string[] zlevel = { "ZLEVEL_NOT_STEEP_FINISH", "ZLEVEL_STEEP_FINISH", "ZLEVEL_SELECT_FINISH", "ZLEVEL_FINISH_ENGAGE_RETRACT", "ZLEVEL_IN_OUT", "ZLEVEL_FINISH_PLANE", "ZLEVEL_HYBRID_DIRECTION" };
+            var text = new System.Text.StringBuilder("nxpart\ncamsetup mill_contour\ntool D10\n  subtype mill_contour MILL\ntool D6\n  subtype mill_contour MILL\nprogram PROGRAM\n  subtype mill_contour PROGRAM\n");
+            foreach (var op in rough.Select(n => n + " mill_contour CAVITY_MILL D10").Concat(planar.Select(n => n + " mill_planar PLANAR_MILL D6"))
+                .Concat(new[] { "CONTOUR_FINISH mill_contour CONTOUR_AREA D6", "CONTOUR_FINISH_FLOW_CUT mill_contour FLOWCUT_SINGLE D6" }).Concat(zlevel.Select(n => n + " mill_contour ZLEVEL_PROFILE D6")))
+            {
+                string[] w = op.Split(' ');
+                text.Append("operation " + w[0] + "\n  subtype " + w[1] + " " + w[2] + "\n  parent program PROGRAM\n  parent tool " + w[3] + "\n");
+            }
+            return text.ToString();
+        }
+
+        [Fact]
+        public void LanrelorProgram_AutoMakesTheSchemesOperationsFromTheTemplateOnceTheElectrodeIsAnalysed()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("application/LanrelorCamV1.prt", FullCamTemplate());
+                // The electrode's base is marked as its datum face; its head stands above it.
+                string part = run.File("parts/E5.prt", ElectrodePart("M100-E5").Substring(0, ElectrodePart("M100-E5").IndexOf("camsetup"))
+                    .Replace("  face BASE\n", "  face BASE\n    attribute string DatumPlan = 1\n"));
+                run.Answers("[ElectrodeProgramDialogV2]\nbuttonAuto = 1\n[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\n");
+                string output = run.Run(part, "Mt_Lanrelor_Program", "Mt_Lanrelor_Program");
+
+                Assert.Equal(0, run.ExitCode);
+                // Auto before the analysis asks for it.
+                Assert.Contains("[Information] Tip: 请先完成电极分析。", output);
+                // After it, the auto scheme's 22 operations are made from the template (the
+                // PLANAR_BASE3D one needs the electrode's outer side walls, which this part lacks).
+                var made = System.Text.RegularExpressions.Regex.Match(output, "请求 22 个，成功 (\\d+) 个");
+                Assert.True(made.Success, output);
+                Assert.True(int.Parse(made.Groups[1].Value) >= 21, made.Value);
+            }
+        }
+
+        [Fact]
+        public void BatchLanrelorProgram_ListsTheOpenElectrodeInItsWindow()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/E5.prt", ElectrodePart("M100-E5"));
+                using (Process user = User(run, Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchProgramTitle"),
+                    "search --onlyvisible --name 'parts/E5.prt$'", "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchClose") + "$' mousemove --window %1 20 10 click 1"))
+                {
+                    string output = run.Run(part, "Mt_Batch_Lanrelor_Program");
+                    user.WaitForExit(10000);
+                    Assert.Contains("Mt_Batch_Lanrelor_Program returned Continue", output);
+                    // The user saw the electrode's part in the window, then closed it.
+                    Assert.Equal(0, user.ExitCode);
+                }
             }
         }
     }

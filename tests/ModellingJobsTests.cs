@@ -288,11 +288,16 @@ namespace Tests
 
         private static void TypeIn(string names)
         {
+            // The window is found by its title, the job's own text (another window may show on
+            // the display meanwhile).
+            string title = new System.Resources.ResourceManager("ValvaNia.ElectrodeTools.ImporterToPartRes", typeof(ValvaNia.AboutBox).Assembly).GetString("SelectFileDialogTitle");
             for (int i = 0; i < 240; i++)
             {
-                if (Xdotool("search --onlyvisible --name .").Trim().Length > 0)
+                string window = Xdotool("search --onlyvisible --name '" + title + "'").Split('\n')[0].Trim();
+                if (window.Length > 0)
                 {
                     Thread.Sleep(1000);
+                    Xdotool("windowfocus " + window);
                     Xdotool("type --delay 10 '" + names + "'");
                     Xdotool("key Return");
                     return;

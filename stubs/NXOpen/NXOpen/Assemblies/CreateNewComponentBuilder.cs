@@ -28,12 +28,13 @@ namespace NXOpen.Assemblies
             {
                 Body body = obj as Body;
                 if (body == null) continue;
-                Body copy = part.Bodies.Add();
-                copy.Name = body.Name;
-                if (OriginalObjectsDeleted && body.OwningPart is Part from) from.Bodies.Remove(body);
+                // The body goes over whole: name, layer, colour, attributes, faces and stored shape.
+                Body copy = OriginalObjectsDeleted ? body : (Body)body.CopyForStandIn();
+                if (copy.OwningPart is Part from) from.Bodies.Remove(copy);
+                part.Bodies.Adopt(copy);
             }
             PartLoadStatus status;
-            Component component = Owner.ComponentAssembly.AddMasterPartComponent(part, ReferenceSetName, NewComponentName, new Point3d(0, 0, 0), new Matrix3x3(), LayerNumber, out status);
+            Component component = Owner.ComponentAssembly.AddMasterPartComponent(part, ReferenceSetName, NewComponentName, new Point3d(0, 0, 0), new Matrix3x3 { Xx = 1, Yy = 1, Zz = 1 }, LayerNumber, out status);
             committedObject = component;
             return component;
         }

@@ -175,6 +175,14 @@ namespace NXOpen.BlockStyler
                 return;
             }
             int result = okHandler != null ? okHandler() : (applyHandler != null ? applyHandler() : 0);
+            // A callback that refuses OK (non-zero) keeps the dialog open; with the answers used
+            // up, the user closes it.
+            if (result != 0)
+            {
+                Console.WriteLine("[BlockDialog] OK refused ({0}): closed with Cancel", result);
+                PerformCancel();
+                return;
+            }
             closedWith = Selection.Response.Ok;
         }
 

@@ -1,0 +1,362 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The mould, part and assembly jobs (issue 19), run as a user runs them: ./start.sh's host on a
+    /// mould part written by hand (a steel body with its faces, two electrode bodies), the user's
+    /// answers, then File > Save ("save"); the results are read from the part files written.
+    /// </summary>
+    public class MouldJobsTests
+    {
+        private const string Mould = @"nxpart
+attribute string MouldId = M100
+body STEEL
+  layer 1
+  box 0 0 0 100 80 40
+  attribute string Materials = P20
+  face TOP
+    type planar
+    box 0 0 40 100 80 40
+    normal 0 0 1
+  face XMIN
+    type planar
+    box 0 0 0 0 80 40
+    normal -1 0 0
+  face YMIN
+    type planar
+    box 0 0 0 100 0 40
+    normal 0 -1 0
+body E1
+  layer 10
+  box 20 20 40 40 40 70
+  attribute string IsElectrode = YES
+body E2
+  layer 10
+  box 60 40 40 80 60 70
+  attribute string IsElectrode = YES
+";
+
+        private static string Part(JobRun run) { return run.File("parts/M100.prt", Mould); }
+
+        /// <summary>The lines of a part file's object (from its "body NAME" or "component NAME" line to the next object).</summary>
+        private static string Item(string file, string header)
+        {
+            Match m = Regex.Match(file ?? string.Empty, "^" + Regex.Escape(header) + "\\r?\\n(?:[ \\t].*\\r?\\n?)*", RegexOptions.Multiline);
+            return m.Success ? m.Value : null;
+        }
+
+        [Fact]
+        public void ProjectInitialisationPartPropertyAndNamingWriteTheirAttributes()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[ElectrodeProjectInitializeDialog]
+stringMoldNumber = M100
+stringElectrodeNumberPrefix = E-M100
+[ElectrodeProjectInitializeDialog]
+stringMoldNumber = M100
+stringElectrodeNumberPrefix = M100-E
+stringPartMaterial = CU
+[PartPropertyDialog]
+stringMaterial = 718H
+stringQuantity = 2
+[Pick]
+objects = STEEL,E1,E2
+[PartBodyNamingDialog]
+tree_control0 = 1
+stringPartBodyName = CORE
+integerLayer = 20
+");
+                string output = run.Run(part, "Mt_Init_Electrode_Project", "Mt_Part_Property", "Mt_Part_Naming", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                // The prefix that does not start with the mould number is refused once.
+                Assert.Contains("The prefix of electrode number must contain mold number", output);
+                Assert.Contains("attribute string [Pritarix] Electrode_Number_Prefix = M100-E", saved);
+                Assert.Contains("attribute string [Pritarix] Materials = CU", Item(saved, "body E1"));
+                Assert.Contains("attribute string [Pritarix] Materials = CU", Item(saved, "body E2"));
+                // Part property: the typed material, the size from the steel body's box.
+                Assert.Contains("attribute string [Pritarix] Materials = 718H", saved);
+                Assert.Contains("attribute string [Pritarix] Catalog = 100.00*80.00*40.00", saved);
+                Assert.Contains("attribute string [Pritarix] Quantity = 2", saved);
+                // Part naming: the body on layer 1 renamed and moved to layer 20.
+                Assert.Contains("  layer 20", Item(saved, "body CORE"));
+                Assert.Null(Item(saved, "body STEEL"));
+            }
+        }
+
+        [Fact]
+        public void PartAssemblyMovesEachChosenBodyIntoAComponentPart()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[PartAssemblyDialog]
+selection0 = E1
+stringComName = 01
+buttonAdd = 1
+selection0 = E2
+stringComName = 02
+");
+                run.Run(part, "Mt_Create_Part_Assembly", "save");
+                string saved = run.Read("parts/M100.prt");
+                string first = run.Read("parts/01.prt");
+
+                Assert.Contains("file 01.prt", Item(saved, "component 01"));
+                Assert.Contains("file 02.prt", Item(saved, "component 02"));
+                Assert.Null(Item(saved, "body E1"));
+                Assert.Contains("box 20 20 40 40 40 70", Item(first, "body E1"));
+                Assert.Contains("attribute string [Pritarix] Part_ID = 01", first);
+                Assert.Contains("attribute string [Pritarix] Object_Type = PartAssemblyComponents", first);
+                Assert.Contains("attribute string [Pritarix] MouldId = M100", first);
+                Assert.Contains("body E2", run.Read("parts/02.prt"));
+            }
+        }
+
+        [Fact]
+        public void ElectrodeAssemblyIsMadeOnceAndRefusedOnAnElectrodeOrProgramAssembly()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                string design = Path.Combine(run.Root, "design");
+                run.Answers(@"[CreateElectrodeAssemblyDialog]
+stringMoldNumber =
+[CreateElectrodeAssemblyDialog]
+stringMoldNumber = M100
+stringElectrodeAssembly = M100_EA
+nativePath = " + design + @"
+stringSubFolder = T1
+");
+                string output = run.Run(part, "Mt_Create_Electrode_Assembly");
+                string assembly = run.Read("design/T1/M100/Electrode/M100_EA.prt");
+
+                // An empty mould number is refused, then the assembly part holds the mould as a
+                // design component.
+                Assert.Contains("Data cannot be empty", output);
+                Assert.Contains("attribute string [Pritarix] Object_Type = ElectrodeAssemblyComponents", assembly);
+                Assert.Contains("attribute string [Pritarix] Mould_ID = M100", assembly);
+                Assert.Contains("attribute string [Pritarix] Object_Type = DesingAssemblyComponents", Item(assembly, "component M100"));
+
+                // Run on an electrode assembly or a program assembly, the job refuses.
+                run.File("parts/P100.prt", "nxpart\nattribute string [Pritarix] Object_Type = ProgramAssemblyComponents\n");
+                run.Answers("# nothing typed: a dialog shown is closed");
+                output = run.Run(Path.Combine(design, "T1/M100/Electrode/M100_EA.prt"), "Mt_Create_Electrode_Assembly", "parts/P100.prt", "Mt_Create_Electrode_Assembly");
+                Assert.Equal(2, Regex.Matches(output, "The electrode assembly exists").Count);
+                Assert.DoesNotContain("no answers left", output);
+            }
+        }
+
+        [Fact]
+        public void ElectrodeComponentsGoBesideTheMouldAndProgramComponentsToTheProgramFolder()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[CreateComponentDialog]
+stringMouldNumber = M100
+[CreateComponentDialog]
+stringMouldNumber = M100
+stringPartNumber = 101
+stringPartName = CORE
+stringPartMaterial = 718H
+integerPartQuantity = 2
+");
+                string output = run.Run(part, "Mt_Electrode_Create_Component", "save");
+                run.Answers(@"[CreateComponentDialog]
+stringMouldNumber = M100
+stringPartNumber = 301
+");
+                run.Run(part, "Mt_Program_Create_Component", "save");
+                string saved = run.Read("parts/M100.prt");
+                string electrode = run.Read("parts/M100_101_ASM.prt");
+
+                // A missing part number is refused; the dialog is shown again with what was typed.
+                Assert.Contains("Mold numbers and part numbers are not allowed to be empty", output);
+                Assert.Contains("attribute string [Pritarix] Object_Name = CORE", electrode);
+                Assert.Contains("attribute string [Pritarix] Materials = 718H", electrode);
+                Assert.Contains("attribute integer [Pritarix] Number_Of_Parts = 2", electrode);
+                Assert.Contains("attribute string [Pritarix] Object_Type = ElectrodeAssemblyComponents", electrode);
+                Assert.NotNull(Item(saved, "component M100_101_ASM"));
+                Assert.Contains("attribute string [Pritarix] Part_ID = 301", run.Read("Program/M100_301_Pro.prt"));
+                Assert.NotNull(Item(saved, "component M100_301_Pro"));
+            }
+        }
+
+        [Fact]
+        public void ComponentManagerMakesAndDeletesElectrodeComponents()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[ComponentManagerDialog]
+buttonNew = 1
+[CreateComponentDialog]
+stringMouldNumber = M100
+stringPartNumber = 201
+stringPartName = CAVITY
+");
+                run.Run(part, "Mt_Component_Manager", "save");
+                Assert.NotNull(Item(run.Read("parts/M100.prt"), "component M100_201_ASM"));
+                Assert.Contains("attribute string [Pritarix] Object_Name = CAVITY", run.Read("parts/M100_201_ASM.prt"));
+
+                run.Answers(@"[ComponentManagerDialog]
+tree_controlList = M100_201_ASM
+buttonDelete = 1
+");
+                string output = run.Run(part, "Mt_Component_Manager", "save");
+                Assert.DoesNotContain("No node", output);
+                Assert.Null(Item(run.Read("parts/M100.prt"), "component M100_201_ASM"));
+            }
+        }
+
+        /// <summary>
+        /// The tree lists, under an electrode component, the parts copied into it: CreateComponent
+        /// tags them as design components (CreateElectrodeAssembly.2.cs tested the part-assembly
+        /// type twice and left them out).
+        /// </summary>
+        [Fact]
+        public void ComponentManagerListsTheDesignPartsOfAnElectrodeComponent()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/CORE.prt", "nxpart\nbody CORE\n  box 0 0 0 10 10 10\n");
+                run.File("parts/M100_101_ASM.prt", @"nxpart
+attribute string [Pritarix] Object_Type = ElectrodeAssemblyComponents
+component CORE
+  file CORE.prt
+  attribute string [Pritarix] Object_Type = DesingAssemblyComponents
+");
+                string part = run.File("parts/M100.prt", "nxpart\ncomponent M100_101_ASM\n  file M100_101_ASM.prt\n");
+                run.Answers(@"[ComponentManagerDialog]
+tree_controlList = M100_101_ASM/CORE
+buttonDelete = 1
+");
+                string output = run.Run(part, "Mt_Component_Manager", "save");
+
+                Assert.DoesNotContain("No node", output);
+                Assert.Null(Item(run.Read("parts/M100_101_ASM.prt"), "component CORE"));
+            }
+        }
+
+        [Fact]
+        public void HangingDeskJoinsTheLedgeToTheBodyAndAddsATrimBody()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[Pick]
+objects = STEEL
+[HangingDeskDialog]
+doubleDistanceStart = 5
+doubleDistanceEnd = 5
+[Pick]
+objects = STEEL
+[HangingDeskDialog]
+enumDirection = 0
+doubleDistanceEnd = 10
+doubleOffsetEnd = 8
+");
+                string output = run.Run(part, "Mt_Hanging_Desk", "Mt_Hanging_Desk", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                // An empty distance range is refused and leaves the body as it was.
+                Assert.Contains("Hanging Desk: Invalid Distance Range", output);
+                // The ledge (X 100..110, Y 1..79, Z 32..40) is united with the steel body; the trim
+                // body is the ledge grown by the 0.5 gap, see-through; no preview body is left.
+                Assert.Contains("box 0 0 0 110 80 40", Item(saved, "body STEEL"));
+                Assert.Equal(4, Regex.Matches(saved, "^body", RegexOptions.Multiline).Count);
+                string trim = Item(saved, "body ");
+                Assert.Contains("box 100 0.5 32 110.5 79.5 40", trim);
+                Assert.Contains("translucency 80", trim);
+            }
+        }
+
+        [Fact]
+        public void PartDrawingMakesASheetWithTheTickedViewsAndRefusesNone()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[PartDrawingDialog]
+toggleTop = no
+toggleFront = no
+toggleRight = no
+toggleIsometric = no
+[PartDrawingDialog]
+toggleTop = yes
+toggleFront = yes
+toggleRight = no
+toggleIsometric = no
+toggleAss = no
+");
+                string output = run.Run(part, "Mt_Part_Drawing", "Mt_Part_Drawing", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                Assert.Contains("Please select a view", output);
+                // One sheet (the refused run drew nothing): the top view and the front view projected from it.
+                Assert.Single(Regex.Matches(saved, "^sheet ", RegexOptions.Multiline).Cast<Match>());
+                string sheet = saved.Substring(saved.IndexOf("\nsheet "));
+                Assert.Equal(2, Regex.Matches(sheet, "^  view", RegexOptions.Multiline).Count);
+                Assert.Contains("kind base", sheet);
+                Assert.Contains("kind projected", sheet);
+            }
+        }
+
+        [Fact]
+        public void DrawingCoordinatesSavesTheSystemPickedAndNothingWhenThePickIsCancelled()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                // New, then the pick of the part is cancelled: no system is made.
+                run.Answers(@"[CoordinateManagementDialog]
+buttonNew = 1
+");
+                run.Run(part, "Mt_Drawing_Coordinates", "save");
+                Assert.DoesNotContain("csys ", run.Read("parts/M100.prt"));
+
+                run.Answers(@"[CoordinateManagementDialog]
+buttonNew = 1
+[Pick]
+objects = STEEL
+[Csys]
+origin = 50 40 40
+matrix = 0 1 0 -1 0 0
+");
+                run.Run(part, "Mt_Drawing_Coordinates", "save");
+                string csys = Item(run.Read("parts/M100.prt"), Regex.Match(run.Read("parts/M100.prt"), "^csys WCS\\d+", RegexOptions.Multiline).Value);
+                Assert.Contains("origin 50 40 40", csys);
+                Assert.Contains("matrix 0 1 0 -1 0 0 0 0 1", csys);
+                Assert.Contains("Default_Coordinates = true", csys);
+            }
+        }
+
+        [Fact]
+        public void RelocationBringsThePointChosenOnTheBoxToTheAbsoluteOrigin()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                // The top centre (MiddleCenter) of the three bodies' box (0..100, 0..80, 0..70).
+                run.Answers(@"[Pick]
+objects = STEEL,E1,E2
+[PartRelocationDialog]
+enumPosition = 0
+enumPointPosition = 4
+");
+                run.Run(part, "Mt_Part_Relocation", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                Assert.Contains("box -50 -40 -70 50 40 -30", Item(saved, "body STEEL"));
+                Assert.Contains("box -30 -20 -30 -10 0 0", Item(saved, "body E1"));
+                Assert.Contains("box 10 0 -30 30 20 0", Item(saved, "body E2"));
+            }
+        }
+    }
+}

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -241,6 +242,38 @@ buttonDelete = 1
 
                 Assert.DoesNotContain("No node", output);
                 Assert.Null(Item(run.Read("parts/M100_101_ASM.prt"), "component CORE"));
+            }
+        }
+
+        /// <summary>
+        /// The two windows, worked as a user does (xdotool on the Xvfb display, at places in each
+        /// window): a value typed in Initialize Mould; a material typed in the part list of an
+        /// assembly, then Save Attributes, OK, Close.
+        /// </summary>
+        [Fact]
+        public void MouldInitAndPartListWriteWhatIsTypedInTheirWindows()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[PartAssemblyDialog]
+selection0 = E1
+stringComName = 01
+");
+                run.Run(part, "Mt_Create_Part_Assembly", "save");
+                var user = Process.Start(new ProcessStartInfo("bash", "-c \"" +
+                    "xdotool search --sync --name '^Initialize Mould$' sleep 1 mousemove --window %1 314 54 click 1 sleep 0.3 click 1 sleep 0.3 type ACME; " +
+                    "xdotool search --name '^Initialize Mould$' mousemove --window %1 299 277 click 1; " +
+                    "xdotool search --sync --name '^Part List$' sleep 1 mousemove --window %1 490 68 click 1 sleep 0.3 click 1 sleep 0.3 type 718H; " +
+                    "xdotool search --name '^Part List$' mousemove --window %1 957 548 click 1 sleep 1 mousemove 640 512 key Return sleep 1; " +
+                    "xdotool search --name '^Part List$' mousemove --window %1 1052 548 click 1\"") { UseShellExecute = false });
+                run.TimeoutSeconds = 60;
+                run.Run(part, "Mt_Mould_Init", "Mt_Part_List", "save");
+                if (!user.WaitForExit(10000)) user.Kill();
+
+                Assert.Contains("attribute string [Pritarix] MouldId = M100", run.Read("parts/M100.prt"));
+                Assert.Contains("attribute string [Pritarix] Client = ACME", run.Read("parts/M100.prt"));
+                Assert.Contains("attribute string [Pritarix] Materials = 718H", run.Read("parts/01.prt"));
             }
         }
 

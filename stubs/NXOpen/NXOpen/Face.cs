@@ -16,6 +16,9 @@ namespace NXOpen
 
         internal double Radius;
 
+        /// <summary>The face's normal runs against its surface's (a hole's cylinder): the host's norm_dir -1.</summary>
+        internal bool Reversed;
+
         public FaceType SolidFaceType { get; set; } = FaceType.Planar;
 
         public Body GetBody() { return Body; }

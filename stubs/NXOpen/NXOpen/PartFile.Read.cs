@@ -71,6 +71,7 @@ namespace NXOpen
                         case "point": ((Face)current).Point = Numbers(rest, 3); break;
                         case "normal": ((Face)current).Normal = Numbers(rest, 3); break;
                         case "radius": ((Face)current).Radius = double.Parse(rest, Inv); break;
+                        case "reversed": ((Face)current).Reversed = true; break;
                         case "csys":
                             current = part.CoordinateSystems.CreateCoordinateSystem(new Point3d(), new Matrix3x3 { Xx = 1, Yy = 1, Zz = 1 }, false);
                             current.SetName(rest);

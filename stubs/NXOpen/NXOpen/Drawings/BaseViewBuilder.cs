@@ -44,7 +44,9 @@ namespace NXOpen.Drawings
                 ModelingView model = SelectModelView.SelectedView;
                 if (model != null)
                 {
-                    target.Name = model.Name;
+                    // The host names a drafting view after its model view and its number in the
+                    // part ("Top@1"), so it is not taken for the model view.
+                    target.Name = model.Name + "@" + System.Linq.Enumerable.Count(System.Linq.Enumerable.OfType<DraftingView>(Utilities.NXObjectManager.All()), v => v.OwningPart == owner);
                     matrix = model.Matrix;
                 }
                 OrientationVectorBuilder ovt = Style.ViewStyleOrientation.Ovt;

@@ -76,7 +76,7 @@ namespace NXOpen.UF
             for (int i = 0; i < 6 && i < box.Length; i++) box[i] = b != null ? b[i] : 0;
             radius = f != null ? f.Radius : 0;
             radData = radius;
-            normDir = 1;
+            normDir = f != null && f.Reversed ? -1 : 1;
         }
 
         public void AskBodyFaces(Tag body, out Tag[] faces)

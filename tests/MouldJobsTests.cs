@@ -341,6 +341,61 @@ toggleAss = no
             }
         }
 
+        /// <summary>
+        /// The hole list in the drafting module, on the drawing Part_Drawing made: the two hole
+        /// faces (inward cylinders) picked as ejector pin holes are marked and coloured, then the
+        /// main view is picked and the table placed. Outside drafting the job asks to switch.
+        /// </summary>
+        [Fact]
+        public void HoleListMarksThePickedHolesOnTheDrawingsMainView()
+        {
+            using (var run = new JobRun())
+            {
+                // The steel body's two holes: inward cylinders (normal reversed).
+                string holes = @"  face HOLE1
+    type cylindrical
+    box 15 15 0 25 25 40
+    radius 5
+    reversed
+  face HOLE2
+    type cylindrical
+    box 75 55 0 85 65 40
+    radius 5
+    reversed
+";
+                string part = run.File("parts/M100.prt", Mould.Replace("body E1", holes + "body E1"));
+                run.Answers(@"[PartDrawingDialog]
+toggleTop = yes
+toggleFront = no
+toggleRight = no
+toggleIsometric = no
+toggleAss = no
+[Pick]
+objects = TOP
+[PartDrawSelectHoleDialog]
+enumHole = 0
+selection0 = HOLE1,HOLE2
+[Pick]
+objects = Trimetric@1
+[PartHoleListDialog]
+[Point]
+point = 300 200 0
+");
+                string output = run.Run(part, "Mt_Part_Hole_List", "Mt_Part_Drawing", "module=drafting", "Mt_Part_Hole_List", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                Assert.Contains("Please switch to the drafting application", output);
+                Assert.Contains("[Pick] Select the main view: Trimetric@1 (1 taken)", output);
+                Assert.Contains("[Point] Pick a point for the table: 300 200 0", output);
+                foreach (string hole in new[] { "face HOLE1", "face HOLE2" })
+                {
+                    string face = saved.Substring(saved.IndexOf(hole), 200);
+                    Assert.Contains("attribute integer [Pritarix] EjectorPinHole = 0", face);
+                    Assert.Contains("color 186", face);
+                }
+            }
+        }
+
         [Fact]
         public void DrawingCoordinatesSavesTheSystemPickedAndNothingWhenThePickIsCancelled()
         {

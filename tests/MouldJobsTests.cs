@@ -425,6 +425,55 @@ matrix = 0 1 0 -1 0 0
             }
         }
 
+        /// <summary>
+        /// Symmetry check points on a stepped workpiece (a base whose shoulder is the datum plane, a
+        /// block whose -X and -Y sides are the datum sides), with the user's probe styli (the
+        /// add-in's stylus part, a blank placeholder here, given in the stand-in's form): the
+        /// points are saved to the part's check-point file. Without a workpiece the first dialog
+        /// asks for one.
+        /// </summary>
+        [Fact]
+        public void SymmetryCheckPointsAreSavedForTheDatumFacesOfTheWorkpiece()
+        {
+            using (var run = new JobRun())
+            {
+                string stylus = "nxpart\n";
+                foreach (var pin in new[] { new[] { "Z", "-1 -1 -1 1 1 30" }, new[] { "-X", "-30 -1 -1 1 1 1" }, new[] { "-Y", "-1 -30 -1 1 1 1" } })
+                    stylus += "body PIN" + pin[0] + "\n  layer 210\n  box " + pin[1] + "\n  attribute string Check_Head_Name = TP20\n  attribute string Use_Direction = " + pin[0]
+                        + "\n  face BALL\n    type spherical\n    point 0 0 0\n    radius 1\n    attribute integer PinSphere = 1\n";
+                run.File("application/PartProbeStylus.prt", stylus);
+                string part = run.File("parts/S100.prt", @"nxpart
+body BASE
+  box 0 0 0 120 100 10
+  face SHOULDER
+    box 0 0 10 120 100 10
+    normal 0 0 1
+body BLOCK
+  box 10 10 10 110 90 40
+  face XMIN
+    box 10 10 10 10 90 40
+    normal -1 0 0
+  face YMIN
+    box 10 10 10 110 10 40
+    normal 0 -1 0
+");
+                run.Answers(@"[PartSymmetryMannerDialog]
+face_select01 = SHOULDER
+[PartSymmetryMannerDialog]
+buttonAdd = 1
+selectionBody = BASE,BLOCK
+face_select01 = SHOULDER
+face_select0 = XMIN,YMIN
+[PartSymmetryCheckPointDialog]
+");
+                string output = run.Run(part, "Mt_Part_Symmetry_Check_Point");
+
+                Assert.Contains("Please add the workpiece and select the datum plane", output);
+                Assert.DoesNotContain("measurement point", output);
+                Assert.True(new FileInfo(Path.Combine(run.Root, "parts/PartCheckPoint/S100.cpt")).Length > 0);
+            }
+        }
+
         [Fact]
         public void RelocationBringsThePointChosenOnTheBoxToTheAbsoluteOrigin()
         {

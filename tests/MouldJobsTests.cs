@@ -102,12 +102,16 @@ selection0 = E1
 stringComName = 01
 buttonAdd = 1
 selection0 = E2
+stringComName = 01
+buttonAdd = 1
 stringComName = 02
 ");
-                run.Run(part, "Mt_Create_Part_Assembly", "save");
+                string output = run.Run(part, "Mt_Create_Part_Assembly", "save");
                 string saved = run.Read("parts/M100.prt");
                 string first = run.Read("parts/01.prt");
 
+                // A second component named 01 is refused; renamed 02, it is added on OK.
+                Assert.Contains("A component with this name already exists.", output);
                 Assert.Contains("file 01.prt", Item(saved, "component 01"));
                 Assert.Contains("file 02.prt", Item(saved, "component 02"));
                 Assert.Null(Item(saved, "body E1"));

@@ -39,7 +39,8 @@ namespace NXOpen.BlockStyler
 
         public string[] GetPropertyNames() { return new List<string>(values.Keys).ToArray(); }
 
-        public string GetString(string name) { return Get<string>(name); }
+        /// <summary>A string property never set reads empty, as the host gives an empty block.</summary>
+        public string GetString(string name) { return Get<string>(name) ?? string.Empty; }
 
         public void SetString(string name, string value) { Set(name, value); }
 

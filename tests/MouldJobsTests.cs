@@ -287,22 +287,21 @@ stringComName = 01
             using (var run = new JobRun())
             {
                 string part = Part(run);
+                // OK with an empty distance range is refused; the dialog stays open for the values.
                 run.Answers(@"[Pick]
 objects = STEEL
 [HangingDeskDialog]
 doubleDistanceStart = 5
 doubleDistanceEnd = 5
-[Pick]
-objects = STEEL
 [HangingDeskDialog]
 enumDirection = 0
+doubleDistanceStart = 0
 doubleDistanceEnd = 10
 doubleOffsetEnd = 8
 ");
-                string output = run.Run(part, "Mt_Hanging_Desk", "Mt_Hanging_Desk", "save");
+                string output = run.Run(part, "Mt_Hanging_Desk", "save");
                 string saved = run.Read("parts/M100.prt");
 
-                // An empty distance range is refused and leaves the body as it was.
                 Assert.Contains("Hanging Desk: Invalid Distance Range", output);
                 // The ledge (X 100..110, Y 1..79, Z 32..40) is united with the steel body; the trim
                 // body is the ledge grown by the 0.5 gap, see-through; no preview body is left.
@@ -332,11 +331,12 @@ toggleRight = no
 toggleIsometric = no
 toggleAss = no
 ");
-                string output = run.Run(part, "Mt_Part_Drawing", "Mt_Part_Drawing", "save");
+                string output = run.Run(part, "Mt_Part_Drawing", "save");
                 string saved = run.Read("parts/M100.prt");
 
                 Assert.Contains("Please select a view", output);
-                // One sheet (the refused run drew nothing): the top view and the front view projected from it.
+                // OK with no view ticked is refused; then one sheet: the top view and the front view
+                // projected from it.
                 Assert.Single(Regex.Matches(saved, "^sheet ", RegexOptions.Multiline).Cast<Match>());
                 string sheet = saved.Substring(saved.IndexOf("\nsheet "));
                 Assert.Equal(2, Regex.Matches(sheet, "^  view", RegexOptions.Multiline).Count);

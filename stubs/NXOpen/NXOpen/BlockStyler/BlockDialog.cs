@@ -138,21 +138,33 @@ namespace NXOpen.BlockStyler
                 PerformCancel();
                 return Selection.Response.Cancel;
             }
-            foreach (KeyValuePair<string, string> answer in answers)
+            while (true)
             {
-                if (closedWith != null) return closedWith.Value;
-                UIBlock block = TopBlock.FindBlock(answer.Key);
-                if (block == null)
+                foreach (KeyValuePair<string, string> answer in answers)
                 {
-                    Console.WriteLine("[BlockDialog] {0}: no block {1}", dialogName, answer.Key);
-                    continue;
+                    if (closedWith != null) return closedWith.Value;
+                    UIBlock block = TopBlock.FindBlock(answer.Key);
+                    if (block == null)
+                    {
+                        Console.WriteLine("[BlockDialog] {0}: no block {1}", dialogName, answer.Key);
+                        continue;
+                    }
+                    block.TakeAnswer(answer.Value);
+                    updateHandler?.Invoke(block);
                 }
-                block.TakeAnswer(answer.Value);
-                updateHandler?.Invoke(block);
+                if (closedWith != null) return closedWith.Value;
+                PerformOK();
+                if (closedWith != null) return closedWith.Value;
+                // OK refused: the dialog stays open, and the user's next answers for it go into it;
+                // with none left the user closes it.
+                answers = Answers.Take(dialogName);
+                if (answers == null)
+                {
+                    Console.WriteLine("[BlockDialog] {0}: no answers left, closed with Cancel", dialogName);
+                    PerformCancel();
+                    return Selection.Response.Cancel;
+                }
             }
-            if (closedWith != null) return closedWith.Value;
-            PerformOK();
-            return closedWith ?? Selection.Response.Ok;
         }
 
         /// <summary>Passes an object through the dialog's filter callback (1 accepts).</summary>
@@ -175,12 +187,10 @@ namespace NXOpen.BlockStyler
                 return;
             }
             int result = okHandler != null ? okHandler() : (applyHandler != null ? applyHandler() : 0);
-            // A callback that refuses OK (non-zero) keeps the dialog open; with the answers used
-            // up, the user closes it.
+            // A callback that refuses OK (non-zero) keeps the dialog open.
             if (result != 0)
             {
-                Console.WriteLine("[BlockDialog] OK refused ({0}): closed with Cancel", result);
-                PerformCancel();
+                Console.WriteLine("[BlockDialog] {0}: OK refused ({1}), the dialog stays open", Path.GetFileNameWithoutExtension(LayoutFile), result);
                 return;
             }
             closedWith = Selection.Response.Ok;

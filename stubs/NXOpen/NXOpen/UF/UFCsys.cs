@@ -12,17 +12,17 @@ namespace NXOpen.UF
         public void SetWcsDisplay(int display) { WcsDisplay = display; }
 
         /// <summary>Maps a point between the absolute coordinates (UF_CSYS_ROOT_COORDS) and the work
-        /// part's WCS (UF_CSYS_ROOT_WCS_COORDS, and the work coordinates UF_CSYS_WORK_COORDS, which the
-        /// add-in's CalcTools.GetAbsPoint and GetWCSPoint map as the WCS).</summary>
+        /// part's WCS (UF_CSYS_ROOT_WCS_COORDS); the work part's coordinates (UF_CSYS_WORK_COORDS)
+        /// are the absolute ones, as the stand-in's work part is its display part.</summary>
         public void MapPoint(int inputCsys, double[] inputPoint, int outputCsys, double[] outputPoint)
         {
             Part work = Session.GetSession().Parts.Work;
             CoordinateSystem wcs = work != null ? work.WCS.CoordinateSystem : null;
             double[] p = { inputPoint[0], inputPoint[1], inputPoint[2] };
-            if (wcs != null && (inputCsys == UFConstants.UF_CSYS_ROOT_WCS_COORDS || inputCsys == UFConstants.UF_CSYS_WORK_COORDS))
+            if (wcs != null && inputCsys == UFConstants.UF_CSYS_ROOT_WCS_COORDS)
                 for (int i = 0; i < 3; i++)
                     p[i] = new[] { wcs.Origin.X, wcs.Origin.Y, wcs.Origin.Z }[i] + Enumerable.Range(0, 3).Sum(k => StoredGeometry.Axes(wcs.Orientation.Element, k)[i] * inputPoint[k]);
-            if (wcs != null && (outputCsys == UFConstants.UF_CSYS_ROOT_WCS_COORDS || outputCsys == UFConstants.UF_CSYS_WORK_COORDS))
+            if (wcs != null && outputCsys == UFConstants.UF_CSYS_ROOT_WCS_COORDS)
             {
                 double[] d = { p[0] - wcs.Origin.X, p[1] - wcs.Origin.Y, p[2] - wcs.Origin.Z };
                 for (int k = 0; k < 3; k++) p[k] = Enumerable.Range(0, 3).Sum(i => StoredGeometry.Axes(wcs.Orientation.Element, k)[i] * d[i]);

@@ -320,9 +320,7 @@ namespace MtImsV2
 
             // 初始化函数映射，用于函数自动执行链
             _functionMap["Mt_Electrode_Material"] = Mt_Electrode_Material;
-            // Together with the Mt_Electrode_Material entry above, these eight keys are the only
-            // functions a chain can start. Any follow-up value added to the config needs a
-            // matching entry here.
+            // Every value of FunctionChainNextEnum but None needs a matching entry here.
             _functionMap["Mt_Electrode_Drawing"] = Mt_Electrode_Drawing;
             _functionMap["Mt_Electrode_Export"] = Mt_Electrode_Export;
             _functionMap["Mt_Electrode_Check_Data"] = Mt_Electrode_Check_Data;
@@ -330,6 +328,7 @@ namespace MtImsV2
             _functionMap["Mt_Batch_Measurement_Result"] = Mt_Batch_Measurement_Result;
             _functionMap["Mt_Electrode_Matrix_Check"] = Mt_Electrode_Matrix_Check;
             _functionMap["Mt_Electrode_Contact_Surface_Analyze"] = Mt_Electrode_Contact_Surface_Analyze;
+            _functionMap["Mt_Batch_Post_Process"] = Mt_Batch_Post_Process;
 
             if (!System.Diagnostics.Debugger.IsAttached)
             {

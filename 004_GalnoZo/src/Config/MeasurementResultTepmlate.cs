@@ -79,7 +79,7 @@ namespace GalnoZo.Config
         [ConfigType("Path", "路径", "Path", "パス")]
         [Multilingual("Read-only file path (server system configuration)", "文件只读路径(服务端系统配置)", "Read-only file path (server system configuration)", "ファイル読み取り専用パス（サーバーシステム設定）")]
         [FolderPath]
-        public string ReadOnlyFilePath { get; set; }
+        public string ReadOnlyFilePath { get; set; } = string.Empty;
         [ConfigType("Path", "路径", "Path", "パス")]
         [Multilingual("Save the file path", "保存文件路径", "Save the file path", "ファイルパスを保存する")]
         [FolderPath]

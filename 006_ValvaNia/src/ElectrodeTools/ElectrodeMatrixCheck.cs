@@ -100,7 +100,7 @@ namespace ValvaNia.ElectrodeTools {
             return UFConstants.UF_UI_SEL_SUCCESS;
         }
         private int FilterProc(Tag _object, int[] type, System.IntPtr user_data, System.IntPtr select_) {
-            return UFConstants.UF_UI_SEL_SUCCESS;
+            return UFConstants.UF_UI_SEL_ACCEPT;
         }
         private int MaskForComponent(System.IntPtr select_, System.IntPtr userdata) {
             int mask_triples = 1;

@@ -30,6 +30,8 @@ namespace NXOpen.Assemblies
                 if (body == null) continue;
                 Body copy = part.Bodies.Add();
                 copy.Name = body.Name;
+                copy.CopyShape(body);
+                foreach (NXObject.AttributeInformation a in body.GetUserAttributes()) copy.SetUserAttribute(a, Update.Option.Now);
                 if (OriginalObjectsDeleted && body.OwningPart is Part from) from.Bodies.Remove(body);
             }
             PartLoadStatus status;

@@ -756,7 +756,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             }
             if (this.DatumSideFacePoints.Count < 1)
             {
-                this.PromptInfoation = ToolsRes.The_datum_side_requires_at_least_num_detection_points.Replace("num", "1");
+                this.PromptInfoation = string.Format(ToolsRes.The_datum_side_requires_at_least_num_detection_points, 1);
                 return false;
             }
             if (this.DatumSideFacePoints.GroupBy(p => p.DirectionName).Any(g => g.Count() > 1))

@@ -1,0 +1,299 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The electrode information, check, export and drawing jobs, run as a user runs them (JobRun:
+    /// ./start.sh ROOT parts/M100.prt ACTION ...) on a mould part with a steel body and two
+    /// electrodes written by hand, and the follow-up chain (EnableFunctionChain) that runs a
+    /// configured job after another.
+    /// </summary>
+    public class ElectrodeInfoJobsTests
+    {
+        /// <summary>
+        /// The mould part M100: a steel body with a pocket under each electrode, and electrodes
+        /// E1 and E2 carrying every electrode attribute as the electrode base job writes them, with
+        /// their base top (ZDirPlan), datum plane (DatumPlan), datum side (DatumFace) and shape
+        /// face. Extra text goes at the end (sheets, more bodies).
+        /// </summary>
+        private static string MouldPart(string extra = "")
+        {
+            var text = new StringBuilder("nxpart\nattribute string Mould_ID = M100\n");
+            text.Append("body STEEL\n  layer 1\n  box -100 -80 -50 100 80 0\n  attribute string Materials = P20\n");
+            text.Append(Face("TOP", 1, "0 0 0", "0 0 1", "-100 -80 0 100 80 0"));
+            text.Append(Face("POCKET1", 1, "0 0 -5", "0 0 1", "-20 -10 -5 20 10 -5"));
+            text.Append(Face("POCKET2", 1, "40 0 -5", "0 0 1", "30 -10 -5 50 10 -5"));
+            text.Append(Electrode("E1", -20, 20, 40)).Append(Electrode("E2", 30, 50, 30));
+            return text.Append(extra).ToString();
+        }
+
+        private static string Face(string name, int layer, string point, string normal, string box, string attribute = null)
+        {
+            return "  face " + name + "\n    layer " + layer + "\n    type planar\n    point " + point + "\n    normal " + normal + "\n    box " + box + "\n"
+                + (attribute == null ? "" : "    attribute integer " + attribute + " = 1\n");
+        }
+
+        private static string Electrode(string name, int x0, int x1, int top)
+        {
+            var values = new System.Collections.Generic.Dictionary<string, string>
+            {
+                { "Object_Type", "GeneralElectrode" }, { "Electorde_ID", "M100-" + name }, { "Mould_ID", "M100" }, { "Object_Name", name },
+                { "Material_Spec", "45*25*50" }, { "Rough_Count", "1" }, { "Fine_Count", "1" }, { "Rough_Materials", "CU" }, { "Fine_Materials", "CU" },
+                { "Rough_Gap", "0.15" }, { "Fine_Gap", "0.05" },
+            };
+            var text = new StringBuilder("body " + name + "\n  layer 10\n  box " + x0 + " -10 -5 " + x1 + " 10 " + top + "\n");
+            foreach (PropertyInfo p in typeof(DormeTia.ElectrodeAttribute).GetProperties(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = p.PropertyType;
+                string type = t == typeof(string) || t.IsEnum ? "string" : t == typeof(int) ? "integer" : t == typeof(double) ? "real" : t == typeof(bool) ? "boolean" : null;
+                if (type == null) continue;
+                string value;
+                if (!values.TryGetValue(p.Name, out value)) value = t == typeof(string) ? "" : t == typeof(bool) ? "false" : t.IsEnum ? Enum.GetNames(t)[0] : "0";
+                text.Append("  attribute " + type + " " + p.Name + " = " + value + "\n");
+            }
+            double cx = (x0 + x1) / 2.0;
+            text.Append(Face(name + "_BASE_TOP", 10, cx + " 0 " + top, "0 0 1", x0 + " -10 " + top + " " + x1 + " 10 " + top, "ZDirPlan"));
+            text.Append(Face(name + "_DATUM", 10, cx + " 0 " + (top - 10), "0 0 -1", x0 + " -10 " + (top - 10) + " " + x1 + " 10 " + (top - 10), "DatumPlan"));
+            text.Append(Face(name + "_SIDE", 10, cx + " -10 " + (top - 5), "0 -1 0", x0 + " -10 " + (top - 10) + " " + x1 + " -10 " + top, "DatumFace"));
+            text.Append(Face(name + "_BOTTOM", 10, cx + " 0 -5", "0 0 -1", x0 + " -10 -5 " + x1 + " 10 -5"));
+            return text.ToString();
+        }
+
+        /// <summary>Probe styli in the electrode part (layer 210): a main Z stylus and -Z and -Y ones.</summary>
+        private static string Styli()
+        {
+            var text = new StringBuilder();
+            foreach (var s in new[] { new[] { "Z", "Z", "1" }, new[] { "NZ", "-Z", "-1" }, new[] { "NY", "-Y", "0" } })
+            {
+                text.Append("body STYLUS_" + s[0] + "\n  layer 210\n  box -1 -1 -1 1 1 1\n  attribute string Check_Head_Name = H1\n")
+                    .Append("  attribute string Use_Direction = " + s[1] + "\n  attribute real Check_Pin_Radius = 1\n  attribute real Check_Pin_K = " + s[2] + "\n")
+                    .Append("  face BALL_" + s[0] + "\n    type spherical\n    point 0 0 0\n    radius 1\n    box -1 -1 -1 1 1 1\n    attribute integer PinSphere = 1\n");
+            }
+            return text.ToString();
+        }
+
+        private const string ExportAnswers = "[ExportDialog]\ntoggle3D = yes\ntoggleUpload = yes\n";
+
+        /// <summary>Files under ROOT/server/data/Files (what the server replacement was sent), by name.</summary>
+        private static string[] ServerFiles(JobRun run)
+        {
+            string files = Path.Combine(run.Root, "server", "data", "Files");
+            return Directory.Exists(files) ? Directory.GetFiles(files, "*", SearchOption.AllDirectories).Select(Path.GetFileName).ToArray() : new string[0];
+        }
+
+        /// <summary>
+        /// What the user does in a window the job leaves open: once the window titled title is
+        /// shown, a click at (x, y) in it (xdotool on the run's display). The run itself ends at its
+        /// timeout, the window still open.
+        /// </summary>
+        private static Task ClickWhenShown(string title, int x, int y)
+        {
+            return Task.Run(() =>
+            {
+                var info = new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^" + title + "$\" sleep 3 mousemove --window %1 " + x + " " + y + " click 1")
+                { UseShellExecute = false };
+                using (Process p = Process.Start(info)) p.WaitForExit(90000);
+            });
+        }
+
+        [Fact]
+        public void ContactSurfaceAnalyze_FindsEachElectrodesContact_NoneOnceMatrixCheckMovesOneAway()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers("[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = 0\n"
+                    + "[Pick]\nobjects = E2\n[ElectrodeMatrixCheckDialog]\nenumChangeCategory = 1\ndoubleDistance = 200\nenumDirection = 1\n"
+                    + "[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = 0\n");
+                string output = run.Run(part, "Mt_Electrode_Contact_Surface_Analyze", "Mt_Electrode_Matrix_Check", "Mt_Electrode_Contact_Surface_Analyze");
+                int moved = output.IndexOf("Mt_Electrode_Matrix_Check returned", StringComparison.Ordinal);
+
+                Assert.True(moved > 0, output);
+                Assert.Contains("contact surfaces of 2 electrodes", output.Substring(0, moved));
+                Assert.DoesNotContain("has no contact", output.Substring(0, moved));
+                Assert.Contains("[Pick] Please select a solid body: E2 (1 taken)", output);
+                Assert.Contains("Electrode M100-E2 has no contact with the part", output.Substring(moved));
+                Assert.DoesNotContain("M100-E1 has no contact", output);
+            }
+        }
+
+        [Fact]
+        public void Export_WritesEachElectrodePartWithItsFaces_AndUploadsItsFiles()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers(ExportAnswers);
+                string output = run.Run(part, "Mt_Electrode_Export");
+
+                foreach (string e in new[] { "E1", "E2" })
+                {
+                    string exported = run.Read("parts/M100/Part/M100-" + e + ".prt");
+                    Assert.True(exported != null, output);
+                    Assert.Contains("[Pritarix] Electorde_ID = M100-" + e, exported);
+                    Assert.Contains("face " + e + "_DATUM", exported);
+                    Assert.Contains("M100-" + e + ".JT", ServerFiles(run));
+                    Assert.Contains("M100-" + e + ".prt", ServerFiles(run));
+                }
+            }
+        }
+
+        [Fact]
+        public void EditElectrodeInformation_NewMouldIdOfOneElectrode_IsWhatExportWrites()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers("[EditElectrodeInformationDialog]\ntree_control0 = M100-E2\ntoggleOnlyMouldID = yes\nstringMouldID = M200\nbuttonMtApply = 1\n"
+                    + "[ExportDialog]\ntoggle3D = yes\n");
+                string output = run.Run(part, "Mt_Edit_Electrode_Information", "Mt_Electrode_Export");
+
+                Assert.Contains("[Pritarix] Mould_ID = M200", run.Read("parts/M100/Part/M100-E2.prt") ?? output);
+                Assert.Contains("[Pritarix] Mould_ID = M100", run.Read("parts/M100/Part/M100-E1.prt"));
+            }
+        }
+
+        [Fact]
+        public void OnlyUpdatePdf_WritesAndUploadsEachElectrodesSheet_AndSaysSoWithoutSheets()
+        {
+            using (var run = new JobRun())
+            {
+                string withSheets = run.File("parts/M100.prt", MouldPart("sheet M100-E1\n  size 210 297\nsheet M100-E2\n  size 210 297\n"));
+                string without = run.File("parts/M300.prt", MouldPart());
+                run.Answers("[ElectrodeOnlyUpdatePdfDialog]\n[ElectrodeOnlyUpdatePdfDialog]\n");
+                string output = run.Run(withSheets, "Mt_Electrode_Only_Update_PDF", without, "Mt_Electrode_Only_Update_PDF");
+
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E1.pdf")), output);
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E2.pdf")));
+                Assert.Contains("M100-E1.pdf", ServerFiles(run));
+                Assert.Contains("M100-E2.pdf", ServerFiles(run));
+                Assert.Contains("没有图纸可上传更新", output);
+            }
+        }
+
+        [Fact]
+        public void CheckData_OnAnExportedElectrodePart_NeedsStyli_ThenMakesItsPoints()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers(ExportAnswers + "[ElectrodeCheckPointDialog]\n[ElectrodeCheckPointDialog]\n");
+                string electrode = Path.Combine(run.Root, "parts", "M100", "Part", "M100-E1.prt");
+                string output = run.Run(part, "Mt_Electrode_Export", electrode, "Mt_Electrode_Check_Data");
+                Assert.Contains("M100-E1No measuring needle", output);
+
+                File.AppendAllText(electrode, Styli());
+                output = run.Run(electrode, "Mt_Electrode_Check_Data");
+                // The datum plane, datum side and shape points are made; the template's EDM
+                // centring point at the datum base point meets the shape's box here.
+                Assert.DoesNotContain("No measuring needle", output);
+                Assert.DoesNotContain("Can not find the datum", output);
+                Assert.DoesNotContain("The shape surface has no points", output);
+                Assert.Contains("EDM automatic centering", output);
+            }
+        }
+
+        [Fact]
+        public void LabelPositionDesigner_DeletedLabel_IsGoneFromTheSavedSettings()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers("[LabelPositionDesignerDialog]\n");
+                run.Run(part, "Mt_Label_Position_Designer");
+                string before = run.Read("application/Config.xml");
+                run.Answers("[LabelPositionDesignerDialog]\ntree_control0 = Discharge remarks\nbuttonDelete = 1\n");
+                run.Run(part, "Mt_Label_Position_Designer");
+                string after = run.Read("application/Config.xml");
+
+                Func<string, int> count = s => (s.Length - s.Replace("<DisplayText>Discharge remarks</DisplayText>", "").Length) / "<DisplayText>Discharge remarks</DisplayText>".Length;
+                Assert.Equal(count(before) - 1, count(after));
+            }
+        }
+
+        [Fact]
+        public void ElectrodeMaterial_UploadClicked_StoresTheBillAndABarcodePerElectrode()
+        {
+            using (var run = new JobRun { TimeoutSeconds = 60 })
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                Task click = ClickWhenShown("Electrode Material List", 211, 21);
+                run.Run(part, "Mt_Electrode_Material");
+                click.Wait();
+
+                string demand = run.Read("server/data/PoleDemand.json"), poles = run.Read("server/data/El_PoleInfo.json");
+                Assert.Contains("\"ResId\": \"M100-E1\"", demand);
+                Assert.Contains("\"ResId\": \"M100-E2\"", demand);
+                Assert.Contains("-M100-E1-", poles);
+                Assert.Contains("-M100-E2-", poles);
+            }
+        }
+
+        [Fact]
+        public void BatchPostProcess_PostProcessClicked_ReportsElectrodesWithoutPrograms()
+        {
+            using (var run = new JobRun { TimeoutSeconds = 90 })
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers(ExportAnswers);
+                Task click = ClickWhenShown("Post Process", 125, 10);
+                string output = run.Run(part, "Mt_Electrode_Export", "Mt_Batch_Post_Process");
+                click.Wait();
+
+                Assert.Contains("电极未编程，无法生成程单", output);
+            }
+        }
+
+        [Fact]
+        public void BatchCheckPoint_CheckPointClicked_ChecksEachExportedElectrodePart()
+        {
+            using (var run = new JobRun { TimeoutSeconds = 90 })
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers(ExportAnswers);
+                Task click = ClickWhenShown("Check Point", 137, 11);
+                string output = run.Run(part, "Mt_Electrode_Export", "Mt_Batch_Check_Point");
+                click.Wait();
+
+                Assert.Contains("M100-E1No measuring needle", output);
+                Assert.Contains("M100-E2No measuring needle", output);
+            }
+        }
+
+        /// <summary>
+        /// The follow-up chain: off by default; with EnableFunctionChain on, the job set as
+        /// NextAfterContactSurfaceAnalyze (here Mt_Batch_Post_Process, whose window then waits for
+        /// the user) runs after the contact analysis. The settings are those the label designer
+        /// saves, edited as the settings window edits them.
+        /// </summary>
+        [Fact]
+        public void FunctionChain_RunsTheConfiguredFollowUp_OnlyWhenEnabled()
+        {
+            using (var run = new JobRun { TimeoutSeconds = 60 })
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers("[LabelPositionDesignerDialog]\n[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = 0\n");
+                string output = run.Run(part, "Mt_Label_Position_Designer", "Mt_Electrode_Contact_Surface_Analyze");
+                Assert.Contains("Mt_Electrode_Contact_Surface_Analyze returned Continue", output);
+                Assert.DoesNotContain("批量后处理入口", run.Read("startup/bug.log") ?? "");
+
+                string config = run.Read("application/Config.xml")
+                    .Replace("<EnableFunctionChain>false</EnableFunctionChain>", "<EnableFunctionChain>true</EnableFunctionChain>")
+                    .Replace("<NextAfterContactSurfaceAnalyze>None</NextAfterContactSurfaceAnalyze>", "<NextAfterContactSurfaceAnalyze>Mt_Batch_Post_Process</NextAfterContactSurfaceAnalyze>");
+                run.File("application/Config.xml", config);
+                run.Answers("[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = 0\n");
+                output = run.Run(part, "Mt_Electrode_Contact_Surface_Analyze");
+
+                Assert.DoesNotContain("KeyNotFoundException", output);
+                Assert.Contains("批量后处理：准备打开窗口", run.Read("startup/bug.log"));
+            }
+        }
+    }
+}

@@ -89,16 +89,17 @@ namespace Tests
         }
 
         /// <summary>
-        /// What the user does in a window the job leaves open: once the window titled title is
-        /// shown, a click at (x, y) in it (xdotool on the run's display). The run itself ends at its
-        /// timeout, the window still open.
+        /// What the user does in a window the job leaves open (xdotool on the run's display): once
+        /// the window titled title is shown, a click at (x, y) in it unless x is negative, then,
+        /// after the job had time to act, the window is closed and the run goes on.
         /// </summary>
-        private static Task ClickWhenShown(string title, int x, int y)
+        private static Task InWindow(string title, int x = -1, int y = -1)
         {
             return Task.Run(() =>
             {
-                var info = new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^" + title + "$\" sleep 3 mousemove --window %1 " + x + " " + y + " click 1")
-                { UseShellExecute = false };
+                string click = x < 0 ? "" : " mousemove --window %1 " + x + " " + y + " click 1";
+                var info = new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^" + title + "$\" sleep 3" + click + " sleep 10 windowclose %1")
+                { UseShellExecute = false, RedirectStandardError = true };
                 using (Process p = Process.Start(info)) p.WaitForExit(90000);
             });
         }
@@ -221,10 +222,10 @@ namespace Tests
         [Fact]
         public void ElectrodeMaterial_UploadClicked_StoresTheBillAndABarcodePerElectrode()
         {
-            using (var run = new JobRun { TimeoutSeconds = 60 })
+            using (var run = new JobRun())
             {
                 string part = run.File("parts/M100.prt", MouldPart());
-                Task click = ClickWhenShown("Electrode Material List", 211, 21);
+                Task click = InWindow("Electrode Material List", 211, 21);
                 run.Run(part, "Mt_Electrode_Material");
                 click.Wait();
 
@@ -239,11 +240,11 @@ namespace Tests
         [Fact]
         public void BatchPostProcess_PostProcessClicked_ReportsElectrodesWithoutPrograms()
         {
-            using (var run = new JobRun { TimeoutSeconds = 90 })
+            using (var run = new JobRun())
             {
                 string part = run.File("parts/M100.prt", MouldPart());
                 run.Answers(ExportAnswers);
-                Task click = ClickWhenShown("Post Process", 125, 10);
+                Task click = InWindow("Post Process", 125, 10);
                 string output = run.Run(part, "Mt_Electrode_Export", "Mt_Batch_Post_Process");
                 click.Wait();
 
@@ -254,11 +255,11 @@ namespace Tests
         [Fact]
         public void BatchCheckPoint_CheckPointClicked_ChecksEachExportedElectrodePart()
         {
-            using (var run = new JobRun { TimeoutSeconds = 90 })
+            using (var run = new JobRun())
             {
                 string part = run.File("parts/M100.prt", MouldPart());
                 run.Answers(ExportAnswers);
-                Task click = ClickWhenShown("Check Point", 137, 11);
+                Task click = InWindow("Check Point", 137, 11);
                 string output = run.Run(part, "Mt_Electrode_Export", "Mt_Batch_Check_Point");
                 click.Wait();
 
@@ -269,14 +270,14 @@ namespace Tests
 
         /// <summary>
         /// The follow-up chain: off by default; with EnableFunctionChain on, the job set as
-        /// NextAfterContactSurfaceAnalyze (here Mt_Batch_Post_Process, whose window then waits for
-        /// the user) runs after the contact analysis. The settings are those the label designer
+        /// NextAfterContactSurfaceAnalyze (here Mt_Batch_Post_Process, whose window the user then
+        /// closes) runs after the contact analysis. The settings are those the label designer
         /// saves, edited as the settings window edits them.
         /// </summary>
         [Fact]
         public void FunctionChain_RunsTheConfiguredFollowUp_OnlyWhenEnabled()
         {
-            using (var run = new JobRun { TimeoutSeconds = 60 })
+            using (var run = new JobRun())
             {
                 string part = run.File("parts/M100.prt", MouldPart());
                 run.Answers("[LabelPositionDesignerDialog]\n[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = 0\n");
@@ -289,7 +290,9 @@ namespace Tests
                     .Replace("<NextAfterContactSurfaceAnalyze>None</NextAfterContactSurfaceAnalyze>", "<NextAfterContactSurfaceAnalyze>Mt_Batch_Post_Process</NextAfterContactSurfaceAnalyze>");
                 run.File("application/Config.xml", config);
                 run.Answers("[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = 0\n");
+                Task close = InWindow("Post Process");
                 output = run.Run(part, "Mt_Electrode_Contact_Surface_Analyze");
+                close.Wait();
 
                 Assert.DoesNotContain("KeyNotFoundException", output);
                 Assert.Contains("批量后处理：准备打开窗口", run.Read("startup/bug.log"));

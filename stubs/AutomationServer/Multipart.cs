@@ -35,7 +35,9 @@ namespace AutomationServer
                 if (next < 0) break;
                 int headerEnd = IndexOf(body, Encoding.ASCII.GetBytes("\r\n\r\n"), start);
                 var part = new Part();
-                foreach (var line in Encoding.UTF8.GetString(body, start, headerEnd - start).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                // Part headers come as the client's HttpClient writes them: ISO-8859-1, one byte a
+                // character (a character it cannot write, e.g. Chinese, is sent as '?').
+                foreach (var line in Encoding.GetEncoding(28591).GetString(body, start, headerEnd - start).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     int colon = line.IndexOf(':');
                     if (colon > 0) part.Headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();

@@ -104,6 +104,17 @@ namespace Tests
             });
         }
 
+        /// <summary>Runs xdotool with the arguments; true when it ends well within the time.</summary>
+        private static bool Xdo(string arguments, int milliseconds = 90000)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                if (p.WaitForExit(milliseconds)) return p.ExitCode == 0;
+                p.Kill();
+                return false;
+            }
+        }
+
         [Fact]
         public void ContactSurfaceAnalyze_FindsEachElectrodesContact_NoneOnceMatrixCheckMovesOneAway()
         {
@@ -265,6 +276,42 @@ namespace Tests
 
                 Assert.Contains("M100-E1No measuring needle", output);
                 Assert.Contains("M100-E2No measuring needle", output);
+            }
+        }
+
+        /// <summary>
+        /// A scanned barcode whose electrode has check points and results on the server: the
+        /// report looks for the measured part under the read-only path (not set by default) and
+        /// says in its prompt that the drawing file does not exist.
+        /// </summary>
+        [Fact]
+        public void BatchMeasurementResult_ScannedBarcode_PromptsForTheMeasuredPartFile()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                Task click = InWindow("Electrode Material List", 211, 21);
+                run.Run(part, "Mt_Electrode_Material");
+                click.Wait();
+                string barcode = System.Text.RegularExpressions.Regex.Match(run.Read("server/data/El_PoleInfo.json"), "\"BarcodeId\": \"([^\"]*-M100-E1-F)\"").Groups[1].Value;
+                run.File("server/data/El_CheckData.json", "[{\"PoleId\": \"M100-E1\", \"CheckType\": \"A\", \"PointId\": 1, \"Z\": -5}]");
+                run.File("server/data/El_CheckResult.json", "[{\"BarcodeId\": \"" + barcode + "\", \"PoleId\": \"M100-E1\", \"CheckType\": \"A\", \"PointId\": 1, \"Z\": -5.01}]");
+
+                bool prompt = false;
+                Task user = Task.Run(() =>
+                {
+                    Xdo("search --sync --onlyvisible --name \"^Measurement Result$\" sleep 3 mousemove --window %1 814 65 click 1 sleep 1 type " + barcode);
+                    Xdo("search --onlyvisible --name \"^Measurement Result$\" mousemove --window %1 949 65 click 1");
+                    prompt = Xdo("search --sync --onlyvisible --name \"^Prompt$\"", 30000);
+                    Xdo("search --onlyvisible --name \"^OK$\" mousemove --window %1 5 5 click 1 sleep 2");
+                    Xdo("search --onlyvisible --name \"^Measurement Result$\" windowclose %1");
+                });
+                string output = run.Run(part, "Mt_Batch_Measurement_Result");
+                user.Wait();
+
+                Assert.NotEqual("", barcode);
+                Assert.True(prompt, output);
+                Assert.DoesNotContain("ArgumentNullException", output);
             }
         }
 

@@ -6,7 +6,7 @@ namespace NXOpen
     {
         public int Color { get; set; } = 1;
 
-        public int Layer { get; set; } = 1;
+        public virtual int Layer { get; set; } = 1;
 
         public int Translucency { get; set; }
 

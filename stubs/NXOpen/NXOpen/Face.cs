@@ -21,6 +21,9 @@ namespace NXOpen
 
         public FaceType SolidFaceType { get; set; } = FaceType.Planar;
 
+        /// <summary>A face lies on its body's layer.</summary>
+        public override int Layer { get { return Body != null ? Body.Layer : base.Layer; } set { base.Layer = value; } }
+
         public Body GetBody() { return Body; }
 
         public Edge[] GetEdges() { return edges.ToArray(); }

@@ -230,6 +230,30 @@ namespace Tests
             }
         }
 
+        /// <summary>Electrode_List: the explorer window lists each electrode of the open part.</summary>
+        [Fact]
+        public void ElectrodeList_ListsEachElectrodeOfThePart()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/M100.prt", MouldPart());
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    NXOpen.PartLoadStatus status;
+                    // The user opens ROOT/parts/M100.prt (the host's folder is above the add-in's).
+                    NXOpen.Session.GetSession().Parts.OpenDisplay(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "parts", "M100.prt"), out status);
+                    MtImsV2.MainClass.Mt_Electrode_List(null);
+                    var explorer = System.Windows.Forms.Application.OpenForms.OfType<ValvaNia.ElectrodeInfo.ElectrodeExplorerForm>().Single();
+                    string[] listed = SettingsJobsTests.Controls(explorer).OfType<System.Windows.Forms.ListView>()
+                        .SelectMany(v => v.Items.Cast<System.Windows.Forms.ListViewItem>()).Select(i => i.Text).ToArray();
+                    explorer.Close();
+                    Assert.Contains("M100-E1", listed);
+                    Assert.Contains("M100-E2", listed);
+                });
+            }
+        }
+
         [Fact]
         public void ElectrodeMaterial_UploadClicked_StoresTheBillAndABarcodePerElectrode()
         {

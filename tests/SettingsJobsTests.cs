@@ -213,7 +213,7 @@ namespace Tests
         /// after a run has laid ROOT out and released the add-in's files there. As in NxHost, the
         /// automation server settings point at the replacement, started on this machine meanwhile.
         /// </summary>
-        private static void InHost(JobRun run, CrossAppDomainDelegate body)
+        internal static void InHost(JobRun run, CrossAppDomainDelegate body)
         {
             var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             probe.Start();
@@ -253,7 +253,7 @@ namespace Tests
             return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
-        private static IEnumerable<Control> Controls(Control parent)
+        internal static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
@@ -266,7 +266,7 @@ namespace Tests
         /// Runs the action; while a window of type T shows (opened by it, modal), answer is done
         /// once to it, as the user does.
         /// </summary>
-        private static void WhileShown<T>(Action<T> answer, Action action) where T : Form
+        internal static void WhileShown<T>(Action<T> answer, Action action) where T : Form
         {
             var answered = new HashSet<Form>();
             using (var timer = new Timer { Interval = 300 })

@@ -239,11 +239,8 @@ namespace ValvaNia.ElectrodeBatch {
         // 原有层模式的执行逻辑
         private void ToDoLayerMode(ElectrodeleBodyData ele) {
             // Preview copies are reused when present; mirroring happens only when none survive.
-            // Mirror's result is ignored here, and the copies are found again by GetCopyBody.
             if (ele.CopyBodys.Count == 0) {
-                Mirror(ele.Bodys, plane);
-                ele.CopyBodys?.Clear();
-                ele.CopyBodys?.AddRange(this.GetCopyBody(ele.Attribute));
+                ele.CopyBodys?.AddRange(Mirror(ele.Bodys, plane));
             }
             // This runs even with no copies; the attribute loop then simply does nothing.
             ApplyElectrodeAttributes(ele);
@@ -371,8 +368,7 @@ namespace ValvaNia.ElectrodeBatch {
                             MirrorAssembleComponents(item, true);
                         }
                         else {
-                            Mirror(item.Bodys, this.plane);
-                            item.CopyBodys?.AddRange(this.GetCopyBody(item.Attribute));
+                            item.CopyBodys?.AddRange(Mirror(item.Bodys, this.plane));
                         }
                     }
                 }

@@ -54,5 +54,13 @@ namespace NXOpen
             faces.Add(face);
             return face;
         }
+
+        /// <summary>Takes another body's face as one of this body's (a boolean's result).</summary>
+        internal void AdoptFace(Face face)
+        {
+            face.Body?.faces.Remove(face);
+            face.Body = this;
+            faces.Add(face);
+        }
     }
 }

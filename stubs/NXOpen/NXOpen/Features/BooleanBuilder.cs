@@ -31,6 +31,10 @@ namespace NXOpen.Features
                 ToolBodyCollector.GetRules(out rules);
                 foreach (Body tool in rules.SelectMany(r => r.Objects).OfType<Body>())
                 {
+                    // A subtracted tool leaves its faces (the cut's walls and floor) in the first target.
+                    Body target = Targets.GetArray().OfType<Body>().FirstOrDefault();
+                    if (Operation == Feature.BooleanType.Subtract && target != null)
+                        foreach (Face f in tool.GetFaces()) target.AdoptFace(f);
                     if (tool.OwningPart is Part part) part.Bodies.Remove(tool);
                     Utilities.NXObjectManager.Unregister(tool.Tag);
                 }

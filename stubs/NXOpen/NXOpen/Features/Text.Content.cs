@@ -6,5 +6,8 @@ namespace NXOpen.Features
         public string TextString { get; internal set; } = string.Empty;
         public string FontName { get; internal set; } = string.Empty;
         public Point3d Origin { get; internal set; }
+        /// <summary>The letters' height (the frame's) and the text's axes (the WCS X and Y when made).</summary>
+        public double Height { get; internal set; }
+        internal double[] XAxis = { 1, 0, 0 }, YAxis = { 0, 1, 0 };
     }
 }

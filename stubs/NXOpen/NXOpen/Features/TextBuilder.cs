@@ -26,6 +26,13 @@ namespace NXOpen.Features
             if (edited == null || TextString != string.Empty) text.TextString = TextString;
             if (edited == null || FontName != string.Empty) text.FontName = FontName;
             text.Origin = PlanarFrame.AnchorLocator.Point;
+            text.Height = PlanarFrame.Height.Value;
+            if (owner is Part part)
+            {
+                Matrix3x3 m = part.WCS.CoordinateSystem.Orientation.Element;
+                text.XAxis = new[] { m.Xx, m.Xy, m.Xz };
+                text.YAxis = new[] { m.Yx, m.Yy, m.Yz };
+            }
             return text;
         }
     }

@@ -10,7 +10,7 @@ namespace NxHost
 {
     public static class Program
     {
-        /// <summary>NxHost ROOT [PART.prt | ACTION | module=NAME | right-click[=CONTEXT] ...]; exit code 1 when an action failed.</summary>
+        /// <summary>NxHost ROOT [PART.prt | ACTION | module=NAME | right-click[=CONTEXT] | save ...]; exit code 1 when an action failed.</summary>
         public static int Main(string[] args)
         {
             if (args.Length == 0)
@@ -118,6 +118,15 @@ namespace NxHost
                     {
                         NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_" + action.Substring(7).ToUpperInvariant());
                         Console.WriteLine("Module {0}", NXOpen.Session.GetSession().ApplicationName);
+                        continue;
+                    }
+                    // save: File > Save, as the user saves what the actions changed: the display part
+                    // and its components.
+                    if (action.Equals("save", StringComparison.OrdinalIgnoreCase))
+                    {
+                        NXOpen.Part display = NXOpen.Session.GetSession().Parts.Display;
+                        display?.Save(NXOpen.BasePart.SaveComponents.True, NXOpen.BasePart.CloseAfterSave.False);
+                        Console.WriteLine("Saved {0}", display != null ? display.FullPath : "nothing (no part open)");
                         continue;
                     }
                     // right-click[=CONTEXT]: the add-in's context menu callbacks configure the menu.

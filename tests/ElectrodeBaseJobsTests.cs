@@ -1,0 +1,454 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The electrode base and design jobs (issue 21), each run as a user runs it: ./start.sh's way
+    /// (JobRun) on a mould part written by hand and the user's answers, the part saved with the
+    /// host's 'save' (File > Save) and read back. Where a job stops at WPF (the standard-stock
+    /// prompt PubTools.MessageShow), its entry class is run in this process past that call.
+    /// </summary>
+    public class ElectrodeBaseJobsTests
+    {
+        /// <summary>A mould part: a steel body, a clamp on layer 12 and two electrodes on layers 10
+        /// and 11. E1 has a side face, its top face and a datum face (FaceB) under its base.</summary>
+        private const string MouldPart = @"nxpart
+attribute string MouldId = M100
+body STEEL
+  layer 1
+  box -100 -80 -50 100 80 0
+  face TOP
+    type planar
+    point 0 0 0
+    normal 0 0 1
+    box -100 -80 0 100 80 0
+body CLAMP
+  layer 12
+  box 70 60 -50 90 80 0
+body E1
+  layer 10
+  box -20 -10 -5 20 10 40
+  attribute string Object_Type = GeneralElectrode
+  attribute string Electorde_ID = M100-E1
+  attribute real Rough_Gap = 0.15
+  attribute integer Rough_Count = 1
+  face E1_SIDE
+    type planar
+    point 0 -10 20
+    normal 0 -1 0
+    box -20 -10 -5 20 -10 40
+  face E1_TOP
+    type planar
+    point 0 0 40
+    normal 0 0 1
+    box -20 -10 40 20 10 40
+  face E1_DATUM
+    type planar
+    point 0 0 30
+    normal 0 0 -1
+    box -20 -10 30 20 10 30
+    attribute string FaceB = 1
+body E2
+  layer 11
+  box 30 -10 -5 50 10 30
+  attribute string Object_Type = GeneralElectrode
+  attribute string Electorde_ID = M100-E2
+  face E2_TOP
+    type planar
+    point 40 0 30
+    normal 0 0 1
+    box 30 -10 30 50 10 30
+";
+
+        /// <summary>An electrode made by another program (its attributes in that program's layout:
+        /// ELE_*, the base faces marked QUICK_BASE_FACE_TYPE), in front of a steel body.</summary>
+        private const string OtherElectrodePart = @"nxpart
+attribute string MouldId = M100
+body STEEL
+  layer 1
+  box -100 -80 -50 100 80 0
+body E1
+  layer 10
+  box -25 -15 -5 25 15 40
+  attribute string ATTR_NAME_MARK = ELECTRODE
+  attribute string ELE_BLANK_SIZE = 55*35*50
+  attribute string ELE_MATERIAL = CU
+  attribute string ELE_R_COUNT = 1
+  attribute string ELE_R_SG = 0.2
+  attribute string ELE_F_COUNT = 1
+  attribute string ELE_F_SG = 0.1
+  attribute string ELE_CHAMFER_QUA = 1
+  face E1_HEAD
+    type planar
+    point 0 0 -5
+    normal 0 0 -1
+    box -20 -10 -5 20 10 -5
+  face E1_BASE_BOTTOM
+    type planar
+    point 0 0 30
+    normal 0 0 -1
+    box -25 -15 30 25 15 30
+    attribute string QUICK_BASE_FACE_TYPE = BASE_TOP
+  face E1_BASE_LEFT
+    type planar
+    point -25 0 35
+    normal -1 0 0
+    box -25 -15 30 -25 15 40
+    attribute string QUICK_BASE_FACE_TYPE = BASE_SIDE
+  face E1_BASE_FRONT
+    type planar
+    point 0 -15 35
+    normal 0 -1 0
+    box -25 -15 30 25 -15 40
+    attribute string QUICK_BASE_FACE_TYPE = BASE_SIDE
+  face E1_BACK
+    type planar
+    point 0 0 40
+    normal 0 0 1
+    box -25 -15 40 25 15 40
+";
+
+        /// <summary>The lines of body NAME in a saved part (up to the next body), or null.</summary>
+        private static string Body(string part, string name)
+        {
+            int start = part.IndexOf("\nbody " + name + "\n", StringComparison.Ordinal);
+            if (start < 0) return null;
+            int end = part.IndexOf("\nbody ", start + 1, StringComparison.Ordinal);
+            return end < 0 ? part.Substring(start) : part.Substring(start, end - start);
+        }
+
+        /// <summary>The lines of face NAME in a saved part (up to the next face or body), or null.</summary>
+        private static string Face(string part, string name)
+        {
+            int start = part.IndexOf("\n  face " + name + "\n", StringComparison.Ordinal);
+            if (start < 0) return null;
+            int end = part.IndexOf("\n  face ", start + 1, StringComparison.Ordinal);
+            int nextBody = part.IndexOf("\nbody ", start + 1, StringComparison.Ordinal);
+            if (end < 0 || (nextBody >= 0 && nextBody < end)) end = nextBody;
+            return end < 0 ? part.Substring(start) : part.Substring(start, end - start);
+        }
+
+        private static string RunOnMould(JobRun run, string answers, params string[] actions)
+        {
+            string part = run.File("parts/M100.prt", MouldPart);
+            run.Answers(answers);
+            string output = run.Run(new[] { part }.Concat(actions).Concat(new[] { "save" }).ToArray());
+            Assert.DoesNotContain(" failed:", output);
+            return output;
+        }
+
+        /// <summary>
+        /// Mirror: the picked electrodes are mirrored in the plane x = 0; the steel picked with them
+        /// is refused by the dialog's electrode filter. Each copy takes the next electrode number
+        /// after the last one and the first empty layer from the one after the last electrode's
+        /// (12 holds the clamp, so 13 and 14), with the source's attributes under its new ID.
+        /// </summary>
+        [Fact]
+        public void MirrorElectrodeNamesNumbersAndLayersTheCopies()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run, "[MirrorElectrodeDialog]\nselection0 = STEEL,E1,E2\nplane0 = 0,0,0; 1,0,0\n", "Mt_Mirror_Electrode");
+                string part = run.Read("parts/M100.prt");
+                string e3 = Body(part, "M100-E3"), e4 = Body(part, "M100-E4");
+                Assert.NotNull(e3);
+                Assert.NotNull(e4);
+                Assert.Contains("  layer 13\n", e3);
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-E3", e3);
+                Assert.Contains("attribute string [Pritarix] Object_Type = GeneralElectrode", e3);
+                Assert.Contains("attribute real [Pritarix] Rough_Gap = 0.15", e3);
+                Assert.Contains("  layer 14\n", e4);
+                Assert.Contains("box -50 -10 -5 -30 10 30", e4);
+                Assert.Null(Body(part, "M100-E5"));
+                Assert.Contains("attribute string Electorde_ID = M100-E1", Body(part, "E1"));
+            }
+        }
+
+        /// <summary>
+        /// Batch renumbering of picked electrodes: a start name that changes nothing keeps the
+        /// dialog open (shown again, here closed by the user); a new start name numbers the
+        /// electrodes on from it, names and attributes both.
+        /// </summary>
+        [Fact]
+        public void BatchModifyElectrodeNumberRenumbersFromTheStartName()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run,
+                    "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-E1\n" +
+                    "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-E1\n" +
+                    "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-E10\n",
+                    "Mt_Batch_Modify_Electrode_Number", "Mt_Batch_Modify_Electrode_Number");
+                string part = run.Read("parts/M100.prt");
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-E10", Body(part, "M100-E10"));
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-E11", Body(part, "M100-E11"));
+                Assert.Null(Body(part, "E1"));
+            }
+        }
+
+        /// <summary>
+        /// Rename: an empty search text is refused ("Please enter search") and the dialog shows
+        /// again; searching M100 and replacing it by M200 renames the part file and the electrodes.
+        /// </summary>
+        [Fact]
+        public void ElectrodeRenameRenamesThePartAndItsElectrodes()
+        {
+            using (var run = new JobRun())
+            {
+                string output = RunOnMould(run,
+                    "[ElectrodeRenameDialog]\nstringReplace = M200\n[ElectrodeRenameDialog]\nstringFind = M100\nstringReplace = M200\n",
+                    "Mt_Electrode_Rename");
+                Assert.Contains("Please enter search", output);
+                Assert.Null(run.Read("parts/M100.prt"));
+                string part = run.Read("parts/M200.prt");
+                Assert.Contains("Electorde_ID = M200-E1", Body(part, "E1"));
+                Assert.Contains("Electorde_ID = M200-E2", Body(part, "E2"));
+            }
+        }
+
+        /// <summary>
+        /// Combine: a single electrode picked combines nothing; two picked are united into the
+        /// first, whose box grows over both.
+        /// </summary>
+        [Fact]
+        public void CombinedElectrodeUnitesThePickedElectrodesIntoTheFirst()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run, "[Pick]\nobjects = E2\n[Pick]\nobjects = E1,E2\n", "Mt_Combined_Electrode", "Mt_Combined_Electrode");
+                string part = run.Read("parts/M100.prt");
+                Assert.Null(Body(part, "E2"));
+                Assert.Contains("box -20 -10 -5 50 10 40", Body(part, "E1"));
+            }
+        }
+
+        /// <summary>
+        /// EDM direction: a retract distance too short for the electrode to leave the steel is
+        /// refused with the interference warning and the dialog shows again; 60 along -Z is kept
+        /// with its remark.
+        /// </summary>
+        [Fact]
+        public void EditElectrodeEDMDirectionKeepsARetractThatClearsTheSteel()
+        {
+            using (var run = new JobRun())
+            {
+                string output = RunOnMould(run,
+                    "[Selection]\nobjects = E1\n" +
+                    "[EditElectrodeEDMDirectionDialog]\ntoggleSideDirectionEDM = yes\ndoubleSideDistance = 2\n" +
+                    "[EditElectrodeEDMDirectionDialog]\ntoggleSideDirectionEDM = yes\ndoubleSideDistance = 60\n",
+                    "Mt_Edit_Electrode_EDM_Direction");
+                Assert.Contains("interference", output);
+                string e1 = Body(run.Read("parts/M100.prt"), "M100-E1");
+                Assert.Contains("attribute string [Pritarix] Processing_Side_Direction = MinusZ", e1);
+                Assert.Contains("attribute real [Pritarix] Processing_Retreat_Distance = 60", e1);
+                Assert.Contains("attribute string [Pritarix] EDM_Retreat_DistanceRemark = EDM direction: -Z Retract distance: 60.00", e1);
+            }
+        }
+
+        /// <summary>
+        /// Delete base: E1's datum face (FaceB) is found, its attributes and name go and the base is
+        /// trimmed at the datum face (marked colour 106); E2 has no datum face, so only its
+        /// attributes go and the user is told the platform stays.
+        /// </summary>
+        [Fact]
+        public void DeleteElectrodeBaseStripsTheElectrodesAndTrimsAtTheDatumFace()
+        {
+            using (var run = new JobRun())
+            {
+                string output = RunOnMould(run, "[Pick]\nobjects = E1,E2\n", "Mt_Delete_Electrode_Base");
+                Assert.Contains("E2The electrode properties have been deleted The electrode datum plane was not found", output);
+                Assert.DoesNotContain("E1The electrode properties", output);
+                string part = run.Read("parts/M100.prt");
+                Assert.DoesNotContain("Electorde_ID", part);
+                Assert.DoesNotContain("Object_Type", part);
+                Assert.Contains("    color 106\n", Face(part, "E1_DATUM") ?? "");
+            }
+        }
+
+        /// <summary>
+        /// Delete electrode property: the electrode's Object_Type (what makes it an electrode) and
+        /// its faces' datum attributes go; the body and its other attributes stay.
+        /// </summary>
+        [Fact]
+        public void DeleteElectrodePropertyTakesTheElectrodeMarksOff()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run, "[Pick]\nobjects = E1\n", "Mt_Delete_Electrode_Property");
+                string part = run.Read("parts/M100.prt");
+                string e1 = Body(part, "E1");
+                Assert.DoesNotContain("Object_Type", e1);
+                Assert.DoesNotContain("FaceB", e1);
+                Assert.Contains("Electorde_ID = M100-E1", e1);
+                Assert.Contains("Object_Type = GeneralElectrode", Body(part, "E2"));
+            }
+        }
+
+        /// <summary>
+        /// Work positions: a steel pick is refused (not an electrode) and the job ends; on E1 two
+        /// positions are added, the top face given to W1 and (W2 clicked in the list) the side face to W2.
+        /// </summary>
+        [Fact]
+        public void MultiBodyWorkPositionMarksTheFacesOfEachPosition()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run,
+                    "[Pick]\nobjects = STEEL\n[Pick]\nobjects = E1\n" +
+                    "[MultiBodyWorkpiecePosDialog]\nbuttonAdd = 1\nselectionFace = E1_TOP\nbuttonAdd = 1\ntree_control0 = W2\nselectionFace = E1_SIDE\n",
+                    "Mt_Multi_Body_Work_Position", "Mt_Multi_Body_Work_Position");
+                string part = run.Read("parts/M100.prt");
+                Assert.Contains("attribute integer [Pritarix] WorkpiecePos = 1", Face(part, "E1_TOP"));
+                Assert.Contains("attribute integer [Pritarix] WorkpiecePos = 2", Face(part, "E1_SIDE"));
+                Assert.DoesNotContain("WorkpiecePos", Body(part, "STEEL"));
+            }
+        }
+
+        /// <summary>
+        /// Multi-body electrode: E1 becomes a multi-body electrode of two columns 60 apart
+        /// (interference check off), its first work position 1.
+        /// </summary>
+        [Fact]
+        public void MultiBodyElectrodeStoresTheArray()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run,
+                    "[Selection]\nobjects = E1\n[MultiBodyElectrodeDialog]\ntoggleInterfere = no\nenumElectrodeMulti = 2\nIntegerXCol = 2\nDoubleDXC = 60\n",
+                    "Mt_Multi_Body_Electrode");
+                string e1 = Body(run.Read("parts/M100.prt"), "E1");
+                Assert.Contains("attribute string [Pritarix_Multi_Body] Object_Type = MultiBodiesElectrode", e1);
+                Assert.Contains("attribute integer [Pritarix_Multi_Body] Matrix_Colunm = 2", e1);
+                Assert.Contains("attribute real [Pritarix_Multi_Body] Matrix_DXC = 60", e1);
+                Assert.Contains("attribute integer [Pritarix_Multi_Body] WorkpiecePosition = 1", e1);
+            }
+        }
+
+        /// <summary>
+        /// Quick carve on a face: the steel's face is refused (its body is no electrode); on E1's
+        /// top face the electrode number and its rough gap are cut in (the cut's faces marked with the
+        /// text, the body Carve).
+        /// Delete carve then removes those faces and the body's mark.
+        /// </summary>
+        [Fact]
+        public void QuickCarveCutsTheElectrodeNumberAndDeleteCarveRemovesIt()
+        {
+            using (var run = new JobRun())
+            {
+                string output = RunOnMould(run, "[Pick]\nobjects = TOP\n[Pick]\nobjects = E1_TOP\n", "Mt_Quick_Carve_Characters", "Mt_Quick_Carve_Characters");
+                Assert.Contains("Cannot read the electrode attributes; please confirm the face belongs to an electrode", output);
+                string e1 = Body(run.Read("parts/M100.prt"), "E1");
+                Assert.Contains("  attribute integer [Pritarix] Carve = 1", e1);
+                // Two lines of text (the number; the rough gap and count), each a cut of six faces.
+                Assert.Equal(12, e1.Split('\n').Count(l => l.Trim() == "attribute string [Pritarix] Carve = M100-E1_0.15/1R"));
+
+                run.Answers("[Pick]\nobjects = E1\n");
+                output = run.Run(Path.Combine(run.Root, "parts/M100.prt"), "Mt_Delete_Carve_Characters", "save");
+                Assert.DoesNotContain(" failed:", output);
+                e1 = Body(run.Read("parts/M100.prt"), "E1");
+                Assert.DoesNotContain("Carve", e1);
+                Assert.Contains("  face E1_TOP\n", e1);
+            }
+        }
+
+        /// <summary>
+        /// Attributes to another program's layout: the steel picked with the electrodes is refused;
+        /// both electrodes get the target layout (the chosen first target), e.g. 电极名称.
+        /// </summary>
+        [Fact]
+        public void ToOtherWritesTheOtherProgramsAttributes()
+        {
+            using (var run = new JobRun())
+            {
+                string output = RunOnMould(run,
+                    "[OtherElectrodeAttributeTypeDialog]\nenumEleProperty = 1\n[ElectrodeAttributeToOtherDialog]\nbuttonSelectOtherElectrode = 1\n[Pick]\nobjects = STEEL,E1,E2\n",
+                    "Mt_To_Other");
+                Assert.Contains("NUM:2", output);
+                string part = run.Read("parts/M100.prt");
+                Assert.Contains("attribute string 电极名称 = M100-E1", Body(part, "E1"));
+                Assert.Contains("attribute string 电极名称 = M100-E2", Body(part, "E2"));
+                Assert.DoesNotContain("电极名称", Body(part, "STEEL"));
+            }
+        }
+
+        /// <summary>
+        /// From another program: with the first type, the other program's electrode (its layout
+        /// ELE_*, base faces marked) becomes this add-in's electrode: Object_Type, number, gaps.
+        /// Run again with no attribute type chosen, the conversion is refused ("Please select the
+        /// attribute type") until the user closes the dialog.
+        /// </summary>
+        [Fact]
+        public void FromOtherMakesTheOtherProgramsElectrodeAnElectrode()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", OtherElectrodePart);
+                run.Answers(
+                    "[OtherElectrodeAttributeTypeDialog]\nenumEleProperty = 1\n[Pick]\nobjects = E1\n[OtherElectrodeAttributeToLanrelorDialog]\n" +
+                    "[OtherElectrodeAttributeTypeDialog]\nenumEleProperty = 0\n[Pick]\nobjects = E1\n[OtherElectrodeAttributeToLanrelorDialog]\n");
+                string output = run.Run(part, "Mt_From_Other", "Mt_From_Other", "save");
+                Assert.DoesNotContain(" failed:", output);
+                Assert.Contains("Please select the attribute type", output);
+                string e1 = Body(run.Read("parts/M100.prt"), "E1");
+                Assert.Contains("attribute string [Pritarix] Object_Type = GeneralElectrode", e1);
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = E1", e1);
+                Assert.Contains("attribute real [Pritarix] Rough_Gap = 0.2", e1);
+                Assert.Contains("attribute real [Pritarix] Fine_Gap = 0.1", e1);
+            }
+        }
+
+        /// <summary>Types the files into the host's Open file dialog once it shows, as the user does.</summary>
+        private static Task ChooseFiles(params string[] files)
+        {
+            return Task.Run(() =>
+            {
+                for (int i = 0; i < 120; i++)
+                {
+                    Thread.Sleep(1000);
+                    if (Xdotool("search --name ^Open$").Trim().Length == 0) continue;
+                    Thread.Sleep(1000);
+                    Xdotool("type --delay 20 '" + string.Join(" ", files.Select(f => "\"" + f + "\"")) + "'");
+                    Xdotool("key Return");
+                    return;
+                }
+            });
+        }
+
+        private static string Xdotool(string arguments)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("sh", "-c \"xdotool " + arguments.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
+        /// <summary>
+        /// Attributes to another program's layout for part files: the two files chosen in the file
+        /// dialog are opened, their electrodes converted to the configured target and the files
+        /// saved.
+        /// </summary>
+        [Fact]
+        public void ToOtherPrtFilesConvertsEachChosenFile()
+        {
+            using (var run = new JobRun())
+            {
+                string m100 = run.File("parts/M100.prt", MouldPart);
+                string m101 = run.File("parts/M101.prt", MouldPart.Replace("M100", "M101"));
+                Task typing = ChooseFiles(m100, m101);
+                string output = run.Run("Mt_To_Other_Prt_Files");
+                typing.Wait();
+                Assert.Contains("Succeeded: 2", output);
+                Assert.Contains("attribute string 电极名称 = M100-E2", Body(run.Read("parts/M100.prt"), "E2"));
+                Assert.Contains("attribute string 电极名称 = M101-E1", Body(run.Read("parts/M101.prt"), "E1"));
+            }
+        }
+    }
+}

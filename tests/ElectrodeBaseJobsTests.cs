@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using NXOpen;
+using ValvaNia.ElectrodeBase;
 using Xunit;
 
 namespace Tests
@@ -449,6 +451,158 @@ body E1
                 Assert.Contains("attribute string 电极名称 = M100-E2", Body(run.Read("parts/M100.prt"), "E2"));
                 Assert.Contains("attribute string 电极名称 = M101-E1", Body(run.Read("parts/M101.prt"), "E1"));
             }
+        }
+
+        /// <summary>
+        /// Opens the part in this process as the host does, with the user's answers, and runs the
+        /// body; the part is saved (File > Save) and closed after it, and returned as saved.
+        /// </summary>
+        private static string InProcess(string partText, string answers, Action body)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "eb_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, "M100.prt");
+            File.WriteAllText(path, partText);
+            File.WriteAllText(Path.Combine(dir, "answers.txt"), answers);
+            // The host's language, as NxHost sets it.
+            if (Environment.GetEnvironmentVariable("UGII_LANG") == null) Environment.SetEnvironmentVariable("UGII_LANG", "english");
+            string saved = Environment.GetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS");
+            Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", Path.Combine(dir, "answers.txt"));
+            Part part = null;
+            try
+            {
+                PartLoadStatus status;
+                part = (Part)Session.GetSession().Parts.OpenActiveDisplay(path, DisplayPartOption.AllowAdditional, out status);
+                body();
+                part.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
+                return File.ReadAllText(path);
+            }
+            finally
+            {
+                part?.Close(BasePart.CloseWholeTree.True, BasePart.CloseModified.CloseModified, null);
+                Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", saved);
+                try { Directory.Delete(dir, true); } catch (IOException) { }
+            }
+        }
+
+        /// <summary>
+        /// Create base (its menu action stops at WPF: the standard-stock lookup's prompt): the
+        /// entry's own steps past that call, with the blank length given by hand so the lookup is
+        /// not needed. The pick (E1's top face) makes E1 the electrode's shape; OK with no stage
+        /// ticked is refused and the dialog shows again; with a rough stage the base is drawn and
+        /// united with the shape, which becomes the next electrode with its attributes.
+        /// </summary>
+        [Fact]
+        public void CreateElectrodeBasePastTheStandardStockPrompt()
+        {
+            string part = InProcess(MouldPart, "[Pick]\nobjects = E1_TOP\n[CreateElectrodeBaseDialog]\nuseRough = no\nuseSemiFinish = no\nuseFine = no\n[CreateElectrodeBaseDialog]\nuseRough = yes\nRoughCount = 2\nRoughGap = 0.2\n", () =>
+            {
+                var analysis = new AnalysisSteelElectrodeDataInitrial();
+                Assert.True(analysis.GetPartBodys());
+                CreateElectrodeBaseData data = analysis.GetInitData();
+                Assert.NotNull(data);
+                data.IsManualBlankLength = true;
+                data.BlankLength = 50;
+                data.InitrialData();
+                Assert.True(CreateElectrodeBase.ShowCreateElectrodeBaseDialog(data, new CreateElectrodeBaseHelper(data)));
+            });
+            string e = Body(part, "M100_E03");
+            Assert.NotNull(e);
+            Assert.Null(Body(part, "E1"));
+            Assert.Contains("box -23.1 -11.5 -5 23.1 11.5 48", e);
+            Assert.Contains("attribute string [Pritarix] Object_Type = GeneralElectrode", e);
+            Assert.Contains("attribute integer [Pritarix] Rough_Count = 2", e);
+            Assert.Contains("attribute real [Pritarix] Rough_Gap = 0.2", e);
+            Assert.Contains("attribute string [Pritarix] Material_Spec = 50*", e);
+        }
+
+        /// <summary>An electrode modelled with its base (no attributes yet): the base's underside
+        /// marked DatumPlan, two of its sides DatumFace, in front of a steel body.</summary>
+        private const string NonStandardPart = @"nxpart
+attribute string MouldId = M100
+body STEEL
+  layer 1
+  box -100 -80 -50 100 80 0
+body E1
+  layer 10
+  box -25 -15 -5 25 15 40
+  face E1_HEAD
+    type planar
+    point 0 0 -5
+    normal 0 0 -1
+    box -20 -10 -5 20 10 -5
+  face E1_BASE_BOTTOM
+    type planar
+    point 0 0 30
+    normal 0 0 -1
+    box -25 -15 30 25 15 30
+    attribute string DatumPlan = 1
+  face E1_BASE_LEFT
+    type planar
+    point -25 0 35
+    normal -1 0 0
+    box -25 -15 30 -25 15 40
+    attribute string DatumFace = 1
+  face E1_BASE_FRONT
+    type planar
+    point 0 -15 35
+    normal 0 -1 0
+    box -25 -15 30 25 -15 40
+    attribute string DatumFace = 1
+  face E1_BACK
+    type planar
+    point 0 0 40
+    normal 0 0 1
+    box -25 -15 40 25 15 40
+";
+
+        /// <summary>The steps of ElectrodeNonStandard.Main past the standard-stock prompt (WPF), with
+        /// the blank length given by hand so the lookup is not needed.</summary>
+        private static void NonStandardPastTheStockPrompt(bool isEdit)
+        {
+            var initrial = new AnalysisSteelElectrodeDataInitrial { IsEdit = isEdit };
+            Assert.True(initrial.GetPartBodys());
+            initrial.NonStandard = true;
+            CreateElectrodeBaseData eleData = initrial.GetInitData();
+            Assert.NotNull(eleData);
+            eleData.IsManualBlankLength = true;
+            eleData.BlankLength = 60;
+            var data = new ElectrodeNonStandardData { EleData = eleData };
+            data.Initrial();
+            var show = typeof(ElectrodeNonStandard).GetMethod("ShowElectrodeNonStadardDialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.True((bool)show.Invoke(null, new object[] { data, new ElectrodeNonStandardHelper(data) }));
+        }
+
+        /// <summary>
+        /// Non-standard electrode (the menu action stops at WPF as Create base does): E1, modelled
+        /// with its base, picked; its marked datum faces are taken, and confirmed with a rough
+        /// stage it becomes the next electrode: number, attributes, blank from the given length.
+        /// </summary>
+        [Fact]
+        public void ElectrodeNonStandardPastTheStandardStockPrompt()
+        {
+            string part = InProcess(NonStandardPart, "[Pick]\nobjects = E1\n[ElectrodeNonStandardDialog]\nuseRough = yes\nRoughCount = 1\nRoughGap = 0.2\n", () => NonStandardPastTheStockPrompt(false));
+            string e = Body(part, "M100_E01");
+            Assert.NotNull(e);
+            Assert.Contains("attribute string [Pritarix] Object_Type = GeneralElectrode", e);
+            Assert.Contains("attribute real [Pritarix] Rough_Gap = 0.2", e);
+            Assert.Contains("attribute string [Pritarix] Material_Spec = 60*35*65", e);
+        }
+
+        /// <summary>
+        /// Editing a non-standard electrode (WPF-bound as above): the electrode picked keeps its
+        /// number and layer and takes the new rough gap.
+        /// </summary>
+        [Fact]
+        public void EditElectrodeNonStandardPastTheStandardStockPrompt()
+        {
+            string electrode = NonStandardPart.Replace("  box -25 -15 -5 25 15 40\n", "  box -25 -15 -5 25 15 40\n  attribute string Object_Type = GeneralElectrode\n  attribute string Electorde_ID = M100-E7\n  attribute integer Rough_Count = 1\n  attribute real Rough_Gap = 0.1\n");
+            string part = InProcess(electrode, "[Pick]\nobjects = E1\n[ElectrodeNonStandardDialog]\nRoughGap = 0.25\n", () => NonStandardPastTheStockPrompt(true));
+            string e = Body(part, "M100-E7");
+            Assert.NotNull(e);
+            Assert.Contains("  layer 10\n", e);
+            Assert.Contains("attribute real [Pritarix] Rough_Gap = 0.25", e);
+            Assert.Contains("attribute integer [Pritarix] Rough_Count = 1", e);
         }
     }
 }

@@ -422,6 +422,36 @@ body E1
             });
         }
 
+        /// <summary>Clicks Upload in each of the electrode material list windows as they show.</summary>
+        private static Task UploadMaterialLists(int windows)
+        {
+            return Task.Run(() =>
+            {
+                string last = null;
+                for (int i = 0; i < 180 && windows > 0; i++)
+                {
+                    Thread.Sleep(1000);
+                    string window = Xdotool("search --name '^Electrode Material List$'").Split('\n')[0].Trim();
+                    if (window.Length == 0 || window == last) continue;
+                    Thread.Sleep(2000);
+                    // The tool strip's Upload button (Open, Save, Upload ...), in the window's own place.
+                    Xdotool("mousemove --window " + window + " 236 21 click 1");
+                    last = window;
+                    windows--;
+                }
+                // The last upload's progress window stays open at 100/100 (see the report): the user
+                // closes it with its title bar's close button.
+                for (int i = 0; i < 30; i++)
+                {
+                    Thread.Sleep(1000);
+                    string progress = Xdotool("search --name '^Uploading$'").Split('\n')[0].Trim();
+                    if (progress.Length == 0) continue;
+                    Xdotool("mousemove --window " + progress + " 414 9 click 1");
+                    return;
+                }
+            });
+        }
+
         private static string Xdotool(string arguments)
         {
             using (Process p = Process.Start(new ProcessStartInfo("sh", "-c \"xdotool " + arguments.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
@@ -450,6 +480,36 @@ body E1
                 Assert.Contains("Succeeded: 2", output);
                 Assert.Contains("attribute string 电极名称 = M100-E2", Body(run.Read("parts/M100.prt"), "E2"));
                 Assert.Contains("attribute string 电极名称 = M101-E1", Body(run.Read("parts/M101.prt"), "E1"));
+            }
+        }
+
+        /// <summary>
+        /// Fast non-standard: with the mould open, the two electrode part files chosen (electrodes
+        /// of another program) are each made an electrode (quick-cam layout read, base datum faces
+        /// as marked); each mould's material list is uploaded (the server keeps the pole demand),
+        /// then every electrode part gets its number, gaps and mould and is saved.
+        /// </summary>
+        [Fact]
+        public void FastNonStandardMakesEachChosenPartAnElectrodeAndUploadsItsMaterial()
+        {
+            using (var run = new JobRun())
+            {
+                string electrode = OtherElectrodePart.Replace("body STEEL\n  layer 1\n  box -100 -80 -50 100 80 0\n", "");
+                string e1 = run.File("parts/E1.prt", electrode);
+                string e2 = run.File("parts/E2.prt", electrode.Replace("body E1", "body E2").Replace("face E1_", "face E2_"));
+                string mould = run.File("parts/M100.prt", MouldPart);
+                Task user = Task.WhenAll(ChooseFiles(e1, e2), UploadMaterialLists(2));
+                string output = run.Run(mould, "Mt_Fast_NonStandard");
+                user.Wait();
+                Assert.DoesNotContain(" failed:", output);
+                string part1 = run.Read("parts/E1.prt"), part2 = run.Read("parts/E2.prt");
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = E1_E01", Body(part1, "E1_E01"));
+                Assert.Contains("attribute string [Pritarix] ROUGH = -0.15/1", Body(part1, "E1_E01"));
+                Assert.Contains("attribute string [Pritarix] MouldId = E1", part1);
+                Assert.NotNull(Body(part2, "E2_E01"));
+                string demand = run.Read("server/data/PoleDemand.json");
+                Assert.Contains("\"ResId\": \"E1_E01\"", demand);
+                Assert.Contains("\"ResId\": \"E2_E01\"", demand);
             }
         }
 

@@ -66,6 +66,11 @@ body E2
     point 40 0 30
     normal 0 0 1
     box 30 -10 30 50 10 30
+  face E2_TIP
+    type planar
+    point 40 0 -5
+    normal 0 0 -1
+    box 39.5 -0.5 -5 40.5 0.5 -5
 ";
 
         /// <summary>An electrode made by another program (its attributes in that program's layout:
@@ -333,7 +338,8 @@ body E1
         }
 
         /// <summary>
-        /// Quick carve on a face: the steel's face is refused (its body is no electrode); on E1's
+        /// Quick carve on a face: the steel's face is refused (its body is no electrode), a 1 x 1
+        /// face of E2 is too small for the text (the face's size is told, nothing is cut); on E1's
         /// top face the electrode number and its rough gap are cut in (the cut's faces marked with the
         /// text, the body Carve).
         /// Delete carve then removes those faces and the body's mark.
@@ -343,8 +349,11 @@ body E1
         {
             using (var run = new JobRun())
             {
-                string output = RunOnMould(run, "[Pick]\nobjects = TOP\n[Pick]\nobjects = E1_TOP\n", "Mt_Quick_Carve_Characters", "Mt_Quick_Carve_Characters");
+                string output = RunOnMould(run, "[Pick]\nobjects = TOP\n[Pick]\nobjects = E2_TIP\n[Pick]\nobjects = E1_TOP\n",
+                    "Mt_Quick_Carve_Characters", "Mt_Quick_Carve_Characters", "Mt_Quick_Carve_Characters");
                 Assert.Contains("Cannot read the electrode attributes; please confirm the face belongs to an electrode", output);
+                Assert.Contains("The face (1 x 1) is too small to carve the configured text.", output);
+                Assert.DoesNotContain("Carve", Body(run.Read("parts/M100.prt"), "E2"));
                 string e1 = Body(run.Read("parts/M100.prt"), "E1");
                 Assert.Contains("  attribute integer [Pritarix] Carve = 1", e1);
                 // Two lines of text (the number; the rough gap and count), each a cut of six faces.
@@ -514,6 +523,57 @@ body E1
         }
 
         /// <summary>
+        /// Deleting carve text while keeping the workstation's (as the multi-body refresh does):
+        /// faces marked WorkstationCarve, or whose text is an old workstation text W + digits, stay
+        /// (the old one gets the mark), the others go, and the body keeps its Carve mark so a later
+        /// full delete still finds them; the full delete then takes every carve face and the mark.
+        /// </summary>
+        [Fact]
+        public void DeleteCarveKeepsTheWorkstationTextOnlyWhenAsked()
+        {
+            const string carved = @"nxpart
+body C1
+  layer 10
+  box -20 -10 -5 20 10 40
+  attribute integer Carve = 1
+  face E1_TOP
+    type planar
+    box -20 -10 40 20 10 40
+  face NUMBER
+    type planar
+    box -5 -2 39 5 2 40
+    attribute string Carve = M100-E1
+  face OLD_STATION
+    type planar
+    box -5 4 39 5 6 40
+    attribute string Carve = W40
+  face STATION
+    type planar
+    box -5 -6 39 5 -4 40
+    attribute string Carve = W2
+    attribute integer WorkstationCarve = 1
+  face W4A
+    type planar
+    box 6 -2 39 8 2 40
+    attribute string Carve = W4A
+";
+            Func<Tag> e1 = () => Session.GetSession().Parts.Work.Bodies.ToArray().First(b => b.Name == "C1").Tag;
+            string kept = InProcess(carved, "", () => ValvaNia.ElectrodeTools.CarveCharacters.DeleteCarveCharacters(e1(), true));
+            Assert.NotNull(Face(kept, "OLD_STATION"));
+            Assert.Contains("WorkstationCarve = 1", Face(kept, "OLD_STATION"));
+            Assert.NotNull(Face(kept, "STATION"));
+            Assert.Null(Face(kept, "NUMBER"));
+            Assert.Null(Face(kept, "W4A"));
+            Assert.Contains("  attribute integer Carve = 1", Body(kept, "C1"));
+
+            string cleared = InProcess(kept, "", () => ValvaNia.ElectrodeTools.CarveCharacters.DeleteCarveCharacters(e1()));
+            Assert.Null(Face(cleared, "OLD_STATION"));
+            Assert.Null(Face(cleared, "STATION"));
+            Assert.NotNull(Face(cleared, "E1_TOP"));
+            Assert.DoesNotContain("Carve", cleared);
+        }
+
+        /// <summary>
         /// Opens the part in this process as the host does, with the user's answers, and runs the
         /// body; the part is saved (File > Save) and closed after it, and returned as saved.
         /// </summary>
@@ -656,8 +716,9 @@ body E1
         [Fact]
         public void EditElectrodeNonStandardPastTheStandardStockPrompt()
         {
-            string electrode = NonStandardPart.Replace("  box -25 -15 -5 25 15 40\n", "  box -25 -15 -5 25 15 40\n  attribute string Object_Type = GeneralElectrode\n  attribute string Electorde_ID = M100-E7\n  attribute integer Rough_Count = 1\n  attribute real Rough_Gap = 0.1\n");
-            string part = InProcess(electrode, "[Pick]\nobjects = E1\n[ElectrodeNonStandardDialog]\nRoughGap = 0.25\n", () => NonStandardPastTheStockPrompt(true));
+            // Its own body name: objects of the parts closed before stay known to the session.
+            string electrode = NonStandardPart.Replace("body E1\n", "body E7\n").Replace("  box -25 -15 -5 25 15 40\n", "  box -25 -15 -5 25 15 40\n  attribute string Object_Type = GeneralElectrode\n  attribute string Electorde_ID = M100-E7\n  attribute integer Rough_Count = 1\n  attribute real Rough_Gap = 0.1\n");
+            string part = InProcess(electrode, "[Pick]\nobjects = E7\n[ElectrodeNonStandardDialog]\nRoughGap = 0.25\n", () => NonStandardPastTheStockPrompt(true));
             string e = Body(part, "M100-E7");
             Assert.NotNull(e);
             Assert.Contains("  layer 10\n", e);

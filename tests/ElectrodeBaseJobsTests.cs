@@ -178,9 +178,9 @@ body E1
         }
 
         /// <summary>
-        /// Batch renumbering of picked electrodes: a start name that changes nothing keeps the
-        /// dialog open (shown again, here closed by the user); a new start name numbers the
-        /// electrodes on from it, names and attributes both.
+        /// Batch renumbering of picked electrodes: a start name that changes nothing is not taken
+        /// (the dialog shows again); a new start name numbers the electrodes on from it, names and
+        /// attributes both.
         /// </summary>
         [Fact]
         public void BatchModifyElectrodeNumberRenumbersFromTheStartName()
@@ -189,9 +189,8 @@ body E1
             {
                 RunOnMould(run,
                     "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-E1\n" +
-                    "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-E1\n" +
                     "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-E10\n",
-                    "Mt_Batch_Modify_Electrode_Number", "Mt_Batch_Modify_Electrode_Number");
+                    "Mt_Batch_Modify_Electrode_Number");
                 string part = run.Read("parts/M100.prt");
                 Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-E10", Body(part, "M100-E10"));
                 Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-E11", Body(part, "M100-E11"));

@@ -258,8 +258,8 @@ body E1
         }
 
         /// <summary>
-        /// Delete base: E1's datum face (FaceB) is found, its attributes and name go and the base is
-        /// trimmed at the datum face (marked colour 106); E2 has no datum face, so only its
+        /// Delete base: E1's attributes and name go and its datum face (FaceB) is found and marked
+        /// (colour 106) as the face the base is trimmed at; E2 has no datum face, so only its
         /// attributes go and the user is told the platform stays.
         /// </summary>
         [Fact]

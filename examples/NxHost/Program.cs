@@ -127,15 +127,6 @@ namespace NxHost
                         Console.WriteLine("Module {0}", NXOpen.Session.GetSession().ApplicationName);
                         continue;
                     }
-                    // save: File > Save, as the user saves what the actions changed: the display part
-                    // and its components.
-                    if (action.Equals("save", StringComparison.OrdinalIgnoreCase))
-                    {
-                        NXOpen.Part display = NXOpen.Session.GetSession().Parts.Display;
-                        display?.Save(NXOpen.BasePart.SaveComponents.True, NXOpen.BasePart.CloseAfterSave.False);
-                        Console.WriteLine("Saved {0}", display != null ? display.FullPath : "nothing (no part open)");
-                        continue;
-                    }
                     // right-click[=CONTEXT]: the add-in's context menu callbacks configure the menu.
                     if (action.StartsWith("right-click", StringComparison.OrdinalIgnoreCase))
                     {

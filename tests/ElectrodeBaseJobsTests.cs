@@ -210,7 +210,8 @@ body E1
                 string output = RunOnMould(run,
                     "[ElectrodeRenameDialog]\nstringReplace = M200\n[ElectrodeRenameDialog]\nstringFind = M100\nstringReplace = M200\n",
                     "Mt_Electrode_Rename");
-                Assert.Contains("Please enter search", output);
+                // An empty search is refused: the dialog stays open for the next answers.
+                Assert.Contains("ElectrodeRenameDialog: OK refused", output);
                 Assert.Null(run.Read("parts/M100.prt"));
                 string part = run.Read("parts/M200.prt");
                 Assert.Contains("Electorde_ID = M200-E1", Body(part, "E1"));
@@ -244,11 +245,14 @@ body E1
         {
             using (var run = new JobRun())
             {
-                string output = RunOnMould(run,
-                    "[Selection]\nobjects = E1\n" +
+                // E1's top is its base's top face (ZDirPlan), as the base job marks it: the
+                // electrode's axes come from it.
+                string part = run.File("parts/M100.prt", MouldPart.Replace("    box -20 -10 40 20 10 40\n", "    box -20 -10 40 20 10 40\n    attribute string ZDirPlan = 1\n"));
+                run.Answers("[Selection]\nobjects = E1\n" +
                     "[EditElectrodeEDMDirectionDialog]\ntoggleSideDirectionEDM = yes\ndoubleSideDistance = 2\n" +
-                    "[EditElectrodeEDMDirectionDialog]\ntoggleSideDirectionEDM = yes\ndoubleSideDistance = 60\n",
-                    "Mt_Edit_Electrode_EDM_Direction");
+                    "[EditElectrodeEDMDirectionDialog]\ntoggleSideDirectionEDM = yes\ndoubleSideDistance = 60\n");
+                string output = run.Run(part, "Mt_Edit_Electrode_EDM_Direction", "save");
+                Assert.DoesNotContain(" failed:", output);
                 Assert.Contains("interference", output);
                 string e1 = Body(run.Read("parts/M100.prt"), "M100-E1");
                 Assert.Contains("attribute string [Pritarix] Processing_Side_Direction = MinusZ", e1);

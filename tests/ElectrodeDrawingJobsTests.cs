@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NXOpen;
+using NXOpen.BlockStyler;
+using ValvaNia.ElectrodeContactSurfaceAnalysis;
+using ValvaNia.ElectrodeDrawing;
+using ValvaNia.Utils;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The electrode drawing jobs that stop at WPF under Mono (Mt_Electrode_Drawing at the
+    /// workpiece-centre prompt, Mt_Electrode_Export_PDF at DelPDFFile's message box): their entry
+    /// classes run in an app domain based at ROOT/application, as the add-in runs in the host, on
+    /// the mould part M100 opened as a user opens it, past the WPF call.
+    /// </summary>
+    public class ElectrodeDrawingJobsTests
+    {
+        /// <summary>The mould part of ElectrodeInfoJobsTests: a steel body and electrodes E1, E2
+        /// with every attribute and their datum faces.</summary>
+        private static string MouldPart()
+        {
+            return (string)typeof(ElectrodeInfoJobsTests).GetMethod("MouldPart", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "" });
+        }
+
+        private static object New(string type, params object[] args)
+        {
+            return Activator.CreateInstance(typeof(MultiElectrodeDrawingData).Assembly.GetType("ValvaNia.ElectrodeDrawing." + type, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        private static void Set(object owner, string property, object value)
+        {
+            owner.GetType().GetProperty(property).SetValue(owner, value);
+        }
+
+        private static object Call(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(owner, args);
+        }
+
+        /// <summary>In the host's domain: the user's answers (ROOT/answers.txt) and ROOT/parts/M100.prt
+        /// opened as the display part.</summary>
+        private static Part Open()
+        {
+            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..");
+            Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", Path.Combine(root, "answers.txt"));
+            if (Environment.GetEnvironmentVariable("UGII_LANG") == null) Environment.SetEnvironmentVariable("UGII_LANG", "english");
+            PartLoadStatus status;
+            return (Part)Session.GetSession().Parts.OpenDisplay(Path.Combine(root, "parts", "M100.prt"), out status);
+        }
+
+        /// <summary>
+        /// Electrode_Drawing: ElectrodeDrawing.Main's stages in its order, the drawing dialog
+        /// answered with OK, and of MultiElectrodeDrawingData.CheckData all but the centre prompt
+        /// (its layers and the view check); the helper then draws a sheet per electrode and
+        /// writes each electrode's coordinate file.
+        /// </summary>
+        [Fact]
+        public void ElectrodeDrawing_PastTheCentrePrompt_DrawsASheetAndACoordinateFilePerElectrode()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/M100.prt", MouldPart());
+                run.Answers("[ElectrodeDrawingDialog]\ntoggleElectrodeDrawing = yes\ntoggleContactSurface = no\n");
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Part display = Open();
+                    var state = new OriginalPartStaus();
+                    var multiData = new MultiElectrodeDrawingData { OriginalPartState = state };
+                    multiData.AddNew();
+                    multiData.MultiBodySplitSheetData();
+                    // The dialog and the helper are internal to the add-in: made and called by name.
+                    object form = New("ElectrodeDrawingDialog");
+                    Set(form, "ContactSurfaceData", new ElectrodeContactSurfaceAnalysisData());
+                    Set(form, "Data", multiData);
+                    Assert.Equal(NXOpen.Selection.Response.Ok, Call(form, "Show", BlockDialog.DialogMode.Edit));
+                    // CheckData past ValidateWorkpieceCenter (the centre is accepted).
+                    state.CloseLayers.Add(multiData.DrawingConfig.TempLayer);
+                    state.OpenLayers.Add(multiData.DrawingConfig.DrawingLayer);
+                    Assert.All(multiData.DrawingDatas, d => Assert.True(d.CalculateView()));
+                    Call(New("ElectrodeDrawingHelper", multiData), "GoToDrawing");
+                    state.ToOrigianlState();
+                    display.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
+                });
+                string saved = run.Read("parts/M100.prt");
+                Assert.Contains("sheet M100-E1", saved);
+                Assert.Contains("sheet M100-E2", saved);
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E1.coo")));
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E2.coo")));
+            }
+        }
+    }
+}

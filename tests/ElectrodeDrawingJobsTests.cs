@@ -6,6 +6,7 @@ using NXOpen;
 using NXOpen.BlockStyler;
 using ValvaNia.ElectrodeContactSurfaceAnalysis;
 using ValvaNia.ElectrodeDrawing;
+using ValvaNia.ElectrodeInfo;
 using ValvaNia.Utils;
 using Xunit;
 
@@ -53,37 +54,45 @@ namespace Tests
         }
 
         /// <summary>
-        /// Electrode_Drawing: ElectrodeDrawing.Main's stages in its order, the drawing dialog
-        /// answered with OK, and of MultiElectrodeDrawingData.CheckData all but the centre prompt
-        /// (its layers and the view check); the helper then draws a sheet per electrode and
-        /// writes each electrode's coordinate file.
+        /// Electrode_Drawing as ElectrodeDrawing.Main runs it, past the centre prompt: its stages in
+        /// its order, the drawing dialog answered by the user (next answers section), and of
+        /// MultiElectrodeDrawingData.CheckData all but ValidateWorkpieceCenter (the centre is
+        /// accepted): its layers and the view check; then the drawing helper.
         /// </summary>
+        private static void Draw()
+        {
+            var state = new OriginalPartStaus();
+            var multiData = new MultiElectrodeDrawingData { OriginalPartState = state };
+            multiData.AddNew();
+            multiData.MultiBodySplitSheetData();
+            // The dialog and the helper are internal to the add-in: made and called by name.
+            object form = New("ElectrodeDrawingDialog");
+            Set(form, "ContactSurfaceData", new ElectrodeContactSurfaceAnalysisData());
+            Set(form, "Data", multiData);
+            Assert.Equal(NXOpen.Selection.Response.Ok, Call(form, "Show", BlockDialog.DialogMode.Edit));
+            state.CloseLayers.Add(multiData.DrawingConfig.TempLayer);
+            state.OpenLayers.Add(multiData.DrawingConfig.DrawingLayer);
+            Assert.All(multiData.DrawingDatas, d => Assert.True(d.CalculateView()));
+            Call(New("ElectrodeDrawingHelper", multiData), "GoToDrawing");
+            state.ToOrigianlState();
+        }
+
+        private const string DrawingAnswers = "[ElectrodeDrawingDialog]\ntoggleElectrodeDrawing = yes\ntoggleContactSurface = no\n";
+
+        /// <summary>Electrode_Drawing (stops at WPF: the workpiece-centre prompt) past that prompt:
+        /// a sheet in the saved part and a coordinate file per electrode.</summary>
         [Fact]
         public void ElectrodeDrawing_PastTheCentrePrompt_DrawsASheetAndACoordinateFilePerElectrode()
         {
             using (var run = new JobRun())
             {
                 run.File("parts/M100.prt", MouldPart());
-                run.Answers("[ElectrodeDrawingDialog]\ntoggleElectrodeDrawing = yes\ntoggleContactSurface = no\n");
+                run.Answers(DrawingAnswers);
                 run.Run();
                 SettingsJobsTests.InHost(run, () =>
                 {
                     Part display = Open();
-                    var state = new OriginalPartStaus();
-                    var multiData = new MultiElectrodeDrawingData { OriginalPartState = state };
-                    multiData.AddNew();
-                    multiData.MultiBodySplitSheetData();
-                    // The dialog and the helper are internal to the add-in: made and called by name.
-                    object form = New("ElectrodeDrawingDialog");
-                    Set(form, "ContactSurfaceData", new ElectrodeContactSurfaceAnalysisData());
-                    Set(form, "Data", multiData);
-                    Assert.Equal(NXOpen.Selection.Response.Ok, Call(form, "Show", BlockDialog.DialogMode.Edit));
-                    // CheckData past ValidateWorkpieceCenter (the centre is accepted).
-                    state.CloseLayers.Add(multiData.DrawingConfig.TempLayer);
-                    state.OpenLayers.Add(multiData.DrawingConfig.DrawingLayer);
-                    Assert.All(multiData.DrawingDatas, d => Assert.True(d.CalculateView()));
-                    Call(New("ElectrodeDrawingHelper", multiData), "GoToDrawing");
-                    state.ToOrigianlState();
+                    Draw();
                     display.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
                 });
                 string saved = run.Read("parts/M100.prt");
@@ -91,6 +100,43 @@ namespace Tests
                 Assert.Contains("sheet M100-E2", saved);
                 Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E1.coo")));
                 Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E2.coo")));
+            }
+        }
+
+        /// <summary>
+        /// Electrode_Export_PDF (stops at WPF: ExportDialogData.DelPDFFile's message box, called
+        /// inside ToExport) on the drawn part: Export.Main(true)'s data and dialog (PDF ticked by the
+        /// user), then ToExport's PDF stage past DelPDFFile as it runs it: in drafting, each
+        /// electrode's sheets to CGM and each CGM to PDF. The rest of ToExport's PDF branch (the
+        /// coordinate bill's PDF list, the upload) is inside ToExport after that call and cannot
+        /// be reached without changing it.
+        /// </summary>
+        [Fact]
+        public void ElectrodeExportPdf_PastDelPdfFile_WritesAPdfPerSheet()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/M100.prt", MouldPart());
+                run.Answers(DrawingAnswers + "[ExportDialog]\ntogglePDF = yes\n");
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Open();
+                    Draw();
+                    var data = new ExportDialogData { Electrodes = ElectrodeInfoEntrance.GetElectrodeGraphicDatas(), IsPDF = true };
+                    Assert.Equal(NXOpen.Selection.Response.Ok, new ExportDialog { Data = data }.Show());
+                    Assert.True(data.ExportPDF);
+                    Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
+                    foreach (ElectrodeInfoData item in data.Electrodes)
+                    {
+                        Assert.NotNull(item.ElectrodeCoordinate);
+                        string[] cgms = item.Sheets.Select(sheet => LocalFileManager.GetElectrodeDrawingCgmFilePath(sheet.Name)).ToArray();
+                        Assert.True(ExportTools.ExportCGMs(item.Sheets.ToArray(), cgms));
+                        Assert.All(cgms, cgm => Assert.True(CgmFile2PdfFile.ConvertCgmToPdf(cgm, cgm.Replace(".cgm", ".pdf"))));
+                    }
+                });
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E1_M100_STEEL.pdf")));
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E2_M100_STEEL.pdf")));
             }
         }
     }

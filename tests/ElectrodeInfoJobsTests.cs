@@ -90,17 +90,36 @@ namespace Tests
 
         /// <summary>
         /// What the user does in a window the job leaves open (xdotool on the run's display): once
-        /// the window titled title is shown, a click at (x, y) in it unless x is negative, then,
-        /// after the job had time to act, the window is closed and the run goes on.
+        /// the window titled title is shown and laid out (its tree of windows, places and sizes,
+        /// the same for a second), a click at (x, y) in it unless x is negative, then, after the
+        /// job had time to act, the window is closed (asked again while the job still works and
+        /// refuses) and the run goes on.
         /// </summary>
         private static Task InWindow(string title, int x = -1, int y = -1)
         {
+            Func<string, string, string> output = (tool, arguments) =>
+            {
+                using (Process p = Process.Start(new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
+                {
+                    Task<string> text = p.StandardOutput.ReadToEndAsync();
+                    if (!p.WaitForExit(90000)) p.Kill();
+                    return text.Result;
+                }
+            };
             return Task.Run(() =>
             {
-                string click = x < 0 ? "" : " mousemove --window %1 " + x + " " + y + " click 1";
-                var info = new ProcessStartInfo("xdotool", "search --sync --onlyvisible --name \"^" + title + "$\" sleep 3" + click + " sleep 10 windowclose %1")
-                { UseShellExecute = false, RedirectStandardError = true };
-                using (Process p = Process.Start(info)) p.WaitForExit(90000);
+                string search = "search --onlyvisible --name \"^" + title + "$\"";
+                string id = output("xdotool", search.Replace("search", "search --sync")).Split('\n')[0].Trim();
+                if (id.Length == 0) return;
+                string tree = null, last;
+                do { last = tree; System.Threading.Thread.Sleep(1000); tree = output("xwininfo", "-tree -id " + id); } while (tree != last);
+                if (x >= 0) Xdo("mousemove --window " + id + " " + x + " " + y + " click 1");
+                System.Threading.Thread.Sleep(10000);
+                for (int i = 0; i < 40 && output("xdotool", search).Contains(id); i++)
+                {
+                    Xdo("windowclose " + id);
+                    System.Threading.Thread.Sleep(2000);
+                }
             });
         }
 

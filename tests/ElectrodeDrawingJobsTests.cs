@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NXOpen;
+using NXOpen.BlockStyler;
+using ValvaNia.ElectrodeContactSurfaceAnalysis;
+using ValvaNia.ElectrodeDrawing;
+using ValvaNia.ElectrodeInfo;
+using ValvaNia.Utils;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The electrode drawing jobs that stop at WPF under Mono (Mt_Electrode_Drawing at the
+    /// workpiece-centre prompt, Mt_Electrode_Export_PDF at DelPDFFile's message box): their entry
+    /// classes run in an app domain based at ROOT/application, as the add-in runs in the host, on
+    /// the mould part M100 opened as a user opens it, past the WPF call.
+    /// </summary>
+    public class ElectrodeDrawingJobsTests
+    {
+        /// <summary>The mould part of ElectrodeInfoJobsTests: a steel body and electrodes E1, E2
+        /// with every attribute and their datum faces.</summary>
+        private static string MouldPart()
+        {
+            return (string)typeof(ElectrodeInfoJobsTests).GetMethod("MouldPart", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "" });
+        }
+
+        private static object New(string type, params object[] args)
+        {
+            return Activator.CreateInstance(typeof(MultiElectrodeDrawingData).Assembly.GetType("ValvaNia.ElectrodeDrawing." + type, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        private static void Set(object owner, string property, object value)
+        {
+            owner.GetType().GetProperty(property).SetValue(owner, value);
+        }
+
+        private static object Call(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(owner, args);
+        }
+
+        /// <summary>In the host's domain: the user's answers (ROOT/answers.txt) and ROOT/parts/M100.prt
+        /// opened as the display part.</summary>
+        private static Part Open()
+        {
+            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..");
+            Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", Path.Combine(root, "answers.txt"));
+            if (Environment.GetEnvironmentVariable("UGII_LANG") == null) Environment.SetEnvironmentVariable("UGII_LANG", "english");
+            PartLoadStatus status;
+            return (Part)Session.GetSession().Parts.OpenDisplay(Path.Combine(root, "parts", "M100.prt"), out status);
+        }
+
+        /// <summary>
+        /// Electrode_Drawing as ElectrodeDrawing.Main runs it, past the centre prompt: its stages in
+        /// its order, the drawing dialog answered by the user (next answers section), and of
+        /// MultiElectrodeDrawingData.CheckData all but ValidateWorkpieceCenter (the centre is
+        /// accepted): its layers and the view check; then the drawing helper.
+        /// </summary>
+        private static void Draw()
+        {
+            var state = new OriginalPartStaus();
+            var multiData = new MultiElectrodeDrawingData { OriginalPartState = state };
+            multiData.AddNew();
+            multiData.MultiBodySplitSheetData();
+            // The dialog and the helper are internal to the add-in: made and called by name.
+            object form = New("ElectrodeDrawingDialog");
+            Set(form, "ContactSurfaceData", new ElectrodeContactSurfaceAnalysisData());
+            Set(form, "Data", multiData);
+            Assert.Equal(NXOpen.Selection.Response.Ok, Call(form, "Show", BlockDialog.DialogMode.Edit));
+            state.CloseLayers.Add(multiData.DrawingConfig.TempLayer);
+            state.OpenLayers.Add(multiData.DrawingConfig.DrawingLayer);
+            Assert.All(multiData.DrawingDatas, d => Assert.True(d.CalculateView()));
+            Call(New("ElectrodeDrawingHelper", multiData), "GoToDrawing");
+            state.ToOrigianlState();
+        }
+
+        private const string DrawingAnswers = "[ElectrodeDrawingDialog]\ntoggleElectrodeDrawing = yes\ntoggleContactSurface = no\n";
+
+        /// <summary>Electrode_Drawing (stops at WPF: the workpiece-centre prompt) past that prompt:
+        /// a sheet in the saved part and a coordinate file per electrode.</summary>
+        [Fact]
+        public void ElectrodeDrawing_PastTheCentrePrompt_DrawsASheetAndACoordinateFilePerElectrode()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/M100.prt", MouldPart());
+                run.Answers(DrawingAnswers);
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Part display = Open();
+                    Draw();
+                    display.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
+                });
+                string saved = run.Read("parts/M100.prt");
+                Assert.Contains("sheet M100-E1", saved);
+                Assert.Contains("sheet M100-E2", saved);
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E1.coo")));
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E2.coo")));
+            }
+        }
+
+        /// <summary>
+        /// Electrode_Export_PDF (stops at WPF: ExportDialogData.DelPDFFile's message box, called
+        /// inside ToExport) on the drawn part: Export.Main(true)'s data and dialog (PDF ticked by the
+        /// user), then ToExport's PDF stage past DelPDFFile as it runs it: in drafting, each
+        /// electrode's sheets to CGM and each CGM to PDF. The rest of ToExport's PDF branch (the
+        /// coordinate bill's PDF list, the upload) is inside ToExport after that call and cannot
+        /// be reached without changing it.
+        /// </summary>
+        [Fact]
+        public void ElectrodeExportPdf_PastDelPdfFile_WritesAPdfPerSheet()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/M100.prt", MouldPart());
+                run.Answers(DrawingAnswers + "[ExportDialog]\ntogglePDF = yes\n");
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Open();
+                    Draw();
+                    var data = new ExportDialogData { Electrodes = ElectrodeInfoEntrance.GetElectrodeGraphicDatas(), IsPDF = true };
+                    Assert.Equal(NXOpen.Selection.Response.Ok, new ExportDialog { Data = data }.Show());
+                    Assert.True(data.ExportPDF);
+                    Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
+                    foreach (ElectrodeInfoData item in data.Electrodes)
+                    {
+                        Assert.NotNull(item.ElectrodeCoordinate);
+                        string[] cgms = item.Sheets.Select(sheet => LocalFileManager.GetElectrodeDrawingCgmFilePath(sheet.Name)).ToArray();
+                        Assert.True(ExportTools.ExportCGMs(item.Sheets.ToArray(), cgms));
+                        Assert.All(cgms, cgm => Assert.True(CgmFile2PdfFile.ConvertCgmToPdf(cgm, cgm.Replace(".cgm", ".pdf"))));
+                    }
+                });
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E1_M100_STEEL.pdf")));
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Other", "M100-E2_M100_STEEL.pdf")));
+            }
+        }
+    }
+}

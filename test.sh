@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
-# Builds every part and runs the tests under Mono (installs mono-complete, xvfb and xdotool, which
-# types into a file window for a test, when missing).
+# Builds every part and runs the tests under Mono (installs mono-complete, xvfb, and xdotool and
+# x11-utils, with which tests type into and click the add-in's windows, when missing).
 set -euo pipefail
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xdotool >/dev/null; then
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xdotool >/dev/null || ! command -v xwininfo >/dev/null; then
   apt-get update -q
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth xdotool
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth xdotool x11-utils
 fi
 dotnet build MtIms.sln -c Debug -nologo -v q
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console" -path '*tools/net48/xunit.console.exe' | head -n 1)

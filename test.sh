@@ -12,19 +12,18 @@ runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console" -p
 export MONO_IOMAP=all
 out=$(mktemp)
 # Each test runs on a display of its own: windows a test's jobs leave (or that a test answers with
-# xdotool) can't meet another test's.
+# xdotool) can't meet another test's. A test passes when the runner reports it passed: Mono may
+# still abort its timer thread mid-sort as the runner exits, which sets the runner's exit code.
 tests=$(awk '/^    (public|internal) (sealed |static )?class [A-Za-z0-9_]+/ { match($0, /class [A-Za-z0-9_]+/); cls = substr($0, RSTART + 6, RLENGTH - 6) }
              /\[Fact\]/ { fact = 1; next }
              fact && /(public|internal) .*[A-Za-z0-9_]+\(/ { match($0, /[A-Za-z0-9_]+\(/); print "Tests." cls "." substr($0, RSTART, RLENGTH - 1); fact = 0 }' tests/*.cs)
-rc=0
-set +e
+passed=0
+failed=0
 for test in $tests; do
-  xvfb-run -a mono "$runner" tests/bin/Debug/Tests.dll -noappdomain -parallel none -method "$test" | tee -a "$out"
-  [ "${PIPESTATUS[0]}" -eq 0 ] || rc=1
+  xvfb-run -a mono "$runner" tests/bin/Debug/Tests.dll -noappdomain -parallel none -method "$test" 2>&1 | tee "$out" || true
+  if grep -q "Total: 1, Errors: 0, Failed: 0, Skipped: 0" "$out"; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAILED: $test"; fi
 done
-set -e
-# The plain closing line: N passed, N failed.
-awk '/Total: [0-9]+/ { for (i = 1; i <= NF; i++) { gsub(",", "", $(i+1)); if ($i == "Total:") t += $(i+1); if ($i == "Failed:" || $i == "Errors:") f += $(i+1) } }
-     END { printf "%d passed, %d failed\n", t - f, f }' "$out"
 rm -f "$out"
-exit "$rc"
+# The plain closing line: N passed, N failed.
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ]

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Xunit;
 
@@ -289,12 +290,6 @@ namespace Tests
             return Process.Start(new ProcessStartInfo("bash", script) { UseShellExecute = false });
         }
 
-        /// <summary>The user types the files into the file dialog titled title and presses Enter.</summary>
-        private static Process ChooseFiles(JobRun run, string title, params string[] files)
-        {
-            return User(run, title, "windowfocus $w", "type --delay 10 '" + string.Join(" ", files.Select(f => "\"" + f + "\"")) + "'", "key Return");
-        }
-
         [Fact]
         public void BatchQuickProgramGrouping_GroupsAndSavesEachChosenPartInManufacturingOnly()
         {
@@ -303,11 +298,9 @@ namespace Tests
                 string e1 = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
                 string e2 = run.File("parts/E2.prt", ElectrodePart("M100-E2"));
                 string output;
-                using (Process user = ChooseFiles(run, Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingBatchSelectFiles"), e1, e2))
-                {
-                    output = run.Run("Mt_Batch_Quick_Program_Grouping", "module=manufacturing", "Mt_Test_A");
-                    user.WaitForExit(10000);
-                }
+                Task user = Desktop.ChooseFiles(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingBatchSelectFiles"), e1, e2);
+                output = run.Run("Mt_Batch_Quick_Program_Grouping", "module=manufacturing", "Mt_Test_A");
+                user.Wait(10000);
 
                 // In modelling the job asks for manufacturing first.
                 Assert.Contains(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingBatchSwitchToManufacturing"), output);

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -417,23 +416,6 @@ body E1
             }
         }
 
-        /// <summary>Types the files into the host's Open file dialog once it shows, as the user does.</summary>
-        private static Task ChooseFiles(params string[] files)
-        {
-            return Task.Run(() =>
-            {
-                for (int i = 0; i < 120; i++)
-                {
-                    Thread.Sleep(1000);
-                    if (Xdotool("search --name ^Open$").Trim().Length == 0) continue;
-                    Thread.Sleep(1000);
-                    Xdotool("type --delay 20 '" + string.Join(" ", files.Select(f => "\"" + f + "\"")) + "'");
-                    Xdotool("key Return");
-                    return;
-                }
-            });
-        }
-
         /// <summary>Clicks Upload in each of the electrode material list windows as they show.</summary>
         private static Task UploadMaterialLists(int windows)
         {
@@ -443,11 +425,11 @@ body E1
                 for (int i = 0; i < 180 && windows > 0; i++)
                 {
                     Thread.Sleep(1000);
-                    string window = Xdotool("search --name '^Electrode Material List$'").Split('\n')[0].Trim();
+                    string window = Desktop.Xdotool("search --name '^Electrode Material List$'").Split('\n')[0].Trim();
                     if (window.Length == 0 || window == last) continue;
                     Thread.Sleep(2000);
                     // The tool strip's Upload button (Open, Save, Upload ...), in the window's own place.
-                    Xdotool("mousemove --window " + window + " 236 21 click 1");
+                    Desktop.Xdotool("mousemove --window " + window + " 236 21 click 1");
                     last = window;
                     windows--;
                 }
@@ -456,22 +438,12 @@ body E1
                 for (int i = 0; i < 30; i++)
                 {
                     Thread.Sleep(1000);
-                    string progress = Xdotool("search --name '^Uploading$'").Split('\n')[0].Trim();
+                    string progress = Desktop.Xdotool("search --name '^Uploading$'").Split('\n')[0].Trim();
                     if (progress.Length == 0) continue;
-                    Xdotool("mousemove --window " + progress + " 414 9 click 1");
+                    Desktop.Xdotool("mousemove --window " + progress + " 414 9 click 1");
                     return;
                 }
             });
-        }
-
-        private static string Xdotool(string arguments)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo("sh", "-c \"xdotool " + arguments.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output;
-            }
         }
 
         /// <summary>
@@ -486,7 +458,7 @@ body E1
             {
                 string m100 = run.File("parts/M100.prt", MouldPart);
                 string m101 = run.File("parts/M101.prt", MouldPart.Replace("M100", "M101"));
-                Task typing = ChooseFiles(m100, m101);
+                Task typing = Desktop.ChooseFiles("^Open$", m100, m101);
                 string output = run.Run("Mt_To_Other_Prt_Files");
                 typing.Wait();
                 Assert.Contains("Succeeded: 2", output);
@@ -510,7 +482,7 @@ body E1
                 string e1 = run.File("parts/E1.prt", electrode);
                 string e2 = run.File("parts/E2.prt", electrode.Replace("body E1", "body E2").Replace("face E1_", "face E2_"));
                 string mould = run.File("parts/M100.prt", MouldPart);
-                Task user = Task.WhenAll(ChooseFiles(e1, e2), UploadMaterialLists(2));
+                Task user = Task.WhenAll(Desktop.ChooseFiles("^Open$", e1, e2), UploadMaterialLists(2));
                 string output = run.Run(mould, "Mt_Fast_NonStandard");
                 user.Wait();
                 Assert.DoesNotContain(" failed:", output);

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -97,41 +96,21 @@ namespace Tests
         /// </summary>
         private static Task InWindow(string title, int x = -1, int y = -1)
         {
-            Func<string, string, string> output = (tool, arguments) =>
-            {
-                using (Process p = Process.Start(new ProcessStartInfo(tool, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
-                {
-                    Task<string> text = p.StandardOutput.ReadToEndAsync();
-                    if (!p.WaitForExit(90000)) p.Kill();
-                    return text.Result;
-                }
-            };
             return Task.Run(() =>
             {
                 string search = "search --onlyvisible --name \"^" + title + "$\"";
-                string id = output("xdotool", search.Replace("search", "search --sync")).Split('\n')[0].Trim();
+                string id = Desktop.Xdotool(search.Replace("search", "search --sync")).Split('\n')[0].Trim();
                 if (id.Length == 0) return;
                 string tree = null, last;
-                do { last = tree; System.Threading.Thread.Sleep(1000); tree = output("xwininfo", "-tree -id " + id); } while (tree != last);
-                if (x >= 0) Xdo("mousemove --window " + id + " " + x + " " + y + " click 1");
+                do { last = tree; System.Threading.Thread.Sleep(1000); tree = Desktop.Run("xwininfo", "-tree -id " + id); } while (tree != last);
+                if (x >= 0) Desktop.Xdotool("mousemove --window " + id + " " + x + " " + y + " click 1");
                 System.Threading.Thread.Sleep(10000);
-                for (int i = 0; i < 40 && output("xdotool", search).Contains(id); i++)
+                for (int i = 0; i < 40 && Desktop.Xdotool(search).Contains(id); i++)
                 {
-                    Xdo("windowclose " + id);
+                    Desktop.Xdotool("windowclose " + id);
                     System.Threading.Thread.Sleep(2000);
                 }
             });
-        }
-
-        /// <summary>Runs xdotool with the arguments; true when it ends well within the time.</summary>
-        private static bool Xdo(string arguments, int milliseconds = 90000)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                if (p.WaitForExit(milliseconds)) return p.ExitCode == 0;
-                p.Kill();
-                return false;
-            }
         }
 
         [Fact]
@@ -343,11 +322,11 @@ namespace Tests
                 bool prompt = false;
                 Task user = Task.Run(() =>
                 {
-                    Xdo("search --sync --onlyvisible --name \"^Measurement Result$\" sleep 3 mousemove --window %1 814 65 click 1 sleep 1 type " + barcode);
-                    Xdo("search --onlyvisible --name \"^Measurement Result$\" mousemove --window %1 949 65 click 1");
-                    prompt = Xdo("search --sync --onlyvisible --name \"^Prompt$\"", 30000);
-                    Xdo("search --onlyvisible --name \"^OK$\" mousemove --window %1 5 5 click 1 sleep 2");
-                    Xdo("search --onlyvisible --name \"^Measurement Result$\" windowclose %1");
+                    Desktop.Xdotool("search --sync --onlyvisible --name \"^Measurement Result$\" sleep 3 mousemove --window %1 814 65 click 1 sleep 1 type " + barcode);
+                    Desktop.Xdotool("search --onlyvisible --name \"^Measurement Result$\" mousemove --window %1 949 65 click 1");
+                    prompt = Desktop.Xdotool("search --sync --onlyvisible --name \"^Prompt$\"", 30000).Length > 0;
+                    Desktop.Xdotool("search --onlyvisible --name \"^OK$\" mousemove --window %1 5 5 click 1 sleep 2");
+                    Desktop.Xdotool("search --onlyvisible --name \"^Measurement Result$\" windowclose %1");
                 });
                 string output = run.Run(part, "Mt_Batch_Measurement_Result");
                 user.Wait();

@@ -1,9 +1,8 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tests
@@ -261,12 +260,13 @@ namespace Tests
                 string e5 = run.File("parts/imp/E5.x_t", Part("V"));
                 string e6 = run.File("parts/imp/E6.x_t", Part("W"));
                 run.File("parts/imp/E6.prt", "nxpart\n");
-                var typist = new Thread(() => TypeInFileWindow("\"" + e5 + "\" \"" + e6 + "\""));
-                typist.Start();
+                // The window is found by its title, the job's own text (another window may show meanwhile).
+                string title = new System.Resources.ResourceManager("ValvaNia.ElectrodeTools.ImporterToPartRes", typeof(ValvaNia.AboutBox).Assembly).GetString("SelectFileDialogTitle");
+                Task typing = Desktop.ChooseFiles(title, e5, e6);
                 run.TimeoutSeconds = 60;
 
                 run.Run("parts/N.prt", "Mt_Importer_To_Part");
-                typist.Join();
+                typing.Wait();
 
                 Assert.Equal(0, run.ExitCode);
                 string made = run.Read("parts/imp/E5.prt");
@@ -276,43 +276,6 @@ namespace Tests
                 Assert.Contains(Path.Combine(Path.GetDirectoryName(e6), "E6.prt"), run.Output);
                 Assert.DoesNotContain("Converting file: " + e6, run.Output);
                 Assert.Equal("nxpart\n", run.Read("parts/imp/E6.prt"));
-            }
-        }
-
-        /// <summary>Waits for the add-in's file window on this display and types the names into it
-        /// (with xdotool; without it the window stays open and the run ends at its timeout).</summary>
-        private static void TypeInFileWindow(string names)
-        {
-            try { TypeIn(names); } catch (System.ComponentModel.Win32Exception) { }
-        }
-
-        private static void TypeIn(string names)
-        {
-            // The window is found by its title, the job's own text (another window may show on
-            // the display meanwhile).
-            string title = new System.Resources.ResourceManager("ValvaNia.ElectrodeTools.ImporterToPartRes", typeof(ValvaNia.AboutBox).Assembly).GetString("SelectFileDialogTitle");
-            for (int i = 0; i < 240; i++)
-            {
-                string window = Xdotool("search --onlyvisible --name '" + title + "'").Split('\n')[0].Trim();
-                if (window.Length > 0)
-                {
-                    Thread.Sleep(1000);
-                    Xdotool("windowfocus " + window);
-                    Xdotool("type --delay 10 '" + names + "'");
-                    Xdotool("key Return");
-                    return;
-                }
-                Thread.Sleep(250);
-            }
-        }
-
-        private static string Xdotool(string arguments)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output;
             }
         }
 

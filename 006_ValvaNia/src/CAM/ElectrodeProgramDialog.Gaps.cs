@@ -139,22 +139,32 @@ namespace ValvaNia.CAM
             doubleScanningHeight.Value = DefaultScanningHeight;
         }
 
-        /// <summary>The dialog title names the electrode being programmed.</summary>
         private void SetDialogTitle(string electrodeId)
+        {
+            SetTitle(theDialog, electrodeId);
+        }
+
+        /// <summary>The dialog title names the electrode being programmed (the V2 dialog's too).</summary>
+        internal static void SetTitle(BlockDialog dialog, string electrodeId)
         {
             string title = string.IsNullOrWhiteSpace(electrodeId)
                 ? ElectrodeProgramRes.Electrode_Program
                 : ElectrodeProgramRes.Electrode_Program + " - " + electrodeId;
-            theDialog.TopBlock.GetProperties().SetString("Label", title);
+            dialog.TopBlock.GetProperties().SetString("Label", title);
+        }
+
+        private void ToggleDialogVisibility()
+        {
+            ToggleWindow(theDialog);
         }
 
         /// <summary>
         /// Hides the dialog's window, or shows it again when hidden: the top-level window of this
-        /// process whose title is the dialog's title (see SetDialogTitle).
+        /// process whose title is the dialog's title (see SetDialogTitle). The V2 dialog's too.
         /// </summary>
-        private void ToggleDialogVisibility()
+        internal static void ToggleWindow(BlockDialog dialog)
         {
-            string title = theDialog.TopBlock.GetProperties().GetString("Label");
+            string title = dialog.TopBlock.GetProperties().GetString("Label");
             if (string.IsNullOrEmpty(title)) title = ElectrodeProgramRes.Electrode_Program;
             uint processId = (uint)System.Diagnostics.Process.GetCurrentProcess().Id;
             EnumWindows((hWnd, lParam) =>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Text;
 using System.Windows.Forms;
 using GalnoZo.CAM;
 using GalnoZo.Config;
@@ -264,52 +262,14 @@ namespace ValvaNia.CAM
             }
         }
 
-        /// <summary>The dialog title names the electrode being programmed.</summary>
         private void SetDialogTitle(string electrodeId)
         {
-            string title = string.IsNullOrWhiteSpace(electrodeId)
-                ? ElectrodeProgramRes.Electrode_Program
-                : ElectrodeProgramRes.Electrode_Program + " - " + electrodeId;
-            theDialog.TopBlock.GetProperties().SetString("Label", title);
+            ElectrodeProgramDialog.SetTitle(theDialog, electrodeId);
         }
 
-        const int SW_HIDE = 0;
-        const int SW_SHOW = 5;
-
-        [DllImport("user32.dll")]
-        static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);
-
-        [DllImport("user32.dll")]
-        static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint lpdwProcessId);
-
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        static extern int GetWindowText(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
-
-        [DllImport("user32.dll")]
-        static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
-
-        [DllImport("user32.dll")]
-        static extern bool IsWindowVisible(IntPtr hWnd);
-
-        /// <summary>
-        /// Hides the dialog's window, or shows it again when hidden: the top-level window of this
-        /// process whose title is the dialog's title (see SetDialogTitle).
-        /// </summary>
         private void ToggleDialogVisibility()
         {
-            string title = theDialog.TopBlock.GetProperties().GetString("Label");
-            if (string.IsNullOrEmpty(title)) title = ElectrodeProgramRes.Electrode_Program;
-            uint processId = (uint)System.Diagnostics.Process.GetCurrentProcess().Id;
-            EnumWindows((hWnd, lParam) =>
-            {
-                GetWindowThreadProcessId(hWnd, out uint windowProcessId);
-                if (windowProcessId != processId) return true;
-                var text = new StringBuilder(512);
-                GetWindowText(hWnd, text, text.Capacity);
-                if (text.ToString() != title) return true;
-                ShowWindow(hWnd, IsWindowVisible(hWnd) ? SW_HIDE : SW_SHOW);
-                return false;
-            }, IntPtr.Zero);
+            ElectrodeProgramDialog.ToggleWindow(theDialog);
         }
 
         /// <summary>Listens for the template's hide key, which then does what the Hide button does.</summary>

@@ -59,14 +59,7 @@ namespace ValvaNia.ElectrodeAssembly
                         BodyLayers = bodyLayers,
                         MultiLayer = bodyLayers.Count > 1,
                         ParentComponent = parent,
-                        ObjectProperty = new PartAssemblyComponents
-                        {
-                            Mould_ID = _data.MouldId,
-                            Designer = root.ObjectProperty?.Designer ?? string.Empty,
-                            CreateAt = DateTime.Now,
-                            DateModified = DateTime.Now,
-                            Object_Type = ObjectTypeEnum.PartAssemblyComponents
-                        }
+                        ObjectProperty = NewProperty(root)
                     });
                 }
             }
@@ -81,6 +74,19 @@ namespace ValvaNia.ElectrodeAssembly
             foreach (PartComponent child in component.Childrens) CollectAssigned(child, result, false);
         }
 
+        /// <summary>The attributes of a component made under root: this mould, root's designer, made now.</summary>
+        private PartAssemblyComponents NewProperty(PartComponent root)
+        {
+            return new PartAssemblyComponents
+            {
+                Mould_ID = _data.MouldId,
+                Designer = root.ObjectProperty?.Designer ?? string.Empty,
+                CreateAt = DateTime.Now,
+                DateModified = DateTime.Now,
+                Object_Type = ObjectTypeEnum.PartAssemblyComponents
+            };
+        }
+
         private PartComponent GetGroup(PartComponent root, string name)
         {
             if (string.IsNullOrWhiteSpace(name)) return root;
@@ -92,14 +98,7 @@ namespace ValvaNia.ElectrodeAssembly
                     ComponentName = name,
                     TaggedObjects = new TaggedObject[0],
                     ParentComponent = root,
-                    ObjectProperty = new PartAssemblyComponents
-                    {
-                        Mould_ID = _data.MouldId,
-                        Designer = root.ObjectProperty?.Designer ?? string.Empty,
-                        CreateAt = DateTime.Now,
-                        DateModified = DateTime.Now,
-                        Object_Type = ObjectTypeEnum.PartAssemblyComponents
-                    }
+                    ObjectProperty = NewProperty(root)
                 };
                 root.Childrens.Add(group);
             }

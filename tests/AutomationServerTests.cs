@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using DormeTia;
 using DormeTia.Server;
 using GalnoZo.Config;
@@ -24,10 +22,7 @@ namespace Tests
 
         public AutomationServerTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = JobRun.FreePort();
             server = new AutomationServer.Server(port, Path.Combine(dir, "data"), Path.Combine(dir, "update"));
             server.Start();
             // The settings the jobs read: their default automation server is the replacement.

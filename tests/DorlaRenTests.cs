@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using DormeTia;
@@ -30,10 +29,7 @@ namespace Tests
 
             public LocalServer()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                Port = JobRun.FreePort();
                 listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
                 listener.Start();
                 thread = new Thread(Serve) { IsBackground = true };

@@ -54,10 +54,7 @@ namespace Tests
         public string Run(params string[] args)
         {
             Directory.CreateDirectory(Root);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             using (var server = new AutomationServer.Server(port, Path.Combine(Root, "server", "data"), Path.Combine(Root, "server", "update")))
             {
                 server.Start();
@@ -98,6 +95,16 @@ namespace Tests
         }
 
         public int TimeoutSeconds { get; set; } = 120;
+
+        /// <summary>A free port on 127.0.0.1, for the automation server replacement.</summary>
+        internal static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
 
         private static string Quote(string s) { return "\"" + s.Replace("\"", "\\\"") + "\""; }
 

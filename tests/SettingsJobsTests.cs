@@ -215,10 +215,7 @@ namespace Tests
         /// </summary>
         internal static void InHost(JobRun run, CrossAppDomainDelegate body)
         {
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = JobRun.FreePort();
             AppDomain host = AppDomain.CreateDomain("NX", null, new AppDomainSetup { ApplicationBase = Path.Combine(run.Root, "application") + Path.DirectorySeparatorChar });
             using (var server = new AutomationServer.Server(port, Path.Combine(run.Root, "server", "data"), Path.Combine(run.Root, "server", "update")))
             {

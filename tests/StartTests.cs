@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -26,10 +24,7 @@ namespace Tests
 
             string root = Path.Combine(Path.GetTempPath(), "start_" + Guid.NewGuid().ToString("N"));
             string[] saved = HostVariables.Select(Environment.GetEnvironmentVariable).ToArray();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = JobRun.FreePort();
             var server = new AutomationServer.Server(port, Path.Combine(root, "server", "data"), Path.Combine(root, "server", "update"));
             server.Start();
             Environment.SetEnvironmentVariable("NXHOST_SERVER_PORT", port.ToString());

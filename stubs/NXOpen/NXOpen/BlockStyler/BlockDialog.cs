@@ -131,14 +131,7 @@ namespace NXOpen.BlockStyler
             List<KeyValuePair<string, string>> answers = Answers.Take(dialogName);
             initializeHandler?.Invoke();
             dialogShownHandler?.Invoke();
-            if (answers == null)
-            {
-                if (closedWith != null) return closedWith.Value;
-                Console.WriteLine("[BlockDialog] {0}: no answers left, closed with Cancel", dialogName);
-                PerformCancel();
-                return Selection.Response.Cancel;
-            }
-            while (true)
+            while (answers != null)
             {
                 foreach (KeyValuePair<string, string> answer in answers)
                 {
@@ -155,16 +148,14 @@ namespace NXOpen.BlockStyler
                 if (closedWith != null) return closedWith.Value;
                 PerformOK();
                 if (closedWith != null) return closedWith.Value;
-                // OK refused: the dialog stays open, and the user's next answers for it go into it;
-                // with none left the user closes it.
+                // OK refused: the dialog stays open, and the user's next answers for it go into it.
                 answers = Answers.Take(dialogName);
-                if (answers == null)
-                {
-                    Console.WriteLine("[BlockDialog] {0}: no answers left, closed with Cancel", dialogName);
-                    PerformCancel();
-                    return Selection.Response.Cancel;
-                }
             }
+            if (closedWith != null) return closedWith.Value;
+            // With no answers left the user closes the dialog.
+            Console.WriteLine("[BlockDialog] {0}: no answers left, closed with Cancel", dialogName);
+            PerformCancel();
+            return Selection.Response.Cancel;
         }
 
         /// <summary>Passes an object through the dialog's filter callback (1 accepts).</summary>

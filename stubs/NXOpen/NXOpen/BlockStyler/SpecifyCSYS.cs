@@ -17,12 +17,12 @@ namespace NXOpen.BlockStyler
                 base.TakeAnswer(answer);
                 return;
             }
-            double[] x = c[1], y = c[2];
+            double[] x = c[1], y = c[2], z = StoredGeometry.Cross(x, y);
             Matrix3x3 m = new Matrix3x3
             {
                 Xx = x[0], Xy = x[1], Xz = x[2],
                 Yx = y[0], Yy = y[1], Yz = y[2],
-                Zx = x[1] * y[2] - x[2] * y[1], Zy = x[2] * y[0] - x[0] * y[2], Zz = x[0] * y[1] - x[1] * y[0]
+                Zx = z[0], Zy = z[1], Zz = z[2]
             };
             SetSelectedObjects(new TaggedObject[] { Session.GetSession().Parts.Work.CoordinateSystems.CreateCoordinateSystem(new Point3d(c[0][0], c[0][1], c[0][2]), m, false) });
         }

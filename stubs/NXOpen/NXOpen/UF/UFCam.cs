@@ -35,20 +35,23 @@ namespace NXOpen.UF
         /// <summary>The subtypes a template offers: the operations its registered template part file names (the stand-in's part form), then those objects were made with so far.</summary>
         public void OptAskSubtypes(string template, OptStypeCls cls, out int count, out string[] names)
         {
-            string part = templateParts.FirstOrDefault(p => string.Equals(System.IO.Path.GetFileNameWithoutExtension(p.Replace('\\', '/')), template, StringComparison.OrdinalIgnoreCase));
-            var list = new List<string>();
-            if (part != null && System.IO.File.Exists(part))
-                list.AddRange(System.IO.File.ReadAllLines(part).Where(l => l.StartsWith("operation ")).Select(l => l.Substring(10).Trim()));
+            var list = TemplatePartLines(template).Where(l => l.StartsWith("operation ")).Select(l => l.Substring(10).Trim()).ToList();
             List<string> learned;
             if (subtypes.TryGetValue(template ?? string.Empty, out learned)) list.AddRange(learned.Except(list));
             names = list.ToArray();
             count = names.Length;
         }
+        /// <summary>The lines of the registered template part file named template (none when there is no such file).</summary>
+        private string[] TemplatePartLines(string template)
+        {
+            string part = templateParts.FirstOrDefault(p => string.Equals(System.IO.Path.GetFileNameWithoutExtension(p.Replace('\\', '/')), template, StringComparison.OrdinalIgnoreCase));
+            return part != null && System.IO.File.Exists(part) ? System.IO.File.ReadAllLines(part) : new string[0];
+        }
+
         /// <summary>The subtype an operation of a template part was made with (its part file's subtype line); the name itself when the template has no such operation.</summary>
         internal string TemplateSubtype(string template, string name)
         {
-            string part = templateParts.FirstOrDefault(p => string.Equals(System.IO.Path.GetFileNameWithoutExtension(p.Replace('\\', '/')), template, StringComparison.OrdinalIgnoreCase));
-            string[] lines = part != null && System.IO.File.Exists(part) ? System.IO.File.ReadAllLines(part) : new string[0];
+            string[] lines = TemplatePartLines(template);
             int at = Array.IndexOf(lines, "operation " + name);
             string subtype = lines.Skip(at + 1).TakeWhile(l => l.StartsWith(" ")).FirstOrDefault(l => l.Trim().StartsWith("subtype "));
             return at < 0 || subtype == null ? name : subtype.Trim().Split(' ').Last();

@@ -129,7 +129,6 @@ namespace NXOpen.UF
             }
         }
 
-        /// <summary>Drops the bodies' parameters; the bodies stay (no feature history is kept).</summary>
         /// <summary>The bodies lose their parameters: the features that made them no longer follow
         /// their expressions on update.</summary>
         public void DeleteBodyParms(Tag[] bodies) { DeleteObjectParms(bodies); }

@@ -117,7 +117,7 @@ namespace NXOpen.UF
             count = objects.Length;
         }
 
-        /// <summary>The point of the next [Point] section (null when none is left).</summary>
+        /// <summary>Puts the point of the next [Point] section into point; false when none is left.</summary>
         private static bool PickedPoint(string message, double[] point)
         {
             var answer = BlockStyler.Answers.Take("Point");
@@ -158,7 +158,7 @@ namespace NXOpen.UF
             string m = BlockStyler.Answers.Value(answer, "matrix");
             (o != null ? Numbers(o, 3) : new double[3]).CopyTo(origin, 0);
             double[] x = m != null ? Numbers(m, 6) : new double[] { 1, 0, 0, 0, 1, 0 };
-            double[] matrix = x.Length >= 9 ? x : new[] { x[0], x[1], x[2], x[3], x[4], x[5], x[1] * x[5] - x[2] * x[4], x[2] * x[3] - x[0] * x[5], x[0] * x[4] - x[1] * x[3] };
+            double[] matrix = x.Length >= 9 ? x : x.Take(6).Concat(StoredGeometry.Cross(x.Take(3).ToArray(), x.Skip(3).Take(3).ToArray())).ToArray();
             Array.Copy(matrix, csysMatrix, 9);
             return Ok;
         }

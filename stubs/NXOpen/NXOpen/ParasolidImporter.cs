@@ -15,16 +15,8 @@ namespace NXOpen
             if (!File.Exists(FileName)) throw new NXException("File not found: " + FileName, 1020001);
             // A file in the stand-in's part file form brings its bodies (with their faces);
             // any other file one new body.
-            Part source = new Part { FullPath = FileName };
-            PartFile.Read(source, FileName);
-            Body[] bodies = source.Bodies.ToArray();
+            Body[] bodies = PartFile.ImportBodies(owner, FileName);
             if (bodies.Length == 0) bodies = new[] { owner.Bodies.Add() };
-            else
-                foreach (Body b in bodies)
-                {
-                    owner.Bodies.Adopt(b);
-                    foreach (Face f in b.GetFaces()) f.OwningPart = owner;
-                }
             committedObject = bodies[0];
             return bodies[0];
         }

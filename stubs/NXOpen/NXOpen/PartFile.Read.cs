@@ -51,8 +51,8 @@ namespace NXOpen
                         }
                         case "wcs":
                         {
-                            double[] v = Numbers(rest, 9);
-                            part.WCS.SetOriginAndMatrix(new Point3d(v[0], v[1], v[2]), new Matrix3x3 { Xx = v[3], Xy = v[4], Xz = v[5], Yx = v[6], Yy = v[7], Yz = v[8], Zx = v[4] * v[8] - v[5] * v[7], Zy = v[5] * v[6] - v[3] * v[8], Zz = v[3] * v[7] - v[4] * v[6] });
+                            double[] v = Numbers(rest, 9), z = StoredGeometry.Cross(v.Skip(3).Take(3).ToArray(), v.Skip(6).ToArray());
+                            part.WCS.SetOriginAndMatrix(new Point3d(v[0], v[1], v[2]), new Matrix3x3 { Xx = v[3], Xy = v[4], Xz = v[5], Yx = v[6], Yy = v[7], Yz = v[8], Zx = z[0], Zy = z[1], Zz = z[2] });
                             break;
                         }
                         case "line":
@@ -214,6 +214,22 @@ namespace NXOpen
             }
         }
 
+        /// <summary>The bodies a part file holds (with their faces) taken into part, as an import
+        /// brings them; none when the file is not in this form.</summary>
+        internal static Body[] ImportBodies(Part part, string path)
+        {
+            Part source = new Part { FullPath = path };
+            source.OwningPart = source;
+            Read(source, path);
+            Body[] bodies = source.Bodies.ToArray();
+            foreach (Body body in bodies)
+            {
+                part.Bodies.Adopt(body);
+                foreach (Face face in body.GetFaces()) face.OwningPart = part;
+            }
+            return bodies;
+        }
+
         /// <summary>
         /// A CAM group or operation being read: its class follows its subtype (an MCS geometry
         /// group, an operation's kind), so it is made when its lines of kind and places end.
@@ -229,7 +245,7 @@ namespace NXOpen
 
             internal CAM.CAMObject Make(CAM.CAMSetup setup)
             {
-                var views = new Dictionary<string, CAM.CAMSetup.View> { { "program", CAM.CAMSetup.View.ProgramOrder }, { "tool", CAM.CAMSetup.View.MachineTool }, { "geometry", CAM.CAMSetup.View.Geometry }, { "method", CAM.CAMSetup.View.MachineMethod } };
+                Dictionary<string, CAM.CAMSetup.View> views = Enum.GetValues(typeof(CAM.CAMSetup.View)).Cast<CAM.CAMSetup.View>().ToDictionary(ViewWord);
                 Func<string, CAM.NCGroup> group = word => Parents.ContainsKey(word) ? setup.CAMGroupCollection.FindObject(Parents[word]) : setup.GetRoot(views[word]);
                 if (Kind == "operation")
                 {

@@ -18,9 +18,6 @@ namespace NXOpen.UF
         {
             if (!System.IO.File.Exists(partName)) throw new NXException("File not found: " + partName, 1020001);
             Part work = Session.GetSession().Parts.Work;
-            Part source = new Part { FullPath = partName };
-            source.OwningPart = source;
-            PartFile.Read(source, partName);
             double[] x = { destCsys[0], destCsys[1], destCsys[2] }, y = { destCsys[3], destCsys[4], destCsys[5] };
             double[][] axes = { x, y, destCsys.Length >= 9 ? new[] { destCsys[6], destCsys[7], destCsys[8] } : StoredGeometry.Cross(x, y) };
             double[] m = new double[12];
@@ -29,15 +26,9 @@ namespace NXOpen.UF
                 for (int j = 0; j < 3; j++) m[i * 4 + j] = scale * axes[j][i];
                 m[i * 4 + 3] = destPoint[i];
             }
-            var bodies = new System.Collections.Generic.List<Tag>();
-            foreach (Body body in source.Bodies.ToArray())
-            {
-                work.Bodies.Adopt(body);
-                foreach (Face face in body.GetFaces()) face.OwningPart = work;
-                StoredGeometry.Transform(body, m);
-                bodies.Add(body.Tag);
-            }
-            UFSession.GetUFSession().Group.CreateGroup(bodies.ToArray(), bodies.Count, out group);
+            Body[] bodies = PartFile.ImportBodies(work, partName);
+            foreach (Body body in bodies) StoredGeometry.Transform(body, m);
+            UFSession.GetUFSession().Group.CreateGroup(System.Array.ConvertAll(bodies, b => b.Tag), bodies.Length, out group);
         }
     }
 }

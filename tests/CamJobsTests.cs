@@ -57,7 +57,7 @@ namespace Tests
                     + "[ToolLibraryDialog]\nbuttonNew=1\n[InputStringDialog]\nstringValue=hsm-copper\n");
                 string output = run.Run("Mt_Tool_Library", "Mt_Tool_Library");
 
-                Assert.Contains("ToolLibrary Name Already Exists hsm-copper", output);
+                Assert.Contains("A tool library named hsm-copper already exists.", output);
                 string[] libraries = Names(CamConfig(run), "ToolLibrarys", "ToolLibrary");
                 Assert.Equal(9, libraries.Length);
                 Assert.Equal("HSM-Copper", libraries.Last());

@@ -142,21 +142,31 @@ namespace Tests
         {
             using (var run = new JobRun())
             {
-                Parts(run, "P", "Q", "R", "T", "U");
+                Parts(run, "Q", "R", "T", "U");
+                run.File("parts/P.prt", Part("P").Replace("body P1\n", "body P1\n  layer 10\n"));
                 run.Answers(string.Join("\n",
                     "[Pick]", "objects = P1, P2", "[Point]", "point = 0, 0, 10", "[Pick]", "objects =",
                     "[Pick]", "objects = Q1", "[Point]", "point = -20, -10, 10", "[Point]", "point = 20, -10, 10", "[Point]", "point = 20, 10, 12", "[Pick]", "objects =",
-                    "[Pick]", "objects = R1_TOP", "[Pick]", "objects = R1_TOP, R2", "[Pick]", "objects =",
+                    "[Pick]", "objects = R1_HOLE", "[Pick]", "objects = R1_TOP, R2", "[Pick]", "objects =",
                     "[Pick]", "objects = T1, T2", "[Point]", "point = -30, 0, 10", "[Point]", "point = 60, 0, 10", "[Pick]", "objects =",
-                    "[Pick]", "objects = U1", "[Point]", "point = -30, -20, 10", "[Point]", "point = 60, 20, 10", "[Pick]", "objects ="));
+                    "[Pick]", "objects = U1", "[Point]", "point = 0, -20, 10", "[Point]", "point = 60, 20, 10", "[Pick]", "objects ="));
 
                 run.Run("parts/P.prt", "Mt_Point_Split_Body", "parts/Q.prt", "Mt_Three_Point_Split_Body", "parts/R.prt", "Mt_Plane_Split_Body",
                     "parts/T.prt", "Mt_Line_Split_Body", "parts/U.prt", "Mt_Rectangular_Split_Body", "save");
 
                 Assert.Equal(0, run.ExitCode);
-                Assert.Equal(5, Bodies(run.Read("parts/P.prt")));
+                // P1 and P2 are cut at z = 10 (the WCS XY plane through the point): each keeps the
+                // part below, a new body with its layer, colour and attributes (no name) the part above.
+                string p = run.Read("parts/P.prt");
+                Assert.Equal(5, Bodies(p));
+                Assert.Contains("box -20 -10 -5 20 10 10", Item(p, "body P1"));
+                string piece = Item(p, "body");
+                Assert.Contains("box -20 -10 10 20 10 40", piece);
+                Assert.Contains("layer 10", piece);
+                Assert.Contains("color 36", piece);
+                Assert.Contains("attribute string Electorde_ID = P-E1", piece);
                 Assert.Equal(4, Bodies(run.Read("parts/Q.prt")));
-                // R1 is split at its top face; after the split the delete pick takes bodies only:
+                // R1 is cut round its hole face; after the split the delete pick takes bodies only:
                 // R2 is deleted, the face used stays.
                 string r = run.Read("parts/R.prt");
                 Assert.Equal(3, Bodies(r));

@@ -51,21 +51,34 @@ namespace NXOpen
         public void SetFlip(bool flip) { this.flip = flip; }
 
         /// <summary>
-        /// Places the plane from its geometry: a point and a direction give origin and normal; a
-        /// plane or datum plane is copied (coincident). A flip turns the normal round.
+        /// Places the plane from its geometry: a point and a direction give origin and normal, three
+        /// points the plane through them; a plane, datum plane or planar face is copied
+        /// (coincident). A flip turns the normal round.
         /// </summary>
         public void Evaluate()
         {
             Point point = System.Array.Find(geometry, g => g is Point) as Point;
             Direction direction = System.Array.Find(geometry, g => g is Direction) as Direction;
+            Point[] points = System.Array.ConvertAll(System.Array.FindAll(geometry, g => g is Point), g => (Point)g);
             if (point != null) Origin = point.Coordinates;
             if (direction != null) Normal = direction.Vector;
+            if (points.Length == 3)
+            {
+                double[] n = StoredGeometry.Unit(StoredGeometry.Cross(Difference(points[1], points[0]), Difference(points[2], points[0])));
+                Normal = new Vector3d(n[0], n[1], n[2]);
+            }
             foreach (NXObject g in geometry)
             {
                 if (g is Plane p) { Origin = p.Origin; Normal = p.Normal; }
                 else if (g is DatumPlane d) { Origin = d.Origin; Normal = d.Normal; }
+                else if (g is Face f && f.SolidFaceType == Face.FaceType.Planar && f.Point != null && f.Normal != null) { Origin = StoredGeometry.ToPoint(f.Point); Normal = new Vector3d(f.Normal[0], f.Normal[1], f.Normal[2]); }
             }
             if (flip) Normal = new Vector3d(-Normal.X, -Normal.Y, -Normal.Z);
+        }
+
+        private static double[] Difference(Point a, Point b)
+        {
+            return new[] { a.Coordinates.X - b.Coordinates.X, a.Coordinates.Y - b.Coordinates.Y, a.Coordinates.Z - b.Coordinates.Z };
         }
     }
 }

@@ -15,20 +15,19 @@ namespace NXOpen.UF
             numResult = 1;
         }
 
-        /// <summary>Each body is cut in two by the plane: the body keeps its tag and a new body
-        /// in the same part is the other piece (no geometry is computed).</summary>
+        /// <summary>Each body the plane passes through is cut in two by it: the body keeps its tag
+        /// and the part of its box behind the plane, a new body in the same part the part on the
+        /// normal's side (StoredGeometry.Split).</summary>
         public void SplitBody(int numBodies, Tag[] bodies, Tag plane, out int numResult, out Tag[] resultingBodies)
         {
             List<Tag> result = new List<Tag>();
+            Plane p = NXObjectManager.Get(plane) as Plane;
             for (int i = 0; i < numBodies && i < bodies.Length; i++)
             {
                 result.Add(bodies[i]);
-                if (NXObjectManager.Get(bodies[i]) is Body body && body.OwningPart is Part part)
-                {
-                    Body piece = part.Bodies.Add();
-                    piece.IsSolidBody = body.IsSolidBody;
+                if (p != null && NXObjectManager.Get(bodies[i]) is Body body && body.OwningPart is Part
+                    && StoredGeometry.Split(body, new[] { p.Origin.X, p.Origin.Y, p.Origin.Z }, new[] { p.Normal.X, p.Normal.Y, p.Normal.Z }) is Body piece)
                     result.Add(piece.Tag);
-                }
             }
             resultingBodies = result.ToArray();
             numResult = resultingBodies.Length;

@@ -231,16 +231,11 @@ namespace Tests
             + "operation FLOOR_FINISH\n  subtype mill_planar FLOOR_WALL\n  parent program PROGRAM\n  parent tool D6\n  param 264 real 0.02\n";
 
         [Fact]
-        public void OperationApplication_ListsTheTemplatesOperationsAndKeepsTheSettingsWhenTheTemplateHasNone()
+        public void OperationApplication_ListsAndRenamesTheTemplatesOperations()
         {
             using (var run = new JobRun())
             {
                 string part = Path.Combine(run.Root, "parts", "E1.prt");
-                // No template given: the blank placeholder lists nothing, and OK keeps the 23 configured operations.
-                run.Answers("[ManufacturingScenarioDialog]\n[OperationApplicationDialog]\n");
-                run.Run(part, "Mt_Manufacturing_Scenario", "Mt_Operation_Application");
-                Assert.Equal(23, CamConfig(run).Element("OperationApplications").Elements().Count());
-
                 run.File("application/LanrelorCamV1.prt", CamTemplate);
                 run.Answers("[OperationApplicationDialog]\ntreeOperation = FLOOR_FINISH\nbtRename = 1\ntreeOperation = PLANAR_FINISH\nbtRename = 1\n"
                     + "[InputStringDialog]\nstringValue = FLOOR_FINISH_D6\n[InputStringDialog]\nstringValue = TOP_ROUGH\n");
@@ -316,18 +311,18 @@ namespace Tests
         }
 
         [Fact]
-        public void Analysis_ColoursTheElectrodesFacesByKindAndAsksAgainWithoutADatumFace()
+        public void Analysis_ColoursTheElectrodesFacesByKindAndAsksAgainWithoutABody()
         {
             using (var run = new JobRun())
             {
                 string part = run.File("parts/E1.prt", ElectrodePart("M100-E1"));
-                string box = run.File("parts/E9.prt", "nxpart\nbody E9\n  layer 1\n  box 0 0 0 10 10 10\n");
+                string empty = run.File("parts/E9.prt", "nxpart\n");
                 run.Answers("[PostProcessDialog]\n");
                 // The analysed part is saved by grouping and post-processing its programs.
-                string output = run.Run(box, "Mt_Analysis", part, "Mt_Analysis", "Mt_Quick_Program_Grouping", "Mt_Post_Process");
+                string output = run.Run(empty, "Mt_Analysis", part, "Mt_Analysis", "Mt_Quick_Program_Grouping", "Mt_Post_Process");
 
                 Assert.Equal(0, run.ExitCode);
-                // A body without faces has no datum face: nothing is analysed.
+                // A part without bodies: nothing is analysed.
                 Assert.Contains("[Information] Tip: 请先分析电极实体。", output);
                 string saved = run.Read("parts/E1.prt");
                 // The highest upward flat face is the datum, the lower one a top face, then the

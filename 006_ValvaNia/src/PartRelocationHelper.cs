@@ -46,10 +46,10 @@ public class PartRelocationHelper
                 tmpZ = box.WcsMinZ;
                 break;
             case GalnoZo.WCSPositionEnum.Datumplane:
-                // Pocket with no face returns after only resetting the WCS.
+                // Datumplane with no face returns after only resetting the WCS.
                 if (_Data.Dface == null || _Data.Dface.Length == 0)
                     return;
-                // Pocket height is the top Z of the first selected face's box.
+                // Datumplane height is the top Z of the first selected face's box.
                 fbox = new DetailedBox(_Data.Dface[0].Tag, Tag.Null);
                 tmpZ = fbox.WcsMaxZ;
                 break;

@@ -1481,8 +1481,6 @@ namespace ValvaNia.CAM
             IsAnalysised = true;
             dataAnalysis = new ElectrodeProgramAnalysis(bodiesOnElectrodeLayer[0]);
             electrode = dataAnalysis.Analysis();
-            // No datum face: not analysed (InitGeometry then asks for an analysis).
-            if (electrode == null) { IsAnalysised = false; return; }
             electrode.DatumPlaneProtect = datumPlaneProtect;
             electrode.FloorStock = eleGap;
             electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(bodiesOnElectrodeLayer[0]);

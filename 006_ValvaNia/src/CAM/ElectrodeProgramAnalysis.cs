@@ -57,10 +57,6 @@ namespace ValvaNia.CAM
 
             // 处理特殊面：基准面、顶面
             SortAndIdentifySpecialFaces();
-            // The steps below read DatumPlan: a body with no upward flat face yields null, as a
-            // null body does (V2's analysis stops there the same way).
-            if (electrodeProgramData.DatumPlan == null)
-                return null;
 
             // 获取垂直面
             GetVerticalFace();

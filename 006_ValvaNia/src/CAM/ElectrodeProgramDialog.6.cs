@@ -576,7 +576,7 @@ namespace ValvaNia.CAM
                 else
                 {
                     // For other subtypes, StepoverType picks which UF parameter receives the
-                    // value: one for Scallop, the other for every other type.
+                    // value: one for ToolFlat, the other for every other type.
                     if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
                         uFSession.Param.SetDoubleValue(ncOperation.Tag, 272, operationItemData.Stepover);
                     else

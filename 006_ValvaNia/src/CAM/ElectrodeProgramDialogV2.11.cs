@@ -62,7 +62,7 @@ namespace ValvaNia.CAM
         }
 
         /// <summary>
-        /// Codes 1, 3 and 7 all map to Standard. Codes not listed have no entry, so callers must
+        /// Codes 1, 3 and 7 all map to Constant. Codes not listed have no entry, so callers must
         /// handle a missed lookup.
         /// </summary>
         private static readonly Dictionary<int, StepoverTypeEnum> StepoverTypeNXToEnum =

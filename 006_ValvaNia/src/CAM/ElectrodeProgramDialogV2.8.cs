@@ -128,7 +128,7 @@ namespace ValvaNia.CAM
                 // 0.03 give a tolerance of 0.01.
                 item.Tolerance = Math.Min(tolArr[0], tolArr[1]);
                 ufs.Param.AskIntValue(operation.Tag, 270, out int stepoverTypeNX);
-                // Unknown NX codes fall back to Percentage, which then decides that parameter 272
+                // Unknown NX codes fall back to ToolFlat, which then decides that parameter 272
                 // is read instead of 273.
                 item.StepoverType = StepoverTypeNXToEnum.TryGetValue(stepoverTypeNX, out StepoverTypeEnum stepoverType)
                     ? stepoverType

@@ -2154,7 +2154,7 @@ namespace ValvaNia.CAM
             OperationStepEnum stepType,
             double sparkGap)
         {
-            // Only NormalRough and P1 count as roughing.
+            // Only Roughing and RestRoughing count as roughing.
             bool isRoughOperation = stepType == OperationStepEnum.Roughing || stepType == OperationStepEnum.RestRoughing;
 
             bool hasBallSparkTool = ToolNameHelperV2.IsBallTool(itemData.DefaultTool, sparkGap);

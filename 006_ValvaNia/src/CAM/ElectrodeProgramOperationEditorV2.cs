@@ -116,7 +116,7 @@ namespace ValvaNia.CAM
                 int num4;
                 UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out num2, out num4);
                 // Subtype 210 goes through ApplyOperationStepover. Other subtypes write the value
-                // straight to one of two parameters, chosen by whether StepoverType is PercentTD.
+                // straight to one of two parameters, chosen by whether StepoverType is ToolFlat.
                 if (num4 == 210)
                 {
                     ElectrodeProgramHelperV2.ApplyOperationStepover(operation, operationItemData);

@@ -100,9 +100,7 @@ namespace ValvaNia.CAM
         {
             // Column layout is saved on both apply and cancel, so it persists either way.
             treeOperationApplication.SaveColumnLayout(true);
-            // A template with no operations (the blank placeholder) lists nothing; the configured
-            // operations are then kept.
-            if (_IsEdit && Data.Operations.Count > 0)
+            if (_IsEdit)
             {
                 // The configuration receives the same DataItems list that the tree edits,
                 // including its reordering. It is saved before Data.Save.

@@ -334,7 +334,7 @@ namespace ValvaNia.CAM
         }
 
         /// <summary>
-        /// A null parameter gives 0. Scallop values are multiplied by 100, so a MaximumValue of
+        /// A null parameter gives 0. ToolFlat values are multiplied by 100, so a MaximumValue of
         /// 0.02 becomes 2; other stepover types pass through unchanged.
         /// </summary>
         internal static double GetStepoverValue(ToolCuttingParameter parameter)

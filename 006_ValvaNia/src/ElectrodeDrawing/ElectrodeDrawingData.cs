@@ -331,9 +331,6 @@ namespace ValvaNia.ElectrodeDrawing
             }
         }
         /// <summary>
-        /// 初始化写入坐标系名称
-        /// </summary>
-        /// <summary>
         /// The angles (degrees) the X, Y and Z axes of the matrix make with the absolute X, Y and
         /// Z axes, one array per matrix axis.
         /// </summary>
@@ -348,6 +345,9 @@ namespace ValvaNia.ElectrodeDrawing
             zAngle = abs.Select(a => CalcTools.GetAngle(z, a)).ToArray();
         }
 
+        /// <summary>
+        /// 初始化写入坐标系名称
+        /// </summary>
         public void InitWcsName()
         {
             SelectedCoordinateName = null;

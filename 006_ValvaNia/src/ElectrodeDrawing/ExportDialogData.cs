@@ -188,7 +188,7 @@ namespace ValvaNia.ElectrodeDrawing
                     PublicForm.ProgressManager.SetProgress(ElectrodeExplorerRes.Export_Part, item.Attribute.Electorde_ID, prorssTotal, prorssCompleted);
                     OperationResult opResult = ExportPart(item, OverwriteOldFile);
                     AddLog(item.Attribute.Electorde_ID + " Part", opResult);
-                    // Part-only mode closes the new part at once under MD002 and never adds it to
+                    // Part-only mode closes the new part at once under Layer and never adds it to
                     // the list for STP/JT/images.
                     if (ExportPartOnly)
                     {
@@ -273,7 +273,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                         graphicFiles.Add(item.ElectrodeGraphic);
 
-                        // Only MD002 closes the part. ElectrodePart is cleared in every case so
+                        // Only Layer closes the part. ElectrodePart is cleared in every case so
                         // the item no longer refers to it.
                         if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Layer)
                         {
@@ -556,7 +556,7 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 return new OperationResult(item.ElectrodeId + " 缺少图形数据（Graphic 为空），无法导出。");
             }
-            // Under MD001 no file is written. The electrode part must already be open under
+            // Under Assemble no file is written. The electrode part must already be open under
             // "<ID>.prt", and its current file is taken as the part file.
             if (GalnoZo.Config.ConfigData.Config.ElectrodeManagementType == GalnoZo.Config.ElectrodeManagementTypeEnum.Assemble)
             {

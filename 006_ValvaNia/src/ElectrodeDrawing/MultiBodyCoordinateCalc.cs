@@ -64,7 +64,7 @@ namespace ValvaNia.ElectrodeDrawing
             //根据界面配置
             if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
             {
-                // Jump mode sets the shape for every object type. Other modes only set it to None
+                // JumpCoordMove sets the shape for every object type. Other modes only set it to None
                 // for annular sparks and otherwise keep the incoming shape.
                 if  (MultiAttribute.Object_Type == ObjectTypeEnum.Annular_Spark)
                 {
@@ -114,7 +114,7 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 //横向
                 case JumpDirectionEnum.X:
-                    // Horizontal walks row by row. The Z lift index is the row, except in a single
+                    // X walks row by row. The Z lift index is the row, except in a single
                     // row, where it is the column so the lift still steps. For 2×3: cells 1–3 get
                     // index 0 and cells 4–6 get index 1.
                     for (int r = 0; r < MultiAttribute.Matrix_Row; r++)
@@ -133,7 +133,7 @@ namespace ValvaNia.ElectrodeDrawing
                     break;
                 //纵向
                 case JumpDirectionEnum.Y:
-                    // Vertical walks column by column. The Z lift index is the column, or the row
+                    // Y walks column by column. The Z lift index is the column, or the row
                     // when there is only one column.
                     for (int c = 0; c < MultiAttribute.Matrix_Colunm; c++)
                     {

@@ -574,7 +574,7 @@ namespace ValvaNia.ElectrodeInfo
             // A free path is returned as is. An existing file without overwrite returns null after
             // telling the user. With overwrite, the file is closed, deleted and its path returned
             // even if deletion failed.
-            if (!System.IO.File.Exists(pathfilename) && ElectrodeInfoEntrance.GetPart(pathfilename) == null)
+            if (!System.IO.File.Exists(pathfilename) && LocalFileManager.GetOpenedPartByPath(pathfilename) == null)
             {
                 return pathfilename;
             }
@@ -590,7 +590,7 @@ namespace ValvaNia.ElectrodeInfo
                 #region 关闭并删除已存在的CAM部件
                 try
                 {
-                    var openedPart = ElectrodeInfoEntrance.GetPart(pathfilename);
+                    var openedPart = LocalFileManager.GetOpenedPartByPath(pathfilename);
                     if (openedPart != null)
                     {
                         openedPart.Close(BasePart.CloseWholeTree.False, BasePart.CloseModified.UseResponses, null);

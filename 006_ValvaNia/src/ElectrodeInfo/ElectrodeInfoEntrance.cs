@@ -492,7 +492,7 @@ namespace ValvaNia.ElectrodeInfo
         /// <returns></returns>
         public static List<ElectrodeInfoData> GetElectrodeGraphicDatas()
         {
-            // Entity mode reads bodies. Every other management type goes through the component
+            // Layer mode reads bodies. Every other management type goes through the component
             // path.
             if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
             {

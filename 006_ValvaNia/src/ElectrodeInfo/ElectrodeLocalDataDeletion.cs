@@ -151,7 +151,7 @@ namespace ValvaNia.ElectrodeInfo
                 // deletion, because the directory is removed recursively.
                 EnsureNoLinkedDirectories(directory);
                 foreach (string file in Directory.GetFiles(directory, "*", SearchOption.AllDirectories))
-                    if (ElectrodeInfoEntrance.GetPart(file) != null)
+                    if (LocalFileManager.GetOpenedPartByPath(file) != null)
                         throw new InvalidOperationException("NC 目录中的文件正在 NX 中打开，请先关闭：" + file);
             }
 
@@ -166,7 +166,7 @@ namespace ValvaNia.ElectrodeInfo
             }));
 
             foreach (string file in fileCandidates)
-                if (ElectrodeInfoEntrance.GetPart(file) != null)
+                if (LocalFileManager.GetOpenedPartByPath(file) != null)
                     throw new InvalidOperationException("电极文件正在 NX 中打开，请先关闭：" + file);
 
             List<DrawingSheet> matchedSheets = new List<DrawingSheet>();

@@ -12,8 +12,7 @@ namespace ValvaNia.ElectrodeTools
     {
         public CarveCharactersDialog() { }
 
-        // The layout and labels this dialog is built from: the class had no DlxResource,
-        // DlxLableResource, apply_cb or dialogShown_cb, which DialogBase requires.
+        // The layout and labels this dialog is built from.
         protected override byte[] DlxResource => PelvaLio.Properties.Resources.CarveCharactersDialog;
         protected override ResourceManager DlxLableResource => CarveCharactersRes.ResourceManager;
 

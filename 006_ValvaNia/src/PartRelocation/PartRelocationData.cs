@@ -39,7 +39,7 @@ namespace ValvaNia.PartRelocation
         }
         public WCSPositionEnum WcsPositionState { get; set; }
         /// <summary>
-        /// Unless set, the corner MinX_MaxY_MaxZ is used.
+        /// Unless set, the corner TopLeft is used.
         /// </summary>
         public WCSPointPositionEnum WCSPointPosition { get; set; } = WCSPointPositionEnum.TopLeft;
 

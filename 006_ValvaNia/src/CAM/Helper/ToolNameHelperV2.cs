@@ -102,7 +102,7 @@ namespace ValvaNia.CAM.Helper
 
             // 接杆刀（球头刀 BALL_MILL）或做钩刀（球面铣刀 SPHERICAL_MILL）视为球头刀
             bool isBallToolType = tool.ToolType == ToolTypeEnum.BALL_MILL || tool.ToolType == ToolTypeEnum.SPHERICAL_MILL;
-            // Sickle tools count as ball tools without any radius check.
+            // SPHERICAL_MILL tools count as ball tools without any radius check.
             bool isLowHeightTool = tool.ToolType == ToolTypeEnum.BALL_MILL;
 
             if (isLowHeightTool)

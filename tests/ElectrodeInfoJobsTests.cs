@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -211,20 +212,23 @@ namespace Tests
         }
 
         [Fact]
-        public void LabelPositionDesigner_DeletedLabel_IsGoneFromTheSavedSettings()
+        public void LabelPositionDesigner_DeletedLabel_IsGoneFromTheSavedSettings_TheOthersReadBack()
         {
             using (var run = new JobRun())
             {
-                string part = run.File("parts/M100.prt", MouldPart());
+                string part = run.File("parts/M100.prt", MouldPart("sheet SHEET1\n  size 210 297\n"));
                 run.Answers("[LabelPositionDesignerDialog]\n");
                 run.Run(part, "Mt_Label_Position_Designer");
                 string before = run.Read("application/Config.xml");
-                run.Answers("[LabelPositionDesignerDialog]\ntree_control0 = Discharge remarks\nbuttonDelete = 1\n");
+                run.Answers("[LabelPositionDesignerDialog]\ntree_control0 = Discharge remarks\nbuttonDelete = 1\nbuttonGenerate = 1\nbuttonReadBack = 1\n");
                 run.Run(part, "Mt_Label_Position_Designer");
                 string after = run.Read("application/Config.xml");
 
                 Func<string, int> count = s => (s.Length - s.Replace("<DisplayText>Discharge remarks</DisplayText>", "").Length) / "<DisplayText>Discharge remarks</DisplayText>".Length;
                 Assert.Equal(count(before) - 1, count(after));
+                // Read back from the preview notes: each other label keeps its place and style.
+                Func<string, string> labels = s => Regex.Match(s, "<Name>A4_EDM</Name>.*?</ViewLabels>", RegexOptions.Singleline).Value;
+                Assert.Equal(Regex.Replace(labels(before), "<ViewLable>(?:(?!</ViewLable>).)*<Name>EDM_Remarks</Name>.*?</ViewLable>\\s*", "", RegexOptions.Singleline), labels(after));
             }
         }
 

@@ -252,7 +252,7 @@ buttonDelete = 1
         /// <summary>
         /// The two windows, worked as a user does (xdotool on the Xvfb display, at places in each
         /// window): a value typed in Initialize Mould; a material typed in the part list of an
-        /// assembly, then Save Attributes, OK, Close.
+        /// assembly, then Save Attributes, OK, Upload ERP, Yes, OK, Close.
         /// </summary>
         [Fact]
         public void MouldInitAndPartListWriteWhatIsTypedInTheirWindows()
@@ -270,6 +270,7 @@ stringComName = 01
                     "xdotool search --name '^Initialize Mould$' mousemove --window %1 299 277 click 1; " +
                     "xdotool search --sync --name '^Part List$' sleep 1 mousemove --window %1 490 68 click 1 sleep 0.3 click 1 sleep 0.3 type 718H; " +
                     "xdotool search --name '^Part List$' mousemove --window %1 957 548 click 1 sleep 1 mousemove 640 512 key Return sleep 1; " +
+                    "xdotool search --name '^Part List$' mousemove --window %1 857 548 click 1 sleep 1 key Return sleep 1 key Return sleep 1; " +
                     "xdotool search --name '^Part List$' mousemove --window %1 1052 548 click 1\"") { UseShellExecute = false });
                 run.TimeoutSeconds = 60;
                 run.Run(part, "Mt_Mould_Init", "Mt_Part_List", "save");
@@ -278,6 +279,10 @@ stringComName = 01
                 Assert.Contains("attribute string [Pritarix] MouldId = M100", run.Read("parts/M100.prt"));
                 Assert.Contains("attribute string [Pritarix] Client = ACME", run.Read("parts/M100.prt"));
                 Assert.Contains("attribute string [Pritarix] Materials = 718H", run.Read("parts/01.prt"));
+                // Upload ERP, answered Yes: the server keeps the part with the mould number.
+                string parts = run.Read("server/data/Mk_MouldRes.json");
+                Assert.Contains("\"Material\": \"718H\"", parts);
+                Assert.Contains("\"MouldId\": \"M100\"", parts);
             }
         }
 
@@ -483,7 +488,7 @@ face_select0 = XMIN,YMIN
         {
             using (var run = new JobRun())
             {
-                string part = Part(run);
+                string part = run.File("parts/M100.prt", Mould.Replace("body E1", "  face HOLE\n    type cylindrical\n    box 65 45 0 75 55 40\n    point 70 50 0\n    normal 0 0 1\nbody E1"));
                 // The top centre (MiddleCenter) of the three bodies' box (0..100, 0..80, 0..70).
                 run.Answers(@"[Pick]
 objects = STEEL,E1,E2
@@ -497,6 +502,21 @@ enumPointPosition = 4
                 Assert.Contains("box -50 -40 -70 50 40 -30", Item(saved, "body STEEL"));
                 Assert.Contains("box -30 -20 -30 -10 0 0", Item(saved, "body E1"));
                 Assert.Contains("box 10 0 -30 30 20 0", Item(saved, "body E2"));
+
+                // Then the hole's axis (X, Y) and the picked top face (Z) give the origin.
+                run.Answers(@"[Pick]
+objects = STEEL,E1,E2
+[PartRelocationDialog]
+enumPosition = 2
+selectionPlane = TOP
+enumSelectType = 1
+selectionCylinder = HOLE
+");
+                run.Run(part, "Mt_Part_Relocation", "save");
+                saved = run.Read("parts/M100.prt");
+
+                Assert.Contains("box -70 -50 -40 30 30 0", Item(saved, "body STEEL"));
+                Assert.Contains("box -50 -30 0 -30 -10 30", Item(saved, "body E1"));
             }
         }
     }

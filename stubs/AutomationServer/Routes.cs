@@ -38,6 +38,7 @@ namespace AutomationServer
                 ["GET /api/ElectrodeAuto/GetMk_MouldRes"] = GetMouldRes,
                 ["GET /api/ElectrodeAuto/GetMk_MouldResById"] = r => MouldRes(r.Query("ResId")),
                 ["POST /api/ElectrodeAuto/SaveUpdateDataByNxTool"] = SaveMouldRes,
+                ["POST /api/ElectrodeAuto/SaveData"] = SaveMouldRes,
                 ["POST /api/ElectrodeAuto/UpdateMk_MouldResCheck"] = UpdateMouldResCheck,
                 ["POST /api/ElectrodeAuto/InsertEl_CheckData"] = r => InsertCheckData((JArray)r.Json()),
                 ["GET /api/ElectrodeAuto/GetEl_CheckData"] = r => Rows("El_CheckData").Where(c => Same(Text(c, "PoleId"), r.Query("PoleId"))).ToList(),

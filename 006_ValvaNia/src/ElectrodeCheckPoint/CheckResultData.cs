@@ -1089,7 +1089,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 int strKeyIndex = Array.IndexOf(keys, item.ViewName);
                 if (strKeyIndex != -1)//已有同名视图先删除
                 {
-                    theUfSession.View.AskTagOfViewName(item.ViewName, ref vTag);
+                    theUfSession.View.AskTagOfViewName(item.ViewName, out vTag);
                     theUfSession.View.AskWorkView(out var workView);
                     if (workView != vTag)
                     {

@@ -2469,7 +2469,7 @@ namespace ValvaNia.PostProcess
                 if (Array.IndexOf(curViews, v.ViewName) != -1)//如果存在视图
                 {
                     // The existing view's tag.
-                    ufs.View.AskTagOfViewName(v.ViewName, ref tag);
+                    ufs.View.AskTagOfViewName(v.ViewName, out tag);
                     // The work view's tag.
                     ufs.View.AskWorkView(out NXOpen.Tag workViwTag);
                     if (workViwTag != tag)
@@ -2578,7 +2578,7 @@ namespace ValvaNia.PostProcess
             {
                 if (Array.IndexOf(curViews, v.ViewName) != -1)
                 {
-                    ufs.View.AskTagOfViewName(v.ViewName, ref tag);
+                    ufs.View.AskTagOfViewName(v.ViewName, out tag);
                     ufs.View.AskWorkView(out NXOpen.Tag workViwTag);
                     if (workViwTag != tag)
                     {

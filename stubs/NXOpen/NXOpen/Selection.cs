@@ -86,7 +86,7 @@ namespace NXOpen
                     if (solidType == UFConstants.UF_UI_SEL_FEATURE_ANY_FACE || (solidType == 0 && subtype == UFConstants.UF_solid_face_subtype)) return obj is Face;
                     if (solidType == UFConstants.UF_UI_SEL_FEATURE_ANY_EDGE || (solidType == 0 && subtype == UFConstants.UF_solid_edge_subtype)) return obj is Edge;
                     return obj is Body;
-                case 71: return obj is Face;
+                case UFConstants.UF_face_type: return obj is Face;
                 case 72: return obj is Edge;
                 case UFConstants.UF_component_type: return obj is Assemblies.Component;
                 case UFConstants.UF_point_type: return obj is Point;

@@ -5,6 +5,9 @@ namespace NXOpen.Annotations
     {
         private LetteringPreferences lettering;
 
+        /// <summary>The style a drafting note builder committed (null until one did).</summary>
+        internal StyleBuilder style;
+
         /// <summary>The annotation's lettering (the part's lettering when it has none of its own).</summary>
         public LetteringPreferences GetLetteringPreferences()
         {

@@ -10,7 +10,15 @@ namespace NXOpen.Annotations
         private readonly BasePart owner;
         private readonly Annotation edited;
 
-        internal DraftingNoteBuilder(BasePart owner, Annotation edited) { this.owner = owner; this.edited = edited; }
+        /// <summary>A builder for an existing note starts from that note: its origin and style.</summary>
+        internal DraftingNoteBuilder(BasePart owner, Annotation edited)
+        {
+            this.owner = owner;
+            this.edited = edited;
+            if (edited == null) return;
+            Origin.OriginPoint = edited.AnnotationOrigin;
+            edited.style?.CopyTo(Style);
+        }
 
         public StyleBuilder Style { get; } = new StyleBuilder();
         public OriginBuilder Origin { get; } = new OriginBuilder();
@@ -20,7 +28,10 @@ namespace NXOpen.Annotations
 
         public override NXObject Commit()
         {
-            committedObject = AnnotationManager.Place(edited ?? new Note(), owner, Origin, Text.TextBlock.GetText());
+            Annotation note = AnnotationManager.Place(edited ?? new Note(), owner, Origin, Text.TextBlock.GetText());
+            note.style = note.style ?? new StyleBuilder();
+            Style.CopyTo(note.style);
+            committedObject = note;
             return committedObject;
         }
     }

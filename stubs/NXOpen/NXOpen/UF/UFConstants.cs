@@ -19,7 +19,7 @@ namespace NXOpen.UF
         public const int UF_UI_SEL_ACCEPT = 1;
         public const int UF_UI_SEL_ACCEPTABLE = UF_UI_SEL_ACCEPT;
         public const int UF_UI_OK = 3;
-        public const int UF_face_type = UF_solid_type;
+        public const int UF_face_type = 71;
         public const int UF_LAYER_WORK_LAYER = 1;
         public const int UF_LAYER_ACTIVE_LAYER = 2;
         public const int UF_LAYER_REFERENCE_LAYER = 3;

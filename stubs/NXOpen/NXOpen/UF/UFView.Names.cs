@@ -4,7 +4,7 @@ namespace NXOpen.UF
     public partial class UFView
     {
         /// <summary>The work part's modelling view of that name; Tag.Null when there is none.</summary>
-        public void AskTagOfViewName(string viewName, ref Tag view)
+        public void AskTagOfViewName(string viewName, out Tag view)
         {
             view = Tag.Null;
             Part work = Session.GetSession().Parts.Work;

@@ -12,8 +12,9 @@ namespace Tests
     /// Reads the parts' sources as built (each project's src/**/*.cs less its Compile Remove list,
     /// its .resx files by LogicalName) and checks the resource classes against their .resx: every
     /// key a resource class reads for a member that other code uses has an entry, and every string
-    /// that code passes to string.Format has a placeholder for each argument; every form finds the
-    /// entries its designer code applies and reads.
+    /// that code passes to string.Format has a placeholder for each argument, and every one given to
+    /// a file window as its Filter is a filter; every form finds the entries its designer code
+    /// applies and reads.
     /// </summary>
     public class ResourceTests
     {
@@ -47,7 +48,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DesignerKeysHaveEntriesAndFormatStringsTheirPlaceholders()
+        public void DesignerKeysHaveEntriesFormatStringsTheirPlaceholdersAndFileFiltersTheirPairs()
         {
             List<KeyValuePair<string, string>> sources;
             Dictionary<string, Dictionary<string, string>> resx;
@@ -83,6 +84,17 @@ namespace Tests
                     int placeholders = Regex.Matches(value ?? "", @"(?<!\{)\{(\d+)[^}]*\}").Cast<Match>().Select(p => int.Parse(p.Groups[1].Value) + 1).DefaultIfEmpty(0).Max();
                     if (placeholders < arguments)
                         faults.Add(source.Key + ": " + m.Groups[1].Value + "." + m.Groups[2].Value + " has " + placeholders + " placeholders for " + arguments + " arguments");
+                }
+            // A resource given to a file window as its Filter is pairs of description|pattern.
+            foreach (KeyValuePair<string, string> source in sources)
+                foreach (Match m in Regex.Matches(source.Value, @"\bFilter\s*=\s*(\w+)\.(\w+)"))
+                {
+                    string key, value;
+                    if (!keys.ContainsKey(m.Groups[1].Value) || !keys[m.Groups[1].Value].TryGetValue(m.Groups[2].Value, out key)
+                        || !values[m.Groups[1].Value].TryGetValue(key, out value)) continue;
+                    string[] parts = (value ?? "").Split('|');
+                    if (parts.Length % 2 != 0 || parts.Any(p => p.Trim().Length == 0))
+                        faults.Add(source.Key + ": " + m.Groups[1].Value + "." + m.Groups[2].Value + " is no file filter: " + value);
                 }
             Assert.True(faults.Count == 0, string.Join("\n", faults));
         }

@@ -626,7 +626,7 @@ namespace ValvaNia.CAM {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to XML_Filter.
+        ///   Looks up a localized string similar to XML files (*.xml)|*.xml.
         /// </summary>
         internal static string XML_Filter {
             get {

@@ -406,19 +406,30 @@ namespace Tests
         }
 
         [Fact]
-        public void BatchLanrelorProgram_ListsTheOpenElectrodeInItsWindow()
+        public void BatchLanrelorProgram_ListsTheOpenElectrodeAndAddsTwoThroughTheFileWindow()
         {
             using (var run = new JobRun())
             {
                 string part = run.File("parts/E5.prt", ElectrodePart("M100-E5"));
+                string e6 = run.File("parts/E6.prt", ElectrodePart("M100-E6"));
+                string e7 = run.File("parts/E7.prt", ElectrodePart("M100-E7"));
+                Task files = Desktop.ChooseFiles("^Open$", e6, e7);
                 using (Process user = User(run, Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchProgramTitle"),
-                    "search --onlyvisible --name 'parts/E5.prt$'", "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchClose") + "$' mousemove --window %1 20 10 click 1"))
+                    "search --onlyvisible --name 'parts/E5.prt$'",
+                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchAddElectrodes") + "$' mousemove --window %1 20 10 click 1",
+                    "search --sync --onlyvisible --name 'parts/E7.prt$'",
+                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchClose") + "$' mousemove --window %1 20 10 click 1"))
                 {
-                    string output = run.Run(part, "Mt_Batch_Lanrelor_Program");
+                    string output = run.Run(part, "Mt_Batch_Lanrelor_Program", "save");
                     user.WaitForExit(10000);
+                    files.Wait(10000);
                     Assert.Contains("Mt_Batch_Lanrelor_Program returned Continue", output);
-                    // The user saw the electrode's part in the window, then closed it.
+                    // The user saw the electrode's part in the window, added two through the file
+                    // window (the last one added is shown), then closed it.
                     Assert.Equal(0, user.ExitCode);
+                    // Both added parts stay open with the window's list: Save All writes them.
+                    Assert.Contains("Saved " + e6, output);
+                    Assert.Contains("Saved " + e7, output);
                 }
             }
         }

@@ -96,10 +96,10 @@ namespace ValvaNia.CAM
         }
 
         /// <summary>
-        /// The order matters. Other managed parts are closed first. Outside Manufacturing, the
-        /// target is displayed and its CAM setup is created before the module switch. After the
-        /// switch, cached state is reset, the target is activated if still needed, and the work
-        /// part is checked again after every step that could change it.
+        /// The order matters. Other managed parts are closed first (outside the batch window).
+        /// Outside Manufacturing, the target is displayed and its CAM setup is created before the
+        /// module switch. After the switch, cached state is reset, the target is activated if
+        /// still needed, and the work part is checked again after every step that could change it.
         /// </summary>
         private bool ActivateCurrentElectrodeCore(NXOpen.Part currentPart, out NXOpen.Part activeWorkPart)
         {
@@ -108,10 +108,10 @@ namespace ValvaNia.CAM
             bool needActivate = !IsSamePart(session.Parts.Display, currentPart)
                                 || !IsSamePart(session.Parts.Work, currentPart);
 
-            // Every managed part except the target is closed. A close failure is logged and the
-            // loop moves on to the next part.
+            // Every managed part except the target is closed, but not in the batch window, whose
+            // list keeps its parts open. A close failure is logged and the loop moves on.
             NXOpen.Part[] managedPartsToClose = electrodeState.GetOwnedPartsSnapshot()
-                .Where(part => !ReferenceEquals(part, currentPart))
+                .Where(part => !batchWindowMode && !ReferenceEquals(part, currentPart))
                 .ToArray();
             foreach (NXOpen.Part managedPart in managedPartsToClose)
             {
@@ -136,7 +136,7 @@ namespace ValvaNia.CAM
                     responses?.Dispose();
                 }
             }
-            electrodeState.RemoveOwnedParts(part => IsPartOpen(part) && !ReferenceEquals(part, currentPart));
+            electrodeState.RemoveOwnedParts(part => !batchWindowMode && IsPartOpen(part) && !ReferenceEquals(part, currentPart));
 
             // Outside Manufacturing the display is switched first, so the setup can be built on
             // the target before entering the module. Clearing needActivate skips the second

@@ -96,7 +96,10 @@ namespace Tests
             }
         }
 
-        /// <summary>The wizard's choices go to Config.xml, the file read at the next start.</summary>
+        /// <summary>
+        /// The wizard's choices go to Config.xml, the file read at the next start, and the creator
+        /// typed on page 3 to LoginConfig.xml.
+        /// </summary>
         [Fact]
         public void WizardFinishSavesTheChoicesToTheSettingsFile()
         {
@@ -115,10 +118,15 @@ namespace Tests
                     var steps = (System.Collections.IList)Field(wizard, "steps");
                     ((RadioButton)Field(steps[0], "radLayer")).Checked = true;
                     var next = (Button)Field(wizard, "btnNext");
+                    next.PerformClick();
+                    next.PerformClick();
+                    ((TextBox)Field(steps[2], "txtCreator")).Text = "Zhang Wei";
                     while (next.Visible) next.PerformClick();
                     WhileShown<Form>(box => box.DialogResult = DialogResult.OK, () => ((Button)Field(wizard, "btnFinish")).PerformClick());
                 });
                 Assert.Contains("<ElectrodeManagementType>Layer</ElectrodeManagementType>", run.Read("application/Config.xml"));
+                // The creator typed on page 3 is kept with the login settings.
+                Assert.Contains("<DefaultCreatorName>Zhang Wei</DefaultCreatorName>", run.Read("application/LoginConfig.xml"));
             }
         }
 

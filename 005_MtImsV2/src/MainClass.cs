@@ -1219,6 +1219,9 @@ namespace MtImsV2
                     // Writes the same instance that ConfigData.Config holds, so after OK the
                     // running session and the file hold the same settings.
                     GalnoZo.PubClass.Serialize(path, config);
+                    // The creator, login name and password are kept in LoginConfig.xml, as the
+                    // settings window saves them.
+                    GalnoZo.Config.ConfigData.SaveLoginConfig();
                     // DefaultAutomationServerConfig may be null. The ?. then yields null, which
                     // the concatenation turns into empty text.
                     System.Windows.Forms.MessageBox.Show(

@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EditElectrodeInformation_NewMouldIdOfOneElectrode_IsWhatExportWrites()
+        public void EditElectrodeInformation_NewMouldIdIsWhatExportWrites_DeletedLocalDataIsGone()
         {
             using (var run = new JobRun())
             {
@@ -167,6 +167,12 @@ namespace Tests
 
                 Assert.Contains("[Pritarix] Mould_ID = M200", run.Read("parts/M100/Part/M100-E2.prt") ?? output);
                 Assert.Contains("[Pritarix] Mould_ID = M100", run.Read("parts/M100/Part/M100-E1.prt"));
+
+                // Then E1's local data is deleted: the files export wrote for it go, E2's stay.
+                run.Answers("[EditElectrodeInformationDialog]\ntree_control0 = M100-E1\nbuttonDelete = 1\n[FileDataDialog]\ntoggleDeleteServerData = no\ntoggleDeleteLocalData = yes\n");
+                output = run.Run(part, "Mt_Edit_Electrode_Information");
+                Assert.True(Directory.GetFiles(Path.Combine(run.Root, "parts", "M100"), "M100-E1*", SearchOption.AllDirectories).Length == 0, output);
+                Assert.NotNull(run.Read("parts/M100/Part/M100-E2.prt"));
             }
         }
 
@@ -228,7 +234,10 @@ namespace Tests
             }
         }
 
-        /// <summary>Electrode_List: the explorer window lists each electrode of the open part.</summary>
+        /// <summary>
+        /// Electrode_List: the explorer window lists each electrode of the open part, and its Export
+        /// Part, clicked twice, writes each electrode's part beside the mould's both times.
+        /// </summary>
         [Fact]
         public void ElectrodeList_ListsEachElectrodeOfThePart()
         {
@@ -245,10 +254,21 @@ namespace Tests
                     var explorer = System.Windows.Forms.Application.OpenForms.OfType<ValvaNia.ElectrodeInfo.ElectrodeExplorerForm>().Single();
                     string[] listed = SettingsJobsTests.Controls(explorer).OfType<System.Windows.Forms.ListView>()
                         .SelectMany(v => v.Items.Cast<System.Windows.Forms.ListViewItem>()).Select(i => i.Text).ToArray();
+                    // Export Part twice in the window, overwriting: each time the mould is made the display part again.
+                    var exportPart = SettingsJobsTests.Controls(explorer).OfType<System.Windows.Forms.ToolStrip>().SelectMany(t => t.Items.Cast<System.Windows.Forms.ToolStripItem>()).Single(i => i.Name == "tsExportPart");
+                    for (int n = 0; n < 2; n++)
+                        SettingsJobsTests.WhileShown<ValvaNia.ElectrodeInfo.OperationSelectionForm>(form =>
+                        {
+                            SettingsJobsTests.Controls(form).OfType<System.Windows.Forms.CheckBox>().Single(c => c.Name == "cbOverwrite").Checked = true;
+                            SettingsJobsTests.Controls(form).OfType<System.Windows.Forms.Button>().Single(c => c.Name == "ctOK").PerformClick();
+                        }, exportPart.PerformClick);
                     explorer.Close();
                     Assert.Contains("M100-E1", listed);
                     Assert.Contains("M100-E2", listed);
+                    Assert.Equal("M100", NXOpen.Session.GetSession().Parts.Display.Leaf);
                 });
+                Assert.Contains("face E2_DATUM", run.Read("parts/M100/Part/M100-E2.prt"));
+                Assert.False(Directory.Exists(Path.Combine(run.Root, "parts", "M100", "Part", "M100-E1")));
             }
         }
 

@@ -35,6 +35,7 @@ namespace ValvaNia.ElectrodeInfo
             ElectrodeExplorerForm electrodeListFrm = new ElectrodeExplorerForm();
             List < ElectrodeInfoData > electrodeInfoDatas = ElectrodeInfoEntrance.GetElectrodeGraphicDatas();
             electrodeListFrm.Data.Electrodes = electrodeInfoDatas;
+            electrodeListFrm.Data.InitData();
             // Parents the form to the NX window before Show, as the batch result form does.
             NXOpenUI.FormUtilities.ReparentForm( electrodeListFrm );
             electrodeListFrm.Show();

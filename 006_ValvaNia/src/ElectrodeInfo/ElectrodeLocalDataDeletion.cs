@@ -57,10 +57,10 @@ namespace ValvaNia.ElectrodeInfo
                 throw new InvalidOperationException("所选电极不属于当前 PRT，无法确定本地数据范围。");
 
             string sourceFolder = Path.GetDirectoryName(sourcePath);
-            // With subfolders enabled, D:\m\A.prt gives the root D:\m\A-. Otherwise the export
+            // With subfolders enabled, D:\m\A.prt gives the root D:\m\A. Otherwise the export
             // folders sit beside the part.
             string electrodeRoot = ConfigData.Config.CreateElectrodeSubfolders
-                ? Path.Combine(sourceFolder, Path.GetFileNameWithoutExtension(sourcePath) + "-")
+                ? Path.Combine(sourceFolder, Path.GetFileNameWithoutExtension(sourcePath))
                 : sourceFolder;
             SystemConfig config = ConfigData.Config;
             string[] exportFolders = new[]

@@ -65,7 +65,7 @@ namespace Tests
             return text.ToString();
         }
 
-        /// <summary>Probe styli in the electrode part (layer 210): a main Z stylus and -Z and -Y ones.</summary>
+        /// <summary>Probe styli (layer 210), as the stylus template holds them: a main Z stylus and -Z and -Y ones.</summary>
         private static string Styli()
         {
             var text = new StringBuilder();
@@ -189,24 +189,27 @@ namespace Tests
         }
 
         [Fact]
-        public void CheckData_OnAnExportedElectrodePart_NeedsStyli_ThenMakesItsPoints()
+        public void CheckData_OnAnExportedElectrodePart_NeedsStyli_ThenMakesItsPoints_AndUploadsThem()
         {
             using (var run = new JobRun())
             {
                 string part = run.File("parts/M100.prt", MouldPart());
-                run.Answers(ExportAnswers + "[ElectrodeCheckPointDialog]\n[ElectrodeCheckPointDialog]\n");
+                run.Answers(ExportAnswers + "[ElectrodeCheckPointDialog]\n[ElectrodeCheckPointDialog]\ntoggleIsEDMMiddleZ = no\ntoggleUpload = yes\n");
                 string electrode = Path.Combine(run.Root, "parts", "M100", "Part", "M100-E1.prt");
                 string output = run.Run(part, "Mt_Electrode_Export", electrode, "Mt_Electrode_Check_Data");
                 Assert.Contains("M100-E1No measuring needle", output);
 
                 File.AppendAllText(electrode, Styli());
+                run.File("server/data/Mk_MouldRes.json", "[{\"ResId\": \"M100-E1\", \"MouldId\": \"M100\"}]");
                 output = run.Run(electrode, "Mt_Electrode_Check_Data");
                 // The datum plane, datum side and shape points are made; the template's EDM
-                // centring point at the datum base point meets the shape's box here.
+                // centring point at the datum base point meets the shape's box here, so the user
+                // turns it off and ticks Upload: the saved points reach the server.
                 Assert.DoesNotContain("No measuring needle", output);
                 Assert.DoesNotContain("Can not find the datum", output);
                 Assert.DoesNotContain("The shape surface has no points", output);
                 Assert.Contains("EDM automatic centering", output);
+                Assert.Contains("\"PoleId\": \"M100-E1\"", run.Read("server/data/El_CheckData.json") ?? output);
             }
         }
 
@@ -286,18 +289,21 @@ namespace Tests
         }
 
         [Fact]
-        public void BatchCheckPoint_CheckPointClicked_ChecksEachExportedElectrodePart()
+        public void BatchCheckPoint_CheckPointClicked_SavesEachElectrodesPointsWithItsPart()
         {
             using (var run = new JobRun())
             {
                 string part = run.File("parts/M100.prt", MouldPart());
-                run.Answers(ExportAnswers);
+                run.File("application/ElectrodeCheckPin.prt", "nxpart\n" + Styli());
+                run.Answers(ExportAnswers + "[ElectrodeCheckPointDialog]\ntoggleIsEDMMiddleZ = no\n[ElectrodeCheckPointDialog]\ntoggleIsEDMMiddleZ = no\n");
                 Task click = InWindow("Check Point", 137, 11);
-                string output = run.Run(part, "Mt_Electrode_Export", "Mt_Batch_Check_Point");
+                string output = run.Run(part, "Mt_Electrode_Export", "Mt_Batch_Check_Point", "save");
                 click.Wait();
 
-                Assert.Contains("M100-E1No measuring needle", output);
-                Assert.Contains("M100-E2No measuring needle", output);
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Part", "CheckPoint", "M100-E1.cpt")), output);
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100", "Part", "CheckPoint", "M100-E2.cpt")));
+                Assert.False(Directory.Exists(Path.Combine(run.Root, "parts", "CheckPoint")));
+                Assert.DoesNotContain("STYLUS", run.Read("parts/M100.prt"));
             }
         }
 

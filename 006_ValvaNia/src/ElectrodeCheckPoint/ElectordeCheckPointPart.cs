@@ -944,6 +944,9 @@ namespace ValvaNia.ElectrodeCheckPoint
             this.EleAttribute.Tolerance_Minimum = this.LowerTolerance;
             PropertyTool.SetProperty(this.EleAttribute, this.ElectrodePart);
             LocalFileManager.SaveNxFacePointData(packet);
+            // With Upload ticked the saved points go to the server as well.
+            if (this.UpLoad)
+                new Upload.UploadManager().UploadBills(new Upload.UploadData { CheckDataPackets = new List<CheckDataPacket> { packet } });
         }
         #endregion
 

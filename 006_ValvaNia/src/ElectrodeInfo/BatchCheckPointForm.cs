@@ -103,6 +103,8 @@ namespace ValvaNia.ElectrodeInfo
                     MarkRow(item, false, ElectrodeExplorerRes.Please_select_the_electrode_has_part);
                     continue;
                 }
+                // Each row runs on its electrode part as the work part, as the single check does.
+                Utils.PubTools.SetWorkPart(electrode.ElectrodePart);
                 GalnoZo.RunResult result = ElectordeCheckPoint.CheckPoint(electrode.ElectrodePart, probeStylus, false);
                 // Check points are saved only when the check dialog is accepted, which returns 1.
                 MarkRow(item, result.Result > 0, result.ResultInfo);

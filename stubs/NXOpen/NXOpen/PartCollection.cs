@@ -14,7 +14,12 @@ namespace NXOpen
 
         protected override IEnumerable Items { get { return parts.ToList(); } }
 
-        public Part Work { get; private set; }
+        private Part work;
+
+        /// <summary>Each display part's last work part, which UseLast makes the work part again.</summary>
+        private readonly Dictionary<Part, Part> lastWork = new Dictionary<Part, Part>();
+
+        public Part Work { get { return work; } private set { work = value; if (Display != null && value != null) lastWork[Display] = value; } }
 
         public Part Display { get; private set; }
 
@@ -105,12 +110,15 @@ namespace NXOpen
 
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
-        /// <summary>Makes the part the display part; with SameAsDisplay it is the work part too.</summary>
+        /// <summary>Makes the part the display part; with SameAsDisplay it is the work part too, with
+        /// UseLast the work part it last had as display (itself when none is left in memory).</summary>
         public PartLoadStatus SetActiveDisplay(BasePart part, DisplayPartOption displayOption, PartDisplayPartWorkPartOption workOption, out PartLoadStatus loadStatus)
         {
             loadStatus = new PartLoadStatus();
             Display = (Part)part;
-            if (workOption == PartDisplayPartWorkPartOption.SameAsDisplay || Work == null) Work = (Part)part;
+            Part last;
+            if (workOption == PartDisplayPartWorkPartOption.UseLast && lastWork.TryGetValue(Display, out last) && parts.Contains(last)) Work = last;
+            else Work = Display;
             return loadStatus;
         }
 

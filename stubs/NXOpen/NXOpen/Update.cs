@@ -4,7 +4,7 @@ using NXOpen.Utilities;
 
 namespace NXOpen
 {
-    /// <summary>The session's update manager: objects put on the delete list are deleted by DoUpdate.</summary>
+    /// <summary>The session's update manager: objects put on the delete list (bodies, CAM objects) are deleted by DoUpdate.</summary>
     public partial class Update
     {
         public enum Option { Now, Later }
@@ -25,6 +25,7 @@ namespace NXOpen
             {
                 if (obj == null) continue;
                 if (obj is Body body && body.OwningPart is Part part) part.Bodies.Remove(body);
+                if (obj is CAM.CAMObject cam && cam.Setup != null) cam.Setup.Delete(cam);
                 NXObjectManager.Unregister(obj.Tag);
             }
             int count = deleteList.Count;

@@ -56,6 +56,20 @@ namespace NXOpen.CAM
             obj.parents[view] = parent;
         }
 
+        /// <summary>Deletes an operation, or a group with its members: out of every view and its collection.</summary>
+        internal void Delete(CAMObject obj)
+        {
+            foreach (NCGroup parent in obj.parents.Values) parent.members.Remove(obj);
+            obj.parents.Clear();
+            if (obj is Operation op) CAMOperationCollection.operations.Remove(op);
+            else if (obj is NCGroup group)
+            {
+                foreach (CAMObject member in group.members.ToArray()) Delete(member);
+                CAMGroupCollection.Forget(group);
+            }
+            Utilities.NXObjectManager.Unregister(obj.Tag);
+        }
+
         public void MoveObjects(View view, CAMObject[] objects, CAMObject target, Paste paste)
         {
             CAMObject anchor = target;

@@ -231,26 +231,29 @@ namespace Tests
             + "operation FLOOR_FINISH\n  subtype mill_planar FLOOR_WALL\n  parent program PROGRAM\n  parent tool D6\n  param 264 real 0.02\n";
 
         [Fact]
-        public void OperationApplication_ListsAndRenamesTheTemplatesOperations()
+        public void OperationApplication_ListsRenamesAndDeletesTheTemplatesOperations()
         {
             using (var run = new JobRun())
             {
                 string part = Path.Combine(run.Root, "parts", "E1.prt");
                 run.File("application/LanrelorCamV1.prt", CamTemplate);
-                run.Answers("[OperationApplicationDialog]\ntreeOperation = FLOOR_FINISH\nbtRename = 1\ntreeOperation = PLANAR_FINISH\nbtRename = 1\n"
+                run.Answers("[OperationApplicationDialog]\ntreeOperation = FLOOR_FINISH\nbtRename = 1\ntreeOperation = PLANAR_FINISH\nbtRename = 1\nbtDelete = 1\n"
                     + "[InputStringDialog]\nstringValue = FLOOR_FINISH_D6\n[InputStringDialog]\nstringValue = TOP_ROUGH\n");
                 string output = run.Run(part, "Mt_Operation_Application");
 
                 // A name another operation has is refused.
                 Assert.Contains("TOP_ROUGH", output.Split('\n').Single(l => l.StartsWith("[Warning]")));
                 XElement[] applications = CamConfig(run).Element("OperationApplications").Elements().ToArray();
-                Assert.Equal(new[] { "TOP_ROUGH", "PLANAR_FINISH", "FLOOR_FINISH_D6" }, applications.Select(a => (string)a.Element("OperationName")).ToArray());
+                // PLANAR_FINISH, deleted, is no longer listed.
+                Assert.Equal(new[] { "TOP_ROUGH", "FLOOR_FINISH_D6" }, applications.Select(a => (string)a.Element("OperationName")).ToArray());
                 // A configured operation keeps its name and step; the stock and tool come from the template.
                 Assert.Equal(new[] { "Top Rough", "Roughing", "D10", "0.3", "LanrelorCamV1" },
                     new[] { "Name", "OperationStep", "DefaultTool", "PartFloorStock", "OperationTemplate" }.Select(n => (string)applications[0].Element(n)).ToArray());
-                Assert.Equal("face_milling", (string)applications[2].Element("OperationTypeName"));
-                // The template part is saved with the renamed operation.
-                Assert.Contains("operation FLOOR_FINISH_D6\n", run.Read("application/LanrelorCamV1.prt"));
+                Assert.Equal("face_milling", (string)applications[1].Element("OperationTypeName"));
+                // The template part is saved with the renamed operation and without the deleted one.
+                string template = run.Read("application/LanrelorCamV1.prt");
+                Assert.Contains("operation FLOOR_FINISH_D6\n", template);
+                Assert.DoesNotContain("operation PLANAR_FINISH", template);
             }
         }
 

@@ -8,10 +8,14 @@ if [ $# -lt 1 ]; then
   echo "usage: ./start.sh ROOT [PART.prt | ACTION ...]   (e.g. ./start.sh run parts/M100.prt Mt_Part_List)"
   exit 2
 fi
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v gcc >/dev/null; then
   apt-get update -q
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth gcc
 fi
+# The host's native libraries' stand-in (stubs/ufun), which the build copies beside the assemblies.
+mkdir -p stubs/ufun/bin
+gcc -shared -fPIC -o stubs/ufun/bin/libufun.so stubs/ufun/ufun.c
+cp stubs/ufun/bin/libufun.so stubs/ufun/bin/libufun_cam.so
 dotnet build examples/NxHost/NxHost.csproj -c Debug -nologo -v q -clp:ErrorsOnly
 dotnet build stubs/AutomationServer/AutomationServer.csproj -c Debug -nologo -v q -clp:ErrorsOnly
 root=$(realpath -m "$1")

@@ -1,12 +1,16 @@
 #!/usr/bin/env bash
-# Builds every part and runs the tests under Mono (installs mono-complete, xvfb, and xdotool and
+# Builds every part and runs the tests under Mono (installs mono-complete, xvfb, gcc, and xdotool and
 # x11-utils, with which tests type into and click the add-in's windows, when missing).
 set -euo pipefail
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xdotool >/dev/null || ! command -v xwininfo >/dev/null; then
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xdotool >/dev/null || ! command -v xwininfo >/dev/null || ! command -v gcc >/dev/null; then
   apt-get update -q
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth xdotool x11-utils
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth xdotool x11-utils gcc
 fi
+# The host's native libraries' stand-in (stubs/ufun), which the build copies beside the assemblies.
+mkdir -p stubs/ufun/bin
+gcc -shared -fPIC -o stubs/ufun/bin/libufun.so stubs/ufun/ufun.c
+cp stubs/ufun/bin/libufun.so stubs/ufun/bin/libufun_cam.so
 dotnet build MtIms.sln -c Debug -nologo -v q
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console" -path '*tools/net48/xunit.console.exe' | head -n 1)
 export MONO_IOMAP=all

@@ -378,7 +378,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LanrelorProgram_AutoMakesTheSchemesOperationsFromTheTemplateOnceTheElectrodeIsAnalysed()
+        public void LanrelorProgram_AutoMakesTheSchemesOperationsFromTheTemplateOnceTheElectrodeIsAnalysedAndApplyCompletesTheProject()
         {
             using (var run = new JobRun())
             {
@@ -386,8 +386,13 @@ namespace Tests
                 // The electrode's base is marked as its datum face; its head stands above it.
                 string part = run.File("parts/E5.prt", ElectrodePart("M100-E5").Substring(0, ElectrodePart("M100-E5").IndexOf("camsetup"))
                     .Replace("  face BASE\n", "  face BASE\n    attribute string DatumPlan = 1\n"));
-                run.Answers("[ElectrodeProgramDialogV2]\nbuttonAuto = 1\n[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\n");
-                string output = run.Run(part, "Mt_Lanrelor_Program", "Mt_Lanrelor_Program");
+                // After Auto the user deletes the two operations this part has no room for (outer
+                // side walls, engraving on the datum), ticks rough and finish with their spark
+                // gaps as a tool Z offset, and completes the project.
+                run.Answers("[ElectrodeProgramDialogV2]\nbuttonAuto = 1\n[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\n"
+                    + "treeProgram = TextEngraving/Planar Text\nbuttonDelete = 1\ntreeProgram = Datum/Planar Base3D\nbuttonDelete = 1\n"
+                    + "useRough = yes\nRoughGap = 0.2\nuseFine = yes\nFinishGap = 0.1\nenumProcessingMethod = Negative Tool Z\nbuttonApply = 1\n");
+                string output = run.Run(part, "Mt_Lanrelor_Program", "Mt_Lanrelor_Program", "save");
 
                 Assert.Equal(0, run.ExitCode);
                 // Auto before the analysis asks for it.
@@ -397,6 +402,20 @@ namespace Tests
                 var made = System.Text.RegularExpressions.Regex.Match(output, "请求 22 个，成功 (\\d+) 个");
                 Assert.True(made.Success, output);
                 Assert.True(int.Parse(made.Groups[1].Value) >= 21, made.Value);
+                // Apply completed the project: the 21 operations of each stage are saved in the
+                // part, the preview's are gone.
+                string saved = run.Read("parts/E5.prt");
+                Assert.Equal(42, System.Text.RegularExpressions.Regex.Matches(saved, "^operation .*-[RF]\\d+\n", System.Text.RegularExpressions.RegexOptions.Multiline).Count);
+                Assert.Equal(42, System.Text.RegularExpressions.Regex.Matches(saved, "^operation ", System.Text.RegularExpressions.RegexOptions.Multiline).Count);
+                // A rough operation's bottom level, on the datum (Z 10) under the top (40), is read
+                // through the host's cut level library and raised by the spark gap and the datum
+                // protect (0.05); the gap is the tool's Z offset.
+                string rough = System.Text.RegularExpressions.Regex.Match(saved, "operation TOP_ROUGH-R1\n(  .*\n)*").Value;
+                Assert.Contains("  cutlevel 40 0.5\n  cutlevel 10.25 0.5\n", rough);
+                Assert.Contains("  param 1034 real 0.2\n", rough);
+                string finish = System.Text.RegularExpressions.Regex.Match(saved, "operation TOP_ROUGH-F1\n(  .*\n)*").Value;
+                Assert.Contains("  cutlevel 40 0.5\n  cutlevel 10.15 0.5\n", finish);
+                Assert.Contains("  param 1034 real 0.1\n", finish);
             }
         }
 

@@ -180,6 +180,14 @@ namespace NXOpen
                             ((CAM.Operation)current).toolpathLength = t[1];
                             break;
                         }
+                        case "cutlevel":
+                        {
+                            double[] z = Numbers(rest, 2);
+                            Dictionary<Tag, List<UF.CutLevelSingle>> kept = UF.UFSession.GetUFSession().CutLevels.levels;
+                            if (!kept.ContainsKey(current.Tag)) kept[current.Tag] = new List<UF.CutLevelSingle>();
+                            kept[current.Tag].Add(new UF.CutLevelSingle { z_level = z[0], local_cut_depth = z[1] });
+                            break;
+                        }
                         case "value":
                         {
                             string name = Word(ref rest), type = Word(ref rest);

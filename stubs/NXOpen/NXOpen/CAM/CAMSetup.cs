@@ -120,6 +120,8 @@ namespace NXOpen.CAM
                 copy = groupCopy;
             }
             foreach (var pair in obj.parameters) copy.parameters[pair.Key] = pair.Value;
+            List<UF.CutLevelSingle> levels;
+            if (UF.UFSession.GetUFSession().CutLevels.levels.TryGetValue(obj.Tag, out levels)) UF.UFSession.GetUFSession().CutLevels.levels[copy.Tag] = new List<UF.CutLevelSingle>(levels);
             return copy;
         }
 

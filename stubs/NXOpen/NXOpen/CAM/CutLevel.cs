@@ -23,8 +23,8 @@ namespace NXOpen.CAM
         public void InitializeData() { if (ranges.Count == 0) ranges.Add(new Range { Bottom = TopZc, DepthPerCut = GlobalDepthPerCut.DistanceBuilder.Value }); }
         /// <summary>Sets the depth per cut of every range to the global one.</summary>
         public void ApplyGlobalDepthPerCut() { for (int i = 0; i < ranges.Count; i++) { Range r = ranges[i]; r.DepthPerCut = GlobalDepthPerCut.DistanceBuilder.Value; ranges[i] = r; } }
-        /// <summary>Adds a range whose bottom is at the object given (no geometry: at the current top).</summary>
-        public void AddRangeFromGeometry(TaggedObject geometry, double depthPerCut) { ranges.Add(new Range { Bottom = TopZc, DepthPerCut = depthPerCut }); RangeType = RangeTypes.UserDefined; }
+        /// <summary>Adds a range whose bottom is at the object given: a face's lowest Z (its stored box), else the current top.</summary>
+        public void AddRangeFromGeometry(TaggedObject geometry, double depthPerCut) { ranges.Add(new Range { Bottom = geometry is Face face && face.Box != null ? Math.Min(face.Box[2], face.Box[5]) : TopZc, DepthPerCut = depthPerCut }); RangeType = RangeTypes.UserDefined; }
         public void DeleteRange(int index) { ranges.RemoveAt(index); }
         public void SetRangeDepthPerCut(int index, double depthPerCut) { Range r = ranges[index]; r.DepthPerCut = depthPerCut; ranges[index] = r; }
         public void SetTopGeometry(TaggedObject geometry) { TopGeometry = geometry; }

@@ -1,7 +1,7 @@
 /* Stand-in for the CAD host's native function libraries (not the host): only the calls the
  * add-in makes to them directly (SetCutLevelDialogV2). test.sh and start.sh build this file as
- * libufun.so and libufun_cam.so; the NXOpen stand-in copies them beside the add-in's assemblies,
- * where Mono finds them for DllImport("libufun.dll") and DllImport("libufun_cam.dll").
+ * libufun.so and libufun_cam.so; the build (NXOpen.csproj) copies them beside the add-in's
+ * assemblies, where Mono finds them for DllImport("libufun.dll") and DllImport("libufun_cam.dll").
  * The cut levels are the NXOpen stand-in's own (UFCutLevels): it registers a function that
  * copies an operation's levels out, and load hands them on in the layout the add-in reads. */
 #include <stdlib.h>

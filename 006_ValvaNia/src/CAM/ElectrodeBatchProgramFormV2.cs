@@ -472,6 +472,8 @@ namespace ValvaNia.CAM
                         int currentIndex=program.electrodeState.ElectrodeList.FindIndex(part=>ReferenceEquals(part,selectedPart));
                         if(currentIndex<0)throw new InvalidOperationException(ElectrodeProgramRes.BatchSchemePartClosed);
                         EditSchemeRequested?.Invoke(currentIndex);
+                        // The page saved the scheme: the row shows it once the page closes.
+                        RefreshRows(program.electrodeState.CurrentIndex);
                     });
                 }
                 catch(Exception ex)

@@ -198,10 +198,11 @@ namespace ValvaNia.CAM
 
         /// <summary>
         /// A generate or post-process request of the batch window for the given electrodes; the
-        /// window is disabled meanwhile. True when a project completion ran and succeeded.
+        /// window is disabled meanwhile and shows each row's result. True when a project
+        /// completion ran and succeeded.
         /// </summary>
         private static bool ExecuteBatchNonModal(int[] indices, bool postProcessRequested, bool beginCompletion,
-            out ElectrodeBatchProjectResultV2 completedResult, System.Windows.Forms.Form hostForm)
+            out ElectrodeBatchProjectResultV2 completedResult, ElectrodeBatchProgramFormV2 hostForm)
         {
             completedResult = null;
             if (indices == null || indices.Length == 0) return false;
@@ -211,20 +212,27 @@ namespace ValvaNia.CAM
                 if (beginCompletion)
                 {
                     completedResult = Instance.CompleteBatchProjectCore(indices);
+                    hostForm?.ShowBatchResult(completedResult);
                     if (!completedResult.IsSuccess)
                     {
                         NotifyBatchFinished(completedResult);
                         return false;
                     }
+                    hostForm?.MarkProjectCompleted();
+                    hostForm?.QueueAutomaticPostProcess();
                 }
                 if (postProcessRequested)
                 {
+                    hostForm?.BeginPostProcessing(indices);
                     var postProcessResult = new ElectrodeProgramPostProcessServiceV2().ProcessBatch(
                         Instance.electrodeState.ElectrodeList,
                         Instance.GetPageSnapshots(),
                         ConfigData.Config.UploadElectrodeData,
                         index => Instance.ActivateElectrode(index),
-                        indices);
+                        indices,
+                        item => hostForm?.ShowPostProcessItem(item),
+                        useConfiguredOptions: true);
+                    hostForm?.EndPostProcessing();
                     if (completedResult != null) NotifyBatchFinished(completedResult, postProcessResult.BuildSummary());
                     else WriteToListingWindow(new[] { postProcessResult.BuildSummary() }, true);
                 }

@@ -400,31 +400,54 @@ namespace Tests
             }
         }
 
+        /// <summary>An electrode as the batch window takes it: no CAM setup yet, its datum face marked, a rough and a finish spark gap.</summary>
+        private static string BatchElectrode(string id)
+        {
+            string part = ElectrodePart(id);
+            return part.Substring(0, part.IndexOf("camsetup")).Replace("  face BASE\n", "  face BASE\n    attribute string DatumPlan = 1\n")
+                .Replace("  attribute string Electorde_ID = " + id + "\n", "  attribute string Electorde_ID = " + id + "\n  attribute real Rough_Gap = 0.1\n  attribute real Fine_Gap = 0.05\n");
+        }
+
         [Fact]
         public void BatchLanrelorProgram_ListsTheOpenElectrodeAndAddsTwoThroughTheFileWindow()
         {
-            using (var run = new JobRun())
+            using (var run = new JobRun { TimeoutSeconds = 400 })
             {
-                string part = run.File("parts/E5.prt", ElectrodePart("M100-E5"));
-                string e6 = run.File("parts/E6.prt", ElectrodePart("M100-E6"));
-                string e7 = run.File("parts/E7.prt", ElectrodePart("M100-E7"));
+                run.File("application/LanrelorCamV1.prt", FullCamTemplate());
+                string part = run.File("parts/E5.prt", BatchElectrode("M100-E5"));
+                string e6 = run.File("parts/E6.prt", BatchElectrode("M100-E6"));
+                string e7 = run.File("parts/E7.prt", BatchElectrode("M100-E7"));
+                // Each scheme page (E5, E7, E6): analyse, Auto, post ticked; E7's sends its output too.
+                string page = "[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\ntogglePost = 1\n";
+                run.Answers(page + page + "toggleUpload = 1\n" + page);
                 Task files = Desktop.ChooseFiles("^Open$", e6, e7);
+                string click = "' mousemove --window %1 20 10 click 1";
+                string editScheme = "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchEditScheme") + click;
+                // The window hides while the scheme page is open and shows again when it closes.
+                string schemeClosed = "search --sync --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchEditScheme") + "$'";
+                string generate = "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchGenerate") + click;
                 using (Process user = User(run, Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchProgramTitle"),
-                    "search --onlyvisible --name 'parts/E5.prt$'",
-                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchAddElectrodes") + "$' mousemove --window %1 20 10 click 1",
-                    "search --sync --onlyvisible --name 'parts/E7.prt$'",
-                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchClose") + "$' mousemove --window %1 20 10 click 1"))
+                    "search --onlyvisible --name 'parts/E5.prt$'", editScheme, schemeClosed,
+                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchAddElectrodes") + click,
+                    "search --sync --onlyvisible --name 'parts/E7.prt$'", editScheme, schemeClosed,
+                    // E6 has no scheme yet: Generate stops at it.
+                    generate, "sleep 5",
+                    "mousemove --window $w 200 45 click 1", "search --sync --onlyvisible --name 'parts/E6.prt$'", editScheme, schemeClosed,
+                    generate, "sleep 30",
+                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchPostProcess") + click,
+                    // Once posted, the button offers a retry of the rows left to post.
+                    "search --sync --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchRetryPost") + "$'",
+                    "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchClose") + click))
                 {
                     string output = run.Run(part, "Mt_Batch_Lanrelor_Program", "save");
                     user.WaitForExit(10000);
                     files.Wait(10000);
                     Assert.Contains("Mt_Batch_Lanrelor_Program returned Continue", output);
-                    // The user saw the electrode's part in the window, added two through the file
-                    // window (the last one added is shown), then closed it.
                     Assert.Equal(0, user.ExitCode);
-                    // Both added parts stay open with the window's list: Save All writes them.
-                    Assert.Contains("Saved " + e6, output);
-                    Assert.Contains("Saved " + e7, output);
+                    // The first Generate: E6's row fails with the job's own message, nothing is made.
+                    Assert.Contains("E6 | Failed | Not saved | " + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchSchemeRequired"), output);
+                    // The second: each row made and saved.
+                    foreach (string id in new[] { "E5", "E6", "E7" }) Assert.Contains(id + " | Completed | Saved", output);
                 }
             }
         }

@@ -419,25 +419,28 @@ namespace Tests
             }
         }
 
-        /// <summary>An electrode as the batch window takes it: no CAM setup yet, its datum face marked, a rough and a finish spark gap.</summary>
+        /// <summary>An electrode as the batch window takes it: no CAM setup yet, its datum face marked.</summary>
         private static string BatchElectrode(string id)
         {
             string part = ElectrodePart(id);
-            return part.Substring(0, part.IndexOf("camsetup")).Replace("  face BASE\n", "  face BASE\n    attribute string DatumPlan = 1\n")
-                .Replace("  attribute string Electorde_ID = " + id + "\n", "  attribute string Electorde_ID = " + id + "\n  attribute real Rough_Gap = 0.1\n  attribute real Fine_Gap = 0.05\n");
+            return part.Substring(0, part.IndexOf("camsetup")).Replace("  face BASE\n", "  face BASE\n    attribute string DatumPlan = 1\n");
         }
 
         [Fact]
         public void BatchLanrelorProgram_ListsTheOpenElectrodeAndAddsTwoThroughTheFileWindow()
         {
-            using (var run = new JobRun { TimeoutSeconds = 400 })
+            using (var run = new JobRun { TimeoutSeconds = 300 })
             {
                 run.File("application/LanrelorCamV1.prt", FullCamTemplate());
                 string part = run.File("parts/E5.prt", BatchElectrode("M100-E5"));
                 string e6 = run.File("parts/E6.prt", BatchElectrode("M100-E6"));
                 string e7 = run.File("parts/E7.prt", BatchElectrode("M100-E7"));
-                // Each scheme page (E5, E7, E6): analyse, Auto, post ticked; E7's sends its output too.
-                string page = "[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\ntogglePost = 1\n";
+                // Each scheme page (E5, E7, E6): analyse, Auto, the two operations the part has no
+                // room for deleted, rough and finish ticked with their gaps, post ticked; E7's
+                // sends its output too.
+                string page = "[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\n"
+                    + "treeProgram = TextEngraving/Planar Text\nbuttonDelete = 1\ntreeProgram = Datum/Planar Base3D\nbuttonDelete = 1\n"
+                    + "useRough = yes\nRoughGap = 0.2\nuseFine = yes\nFinishGap = 0.1\nenumProcessingMethod = Negative Tool Z\ntogglePost = 1\n";
                 run.Answers(page + page + "toggleUpload = 1\n" + page);
                 Task files = Desktop.ChooseFiles("^Open$", e6, e7);
                 string click = "' mousemove --window %1 20 10 click 1";
@@ -446,13 +449,13 @@ namespace Tests
                 string schemeClosed = "search --sync --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchEditScheme") + "$'";
                 string generate = "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchGenerate") + click;
                 using (Process user = User(run, Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchProgramTitle"),
-                    "search --onlyvisible --name 'parts/E5.prt$'", editScheme, schemeClosed,
+                    "search --onlyvisible --name 'parts/E5.prt$'", editScheme, "sleep 5", schemeClosed,
                     "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchAddElectrodes") + click,
-                    "search --sync --onlyvisible --name 'parts/E7.prt$'", editScheme, schemeClosed,
+                    "search --sync --onlyvisible --name 'parts/E7.prt$'", editScheme, "sleep 5", schemeClosed,
                     // E6 has no scheme yet: Generate stops at it.
                     generate, "sleep 5",
-                    "mousemove --window $w 200 45 click 1", "search --sync --onlyvisible --name 'parts/E6.prt$'", editScheme, schemeClosed,
-                    generate, "sleep 30",
+                    "mousemove --window $w 200 45 click 1", "search --sync --onlyvisible --name 'parts/E6.prt$'", editScheme, "sleep 5", schemeClosed,
+                    generate, "sleep 20",
                     "search --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchPostProcess") + click,
                     // Once posted, the button offers a retry of the rows left to post.
                     "search --sync --onlyvisible --name '^" + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchRetryPost") + "$'",
@@ -467,6 +470,21 @@ namespace Tests
                     Assert.Contains("E6 | Failed | Not saved | " + Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchSchemeRequired"), output);
                     // The second: each row made and saved.
                     foreach (string id in new[] { "E5", "E6", "E7" }) Assert.Contains(id + " | Completed | Saved", output);
+                    // Post Process: each row's NC programs, kept in its program bill beside the part
+                    // (E5, E6) or sent with it to the server (E7).
+                    Assert.Contains(string.Format(Text("ValvaNia.CAM.ElectrodeProgramRes", "BatchPostSummary"), 3, 3, 0, 0), output);
+                    foreach (string id in new[] { "M100-E5", "M100-E6" })
+                    {
+                        var bill = ValvaNia.ElectrodeInfo.LocalFileManager.ReadDataFormFile<DormeTia.Server.ProgramBillPacket>(
+                            Path.Combine(run.Root, "parts", "NcProgram", id, id + ".ncd")).ProgramBills.Single();
+                        string[] programs = bill.ProgramRows.SelectMany(r => r.MachinePrograms).Select(p => p.File.FileName).ToArray();
+                        Assert.Contains(id + "-R1.nc", programs);
+                        Assert.Contains(id + "-F1.nc", programs);
+                    }
+                    string bills = run.Read("server/data/Nc_ProgramBill.json");
+                    Assert.Contains("\"ResId\": \"M100-E7\"", bills);
+                    Assert.DoesNotContain("M100-E5", bills);
+                    Assert.NotEmpty(Directory.GetFiles(Path.Combine(run.Root, "server", "data", "Files"), "M100-E7-R1.nc", SearchOption.AllDirectories));
                 }
             }
         }

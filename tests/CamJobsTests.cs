@@ -430,7 +430,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BatchLanrelorProgram_ListsTheOpenElectrodeAndAddsTwoThroughTheFileWindow()
+        public void BatchLanrelorProgram_GeneratesTheOpenAndTwoAddedElectrodesAndPostsEachRowsNcPrograms()
         {
             using (var run = new JobRun { TimeoutSeconds = 300 })
             {

@@ -230,10 +230,10 @@ namespace PelvaLio
                 string chinaPath = Path.Combine(directoryName, "SimpleChinese.lng");
                 InitLanguage(always, chinaCulture, chinaPath, "Chinese");
 
-                // When UGII_LANG is not set this returns null, ToLower then throws, and the error
-                // box below is shown with no translation file loaded.
+                // When UGII_LANG is not set this returns null, which is treated as an empty name
+                // and so falls back to English.
                 string language = Environment.GetEnvironmentVariable("UGII_LANG");
-                switch (language.ToLower())
+                switch ((language ?? string.Empty).ToLower())
                 {
                     case "simpl_chinese":
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
@@ -311,13 +311,13 @@ namespace PelvaLio
             assemblePartFileName = Tools.GetApplicationPath(string.Empty) + "PartLandscape2nd.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources.PartLandscape2nd);
 
-            // The Symbols path has no trailing backslash, so these file names are joined straight
-            // onto the folder name with no separator.
-            assemblePartFileName = Tools.GetApplicationPath("Symbols") + "MT_Csys_Tfriso.prt";
+            // The Symbols path has no trailing backslash, so these file names start with their
+            // own backslash.
+            assemblePartFileName = Tools.GetApplicationPath("Symbols") + @"\MT_Csys_Tfriso.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources.MT_Csys_Tfriso);
-            assemblePartFileName = Tools.GetApplicationPath("Symbols") + "MT_Csys_xy.prt";
+            assemblePartFileName = Tools.GetApplicationPath("Symbols") + @"\MT_Csys_xy.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources.MT_Csys_xy);
-            assemblePartFileName = Tools.GetApplicationPath("Symbols") + "MT_Csys_xz.prt";
+            assemblePartFileName = Tools.GetApplicationPath("Symbols") + @"\MT_Csys_xz.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources.MT_Csys_xz);
 
             assemblePartFileName = Tools.GetApplicationPath(string.Empty) + "ElectrodeCheckPin.prt";
@@ -329,70 +329,70 @@ namespace PelvaLio
             assemblePartFileName = Tools.GetApplicationPath(string.Empty) + "A4_Measurement_Result.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources.A4_Measurement_Result);
 
-            // ErowaPrt and ThreeR_Prt are also joined with no separator, and the two folders share
-            // file names, so each needs its own resource.
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"1270-JT.prt";
+            // ErowaPrt and ThreeR_Prt names also start with their own backslash, and the two
+            // folders share file names, so each needs its own resource.
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\1270-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._1270_JT);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"1600-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\1600-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._1600_JT);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"1800-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\1800-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._1800_JT);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500103.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500103.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_500103);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500104.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500104.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_500104);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500105.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500105.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_500105);
             // Several file names here differ from the resource names they are written from; the
             // key on the left decides the name on disk.
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500109.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500109.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520109);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500110.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500110.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520110);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500115.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500115.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520115);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500116.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500116.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520116);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500117.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500117.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520117);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500118.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500118.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520118);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500119.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500119.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520119);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"3A-500124.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\3A-500124.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3A_520124);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"430-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\430-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._430_JT);
-            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"640-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ErowaPrt") + @"\640-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._640_JT);
 
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"1270-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\1270-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._1270_JT1);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"1600-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\1600-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._1600_JT1);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"1800-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\1800-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._1800_JT1);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-120.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-120.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3R_120);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-150.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-150.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3R_150);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-350.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-350.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3R_350);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3R-CD.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3R-CD.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3R_CD);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype1.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype1.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3Rtype1);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype2.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype2.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3Rtype2);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype3.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype3.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3Rtype3);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype4.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype4.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3Rtype4);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"3Rtype5.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\3Rtype5.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._3Rtype5);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"430-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\430-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._430_JT1);
-            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"640-JT.prt";
+            assemblePartFileName = Tools.GetApplicationPath(@"ThreeR_Prt") + @"\640-JT.prt";
             partFilePath.Add(assemblePartFileName, Properties.Resources._640_JT1);
 
             // An exception here is not caught in this method and goes to the caller, so one failed

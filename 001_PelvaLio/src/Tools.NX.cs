@@ -100,7 +100,7 @@ namespace PelvaLio
             }
         }
         /// <summary>
-        /// Returns the first run of 3 to 5 digits or dots in the release text, truncated to an int;
+        /// Returns the first number, with an optional decimal part, in the release text, truncated to an int;
         /// if nothing parses, it returns 0.
         /// </summary>
         public static int GetRelease()
@@ -111,7 +111,7 @@ namespace PelvaLio
             theUFSession.UF.GetRelease(out release);
             // The match can include dots, so a value such as "12.0" parses as 12 and is then
             // truncated.
-            string versionNumber = Regex.Match(release, @"[0-9.]{3,5}").Value;
+            string versionNumber = Regex.Match(release, @"[0-9]+(\.[0-9]+)?").Value;
             double number;
             bool result = double.TryParse(versionNumber, out number);
 

@@ -483,6 +483,7 @@ namespace DorlaRen
                 var response = jv.GetMk_MouldRes(resDataType, mouldId);
                 if (response.Code < 0) return new RunResult<string>(response.Code, response.Msg);
                 var ids = new List<string>();
+                if (response.Data != null)
                 foreach (var res in response.Data)
                 {
                     // An electrode counts as already requested if any of the four demand

@@ -621,6 +621,7 @@ namespace DorlaRen
                     return new RunResult<string>(mouldResResult.Code , mouldResResult.Msg);
                 }
                 List<string> demandIds = new List<string>();
+                if (mouldResResult.Data != null)
                 foreach (var item in mouldResResult.Data)
                 {
                     // An item counts when its four demand fields sum above zero. 0 + 0 + 0 + 2

@@ -94,7 +94,7 @@ namespace DorlaRen
         public bool RemovesModifyState(IEnumerable<T> collection)
         {
             if (collection == null) return false;
-            foreach (T item in collection)
+            foreach (T item in new List<T>(collection))
             {
                 SetDeleteState(item);
                 base.Remove(item);

@@ -318,7 +318,7 @@ namespace DorlaRen
             // takes out only the first equal occurrence.
             if (collection == null)
                 return false;
-            foreach (var item in collection)
+            foreach (var item in new List<T>(collection))
             {
                 SetDeleteState(item);
                 var r = base.Remove(item);

@@ -33,6 +33,10 @@ namespace DormeTia.Customer
                 // A null value is stored as a null entry. The key stays present, but reading it
                 // returns null, the same as for a missing key.
                 var pair = data != null ? new TypedValue(data) : null;
+                if (Data.KeyValuePairs == null)
+                {
+                    Data.KeyValuePairs = new Dictionary<string, TypedValue>();
+                }
                 if (Data.KeyValuePairs.ContainsKey(key))
                 {
                     Data.KeyValuePairs[key] = pair;

@@ -13,55 +13,65 @@ namespace DormeTia
         /// 模具编号
         /// </summary>
         [Multilingual("Mold Number", "模具编号", "金型番号")]
+        [DataMember]
         public string Mold_Number { get; set; }
 
         /// <summary>
         /// 模具名称
         /// </summary>
         [Multilingual("Mold name", "模具名称", "金型名")]
+        [DataMember]
         public string Mold_Name { get; set; } = "";
 
         /// <summary>
         /// 客户模具编号
         /// </summary>
         [Multilingual("Customer mold number", "客户模具编号", "顧客金型番号")]
+        [DataMember]
         public string Customer_Mold_Number { get; set; } = "";
 
         /// <summary>
         /// 电极编号前缀
         /// </summary>
+        [DataMember]
         public string Electrode_Number_Prefix { get; set; }
 
         /// <summary>
         /// 零件名称
         /// </summary>
+        [DataMember]
         public string Component_Name { get; set; }
 
         /// <summary>
         /// 创建者
         /// </summary>
+        [DataMember]
         public string Creator { get; set; }
 
         /// <summary>
         /// 创建日期
         /// </summary>
+        [DataMember]
         public DateTime Create_At { get; set; }
 
         /// <summary>
         /// 零件材质
         /// </summary>
         [Multilingual("Material of parts", "零件材质", "部品の材質")]
+        [DataMember]
         public string Materials { get; set; }
 
         /// <summary>
         /// 零件数量
         /// </summary>
         [Multilingual("Number of parts", "零件数量", "部品の数量")]
+        [DataMember]
         public string Number_Of_Parts { get; set; }
 
         /// <summary>
         /// 精度
         /// </summary>
+        [DataMember]
         public string Tolerance { get; set; }
     }
 
@@ -76,18 +86,21 @@ namespace DormeTia
         /// </summary>
         [Multilingual("Electrode number", "电极编号", "電極番号")]
         [ShowOnColumn(false, 0)]
+        [DataMember]
         public string Electorde_ID { get; set; }
 
         /// <summary>
         /// 创建者
         /// </summary>
         [Multilingual("creator", "创建者", "作成者")]
+        [DataMember]
         public string Creator { get; set; }
 
         /// <summary>
         /// 创建日期
         /// </summary>
         [Multilingual("Creation date", "创建日期", "日付の作成")]
+        [DataMember]
         public DateTime CreateAt { get; set; }
     }
 

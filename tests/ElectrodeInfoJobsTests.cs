@@ -294,6 +294,9 @@ namespace Tests
                 Assert.Contains("\"ResId\": \"M100-E2\"", demand);
                 Assert.Contains("-M100-E1-", poles);
                 Assert.Contains("-M100-E2-", poles);
+                // The bill saved beside the part keeps its demand date.
+                string bill = Directory.GetFiles(Path.Combine(run.Root, "parts"), "*.mat", SearchOption.AllDirectories).Single();
+                Assert.NotNull(DormeTia.SerializerHelper.SecureDeserializeFromFile<DormeTia.Server.ElectrodeMaterialBill>(bill).DemandDate);
             }
         }
 

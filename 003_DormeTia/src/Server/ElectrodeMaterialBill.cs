@@ -5,9 +5,9 @@ using System.Runtime.Serialization;
 namespace DormeTia.Server
 {
     /// <summary>
-    /// Material order for one mould. DemandDate and Remark have no [DataMember], so
-    /// DataContractSerializer does not save them. After loading, DemandDate is null, and Remark is
-    /// null too because its initializer does not run.
+    /// Material order for one mould. DemandDate and Remark carry [DataMember], so
+    /// DataContractSerializer saves them. After loading, both take the saved values, since
+    /// Remark's initializer does not run.
     /// </summary>
     [DataContract]
     [KnownType(typeof(ElectrodeMaterialBill))]
@@ -36,12 +36,14 @@ namespace DormeTia.Server
         /// 需求获取日期
         /// </summary>
         [Multilingual("Demand Date", "需求日期", "Demand Date", "必要日付")]
+        [DataMember]
         public DateTime? DemandDate { get; set; }
 
         /// <summary>
         /// 备注
         /// </summary>
         [Multilingual("Remark", "备注", "Remark", "備考")]
+        [DataMember]
         public string Remark { get; set; } = string.Empty;
         /// <summary>
         /// 电极信息

@@ -433,47 +433,60 @@ namespace DormeTia.Server
 
         [Multilingual("BillId", "单据编号", "書類番号")]
         [ShowOnColumn(false, 0, 100, true)]
+        [DataMember]
         public string BillId { get; set; } = string.Empty;
 
         [Multilingual("Tooling No", "模具编号", "金型番号")]
         [ShowOnColumn(false, 1, 100, true)]
+        [DataMember]
         public string ToolingNo { get; set; }
 
         [Multilingual("Part Number", "零件编号", "部品番号")]
         [ShowOnColumn(false, 2, 100, true)]
+        [DataMember]
         public string PartNo { get; set; }
 
         [Multilingual("Task Type", "任务类别", "タスクカテゴリー")]
         [ShowOnColumn(false, 3, 100, true)]
+        [DataMember]
         public string TaskType { get; set; }
 
         [ShowOnColumn(false, 4, 100, false)]
+        [DataMember]
         public string Project { get; set; }
 
         [ShowOnColumn(false, 5, 100, false)]
+        [DataMember]
         public DateTime PlanStart { get; set; }
 
         [Multilingual("Plan End", "计划结束", "プラン終了")]
         [ShowOnColumn(false, 6, 100, true)]
+        [DataMember]
         public DateTime PlanEnd { get; set; }
 
         [ShowOnColumn(false, 7, 100, false)]
+        [DataMember]
         public string State { get; set; }
 
         [ShowOnColumn(false, 8, 100, false)]
+        [DataMember]
         public string Creator { get; set; }
 
         [Multilingual("Creation Date", "制单日期", "作成日")]
         [ShowOnColumn(false, 9, 100, true)]
+        [DataMember]
         public DateTime? CreationDate { get; set; }
 
         [ShowOnColumn(false, 10, 100, false)]
+        [DataMember]
         public DateTime? CompletionDate { get; set; }
 
         [ShowOnColumn(false, 11, 100, false)]
+        [DataMember]
         public string Remarks { get; set; }
 
         [ShowOnColumn(false, 12, 100, false)] 
+        [DataMember]
         public string PmTaskBillId { get; set; } = string.Empty;
     }
 

@@ -52,8 +52,8 @@ namespace GalnoZo.Base
                     {
                         InitSumRowDgv();
                         // AddSumRow does nothing while the grid has no parent, so setting this
-                        // before the grid is placed in a container leaves the flag on without a
-                        // visible totals row.
+                        // before the grid is placed in a container defers the totals row until
+                        // the parent is set.
                         AddSumRow();
                     }
                     else
@@ -238,10 +238,9 @@ namespace GalnoZo.Base
 
         private void ApplyColumnConfiguration()
         {
-            // ToDictionary throws when two saved entries share a DataPropertyName, including
-            // several unbound columns with an empty one; RestoreColumnSettings catches it and
-            // returns false, so nothing after the throw is applied.
-            var columnDict = _loadedSettings.ColumnMetas.ToDictionary(m => m.DataPropertyName);
+            // When several saved entries share a DataPropertyName, including several unbound
+            // columns with an empty one, the first entry is used.
+            var columnDict = _loadedSettings.ColumnMetas.GroupBy(m => m.DataPropertyName).ToDictionary(g => g.Key, g => g.First());
 
             // 应用列属性
             foreach (System.Windows.Forms.DataGridViewColumn column in this.Columns)
@@ -493,7 +492,7 @@ namespace GalnoZo.Base
         // 定位控件（求和DataGridView和滚动条）
         private void PositionControls()
         {
-            if (this.Parent == null) return;
+            if (this.Parent == null || _dgvSumRow == null || _vScrollBar == null || _hScrollBar == null) return;
 
             // System scroll-bar sizes are used so the replacement bars match the width the main
             // grid's own bars would have taken.
@@ -746,8 +745,9 @@ namespace GalnoZo.Base
         {
             if (_dgvSumRow != null && e.Column.DisplayIndex < _dgvSumRow.Columns.Count)
             {
-                // 更新合计行对应列的 DisplayIndex
-                _dgvSumRow.Columns[e.Column.DisplayIndex].DisplayIndex = e.Column.DisplayIndex;
+                // 按新的列顺序重建合计行列并刷新合计值
+                SetupSumRowColumns();
+                RefreshSumRow();
                 // 同时确保宽度也一致
                 _dgvSumRow.Columns[e.Column.DisplayIndex].Width = e.Column.Width;
             }
@@ -769,6 +769,16 @@ namespace GalnoZo.Base
             if (_dgvSumRow != null && e.ScrollOrientation == System.Windows.Forms.ScrollOrientation.HorizontalScroll)
             {
                 _dgvSumRow.HorizontalScrollingOffset = this.HorizontalScrollingOffset;
+            }
+        }
+
+        // 父容器变化时添加合计行
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            if (_isShowSumRow)
+            {
+                AddSumRow();
             }
         }
 

@@ -139,7 +139,8 @@ namespace GalnoZo.CAM
             var item = new ManufacturingScenario
             {
                 Name = "铜电极加工",
-                ToolLibraryGuid = "fd98655b-2284-494e-8274-6bda335f9937",
+                // The first library: InitToolLibrarys gives it a new Guid, so it is taken from the config.
+                ToolLibraryGuid = config.ToolLibrarys[0].Guid,
                 Description = "铜电极加工",
                 ScenarioType = ScenarioTypeEnum.CopperElectrode,
                 ManufacturingSchemeItems = new List<ManufacturingSchemeItem>()
@@ -331,9 +332,8 @@ namespace GalnoZo.CAM
             result.Add(toolLibrary);
 
             // Every library and every tool gets a fresh random Guid here, so no two default builds
-            // share identifiers. This also overwrites the fixed Guids written above. Anything that
-            // looks up a library by one of those fixed strings, such as the first scenario's
-            // ToolLibraryGuid, will not find it in this result.
+            // share identifiers. This also overwrites the fixed Guids written above, so the first
+            // scenario takes its ToolLibraryGuid from the config's first library.
             foreach (var item in result)
             {
                 item.Guid = Guid.NewGuid().ToString();

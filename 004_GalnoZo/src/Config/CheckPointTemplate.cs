@@ -16,7 +16,7 @@ namespace GalnoZo.Config
         /// <summary>
         /// 零件
         /// </summary>
-        [MultilingualAttribute("Program", "零件", "Steelworkpiece", "部品")]
+        [MultilingualAttribute("Steelworkpiece", "零件", "Steelworkpiece", "部品")]
         Steelworkpiece = 1
     }
 }

@@ -17,7 +17,7 @@ namespace GalnoZo.Config
         //日文 部品
         //中文 零件
         //英文 Steelworkpiece
-        [MultilingualAttribute("Program", "零件", "Steelworkpiece", "部品")]
+        [MultilingualAttribute("Steelworkpiece", "零件", "Steelworkpiece", "部品")]
         Steelworkpiece
     }
 }

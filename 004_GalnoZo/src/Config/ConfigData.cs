@@ -2789,6 +2789,7 @@ namespace GalnoZo.Config
             DormeTia.ElectrodeAttribute attribute = new DormeTia.ElectrodeAttribute();
             Type eleType = typeof(DormeTia.ElectrodeAttribute);
             templateData.OtherAttributeDatas.Add(new OtherAttributeDataConfig() { ID = 1, Name = "Id", LanrelorAttributeName = "Electorde_ID", LanrelorDisplayName = PubClass.GetItemDispName(eleType.GetField("Electorde_ID")) });
+            datas.Add(templateData);
             return datas;
         }
         #endregion
@@ -2888,7 +2889,7 @@ namespace GalnoZo.Config
                 new ElectrodeFixtureTypeTemplate() { ID=1,Name="3A-500103",FixturePrtPath=@"\application\ErowaPrt\3A-500103.prt",Length=51,Width=51,Height=41 },
                 new ElectrodeFixtureTypeTemplate() { ID=2,Name="3A-500104",FixturePrtPath=@"\application\ErowaPrt\3A-500104.prt",Length=51,Width=51,Height=41 },
                 new ElectrodeFixtureTypeTemplate() { ID=3,Name="3A-500105",FixturePrtPath=@"\application\ErowaPrt\3A-500105.prt",Length=56,Width=56,Height=41 },
-                new ElectrodeFixtureTypeTemplate() { ID=4,Name="3A-500109",FixturePrtPath=@"\application\ErowaPrt\3A-500105.prt",Length=51,Width=51,Height=41 },
+                new ElectrodeFixtureTypeTemplate() { ID=4,Name="3A-500109",FixturePrtPath=@"\application\ErowaPrt\3A-500109.prt",Length=51,Width=51,Height=41 },
                 new ElectrodeFixtureTypeTemplate() { ID=5,Name="3A-500110",FixturePrtPath=@"\application\ErowaPrt\3A-500110.prt",Length=51,Width=55,Height=41 },
                 new ElectrodeFixtureTypeTemplate() { ID=6,Name="3A-500115",FixturePrtPath=@"\application\ErowaPrt\3A-500115.prt",Length=51,Width=55,Height=41 },
                 new ElectrodeFixtureTypeTemplate() { ID=7,Name="3A-500116",FixturePrtPath=@"\application\ErowaPrt\3A-500116.prt",Length=61,Width=61,Height=41 },

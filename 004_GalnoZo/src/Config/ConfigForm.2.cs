@@ -1096,7 +1096,7 @@ namespace GalnoZo.Config
                         }
                         else
                         {
-                            GetBaseList(obj, pi.PropertyType, propertyName, DataList);
+                            GetBaseList(obj, t, propertyName, DataList);
                         }
 
                     }

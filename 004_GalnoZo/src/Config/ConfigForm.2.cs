@@ -1511,11 +1511,17 @@ namespace GalnoZo.Config
                             data.Items.Add(outObject);
                             iClone emptyObject = (iClone)Activator.CreateInstance(data.ItemType);
                             // The copy is appended before it is named, so Count already includes
-                            // it. With 3 entries and a default Name of "Item", the copy becomes
-                            // "Item4" with ID 4. The name comes from a fresh instance, not from
-                            // the copied entry, and no duplicate check runs here.
-                            outObject.Name = $"{emptyObject.Name}{data.Items.Count.ToString()}";
-                            outObject.ID = data.Items.Count;
+                            // it. Its number is Count, or one past the highest ID in the list when
+                            // that is larger. With 3 entries and a default Name of "Item", the copy
+                            // becomes "Item4" with ID 4. The name comes from a fresh instance, not
+                            // from the copied entry.
+                            int newId = data.Items.Count;
+                            foreach (object existing in data.Items)
+                            {
+                                if (existing is iClone && ((iClone)existing).ID >= newId) newId = ((iClone)existing).ID + 1;
+                            }
+                            outObject.Name = $"{emptyObject.Name}{newId.ToString()}";
+                            outObject.ID = newId;
                             BindingSource source = (BindingSource)data.DataGrid.DataSource;
                             source.ResetBindings(false);
                         }

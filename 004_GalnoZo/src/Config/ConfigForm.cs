@@ -1679,9 +1679,10 @@ namespace GalnoZo.Config
                             break;
                         }
                         iClone template = (iClone)Activator.CreateInstance(controlData.ItemType);
-                        // Copies take IDs from Count + 1 upwards, one per copied item. With 5
-                        // items, copying 2 gives IDs 6 and 7.
-                        int nextID = controlData.Items.Count + 1;
+                        // Copies take IDs upwards from one past the larger of Count and the
+                        // highest existing ID, one per copied item. With 5 items numbered 1 to 5,
+                        // copying 2 gives IDs 6 and 7.
+                        int nextID = Math.Max(controlData.Items.Count, controlData.Items.OfType<iClone>().Select(i => i.ID).DefaultIfEmpty(0).Max()) + 1;
                         foreach (var item in copyItems)
                         {
                             iClone source = item as iClone;

@@ -338,10 +338,10 @@ namespace GalnoZo.Config
             set => _DefaultGenerateCoordType = (int)value;
         }
         /// <summary>
-        /// The field is private, unlike the other enum-backing fields in this class. XmlSerializer
+        /// The field is public, like the other enum-backing fields in this class. XmlSerializer
         /// handles public members only.
         /// </summary>
-        private int _DefaultGenerateCoordType = 0;
+        public int _DefaultGenerateCoordType = 0;
 
         /// <summary>
         /// 电极基准台坐标，是否取整

@@ -27,6 +27,7 @@ namespace Tests
                 config.DefaultAutomationServerConfig.ServerPort = 18024;
                 config.DefaultElectrodeBaseConfig.Name = "Saved base";
                 config.DefaultElectrodeBaseConfigName = "Saved base";
+                config.DefaultElectrodeBaseConfig.DefaultGenerateCoordType = DormeTia.MultiBodyGenerateCoordEnum.JumpCoordMove;
                 int templates = config.PartCheckPointTemplates.Count;
 
                 Assert.True(ConfigData.SaveConfig());
@@ -38,6 +39,7 @@ namespace Tests
                 Assert.Equal("127.0.0.1", loaded.DefaultAutomationServerConfig.ServerIpAddress);
                 Assert.Equal(18024, loaded.DefaultAutomationServerConfig.ServerPort);
                 Assert.Equal("Saved base", loaded.DefaultElectrodeBaseConfig.Name);
+                Assert.Equal(DormeTia.MultiBodyGenerateCoordEnum.JumpCoordMove, loaded.DefaultElectrodeBaseConfig.DefaultGenerateCoordType);
                 Assert.Equal(templates, loaded.PartCheckPointTemplates.Count);
                 Assert.Equal(config.PartCheckPointTemplates.Select(t => t.PartCheckType), loaded.PartCheckPointTemplates.Select(t => t.PartCheckType));
             }

@@ -784,7 +784,7 @@ namespace GalnoZo.Config
         /// <summary>
         /// Backing store for DefaultGenerateCoordType. It defaults to 0.
         /// </summary>
-        private int _DefaultGenerateCoordType = 0;
+        public int _DefaultGenerateCoordType = 0;
         /// <summary>
         /// 标准毛坯高度增量
         /// </summary>

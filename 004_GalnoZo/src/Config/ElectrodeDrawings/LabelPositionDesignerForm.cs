@@ -258,7 +258,7 @@ namespace GalnoZo.Config.ElectrodeDrawings
             }
 
             Point p = MmToPixel(x, y, align, lbl.Size);
-            lbl.Location = p;
+            lbl.Location = new Point(p.X + panelCanvas.AutoScrollPosition.X, p.Y + panelCanvas.AutoScrollPosition.Y);
 
             lbl.MouseDown += Label_MouseDown;
             lbl.MouseMove += Label_MouseMove;
@@ -295,7 +295,7 @@ namespace GalnoZo.Config.ElectrodeDrawings
             {
                 // The live mm value uses the label's current size. The label is not re-measured
                 // while dragging.
-                PointF mmPos = PixelToMm(_dragLabel.Location.X, _dragLabel.Location.Y, tag.Align, _dragLabel.Size);
+                PointF mmPos = PixelToMm(_dragLabel.Location.X - panelCanvas.AutoScrollPosition.X, _dragLabel.Location.Y - panelCanvas.AutoScrollPosition.Y, tag.Align, _dragLabel.Size);
                 statusLabelCoord.Text = $"X: {mmPos.X:F2}, Y: {mmPos.Y:F2} mm";
                 _dragLabel.Text = _showCoordinates ? $"{tag.DisplayText}\n({mmPos.X:F1},{mmPos.Y:F1})" : tag.DisplayText;
             }
@@ -311,7 +311,7 @@ namespace GalnoZo.Config.ElectrodeDrawings
             var tag = _dragLabel.Tag as LabelTagInfo;
             if (tag != null)
             {
-                PointF newMmPos = PixelToMm(_dragLabel.Location.X, _dragLabel.Location.Y, tag.Align, _dragLabel.Size);
+                PointF newMmPos = PixelToMm(_dragLabel.Location.X - panelCanvas.AutoScrollPosition.X, _dragLabel.Location.Y - panelCanvas.AutoScrollPosition.Y, tag.Align, _dragLabel.Size);
                 
                 // 写回数据
                 if (tag.Data is ViewLable vl)
@@ -395,6 +395,7 @@ namespace GalnoZo.Config.ElectrodeDrawings
         private void panelCanvas_Paint(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
+            g.TranslateTransform(panelCanvas.AutoScrollPosition.X, panelCanvas.AutoScrollPosition.Y);
             // Layers are drawn in order: image, mask, grid, border. Later layers draw over earlier
             // ones.
             int cw = (int)(_pageWidth * _scale);
@@ -487,7 +488,7 @@ namespace GalnoZo.Config.ElectrodeDrawings
             {
                 // TopLeft with an empty size applies no anchor offset, so this shows the raw
                 // pointer position in mm.
-                PointF mm = PixelToMm(e.X, e.Y, AlignmentPositionNX.TopLeft, Size.Empty);
+                PointF mm = PixelToMm(e.X - panelCanvas.AutoScrollPosition.X, e.Y - panelCanvas.AutoScrollPosition.Y, AlignmentPositionNX.TopLeft, Size.Empty);
                 statusLabelCoord.Text = $"X: {mm.X:F2}, Y: {mm.Y:F2} mm";
             }
         }
@@ -598,7 +599,8 @@ namespace GalnoZo.Config.ElectrodeDrawings
                         SizeF size = g.MeasureString(lbl.Text, lbl.Font);
                         lbl.Size = new Size((int)size.Width + 10, (int)size.Height + 6);
                     }
-                    lbl.Location = MmToPixel(x, y, tag.Align, lbl.Size);
+                    Point p = MmToPixel(x, y, tag.Align, lbl.Size);
+                    lbl.Location = new Point(p.X + panelCanvas.AutoScrollPosition.X, p.Y + panelCanvas.AutoScrollPosition.Y);
                 }
             }
         }

@@ -179,7 +179,7 @@ namespace GalnoZo.Config
         [DormeTia.Multilingual("Semi Finish Gap", "中工火花间隙", "Semi Finish Gap", "半仕上げギャップ")]
         [DormeTia.IntegerDoubleRange(-1.5, 0.0, 3, false, 0.01)]
         [DormeTia.ShowOnColumn(true)]
-        public double SemiFinishGap { get; set; } = 0.10;
+        public double SemiFinishGap { get; set; } = -0.10;
 
         /// <summary>
         /// 中工数量

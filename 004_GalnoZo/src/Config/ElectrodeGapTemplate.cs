@@ -126,7 +126,7 @@ namespace GalnoZo.Config
         [Multilingual("Semi Finish Gap", "中工火花间隙", "Semi Finish Gap", "半仕上げギャップ")]
         [IntegerDoubleRange(-1.5, 0, 3, false, 0.01)]
         [ShowOnColumn(true)]
-        public double SemiFinishGap { set; get; } = 0.1;
+        public double SemiFinishGap { set; get; } = -0.1;
 
         /// <summary>
         /// 中放电数量

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Drawing;
 using System.IO;
+using System.Globalization;
 
 namespace GalnoZo.Config.NxColorDialog
 {
@@ -32,8 +33,7 @@ namespace GalnoZo.Config.NxColorDialog
         {
             get
             {
-                // The table is rebuilt whenever it is null or empty, so a missing file means the
-                // file is re-checked on every access.
+                // The table is rebuilt whenever it is null or empty.
                 if (_NxToolColros == null
                    || _NxToolColros.Count < 1)
                 {
@@ -52,10 +52,9 @@ namespace GalnoZo.Config.NxColorDialog
             // level above the startup path.
             string ugiiPath = Path.Combine(directory.Parent.FullName, "UGII");
             string cdfPath = Path.Combine(ugiiPath, "ugcolor.cdf");
-            if (!File.Exists(cdfPath)) return;
             // Each line carries a name followed by red, green and blue fractions, separated by
             // double spaces.
-            string[] nxColorlines = File.ReadAllLines(cdfPath, Encoding.GetEncoding("GB2312"));
+            string[] nxColorlines = File.Exists(cdfPath) ? File.ReadAllLines(cdfPath, Encoding.GetEncoding("GB2312")) : new string[0];
             int colorId = 0;
             foreach (var colorItem in nxColorlines)
             {
@@ -65,10 +64,10 @@ namespace GalnoZo.Config.NxColorDialog
                 if (itemData.Count < 4) continue;
            
                 // Only the first space-separated token of each field is parsed; double.Parse uses
-                // the current culture.
-                var red = double.Parse(itemData[1].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0]);
-                var green = double.Parse(itemData[2].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0]);
-                var blue = double.Parse(itemData[3].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0]);
+                // the invariant culture.
+                var red = double.Parse(itemData[1].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
+                var green = double.Parse(itemData[2].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
+                var blue = double.Parse(itemData[3].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
                 MtNxColorData colorData = new MtNxColorData();
                 colorData.ColorId = colorId;
                 colorData.ColorName = itemData[0];

@@ -50,11 +50,11 @@ namespace GalnoZo.Config.NxColorDialog
                 List<string> tmp = str.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 if (tmp.Count < 4)
                     continue;
-                // Components are fractions of 1, parsed in the current culture and truncated, so
+                // Components are fractions of 1, parsed in the invariant culture and truncated, so
                 // 0.5 gives 127. Parse throws on a malformed value.
-                double r = Double.Parse(tmp[1].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0]);
-                double g = Double.Parse(tmp[2].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0]);
-                double b = Double.Parse(tmp[3].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0]);
+                double r = Double.Parse(tmp[1].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0], System.Globalization.CultureInfo.InvariantCulture);
+                double g = Double.Parse(tmp[2].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0], System.Globalization.CultureInfo.InvariantCulture);
+                double b = Double.Parse(tmp[3].Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries)[0], System.Globalization.CultureInfo.InvariantCulture);
                 _NxToolColros.Add(id, new MtNxColorData
                 {
                     ColorId = id,

@@ -42,6 +42,11 @@ namespace GalnoZo.Config
         }
         void OnEnumChanged(object value)
         {
+            foreach (var old in radions)
+            {
+                this.Controls.Remove(old);
+                old.Dispose();
+            }
             radions.Clear();
             // The bound value must be a non-null enum, because its type drives the list of
             // members.

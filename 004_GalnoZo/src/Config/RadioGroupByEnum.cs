@@ -44,6 +44,11 @@ namespace GalnoZo.Config
 
         private void OnEnumChanged(object value)
         {
+            foreach (var r in radions)
+            {
+                Controls.Remove(r);
+                r.Dispose();
+            }
             radions.Clear();
 
             Type mType = value.GetType();

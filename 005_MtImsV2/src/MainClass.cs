@@ -1179,6 +1179,8 @@ namespace MtImsV2
             {
                 var defaultConfig = new GalnoZo.Config.AutomationServerConfig();
                 defaultConfig.ID = 1;
+                if (config.AutomationServerConfigs == null)
+                    config.AutomationServerConfigs = new List<GalnoZo.Config.AutomationServerConfig>();
                 config.AutomationServerConfigs.Add(defaultConfig);
                 config.DefaultAutomationServerConfigName = defaultConfig.Name;
             }

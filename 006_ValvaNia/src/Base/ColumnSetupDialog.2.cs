@@ -403,7 +403,7 @@ namespace ValvaNia.Base
                     // another node may end up selected.
                     if (rootNode.DisplayText == text)
                     {
-                        treeControlColumns.SelectNode(rootNode, false, false);
+                        treeControlColumns.SelectNode(rootNode, true, false);
                         break;
                     }
                     rootNode = rootNode.NextNode;

@@ -416,7 +416,7 @@ namespace ValvaNia.Base
                     // Only top-level nodes are searched.
                     if (currentNode.DisplayText == displayText)
                     {
-                        tree_controlColumns.SelectNode(currentNode, false, false);
+                        tree_controlColumns.SelectNode(currentNode, true, false);
                         break;
                     }
                     currentNode = currentNode.NextNode;

@@ -246,6 +246,7 @@ namespace ValvaNia.Base
             foreach (var item in this.keyValues)
             {
                 item.Key.DisplayText = item.Value.DisplayText;
+                item.Key.SetState(item.Value.Visible ? 2 : 1);
             }
         }
         public override void initialize_cb()

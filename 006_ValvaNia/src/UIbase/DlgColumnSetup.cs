@@ -229,8 +229,10 @@ namespace ValvaNia.UIbase
         {
             foreach (KeyValuePair<Node, ColumnInfo> pair in nodeColumnMap)
             {
-                // After a swap a node shows the text of the ColumnInfo it now maps to.
+                // After a swap a node shows the text and the check state of the ColumnInfo it
+                // now maps to.
                 pair.Key.DisplayText = pair.Value.DisplayText;
+                pair.Key.SetState(pair.Value.Visible ? 2 : 1);
             }
         }
 

@@ -21,7 +21,7 @@ namespace ValvaNia.BoxCreate
         UFSession theUFSession = null;
         /// <summary>
         /// Every line created by CreatCoordinateBox3D is recorded here so GetPartCoordinates can
-        /// delete it afterwards; the list is never cleared, so calling the box creation twice
+        /// delete it afterwards; the list is cleared only after deletion, so calling the box creation twice
         /// without a pick keeps both sets.
         /// </summary>
         List<Tag> tags = null;
@@ -222,6 +222,7 @@ namespace ValvaNia.BoxCreate
             {
                 theUFSession.Obj.DeleteObject(item);
             }
+            tags.Clear();
         }
     }
 }

@@ -556,21 +556,24 @@ namespace ValvaNia.CAM
             l1.Yx = Data.VectorY.X;
             l1.Yy = Data.VectorY.Y;
             l1.Yz = Data.VectorY.Z;
-            // Z is the cross product X × Y, taken before any reversal, so Z keeps the
-            // manipulator's direction. Example: X=(1,0,0), Y=(0,1,0) gives Z=(0,0,1). The axes are
-            // not normalised here, so the result is only a rotation when the manipulator gives
-            // unit, perpendicular axes.
+            // Z is the cross product X × Y, taken before any reversal. Example: X=(1,0,0),
+            // Y=(0,1,0) gives Z=(0,0,1). The axes are not normalised here, so the result is only a
+            // rotation when the manipulator gives unit, perpendicular axes.
             l1.Zx = l1.Xy * l1.Yz - l1.Xz * l1.Yy;
             l1.Zy = l1.Xz * l1.Yx - l1.Xx * l1.Yz;
             l1.Zz = l1.Xx * l1.Yy - l1.Xy * l1.Yx;
 
-            // Reversal flips only the WCS X axis. Data.VectorX keeps the manipulator's unreversed
-            // direction.
+            // Reversal flips the WCS X and Z axes, so the text reads mirrored from the
+            // manipulator's side and the matrix stays right-handed. Data.VectorX keeps the
+            // manipulator's unreversed direction.
             if (Data.IsReverse)
             {
                 l1.Xx = -l1.Xx;
                 l1.Xy = -l1.Xy;
                 l1.Xz = -l1.Xz;
+                l1.Zx = -l1.Zx;
+                l1.Zy = -l1.Zy;
+                l1.Zz = -l1.Zz;
             }
             // Side effect: every GetData call, from each UI update and from apply, moves the work
             // part's WCS to the manipulator origin and axes.

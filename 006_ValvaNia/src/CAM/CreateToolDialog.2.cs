@@ -242,13 +242,14 @@ namespace ValvaNia.CAM
                     // The limits below work on the radius, half the diameter.
                     double radius = tool.Diameter / 2;
                     // Plain end mill with no taper and no tip angle: the corner radius may not
-                    // exceed the tool radius. This case only warns.
+                    // exceed the tool radius.
                     if (tool.TaperAngle == 0 && tool.TipAngle == 0)
                     {
                         if (tool.LowerRadius > radius)
                         {
                             theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXOpen.NXMessageBox.DialogType.Warning,
                                 ToolLibraryRes.The_lower_radius_cannot_be_larger_than_the_radius);
+                            return false;
                         }
                     }
                     else if (tool.TaperAngle > 0 && tool.TipAngle == 0)
@@ -322,27 +323,31 @@ namespace ValvaNia.CAM
                             return false;
                         }
                     }
-                    // The angle range checks below only warn. They come after the radius checks,
-                    // which have already used these angles.
+                    // The angle range checks below come after the radius checks, which have
+                    // already used these angles.
                     if (tool.TipAngle < 0)
                     {
                         theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXOpen.NXMessageBox.DialogType.Warning,
                             ToolLibraryRes.The_TipAngle_cannot_be_negative);
+                        return false;
                     }
                     if (tool.TipAngle >= 90)
                     {
                         theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXOpen.NXMessageBox.DialogType.Warning,
                             ToolLibraryRes.The_tipangle_shall_not_be_greater_than_or_equal_to_90_degrees);
+                        return false;
                     }
                     if (tool.TaperAngle + tool.TipAngle >= 90)
                     {
                         theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXOpen.NXMessageBox.DialogType.Warning,
                             ToolLibraryRes.The_cone_angle_including_the_top_cone_angle_must_be_less_than_90);
+                        return false;
                     }
                     if (tool.TaperAngle >= 90 || tool.TaperAngle <= -90)
                     {
                         theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXOpen.NXMessageBox.DialogType.Warning,
                             ToolLibraryRes.The_Taper_angle_must_be_between);
+                        return false;
                     }
                     break;
                 case ToolTypeEnum.ChamferMill:
@@ -366,7 +371,7 @@ namespace ValvaNia.CAM
                     }
                     // Diameter left at the bottom after the chamfer length is carried in along the
                     // angle. It must still hold two corner radii side by side.
-                    double baseR = tool.Diameter - 2 * tool.ChamferLength * Math.Tan(tool.TaperAngle * Math.PI / 180);
+                    double baseR = tool.Diameter - 2 * tool.ChamferLength * Math.Tan(tool.ChamferAngle * Math.PI / 180);
                     if (baseR < 2 * tool.LowerRadius)
                     {
                         theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXOpen.NXMessageBox.DialogType.Warning,
@@ -1411,8 +1416,8 @@ namespace ValvaNia.CAM
             SetDouble(doubleTipDiameter, tool.TipDiameter);
             SetDouble(doubleTipLength, tool.TipLength);
             SetDouble(doubleInsertAngle, tool.InsertAngle);
-            tool.BellAngle = GetDouble(doubleBellAngle);
-            tool.BackInsertLength = GetDouble(doubleBellDiameter);
+            SetDouble(doubleBellAngle, tool.BellAngle);
+            SetDouble(doubleBellDiameter, tool.BackInsertLength);
 
             SetInteger(integerToolNumber, tool.ToolNumber);
             SetInteger(integerAdjustRegister, tool.AdjustRegister);

@@ -175,6 +175,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ToolLibrary_RefusesAMillWhoseLowerRadiusIsLargerThanItsRadius()
+        {
+            using (var run = new JobRun())
+            {
+                // A D30 mill with a lower radius of 20: OK is refused, the user then closes the
+                // tool dialog.
+                run.Answers("[ToolLibraryDialog]\nbuttonNew=1\nbuttonAddTool=1\n[InputStringDialog]\nstringValue=HSM-Copper\n"
+                    + "[InputStringDialog]\nstringValue=D30R20\n[CreateToolDialog]\ndoubleLowerRadius=20\n");
+                string output = run.Run("Mt_Tool_Library");
+
+                Assert.Contains("The lower radius cannot be larger than the radius", output);
+                XElement library = CamConfig(run).Element("ToolLibrarys").Elements("ToolLibrary").Single(l => (string)l.Element("Name") == "HSM-Copper");
+                Assert.Empty(library.Descendants("ToolName"));
+            }
+        }
+
+        [Fact]
         public void CamJobs_StopAtTheMistakesTheyCheckFor()
         {
             using (var run = new JobRun())

@@ -193,6 +193,7 @@ namespace ValvaNia.CAM
                         {
                             theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning,
                                 ToolLibraryRes.The_lower_radius_cannot_be_larger_than_the_radius);
+                            return false;
                         }
                     }
                     else if (tool.TaperAngle > 0 && tool.TipAngle == 0)
@@ -265,14 +266,14 @@ namespace ValvaNia.CAM
                         
                     }
                     if (tool.TipAngle < 0)
-                    { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_TipAngle_cannot_be_negative); }
+                    { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_TipAngle_cannot_be_negative); return false; }
                     if (tool.TipAngle >= 90)
-                    { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_tipangle_shall_not_be_greater_than_or_equal_to_90_degrees); }
+                    { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_tipangle_shall_not_be_greater_than_or_equal_to_90_degrees); return false; }
                     // The taper and tip angles together must stay below 90°.
                     if (tool.TaperAngle + tool.TipAngle >= 90)
-                    { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_cone_angle_including_the_top_cone_angle_must_be_less_than_90); }
+                    { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_cone_angle_including_the_top_cone_angle_must_be_less_than_90); return false; }
                     if (tool.TaperAngle >= 90 || tool.TaperAngle <= -90)
-                    {  theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_Taper_angle_must_be_between); }
+                    {  theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_Taper_angle_must_be_between); return false; }
                     break;
                 case ToolTypeEnum.ROUND_NOSE_MILL:
                     // ROUND_NOSE_MILL 特定参数验证
@@ -328,9 +329,9 @@ namespace ValvaNia.CAM
                             { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.The_chamfer_angle_must_be_between_0_and_90); return false; }
                         // This is the width left at the bottom after the tapered sides narrow the
                         // diameter over ChamferLength; it must hold two lower radii. Diameter 30,
-                        // chamfer length 6 and a 10° taper leave 30 − 12 · 0.1763 ≈ 27.88, which
+                        // chamfer length 6 and a 10° chamfer angle leave 30 − 12 · 0.1763 ≈ 27.88, which
                         // allows a lower radius up to about 13.94.
-                        double geometry =  tool.Diameter - ((2d * tool.ChamferLength * Math.Tan(tool.TaperAngle * Math.PI / 180.0)));
+                        double geometry =  tool.Diameter - ((2d * tool.ChamferLength * Math.Tan(tool.ChamferAngle * Math.PI / 180.0)));
                         if (geometry < (2 * tool.LowerRadius))
                         { theUI.NXMessageBox.Show(ToolLibraryRes.Warning, NXMessageBox.DialogType.Warning, ToolLibraryRes.Taper_geometry_conflicts_with_lower_radius); return false; }
                         // A 0° chamfer angle skips this check, because tan 0 would make the limit

@@ -129,7 +129,7 @@ namespace ValvaNia.CAM.Data
         public void Initrial()
         {
             int type = 0;
-            ufs.Modl.AskFaceData(NxTag, out type, Point, dir, Box, out _Rad_Data, out _Rad_Data, out _Norm_Dir);
+            ufs.Modl.AskFaceData(NxTag, out type, Point, dir, Box, out _Radius, out _Rad_Data, out _Norm_Dir);
             FaceType = (FaceTypeEnum)type;
             // Point is copied so AbsPoint stays independent of the Point array.
             this.AbsPoint = new double[3] { Point[0], Point[1], Point[2] };

@@ -178,10 +178,8 @@ namespace ValvaNia.CAM.Data
         /// </summary>
         public void Reset()
         {
-            // Only the lists below are emptied. Single faces, DatumZLevel, ElectrodeBody,
-            // detailedBox, the stock values and lists such as VerticalFace, DatumFaces, SteepFaces
-            // or TopRoughTags keep their contents. An instance reused for another electrode
-            // carries those over unless they are reassigned.
+            // All collected lists, single faces, DatumZLevel, ElectrodeBody and detailedBox are
+            // emptied. The stock values DatumPlaneProtect and FloorStock keep their contents.
             AllCamFaces.Clear();
             DirectionTopFaces.Clear();
             DirectionTopFaces_NonDatum.Clear();
@@ -192,6 +190,24 @@ namespace ValvaNia.CAM.Data
             FlowCutFaces.Clear();
             FlowCutFacesFlat.Clear();
             OuterElectrodeSideWalls.Clear();
+            FacesAboveDatum?.Clear();
+            VerticalFace.Clear();
+            DatumFaces.Clear();
+            DatumSteep.Clear();
+            DatumSide.Clear();
+            Concave.Clear();
+            Convex.Clear();
+            SteepFaces.Clear();
+            NonSteepFaces.Clear();
+            TopRoughTags.Clear();
+            CylindricalFace.Clear();
+            DatumPlan = null;
+            DatumZLevel = 0;
+            ElectrodeBody = null;
+            TopFace = null;
+            DatumChamfer = null;
+            FloorPlan = null;
+            detailedBox = null;
         }
     }
 }

@@ -157,6 +157,11 @@ namespace ValvaNia.CAM
             toggle04.Value = saveCubeOption;
             toggle05.Value = saveCircle;
             toggle06.Value = lastRepeatMode;
+            double0.Value = lastDiameter;
+            using (PropertyList props = enum0.GetProperties())
+            {
+                props.SetEnum("Value", lastCoordType);
+            }
             // Run on show so the repeat toggle starts disabled when the restored settings would
             // create nothing.
             UpdateRepeatToggleState();

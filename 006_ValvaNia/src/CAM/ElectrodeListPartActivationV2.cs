@@ -14,7 +14,7 @@ namespace ValvaNia.CAM
             {
                 if (!SamePart(session.Parts.Display, part) || !SamePart(session.Parts.Work, part))
                     session.Parts.SetActiveDisplay(part, DisplayPartOption.AllowAdditional,
-                        PartDisplayPartWorkPartOption.UseLast, out status);
+                        PartDisplayPartWorkPartOption.SameAsDisplay, out status);
                 if (!SamePart(session.Parts.Display, part) || !SamePart(session.Parts.Work, part))
                     throw new InvalidOperationException("所选电极未能成为当前工作图档。");
             }

@@ -111,7 +111,7 @@ namespace ValvaNia.CAM
                 else if (session.Parts.Work == null || session.Parts.Display == null ||
                     session.Parts.Work.Tag != part.Tag || session.Parts.Display.Tag != part.Tag)
                     session.Parts.SetActiveDisplay(part, DisplayPartOption.AllowAdditional,
-                        PartDisplayPartWorkPartOption.UseLast, out status);
+                        PartDisplayPartWorkPartOption.SameAsDisplay, out status);
                 if (part == null || session.Parts.Work == null || session.Parts.Work.Tag != part.Tag)
                     throw new InvalidOperationException(ElectrodeProgramRes.QuickGroupingBatchActivateFailed);
                 if (!part.IsFullyLoaded)

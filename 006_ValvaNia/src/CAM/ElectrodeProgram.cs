@@ -214,11 +214,12 @@ namespace ValvaNia.CAM
             }
 
             // Switching the display part also changes the work part. The setup is re-fetched from
-            // it and the tool library name is cleared for the new electrode.
+            // it and the tool library name and engraving text are cleared for the new electrode.
             Session.GetSession().Parts.SetDisplay(electrodeState.ElectrodeList[electrodeState.CurrentIndex], true, true, out var twoPartsClose);
             config.AutoCamTemplateFileName = "LanrelorCamV1";
             camSetup = EnsureCamSetup();
             ToolLibraryName = string.Empty;
+            TextConfig = null;
         }
 
 
@@ -298,6 +299,7 @@ namespace ValvaNia.CAM
             {
                 // Shows the first electrode loaded earlier, if any, and resets the index to it.
                 Session.GetSession().Parts.SetDisplay(electrodeState.ElectrodeList[0], true, true, out var loadStatus);
+                TextConfig = null;
             }
 
             electrodeState.CurrentIndex = 0;
@@ -526,9 +528,9 @@ namespace ValvaNia.CAM
                 GougeCheck();
             }
 
-            // A stage fails if any operation has a toolpath time of zero or less. An empty
-            // operation list passes.
-            return ValidateAllOperations(operations);
+            // When toolpaths are generated, a stage fails if any operation has a toolpath time
+            // of zero or less. An empty operation list passes.
+            return !FinishGenerate || ValidateAllOperations(operations);
         }
 
         private double GetSparkGapByStage(string stage)
@@ -577,8 +579,7 @@ namespace ValvaNia.CAM
                 string subGroupName = $"{stageGroup.Name}{subFolderId}";
 
                 // 子文件夹：阶段组名+序号
-                camSetup.CAMGroupCollection.CreateProgram(stageGroup, config.AutoCamTemplateFileName,
-                    "PROGRAM", NCGroupCollection.UseDefaultName.False, subGroupName);
+                GetOrCreateStageGroup(stageGroup, subGroupName);
 
                 // 子文件夹编号加1
                 subFolderId ++;
@@ -609,8 +610,8 @@ namespace ValvaNia.CAM
             WorkingScheme workingScheme, NCGroup stageGroup)
         {
             int step = 1;
-            // Unlike the grouped path, the items are not cloned before the suffix is appended.
-            var groupDatas = items.Select(data =>
+            // As in the grouped path, the items are cloned before the suffix is appended.
+            var groupDatas = items.ToClone<List<OperationItemData>>().Select(data =>
             {
                 data.OperationName = $"{data.OperationName}-{stage}{step}";
                 step++;
@@ -1556,8 +1557,8 @@ namespace ValvaNia.CAM
 
         private void EnsureTextConfig()
         {
-            // Built once per instance. Moving to another electrode does not rebuild it, so the id
-            // captured on the first call is kept.
+            // Built once per electrode: showing another electrode clears it, and a config edited
+            // in the text dialog is kept.
             if (TextConfig != null)
                 return;
 

@@ -86,7 +86,8 @@ namespace ValvaNia.CAM
             GetConvexAndConcave();
 
             //修改基准面颜色
-            ufSession.Obj.SetColor(electrodeProgramData.DatumPlan.NxTag, COLOR_DATUM_FACE);
+            if (electrodeProgramData.DatumPlan != null)
+                ufSession.Obj.SetColor(electrodeProgramData.DatumPlan.NxTag, COLOR_DATUM_FACE);
 
             // The datum colour was applied after every other step, so it overrides the top-face
             // colour given during classification.
@@ -274,6 +275,8 @@ namespace ValvaNia.CAM
         private void GetVerticalFace()
         {
             // 过滤基准平面Z坐标以下的垂直面
+            if (electrodeProgramData.DatumPlan == null)
+                return;
             electrodeProgramData.VerticalFace.RemoveAll(camFace =>
                 camFace.GetCenterZ() < electrodeProgramData.DatumPlan.GetCenterZ()
             );
@@ -283,6 +286,8 @@ namespace ValvaNia.CAM
         {
             // Strictly above: faces centred at the datum height, the datum itself included, are
             // left out.
+            if (electrodeProgramData.DatumPlan == null)
+                return;
             electrodeProgramData.FacesAboveDatum = electrodeProgramData.AllCamFaces
                  .Where(camFace => camFace.GetCenterZ() > electrodeProgramData.DatumPlan.GetCenterZ())
                  .ToList();
@@ -535,9 +540,13 @@ namespace ValvaNia.CAM
             // reachable from the datum without crossing the floor, plus both seeds.
             var selectList = new List<Tag>();
             var askList = new List<Tag>();
+            if (electrodeProgramData.DatumPlan == null)
+                return;
+            var floorTag = electrodeProgramData.FloorPlan?.NxTag ?? Tag.Null;
             selectList.Add(electrodeProgramData.DatumPlan.NxTag);
-            selectList.Add(electrodeProgramData.FloorPlan.NxTag);
-            GetDatumFace(electrodeProgramData.DatumPlan.NxTag, selectList, askList, electrodeProgramData.FloorPlan.NxTag);
+            if (floorTag != Tag.Null)
+                selectList.Add(floorTag);
+            GetDatumFace(electrodeProgramData.DatumPlan.NxTag, selectList, askList, floorTag);
             foreach (var tag in selectList)
             {
                 // Order is datum first, floor second, then faces in discovery order.
@@ -569,6 +578,8 @@ namespace ValvaNia.CAM
         private void GetDatumSteepFaces()
         {
             var added = new HashSet<Tag>();
+            if (electrodeProgramData.DatumPlan == null)
+                return;
             // Only direct neighbours of the datum that are also in DatumFaces and centred at or
             // below DatumZLevel are considered.
             ufSession.Modl.AskAdjacFaces(electrodeProgramData.DatumPlan.NxTag, out Tag[] adjFaceTag);

@@ -536,17 +536,15 @@ namespace ValvaNia.CAM
         #region 基准面提取
         private void GetDatumFaces()
         {
-            // Seeding the floor into selectList stops the fill there, so the result is every face
-            // reachable from the datum without crossing the floor, plus both seeds.
+            // Seeding the datum into selectList stops the fill there, so the result is every face
+            // reachable from the floor without crossing the datum, plus both seeds.
             var selectList = new List<Tag>();
             var askList = new List<Tag>();
-            if (electrodeProgramData.DatumPlan == null)
+            if (electrodeProgramData.DatumPlan == null || electrodeProgramData.FloorPlan == null)
                 return;
-            var floorTag = electrodeProgramData.FloorPlan?.NxTag ?? Tag.Null;
             selectList.Add(electrodeProgramData.DatumPlan.NxTag);
-            if (floorTag != Tag.Null)
-                selectList.Add(floorTag);
-            GetDatumFace(electrodeProgramData.DatumPlan.NxTag, selectList, askList, floorTag);
+            selectList.Add(electrodeProgramData.FloorPlan.NxTag);
+            GetDatumFace(electrodeProgramData.FloorPlan.NxTag, selectList, askList, electrodeProgramData.DatumPlan.NxTag);
             foreach (var tag in selectList)
             {
                 // Order is datum first, floor second, then faces in discovery order.

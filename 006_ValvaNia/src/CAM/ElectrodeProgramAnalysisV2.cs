@@ -710,10 +710,10 @@ namespace ValvaNia.CAM
             selectList.Add(electrodeProgramData.DatumPlan.NxTag);
             selectList.Add(electrodeProgramData.FloorPlan.NxTag);
 
-            // The floor face is passed as the stop face, so it is collected but the walk does not
-            // continue through it. Datum and floor lead selectList, so they come first in
-            // DatumFaces.
-            GetDatumFace(electrodeProgramData.DatumPlan.NxTag, selectList, askList, electrodeProgramData.FloorPlan.NxTag);
+            // The walk starts at the floor face and the datum face is passed as the stop face, so
+            // it is collected but the walk does not continue through it. Datum and floor lead
+            // selectList, so they come first in DatumFaces.
+            GetDatumFace(electrodeProgramData.FloorPlan.NxTag, selectList, askList, electrodeProgramData.DatumPlan.NxTag);
 
             foreach (Tag tag in selectList)
             {
@@ -803,14 +803,14 @@ namespace ValvaNia.CAM
                 {
                     continue;
                 }
-                // A normal Z magnitude strictly between 0.001 and 1 goes to DatumSteep, and
-                // exactly 0 goes to DatumSide. Magnitudes above 0 up to 0.001, or exactly 1, go to
-                // neither list.
+                // A normal Z magnitude strictly between 0.001 and 1 goes to DatumSteep, and at
+                // most 1e-6 goes to DatumSide. Magnitudes above 1e-6 up to 0.001, or exactly 1, go
+                // to neither list.
                 if (Math.Abs(adjFace.WcsDirection[2]) > HeightTolerance && Math.Abs(adjFace.WcsDirection[2]) < 1)
                 {
                     electrodeProgramData.DatumSteep.Add(adjFace);
                 }
-                else if (Math.Abs(adjFace.WcsDirection[2]) == 0)
+                else if (Math.Abs(adjFace.WcsDirection[2]) <= DirectionTolerance)
                 {
                     ufSession.Obj.SetColor(adjFace.NxTag, COLOR_DATUM_SIDE);
                     electrodeProgramData.DatumSide.Add(adjFace);

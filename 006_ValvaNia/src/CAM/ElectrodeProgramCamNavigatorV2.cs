@@ -343,6 +343,13 @@ namespace ValvaNia.CAM
                 Log("重绑工序导航器", "来源=" + reason + " | 部件=" + SafePartName());
             }
 
+            if (!needRefresh)
+            {
+                ClearPending();
+                DisposeTimer();
+                return;
+            }
+
             try
             {
                 try

@@ -253,11 +253,15 @@ namespace ValvaNia.CAM
 
                     // The parent is resolved from treeProgramManager.CurrentNode, not from
                     // selectedNode above. A group row gives that group's name, and an operation
-                    // row gives the group found by its operation name. "PROGRAM" is used only when
-                    // DisplayName is null.
+                    // row gives the group found by its operation name. "PROGRAM" is used when
+                    // DisplayName is null or no program node is current.
                     string parentName;
                     var curRow = treeProgramManager.CurrentDataRow;
-                    if (curRow is StepGroupPlaceholder)
+                    if (treeProgramManager.CurrentNode == null)
+                    {
+                        parentName = "PROGRAM";
+                    }
+                    else if (curRow is StepGroupPlaceholder)
                     {
                         var operationName = TryGetGroup(treeProgramManager.CurrentNode).DisplayName ?? "PROGRAM";
                         parentName = operationName;
@@ -339,7 +343,11 @@ namespace ValvaNia.CAM
                     // Resolve parent name for NX operation creation, same fallback as SchemeItem path.
                     string parentName;
                     var curRow = treeProgramManager.CurrentDataRow;
-                    if (curRow is StepGroupPlaceholder)
+                    if (treeProgramManager.CurrentNode == null)
+                    {
+                        parentName = "PROGRAM";
+                    }
+                    else if (curRow is StepGroupPlaceholder)
                     {
                         var operationName = TryGetGroup(treeProgramManager.CurrentNode).DisplayName ?? "PROGRAM";
                         parentName = operationName;

@@ -397,7 +397,7 @@ namespace ValvaNia.CAM
                                 newOp.SetName(fOpName);
                                 // Each copy is moved from next to its source into the matching
                                 // finish subgroup.
-                                camSetup.MoveObjects(CAMSetup.View.ProgramOrder, new[] { newOp }, fSub, CAMSetup.Paste.After);
+                                camSetup.MoveObjects(CAMSetup.View.ProgramOrder, new[] { newOp }, fSub, CAMSetup.Paste.Inside);
                                 OperationItemData itemData = new OperationItemData();
                                 // The copy's parameters are read back before the finish spark gap
                                 // is applied to that copy.
@@ -934,6 +934,7 @@ namespace ValvaNia.CAM
                             {
                                 // The cutting parameter set is chosen by the item's Cutting name.
                                 ToolCuttingParameter toolCuttingParameter = tool.CuttingParameters.FirstOrDefault(t => t.Name == o.Cutting);
+                                if (toolCuttingParameter == null) continue;
                                 o.StepoverType = CloneTool.ToClone(toolCuttingParameter.StepoverType);
                                 o.Stepover = CloneTool.ToClone(toolCuttingParameter.MaximumValue);
                                 o.DepthPerCut = CloneTool.ToClone(toolCuttingParameter.Depth);

@@ -485,8 +485,10 @@ namespace ValvaNia.CAM {
                 if (group == null) {
                     group = new StepGroup(savedGroup.StepType) { DisplayName = savedGroup.DisplayName };
                     _workingScheme.DisplayStepGroups.Add(group);
-                    var ncGroup = Session.GetSession().Parts.Work.CAMSetup.CAMGroupCollection.FindObject(group.DisplayName);
-                    if (ncGroup != null) _loadedProgramService.GroupTags[group.Id] = ncGroup.Tag;
+                    try {
+                        var ncGroup = Session.GetSession().Parts.Work.CAMSetup.CAMGroupCollection.FindObject(group.DisplayName);
+                        if (ncGroup != null) _loadedProgramService.GroupTags[group.Id] = ncGroup.Tag;
+                    } catch (NXException) { }
                 }
                 group.Items.AddRange(rows);
                 _workingScheme.RebuildFlatList();

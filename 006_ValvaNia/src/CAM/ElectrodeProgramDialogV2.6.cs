@@ -52,7 +52,7 @@ namespace ValvaNia.CAM
                         currentNode.SetState(NodeStateChecked);
                         // Matching is by name prefix, so a renamed copy such as "ROUGH_COPY0"
                         // still matches the template "ROUGH". The first match in list order wins.
-                        OperationItemData lastDelItem = LastDeletedItems.FirstOrDefault(s => s.OperationName.StartsWith(((OperationApplication)treeTemplateManager.GetValue(node)).OperationName));
+                        OperationItemData lastDelItem = LastDeletedItems.FirstOrDefault(s => s.OperationName.StartsWith(((OperationApplication)treeTemplateManager.GetValue(currentNode)).OperationName));
                         LastAddItems.Items.Add(lastDelItem);
                         _workingScheme.CurrentScheme.Add(lastDelItem);
                         RefreshNodeShow();
@@ -62,7 +62,7 @@ namespace ValvaNia.CAM
                     {
                         // 状态确保取消勾选
                         currentNode.SetState(NodeStateUnchecked);
-                        OperationItemData lastAddItem = LastAddItems.Items.FirstOrDefault(s => s.OperationName.StartsWith(((OperationApplication)treeTemplateManager.GetValue(node)).OperationName));
+                        OperationItemData lastAddItem = LastAddItems.Items.FirstOrDefault(s => s.OperationName.StartsWith(((OperationApplication)treeTemplateManager.GetValue(currentNode)).OperationName));
                         // The operation is removed from NX before the lists drop the item, while
                         // its name is still at hand.
                         _electrodeProgram.OperationDelete(lastAddItem.OperationName);           // 在 NX 中删除对应的操作

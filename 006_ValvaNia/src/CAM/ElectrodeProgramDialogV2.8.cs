@@ -538,6 +538,7 @@ namespace ValvaNia.CAM
                                 .FirstOrDefault(group => group.StepType == item.OperationStep)
                                 ?? _workingScheme.AddGroup(item.OperationStep);
                             _workingScheme.AddItem(processGroup.Id, item);
+                            newItemGroup = processGroup;
                         }
 
                         // The NX program group falls back to "PROGRAM" when the group has no

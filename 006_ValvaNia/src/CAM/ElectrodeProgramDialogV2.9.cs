@@ -355,6 +355,7 @@ namespace ValvaNia.CAM
                     {
                         currentItem.OperationName = item.OperationName;
                     }
+                    currentItem.DefaultTool = item.DefaultTool;
 
                     // 工序编辑失败时恢复原刀具并提示，而不是静默成功
                     if (!currentItem.RetryRequired && !_electrodeProgram.OperationEdit(currentItem, _workingScheme.ToolLibrary))
@@ -504,6 +505,7 @@ namespace ValvaNia.CAM
                             continue;
                         }
 
+                        currentItem.ReferenceTool = item.ReferenceTool;
                         GetCamHelper()?.SetReferenceTool(operation, currentItem.ReferenceTool);
                     }
                     catch (Exception ex)

@@ -333,7 +333,7 @@ namespace ValvaNia.CAM
                     // the current enum selection.
                     var newItem = new OperationItemData(item, this._workingScheme.ToolLibrary);
                     newItem.OperationName = newName; // 更新重名后的名称
-                    newItem.StepIndex = this._workingScheme.CurrentScheme.Count() + 1;
+                    newItem.StepIndex = this._workingScheme.CurrentScheme.Count() + newItems.Count + 1;
 
                     newItems.Add(newItem);
                 }

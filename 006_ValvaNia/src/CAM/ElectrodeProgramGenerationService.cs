@@ -167,7 +167,7 @@ namespace ValvaNia.CAM
                 OperationItemData operation = new OperationItemData(item, workingScheme.ToolLibrary)
                 {
                     OperationName = newName,
-                    StepIndex = workingScheme.CurrentScheme.Count + 1
+                    StepIndex = workingScheme.CurrentScheme.Count + newItems.Count + 1
                 };
                 newItems.Add(operation);
             }

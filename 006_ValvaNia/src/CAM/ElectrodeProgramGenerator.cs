@@ -584,7 +584,7 @@ namespace ValvaNia.CAM
         {
             NXOpen.Session.GetSession().CreateCamSession();
 
-            this.CamSetup = NXOpen.Session.GetSession().Parts.Work.CreateCamSetup(this.Config.AutoCamTemplateFileName);
+            this.CamSetup = NXOpen.Session.GetSession().Parts.Work.CAMSetup;
             if (this.CamSetup == null)
             {
                 this.CamSetup = NXOpen.Session.GetSession().Parts.Work.CreateCamSetup(this.Config.AutoCamTemplateFileName);

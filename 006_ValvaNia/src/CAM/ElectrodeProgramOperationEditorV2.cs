@@ -187,8 +187,9 @@ namespace ValvaNia.CAM
                         zLev.Destroy();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    _showParameterError(ex);
                 }
             }
             else if (text == ElectrodeProgramRes.Spindle_Speed)

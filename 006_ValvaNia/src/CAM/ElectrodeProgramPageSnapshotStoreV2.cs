@@ -500,7 +500,7 @@ namespace ValvaNia.CAM
             }
 
             // 关键：先用 HasUserAttribute 严格区分"真无属性"与"NX 默认值"。
-            if (!anchor.HasUserAttribute(Prefix, NXObject.AttributeType.String, 0))
+            if (!anchor.HasUserAttribute(Prefix, NXObject.AttributeType.String, -1))
             {
                 return null;
             }
@@ -508,7 +508,7 @@ namespace ValvaNia.CAM
             string head;
             try
             {
-                head = anchor.GetStringUserAttribute(Prefix, 0);
+                head = anchor.GetStringUserAttribute(Prefix, -1);
             }
             catch (Exception)
             {
@@ -530,14 +530,14 @@ namespace ValvaNia.CAM
                 string name = ChunkName(idx);
                 // A missing chunk ends reading. The length check below then rejects the incomplete
                 // text.
-                if (!anchor.HasUserAttribute(name, NXObject.AttributeType.String, 0))
+                if (!anchor.HasUserAttribute(name, NXObject.AttributeType.String, -1))
                 {
                     break;
                 }
 
                 try
                 {
-                    sb.Append(anchor.GetStringUserAttribute(name, 0));
+                    sb.Append(anchor.GetStringUserAttribute(name, -1));
                 }
                 catch (Exception)
                 {

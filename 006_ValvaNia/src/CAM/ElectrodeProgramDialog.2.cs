@@ -280,9 +280,9 @@ namespace ValvaNia.CAM
 
                 // 获取被拖拽的所有组 ID
                 List<Guid> draggedGroupIds = node.Select(n => (treeProgramManager.GetValue(n) as StepGroupPlaceholder).GroupId).ToList();
-                // Groups are moved one at a time in selection order, each relative to the same
-                // target group.
-                foreach (Guid id in draggedGroupIds)
+                // Groups are moved one at a time, each relative to the same target group. For
+                // After they are moved in reverse so they end up in selection order.
+                foreach (Guid id in position == DropPosition.After ? Enumerable.Reverse(draggedGroupIds) : draggedGroupIds)
                     _workingScheme.MoveGroup(id, targetGroupId, position);
 
 

@@ -404,8 +404,9 @@ namespace ValvaNia.CAM
                 return false;
             }
 
-            // Groups move one by one, in selection order, relative to targetGroup.
-            foreach (StepGroup group in groups)
+            // Groups move one by one relative to targetGroup. For After they are moved in reverse
+            // so they end up in selection order.
+            foreach (StepGroup group in position == DropPosition.After ? Enumerable.Reverse(groups) : groups)
             {
                 workingScheme.MoveGroup(group.Id, targetGroup.Id, position);
             }

@@ -679,6 +679,12 @@ namespace ValvaNia.CAM
                 ElectrodeProgramBugLogV2.WriteStep("自动保存 prt | 部件=" + SafePartName(part) + " | 路径=" + SafePartPath(part));
                 // Saves only this part, not its components, and leaves it open.
                 saveStatus = part.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
+                if (saveStatus != null && saveStatus.NumberUnsavedParts > 0)
+                {
+                    error = "部件未能保存：" + SafePartPath(part);
+                    ElectrodeProgramLogV2.Write("SAVE", "自动保存 prt 未完成 | 部件=" + SafePartName(part) + " | 路径=" + SafePartPath(part));
+                    return false;
+                }
                 System.Diagnostics.Debug.WriteLine(string.Format("[{0:HH:mm:ss}] 工序完成后已自动保存: {1}", DateTime.Now, SafePartPath(part)));
                 ElectrodeProgramLogV2.Write("SAVE", "已自动保存 prt | 部件=" + SafePartName(part) + " | 路径=" + SafePartPath(part));
                 return true;

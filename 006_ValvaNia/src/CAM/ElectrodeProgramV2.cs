@@ -764,6 +764,7 @@ namespace ValvaNia.CAM
                         // The static reference is always cleared, so the next BatchMain opens a
                         // new window.
                         activeBatchForm = null;
+                        Instance.batchWindowMode = false;
                     }
                 }
             }

@@ -85,7 +85,9 @@ namespace ValvaNia.CAM
             // Only scheme items whose Generate value is 2 are checked.
             foreach (var item in scheme.CurrentScheme.Where(item => item != null && item.Generate == 2))
             {
-                var operation = setup.CAMOperationCollection.FindObject(item.OperationName);
+                Operation operation = null;
+                try { operation = setup.CAMOperationCollection.FindObject(item.OperationName); } catch (Exception) { }
+                if (operation == null) continue;
                 var state = GetPendingState(operation);
                 // When a stage name is loaded, an operation whose name does not end in
                 // "-<stage><digits>" (case-insensitive) counts as pending. For example, stage

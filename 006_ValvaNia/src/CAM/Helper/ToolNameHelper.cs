@@ -65,7 +65,11 @@ namespace ValvaNia.CAM.Helper
         {
             var camConfig = CamConfigData.Config.ToolLibrarys.FirstOrDefault(t => t.Name == ElectrodeProgram.Instance.ToolLibraryName);
             // The tool is looked up by the raw base name, before the dot is inserted.
-            var tool = camConfig.Tools.FirstOrDefault(t => t.ToolName == toolName);
+            var tool = camConfig?.Tools.FirstOrDefault(t => t.ToolName == toolName);
+            if (tool == null)
+            {
+                return false;
+            }
 
             // 接杆刀（球头刀 BALL_MILL）或做钩刀（球面铣刀 SPHERICAL_MILL）视为球头刀
             bool isBallToolType = tool.ToolType == ToolTypeEnum.BALL_MILL || tool.ToolType == ToolTypeEnum.SPHERICAL_MILL;

@@ -232,8 +232,9 @@ namespace ValvaNia.CAM
                         {
                             nextNode = currentNode.NextNode;
                         }
-                        TreeManagerHolders.DeleteNodeByData(Data.CurrentHolder);
-                        Data.Holders.Remove(Data.CurrentHolder);
+                        Holder holderToDelete = Data.CurrentHolder;
+                        TreeManagerHolders.DeleteNodeByData(holderToDelete);
+                        Data.Holders.Remove(holderToDelete);
                         // CurrentHolder is cleared before selecting the next node, so a failed
                         // selection leaves nothing current.
                         Data.CurrentHolder = null;

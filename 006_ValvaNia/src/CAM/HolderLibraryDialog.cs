@@ -273,8 +273,9 @@ namespace ValvaNia.CAM {
                         {
                             nextNode = node.NextNode;
                         }
-                        libraryTreeManger.DeleteNodeByData(Data.CurrentHolder);
-                        Data.Holders.Remove(Data.CurrentHolder);
+                        Holder holderToDelete = Data.CurrentHolder;
+                        libraryTreeManger.DeleteNodeByData(holderToDelete);
+                        Data.Holders.Remove(holderToDelete);
                         // CurrentHolder is cleared so no later step edit targets the removed
                         // holder. It is set again only if a next node gets selected.
                         Data.CurrentHolder = null;

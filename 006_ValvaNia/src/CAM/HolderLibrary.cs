@@ -52,7 +52,7 @@ namespace ValvaNia.CAM
             // The whole list is replaced, so deleted holders are removed from the configuration
             // too.
             CamConfigData.Config.Holders.Clear();
-            CamConfigData.Config.Holders.AddRange(Holders);
+            CamConfigData.Config.Holders.AddRange(Holders.Select(h => h.ToClone()));
             CamConfigData.SaveConfig();
         }
 

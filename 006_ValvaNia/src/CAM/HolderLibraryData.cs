@@ -51,7 +51,7 @@ namespace ValvaNia.CAM
             // Clear then AddRange replaces the whole configured list, so holders removed from
             // Holders are removed from the configuration too.
             CamConfigData.Config.Holders.Clear();
-            CamConfigData.Config.Holders.AddRange(Holders);
+            CamConfigData.Config.Holders.AddRange(Holders.Select(h => CloneTool.ToClone(h)));
             CamConfigData.SaveConfig();
         }
         public void UpdateLowerDiameter(double value)

@@ -537,7 +537,12 @@ namespace ValvaNia.CAM {
             {
                 // Redraw only when the holder changed or nothing has been drawn yet; otherwise
                 // re-show the existing preview.
-                if (f || holder == null)
+                if (this.Data.CurrentHolder == null)
+                {
+                    toolHolderPreview.HidePreview();
+                    holder = null;
+                }
+                else if (f || holder == null)
                 {
                     toolHolderPreview.Preview(this.Data.CurrentHolder,null);
                     // Store a clone, not the reference, so later edits to the current holder are

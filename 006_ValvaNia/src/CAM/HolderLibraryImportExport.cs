@@ -103,9 +103,12 @@ namespace ValvaNia.CAM
                         foreach (var holder in SelectHolders)
                         {
                             // exportCount counts the files written so far, so an unnamed third
-                            // holder becomes "Holder_3". The same name is also used for the sheet
-                            // and for the collision suffixes.
+                            // holder becomes "Holder_3". The same name is also used for the
+                            // collision suffixes, and a cleaned, shortened form of it for the sheet.
                             string baseName = holder.HolderName ?? $"Holder_{exportCount + 1}";
+                            foreach (char c in Path.GetInvalidFileNameChars())
+                                baseName = baseName.Replace(c, '_');
+                            string sheetName = ToolLibraryImportExport.SanitizeSheetName(baseName);
                             string fileName = $"{baseName}.xlsx";
                             string filePath = Path.Combine(exportDir, fileName);
 
@@ -131,7 +134,7 @@ namespace ValvaNia.CAM
                                 {
                                     Id = workbookPart.GetIdOfPart(worksheetPart),
                                     SheetId = 1,
-                                    Name = baseName
+                                    Name = sheetName
                                 };
                                 sheets.Append(sheet);
 

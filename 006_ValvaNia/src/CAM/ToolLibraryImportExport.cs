@@ -843,7 +843,7 @@ namespace ValvaNia.CAM
             return numberedName;
         }
 
-        private string SanitizeSheetName(string name)
+        internal static string SanitizeSheetName(string name)
         {
             if (string.IsNullOrWhiteSpace(name)) return "Sheet1";
             // These are the characters Excel forbids in sheet names, and names are capped at 31

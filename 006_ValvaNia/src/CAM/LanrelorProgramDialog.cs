@@ -85,14 +85,13 @@ namespace ValvaNia.CAM
                     this.winManufacturingScheme.Show = false;
                     this.winPostProcessing.Show = false;
                     break;
-                // A ManufacturingScheme node shows the post-processing window, not
-                // winManufacturingScheme.
-                case GalnoZo.CAM.ProgramDataTypeEnum.ManufacturingScheme:
+                // A MachineConfiguration node shows the post-processing window.
+                case GalnoZo.CAM.ProgramDataTypeEnum.MachineConfiguration:
                     this.winWorkpieceElectrodeSetup.Show = false;
                     this.winManufacturingScheme.Show = false;
                     this.winPostProcessing.Show = true;
                     break;
-                // Every other type, MachineConfiguration included, ends up here and shows
+                // Every other type, ManufacturingScheme included, ends up here and shows
                 // winManufacturingScheme.
                 default:
                     this.winWorkpieceElectrodeSetup.Show = false;

@@ -234,7 +234,7 @@ namespace ValvaNia.CAM {
             treeSchemeItemsManager.SaveColumnLayout(true);
             //点击"应用"时才将克隆的制造方案步骤写回当前制造方案
             this.Data.CurrentManufacturingScheme.ManufacturingSchemeItems =
-                this.Data.CloneData.ManufacturingSchemeItems;
+                this.Data.CloneData.ManufacturingSchemeItems.Select(item => item.ToClone()).ToList();
 
             return 0;
         }

@@ -79,10 +79,10 @@ namespace ValvaNia.CAM
         /// <returns></returns>
         public override int apply_cb()
         {
-            // Column layout is saved before the clone's item list is handed over. After the
-            // assignment both schemes hold the same list instance.
+            // Column layout is saved before copies of the clone's items are handed over, so
+            // edits made after apply stay out of the scheme.
             treeSchemeItemsManager.SaveColumnLayout(true);
-            Data.CurrentManufacturingScheme.ManufacturingSchemeItems = Data.CloneData.ManufacturingSchemeItems;
+            Data.CurrentManufacturingScheme.ManufacturingSchemeItems = Data.CloneData.ManufacturingSchemeItems.Select(item => item.ToClone()).ToList();
             return (0);
         }
 

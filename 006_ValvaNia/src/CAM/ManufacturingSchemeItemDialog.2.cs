@@ -145,10 +145,14 @@ namespace ValvaNia.CAM {
                         // because the list removal that follows reads CurrentDataRow again;
                         // clearing CurrentNode first would lose the item to remove.
                         treeSchemeItemsManager.DeleteNodeByData(treeSchemeItemsManager.CurrentDataRow);
-                        // Unlike up and down, removal does not renumber StepIndex, so gaps can
-                        // remain in the numbering after a delete.
+                        // Like up and down, removal renumbers StepIndex, so no gaps remain in the
+                        // numbering after a delete.
                         Data.CloneData.ManufacturingSchemeItems.Remove(treeSchemeItemsManager.CurrentDataRow);
                         treeSchemeItemsManager.CurrentNode = null;
+                        for (int i = 0; i < Data.CloneData.ManufacturingSchemeItems.Count; i++) {
+                            Data.CloneData.ManufacturingSchemeItems[i].StepIndex = i + 1;
+                        }
+                        treeSchemeItemsManager.RefreshNode(false);
                         if (nextNode != null) {
                             treeSchemeItems.SelectNode(nextNode, true, true);
                         }
@@ -176,8 +180,8 @@ namespace ValvaNia.CAM {
                         // original.
                         var newItem = treeSchemeItemsManager.CurrentDataRow.ToClone();
                         newItem.Name = newApplicationName;
-                        // The copy goes to the end of the list with the StepIndex it was cloned
-                        // with, so two rows share a step number until the order is changed.
+                        // The copy goes to the end of the list with the next step number.
+                        newItem.StepIndex = Data.CloneData.ManufacturingSchemeItems.Count + 1;
                         Data.CloneData.ManufacturingSchemeItems.Add(newItem);
                         treeSchemeItemsManager.RefreshNode();
                         Node node = treeSchemeItemsManager.NodeObjects[newItem];

@@ -202,11 +202,16 @@ namespace ValvaNia.CAM
                             nextNode = selectedNode.NextNode;
                         }
                         // CurrentDataRow is still read here and on the next line, so CurrentNode
-                        // is cleared only after both removals. Remaining step numbers are not
-                        // renumbered here.
+                        // is cleared only after both removals. Remaining step numbers are
+                        // renumbered afterwards.
                         treeSchemeItemsManager.DeleteNodeByData(treeSchemeItemsManager.CurrentDataRow);
                         Data.CloneData.ManufacturingSchemeItems.Remove(treeSchemeItemsManager.CurrentDataRow);
                         treeSchemeItemsManager.CurrentNode = null;
+                        for (int i = 0; i < Data.CloneData.ManufacturingSchemeItems.Count; i++)
+                        {
+                            Data.CloneData.ManufacturingSchemeItems[i].StepIndex = i + 1;
+                        }
+                        treeSchemeItemsManager.RefreshNode(false);
 
                         // Deleting the last row leaves nothing selected.
                         if (nextNode != null)
@@ -242,6 +247,7 @@ namespace ValvaNia.CAM
                         // item uses, and it is appended at the end.
                         ManufacturingSchemeItem clone = treeSchemeItemsManager.CurrentDataRow.ToClone();
                         clone.Name = name;
+                        clone.StepIndex = Data.CloneData.ManufacturingSchemeItems.Count + 1;
                         Data.CloneData.ManufacturingSchemeItems.Add(clone);
                         treeSchemeItemsManager.RefreshNode(true);
 

@@ -99,6 +99,24 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ManufacturingScheme_EditsTheStockOfAnItemWhoseStepTheEditDialogDoesNotList()
+        {
+            using (var run = new JobRun())
+            {
+                // The edit dialog lists the steps before semi-finishing; Planar Text is a text engraving item.
+                run.Answers("[ManufacturingSchemeDialog]\ntreeScheme=铜电极通用\ntreeSchemeItems=PLANAR_TEXT\nbtEditItem=1\n"
+                    + "[ManufacturingSchemeItemEditDialog]\ndoublePartSideStock = 0.07\n");
+                run.Run("Mt_Manufacturing_Scheme");
+
+                XElement item = CamConfig(run).Element("ManufacturingSchemes").Elements("ManufacturingScheme")
+                    .Single(s => (string)s.Element("Name") == "铜电极通用").Element("ManufacturingSchemeItems").Elements()
+                    .Single(i => (string)i.Element("Name") == "Planar Text");
+                Assert.Equal("0.07", (string)item.Element("PartSideStock"));
+                Assert.Equal("TextEngraving", (string)item.Element("OperationStep"));
+            }
+        }
+
         /// <summary>
         /// An electrode part as a user writes it: one body with its faces, a CAM setup with two
         /// tools (D10 with a shank, D4R2 without), MCS and workpiece, the electrode's program with a

@@ -107,10 +107,15 @@ namespace ValvaNia.CAM
             stringToolLibrary.Show = false;
             treeTools.Show =false;
             string[] items = GetEnumDisplayOptions();
+            string currentStep = PubClass.GetItemDispName(Data.OperationStep.GetType().GetField(Data.OperationStep.ToString()));
+            if (!items.Contains(currentStep))
+            {
+                items = items.Concat(new[] { currentStep }).ToArray();
+            }
             // The members must be set before ValueAsString. Steps at or after 接刀_半精 are not among
-            // the members.
+            // the members, except the item's current step.
             enumOperationStep.SetEnumMembers(items);
-            enumOperationStep.ValueAsString = PubClass.GetItemDispName(Data.OperationStep.GetType().GetField(Data.OperationStep.ToString()));
+            enumOperationStep.ValueAsString = currentStep;
         }
 
         /// <summary>

@@ -293,6 +293,22 @@ namespace Tests
         }
 
         [Fact]
+        public void OperationApplication_ListsATemplateOperationThatHasNoTool()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Path.Combine(run.Root, "parts", "E1.prt");
+                run.File("application/LanrelorCamV1.prt", CamTemplate + "operation PLANAR_TEXT\n  subtype mill_planar PLANAR_TEXT\n  parent program PROGRAM\n");
+                run.Answers("[OperationApplicationDialog]\n");
+                run.Run(part, "Mt_Operation_Application");
+
+                XElement[] applications = CamConfig(run).Element("OperationApplications").Elements().ToArray();
+                Assert.Equal(new[] { "TOP_ROUGH", "PLANAR_FINISH", "FLOOR_FINISH", "PLANAR_TEXT" }, applications.Select(a => (string)a.Element("OperationName")).ToArray());
+                Assert.Equal("D10", (string)applications[0].Element("DefaultTool"));
+            }
+        }
+
+        [Fact]
         public void CamNewTool_MakesTheChosenLibraryToolsLessTheRoughGapInManufacturingOnly()
         {
             using (var run = new JobRun())

@@ -208,12 +208,12 @@ namespace ValvaNia.CAM
                 operationApplication.ReferenceTool = refTool.Name;
             }
             // The builder must not be used after Destroy. The default tool is read from the
-            // operation's machine-tool parent, and the cast expects that parent to be a Tool.
+            // operation's machine-tool parent, and is left as it was when that parent is not a Tool.
             mill_operation_builder1.Destroy();
 
             //获取默认刀具
-            var tool = (NXOpen.CAM.Tool)operation.GetParent(CAMSetup.View.MachineTool);
-            operationApplication.DefaultTool = tool.Name;
+            var tool = operation.GetParent(CAMSetup.View.MachineTool) as NXOpen.CAM.Tool;
+            if (tool != null) operationApplication.DefaultTool = tool.Name;
         }
 
         public void Save()

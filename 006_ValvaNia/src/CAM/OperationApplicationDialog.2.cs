@@ -186,11 +186,11 @@ namespace ValvaNia.CAM
                         Session theSession = Session.GetSession();
                         Part workPart = theSession.Parts.Work;
                         // The operation is buffered before it is copied, and the copy is pasted
-                        // inside the original operation. Only the first returned object is added
+                        // after the original operation. Only the first returned object is added
                         // as a new row.
                         workPart.CAMSetup.BufferObjects(CAMSetup.View.ProgramOrder, new CAMObject[] { operationOld });
 
-                        CAMObject[] objectsNew = workPart.CAMSetup.CopyObjects(CAMSetup.View.ProgramOrder, new CAMObject[] { operationOld }, operationOld, CAMSetup.Paste.Inside);
+                        CAMObject[] objectsNew = workPart.CAMSetup.CopyObjects(CAMSetup.View.ProgramOrder, new CAMObject[] { operationOld }, operationOld, CAMSetup.Paste.After);
                         theUfSession.UiOnt.Refresh();
 
                         OperationApplication dataNew = Data.AddOperationApplication(objectsNew[0] as MillOperation);
@@ -270,6 +270,7 @@ namespace ValvaNia.CAM
                         MillOperation operation = Data.keyValuePairs[treeOperationApplication.CurrentDataRow];
                         OperationHelper.DeleteOperation(operation);
                         theUfSession.UiOnt.Refresh();
+                        Data.SelectOperationApplications.Remove(treeOperationApplication.CurrentDataRow);
                         //删除分级节点
                         treeOperationApplication.DeleteNodeByData(treeOperationApplication.CurrentDataRow);
                         Data.DataItems.Remove(treeOperationApplication.CurrentDataRow);

@@ -557,9 +557,11 @@ namespace ValvaNia.CAM
                     if (isChecked)
                     {
                         node.SetState(2);
-                        // Adding is not guarded against duplicates, so checking an item that is
-                        // already picked can list it twice in the selection.
-                        Data.SelectOperationApplications.Add(treeOperationApplication.GetValue(node));
+                        // An item that is already picked is not added twice.
+                        if (!Data.SelectOperationApplications.Contains(treeOperationApplication.GetValue(node)))
+                        {
+                            Data.SelectOperationApplications.Add(treeOperationApplication.GetValue(node));
+                        }
                     }
                     else
                     {

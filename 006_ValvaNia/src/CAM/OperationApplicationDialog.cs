@@ -407,6 +407,11 @@ namespace ValvaNia.CAM
                     {
                         var currentOperation = this.Data.keyValuePairs[operationApplication];
                         ufs.UiParam.EditObject(currentOperation.Tag, out var response);
+                        if (response == 2)
+                        {
+                            this.Data.GetParameters(currentOperation, operationApplication);
+                            this.treeOperationApplication.UpdateNode(operationApplication);
+                        }
                     }
                 }
             }
@@ -636,7 +641,10 @@ namespace ValvaNia.CAM
                     if (bChecked)
                     {
                         selectedNode.SetState(2);
-                        this.Data.SelectOperationApplications.Add(treeOperationApplication.GetValue(selectedNode));
+                        if (!this.Data.SelectOperationApplications.Contains(treeOperationApplication.GetValue(selectedNode)))
+                        {
+                            this.Data.SelectOperationApplications.Add(treeOperationApplication.GetValue(selectedNode));
+                        }
                     }
                     else
                     {

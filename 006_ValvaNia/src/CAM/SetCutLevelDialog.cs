@@ -117,7 +117,7 @@ namespace ValvaNia.CAM
         {
             RangeTypesMap.Add(SetCutLevelRes.Auto, CutLevel.RangeTypes.Automatic);
             RangeTypesMap.Add(SetCutLevelRes.User_Defined, CutLevel.RangeTypes.UserDefined);
-            RangeTypesMap.Add(SetCutLevelRes.Single, CutLevel.RangeTypes.Automatic);
+            RangeTypesMap.Add(SetCutLevelRes.Single, CutLevel.RangeTypes.Single);
         }
         private static void InitTypesMap()
         {
@@ -396,7 +396,7 @@ namespace ValvaNia.CAM
                             int levelIndex = list_box0.SelectedItemIndex + 1;
                             uFSession.CutLevels.EditLevelUsingGeom(Operation.Tag,
                                 levelIndex, tag,
-                                cut_levels.cut_levels[0].z_level - face.GetCenterZ(), ref cut_levels);
+                                cut_levels.cut_levels[levelIndex].local_cut_depth, ref cut_levels);
                             RefreshCutLevelData();
                         }
                     }

@@ -325,7 +325,7 @@ namespace ValvaNia.CAM
                 }
                 else if (block == enumCutLevel)
                 {
-                    if (enumCutLevel.ValueAsString == SetCutLevelRes.Constant)
+                    if (enumDepthPerCut.ValueAsString == SetCutLevelRes.Constant)
                     {
                         StepoverTypeShow(true);
                     }

@@ -387,10 +387,11 @@ namespace ValvaNia.CAM
 
                 // The neck starts at the sphere centre, and its length is fluteRadius +
                 // shankLength - ballCenter. Example: D10, L75, FL50 gives 5 + 25 - (-40) = 70.
-                flute_tag = BodyTools.CreateCylinder(topCenter, tool.NeckDiameter, fluteRadius + shankLength - ballCenter);
+                double neckDiam = tool.NeckDiameter != 0 ? tool.NeckDiameter : tool.Diameter;
+                flute_tag = BodyTools.CreateCylinder(topCenter, neckDiam, fluteRadius + shankLength - ballCenter);
                 tagList.Add(flute_tag);
                 tool_z += fluteRadius + shankLength - ballCenter;
-                latsDiam = tool.NeckDiameter;
+                latsDiam = neckDiam;
 
                 if (tip_tag != 0 && flute_tag != 0)
                 {
@@ -509,12 +510,14 @@ namespace ValvaNia.CAM
                     double bottomDia = topDia + 2 * tool.FluteLength * Math.Tan(halfCutTaperAngle);
 
                     flute_tag = BodyTools.CreateCone(direction, topDia, bottomDia, tool.FluteLength);
+                    latsDiam = bottomDia;
                     tagList.Add(flute_tag);
                     tool_z += tool.FluteLength;
                 }
                 else
                 {
                     flute_tag = BodyTools.CreateCylinder(direction, tool.Diameter, tool.FluteLength);
+                    latsDiam = tool.Diameter;
                     tagList.Add(flute_tag);
                     tool_z += tool.FluteLength;
                 }
@@ -627,11 +630,14 @@ namespace ValvaNia.CAM
                 {
                     // The taper grows from the neck diameter to ShankDiameter. The straight shank
                     // then continues above it.
-                    unite_taper_tag = BodyTools.CreateCone(direction, latsDiam, tool.ShankDiameter, tool.ShankTaperLength);
-                    tagList.Add(unite_taper_tag);
-                    theUFSession.Obj.SetTranslucency(unite_taper_tag, 30);
-                    theUFSession.Obj.SetColor(unite_taper_tag, 35);
-                    tool_z += tool.ShankTaperLength;
+                    if (tool.ShankTaperLength != 0)
+                    {
+                        unite_taper_tag = BodyTools.CreateCone(direction, latsDiam, tool.ShankDiameter, tool.ShankTaperLength);
+                        tagList.Add(unite_taper_tag);
+                        theUFSession.Obj.SetTranslucency(unite_taper_tag, 30);
+                        theUFSession.Obj.SetColor(unite_taper_tag, 35);
+                        tool_z += tool.ShankTaperLength;
+                    }
                     double[] direction1 = new double[3] { 0, 0, tool_z };
                     final_tag = BodyTools.CreateCylinder(direction1, tool.ShankDiameter, taperShank);
                     tagList.Add(final_tag);

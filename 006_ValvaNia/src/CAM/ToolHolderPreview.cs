@@ -536,12 +536,14 @@ namespace ValvaNia.CAM
                     double topDia = tool.Diameter - 2 * tool.TaperDiameterDistance * Math.Tan(halfAngle);
                     double bottomDia = topDia + 2 * tool.FluteLength * Math.Tan(halfAngle);
                     neckConeBodyTag = Utils.BodyTools.CreateCone(bodyPoint, topDia, bottomDia, tool.FluteLength);
+                    neckDia = bottomDia;
                     tagList.Add(neckConeBodyTag);
                     currentZ += tool.FluteLength;
                 }
                 else
                 {
                     neckConeBodyTag = Utils.BodyTools.CreateCylinder(bodyPoint, tool.Diameter, tool.FluteLength);
+                    neckDia = tool.Diameter;
                     tagList.Add(neckConeBodyTag);
                     currentZ += tool.FluteLength;
                 }

@@ -123,10 +123,10 @@ namespace ValvaNia.CAM
 		{
 			try
 			{
-				// The configured list is replaced by the working list; a failure is shown, not
+				// The configured list is replaced by copies of the working list; a failure is shown, not
 				// rethrown.
 				CamConfigData.Config.ToolLibrarys.Clear();
-				CamConfigData.Config.ToolLibrarys.AddRange(ToolLibraries);
+				CamConfigData.Config.ToolLibrarys.AddRange(ToolLibraries.Select(d => d.ToClone()));
 				CamConfigData.SaveConfig();
 			}
 			catch (Exception ex)

@@ -1149,10 +1149,10 @@ namespace ValvaNia.CAM
         /// <returns></returns>
         public NXOpen.BlockStyler.Tree.BeginLabelEditState Tree_OnBeginLabelEdit(NXOpen.BlockStyler.Tree tree, NXOpen.BlockStyler.Node node, int columnID)
         {
-            // Column 0 cannot be edited inline. Other columns go through the end-edit check below.
-            if (columnID == 0)
+            // Only column 0 can be edited inline, and it goes through the end-edit check below.
+            if (columnID != 0)
             {
-                //第一列不允许编辑
+                //只允许编辑第一列
                 return Tree.BeginLabelEditState.Disallow;
             }
 

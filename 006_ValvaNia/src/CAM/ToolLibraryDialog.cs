@@ -1911,8 +1911,8 @@ namespace ValvaNia.CAM
         /// </summary>
         private Tree.BeginLabelEditState OnBeginLabelEditCallback(Tree tree, Node node, int columnID)
         {
-            // Column 0 never allows in-place editing. All other columns allow it.
-            if (columnID == 0)
+            // Only column 0, the tool name, allows in-place editing.
+            if (columnID != 0)
             {
                 return Tree.BeginLabelEditState.Disallow;
             }

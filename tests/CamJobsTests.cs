@@ -65,6 +65,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ToolLibrary_ImportsAnNxMillWithALowerRadiusAsARoundNoseMill()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/E1.prt", "nxpart\ncamsetup mill_contour\ntool T10R1\n  subtype mill_contour MILL\n  param 1000 real 10\n  value TlCor1RadBuilder real 1\n");
+                run.Answers("[ToolLibraryDialog]\nbuttonImportFromNx = 1\n");
+                run.Run(part, "Mt_Tool_Library");
+
+                XElement tool = CamConfig(run).Descendants("Tool").Single(t => (string)t.Element("ToolName") == "T10R1");
+                Assert.Equal("ROUND_NOSE_MILL", (string)tool.Element("ToolType"));
+                Assert.Equal("1", (string)tool.Element("LowerRadius"));
+            }
+        }
+
+        [Fact]
         public void HolderLibrary_SavesANewHolderAndRefusesANameTakenInAnotherCase()
         {
             using (var run = new JobRun())

@@ -674,6 +674,7 @@ namespace ValvaNia.CAM
 
                         case NxTool.Subtypes.Mill5:
                         default:
+                            ReadMillLowerRadius(camTool, tool);
                             // Round-nose is chosen only when the lower radius is positive and
                             // twice the radius differs from the diameter by more than 0.001. For
                             // example D=10 and R=2 gives |4-10|=6, so round-nose. D=10 and R=5
@@ -712,6 +713,21 @@ namespace ValvaNia.CAM
                 default:
                     // 对于其他类型，根据构建器进一步判断
                     return IdentifyToolTypeByBuilder(camTool, tool, ufs);
+            }
+        }
+
+        private void ReadMillLowerRadius(NxTool camTool, Tool tool)
+        {
+            MillToolBuilder millBuilder = null;
+            try
+            {
+                millBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMGroupCollection.CreateMillToolBuilder(camTool);
+                tool.LowerRadius = millBuilder.TlCor1RadBuilder.Value;
+            }
+            catch (Exception) { }
+            finally
+            {
+                millBuilder?.Destroy();
             }
         }
 
@@ -1929,6 +1945,8 @@ namespace ValvaNia.CAM
         {
             var currentLib = treeManagerLibrary.CurrentDataRow;
             var CurrentTool = treeManagerTools.CurrentDataRow;
+            PropertyInfo editedProp = GalnoZo.PubClass.GetPropertyByColumnTitle(CurrentTool.GetType(), tree.GetColumnTitle(columnID));
+            if (editedProp == null || editedProp.Name != nameof(Tool.ToolName)) return Tree.EndLabelEditState.RejectText;
             // Unchanged text is rejected before the duplicate check. Otherwise the tool's own
             // entry would match and raise the warning.
             if (CurrentTool.ToolName == editedText) return Tree.EndLabelEditState.RejectText;

@@ -133,7 +133,7 @@ namespace ValvaNia.CAM
                 // Clear then AddRange makes the configuration mirror ToolLibraries exactly, so a
                 // library removed from the list also leaves the saved file.
                 CamConfigData.Config.ToolLibrarys.Clear();
-                CamConfigData.Config.ToolLibrarys.AddRange(ToolLibraries);
+                CamConfigData.Config.ToolLibrarys.AddRange(ToolLibraries.Select(d => d.ToClone()));
                 CamConfigData.SaveConfig();
             }
             catch (Exception ex)

@@ -288,11 +288,11 @@ namespace ValvaNia.CAM
                                         // it contains.
                                         foreach (var row in rows)
                                         {
-                                            // Cells are taken by their position among the cell
-                                            // elements present in the row, not by column letter. A
-                                            // row that stores fewer than seven cell elements is
-                                            // skipped.
-                                            var cells = row.Elements<Spreadsheet.Cell>().ToArray();
+                                            // Cells are placed by their column letter, so an
+                                            // omitted empty cell leaves a null and later columns
+                                            // keep their place. A row that reaches fewer than
+                                            // seven columns is skipped.
+                                            var cells = ToolLibraryImportExport.GetRowCells(row);
                                             Debug.WriteLine(string.Format(HolderLibraryRes.Debug_RowNumber, row.RowIndex.Value));
                                             for (int cellIndex = 0; cellIndex < cells.Length; cellIndex++)
                                             {

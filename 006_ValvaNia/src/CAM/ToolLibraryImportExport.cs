@@ -134,15 +134,42 @@ namespace ValvaNia.CAM
         }
 
         /// <summary>
-        /// Keys are positions in the header row's cell list, not the column letters in
-        /// CellReference, and data rows are indexed the same way. A row that omits empty cells
-        /// therefore shifts every later column. The export writes every cell, padding included, to
-        /// keep positions aligned.
+        /// Places each cell at the zero-based column index given by the letters of its
+        /// CellReference; omitted cells are left as null. A cell without a reference takes the
+        /// next position.
+        /// </summary>
+        internal static Cell[] GetRowCells(Row row)
+        {
+            var list = new List<Cell>();
+            foreach (var cell in row.Elements<Cell>())
+            {
+                int index = list.Count;
+                string reference = cell.CellReference?.Value;
+                if (!string.IsNullOrEmpty(reference))
+                {
+                    int colNum = 0;
+                    foreach (char ch in reference)
+                    {
+                        if (!char.IsLetter(ch)) break;
+                        colNum = colNum * 26 + (char.ToUpperInvariant(ch) - 'A' + 1);
+                    }
+                    if (colNum > 0) index = colNum - 1;
+                }
+                while (list.Count < index) list.Add(null);
+                if (index < list.Count) list[index] = cell; else list.Add(cell);
+            }
+            return list.ToArray();
+        }
+
+        /// <summary>
+        /// Keys are column indexes taken from the column letters in CellReference, and data rows
+        /// are indexed the same way, so a row that omits empty cells keeps later columns in place.
+        /// The export writes every cell, padding included.
         /// </summary>
         private Dictionary<int, string> ReadHeaderMap(WorkbookPart workbookPart, Row headerRow)
         {
             var map = new Dictionary<int, string>();
-            var cells = headerRow.Elements<Cell>().ToArray();
+            var cells = GetRowCells(headerRow);
             
             for (int i = 0; i < cells.Length; i++)
             {
@@ -522,7 +549,7 @@ namespace ValvaNia.CAM
                             for (int i = 1; i < rows.Count; i++)
                             {
                                 var row = rows[i];
-                                var cells = row.Elements<Cell>().ToArray();
+                                var cells = GetRowCells(row);
                                 if (cells.Length == 0) continue;
 
                                 var tool = ParseToolFromRow(workbookPart, cells, headerMap);

@@ -1327,6 +1327,11 @@ namespace ValvaNia.CAM
                     if (treeBoundaryManager.CurrentNode != null)
                     {
                         treeBoundaryManager.CurrentDataRow.HasTolerance = HasMap[toggleTolerance.Value];
+                        if (toggleTolerance.Value)
+                        {
+                            treeBoundaryManager.CurrentDataRow.InTolerance = doubleInTolerance.Value;
+                            treeBoundaryManager.CurrentDataRow.OutTolerance = doubleOutTolerance.Value;
+                        }
                         treeBoundaryManager.UpdateNode(treeBoundaryManager.CurrentDataRow);
                     }
                 }
@@ -1336,6 +1341,10 @@ namespace ValvaNia.CAM
                     if (treeBoundaryManager.CurrentNode != null)
                     {
                         treeBoundaryManager.CurrentDataRow.HasStock = HasMap[toggleStock.Value];
+                        if (toggleStock.Value)
+                        {
+                            treeBoundaryManager.CurrentDataRow.Stock = doubleStock.Value;
+                        }
                         treeBoundaryManager.UpdateNode(treeBoundaryManager.CurrentDataRow);
                     }
                 }
@@ -1406,6 +1415,10 @@ namespace ValvaNia.CAM
                     if (treeBoundaryManager.CurrentNode != null)
                     {
                         treeBoundaryManager.CurrentDataRow.HasFeedRate = HasMap[toggleFeedRate.Value];
+                        if (toggleFeedRate.Value)
+                        {
+                            treeBoundaryManager.CurrentDataRow.FeedRate = doubleFeedRate.Value;
+                        }
                         treeBoundaryManager.UpdateNode(treeBoundaryManager.CurrentDataRow);
                     }
                 }

@@ -82,8 +82,9 @@ namespace ValvaNia.CreateCamTools
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                theUI.NXMessageBox.Show(ToolsRes.Error, NXMessageBox.DialogType.Error, ex.Message);
                 return false;
             }
 

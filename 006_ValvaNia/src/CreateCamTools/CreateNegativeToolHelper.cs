@@ -75,10 +75,11 @@ namespace ValvaNia.CreateCamTools
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 // An exception stops the remaining names, but tools already created stay in the
                 // session.
+                UI.GetUI().NXMessageBox.Show(ToolsRes.Error, NXOpen.NXMessageBox.DialogType.Error, ex.Message);
                 return false;
             }
             return true;

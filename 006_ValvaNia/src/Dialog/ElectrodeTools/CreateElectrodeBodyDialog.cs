@@ -164,9 +164,13 @@ namespace ValvaNia.Dialog.ElectrodeTools
         /// </summary>
         private void UpdateDialogShow()
         {
-            // Previous picks are cleared on reshow, while tagObjArray and the computed box in the
-            // data are left as they were.
+            // Previous picks are cleared on reshow, together with tagObjArray and the computed box
+            // in the data.
             selection_Object.GetProperties().SetTaggedObjectVector("SelectedObjects", new TaggedObject[0]);
+            GetDialogData().tagObjArray = new TaggedObject[0];
+            GetDialogData().CalcSelectedBox();
+            GetCreateElectrodeBodyDrawing().PreviewBlock();
+            ShowDrawing();
             enumSelectFilters.GetProperties().SetEnum("Value", (int)GetDialogData().SelectFilters);
             doubleOffsetValue.GetProperties().SetDouble("Value", GetDialogData().OffsetValue);
 

@@ -231,7 +231,10 @@ namespace Tests
             }
         }
 
-        /// <summary>Rib_Strengthen_Top puts a block on the rib's top; Side_Reinforcement one on its side.</summary>
+        /// <summary>
+        /// Rib_Strengthen_Top puts a block on the rib's top (also on a rib with no flat top);
+        /// Side_Reinforcement one on its side.
+        /// </summary>
         [Fact]
         public void RibJobsReinforceTheRib()
         {
@@ -239,11 +242,14 @@ namespace Tests
             {
                 run.File("parts/RT.prt", Rib("RIBT"));
                 run.File("parts/RS.prt", Rib("RIBS"));
+                run.File("parts/RN.prt", "nxpart\nbody RIBN\n  box 0 0 0 4 30 10\n  face RIBN_ROUND\n    type cylindrical\n    box 0 0 0 4 30 10\n");
                 run.Answers(string.Join("\n",
                     "[Pick]", "objects = RIBT", "[RibStrengthenTopDialog]", "baAll = 2", "[Pick]", "objects =",
+                    "[Pick]", "objects = RIBN", "[RibStrengthenTopDialog]", "[Pick]", "objects =",
                     "[Pick]", "objects = RIBS_SIDE", "[RibStrengthenSideDialog]", "[Pick]", "objects ="));
 
-                run.Run("parts/RT.prt", "Mt_Rib_Strengthen_Top", "parts/RS.prt", "Mt_Side_Reinforcement", "save");
+                run.Run("parts/RT.prt", "Mt_Rib_Strengthen_Top", "parts/RN.prt", "Mt_Rib_Strengthen_Top",
+                    "parts/RS.prt", "Mt_Side_Reinforcement", "save");
 
                 Assert.Equal(0, run.ExitCode);
                 // The top block, 2 larger than the rib's top (4 x 30, with 4 more across), 2 high,
@@ -251,6 +257,8 @@ namespace Tests
                 string top = run.Read("parts/RT.prt");
                 Assert.Equal(1, Bodies(top));
                 Assert.Contains("box -1 -3 0 5 33 12", Item(top, "body"));
+                // No flat top: the block is 4 wider than the rib across its shorter side.
+                Assert.Contains("box -2 0 0 6 30 12", Item(run.Read("parts/RN.prt"), "body"));
                 // The side block, 6 out from the +X side, united with the rib.
                 Assert.Contains("box 0 0 0 10 30 10", Item(run.Read("parts/RS.prt"), "body RIBS"));
             }

@@ -440,7 +440,7 @@ namespace ValvaNia.ET.RibStrengthenSide
             if (BodyTag == Tag.Null)
                 return null;
             RibStrengthenSideData result = new RibStrengthenSideData();
-            // GetMaxFace may return null, and CalcEdge reads it without a check.
+            // GetMaxFace may return null; CalcEdge then reports false.
             FaceData MaxFace = GetMaxFace();
 
             Part p = NXOpen.Session.GetSession().Parts.Work;
@@ -493,7 +493,7 @@ namespace ValvaNia.ET.RibStrengthenSide
 
             // Only a top face whose normal is +Z, to 4 decimals, is used to build the frame; any
             // other face leaves the WCS unchanged and reports false.
-            if (Math.Round(Faced.Direction[2], 4) != 1)
+            if (Faced == null || Math.Round(Faced.Direction[2], 4) != 1)
             {
                 return false;
             }

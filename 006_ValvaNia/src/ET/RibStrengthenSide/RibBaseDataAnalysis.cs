@@ -77,7 +77,7 @@ namespace ValvaNia.ET.RibStrengthenSide
         /// <returns>是否需要延伸</returns>
         public bool CalcEdge(FaceData Faced, Tag EdgeTag)
         {
-            if (Math.Round(Faced.Direction[2], 4) != 1) return false;
+            if (Faced == null || Math.Round(Faced.Direction[2], 4) != 1) return false;
 
             try
             {

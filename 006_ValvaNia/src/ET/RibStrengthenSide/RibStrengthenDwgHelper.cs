@@ -49,6 +49,16 @@ namespace ValvaNia.ET.RibStrengthenSide
                 // these coordinates.
                 work.WCS.SetOriginAndMatrix(this.Data.P3, this.Data.M3);
 
+                double MaxNegativeOffset = this.Data.GetMaxNegativeOffset();
+                // An offset more negative than the body allows is raised to the limit and the user
+                // is warned. Data.Offset is changed in place, so later steps see the clamped
+                // value.
+                if (this.Data.Offset < MaxNegativeOffset)
+                {
+                    this.Data.Offset = MaxNegativeOffset;
+                    NXOpen.UI.GetUI().NXMessageBox.Show(RibStrengthenSideRes.prompt, NXOpen.NXMessageBox.DialogType.Warning, RibStrengthenSideRes.The_offset_exceeds_the_original_body_range_The_maximum_allowable_value_is + $" {MaxNegativeOffset}");
+                }
+
                 if (this.Data.CreateType == RibStrengthenSideData.CreateTypeEnum.Rectangle)
                 {
                     this.CreateRectangleBox();
@@ -62,15 +72,6 @@ namespace ValvaNia.ET.RibStrengthenSide
                 ufs.Obj.SetTranslucency(this.RibBase_body_tag, 60);
                 ufs.Modl.DeleteBodyParms(new NXOpen.Tag[] { this.RibBase_body_tag });
 
-                double MaxNegativeOffset = this.Data.GetMaxNegativeOffset();
-                // An offset more negative than the body allows is raised to the limit and the user
-                // is warned. Data.Offset is changed in place, so later steps see the clamped
-                // value.
-                if (this.Data.Offset < MaxNegativeOffset)
-                {
-                    this.Data.Offset = MaxNegativeOffset;
-                    NXOpen.UI.GetUI().NXMessageBox.Show(RibStrengthenSideRes.prompt, NXOpen.NXMessageBox.DialogType.Warning, RibStrengthenSideRes.The_offset_exceeds_the_original_body_range_The_maximum_allowable_value_is + $" {MaxNegativeOffset}");
-                }
                 // A zero-distance face offset is never requested. For example, Offset = -1 gives
                 // 0, which is replaced by 0.0001.
                 double faceOffsetDis = this.Data.Offset + 1;
@@ -151,6 +152,7 @@ namespace ValvaNia.ET.RibStrengthenSide
             catch (Exception ex)
             {
                 Debug.Print(ex.Message + ex.StackTrace);
+                throw;
             }
         }
 
@@ -211,6 +213,7 @@ namespace ValvaNia.ET.RibStrengthenSide
             catch (Exception ex)
             {
                 Debug.Print(ex.Message + ex.StackTrace);
+                throw;
             }
         }
 

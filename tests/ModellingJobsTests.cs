@@ -232,8 +232,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Rib_Strengthen_Top puts a block on the rib's top (also on a rib with no flat top);
-        /// Side_Reinforcement one on its side.
+        /// Rib_Strengthen_Top puts a block on the rib's top (also on a rib with no flat top, and
+        /// grown on one side only); Side_Reinforcement one on its side.
         /// </summary>
         [Fact]
         public void RibJobsReinforceTheRib()
@@ -242,14 +242,16 @@ namespace Tests
             {
                 run.File("parts/RT.prt", Rib("RIBT"));
                 run.File("parts/RS.prt", Rib("RIBS"));
+                run.File("parts/RU.prt", Rib("RIBU"));
                 run.File("parts/RN.prt", "nxpart\nbody RIBN\n  box 0 0 0 4 30 10\n  face RIBN_ROUND\n    type cylindrical\n    box 0 0 0 4 30 10\n");
                 run.Answers(string.Join("\n",
                     "[Pick]", "objects = RIBT", "[RibStrengthenTopDialog]", "baAll = 2", "[Pick]", "objects =",
                     "[Pick]", "objects = RIBN", "[RibStrengthenTopDialog]", "[Pick]", "objects =",
+                    "[Pick]", "objects = RIBU", "[RibStrengthenTopDialog]", "enum01 = 2", "baLAdd = 3", "baLminus = 1", "[Pick]", "objects =",
                     "[Pick]", "objects = RIBS_SIDE", "[RibStrengthenSideDialog]", "[Pick]", "objects ="));
 
                 run.Run("parts/RT.prt", "Mt_Rib_Strengthen_Top", "parts/RN.prt", "Mt_Rib_Strengthen_Top",
-                    "parts/RS.prt", "Mt_Side_Reinforcement", "save");
+                    "parts/RU.prt", "Mt_Rib_Strengthen_Top", "parts/RS.prt", "Mt_Side_Reinforcement", "save");
 
                 Assert.Equal(0, run.ExitCode);
                 // The top block, 2 larger than the rib's top (4 x 30, with 4 more across), 2 high,
@@ -259,6 +261,8 @@ namespace Tests
                 Assert.Contains("box -1 -3 0 5 33 12", Item(top, "body"));
                 // No flat top: the block is 4 wider than the rib across its shorter side.
                 Assert.Contains("box -2 0 0 6 30 12", Item(run.Read("parts/RN.prt"), "body"));
+                // One side only: 3 added towards +X ("add"), 1 towards -X ("minus").
+                Assert.Contains("box -1 -2 0 7 32 12", Item(run.Read("parts/RU.prt"), "body"));
                 // The side block, 6 out from the +X side, united with the rib.
                 Assert.Contains("box 0 0 0 10 30 10", Item(run.Read("parts/RS.prt"), "body RIBS"));
             }

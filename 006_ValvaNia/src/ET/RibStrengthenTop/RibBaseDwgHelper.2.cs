@@ -134,9 +134,9 @@ namespace ValvaNia.ET.RibStrengthenTop
                 string[] lenghStrings = new string[] { Data.Length.ToString(), Data.Width.ToString(), Data.Height.ToString() };
                 FeatureSigns type = FeatureSigns.Nullsign;
                 // The corner comes from the stored left and bottom edges shifted by the offsets.
-                // For example, OriginalLeftX 0 with RightOffset 2 gives x = -2.
-                double x = Data.OriginalLeftX - Data.RightOffset;
-                double y = Data.OriginalBottomY - Data.TopOffset;
+                // For example, OriginalLeftX 0 with LeftOffset 2 gives x = -2.
+                double x = Data.OriginalLeftX - Data.LeftOffset;
+                double y = Data.OriginalBottomY - Data.BottomOffset;
                 double[] start = new double[] { x, y, Data.TopCenPoint.Z };
                 double[] p3 = new double[3];
                 theUFSession.Csys.MapPoint(UFConstants.UF_CSYS_WORK_COORDS, start, UFConstants.UF_CSYS_ROOT_COORDS, p3);

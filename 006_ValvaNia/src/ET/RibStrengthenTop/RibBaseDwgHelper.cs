@@ -139,8 +139,8 @@ namespace ValvaNia.ET.RibStrengthenTop
 
                 // The minimum corner is moved from the original left and bottom edges by the
                 // offsets; Length and Width already include all four offsets.
-                double orgLeftX= Data.OriginalLeftX - Data.RightOffset;
-                double orgBottomY = Data.OriginalBottomY - Data.TopOffset;  
+                double orgLeftX= Data.OriginalLeftX - Data.LeftOffset;
+                double orgBottomY = Data.OriginalBottomY - Data.BottomOffset;  
                 double[] pt1Array = { orgLeftX, orgBottomY, Data.TopCenPoint.Z };
 
                 double[] point = new double[3];

@@ -125,6 +125,7 @@ namespace ValvaNia.ET.SetTheAzimuthCoordinates
 				}
 				else if (block == toggleMoveTheObjectToAbsoluteCoordinates)
 				{
+					SetTheAzimuthCoordinatesData.MoveTheObjectToAbsoluteCoordinates = toggleMoveTheObjectToAbsoluteCoordinates.GetProperties().GetLogical("Value");
 				}
 				else if (block == manipManipulator)
 				{

@@ -229,13 +229,20 @@ namespace ValvaNia.ElectrodeAssembly
                 ufsess.Assem.AddPartToAssembly(displayPart.Tag,
                    file, partSpec, "",
                   origin, cSys, layer, out addcom, out var status);
+                if (addcom == Tag.Null)
+                {
+                    continue;
+                }
                 // The instance tag is turned into its part so the matching child component can be
                 // found by name.
                 Tag partid = ufsess.Assem.AskChildOfInstance(addcom);
                 Part objpart2 = (Part)NXObjectManager.Get(partid);
                 Component child_component = GetPropertyFormPart(objpart2);
-                // If no child matches the part name, CreateNew receives null and fails on
-                // DisplayName.
+                // If no child matches the part name, the file is skipped.
+                if (child_component == null)
+                {
+                    continue;
+                }
                 mtComponents.Add(CreateNew(child_component));
             }
             return mtComponents;

@@ -207,7 +207,10 @@ namespace ValvaNia.ElectrodeAssembly
                 var occTag = uFSession.Assem.AskChildOfInstance(tag);
                 var part = NXOpen.Utilities.NXObjectManager.Get(occTag) as NXOpen.Part;
                 Component component = GetComponentByPart(part);
-                list.Add(GetMtComponent(component));
+                if (component != null)
+                {
+                    list.Add(GetMtComponent(component));
+                }
             }
             return list;
         }

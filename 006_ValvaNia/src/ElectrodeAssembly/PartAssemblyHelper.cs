@@ -228,6 +228,11 @@ namespace ValvaNia.ElectrodeAssembly
                         Component child = NXObjectManager.Get(committedObject.Tag) as Component;
                         Component parent = NXObjectManager.Get(data.ParentComponent.ComponentTag) as Component;
                         SetAssemblyRelation(child, parent);
+                        Component moved = GetComponentByName(parent, data.ComponentName);
+                        if (moved != null)
+                        {
+                            return moved.Tag;
+                        }
                     }
 
                     return committedObject.Tag;
@@ -414,7 +419,7 @@ namespace ValvaNia.ElectrodeAssembly
             ErrorList errorList;
             // Moves the new component under the parent's assembly. The error list is disposed
             // because it is only needed for cleanup here.
-            part.ComponentAssembly.RestructureComponents(new[] { child }, parent, true, out newComponents, out errorList);
+            Session.GetSession().Parts.Work.ComponentAssembly.RestructureComponents(new[] { child }, parent, true, out newComponents, out errorList);
             if (errorList != null)
             {
                 errorList.Dispose();

@@ -611,6 +611,28 @@ body C1
             Assert.Contains("attribute string [Pritarix] Material_Spec = 50*", e);
         }
 
+        /// <summary>
+        /// Create base with the blank's auto increment switched off in the dialog: the blank is
+        /// as tall as shape and base (53) and the clamping height (18) together, plus 1 for a
+        /// clamp of 5 or more, as with the increment on.
+        /// </summary>
+        [Fact]
+        public void CreateElectrodeBaseBlankHoldsTheClampWithoutAutoIncrement()
+        {
+            // Its own names: objects of the parts closed before stay known to the session.
+            string part = InProcess(MouldPart.Replace("E1", "E8"), "[Pick]\nobjects = E8_TOP\n[CreateElectrodeBaseDialog]\ntoggleBlackAutoIncremental = no\nuseRough = yes\nRoughCount = 1\n", () =>
+            {
+                var analysis = new AnalysisSteelElectrodeDataInitrial();
+                Assert.True(analysis.GetPartBodys());
+                CreateElectrodeBaseData data = analysis.GetInitData();
+                data.IsManualBlankLength = true;
+                data.BlankLength = 50;
+                data.InitrialData();
+                Assert.True(CreateElectrodeBase.ShowCreateElectrodeBaseDialog(data, new CreateElectrodeBaseHelper(data)));
+            });
+            Assert.Contains("attribute string [Pritarix] Material_Spec = 50*22*72", Body(part, "M100_E09"));
+        }
+
         /// <summary>An electrode modelled with its base (no attributes yet): the base's underside
         /// marked DatumPlan, two of its sides DatumFace, in front of a steel body.</summary>
         private const string NonStandardPart = @"nxpart

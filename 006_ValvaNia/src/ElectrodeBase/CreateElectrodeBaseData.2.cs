@@ -429,9 +429,9 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                // With auto-increment off, clamping height is left out of the sum; it only decides
+                // With auto-increment off, clamping height is part of the sum and also decides
                 // whether 1 is added. Only the sum is rounded here, not the extra 1.
-                cuttingHeightOfTheTheSquareIntermediateRoughcast = Math.Round(wcsBox.WcsHeight + BaseHeight + (BaseZC - wcsBox.WcsMaxZ)) + (BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
+                cuttingHeightOfTheTheSquareIntermediateRoughcast = Math.Round(wcsBox.WcsHeight + BaseHeight + BaseConfig.BaseClampingHeight + (BaseZC - wcsBox.WcsMaxZ)) + (BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
             }
             // 如果时压板夹具最小高度为30
             if (FixtureData.IsFlatFixture && cuttingHeightOfTheTheSquareIntermediateRoughcast < 30)

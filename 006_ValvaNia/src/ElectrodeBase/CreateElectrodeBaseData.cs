@@ -284,11 +284,11 @@ namespace ValvaNia.ElectrodeBase
                 tempDischargeArea += shape.TopFaceData.FaceArea;
             }
 
-            CalcDischargeArea();
-
-            // This replaces the value CalcDischargeArea just set with the plain top-face sum,
-            // which is not divided per shape.
+            // The plain top-face sum is replaced by the per-shape value CalcDischargeArea sets
+            // next.
             DischargeArea = Math.Round(tempDischargeArea, 2);
+
+            CalcDischargeArea();
 
             //记录工艺提刀距离
             ResetDefaultProcessingRetractDistance();
@@ -795,9 +795,9 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                // The clamping height is not part of the sum in this branch; it only decides
-                // whether the extra 1 is added.
-                blankHeight = Math.Round(box.WcsHeight + BaseHeight + (BaseZC - box.WcsMaxZ)) +
+                // The clamping height is part of the sum and also decides whether the extra 1 is
+                // added.
+                blankHeight = Math.Round(box.WcsHeight + BaseHeight + BaseConfig.BaseClampingHeight + (BaseZC - box.WcsMaxZ)) +
                               (BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
             }
 
@@ -1065,15 +1065,6 @@ namespace ValvaNia.ElectrodeBase
                 }
             }
 
-            //将情况属性属性按钮设为否
-            if (EditEleCom != null)
-            {
-                // This runs before the size, centre and gap checks, so the edited component is
-                // removed even when one of those checks then returns false.
-                DeleteElectrodeBaseHelper helper = new DeleteElectrodeBaseHelper();
-                helper.DelComponent(EditEleCom);
-            }
-
             if (!CheckEleMaxSize())
                 return false;
 
@@ -1082,6 +1073,15 @@ namespace ValvaNia.ElectrodeBase
 
             if (!CheckGapExist())
                 return false;
+
+            //将情况属性属性按钮设为否
+            if (EditEleCom != null)
+            {
+                // This runs after the size, centre and gap checks, so the edited component is
+                // removed only when all of them pass.
+                DeleteElectrodeBaseHelper helper = new DeleteElectrodeBaseHelper();
+                helper.DelComponent(EditEleCom);
+            }
 
             // Attributes are written only after every check has passed.
             SetAttribute();

@@ -441,7 +441,7 @@ namespace ValvaNia.ElectrodeBase
             // Japanese labels are wider per character, so the character budget drops from 25 to
             // 12. This line reads the UGII_LANG environment variable and lowercases it before
             // comparing.
-            string language = Environment.GetEnvironmentVariable("UGII_LANG").ToLower();
+            string language = (Environment.GetEnvironmentVariable("UGII_LANG") ?? string.Empty).ToLower();
 
             switch (language)
             {

@@ -594,7 +594,7 @@ namespace ValvaNia.ElectrodeBase
                 {
                     // An unknown name falls back to the first configured template, or to null when
                     // the list is empty.
-                    ToleranceTypeTemplate = config.ElectrodeToleranceTemplates.FirstOrDefault();
+                    ToleranceTypeTemplate = config.ElectrodeToleranceTemplates.FirstOrDefault()?.Clone() as ElectrodeToleranceTemplate;
                 }
                 if (ToleranceTypeTemplate != null)
                 {

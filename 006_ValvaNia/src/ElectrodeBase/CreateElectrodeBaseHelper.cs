@@ -724,7 +724,8 @@ namespace ValvaNia.ElectrodeBase
                     // Extrudes of 1.1 or longer on non-plate electrodes are cut by a flipped copy
                     // of the base plane. This keeps them from passing through the base bottom
                     // before they are united.
-                    if (Data.SideDirectionType != EDMSideDirectionEnum.plateElectrode && item.ExtrudeDistance >= 1.1)
+                    if (Data.SideDirectionType != EDMSideDirectionEnum.plateElectrode && item.ExtrudeDistance >= 1.1
+                        && Data.ElectrodeData.GraphicData.Base_Plane_tag != Tag.Null)
                     {
                         var datumPlane = GetCutPlaneToDatumPlane(CopyCutPlane(Data.ElectrodeData.GraphicData.Base_Plane_tag, true));
 
@@ -740,7 +741,8 @@ namespace ValvaNia.ElectrodeBase
                 DeleteElectrodeBase.DeleteBodyProperty(obj);
                 // Shapes reaching within 1 of the clamp Z are trimmed the same way. Plate
                 // electrodes are never trimmed here.
-                if (item.ShapeBox.WcsMaxZ > Data.BaseClampZC - 1 && !(Data.SideDirectionType == EDMSideDirectionEnum.plateElectrode))
+                if (item.ShapeBox.WcsMaxZ > Data.BaseClampZC - 1 && !(Data.SideDirectionType == EDMSideDirectionEnum.plateElectrode)
+                    && Data.ElectrodeData.GraphicData.Base_Plane_tag != Tag.Null)
                 {
                     var datumPlane = GetCutPlaneToDatumPlane(CopyCutPlane(Data.ElectrodeData.GraphicData.Base_Plane_tag, true));
 

@@ -32,8 +32,8 @@ namespace ValvaNia.ElectrodeBase
                 List<NXObject> objs = new List<NXObject>();
                 foreach (ReferenceSet referenceSet in referenceSets)
                 {
-                    // With "Entire Part" every reference set's members are collected, so the
-                    // membership check below rarely rejects a body.
+                    // With "Entire Part" every reference set's members are collected, and the
+                    // membership check below does not apply.
                     if (referenceSet.Name == component.ReferenceSet || component.ReferenceSet == "Entire Part")
                         objs.AddRange(referenceSet.AskMembersInReferenceSet());
                 }
@@ -55,7 +55,7 @@ namespace ValvaNia.ElectrodeBase
                         continue;
                     }
                     //过滤曲面和实体
-                    if (body.IsBlanked || body.IsSheetBody || !objs.Contains(body) && objs.Count > 0)
+                    if (body.IsBlanked || body.IsSheetBody || !objs.Contains(body) && objs.Count > 0 && component.ReferenceSet != "Entire Part")
                     {
                         continue;
                     }

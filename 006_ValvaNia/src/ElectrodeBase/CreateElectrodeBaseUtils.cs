@@ -66,7 +66,7 @@ namespace ValvaNia.ElectrodeBase
 
                     if ((bdy.IsBlanked ||
                         bdy.IsSheetBody )
-                        || (!setObj.Contains(bdy) && setObj.Count > 0)
+                        || (!setObj.Contains(bdy) && setObj.Count > 0 && com.ReferenceSet != "Entire Part")
                        )
                     {
                         continue;

@@ -43,9 +43,10 @@ namespace ValvaNia.ElectrodeBase
                 if (body.OwningComponent != null)
                 {
                     curBodyTag = GetMasterBodyTag(item);
+                    if (curBodyTag == Tag.Null) continue;
                     DeleteComponent(body.OwningComponent);
                 }
-                // If GetMasterBodyTag failed it returns 0, and eleBody is then null.
+                // If GetMasterBodyTag failed it returns 0, and the body is skipped before its component is closed.
                 Body eleBody = ufs.GetObjectManager().GetTaggedObject(curBodyTag) as Body;
                 Face[] faces = eleBody.GetFaces();
                 FaceData baseFaceData = null;

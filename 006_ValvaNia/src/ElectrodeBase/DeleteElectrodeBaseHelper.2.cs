@@ -33,6 +33,7 @@ namespace ValvaNia.ElectrodeBase
             if (Tags == null || Tags.Length < 1) return;
             foreach (Tag item in Tags)
             {
+                if (ufs.Obj.AskStatus(item) != UFConstants.UF_OBJ_ALIVE) continue;
                 NXObject body = ufs.GetObjectManager().GetTaggedObject(item) as NXObject;
                 string EleId = body.Name;
                 Body curbody = body as Body;
@@ -136,6 +137,7 @@ namespace ValvaNia.ElectrodeBase
             // Matching components are gathered before closing, while CurrentComponent is still
             // readable.
             List<Component> comps = getAllComponents(CurrentComponent);
+            if (!comps.Exists(c => c.Tag == CurrentComponent.Tag)) return;
             string curPartFilepath = (CurrentComponent.Prototype as Part).FullPath;
 
             // The part is closed so its file is released and can be moved.

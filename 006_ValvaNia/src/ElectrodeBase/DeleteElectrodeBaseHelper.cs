@@ -35,6 +35,8 @@ namespace ValvaNia.ElectrodeBase
 
             foreach (Tag t in eleTags)
             {
+                if (ufs.Obj.AskStatus(t) != UFConstants.UF_OBJ_ALIVE)
+                    continue;
                 NXObject entity = ufs.GetObjectManager().GetTaggedObject(t) as NXObject;
                 // The name and the layer are read before DelComponent runs, because after that the
                 // component body no longer exists. The name is still needed for the message below.
@@ -51,6 +53,8 @@ namespace ValvaNia.ElectrodeBase
                     // The linked body in the work part is cleaned and trimmed here, not the
                     // component body that is about to be deleted.
                     mainBodyTag = this.GetAssemblyMainBodyTag(t);
+                    if (mainBodyTag == Tag.Null)
+                        continue;
                     DelComponent(entity.OwningComponent);
                 }
                 Body mianBody = ufs.GetObjectManager().GetTaggedObject(mainBodyTag) as Body;
@@ -142,6 +146,8 @@ namespace ValvaNia.ElectrodeBase
          
             // 获取相同的组件
             List<Component> coms = this.GetIdenticalCom(com);
+            if (!coms.Exists(c => c.Tag == com.Tag))
+                return;
             
             // 保存组件原型引用
             Part comPart = (Part)com.Prototype;

@@ -14,5 +14,7 @@ namespace NXOpen.UF
         public const int UF_UI_FROM_CUSTOM = 4;
         public const int UF_OBJ_NOT_BLANKED = 0;
         public const int UF_OBJ_BLANKED = 1;
+        public const int UF_OBJ_DELETED = 0;
+        public const int UF_OBJ_ALIVE = 3;
     }
 }

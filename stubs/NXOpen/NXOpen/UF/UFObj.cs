@@ -81,5 +81,11 @@ namespace NXOpen.UF
         {
             if (NXObjectManager.Get(obj) is NXObject o) o.SetName(string.Empty);
         }
+
+        /// <summary>UF_OBJ_ALIVE while the tag finds its object, UF_OBJ_DELETED once it is deleted.</summary>
+        public int AskStatus(Tag obj)
+        {
+            return NXObjectManager.Get(obj) != null ? UFConstants.UF_OBJ_ALIVE : UFConstants.UF_OBJ_DELETED;
+        }
     }
 }

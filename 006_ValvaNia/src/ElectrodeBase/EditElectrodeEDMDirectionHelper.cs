@@ -64,12 +64,14 @@ namespace ValvaNia.ElectrodeBase
                 // The component's part becomes the work part so the body can be named and given
                 // properties; the assembly is made the work part again afterwards.
                 PubTools.SetWorkPart(asmComponent);
-                // Only the first body found on layer 1 is named and given the fixture attribute.
+                // Only the first body found on layer 1 is named and given the discharge direction
+                // and fixture attributes.
                 foreach (NXObject compBodyNxObject in asmComponent.Layers.GetAllObjectsOnLayer(1))
                 {
                     if (compBodyNxObject is Body)
                     {
                         theUFSession.Obj.SetName(compBodyNxObject.Tag, elecAtrributeEDM.Electorde_ID);
+                        PropertyTool.SetProperty(electrodeDischargeDirectionAttribute, compBodyNxObject);
                         PropertyTool.SetProperty(electrodeFixtureAttribute, compBodyNxObject);
                         break;
                     }

@@ -57,6 +57,7 @@ namespace ValvaNia.ElectrodeBase
                 if (!IsDwg)
                 {
                     this.fixtureData.DelFixtureTag();
+                    this.blockGraphic = null;
                     this.DelEDMHeadtag();
                     return;
                 }

@@ -213,6 +213,10 @@ namespace ValvaNia.ElectrodeBase
                     // rather than editing expressions.
                     CleanAllGraphic();
                     CreateAllBody();
+                    foreach (ExtrudeData item in ExtrudeFaces)
+                    {
+                        ExtrudeDistance(item, EventArgs.Empty);
+                    }
                 }
             }
         }
@@ -376,8 +380,7 @@ namespace ValvaNia.ElectrodeBase
         /// <returns></returns>
         private Tag GetBackFace(Tag fTag)
         {
-            // If no face matches, Tag.Null is returned, and the translucency call below still
-            // receives it.
+            // If no face matches, Tag.Null is returned and no translucency is set.
             Tag result = Tag.Null;
             Tag[] faceTags;
             ufsession.Modl.AskBodyFaces(fTag, out faceTags);
@@ -393,7 +396,7 @@ namespace ValvaNia.ElectrodeBase
                     break;
                 }
             }
-            if (_TranslucencyOnTheBack)
+            if (_TranslucencyOnTheBack && result != Tag.Null)
             {
                 // Translucency 100 is full translucency.
                 ufsession.Obj.SetTranslucency(result, 100);
@@ -618,8 +621,12 @@ namespace ValvaNia.ElectrodeBase
         {
             if (_featureTag != Tag.Null)
             {
+                CleanBaseBlendGraphic();
+                CleanChamferBlendGraphic();
+                CleanChamferGraphic();
                 ufsession.Modl.DeleteFeature(new Tag[] { _featureTag });
                 _featureTag = Tag.Null;
+                Base_body_tag = Tag.Null;
             }
         }
         /// <summary>
@@ -629,8 +636,10 @@ namespace ValvaNia.ElectrodeBase
         {
             if (_RawfeatureTag != Tag.Null)
             {
+                CleanRawChamferGraphic();
                 ufsession.Modl.DeleteFeature(new Tag[] { _RawfeatureTag });
                 _RawfeatureTag = Tag.Null;
+                Raw_body_tag = Tag.Null;
             }
         }
         /// <summary>
@@ -740,6 +749,7 @@ namespace ValvaNia.ElectrodeBase
             foreach (ExtrudeData item in ExtrudeFaces)
             {
                 DeleteOneFeature(item.ExtrudeFeature);
+                item.ExtrudeFeature = Tag.Null;
             }
             CleanCoreBaseGraphic();
             CleanRawGraphic();

@@ -221,6 +221,17 @@ namespace ValvaNia.ElectrodeBase
                     // a new direction.
                     CleanAllGraphic();
                     UpdateAllGraphic();
+                    foreach (var item in ExtrudeFaces)
+                    {
+                        if (item.IsUseOffset)
+                        {
+                            TryCreateOffsetConnector(item);
+                        }
+                        else
+                        {
+                            CreateExtrudeBridge(item);
+                        }
+                    }
                 }
             }
         }
@@ -368,7 +379,7 @@ namespace ValvaNia.ElectrodeBase
             }
             // Translucency is applied only when the flag is set. The face tag is returned either
             // way so callers can keep it.
-            if (IsTranslucencyOnTheBack)
+            if (IsTranslucencyOnTheBack && faceTag != Tag.Null)
             {
                 ufs.Obj.SetTranslucency(faceTag, 100);
 
@@ -758,11 +769,13 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         public void CleanAllGraphic()
         {
-            // The feature tags stored on each ExtrudeData are left as they are here.
+            // The feature tags stored on each ExtrudeData are cleared here.
             foreach (var item in ExtrudeFaces)
             {
                 CleanExtrudeGraphic(item.ExtrudeFeature);
                 CleanOffsetGraphic(item.OffsetFeature);
+                item.ExtrudeFeature = Tag.Null;
+                item.OffsetFeature = Tag.Null;
             }
             CleanBaseGraphic();
             CleanRawGraphic();
@@ -783,7 +796,7 @@ namespace ValvaNia.ElectrodeBase
         {
             if (tag != Tag.Null)
             {
-                ufs.Obj.DeleteObject(tag);
+                ufs.Modl.DeleteFeature(new Tag[] { tag });
 
             }
         }
@@ -792,8 +805,12 @@ namespace ValvaNia.ElectrodeBase
         {
             if (BaseTag != Tag.Null)
             {
+                CleanBlendGraphic();
+                CleanChamferBlendGraphic();
+                CleanChamferGraphic();
                 ufs.Modl.DeleteFeature(new Tag[] { BaseTag });
                 BaseTag = Tag.Null;
+                Base_body_tag = Tag.Null;
             }
         }
         //清理毛坯料
@@ -801,8 +818,10 @@ namespace ValvaNia.ElectrodeBase
         {
             if (RawTag != Tag.Null)
             {
+                CleanRawChamferGraphic();
                 ufs.Modl.DeleteFeature(new Tag[] { RawTag });
                 RawTag = Tag.Null;
+                Raw_body_tag = Tag.Null;
             }
         }
         //清理底料倒圆

@@ -27,11 +27,12 @@ namespace ValvaNia.ElectrodeBase
             if (displayPart.Tag != workPart.Tag)
             {
                 PubTools.SetWorkPart(displayPart);
+                workPart = displayPart;
             }
 
             #region Save WorkPart Original State
             // The WCS is captured before the loop so the values survive point picks in the dialog.
-            // They are captured from workPart as read above, before any switch to the display
+            // They are captured from the part now being worked on, after any switch to the display
             // part.
             Point3d worpart_origin = workPart.WCS.CoordinateSystem.Origin;
             Matrix3x3 worpart_orientation = workPart.WCS.CoordinateSystem.Orientation.Element;

@@ -28,6 +28,7 @@ namespace ValvaNia.ElectrodeBase
             if (!(dispPart.Tag == workPart.Tag))
             {
                 PubTools.SetWorkPart(dispPart);
+                workPart = dispPart;
             }
            Point3d Origin= workPart.WCS.CoordinateSystem.Origin;
             Matrix3x3 Orientation= workPart.WCS.CoordinateSystem.Orientation.Element;

@@ -87,6 +87,7 @@ namespace ValvaNia.ElectrodeBase
             if (displayPrt.Tag != workPrt.Tag)
             {
                 PubTools.SetWorkPart(displayPrt);
+                workPrt = displayPrt;
             }
             // The WCS is captured once here. It is restored after every created electrode and
             // again in finally, even after an error.

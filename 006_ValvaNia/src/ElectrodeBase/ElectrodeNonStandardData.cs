@@ -496,7 +496,7 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                rawBlankHeight = Math.Round(referenceBox.WcsHeight + EleData.BaseHeight + (EleData.BaseZC - referenceBox.WcsMaxZ)) + (EleData.BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
+                rawBlankHeight = Math.Round(referenceBox.WcsHeight + EleData.BaseHeight + EleData.BaseConfig.BaseClampingHeight + (EleData.BaseZC - referenceBox.WcsMaxZ)) + (EleData.BaseConfig.BaseClampingHeight < 5 ? 0 : 1);
             }
             if (!EleData.IsManualBlankHeight)
             {

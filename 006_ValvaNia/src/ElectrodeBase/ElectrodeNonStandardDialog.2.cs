@@ -666,7 +666,7 @@ namespace ValvaNia.ElectrodeBase
 			string theCurrentLang = Environment.GetEnvironmentVariable("UGII_LANG");
 			// The gap-template row is narrower for simplified Chinese and Japanese (12) than for
 			// other languages (25). The match ignores case.
-			switch (theCurrentLang.ToLower())
+			switch ((theCurrentLang ?? string.Empty).ToLower())
 			{
 				case "simpl_chinese":
 				case "japanese":

@@ -426,7 +426,7 @@ public class ElectrodeNonStandardDialog : DialogBase
             int sbc = 0;
             int columnCount = 0;
             var lang = System.Environment.GetEnvironmentVariable("UGII_LANG");
-            switch (lang.ToLower())
+            switch ((lang ?? string.Empty).ToLower())
             {
                 case "simpl_chinese":
                 case "japanese":

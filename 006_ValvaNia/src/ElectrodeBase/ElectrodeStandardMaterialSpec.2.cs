@@ -56,6 +56,7 @@ namespace ValvaNia.ElectrodeBase
             // Resets the one-entry cache so the next GetStandardSpec search runs again.
             FirstFindLength = 0;
             FirstFindWidth = 0;
+            FirstFindMaterial = null;
             FirstFindStandardMaterialSpec = null;
         }
         /// <summary>
@@ -85,9 +86,9 @@ namespace ValvaNia.ElectrodeBase
                 
                 return null;
             }
-            // Cache hit on length and width only; height and material are ignored, and a cached
+            // Cache hit on length, width and material; height is ignored, and a cached
             // null is returned too.
-            if (FirstFindLength == length && FirstFindWidth == width)
+            if (FirstFindLength == length && FirstFindWidth == width && FirstFindMaterial == mateiral)
             {
                 return FirstFindStandardMaterialSpec;
             }
@@ -137,6 +138,7 @@ namespace ValvaNia.ElectrodeBase
             // asking.
             FirstFindLength = length;
             FirstFindWidth = width;
+            FirstFindMaterial = mateiral;
             FirstFindStandardMaterialSpec = FindSpec;
             return FindSpec;
         } 
@@ -201,6 +203,10 @@ namespace ValvaNia.ElectrodeBase
         /// 上次查找的电极宽度
         /// </summary>
         private double FirstFindWidth { get; set; }
+        /// <summary>
+        /// 上次查找的电极材料
+        /// </summary>
+        private string FirstFindMaterial { get; set; }
         /// <summary>
         /// 上次查找到的钢料加放值
         /// </summary>

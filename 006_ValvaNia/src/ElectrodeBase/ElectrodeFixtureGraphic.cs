@@ -251,8 +251,8 @@ namespace ValvaNia.ElectrodeBase
         }
 
         /// <summary>
-        /// Returns false when there is no pole template or its file is missing. In that case the
-        /// caller keeps the fixture's top height for the head.
+        /// Returns false when there is no pole template, its file is missing or no pole body was
+        /// found. In that case the caller keeps the fixture's top height for the head.
         /// </summary>
         private bool ImportLongPole(double[] a)
         {
@@ -312,7 +312,7 @@ namespace ValvaNia.ElectrodeBase
             catch (Exception ex)
             {
             }
-            return true;
+            return this.fixtureData.LongPoleTag != Tag.Null;
         }
 
         private void ImportEdmHead(double[] a)

@@ -89,6 +89,10 @@ namespace ValvaNia.ElectrodeBase
         /// 电火花机头的Tag标记
         /// </summary>
         public Tag EDMHeadTag { get; set; }
+        /// <summary>
+        /// 导入的电火花机头相关Tag，随机头一起删除
+        /// </summary>
+        public List<Tag> EDMHeadImportedTags { get; private set; } = new List<Tag>();
         
         /// <summary>
         /// 夹具的放置点坐标（X,Y,Z）
@@ -331,6 +335,15 @@ namespace ValvaNia.ElectrodeBase
                 }
                 IsChangeEDM_Head = true;
             }
+            foreach (Tag tag in EDMHeadImportedTags)
+            {
+                try
+                {
+                    ufs.Obj.DeleteObject(tag);
+                }
+                catch (Exception) { }
+            }
+            EDMHeadImportedTags.Clear();
         }
         /// <summary>
         /// This removes the fixture, pole and head, and raises the change flag for each part that
@@ -764,8 +777,8 @@ namespace ValvaNia.ElectrodeBase
                 };
             }
             catch (Exception) { }
-            // This is reached after the try block whether or not a pole body was found.
-            return true;
+            // This is reached after the try block, and reports whether a pole body was found.
+            return FixtureData.LongPoleTag != Tag.Null;
         }
 
         /// <summary>
@@ -797,7 +810,11 @@ namespace ValvaNia.ElectrodeBase
                     new double[] { initialMatrix.Xx, initialMatrix.Xy, initialMatrix.Xz,
                                   initialMatrix.Yx, initialMatrix.Yy, initialMatrix.Yz,
                                   initialMatrix.Zx, initialMatrix.Zy, initialMatrix.Zz },
-                    absTpA, 1.0, out _);
+                    absTpA, 1.0, out Tag importedTag);
+                HashSet<Tag> importedTags = new HashSet<Tag>();
+                CollectImportedGroupMembers(importedTag, importedTags, new HashSet<Tag>());
+                FixtureData.EDMHeadImportedTags.AddRange(importedTags.Where(tag => tag != Tag.Null));
+                if (importedTag != Tag.Null) FixtureData.EDMHeadImportedTags.Add(importedTag);
                 // 4. 修改导入实体的图层及Tag标记
                 var importedObjs = Session.GetSession().Parts.Work.Layers.GetAllObjectsOnLayer(246);
                 if (workPart.Layers.WorkLayer != EleLayer)

@@ -660,10 +660,11 @@ namespace ValvaNia.ElectrodeBase
                 this.doubleDYC.Enable = true;
                 this.integerXCol.Enable = true;
                 this.integerYRow.Enable = true;
-                // Clearing rotation re-enables these blocks whatever the type or gap mode. It does
-                // not call UpdateTypeOptions or UpdateGapTypeOptions again.
-                this.useSemiFinish.Enable = true;
-                this.enumGapType.Enable = true;
+                // Clearing rotation re-enables semi-finish and the gap type only where the type,
+                // array copy and 统一火 allow them. It does not call UpdateTypeOptions or
+                // UpdateGapTypeOptions again.
+                this.useSemiFinish.Enable = this.MultiBodyType == MultiBodyTypeEnum.放电橛 && this.MultiBodyAttribute.Generate_Coord_Type != MultiBodyGenerateCoordEnum.阵列复制 && this.MultiBodyAttribute.Multi_Body_Gap_Type != MultiBodyGapTypeEnum.统一火;
+                this.enumGapType.Enable = this.MultiBodyType == MultiBodyTypeEnum.放电橛 && this.MultiBodyAttribute.Generate_Coord_Type != MultiBodyGenerateCoordEnum.阵列复制;
                 this.enumCoordMove.Enable = true;
                 this.enumJumpDirection.Enable = true;
             }

@@ -965,8 +965,8 @@ namespace ValvaNia.ElectrodeBase
                 DoubleDZC.Enable = MultiAttribute.Line_Height_Z;
                 IntegerXCol.Enable = true;
                 IntegerYRow.Enable = true;
-                useSemiFinish.Enable = true;
-                enumGapType.Enable = true;
+                useSemiFinish.Enable = MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode && MultiAttribute.Generate_Coord_Type != MultiBodyGenerateCoordEnum.JumpCoordMove && MultiAttribute.Multi_Body_Gap_Type != MultiBodyGapTypeEnum.Assign;
+                enumGapType.Enable = MultiBodyType == MultiBodyTypeEnum.RoughAndFineElectrode && MultiAttribute.Generate_Coord_Type != MultiBodyGenerateCoordEnum.JumpCoordMove;
                 enumCoordMove.Enable = true;
                 enumJumpDirection.Enable = true;
             }

@@ -91,8 +91,9 @@ namespace ValvaNia.ElectrodeBase
             // Reloaded after every change because CreateBmp redraws the picture file at
             // Data.BmpPath.
             using (StreamReader sr = new StreamReader(Data.BmpPath))
+            using (Image img = Image.FromStream(sr.BaseStream))
             {
-                pictureBox1.Image = Image.FromStream(sr.BaseStream);
+                pictureBox1.Image = new Bitmap(img);
             }
         }
         #endregion
@@ -100,8 +101,8 @@ namespace ValvaNia.ElectrodeBase
         #region combobox
         private void cmbSparkGapTypes_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // ElectrodeIndex is the position in Data.EleRec of the last region hit, used here as
-            // the index into SparkGapTypes.
+            // ElectrodeIndex is the position in Data.EleRec of the region the combo was last
+            // placed on, used here as the index into SparkGapTypes.
             Data.SparkGapTypes[this.ElectrodeIndex] = this.cmbSparkGapTypes.Text;
             Data.CreateBmp();
             LoadImage(); 
@@ -120,13 +121,13 @@ namespace ValvaNia.ElectrodeBase
         {
             bool flage = false;
             int index = 0;
+            MultiBodyPosition hitPosition = null;
             foreach (var item in Data.EleRec)
             {
                 if (item.PosRegion.IntersectsWith(new Rectangle(x, y, 1, 1)))
                 {
-                    ElectrodeIndex = index;
                     flage= true;
-                    CurrentEdmPosition = item;
+                    hitPosition = item;
                     break;
                 }
                 index++;
@@ -134,6 +135,8 @@ namespace ValvaNia.ElectrodeBase
 
             if (flage && !isDrow)
             {
+                ElectrodeIndex = index;
+                CurrentEdmPosition = hitPosition;
                 this.cmbSparkGapTypes.Width = CurrentEdmPosition.PosRegion.Width + 5;
                 // Places the combo box inside the hit region, 14 pixels right and 13 down from its
                 // corner.

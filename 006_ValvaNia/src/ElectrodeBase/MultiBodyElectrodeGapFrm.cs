@@ -102,15 +102,16 @@ namespace ValvaNia.ElectrodeBase
         private void ReadBmp()
         {
             using (var sr = new System.IO.StreamReader(Data.BmpPath))
+            using (var img = System.Drawing.Image.FromStream(sr.BaseStream))
             {
-                pictureBox1.Image = System.Drawing.Image.FromStream(sr.BaseStream);
+                pictureBox1.Image = new System.Drawing.Bitmap(img);
             }
         }
 
         private void cmbSparkGapTypes_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // index comes from the last ShowCombox hit in Data.EleRec. It is used on SparkGapTypes
-            // too, so both lists must be in the same order.
+            // index comes from the last ShowCombox hit in Data.EleRec that placed the combo. It is
+            // used on SparkGapTypes too, so both lists must be in the same order.
             Data.SparkGapTypes[index] = cmbSparkGapTypes.Text;
             Data.CreateBmp();
             // The bitmap is regenerated and reloaded so the preview shows the new type straight
@@ -127,19 +128,21 @@ namespace ValvaNia.ElectrodeBase
         {
             bool visible = false;
             int I = 0;
+            MultiBodyPosition hitRec = null;
             foreach (var item in Data.EleRec)
             {
                 if (item.PosRegion.IntersectsWith(new Rectangle(x, y, 1, 1)))
                 {
-                    index = I;
                     visible = true;
-                    CurEleRec = item;
+                    hitRec = item;
                     break;
                 }
                 I++;
             }
             if (visible && !Visible)
             {
+                index = I;
+                CurEleRec = hitRec;
                 cmbSparkGapTypes.Width = CurEleRec.PosRegion.Width + 5;
                 cmbSparkGapTypes.Location = new Point(CurEleRec.PosRegion.X + 14, CurEleRec.PosRegion.Y + 13);
                 cmbSparkGapTypes.Text = CurEleRec.PoleType;

@@ -79,6 +79,7 @@ namespace ValvaNia.ElectrodeBase
                     if (BodyTools.BodyCheckInterference(sbTag, item))
                     {
                         IsInterfere = true;
+                        InterfereFace = true;
                         SolidColorTool.SetObjColor(new Tag[] { item }, 186, 60); //干涉区域，涂红
                         break;
                     }

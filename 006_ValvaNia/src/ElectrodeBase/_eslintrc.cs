@@ -21,6 +21,7 @@ namespace ValvaNia.ElectrodeBase
             if (originalWorkPart.Tag != workPart.Tag)
             {
                 Utils.PubTools.SetWorkPart(originalWorkPart);
+                workPart = NXOpen.Session.GetSession().Parts.Work;
             }
             // The WCS origin and orientation are captured here so they can be put back after each
             // electrode and when the command ends.

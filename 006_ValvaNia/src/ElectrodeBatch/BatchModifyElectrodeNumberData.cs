@@ -66,6 +66,7 @@ namespace ValvaNia.ElectrodeBatch
 
         public void ToRename()
         {
+            var renamedCategories = new HashSet<Tag>();
             foreach (var item in this.ChangeElectrodeles)
             {
                 // The old ID is read before the copy is edited, so layer names can still be
@@ -83,12 +84,13 @@ namespace ValvaNia.ElectrodeBatch
                 {
                     foreach (Layer.Category layerItem in Session.GetSession().Parts.Work.LayerCategories)
                     {
-                        // Every category whose name contains the old ID as a substring is renamed,
-                        // so short IDs can also match longer names.
-                        if (layerItem.Name.Contains(oldName))
+                        // Only a category whose name equals the old ID is renamed, and each
+                        // category is renamed at most once per run.
+                        if (layerItem.Name == oldName && !renamedCategories.Contains(layerItem.Tag))
                         {
                             string newLayerName = layerItem.Name.Replace(oldName, item.NewName);
                             layerItem.SetName(newLayerName);
+                            renamedCategories.Add(layerItem.Tag);
                         }
                     }
                 }

@@ -195,7 +195,7 @@ namespace ValvaNia.ElectrodeBatch
             }
 
             #region 处理工程图属性
-            foreach (DrawingSheet sheet in Session.GetSession().Parts.Work.DrawingSheets)
+            foreach (DrawingSheet sheet in renamePartData.Part.DrawingSheets)
             {
                 if (sheet.Name.Contains(Find))
                 {
@@ -344,6 +344,7 @@ namespace ValvaNia.ElectrodeBatch
         public RenamePartData(Part part)
         {
             Part = part;
+            Electrodes = new List<ElectrodeInfoData>();
         }
         public Part Part
         {

@@ -92,9 +92,8 @@ namespace ValvaNia.ElectrodeBatch
             }
 
 
-            // This loops over the session's work part, not partData.Part, so drawing sheets are
-            // only renamed when the part being processed is also the work part.
-            foreach (NXOpen.Drawings.DrawingSheet sheet in Session.GetSession().Parts.Work.DrawingSheets)
+            // This loops over the drawing sheets of the part being processed.
+            foreach (NXOpen.Drawings.DrawingSheet sheet in partData.Part.DrawingSheets)
             {
                 DrawingSheetAttribute att;
                 if (sheet.Name.Contains(this.Find))
@@ -334,8 +333,14 @@ namespace ValvaNia.ElectrodeBatch
             Data.Find = this.stringFind.GetProperties().GetString("Value");
             Data.Replace = this.stringReplace.GetProperties().GetString("Value");
 
-            // apply_cb does not call VerifyData, so an empty Find reaches Rename(); string.Replace
-            // throws on an empty search string.
+            // apply_cb does not call VerifyData; only an empty Find is rejected here, since
+            // string.Replace throws on an empty search string.
+            if (string.IsNullOrEmpty(Data.Find))
+            {
+                UI.GetUI().NXMessageBox.Show("Prompt"
+                   , NXMessageBox.DialogType.Error, BatchRes.Please_enter_search);
+                return 1;
+            }
             this.Rename();
 
             // The column layout is saved whether the dialog closes by OK/Apply or by Cancel.

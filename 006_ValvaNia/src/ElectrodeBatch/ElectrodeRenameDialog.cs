@@ -35,6 +35,10 @@ namespace ValvaNia.ElectrodeBatch
             // Rereads both fields rather than relying on values update_cb stored earlier.
             Data.Find = stringFind.GetProperties().GetString("Value");
             Data.Replace = stringReplace.GetProperties().GetString("Value");
+            if (!Data.VerifyData())
+            {
+                return 1;
+            }
             ShowReplaceName();
 
             // The column layout is saved on both Apply and Cancel, so it is kept however the

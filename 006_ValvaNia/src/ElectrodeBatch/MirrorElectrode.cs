@@ -71,10 +71,9 @@ namespace ValvaNia.ElectrodeBatch {
                     }
                 }
                 if (allElectrodeIDs.Count > 0) {
-                    // Sort uses the default string comparison, so the last entry is the greatest
-                    // string, not the greatest number. For example, "E10" sorts before "E9", so
-                    // "E9" is the one picked.
-                    allElectrodeIDs.Sort();
+                    // Shorter IDs sort first and equal lengths use the default string comparison,
+                    // so "E9" sorts before "E10" and "E10" is the one picked.
+                    allElectrodeIDs.Sort((a, b) => a.Length != b.Length ? a.Length.CompareTo(b.Length) : string.Compare(a, b));
                     ElectrodeNumber = allElectrodeIDs[allElectrodeIDs.Count - 1];
                     ElectrodeNumber = StringTools.IncrementString(ElectrodeNumber);
                 }

@@ -29,6 +29,10 @@ namespace ValvaNia.ElectrodeCheckPoint
         /// 读取刀路
         /// </summary>
         private FileInfo file_ThreeDControlModel = null;
+        /// <summary>
+        /// 已出报告但未能移至备份文件夹的刀路（路径与修改时间）
+        /// </summary>
+        private HashSet<string> failedBackFiles = new HashSet<string>();
 
         public event EventHandler RunChange;
 
@@ -164,6 +168,11 @@ namespace ValvaNia.ElectrodeCheckPoint
                 {
                     continue;
                 }
+                // A file whose report was already made but could not be moved is not queued again.
+                if (failedBackFiles.Contains(BackKey(fileInfo)))
+                {
+                    continue;
+                }
                 threeDControlModels.Add(fileInfo);
             }
             return HadFile();
@@ -211,7 +220,16 @@ namespace ValvaNia.ElectrodeCheckPoint
             catch (Exception ex)
             {
                 ValvaNia.Utils.PubTools.WriteNXLog("自动出检测报告RemoveFileToBack " + ex.Message);
+                if (this.file_ThreeDControlModel != null)
+                {
+                    this.failedBackFiles.Add(BackKey(this.file_ThreeDControlModel));
+                }
             }
+        }
+
+        private static string BackKey(FileInfo fileInfo)
+        {
+            return fileInfo.FullName + "|" + fileInfo.LastWriteTimeUtc.Ticks;
         }
 
         /// <summary>

@@ -35,6 +35,10 @@ namespace ValvaNia.ElectrodeCheckPoint
             fileDatas = new List<FileInfo>();
         }
         private List<FileInfo> fileDatas;
+        /// <summary>
+        /// 已出报告但未能移至备份文件夹的条码文件（路径与修改时间）
+        /// </summary>
+        private HashSet<string> failedBackFiles = new HashSet<string>();
         private void Timer_Elapsed(object sender, EventArgs e)
         {
             try
@@ -126,6 +130,8 @@ namespace ValvaNia.ElectrodeCheckPoint
                 // Only names without an extension and without '-' are taken: "123456" is queued,
                 // while "123456.txt" and "A-1" are skipped.
                 if (!string.IsNullOrEmpty(fInfo.Extension) || fInfo.Name.Contains("-")) continue;
+                // A file whose report was already made but could not be moved is not queued again.
+                if (failedBackFiles.Contains(BackKey(fInfo))) continue;
                 fileDatas.Add(fInfo);
             }
             // The folder is read again only when the queue is empty.
@@ -171,7 +177,16 @@ namespace ValvaNia.ElectrodeCheckPoint
             catch (Exception e)
             {
                 PubTools.WriteNXLog("自动出检测报告RemoveFileToBack " + e.Message + e.StackTrace);
+                if (curFileData != null)
+                {
+                    failedBackFiles.Add(BackKey(curFileData));
+                }
             }
+        }
+
+        private static string BackKey(FileInfo fileInfo)
+        {
+            return fileInfo.FullName + "|" + fileInfo.LastWriteTimeUtc.Ticks;
         }
 
         /// <summary>

@@ -405,7 +405,11 @@ namespace ValvaNia.ElectrodeCheckPoint
             }
 
             // The origin choice is taken only from the first regular point. If there are no
-            // regular points for the selected check type, indexing here throws.
+            // regular points for the selected check type, there is no view data to calculate.
+            if (CheckResults.Count == 0)
+            {
+                return false;
+            }
             if (CheckResults[0].IsWithoutFixture)
             {
                 ElePart.WCS.Origin = NoFixtureOrigin;

@@ -422,13 +422,14 @@ namespace ValvaNia.ElectrodeCheckPoint
             DetailedBox box = new ValvaNia.Utils.Data.DetailedBox(checkPart.ElectrodeBody.Tag, Tag.Null);
             // Widths are rounded to 2 decimals so near-square boxes don't flip orientation on
             // noise. When Y is longer, the WCS is turned -90 degrees about Z so the long side lies
-            // along X. BoxData is set only on that path.
+            // along X. The box is then measured again in the turned WCS.
             YAxisIsBig = Math.Round(box.WcsWidth, 2) > Math.Round(box.WcsLength, 2);
             if (YAxisIsBig)
             {
                 ElePart.WCS.Rotate(NXOpen.WCS.Axis.ZAxis, -90);
-                BoxData = new ValvaNia.Utils.Data.DetailedBox(checkPart.ElectrodeBody.Tag, Tag.Null);
+                box = new ValvaNia.Utils.Data.DetailedBox(checkPart.ElectrodeBody.Tag, Tag.Null);
             }
+            BoxData = box;
             Mat3x3 = ElePart.WCS.CoordinateSystem.Orientation.Element;
 
             // 计算视图缩放比例
@@ -1003,9 +1004,9 @@ namespace ValvaNia.ElectrodeCheckPoint
                 #region 基准点在同一组中显示
                 if (int.TryParse(data.PointId, out pointId))
                 {
-                    // Reference ids 901–904 and 905–908 show ActualX with different text offsets.
-                    // Ids 909–912 show ActualZ prefixed with "Datum:". Any other id gets the
-                    // regular gap label.
+                    // Reference ids 901–904 show ActualX and 905–908 show ActualY, with different
+                    // text offsets. Ids 909–912 show ActualZ prefixed with "Datum:". Any other id
+                    // gets the regular gap label.
                     if (pointId >= 901 && !(pointId > 904))
                     {
                         str = data.ActualX.ToString("f3");
@@ -1014,7 +1015,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                     }
                     else if (pointId >= 905 && !(pointId > 908))
                     {
-                        str = data.ActualX.ToString("f3");
+                        str = data.ActualY.ToString("f3");
                         sheet.LeaderNotes.Add(CreateLeaderNote(data, str, 30, 16));
                         continue;
                     }

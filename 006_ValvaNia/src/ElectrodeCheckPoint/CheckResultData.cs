@@ -172,8 +172,9 @@ namespace ValvaNia.ElectrodeCheckPoint
             if (YAxisIsBig)
             {
                 ElePart.WCS.Rotate(WCS.Axis.ZAxis, -90);
-                BoxData = checkPart.GetElectrodeMergerBox();
+                box = checkPart.GetElectrodeMergerBox();
             }
+            BoxData = box;
             // Captured after the optional rotation. This orientation is used for the saved views
             // and for the temporary WCS in ResetSortCheckResult.
             Mat3x3 = ElePart.WCS.CoordinateSystem.Orientation.Element;
@@ -787,7 +788,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 }
                 else if (i >= 905 && i <= 908)
                 {//Y轴
-                    sheetData.LeaderNotes.Add(CalcBasePointNotes(item, item.ActualX.ToString("f3"), 30, 16));
+                    sheetData.LeaderNotes.Add(CalcBasePointNotes(item, item.ActualY.ToString("f3"), 30, 16));
                 }
                 else if (i >= 909 && i <= 912)
                 {//基准面

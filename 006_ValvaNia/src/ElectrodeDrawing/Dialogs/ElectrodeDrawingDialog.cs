@@ -387,10 +387,8 @@ namespace ValvaNia.ElectrodeDrawing.Dialogs
                 {
                     HighlightSelectedNodes(highlight: false);
                     currentDrawing.HideElectrodeLayer();
-                    // The name comes from column 1 of the first sheet node in the map, not from
-                    // the current drawing's node, and FirstOrDefault returns null when no sheet
-                    // node exists.
-                    string columnDisplayText = sheetNodes.Keys.FirstOrDefault().GetColumnDisplayText(1);
+                    // The name comes from column 1 of the current drawing's node.
+                    string columnDisplayText = currentDrawingNode.GetColumnDisplayText(1);
                     NXOpen.CartesianCoordinateSystem curCoordinate = CoordinateManagement.GetCurCoordinate(columnDisplayText);
                     if (curCoordinate != null)
                     {
@@ -548,13 +546,12 @@ namespace ValvaNia.ElectrodeDrawing.Dialogs
                 }
                 else if (block == colorPickerElectrode)
                 {
-                    // The picker is written back from ContactSurfaceAnalysisData instead of being
-                    // read, so the picker value shown is always the stored colour ID.
-                    colorPickerElectrode.GetProperties().SetIntegerVector("Value", new int[1] { ContactSurfaceAnalysisData.ElectrodeFaceColorID });
+                    // The picked colour ID is stored into ContactSurfaceAnalysisData.
+                    ContactSurfaceAnalysisData.ElectrodeFaceColorID = colorPickerElectrode.GetProperties().GetIntegerVector("Value")[0];
                 }
                 else if (block == colorPickerPart)
                 {
-                    colorPickerPart.GetProperties().SetIntegerVector("Value", new int[1] { ContactSurfaceAnalysisData.PartFaceColorID });
+                    ContactSurfaceAnalysisData.PartFaceColorID = colorPickerPart.GetProperties().GetIntegerVector("Value")[0];
                 }
                 else if (block == togglePartSetColor)
                 {
@@ -702,7 +699,7 @@ namespace ValvaNia.ElectrodeDrawing.Dialogs
 
                 if (sheetNodes.ContainsKey(node))
                 {
-                    currentDrawing.Sheets.Remove(sheetNodes[node]);
+                    drawingNodes[node.ParentNode].Sheets.Remove(sheetNodes[node]);
                     sheetNodes.Remove(node);
                     tree.DeleteNode(node);
                 }

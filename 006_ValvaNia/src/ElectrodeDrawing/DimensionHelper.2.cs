@@ -625,6 +625,7 @@ namespace ValvaNia.ElectrodeDrawing
                         idSymbol.Unblank();
                     }
                 }
+                return nXObject1;
             }
             catch (Exception)
             {

@@ -670,6 +670,7 @@ namespace ValvaNia.ElectrodeDrawing
                         idSymbol.Unblank();
                     }
                 }
+                return nXObject;
             }
             catch (Exception ex)
             {

@@ -56,6 +56,8 @@ namespace ValvaNia.ElectrodeDrawing
         private void DoSheet(EDMListSheetData sheetD)
         {
             NXOpen.Drawings.DrawingSheet drawingSheet1 = CreateDrawingSheet(sheetD, this.drawingData_All.DrawingConfig.ProjectionAngle);
+            if (drawingSheet1 == null)
+                return;
             DormeTia.DrawingSheetAttribute sheetAttr1 = new DormeTia.DrawingSheetAttribute();
             // Short part names are joined with "_" and cut to 120 characters before being stored
             // as the sheet attribute.

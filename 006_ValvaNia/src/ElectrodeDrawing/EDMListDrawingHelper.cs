@@ -72,6 +72,7 @@ namespace ValvaNia.ElectrodeDrawing
             // CreateDrawingSheet reports its own errors in a message box and returns null instead
             // of throwing.
             DrawingSheet newSheet = CreateDrawingSheet(sheet, data.DrawingConfig.ProjectionAngle);
+            if (newSheet == null) { return; }
             DrawingSheetAttribute sheetAttribute = new DrawingSheetAttribute();
             var electrodeName = string.Join("_", sheet.ParentDrawingData.Workpiece.ShortPartNames);
 

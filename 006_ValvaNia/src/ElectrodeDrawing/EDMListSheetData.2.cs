@@ -584,12 +584,11 @@ namespace ValvaNia.ElectrodeDrawing
                 count = count / 2;
                 if (Y_EDMFrontLefts.Count > Y_EDMFrontRights.Count)
                 {
-                    // The items moved are the first count entries of the sorted list, taken from
-                    // index i while earlier ones are removed; since each Remove shifts the list
-                    // left, this picks every other item, not the first count items.
+                    // The items moved are the first count entries of the sorted list, always taken
+                    // from index 0 since each Remove shifts the list left.
                     for (int i = 0; i < count; i++)
                     {
-                        var item = Y_EDMFrontLefts[i];
+                        var item = Y_EDMFrontLefts[0];
                         // The direction is rewritten so the point's enum stays consistent with the
                         // list it now belongs to.
                         item.EDMListDirection = EDMListDirectionEnum.YFRONT_RIGHT;
@@ -601,7 +600,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = Y_EDMFrontRights[i];
+                        var item = Y_EDMFrontRights[0];
                         item.EDMListDirection = EDMListDirectionEnum.YFRONT_LEFT;
                         Y_EDMFrontLefts.Add(item);
                         Y_EDMFrontRights.Remove(item);
@@ -617,7 +616,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = Y_EDMBackLefts[i];
+                        var item = Y_EDMBackLefts[0];
                         item.EDMListDirection = EDMListDirectionEnum.YBACK_RIGHT;
                         Y_EDMBackRights.Add(item);
                         Y_EDMBackLefts.Remove(item);
@@ -627,7 +626,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = Y_EDMBackRights[i];
+                        var item = Y_EDMBackRights[0];
                         item.EDMListDirection = EDMListDirectionEnum.YBACK_LEFT;
                         Y_EDMBackLefts.Add(item);
                         Y_EDMBackRights.Remove(item);
@@ -643,7 +642,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = X_EDMLeftFronts[i];
+                        var item = X_EDMLeftFronts[0];
                         item.EDMListDirection = EDMListDirectionEnum.XLEFT_BACK;
                         X_EDMLeftBacks.Add(item);
                         X_EDMLeftFronts.Remove(item);
@@ -653,7 +652,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = X_EDMLeftBacks[i];
+                        var item = X_EDMLeftBacks[0];
                         item.EDMListDirection = EDMListDirectionEnum.XLEFT_FRONT;
                         X_EDMLeftFronts.Add(item);
                         X_EDMLeftBacks.Remove(item);
@@ -669,7 +668,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = X_EDMRightFronts[i];
+                        var item = X_EDMRightFronts[0];
                         item.EDMListDirection = EDMListDirectionEnum.XRIGHT_BACK;
                         X_EDMRightBacks.Add(item);
                         X_EDMRightFronts.Remove(item);
@@ -679,7 +678,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        var item = X_EDMRightBacks[i];
+                        var item = X_EDMRightBacks[0];
                         item.EDMListDirection = EDMListDirectionEnum.XRIGHT_FRONT;
                         X_EDMRightFronts.Add(item);
                         X_EDMRightBacks.Remove(item);

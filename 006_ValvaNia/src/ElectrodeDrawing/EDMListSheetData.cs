@@ -500,7 +500,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = Y_EDMFrontLefts[i];
+                        var cen = Y_EDMFrontLefts[0];
                         // The direction is rewritten so that the entry's own value keeps matching
                         // the list it now sits in.
                         cen.EDMListDirection = EDMListDirectionEnum.FrontRight;
@@ -512,7 +512,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = Y_EDMFrontRights[i];
+                        var cen = Y_EDMFrontRights[0];
                         cen.EDMListDirection = EDMListDirectionEnum.FrontLeft;
                         Y_EDMFrontLefts.Add(cen);
                         Y_EDMFrontRights.Remove(cen);
@@ -527,7 +527,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = Y_EDMBackLefts[i];
+                        var cen = Y_EDMBackLefts[0];
                         cen.EDMListDirection = EDMListDirectionEnum.BackRight;
                         Y_EDMBackRights.Add(cen);
                         Y_EDMBackLefts.Remove(cen);
@@ -537,7 +537,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = Y_EDMBackRights[i];
+                        var cen = Y_EDMBackRights[0];
                         cen.EDMListDirection = EDMListDirectionEnum.BackLeft;
                         Y_EDMBackLefts.Add(cen);
                         Y_EDMBackRights.Remove(cen);
@@ -553,7 +553,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = X_EDMLeftFronts[i];
+                        var cen = X_EDMLeftFronts[0];
                         cen.EDMListDirection = EDMListDirectionEnum.LeftBack;
                         X_EDMLeftBacks.Add(cen);
                         X_EDMLeftFronts.Remove(cen);
@@ -563,7 +563,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = X_EDMLeftBacks[i];
+                        var cen = X_EDMLeftBacks[0];
                         cen.EDMListDirection = EDMListDirectionEnum.LeftFront;
                         X_EDMLeftFronts.Add(cen);
                         X_EDMLeftBacks.Remove(cen);
@@ -578,7 +578,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = X_EDMRightFronts[i];
+                        var cen = X_EDMRightFronts[0];
                         cen.EDMListDirection = EDMListDirectionEnum.RightBack;
                         X_EDMRightBacks.Add(cen);
                         X_EDMRightFronts.Remove(cen);
@@ -588,7 +588,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     for (int i = 0; i < re; i++)
                     {
-                        var cen = X_EDMRightBacks[i];
+                        var cen = X_EDMRightBacks[0];
                         cen.EDMListDirection = EDMListDirectionEnum.RightFront;
                         X_EDMRightFronts.Add(cen);
                         X_EDMRightBacks.Remove(cen);

@@ -681,7 +681,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // Views other than the top view centre vertically on the box height instead of its
                 // width.
                 if (_CurrViewData.ElectrodeViewType != ViewTypeEnum.PartTopView)
-                    deltaZ = faceZ - (_SheetData.PartsViewBox.WcsMinY + _SheetData.PartsViewBox.WcsHeight / 2);
+                    deltaZ = faceZ - (_SheetData.PartsViewBox.WcsMinZ + _SheetData.PartsViewBox.WcsHeight / 2);
 
 
                 UFSession theUFSession = UFSession.GetUFSession();
@@ -1233,10 +1233,10 @@ namespace ValvaNia.ElectrodeDrawing
                         dimension.Object1 = _SheetData.ElectrodeCenterTopPoint;
 
                         pos = _SheetData.ElectrodeCenterTopPoint.WcsPoint;
-                        // The top point's Z is negated before being mapped to the sheet, and the
-                        // step direction follows the sign of that same negated offset.
-                        posZ = (-pos[2] - _FrontViewCenterZ) * _Scale + _CurrViewData.ViewCenterPoint[1];
-                        if (-pos[2] - _FrontViewCenterZ >= 0)
+                        // The top point's Z is mapped to the sheet, and the step direction
+                        // follows the sign of that same offset.
+                        posZ = (pos[2] - _FrontViewCenterZ) * _Scale + _CurrViewData.ViewCenterPoint[1];
+                        if (pos[2] - _FrontViewCenterZ >= 0)
                             indexZ = 0.2;
                         else
                             indexZ = -0.2;

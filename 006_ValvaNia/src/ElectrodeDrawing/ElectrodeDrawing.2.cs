@@ -88,7 +88,7 @@ namespace ValvaNia.ElectrodeDrawing
                         }
                         else if (!data.DrawingDatas.Contains(dd))
                         {
-                            dd.InitAllElectrodes();
+                            dd = data.DrawingDatas.FirstOrDefault();
                         }
                         globalData.ElectrodeData = dd;
 

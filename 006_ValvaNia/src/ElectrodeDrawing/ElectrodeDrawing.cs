@@ -103,7 +103,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     else if (!multiData.DrawingDatas.Contains(SQLDrawingData))
                     {
-                        SQLDrawingData.InitAllElectrodes();
+                        SQLDrawingData = multiData.DrawingDatas.FirstOrDefault();
                     }
                     contactSurfaceData.ElectrodeData = SQLDrawingData;
 

@@ -1294,7 +1294,10 @@ namespace ValvaNia.ElectrodeDrawing
             }
 
             //退刀的距离
-            co.EDMRetractDistance = retractDistance;
+            if (co.EDMDirection == "XYZ" || co.EDMDirection == "-Z")
+            {
+                co.EDMRetractDistance = retractDistance;
+            }
 
             double[] endCenter = co.EndCenter.WcsPoint;
             // The start point is the end point moved along the chosen axis by the retract
@@ -2505,7 +2508,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // The short name drops the mould number and one leading '-' or '_'. For example,
                 // mould "M1" and name "M1-CAV" give "CAV". If nothing is left, the full name is
                 // kept.
-                string ss = name.Replace(moldNum, "");
+                string ss = string.IsNullOrEmpty(moldNum) ? name : name.Replace(moldNum, "");
                 if (ss.StartsWith("-"))
                 {
                     ss = Regex.Replace(ss, "^-", "");

@@ -220,9 +220,9 @@ namespace ValvaNia.ElectrodeDrawing {
                 Component wpObj = ufs.GetObjectManager().GetTaggedObject(tag) as Component;
                 ElectrodeAttribute elePro = PropertyTool.GetProperty<ElectrodeAttribute>(wpObj);
                 MultiBodyElectrodeAttribute mpro = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(wpObj);
-                // A picked electrode joins an existing sheet when either key form matches;
-                // otherwise a new sheet is made, multi-body for shell or steel types.
-                if (!(dic.ContainsKey(elePro.Electorde_ID) || dic.ContainsKey(elePro.Electorde_ID + "W" + mpro.WorkpiecePosition.ToString()))) {
+                // A picked electrode joins an existing sheet when the key for its own type
+                // matches; otherwise a new sheet is made, multi-body for shell or steel types.
+                if (!dic.ContainsKey(elePro.Object_Type == ObjectTypeEnum.电极壳体 || elePro.Object_Type == ObjectTypeEnum.钢件 ? elePro.Electorde_ID + "W" + mpro.WorkpiecePosition.ToString() : elePro.Electorde_ID)) {
                     SheetData sheet = null;
                     if (elePro.Object_Type == ObjectTypeEnum.电极壳体 || elePro.Object_Type == ObjectTypeEnum.钢件) {
                         sheet = AddMultiBodyElectrode(new NXObject[] { wpObj });

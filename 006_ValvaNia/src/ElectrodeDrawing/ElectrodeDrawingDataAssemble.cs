@@ -240,9 +240,9 @@ namespace ValvaNia.ElectrodeDrawing
 				Component comp = ufs.GetObjectManager().GetTaggedObject(item) as Component;
 				ElectrodeAttribute attribute = PropertyTool.GetProperty<ElectrodeAttribute>(comp);
 				MultiBodyElectrodeAttribute multiBodyAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(comp);
-				// A sheet is created only when neither the plain key nor the multi-body key exists
+				// A sheet is created only when the key for the component's own type does not exist
 				// yet. Otherwise the component joins the sheet under the key for its own type.
-				if (!sheets.ContainsKey(attribute.Electorde_ID) && !sheets.ContainsKey(attribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition.ToString()))
+				if (!sheets.ContainsKey(attribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode ? attribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition.ToString() : attribute.Electorde_ID))
 				{
 					SheetData sheet = null;
 					//MultipleBody

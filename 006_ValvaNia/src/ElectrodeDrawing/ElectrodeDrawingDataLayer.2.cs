@@ -192,9 +192,10 @@ namespace ValvaNia.ElectrodeDrawing
                     Body body = ufs.GetObjectManager().GetTaggedObject(tag) as Body;
                     ElectrodeAttribute property = PropertyTool.GetProperty<ElectrodeAttribute>(body);
                     MultiBodyElectrodeAttribute property2 = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(body);
-                    // A body is new only when neither its plain ID nor its ID+position key is
-                    // known yet. Its multi-body attribute is read even for single-body electrodes.
-                    bool flag2 = !dictionary.ContainsKey(property.Electorde_ID) && !dictionary.ContainsKey(property.Electorde_ID + "W" + property2.WorkpiecePosition.ToString());
+                    // A body is new only when the key for its own type (plain ID, or ID+position
+                    // for multi-body) is not known yet. Its multi-body attribute is read even for
+                    // single-body electrodes.
+                    bool flag2 = !dictionary.ContainsKey(property.Object_Type == ObjectTypeEnum.MULTI_BODY_ASSEMBLED || property.Object_Type == ObjectTypeEnum.MULTI_BODY_SUB ? property.Electorde_ID + "W" + property2.WorkpiecePosition.ToString() : property.Electorde_ID);
                     if (flag2)
                     {
                         SheetData sheetData2 = null;

@@ -210,10 +210,12 @@ namespace ValvaNia.ElectrodeDrawing
                 Body body = ufs.GetObjectManager().GetTaggedObject(tag) as Body;
                 var electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(body);
                 var multiBodyAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(body);
-                // A new sheet is created only when the body matches neither key form. Otherwise
-                // the body is appended to the sheet it matches.
-                if (!strSheetsDics.ContainsKey(electrodeAttribute.Electorde_ID)
-                    && !strSheetsDics.ContainsKey(electrodeAttribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition))
+                // A new sheet is created only when the key for the body's own type does not exist
+                // yet. Otherwise the body is appended to the sheet under that key.
+                if (!strSheetsDics.ContainsKey(electrodeAttribute.Object_Type == ObjectTypeEnum.Holder
+                        || electrodeAttribute.Object_Type == ObjectTypeEnum.Mounting
+                    ? electrodeAttribute.Electorde_ID + "W" + multiBodyAttribute.WorkpiecePosition
+                    : electrodeAttribute.Electorde_ID))
                 {
                     SheetData sheet = null;
                     if (electrodeAttribute.Object_Type == ObjectTypeEnum.Holder

@@ -103,6 +103,29 @@ namespace Tests
             }
         }
 
+        /// <summary>Electrode_Drawing past the centre prompt with a third electrode body that has no
+        /// datum faces: it is left out and the other electrodes are drawn.</summary>
+        [Fact]
+        public void ElectrodeDrawing_AnElectrodeWithoutDatumFaces_IsLeftOut_TheOthersAreDrawn()
+        {
+            using (var run = new JobRun())
+            {
+                string e3 = "body E3\n  layer 11\n  box 60 -10 -5 80 10 30\n  attribute string IsElectrode = YES\n  attribute string Electorde_ID = M100-E3\n  attribute string Object_Type = GeneralElectrode\n  attribute string Mould_ID = M100\n";
+                run.File("parts/M100.prt", MouldPart() + e3);
+                run.Answers(DrawingAnswers);
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Part display = Open();
+                    Draw();
+                    display.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
+                });
+                string saved = run.Read("parts/M100.prt");
+                Assert.Contains("sheet M100-E1", saved);
+                Assert.Contains("sheet M100-E2", saved);
+            }
+        }
+
         /// <summary>
         /// Electrode_Export_PDF (stops at WPF: ExportDialogData.DelPDFFile's message box, called
         /// inside ToExport) on the drawn part: Export.Main(true)'s data and dialog (PDF ticked by the

@@ -263,7 +263,8 @@ namespace ValvaNia.ElectrodeDrawing
                 electrodeBodyData.ElectrodeNxObject = body;
                 electrodeBodyData.Layer = body.Layer;
                 // Bodies with no back orientation get no ElectrodeBodyData and are skipped. When
-                // none has one, list2 is empty and the list2[0] read at the end throws.
+                // none has one, list2 is empty, the sheet's main electrode is left unset and
+                // InitElectrodeBody drops the sheet.
                 bool electrodeBackM3x = CalcTools.GetElectrodeBackM3x3(body.Tag, out matrix3x);
                 if (electrodeBackM3x)
                 {
@@ -309,11 +310,15 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 codata.EraseObjects.Add(item as DisplayableObject);
             }
+            if (list2.Count == 0)
+            {
+                return;
+            }
+            codata.MainElectrodeLayer = list2[0].Layer;
             foreach (Body body2 in base.DisplayPart.Bodies.ToArray<Body>())
             {
                 // Any other body on the main electrode layer is erased from the sheet and from the
-                // whole drawing. MainElectrodeLayer still holds its previous value here and is
-                // updated only afterwards.
+                // whole drawing. MainElectrodeLayer already holds the main electrode's layer here.
                 bool flag2 = body2.Layer == codata.MainElectrodeLayer;
                 if (flag2)
                 {
@@ -339,6 +344,13 @@ namespace ValvaNia.ElectrodeDrawing
         /// </summary>
         protected override bool InitElectrodeBody(SheetData sheet)
         {
+            // A sheet none of whose bodies has a back orientation is reported and dropped.
+            bool noData = sheet.ElectrodeNxObjectsData.Count == 0;
+            if (noData)
+            {
+                base.ParentData.WaringInformations.Add(sheet.Attribute.Electorde_ID + ToolsRes.Can_not_find_the_datum_plane);
+                return false;
+            }
             base.DisplayPart.WCS.SetOriginAndMatrix(sheet.SheetCoordinates.OriginPoint, sheet.SheetCoordinates.PartM3x3);
             int num = 1;
             foreach (NXObject nxobject in sheet.ElectrodeNxObjects)

@@ -330,6 +330,9 @@ namespace ValvaNia.ElectrodeDrawing
 
             //删除电极图层的其他无关物品
 
+            // With no body that has a back orientation there is no main electrode;
+            // InitElectrodeBody then drops the sheet.
+            if (eleDatas.Count == 0) return;
             var firstEle = eleDatas[0];
             sheet.MainElectrodeLayer = firstEle.Layer;
 
@@ -355,6 +358,12 @@ namespace ValvaNia.ElectrodeDrawing
 
         protected override bool InitElectrodeBody(SheetData sheet)
         {
+            // A sheet none of whose bodies has a back orientation is reported and dropped.
+            if (sheet.ElectrodeNxObjectsData.Count == 0)
+            {
+                ParentData.WaringInformations.Add(sheet.Attribute.Electorde_ID + ToolsRes.Can_not_find_the_datum_plane);
+                return false;
+            }
             DisplayPart.WCS.SetOriginAndMatrix(sheet.SheetCoordinates.OriginPoint, sheet.SheetCoordinates.PartM3x3);
             int index = 1;
             foreach (NXObject item in sheet.ElectrodeNxObjects)

@@ -469,11 +469,10 @@ namespace ValvaNia.ElectrodeDrawing
 
             string electrode = electrodeId.Trim();
             string workpiece = workpieceName.Trim();
-            // An exact, case-insensitive match scores 10000 plus the name length, e.g. "CORE"
-            // gives 10004.
+            // An exact, case-insensitive match scores int.MaxValue, above any partial match.
             if (string.Equals(electrode, workpiece, StringComparison.OrdinalIgnoreCase))
             {
-                return 10000 + workpiece.Length;
+                return int.MaxValue;
             }
 
             // The name is matched literally through Regex.Escape and must not touch a letter or
@@ -721,7 +720,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     Highlight(false);
                     CurDwgData.HideElectrodeLayer();
-                    string csysName = keyValues.Keys.FirstOrDefault().GetColumnDisplayText(2);
+                    string csysName = CurParentNode.GetColumnDisplayText(2);
                     var curExistCsys = CoordinateManagement.GetCurCoordinate(csysName);
                     if (curExistCsys != null)
                     {
@@ -872,11 +871,11 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 else if (block == colorPickerElectrode)
                 {
-                    colorPickerElectrode.GetProperties().SetIntegerVector("Value", new int[] { ContactSurfaceData.ElectrodeFaceColorID });
+                    ContactSurfaceData.ElectrodeFaceColorID = colorPickerElectrode.GetProperties().GetIntegerVector("Value")[0];
                 }
                 else if (block == colorPickerPart)
                 {
-                    colorPickerPart.GetProperties().SetIntegerVector("Value", new int[] { ContactSurfaceData.PartFaceColorID });
+                    ContactSurfaceData.PartFaceColorID = colorPickerPart.GetProperties().GetIntegerVector("Value")[0];
                 }
                 else if (block == togglePartSetColor)
                 {
@@ -1017,7 +1016,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 if (keyValues.ContainsKey(curNode))
                 {
-                    CurDwgData.Sheets.Remove(keyValues[curNode]);
+                    keyDrawingDatas[curNode.ParentNode].Sheets.Remove(keyValues[curNode]);
                     keyValues.Remove(curNode);
                     tree_control0.DeleteNode(curNode);
                 }

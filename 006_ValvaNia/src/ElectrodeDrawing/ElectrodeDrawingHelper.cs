@@ -608,6 +608,8 @@ namespace ValvaNia.ElectrodeDrawing
         private void SingleDrawing(SheetData sheet)
         {
             var newSheet = CreateDrawingSheet(sheet, data.DrawingConfig.ProjectionAngle);
+            if (newSheet == null)
+                return;
             // 设置标识属性
             var attr = new DrawingSheetAttribute();
             attr.Electorde_ID = sheet.Attribute.Electorde_ID;

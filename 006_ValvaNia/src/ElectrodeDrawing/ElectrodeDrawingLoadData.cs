@@ -277,7 +277,7 @@ namespace ValvaNia.ElectrodeDrawing
         {
             // Returns false when SymmetryFaces already holds faces, so a list that was filled or
             // copied earlier is never appended to.
-            if ((SymmetryFaces.Count > 0) || ((curFaceType & SelectFaceTypeEnum.Side) == 0) || ((curFaceType & SelectFaceTypeEnum.Symmetry) == 0))
+            if ((SymmetryFaces.Count > 0) || (((curFaceType & SelectFaceTypeEnum.Side) == 0) && ((curFaceType & SelectFaceTypeEnum.Symmetry) == 0)))
             {
                 return false;
             }

@@ -315,9 +315,10 @@ namespace ValvaNia.ElectrodeDrawing
 
             if (SingleCAMStp)
             {
-                count = electrodeData.Count;
+                List<ElectrodeInfoData> singleData = this.Export3D ? electrodeData : this.Electrodes;
+                count = singleData.Count;
                 index = 0;
-                foreach (var item in electrodeData)
+                foreach (var item in singleData)
                 {
                     index++;
                     ProgressManager.SetProgress(ElectrodeExplorerRes.Export_and_save_data, $"{item.Attribute.Electorde_ID}", count, index);

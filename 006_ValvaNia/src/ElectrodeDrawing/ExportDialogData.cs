@@ -289,11 +289,12 @@ namespace ValvaNia.ElectrodeDrawing
 
             if (SingleCAMStp && !ExportPartOnly)
             {
-                prorssTotal = exportedPartsForAssembly.Count;
+                // Uses the parts gathered by the 3D pass when that pass ran, otherwise every
+                // electrode.
+                List<ElectrodeInfoData> singleItems = Export3D ? exportedPartsForAssembly : Electrodes;
+                prorssTotal = singleItems.Count;
                 prorssCompleted = 0;
-                // Uses the parts gathered by the 3D pass, so this loop has work only when that
-                // pass ran and kept parts.
-                foreach (ElectrodeInfoData item in exportedPartsForAssembly)
+                foreach (ElectrodeInfoData item in singleItems)
                 {
                     ++prorssCompleted;
                     PublicForm.ProgressManager.SetProgress(ElectrodeExplorerRes.Export_and_save_data, item.Attribute.Electorde_ID, prorssTotal, prorssCompleted);

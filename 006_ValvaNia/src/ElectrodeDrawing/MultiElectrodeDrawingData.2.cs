@@ -138,6 +138,7 @@ namespace ValvaNia.ElectrodeDrawing
             // purely from the multi-body sheet data.
             if (this.DrawingDatas[0].Sheets.Count == 0)
                 DrawingDatas.Clear();
+            Dictionary<int, ElectrodeDrawingData> posDatas = new Dictionary<int, ElectrodeDrawingData>();
             foreach (SheetData sData in this.MultiBodySheetDatas)
             {
                 // Electrode objects are grouped by their integer "WorkpiecePosition" attribute, so
@@ -152,25 +153,31 @@ namespace ValvaNia.ElectrodeDrawing
                     dict[index1].Add(item);
 
                 }
-                int index = 0;
-                foreach (var item in dict)
+                foreach (var item in dict.OrderBy(g => g.Key))
                 {
-                    // The n-th position group of every SheetData is merged into the n-th existing
-                    // set. Only when the groups outnumber the sets is a new set created, and that
-                    // new set fetches its sheet parts immediately.
-                    if (index < this.DrawingDatas.Count)
+                    // Each position keeps the set it was first given, across all SheetData; a new
+                    // position takes the next unused set. Only when the positions outnumber the
+                    // sets is a new set created, and that new set fetches its sheet parts
+                    // immediately.
+                    ElectrodeDrawingData data1;
+                    if (posDatas.TryGetValue(item.Key, out data1))
                     {
-                        ElectrodeDrawingData data1 = this.DrawingDatas[index];
                         data1.AddMultiBodyElectrode(item.Value.ToArray());
+                    }
+                    else if (posDatas.Count < this.DrawingDatas.Count)
+                    {
+                        data1 = this.DrawingDatas[posDatas.Count];
+                        data1.AddMultiBodyElectrode(item.Value.ToArray());
+                        posDatas.Add(item.Key, data1);
                     }
                     else
                     {
-                        ElectrodeDrawingData data1 = GetNew();
+                        data1 = GetNew();
                         data1.AddMultiBodyElectrode(item.Value.ToArray());
                         data1.GetSheetParts();
                         DrawingDatas.Add(data1);
+                        posDatas.Add(item.Key, data1);
                     }
-                    index++;
                 }
             }
         }

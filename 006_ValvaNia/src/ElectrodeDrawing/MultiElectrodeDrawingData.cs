@@ -153,6 +153,7 @@ namespace ValvaNia.ElectrodeDrawing
             // DrawingDatas from index 0 with new entries.
             if (DrawingDatas[0].Sheets.Count == 0)//没有匹配到导体，则清空需要输出的数据
                 DrawingDatas.Clear();
+            var posDatas = new Dictionary<int, ElectrodeDrawingData>();
             foreach (var item in MultiBodySheetDatas)
             {
                 var goups = new Dictionary<int, List<NXObject>>();
@@ -165,16 +166,20 @@ namespace ValvaNia.ElectrodeDrawing
                         goups.Add(pos, new List<NXObject>());
                     goups[pos].Add(nxo);
                 }
-                // The index restarts for every sheet, so the k-th group of each sheet goes to
-                // DrawingDatas[k]. Groups are matched by order, not by position value: positions 0
-                // and 2 land in entries 0 and 1.
-                int i = 0;
-                foreach (var goup in goups)
+                // Each position value keeps the entry it was first given, across all sheets. New
+                // positions take the next unused entry, in ascending position order.
+                foreach (var goup in goups.OrderBy(g => g.Key))
                 {
-                    if (i < DrawingDatas.Count)
+                    ElectrodeDrawingData mapped;
+                    if (posDatas.TryGetValue(goup.Key, out mapped))
                     {
-                        ElectrodeDrawingData elec = DrawingDatas[i];
+                        mapped.AddMultiBodyElectrode(goup.Value.ToArray());
+                    }
+                    else if (posDatas.Count < DrawingDatas.Count)
+                    {
+                        ElectrodeDrawingData elec = DrawingDatas[posDatas.Count];
                         elec.AddMultiBodyElectrode(goup.Value.ToArray());
+                        posDatas.Add(goup.Key, elec);
                     }
                     else
                     {
@@ -184,8 +189,8 @@ namespace ValvaNia.ElectrodeDrawing
                         // electrodes are added.
                         elec.GetSheetParts();
                         DrawingDatas.Add(elec);
+                        posDatas.Add(goup.Key, elec);
                     }
-                    i++;
                 }
             }
         }

@@ -238,9 +238,9 @@ namespace ValvaNia.ElectrodeDrawing
             return new List<string>
             {
                 co.ChamferNoteName,                                             // NO
-                co.EndCenter.WcsPoint[0].ToString(numFmt),                     // X
-                co.EndCenter.WcsPoint[1].ToString(numFmt),                     // Y
-                co.EndCenter.WcsPoint[2].ToString(numFmt),                     // Z
+                co.EndCenter.WcsPoint[0].ToString(fmt),                        // X
+                co.EndCenter.WcsPoint[1].ToString(fmt),                        // Y
+                co.EndCenter.WcsPoint[2].ToString(fmt),                        // Z
                 "",                                                            // 方向（图形）
                 co.ChamferDirectionName ?? "",                                 // 倒角方向
                 co.Angle >= 0 ? $"{Math.Round(co.Angle > 0 ? 360 - co.Angle : 0, 3)}<$s>" : "",  // 角度C

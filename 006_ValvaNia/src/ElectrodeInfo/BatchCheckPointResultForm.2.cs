@@ -453,9 +453,11 @@ namespace ValvaNia.ElectrodeInfo
             }
             catch(Exception ex)
             {
-                // Exceptions are reported and swallowed; the returned result then still holds
-                // whatever was assigned before the throw.
+                // Exceptions are reported and swallowed; the returned result is marked as failed.
                 this._resultHelper.ShowMsn(ex.Message, true);
+                result.Result = -1;
+                result.ResultInfo = ex.Message;
+                info.ResultInfo = ex.Message;
             }
             finally
             {

@@ -426,6 +426,9 @@ namespace ValvaNia.ElectrodeInfo
             catch (Exception ex)
             {
                 resultHelper.ShowMsn(ex.Message + ex.StackTrace, true);
+                result.Result = -1;
+                result.ResultInfo = ex.Message;
+                infoData.ResultInfo = ex.Message;
             }
             finally
             {

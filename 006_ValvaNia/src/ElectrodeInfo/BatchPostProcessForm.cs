@@ -97,6 +97,7 @@ namespace ValvaNia.ElectrodeInfo
                 electrode.SetAttribute(ValvaNia.Utils.PropertyTool.GetProperty<ElectrodeAttribute>(electrode.ElectrodePart));
                 if (lvElectrodes.Items.ContainsKey(electrode.Attribute.Electorde_ID)) continue;
                 var item = lvElectrodes.Items.Add(electrode.Attribute.Electorde_ID);
+                item.Name = electrode.Attribute.Electorde_ID;
                 item.Checked = true;
                 // Sub-item layout for every row: 0 ID, 1 name from GetResNameFromPart, 2 state, 3
                 // gouge result. Later code indexes 2 and 3 directly.
@@ -146,6 +147,7 @@ namespace ValvaNia.ElectrodeInfo
                 string partID = Path.GetFileNameWithoutExtension(part.FullPath);
                 if (lvElectrodes.Items.ContainsKey(partID)) continue;
                 var item = lvElectrodes.Items.Add(partID);
+                item.Name = partID;
                 item.Checked = true;
                 item.SubItems.Add(GetResNameFromPart(part));
                 item.SubItems.Add("");
@@ -458,6 +460,8 @@ namespace ValvaNia.ElectrodeInfo
                     lvProperties.Items.Clear();
                     toolTip1.SetToolTip(lvElectrodes, part.FullPath);
                     tbErrorInformation.Text = part.FullPath;
+
+                    RefreshMachineListForCurrentSelection();
                 }
                 else
                 {

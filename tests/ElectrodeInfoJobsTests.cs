@@ -177,6 +177,26 @@ namespace Tests
             }
         }
 
+        /// <summary>Two electrodes selected together and applied: each one's own bodies take its
+        /// new attributes.</summary>
+        [Fact]
+        public void EditElectrodeInformation_TwoSelected_WritesEachElectrodesBodies()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers("[EditElectrodeInformationDialog]\ntree_control0 = M100-E1\ntree_control0 = +M100-E2\ntoggleOnlyMouldID = yes\nstringMouldID = M200\nbuttonMtApply = 1\n");
+                string output = run.Run(part, "Mt_Edit_Electrode_Information", "save");
+
+                string[] bodies = run.Read("parts/M100.prt").Split(new[] { "\nbody " }, StringSplitOptions.None);
+                foreach (string e in new[] { "E1", "E2" })
+                {
+                    string body = bodies.Single(b => b.Contains("Electorde_ID = M100-" + e + "\n"));
+                    Assert.True(body.Contains("Mould_ID = M200"), output + body);
+                }
+            }
+        }
+
         [Fact]
         public void OnlyUpdatePdf_WritesAndUploadsEachElectrodesSheet_AndSaysSoWithoutSheets()
         {

@@ -1033,10 +1033,10 @@ namespace ValvaNia.ElectrodeInfo
                     var blankZ = integerBlankHeight.GetProperties().GetInteger("Value");
                     var baseZ = doubleBaseHeight.GetProperties().GetDouble("Value");
                     // Inverse of the prompt shown on selection: material height = blank height +
-                    // base height + 1, truncated to an integer; e.g. blank 17 and base 32.6 give
-                    // (int)50.6 = 50. The extra 1 makes a round trip with the truncated prompt
-                    // land at or above the original height for fractional bases.
-                    var z = (int)(blankZ + baseZ + 1);
+                    // base height, rounded up to an integer; e.g. blank 17 and base 32.6 give
+                    // 49.6, stored as 50. Rounding up makes a round trip with the truncated prompt
+                    // land at the original blank height for fractional bases.
+                    var z = (int)Math.Ceiling(blankZ + baseZ);
                     doubleMatrialHeight.GetProperties().SetDouble("Value", z);
                 }
                 else if (block == useRough)

@@ -1330,10 +1330,10 @@ namespace ValvaNia.ElectrodeInfo
                     int blankingHeight = integerBlankHeight.GetProperties().GetInteger("Value");
                     double baseHeight = doubleBaseHeight.GetProperties().GetDouble("Value");
                     // Material height comes from the blank height, because the height field is
-                    // read-only. One extra unit is added and the sum is truncated toward zero. For
-                    // example, blank 10 with base 20.4 gives 31.4, stored as 31. Loading that
-                    // electrode again shows a blank height of (int)(31 - 20.4) = 10.
-                    int baseH = (int)(blankingHeight + baseHeight + 1);
+                    // read-only. The sum is rounded up to a whole number. For example, blank 10
+                    // with base 20.4 gives 30.4, stored as 31. Loading that electrode again shows
+                    // a blank height of (int)(31 - 20.4) = 10.
+                    int baseH = (int)Math.Ceiling(blankingHeight + baseHeight);
                     doubleMatrialHeight.GetProperties().SetDouble("Value", baseH);
                 }
                 #endregion
@@ -1601,14 +1601,17 @@ namespace ValvaNia.ElectrodeInfo
                     if (SelectNodes.Count > 1)
                     {
                         // 在 SelectNodes列表中循环（多个被选择时）。
+                        var previousInfoData = curInfoData;
                         foreach (var nodeItem in SelectNodes)
                         {
                             // 每此循环修改一个实体。
                             var item = keyValues[nodeItem];
                             SetMultipleElectrodeInfoValue(item);
+                            curInfoData = item;
                             BodySetAttribute();
                             modifiedElectrodes.Add(item);
                         }
+                        curInfoData = previousInfoData;
                         //取消选中
                         tree_control0.SelectNode(tree_control0.RootNode, false, false);
                     }

@@ -236,7 +236,7 @@ namespace ValvaNia.ElectrodeInfo
                 // starts whenever the ID differs from the previous one, and equal IDs append to
                 // the last group. For example, IDs E1, E1, E2 give two groups holding 2 and 1
                 // bodies.
-                if (item.Attribute.Electorde_ID != ele)
+                if (electrodes.Count == 0 || item.Attribute.Electorde_ID != ele)
                 {
                     ele = item.Attribute.Electorde_ID;
                     List<Body> bodys = new List<Body>();
@@ -269,7 +269,7 @@ namespace ValvaNia.ElectrodeInfo
 
             foreach (var item in AllBodies)
             {
-                if (item.Attribute.Electorde_ID != ele)
+                if (electrodes.Count == 0 || item.Attribute.Electorde_ID != ele)
                 {
                     ele = item.Attribute.Electorde_ID;
                     List<Body> bodys = new List<Body>();

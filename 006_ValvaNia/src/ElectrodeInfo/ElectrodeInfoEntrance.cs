@@ -545,8 +545,9 @@ namespace ValvaNia.ElectrodeInfo
                 };
                 electrodeInfoData.Graphic.CalcMultiWorkGaps();
                 // Sheets are matched by a case-sensitive substring of the key. A sheet named
-                // "E10_A" is therefore matched for key "E1" as well as "E10".
-                var iter = sheets.Where(score => score.Name.Contains(item.Key));
+                // "E10_A" contains both "E1" and "E10", and is matched only for the longer key "E10".
+                var iter = sheets.Where(score => score.Name.Contains(item.Key)
+                    && !elecBodys.Keys.Any(k => k.Length > item.Key.Length && k.Contains(item.Key) && score.Name.Contains(k)));
                 electrodeInfoData.Sheets = iter.ToList();
 
                 electrodeInfoDatas.Add(electrodeInfoData);
@@ -636,7 +637,8 @@ namespace ValvaNia.ElectrodeInfo
                     Components = item.Value
                 };
                 electrodeInfoData.Graphic.CalcMultiWorkGaps();
-                var iter = sheets.Where(score => score.Name.Contains(item.Key));
+                var iter = sheets.Where(score => score.Name.Contains(item.Key)
+                    && !elecComponents.Keys.Any(k => k.Length > item.Key.Length && k.Contains(item.Key) && score.Name.Contains(k)));
                 electrodeInfoData.Sheets = iter.ToList();
 
                 electrodeInfoDatas.Add(electrodeInfoData);

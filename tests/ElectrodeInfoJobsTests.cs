@@ -197,6 +197,27 @@ namespace Tests
             }
         }
 
+        /// <summary>An electrode's local data deleted with the NC program folder setting left empty:
+        /// the user's own folder named after the electrode, beside the part, stays.</summary>
+        [Fact]
+        public void EditElectrodeInformation_DeleteLocalDataWithoutNcFolder_KeepsTheUsersFolderNamedAfterTheElectrode()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                // The settings as the label designer saves them, with the NC folder emptied.
+                run.Answers("[LabelPositionDesignerDialog]\n");
+                run.Run(part, "Mt_Label_Position_Designer");
+                run.File("application/Config.xml", run.Read("application/Config.xml")
+                    .Replace("<ElectrodeExportNcProgramFolder>NcProgram</ElectrodeExportNcProgramFolder>", "<ElectrodeExportNcProgramFolder />"));
+                run.File("parts/M100-E1/notes.txt", "the user's notes");
+                run.Answers("[EditElectrodeInformationDialog]\ntree_control0 = M100-E1\nbuttonDelete = 1\n[FileDataDialog]\ntoggleDeleteServerData = no\ntoggleDeleteLocalData = yes\n");
+                string output = run.Run(part, "Mt_Edit_Electrode_Information");
+
+                Assert.True(File.Exists(Path.Combine(run.Root, "parts", "M100-E1", "notes.txt")), output);
+            }
+        }
+
         [Fact]
         public void OnlyUpdatePdf_WritesAndUploadsEachElectrodesSheet_AndSaysSoWithoutSheets()
         {

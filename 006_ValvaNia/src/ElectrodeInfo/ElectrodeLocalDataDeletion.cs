@@ -129,6 +129,7 @@ namespace ValvaNia.ElectrodeInfo
             HashSet<string> foundDirectories = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             // NC folders named after an id are searched in two places: under the part export
             // folder and beside the source part.
+            if (!string.IsNullOrWhiteSpace(config.ElectrodeExportNcProgramFolder))
             foreach (string root in new[]
             {
                 Path.Combine(electrodeRoot, config.ElectrodeExportPartFolder, config.ElectrodeExportNcProgramFolder),

@@ -484,16 +484,16 @@ namespace ValvaNia.ElectrodeInfo
                 if(value is double)
                 {
                     // Floating-point values are stored as text rounded to two decimals, for
-                    // example 3.14159 becomes "3.14". This formatting uses the current culture.
-                    cell.CellValue = new CellValue(((double)value).ToString("F2"));
+                    // example 3.14159 becomes "3.14". This formatting uses the invariant culture.
+                    cell.CellValue = new CellValue(((double)value).ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                 }
                 if (value is float)
                 {
-                    cell.CellValue = new CellValue(((float)value).ToString("F2"));
+                    cell.CellValue = new CellValue(((float)value).ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                 }
                 if (value is decimal)
                 {
-                    cell.CellValue = new CellValue(((decimal)value).ToString("F2"));
+                    cell.CellValue = new CellValue(((decimal)value).ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             else if (valueType == typeof(DateTime))

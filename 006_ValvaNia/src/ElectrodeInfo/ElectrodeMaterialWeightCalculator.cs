@@ -60,7 +60,7 @@ namespace ValvaNia.ElectrodeInfo
     {
       return (double.TryParse(value,
                 NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign |
-                NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands | NumberStyles.AllowExponent,
+                NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent,
                 CultureInfo.CurrentCulture, out dimension) ||
               double.TryParse(value,
                 NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign |

@@ -166,9 +166,8 @@ namespace ValvaNia.ElectrodeInfo
                 Thread.Sleep(500);
                 fsw.Dispose();
                 // Removes the translator's log beside the output, e.g. "E1.stp" becomes "E1.log".
-                // Only a lowercase ".stp" is matched, and every occurrence in the path is
-                // replaced.
-                outputFile = outputFile.Replace(".stp", ".log");
+                // Only the final extension is changed, whatever its spelling.
+                outputFile = Path.ChangeExtension(outputFile, ".log");
                 if (File.Exists(outputFile))
                 {
                     File.Delete(outputFile);

@@ -138,7 +138,7 @@ namespace ValvaNia.Export {
 
                 // Translation log named after the target, e.g. part.stp gives part.log; it is
                 // removed so only the STEP file is left.
-                string log = stpFile.Replace(".stp", ".log");
+                string log = Path.ChangeExtension(stpFile, ".log");
                 if (File.Exists(log)) {
                     File.Delete(log);
                 }

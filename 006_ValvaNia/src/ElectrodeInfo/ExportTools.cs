@@ -352,7 +352,7 @@ namespace ValvaNia.ElectrodeInfo
                 fileSystemWatcher.Dispose();
                 // This removes the log written beside the output. For example, "D:\e1.stp" becomes
                 // "D:\e1.log".
-                outputFile = outputFile.Replace(".stp", ".log");
+                outputFile = Path.ChangeExtension(outputFile, ".log");
                 if (File.Exists(outputFile))
                     File.Delete(outputFile);
                 return new OperationResult();

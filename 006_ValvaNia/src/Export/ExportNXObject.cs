@@ -188,9 +188,9 @@ namespace ValvaNia.Export
                 pauseEvent.WaitOne((180 * 1000));
                 watcher.Dispose();
                 Thread.Sleep(500);
-                // The log path replaces ".stp" in the path, e.g. C:\a\part.stp becomes
+                // The log path changes the file's extension, e.g. C:\a\part.stp becomes
                 // C:\a\part.log.
-                var stpLogFile = stpFile.Replace(".stp", ".log");
+                var stpLogFile = System.IO.Path.ChangeExtension(stpFile, ".log");
                 if (System.IO.File.Exists(stpLogFile))
                 {
                     System.IO.File.Delete(stpLogFile);

@@ -162,20 +162,20 @@ namespace ValvaNia.ElectrodeInfo
         {
             string fileName = BillID + ".mat";
             string filePath;
-            // The subfolder name comes from the display part while the base path comes from the
-            // work part, so the result depends on both being the intended parts.
+            // The subfolder name and the base path both come from the display part, matching the
+            // folder that GetElectrodeMaterialBills lists.
             var journalIdentifier = NXOpen.Session.GetSession().Parts.Display.JournalIdentifier;
 
             if (ConfigData.Config.CreateElectrodeSubfolders)
             {
                 filePath = PubTools.GetFileFullNameByReferenceFile(
-                    NXOpen.Session.GetSession().Parts.Work.FullPath, journalIdentifier,
+                    NXOpen.Session.GetSession().Parts.Display.FullPath, journalIdentifier,
                     ConfigData.Config.ElectrodeExportOtherFolder, fileName);
             }
             else
             {
                 filePath = PubTools.GetFileFullNameByReferenceFile(
-                    NXOpen.Session.GetSession().Parts.Work.FullPath,
+                    NXOpen.Session.GetSession().Parts.Display.FullPath,
                     ConfigData.Config.ElectrodeExportOtherFolder, fileName);
             }
 
@@ -539,8 +539,8 @@ namespace ValvaNia.ElectrodeInfo
                     return default(dataT);
                 }
 
-                // Any exception while reading deletes the file at this path and returns the
-                // default value, so a file that fails to load once is gone afterwards.
+                // An IO error while reading returns the default value and keeps the file; any
+                // other exception deletes the file at this path and returns the default value.
                 dataT data = SerializerHelper.SecureDeserializeFromFile<dataT>(fileNamePath);
                 DataFileBase dataFile = null;
                 if (data != null)
@@ -553,6 +553,10 @@ namespace ValvaNia.ElectrodeInfo
                 }
 
                 return data;
+            }
+            catch (IOException)
+            {
+                return default(dataT);
             }
             catch (Exception)
             {

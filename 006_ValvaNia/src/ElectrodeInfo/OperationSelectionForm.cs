@@ -81,6 +81,7 @@ namespace ValvaNia.ElectrodeInfo {
     [DataContract]
     [KnownType(typeof(OperationSelectionFormCustomizeData))]
     public class OperationSelectionFormCustomizeData {
+        [DataMember]
         public bool Part { get; set; }
     }
 }

@@ -4,8 +4,8 @@ using System.Runtime.Serialization;
 namespace ValvaNia.ElectrodeInfo
 {
     /// <summary>
-    /// Part has no DataMember attribute, so under DataContract rules it is not serialized and may
-    /// not survive a save and reload.
+    /// Part is a DataMember, so under DataContract rules it is serialized and survives a save and
+    /// reload.
     /// </summary>
     [DataContract]
     [KnownType(typeof(OperationSelectionFormCustomizeData))]
@@ -14,6 +14,7 @@ namespace ValvaNia.ElectrodeInfo
         /// <summary>
         /// 是否导出零件
         /// </summary>
+        [DataMember]
         public bool Part { get; set; }
     }
 }

@@ -223,14 +223,7 @@ namespace ValvaNia.ElectrodeBase
                     UpdateAllGraphic();
                     foreach (var item in ExtrudeFaces)
                     {
-                        if (item.IsUseOffset)
-                        {
-                            TryCreateOffsetConnector(item);
-                        }
-                        else
-                        {
-                            CreateExtrudeBridge(item);
-                        }
+                        CreateConnector(item);
                     }
                 }
             }
@@ -686,16 +679,24 @@ namespace ValvaNia.ElectrodeBase
                 item.ExpressionName = ExpExtrudeDistance + i;
                 i++;
 
-                if (item.IsUseOffset)
-                {
-                    TryCreateOffsetConnector(item);
-                }
-                else if (item.ExtrudeDistance > 0 && item.ExtrudeFeature == Tag.Null)
-                {
-                    CreateExtrudeBridge(item);
-                }
+                CreateConnector(item);
             }
 
+        }
+        /// <summary>
+        /// An offset face's connector, or otherwise its extrusion (made only for a positive
+        /// distance and when none exists yet).
+        /// </summary>
+        private void CreateConnector(ExtrudeData item)
+        {
+            if (item.IsUseOffset)
+            {
+                TryCreateOffsetConnector(item);
+            }
+            else
+            {
+                CreateExtrudeBridge(item);
+            }
         }
         /// <summary>
         /// 反应距离(ExtrudeData)或模式改变(index)的事件

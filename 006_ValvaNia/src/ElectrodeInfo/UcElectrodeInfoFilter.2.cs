@@ -108,9 +108,9 @@ namespace ValvaNia.ElectrodeInfo
         private void SetDateDiff()
         {
             DateTime startDate, endDate;
-            // Sunday gives 1 and Saturday gives 7. On a Wednesday weeknow is 4, so "this week"
-            // starts four days before today at midnight.
-            int weeknow = Convert.ToInt32(DateTime.Now.DayOfWeek) + 1;
+            // Sunday gives 0 and Saturday gives 6. On a Wednesday weeknow is 3, so "this week"
+            // starts three days before today at midnight.
+            int weeknow = Convert.ToInt32(DateTime.Now.DayOfWeek);
             startDate = DateTime.Now.Date;
             endDate = DateTime.Now.Date;
             // End times are one second before the next midnight, so a whole day is included. For
@@ -138,13 +138,13 @@ namespace ValvaNia.ElectrodeInfo
             }
             else if (rbLastWeek.Checked)
             {
-                // On a Wednesday (weeknow 4), last week starts 11 days back plus one second and
-                // ends at midnight 4 days back.
+                // On a Wednesday (weeknow 3), last week starts at midnight 10 days back and
+                // ends one second before midnight 3 days back.
                 endDate = DateTime.Now.Date;
                 endDate = endDate.AddDays(-weeknow - 7);
-                startDate = endDate.AddSeconds(1);
+                startDate = endDate;
                 endDate = DateTime.Now.Date;
-                endDate = endDate.AddDays(-weeknow);
+                endDate = endDate.AddDays(-weeknow).AddSeconds(-1);
             }
             else if (rbThisMonth.Checked)
             {

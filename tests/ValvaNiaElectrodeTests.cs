@@ -63,8 +63,8 @@ namespace Tests
 
         /// <summary>
         /// The electrode list filter: with no keyword it asks the server for the electrodes of the
-        /// chosen date range (this month: the 1st 00:00:00 to the last day 23:59:59); with a
-        /// keyword it asks for a keyword search.
+        /// chosen date range (this month: the 1st 00:00:00 to the last day 23:59:59; this week from
+        /// Sunday 00:00:00); with a keyword it asks for a keyword search.
         /// </summary>
         [Fact]
         public void ElectrodeListFilterSearchesTheDateRangeOrTheKeyword()
@@ -89,6 +89,18 @@ namespace Tests
                 Assert.Equal(first, filter.StartDate);
                 Assert.Equal(first.AddMonths(1).AddSeconds(-1), filter.EndDate);
                 Assert.False(uc.Visible);
+
+                // This week starts at midnight on Sunday; last week is the seven days before it.
+                DateTime sunday = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek);
+                uc.Show();
+                ((RadioButton)uc.Controls.Find("rbThisWeek", true)[0]).Checked = true;
+                ok.PerformClick();
+                Assert.Equal(sunday, filter.StartDate);
+                uc.Show();
+                ((RadioButton)uc.Controls.Find("rbLastWeek", true)[0]).Checked = true;
+                ok.PerformClick();
+                Assert.Equal(sunday.AddDays(-7), filter.StartDate);
+                Assert.Equal(sunday.AddSeconds(-1), filter.EndDate);
 
                 sent = null;
                 uc.Show();

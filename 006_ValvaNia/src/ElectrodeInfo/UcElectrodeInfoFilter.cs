@@ -128,9 +128,9 @@ namespace ValvaNia.ElectrodeInfo
         /// </summary>
         private void SetDate()
         {
-            // Sunday is 0, so wIdx runs 1 to 7. On a Wednesday wIdx is 4, and this week starts at
-            // midnight four days earlier.
-            int wIdx = (int)DateTime.Now.DayOfWeek + 1;
+            // Sunday is 0, so wIdx runs 0 to 6. On a Wednesday wIdx is 3, and this week starts at
+            // midnight three days earlier.
+            int wIdx = (int)DateTime.Now.DayOfWeek;
 
             // These defaults, today 00:00:00 to 23:59:59, apply when no range button is checked.
             DateTime? startDate = DateTime.Now.Date;
@@ -154,10 +154,10 @@ namespace ValvaNia.ElectrodeInfo
             }
             else if (this.rbLastWeek.Checked)
             {
-                // On a Wednesday this gives 00:00:01 eleven days back to midnight four days back,
-                // the start of this week.
-                startDate = new DateTime(DateTime.Now.Date.AddDays(-wIdx - 7).Ticks).AddSeconds(1);//最近一周开始 
-                endDate = DateTime.Now.Date.AddDays(-wIdx);//最近一周结束
+                // On a Wednesday this gives midnight ten days back to one second before midnight
+                // three days back, the start of this week.
+                startDate = new DateTime(DateTime.Now.Date.AddDays(-wIdx - 7).Ticks);//最近一周开始 
+                endDate = DateTime.Now.Date.AddDays(-wIdx).AddSeconds(-1);//最近一周结束
             }
 
             else if (this.rbThisMonth.Checked)

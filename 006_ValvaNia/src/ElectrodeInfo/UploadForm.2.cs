@@ -553,7 +553,11 @@ namespace ValvaNia.ElectrodeInfo
 
             // e.Result is set only by a failed stage, so null here means every selected stage
             // succeeded.
-            if (e.Result != null)
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, ToolsRes.Prompt, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            else if (e.Result != null)
             {
                 MessageBox.Show(e.Result.ToString(), ToolsRes.Prompt, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }

@@ -119,7 +119,7 @@ namespace ValvaNia.ElectrodeInitialize
                 // are skipped since their part cannot be updated.
                 foreach (Component component in wpart.ComponentAssembly.RootComponent.GetChildren())
                 {
-                    if (component.Prototype.OwningPart == null)
+                    if (component.Prototype == null || component.Prototype.OwningPart == null)
                     {
                         continue;
                     }

@@ -343,8 +343,8 @@ namespace ValvaNia.ElectrodeInputOut
                 else if (block == buttonDefault)
                 {
                     // Every saved system gets Default_Coordinates set to false before the selected
-                    // one is set to true, so only one system is marked. The refill then clears the
-                    // selection, but CurrentCoordinate is left as it was.
+                    // one is set to true, so only one system is marked. After the refill the node of
+                    // CurrentCoordinate is looked up again and selected.
                     if(CurrentCoordinate!=null)
                     {
                         //清理默认坐标系为 false
@@ -359,6 +359,11 @@ namespace ValvaNia.ElectrodeInputOut
                         
                         //重绘 Tree属性界面
                         CoordinateObjsInit();
+                        currentNode = CoordinateObjs.FirstOrDefault(p => p.Value.Tag == CurrentCoordinate.Tag).Key;
+                        if (currentNode != null)
+                        {
+                            tree_control0.SelectNode(currentNode, true, true);
+                        }
                     }
                 }
             }

@@ -416,6 +416,8 @@ namespace ValvaNia.ElectrodeInputOut
                         }
                         PropertyTool.SetAttribute(CurrentCoordinate, "Default_Coordinates", true);
                         LoadData();
+                        CurrentNode = keyValues.FirstOrDefault(p => p.Value.Tag == CurrentCoordinate.Tag).Key;
+                        if (CurrentNode != null) tree_control0.SelectNode(CurrentNode, true, true);
                     }
                     return 0;
                 }

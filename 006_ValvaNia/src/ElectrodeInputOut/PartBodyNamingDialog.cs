@@ -281,9 +281,9 @@ namespace ValvaNia.ElectrodeInputOut
 
             // A layer row shows its first body, and a child row shows its own body. Any other node
             // falls back to the first selected body.
-            Body body = this.layerNodes.TryGetValue(node, out System.Collections.Generic.List<Body> layerBodies)
+            Body body = Selected && this.layerNodes.TryGetValue(node, out System.Collections.Generic.List<Body> layerBodies)
                 ? layerBodies[0]
-                : this.keyValues.TryGetValue(node, out Body childBody) ? childBody : selectedBodies[0];
+                : Selected && this.keyValues.TryGetValue(node, out Body childBody) ? childBody : selectedBodies[0];
             var bodayName = body.Name;
             // An unnamed body gets a suggested name in the field only. It is not renamed here. The
             // electrode number prefix of the displayed part is tried first, then a part number
@@ -332,6 +332,8 @@ namespace ValvaNia.ElectrodeInputOut
             if (body == null) return;
             try
             {
+                // The callback gets the row's state before the click, so 1 (unchecked) asks to
+                // turn the layer on.
                 var turnOn = state == 1;
                 this.ufs.Layer.AskWorkLayer(out int workLayer);
                 // The work layer is never turned off. Its rows are set back to on instead.
@@ -486,7 +488,7 @@ namespace ValvaNia.ElectrodeInputOut
                             {
                                 // When the name stays the same, its category on the old layer has
                                 // not been removed yet.
-                                if (partBodyName == bodyName && !string.IsNullOrEmpty(newName))
+                                if (newName == bodyName && !string.IsNullOrEmpty(newName))
                                 {
                                     CreateElectrodeBase.RemoveLayerCategories(oldLayer, newName);
                                 }

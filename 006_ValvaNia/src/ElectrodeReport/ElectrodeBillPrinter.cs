@@ -172,6 +172,7 @@ namespace ElectrodeReport
 
 		private void OnBeginPrint(Object sender, PrintEventArgs e)
 		{
+			pagesBuilt = false;
 		}
 
 		private bool pagesBuilt;
@@ -183,8 +184,8 @@ namespace ElectrodeReport
 		private void OnPrintPage(Object sender, PrintPageEventArgs e)
 		{
 			// Pages are laid out once per print job on the first PrintPage call, because layout
-			// needs a Graphics to measure text; Print and ShowPreview reset the flag so each run
-			// rebuilds.
+			// needs a Graphics to measure text; each print job resets the flag in OnBeginPrint so
+			// each run rebuilds.
 			if (!pagesBuilt)
 			{
 				BuildPages(e);
@@ -288,9 +289,8 @@ namespace ElectrodeReport
 						foreach (Object qObj1 in a.Values)
 						{
 							Double qDouble1 = 0;
-							// Values that do not parse as numbers, or are null, are skipped; a
-							// null value throws, and the catch then returns null.
-							if (Double.TryParse(qObj1.ToString(), out qDouble1))
+							// Values that do not parse as numbers, or are null, are skipped.
+							if (qObj1 != null && Double.TryParse(qObj1.ToString(), out qDouble1))
 								qDouble += qDouble1;
 						}
 						qObj = qDouble;
@@ -300,7 +300,7 @@ namespace ElectrodeReport
 						foreach (Object qObj1 in a.Values)
 						{
 							Double qDouble1 = 0;
-							if (Double.TryParse(qObj1.ToString(), out qDouble1))
+							if (qObj1 != null && Double.TryParse(qObj1.ToString(), out qDouble1))
 								qDouble += qDouble1;
 						}
 						// With no values the division gives NaN (or infinity), not an exception,
@@ -469,6 +469,8 @@ namespace ElectrodeReport
 		private void BuildPages(PrintPageEventArgs a)
 		{
 			pages = new List<PrintedPage>();
+			foreach (TableColumn qC in columns)
+				qC.Values.Clear();
 			PrintedPage qPage = new PrintedPage();
 			pages.Add(qPage);
 			// 先创建表头
@@ -517,9 +519,8 @@ namespace ElectrodeReport
 						new Rectangle((int)qX, (int)qY, (int)qC.Width, (int)qHeiAll),
 						qStr, qF, qC));
 					qX += qC.Width;
-					// Values accumulate across builds and are never cleared here, so a second
-					// print or preview of the same template adds every row again and the column
-					// totals grow.
+					// Values are cleared at the start of each build, so a print started from the
+					// preview counts every row once in the column totals.
 					qC.Values.Add(qObj);
 				}
 				foreach (PrintedCell qItem in qRow.Cells)

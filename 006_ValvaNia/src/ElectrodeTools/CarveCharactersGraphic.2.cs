@@ -59,7 +59,10 @@ namespace ValvaNia.ElectrodeTools
                 }
                 // All extruded bodies are subtracted in one pass after every line has been built,
                 // so one line failing leaves the others unaffected.
-                SubstractEngravedCharBodys(Data.WorkFace, groups);
+                if (!SubstractEngravedCharBodys(Data.WorkFace, groups))
+                {
+                    return;
+                }
                 var b = Data.WorkFace.GetBody();
                 PropertyTool.SetAttribute(b, new StringBuilder().Append(Carve).ToString(), 1);
                 // Removing parameters makes the engraved body a plain body, so the carve no longer
@@ -122,7 +125,10 @@ namespace ValvaNia.ElectrodeTools
                 }
                 groups.Add(text.Tag, tbs.ToList());
             }
-            SubstractEngravedCharBodys(Data.WorkFace, groups);
+            if (!SubstractEngravedCharBodys(Data.WorkFace, groups))
+            {
+                return;
+            }
             var b = Data.WorkFace.GetBody();
             PropertyTool.SetAttribute(b, Carve, 1);
             ufs.Modl.DeleteBodyParms(new Tag[1] { b.Tag });
@@ -264,6 +270,10 @@ namespace ValvaNia.ElectrodeTools
             catch (Exception ex)
             {
                 PubTools.ShowListingWindow("FaceCenterLettering"+ex.Message);
+                if (NXOpen.Session.GetSession().Parts.Work != workPart)
+                {
+                    PubTools.SetWorkPart(workPart);
+                }
                 // On failure the tool bodies are deleted, so no leftover solids stay behind. The
                 // caller gets false.
                 if (tempTags != null)

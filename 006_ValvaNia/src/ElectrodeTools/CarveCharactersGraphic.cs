@@ -180,7 +180,12 @@ namespace ValvaNia.ElectrodeTools
                     textBodys.Add(t.Tag, extrudBody.ToList());
                 }
 
-                FaceCarveCharacters(Data.WorkFace, textBodys);
+                if (!FaceCarveCharacters(Data.WorkFace, textBodys))
+                {
+                    DeleteTemporaryTextData(textBodys);
+                    UI.GetUI().NXMessageBox.Show(CarveCharactersRes.Engraving_prompt, NXMessageBox.DialogType.Information, CarveCharactersRes.Engraving_failed);
+                    return;
+                }
                 Body body = Data.WorkFace.GetBody();
                 PropertyTool.SetAttribute(body, Carve, 1);
                 ufs.Modl.DeleteBodyParms(new Tag[] { body.Tag});

@@ -166,7 +166,7 @@ namespace ValvaNia.ElectrodeTools {
             double[] absMaxPoint = CalcTools.GetAbsPoint( maxPoint );
 
             // 从矩阵获取轴线方向（取 Z 轴向量）
-            var zAxis_carCord = new Vector3d(CylinderM3.Xz, CylinderM3.Yz, CylinderM3.Zz);
+            var zAxis_carCord = new Vector3d(CylinderM3.Zx, CylinderM3.Zy, CylinderM3.Zz);
             zAxis_carCord = Normalize(zAxis_carCord);
 
             // 计算包围盒中心
@@ -177,14 +177,14 @@ namespace ValvaNia.ElectrodeTools {
             // 定义包围盒的 8 个顶点
             List<Point3d> points = new List<Point3d>
             {
-            new Point3d(absMinPoint[0], absMinPoint[1], absMinPoint[2]),
-            new Point3d(absMaxPoint[0], absMinPoint[1], absMinPoint[2]),
-            new Point3d(absMinPoint[0], absMaxPoint[1], absMinPoint[2]),
-            new Point3d(absMaxPoint[0], absMaxPoint[1], absMinPoint[2]),
-            new Point3d(absMinPoint[0], absMinPoint[1], absMaxPoint[2]),
-            new Point3d(absMaxPoint[0], absMinPoint[1], absMaxPoint[2]),
-            new Point3d(absMinPoint[0], absMaxPoint[1], absMaxPoint[2]),
-            new Point3d(absMaxPoint[0], absMaxPoint[1], absMaxPoint[2])
+            WcsCornerToAbs(minPoint[0], minPoint[1], minPoint[2]),
+            WcsCornerToAbs(maxPoint[0], minPoint[1], minPoint[2]),
+            WcsCornerToAbs(minPoint[0], maxPoint[1], minPoint[2]),
+            WcsCornerToAbs(maxPoint[0], maxPoint[1], minPoint[2]),
+            WcsCornerToAbs(minPoint[0], minPoint[1], maxPoint[2]),
+            WcsCornerToAbs(maxPoint[0], minPoint[1], maxPoint[2]),
+            WcsCornerToAbs(minPoint[0], maxPoint[1], maxPoint[2]),
+            WcsCornerToAbs(maxPoint[0], maxPoint[1], maxPoint[2])
         };
 
             // 构建垂直平面上的正交基
@@ -289,7 +289,7 @@ namespace ValvaNia.ElectrodeTools {
 
 
             // 计算半径手柄的起点（基于 M3 的 X 轴方向，中心 + 半径）
-            var xAxis = new Vector3d(CylinderM3.Xx, CylinderM3.Yx, CylinderM3.Zx);
+            var xAxis = new Vector3d(CylinderM3.Xx, CylinderM3.Xy, CylinderM3.Xz);
             xAxis = Normalize(xAxis);  // 确保 X 轴是单位向量
             Vector3d sourceXVec = Scale(xAxis, Cysize.Diameter / 2);
             // The handle is offset from the box center rather than from the bottom face, using the
@@ -299,6 +299,11 @@ namespace ValvaNia.ElectrodeTools {
             // 存储高度手柄的起点
             HeightBottomHandleOrigin = CylinderP3;
             HeightTopHandleOrigin = cylinderZMaxPoint;
+        }
+        private static Point3d WcsCornerToAbs( double x, double y, double z ) {
+            // WCS 角点换算到绝对坐标
+            double[] p = CalcTools.GetAbsPoint( new double[] { x, y, z } );
+            return new Point3d( p[0], p[1], p[2] );
         }
         public static double Dot( Vector3d v1, Vector3d v2 ) {
             // 计算两个向量的点积

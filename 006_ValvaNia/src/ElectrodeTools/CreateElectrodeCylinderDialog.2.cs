@@ -376,13 +376,13 @@ namespace ValvaNia.ElectrodeTools
                 dim_HeightBottom.ShowHandle = true;
 
 
-                // The first column of CylinderM3 (Xx, Yx, Zx) is the cylinder's radial X axis. The
-                // third column (Xz, Yz, Zz) is its axis, and the bottom handle points along the
+                // The first row of CylinderM3 (Xx, Xy, Xz) is the cylinder's radial X axis. The
+                // third row (Zx, Zy, Zz) is its axis, and the bottom handle points along the
                 // negated axis.
-                NXOpen.Vector3d rr = new NXOpen.Vector3d(Data.CylinderM3.Xx, Data.CylinderM3.Yx, Data.CylinderM3.Zx);
+                NXOpen.Vector3d rr = new NXOpen.Vector3d(Data.CylinderM3.Xx, Data.CylinderM3.Xy, Data.CylinderM3.Xz);
                 dim_Radius.HandleOrientation = rr;
 
-                NXOpen.Vector3d hh = new NXOpen.Vector3d(Data.CylinderM3.Xz, Data.CylinderM3.Yz, Data.CylinderM3.Zz);
+                NXOpen.Vector3d hh = new NXOpen.Vector3d(Data.CylinderM3.Zx, Data.CylinderM3.Zy, Data.CylinderM3.Zz);
                 dim_HeightTop.HandleOrientation = hh;
                 dim_HeightBottom.HandleOrientation = CreateElectrodeCylinderData.Scale(hh, -1);
 
@@ -420,8 +420,8 @@ namespace ValvaNia.ElectrodeTools
             }
         }
         /// <summary>
-        /// Builds a right-handed frame whose third column is the given axis. For example, axis
-        /// (0,0,1) gives u=(1,0,0), v=u×a=(0,−1,0) and the columns u, v, a.
+        /// Builds a right-handed frame whose third row is the given axis. For example, axis
+        /// (0,0,1) gives u=(1,0,0), v=u×a=(0,−1,0) and the rows u, v, a.
         /// </summary>
         private NXOpen.Matrix3x3 ToMatrix(NXOpen.Vector3d a)
         {
@@ -442,13 +442,13 @@ namespace ValvaNia.ElectrodeTools
             var m = new Matrix3x3
             {
                 Xx = u.X,
-                Yx = u.Y,
-                Zx = u.Z,
-                Xy = v.X,
+                Xy = u.Y,
+                Xz = u.Z,
+                Yx = v.X,
                 Yy = v.Y,
-                Zy = v.Z,
-                Xz = a.X,
-                Yz = a.Y,
+                Yz = v.Z,
+                Zx = a.X,
+                Zy = a.Y,
                 Zz = a.Z
             };
             return m;

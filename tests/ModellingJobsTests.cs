@@ -232,6 +232,34 @@ namespace Tests
         }
 
         /// <summary>
+        /// Create_Electrode_Cylinder along a turned WCS's Z axis (round the corners of the
+        /// selection's WCS box) and along a direction the user gives.
+        /// </summary>
+        [Fact]
+        public void CylinderFollowsTheWcsZAxisOrTheGivenDirection()
+        {
+            using (var run = new JobRun())
+            {
+                string h1 = "body H1\n  box -20 -10 -5 20 10 40\n";
+                run.File("parts/HX.prt", "nxpart\nwcs 0 0 0 0 1 0 0 0 1\n" + h1);
+                run.File("parts/HT.prt", "nxpart\nwcs 0 0 0 1 0 0 0 0.8660254037844386 0.5\n" + h1);
+                run.File("parts/HV.prt", "nxpart\n" + h1);
+                string answer = "[CreateElectrodeCylinderDialog]\nenumSelectFilters = Body\nselection_Object = H1\ndoubleOffsetValue = 1\n";
+                run.Answers(answer + answer + answer + "vector0 = 1,0,0\n");
+
+                run.Run("parts/HX.prt", "Mt_Create_Electrode_Cylinder", "parts/HT.prt", "Mt_Create_Electrode_Cylinder",
+                    "parts/HV.prt", "Mt_Create_Electrode_Cylinder", "save");
+
+                Assert.Equal(0, run.ExitCode);
+                // Along X (the WCS's Z axis; the direction given): round H1's 20 x 45 side, 1 larger, 42 long.
+                foreach (string p in new[] { "parts/HX.prt", "parts/HV.prt" })
+                    Assert.Matches(@"box -21 -25\.62\d* -8\.12\d* 21 25\.62\d* 43\.12\d*", Item(run.Read(p), "face"));
+                // The WCS turned 30 degrees about X: H1's WCS box is 48.97 along its Z axis.
+                Assert.Matches(@"EleCylinderCylinderHeight = 50\.97\d*", run.Read("parts/HT.prt"));
+            }
+        }
+
+        /// <summary>
         /// Rib_Strengthen_Top puts a block on the rib's top (also on a rib with no flat top, and
         /// grown on one side only); Side_Reinforcement one on its side.
         /// </summary>

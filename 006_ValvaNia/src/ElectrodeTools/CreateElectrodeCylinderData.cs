@@ -235,8 +235,8 @@ namespace ValvaNia.ElectrodeTools
                 M3 = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
                 CylinderM3 = M3;
             }
-            // WCS extents become two absolute points; the eight corners below are spanned
-            // axis-aligned in absolute space between them.
+            // WCS extents; the eight corners below are the WCS box corners, each converted to
+            // absolute.
             double[] mi = { MaxBox.WcsMinX, MaxBox.WcsMinY, MaxBox.WcsMinZ };
             double[] ma = { MaxBox.WcsMaxX, MaxBox.WcsMaxY, MaxBox.WcsMaxZ };
 
@@ -245,9 +245,9 @@ namespace ValvaNia.ElectrodeTools
             double[] absMax = CalcTools.GetAbsPoint(ma);
 
             // 获取局部坐标系的坐标轴方向
-            Vector3d zAxis = new Vector3d(CylinderM3.Xz, CylinderM3.Yz, CylinderM3.Zz); // 圆柱的轴线方向
-            // The axis is read from the third column (Xz, Yz, Zz), the layout
-            // CreateMatrixFromZVector writes.
+            Vector3d zAxis = new Vector3d(CylinderM3.Zx, CylinderM3.Zy, CylinderM3.Zz); // 圆柱的轴线方向
+            // The axis is the third row (Zx, Zy, Zz), as the WCS orientation and
+            // CreateMatrixFromZVector store it.
             zAxis = Normalize(zAxis);
 
             // 计算包围盒的中心点
@@ -259,14 +259,14 @@ namespace ValvaNia.ElectrodeTools
             // 获取包围盒的8个顶点
             List<Point3d> boxPoints = new List<Point3d>
             {
-                new Point3d(absMin[0], absMin[1], absMin[2]),
-                new Point3d(absMax[0], absMin[1], absMin[2]),
-                new Point3d(absMin[0], absMax[1], absMin[2]),
-                new Point3d(absMax[0], absMax[1], absMin[2]),
-                new Point3d(absMin[0], absMin[1], absMax[2]),
-                new Point3d(absMax[0], absMin[1], absMax[2]),
-                new Point3d(absMin[0], absMax[1], absMax[2]),
-                new Point3d(absMax[0], absMax[1], absMax[2])
+                WcsCornerToAbs(mi[0], mi[1], mi[2]),
+                WcsCornerToAbs(ma[0], mi[1], mi[2]),
+                WcsCornerToAbs(mi[0], ma[1], mi[2]),
+                WcsCornerToAbs(ma[0], ma[1], mi[2]),
+                WcsCornerToAbs(mi[0], mi[1], ma[2]),
+                WcsCornerToAbs(ma[0], mi[1], ma[2]),
+                WcsCornerToAbs(mi[0], ma[1], ma[2]),
+                WcsCornerToAbs(ma[0], ma[1], ma[2])
             };
             
             // 投影包围盒点到已确定的轴线方向上
@@ -358,16 +358,22 @@ namespace ValvaNia.ElectrodeTools
 
             // 使用X方向向量确定直径方向
 
-            Vector3d xDirection = new Vector3d(CylinderM3.Xx, CylinderM3.Yx, CylinderM3.Zx);
+            Vector3d xDirection = new Vector3d(CylinderM3.Xx, CylinderM3.Xy, CylinderM3.Xz);
             xDirection = Normalize(xDirection);
             Vector3d scaledDirection = Scale(xDirection, Cysize.Diameter / 2);
             // The radius handle sits at the box centre pushed out one radius along the matrix's
-            // first column, so it follows the diameter.
+            // first row, so it follows the diameter.
             RadiusHandleOrigin = new Point3d(boxCenter.X + scaledDirection.X,
                 boxCenter.Y + scaledDirection.Y,
                 boxCenter.Z + scaledDirection.Z);
             HeightBottomHandleOrigin = CylinderP3;
             HeightTopHandleOrigin = topCenter;
+        }
+
+        private static Point3d WcsCornerToAbs(double x, double y, double z)
+        {
+            double[] p = CalcTools.GetAbsPoint(new double[] { x, y, z });
+            return new Point3d(p[0], p[1], p[2]);
         }
 
         // 辅助方法

@@ -340,7 +340,7 @@ namespace ValvaNia.ElectrodeTools
 
         /// <summary>
         /// Focus handles stay hidden. With a box, the radius handle points along the first matrix
-        /// column and the height handles along plus and minus the third, then positions and values
+        /// row and the height handles along plus and minus the third, then positions and values
         /// are refreshed from Data.
         /// </summary>
         public void sethandle()
@@ -354,9 +354,9 @@ namespace ValvaNia.ElectrodeTools
                 dim_HeightTop.ShowHandle = true;
                 dim_HeightBottom.ShowHandle = true;
 
-                Vector3d xvec = new Vector3d(Data.CylinderM3.Xx, Data.CylinderM3.Yx, Data.CylinderM3.Zx);
+                Vector3d xvec = new Vector3d(Data.CylinderM3.Xx, Data.CylinderM3.Xy, Data.CylinderM3.Xz);
                 dim_Radius.HandleOrientation = xvec;
-                Vector3d zVec = new Vector3d(Data.CylinderM3.Xz, Data.CylinderM3.Yz, Data.CylinderM3.Zz);
+                Vector3d zVec = new Vector3d(Data.CylinderM3.Zx, Data.CylinderM3.Zy, Data.CylinderM3.Zz);
                 dim_HeightTop.HandleOrientation = zVec;
                 dim_HeightBottom.HandleOrientation = Scale(zVec, -1);
                 SetHandleOrigin(0);
@@ -390,9 +390,9 @@ namespace ValvaNia.ElectrodeTools
         }
 
         /// <summary>
-        /// Builds a unit frame with Z in the third column (Xz, Yz, Zz), matching how CyCalcData
-        /// reads the axis. X is the absolute X axis, or Y when Z lies within about 2.6 degrees of
-        /// it, with its Z part removed.
+        /// Builds a unit frame with Z in the third row (Zx, Zy, Zz), as the WCS orientation holds
+        /// it and CyCalcData reads the axis. X is the absolute X axis, or Y when Z lies within
+        /// about 2.6 degrees of it, with its Z part removed.
         /// </summary>
         private Matrix3x3 CreateMatrixFromZVector(Vector3d zVector)
         {
@@ -416,9 +416,9 @@ namespace ValvaNia.ElectrodeTools
 
             // 创建矩阵结构
             Matrix3x3 orientation = new Matrix3x3();
-            orientation.Xx = xVector.X; orientation.Yx = xVector.Y; orientation.Zx = xVector.Z;
-            orientation.Xy = yVector.X; orientation.Yy = yVector.Y; orientation.Zy = yVector.Z;
-            orientation.Xz = zVector.X; orientation.Yz = zVector.Y; orientation.Zz = zVector.Z;
+            orientation.Xx = xVector.X; orientation.Xy = xVector.Y; orientation.Xz = xVector.Z;
+            orientation.Yx = yVector.X; orientation.Yy = yVector.Y; orientation.Yz = yVector.Z;
+            orientation.Zx = zVector.X; orientation.Zy = zVector.Y; orientation.Zz = zVector.Z;
 
             return orientation;
         }

@@ -136,6 +136,20 @@ namespace Tests
         }
 
         [Fact]
+        public void MatrixCheck_MoveByZero_KeepsTheElectrode()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers("[Pick]\nobjects = E2\n[ElectrodeMatrixCheckDialog]\nenumChangeCategory = 1\ndoubleDistance = 0\n");
+                string output = run.Run(part, "Mt_Electrode_Matrix_Check", "save");
+
+                Assert.Contains("[Pick] Please select a solid body: E2 (1 taken)", output);
+                Assert.Contains("body E2", run.Read("parts/M100.prt"));
+            }
+        }
+
+        [Fact]
         public void Export_WritesEachElectrodePartWithItsFaces_AndUploadsItsFiles()
         {
             using (var run = new JobRun())

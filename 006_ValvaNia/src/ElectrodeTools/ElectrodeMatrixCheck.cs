@@ -167,7 +167,13 @@ namespace ValvaNia.ElectrodeTools {
             Part workPart = NXOpen.Session.GetSession().Parts.Work;
             EnsureOriginalPositionSaved();
             double[] targetMtx16 = CalculateTargetMatrix(centerX, centerY);
-            if (targetMtx16 == null) return;
+            if (targetMtx16 == null) {
+                if (!IsCopy && isComponentMoved && originalComponentMtx16 != null) {
+                    MoveComponentDirect(originalComponentMtx16);
+                    isComponentMoved = false;
+                }
+                return;
+            }
             if (IsCopy) {
                 CreateComponentCopy(workPart, targetMtx16);
             } else {
@@ -465,7 +471,7 @@ namespace ValvaNia.ElectrodeTools {
                             dialog.Data.IsPreview = true;
                             dialog.Data.Preview();
                         }
-                        if (!dialog.Data.IsCopy) dialog.Data.DelOriginalTags();
+                        if (!dialog.Data.IsCopy && dialog.Data.ResultTag != Tag.Null) dialog.Data.DelOriginalTags();
                     } else {
                         // Cancel removes the preview and puts a move-mode component back where it
                         // was.

@@ -190,7 +190,7 @@ namespace ValvaNia.ElectrodeTools
         }
 
         /// <summary>
-        /// Any failure from the delete is ignored. ResultTag keeps its value after the deletion.
+        /// Any failure from the delete is ignored. ResultTag is cleared after the deletion.
         /// </summary>
         public void DelResult()
         {
@@ -199,6 +199,7 @@ namespace ValvaNia.ElectrodeTools
                 if (this.ResultTag != Tag.Null)
                 {
                     theUFSession.Obj.DeleteObject(ResultTag);
+                    this.ResultTag = Tag.Null;
                 }
             }
             catch (Exception)
@@ -258,7 +259,7 @@ namespace ValvaNia.ElectrodeTools
                                 dia.Data.IsPreview = true;
                                 dia.Data.Preview();
                             }
-                            if (!dia.Data.IsCopy)
+                            if (!dia.Data.IsCopy && dia.Data.ResultTag != Tag.Null)
                             {
                                 dia.Data.DelOriginalTags();
                             }

@@ -106,6 +106,7 @@ namespace ValvaNia.ElectrodeTools
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -129,7 +130,7 @@ namespace ValvaNia.ElectrodeTools
                 // ----------------------------------------------
                 //   Menu: Export STEP214 Selected Body
                 // ----------------------------------------------
-                stepCreator1.ExportSelectionBlock.SelectionScope = ObjectSelector.Scope.EntirePart;
+                stepCreator1.ExportSelectionBlock.SelectionScope = ObjectSelector.Scope.SelectedObjects;
                 stepCreator1.ObjectTypes.Solids = true;
                 stepCreator1.InputFile = workPart.FullPath;
                 // Only the given bodies are added to the selection.

@@ -297,9 +297,10 @@ namespace Tests
         }
 
         /// <summary>
-        /// Importer_To_Part: the user picks two files in the file window (typed in, as Mono's window
+        /// Importer_To_Part: the user picks three files in the file window (typed in, as Mono's window
         /// takes them); each becomes a part file beside it with the file's bodies. A file whose part
-        /// file exists already is left out with a note.
+        /// file exists already is left out with a note. A part picked for repair that cannot be
+        /// converted stays as it was.
         /// </summary>
         [Fact]
         public void ImporterToPartMakesAPartFileOfEachPickedFile()
@@ -310,9 +311,10 @@ namespace Tests
                 string e5 = run.File("parts/imp/E5.x_t", Part("V"));
                 string e6 = run.File("parts/imp/E6.x_t", Part("W"));
                 run.File("parts/imp/E6.prt", "nxpart\n");
+                string e7 = run.File("parts/imp/E7.prt", Part("Y"));
                 // The window is found by its title, the job's own text (another window may show meanwhile).
                 string title = new System.Resources.ResourceManager("ValvaNia.ElectrodeTools.ImporterToPartRes", typeof(ValvaNia.AboutBox).Assembly).GetString("SelectFileDialogTitle");
-                Task typing = Desktop.ChooseFiles(title, e5, e6);
+                Task typing = Desktop.ChooseFiles(title, e5, e6, e7);
                 run.TimeoutSeconds = 60;
 
                 run.Run("parts/N.prt", "Mt_Importer_To_Part");
@@ -326,6 +328,8 @@ namespace Tests
                 Assert.Contains(Path.Combine(Path.GetDirectoryName(e6), "E6.prt"), run.Output);
                 Assert.DoesNotContain("Converting file: " + e6, run.Output);
                 Assert.Equal("nxpart\n", run.Read("parts/imp/E6.prt"));
+                Assert.Contains("Converting file: " + e7, run.Output);
+                Assert.Equal(Part("Y"), run.Read("parts/imp/E7.prt"));
             }
         }
 

@@ -245,6 +245,7 @@ namespace ValvaNia.ElectrodeTools
         /// </summary>
         private void CreateFromAbPrt(ImporterSelectionData data)
         {
+            string backupPrt = data.SelectedFileName + "." + Guid.NewGuid().ToString("N") + ".bak";
             try
             {
                 // 调用外部工具转换
@@ -272,8 +273,8 @@ namespace ValvaNia.ElectrodeTools
                     try { File.Delete(data.TempLogFile); } catch { }
                 }
 
-                // 删除原PRT
-                File.Delete(data.SelectedFileName);
+                // 将原PRT移为备份
+                File.Move(data.SelectedFileName, backupPrt);
 
                 // 第二步转换
                 success = PrtFile2StpFile.ConvertStpToPrt(
@@ -293,6 +294,8 @@ namespace ValvaNia.ElectrodeTools
                     throw new Exception("Output file was not created");
                 }
 
+                try { File.Delete(backupPrt); } catch { }
+
                 // 删除临时日志文件
                 if (File.Exists(data.TempLogFile))
                 {
@@ -302,10 +305,14 @@ namespace ValvaNia.ElectrodeTools
             catch (System.Exception ex)
             {
                 PubTools.ShowListingWindow(ImporterToPartRes.CreateStpToPrtError + ": " + ex.Message);
-                // 清理可能的残留文件
-                if (File.Exists(data.NewPrtName))
+                // 清理可能的残留文件并恢复原PRT
+                if (File.Exists(backupPrt))
                 {
-                    try { File.Delete(data.NewPrtName); } catch { }
+                    if (File.Exists(data.NewPrtName))
+                    {
+                        try { File.Delete(data.NewPrtName); } catch { }
+                    }
+                    try { File.Move(backupPrt, data.SelectedFileName); } catch { }
                 }
                 throw;
             }

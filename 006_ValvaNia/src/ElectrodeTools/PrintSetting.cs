@@ -171,7 +171,7 @@ namespace ValvaNia.ElectrodeTools
                 }
                 else
                 {
-                    if (!A4IsPrint || (item.Length > item.Height && !A4Landscape) || (item.Length < item.Height && !A4Portrait)) { continue; }
+                    if (string.IsNullOrEmpty(A4Printer) || !A4IsPrint || (item.Length > item.Height && !A4Landscape) || (item.Length < item.Height && !A4Portrait)) { continue; }
                     pName = "A4";
                 }
                 // A square sheet (Length == Height) goes into the Portrait group.
@@ -208,7 +208,7 @@ namespace ValvaNia.ElectrodeTools
                             break;
                         case "A2":
                             printBuilder1.PrinterText = A2Printer;
-                            printBuilder1.Paper = PrintBuilder.PaperSize.A1;
+                            printBuilder1.Paper = PrintBuilder.PaperSize.A2;
                             break;
                         case "A3":
                             printBuilder1.PrinterText = A3Printer;

@@ -131,15 +131,16 @@ namespace ValvaNia.ElectrodeTools
             }
             try
             {
-                // The call is skipped when nothing was collected. Any failure is ignored, so the
-                // user sees no message.
+                // The call is skipped when nothing was collected. Any failure is reported to the
+                // user in a message box.
                 if (delete_tags.Count > 0)
                 {
                     theUfSession.Modl.DeleteObjectParms(delete_tags.ToArray());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                UI.GetUI().NXMessageBox.Show(RemoveParamsRes.Quick_Removal_of_Parameters, NXMessageBox.DialogType.Error, ex.Message);
             }
             delete_tags.Clear();
         }

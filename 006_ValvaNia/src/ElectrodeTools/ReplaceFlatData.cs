@@ -175,8 +175,8 @@ namespace ValvaNia.ElectrodeTools
                     else
                     {
                         Vec3d = new Vector3d(orientation.Xx, orientation.Xy, orientation.Xz);
-                        Point = new double[] { FaceBox.WcsMaxX - Depth, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMinZ + FaceBox.WcsHeight / 2 };
-                        TopPoint = new double[] { FaceBox.WcsMinX + 10, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMinZ + FaceBox.WcsHeight / 2 };
+                        Point = new double[] { FaceBox.WcsMinX - Depth, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMinZ + FaceBox.WcsHeight / 2 };
+                        TopPoint = new double[] { FaceBox.WcsMaxX + 10, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMinZ + FaceBox.WcsHeight / 2 };
                     }
                     break;
                 case Direction.YC:
@@ -198,7 +198,7 @@ namespace ValvaNia.ElectrodeTools
                     {
                         Vec3d = new Vector3d(-orientation.Zx, -orientation.Zy, -orientation.Zz);
                         Point = new double[] { FaceBox.WcsMinX + FaceBox.WcsLength / 2, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMaxZ + Depth };
-                        TopPoint = new double[] { FaceBox.WcsMinX + FaceBox.WcsLength / 2, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMaxZ - 10 };
+                        TopPoint = new double[] { FaceBox.WcsMinX + FaceBox.WcsLength / 2, FaceBox.WcsMinY + FaceBox.WcsWidth / 2, FaceBox.WcsMinZ - 10 };
                     }
                     else
                     {

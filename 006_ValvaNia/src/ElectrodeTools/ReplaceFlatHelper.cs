@@ -34,6 +34,7 @@ namespace ValvaNia.ElectrodeTools
             //避让底孔
             if (_data.EnumReplaceType == ReplaceFlatData.ReplaceType.AvoidingBottomHole)
             {
+                int done = 0;
                 try
                 {
                     foreach (var item in _tool)
@@ -43,6 +44,7 @@ namespace ValvaNia.ElectrodeTools
                         // Each tool is subtracted from the selected body. Every returned body
                         // except bodytag is deleted, so only the original body remains.
                         _ufSession.Modl.SubtractBodies(_data.bodytag, item, out num, out dels);
+                        done++;
                         foreach (var p in dels)
                         {
                             if (p != _data.bodytag)
@@ -52,9 +54,13 @@ namespace ValvaNia.ElectrodeTools
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // ignored
+                    // The tools not yet subtracted and the helper cylinder are removed before reporting.
+                    _tool = _tool?.Skip(done).ToArray();
+                    Delete();
+                    UI.GetUI().NXMessageBox.Show(ReplaceFlatRes.error, NXMessageBox.DialogType.Error, ex.ToString());
+                    return;
                 }
                 finally
                 {
@@ -91,7 +97,7 @@ namespace ValvaNia.ElectrodeTools
                     AvoidingBottomHole();
                 // This is set only after the geometry succeeds. An exception leaves it false, so
                 // the next Preview retries.
-                this._ispreview = true;
+                this._ispreview = this._data.objFace != null;
             }
             catch (Exception ex)
             {
@@ -204,6 +210,8 @@ namespace ValvaNia.ElectrodeTools
             }
 
             Tag[] array = new Tag[0];
+            Face best = null;
+            double bestDot = 0;
             try
             {
                 _ufSession.Modl.AskBodyFaces(tag, out array);
@@ -215,12 +223,14 @@ namespace ValvaNia.ElectrodeTools
                         continue;
                     }
 
-                    // Only a bounded plane whose normal is exactly opposite Vec3d is taken, which
+                    // The bounded plane whose normal points most against Vec3d is taken, which
                     // is the end face of the helper cylinder facing against the direction.
-                    if (faceData.dir[0] == -_data.Vec3d.X && faceData.dir[1] == -_data.Vec3d.Y &&
-                        faceData.dir[2] == -_data.Vec3d.Z)
+                    var dot = faceData.dir[0] * _data.Vec3d.X + faceData.dir[1] * _data.Vec3d.Y +
+                        faceData.dir[2] * _data.Vec3d.Z;
+                    if (dot < bestDot)
                     {
-                        return NXObjectManager.Get(farray) as Face;
+                        bestDot = dot;
+                        best = NXObjectManager.Get(farray) as Face;
                     }
                 }
             }
@@ -229,7 +239,7 @@ namespace ValvaNia.ElectrodeTools
                 // ignored
             }
 
-            return null;
+            return best;
         }
 
         /// <summary>

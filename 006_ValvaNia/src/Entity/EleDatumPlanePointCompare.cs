@@ -20,7 +20,7 @@ namespace ValvaNia.Entity
             // zero X or Y matches no branch, so two such points compare as equal.
             if (x.WcsPoint[1] > 0 && x.WcsPoint[0] > 0)
             {
-                result = 1;
+                result = (y.WcsPoint[1] > 0 && y.WcsPoint[0] > 0) ? 0 : 1;
             }
             else if (y.WcsPoint[1] > 0 && y.WcsPoint[0] > 0)
             {
@@ -28,7 +28,7 @@ namespace ValvaNia.Entity
             }
             else if (x.WcsPoint[1] > 0 && x.WcsPoint[0] < 0)
             {
-                result = 1;
+                result = (y.WcsPoint[1] > 0 && y.WcsPoint[0] < 0) ? 0 : 1;
             }
             else if (y.WcsPoint[1] > 0 && y.WcsPoint[0] < 0)
             {
@@ -36,7 +36,7 @@ namespace ValvaNia.Entity
             }
             else if (x.WcsPoint[1] < 0 && x.WcsPoint[0] > 0)
             {
-                result = 1;
+                result = (y.WcsPoint[1] < 0 && y.WcsPoint[0] > 0) ? 0 : 1;
             }
             else if (y.WcsPoint[1] < 0 && y.WcsPoint[0] > 0)
             {
@@ -44,7 +44,7 @@ namespace ValvaNia.Entity
             }
             else if (x.WcsPoint[1] < 0 && x.WcsPoint[0] < 0)
             {
-                result = 1;
+                result = (y.WcsPoint[1] < 0 && y.WcsPoint[0] < 0) ? 0 : 1;
             }
             else if (y.WcsPoint[1] < 0 && y.WcsPoint[0] < 0)
             {

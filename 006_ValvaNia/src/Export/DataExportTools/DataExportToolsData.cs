@@ -74,10 +74,13 @@ namespace ValvaNia.Export.DataExportTools
             this.LookCharacters = work.Name;
             var rel = new List<ExportData>();
 
-            // A part with no assembly still yields an empty list, and no sheets are listed in that
-            // case because this returns before the sheet loop.
+            // A part with no assembly yields only its drawing sheets.
             if (work.ComponentAssembly.RootComponent == null)
             {
+                foreach (var sheet in work.DrawingSheets.ToArray())
+                {
+                    rel.Add(new ExportData(sheet, DataTypeEnum.Sheet, sheet.Name));
+                }
                 return rel;
             }
             var childs = work.ComponentAssembly.RootComponent.GetChildren();

@@ -8,8 +8,7 @@ namespace ValvaNia.Export.DataExportTools
 {
     /// <summary>
     /// Exports one 3D input file to CATIA V5 in Destination. Errors are appended to
-    /// TaskInformations rather than thrown. The caller must set TaskInformations, because the
-    /// constructor does not create it.
+    /// TaskInformations rather than thrown.
     /// </summary>
     class ExporeCatiaV5
     {
@@ -54,6 +53,7 @@ namespace ValvaNia.Export.DataExportTools
             // are set through the properties.
             DisplayText = exportData.DisplayName;
             ExportType = exportType;
+            TaskInformations = new List<string>();
         }
 
         /// <summary>
@@ -89,9 +89,15 @@ namespace ValvaNia.Export.DataExportTools
                 NXOpen.NXObject nXObject1 = theCatiav5Creator1.Commit();
 
                 theCatiav5Creator1.Destroy();
-                // Execute returns only once the output file exists, checking once a second.
+                // Execute waits for the output file, checking once a second, and stops waiting after ten minutes.
+                int waitedSeconds = 0;
                 while (!System.IO.File.Exists(dest))
                 {
+                    if (++waitedSeconds > 600)
+                    {
+                        TaskInformations.Add("Output file was not created: " + dest);
+                        return;
+                    }
                     Thread.Sleep(1000);
                 }
             }

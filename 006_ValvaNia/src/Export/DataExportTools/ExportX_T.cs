@@ -83,11 +83,17 @@ namespace ValvaNia.Export.DataExportTools
                         NXOpen.UF.UFSession ufsession = NXOpen.UF.UFSession.GetUFSession();
                         ufsession.Ps.ExportData(list.ToArray(), outFileName);
                         // The export call may return before the file exists. Polling once a second
-                        // holds this method until the file is present, so callers see a finished
-                        // file.
-                        while (!File.Exists(outFileName))
+                        // holds this method until the file is present or the wait runs out, so
+                        // callers see a finished file or an entry in Errors.
+                        int waitedSeconds = 0;
+                        while (!File.Exists(outFileName) && waitedSeconds < 60)
                         {
                             Thread.Sleep(1000);
+                            waitedSeconds++;
+                        }
+                        if (!File.Exists(outFileName))
+                        {
+                            this.Errors.Add("Export file was not created!");
                         }
                     }
                 }

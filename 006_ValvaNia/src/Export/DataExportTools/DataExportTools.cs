@@ -48,12 +48,12 @@ namespace ValvaNia.Export.DataExportTools
                 bool flag2 = string.IsNullOrEmpty(data.WorkPath);
                 if (flag2)
                 {
-                    string arg = fileInfo.Name.Replace(".prt", ".csv");
+                    string arg = Path.ChangeExtension(fileInfo.Name, ".csv");
                     text = Path.Combine(fileInfo.DirectoryName, arg);
                 }
                 else
                 {
-                    text = Path.Combine(data.WorkPath, fileInfo.Name.Replace(".prt", ".csv"));
+                    text = Path.Combine(data.WorkPath, Path.ChangeExtension(fileInfo.Name, ".csv"));
                 }
                 // The BOM is written before any geometry export, so it exists even if later steps
                 // fail.

@@ -180,10 +180,10 @@ namespace ValvaNia.Export.DataExportTools
         }
 
         /// <summary>
-        /// Swaps ".prt" for the format's extension. Example: D:\w\a.prt gives D:\w\a.stp, or
+        /// Swaps the file's extension for the format's. Example: D:\w\a.prt gives D:\w\a.stp, or
         /// E:\o\a.stp when Destination is E:\o. An empty InputFile returns an empty string and
-        /// deletes nothing. Otherwise an existing file at the result path is deleted. The Replace
-        /// is case-sensitive and hits every ".prt" in the string.
+        /// deletes nothing. Otherwise an existing file at the result path, other than InputFile
+        /// itself, is deleted.
         /// </summary>
         public static string Get3DOutFileName(string InputFile, string Destination, bool afterExportRenamed, string lookCharacters, string replaceCharacters, ExportTypeEnum exportType)
         {
@@ -219,12 +219,12 @@ namespace ValvaNia.Export.DataExportTools
                 bool flag7 = flag6;
                 if (flag7)
                 {
-                    text = InputFile.Replace(".prt", arg);
+                    text = Path.ChangeExtension(InputFile, arg);
                 }
                 else
                 {
                     FileInfo fileInfo = new FileInfo(InputFile);
-                    text = Path.Combine(Destination, fileInfo.Name.Replace(".prt", arg));
+                    text = Path.Combine(Destination, Path.ChangeExtension(fileInfo.Name, arg));
                 }
                 bool flag9 = afterExportRenamed;
                 if (flag9)
@@ -239,7 +239,7 @@ namespace ValvaNia.Export.DataExportTools
                         text = Path.Combine(fileInfo2.DirectoryName, text2);
                     }
                 }
-                bool flag11 = File.Exists(text);
+                bool flag11 = File.Exists(text) && !string.Equals(text, InputFile, StringComparison.OrdinalIgnoreCase);
                 if (flag11)
                 {
                     File.Delete(text);

@@ -128,6 +128,8 @@ namespace ValvaNia.FaceColors
                 }
                 else
                 {
+                    colorPickers[i].GetProperties().SetLogical("Show", true);
+                    toggles[i].GetProperties().SetLogical("Show", true);
                     colorPickers[i].GetProperties().SetIntegerVector("Value", new int[] { Data.FacePickS[i].ColorID });
                     toggles[i].GetProperties().SetString("Label", Data.FacePickS[i].Name);
                 }
@@ -257,6 +259,7 @@ namespace ValvaNia.FaceColors
                     // pickers' current colours are replaced, not read back.
                     Data.Init();
                     SetFaceStr();
+                    GetSelect();
                
                 }
                 else if (block == this.toggleEntireAss)

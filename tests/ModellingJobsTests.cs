@@ -90,10 +90,11 @@ namespace Tests
         {
             using (var run = new JobRun())
             {
-                Parts(run, "A", "AA", "B", "C", "D", "E", "EE", "F");
+                Parts(run, "A", "AA", "AB", "B", "C", "D", "E", "EE", "F");
                 run.Answers(string.Join("\n",
                     "[FaceColorsDialog]", "toggle1 = yes", "face_select0 = A1_TOP",
                     "[FaceColorsDialog]", "colorPick1 = 20", "toggle1 = yes", "face_select0 = AA1_TOP",
+                    "[FaceColorsDialog]", "toggle1 = yes", "btGetconfig = 1", "face_select0 = AB1_TOP",
                     "[Pick]", "objects = B1_TOP, B1_FRONT",
                     "[Pick]", "objects = C2_TOP",
                     "[Pick]", "objects = D1_TOP, D2_TOP",
@@ -103,7 +104,7 @@ namespace Tests
                     "[SetWcsDialog]", "enumRotateAxis = 2", "buttonRotate = 1", "enumPointPosition = 6",
                     "[ExportOBJDialog]"));
 
-                run.Run("parts/A.prt", "Mt_Face_Color", "parts/AA.prt", "Mt_Face_Color", "parts/B.prt", "Mt_Set_Face_Translucency",
+                run.Run("parts/A.prt", "Mt_Face_Color", "parts/AA.prt", "Mt_Face_Color", "parts/AB.prt", "Mt_Face_Color", "parts/B.prt", "Mt_Set_Face_Translucency",
                     "parts/C.prt", "Mt_Delete_Face_Attributes", "parts/D.prt", "Mt_Flatten_The_Curve", "parts/E.prt", "Mt_Set_Wcs", "parts/EE.prt", "Mt_Set_Wcs",
                     "parts/F.prt", "Mt_ExportOBJ", "save");
 
@@ -112,6 +113,8 @@ namespace Tests
                 // colour the user picks wins.
                 Assert.Contains("color 103", Item(run.Read("parts/A.prt"), "face A1_TOP"));
                 Assert.Contains("color 20", Item(run.Read("parts/AA.prt"), "face AA1_TOP"));
+                // Reloading the configuration keeps the colour whose toggle is on.
+                Assert.Contains("color 103", Item(run.Read("parts/AB.prt"), "face AB1_TOP"));
                 string b = run.Read("parts/B.prt");
                 Assert.Contains("translucency 100", Item(b, "face B1_TOP"));
                 Assert.Contains("translucency 100", Item(b, "face B1_FRONT"));

@@ -99,6 +99,8 @@ namespace ValvaNia.FaceColors
                 }
                 else
                 {
+                    colorPick[i].GetProperties().SetLogical("Show", true);
+                    toggle[i].GetProperties().SetLogical("Show", true);
                     colorPick[i].GetProperties().SetIntegerVector("Value", new int[] { Data.FacePickS[i].ColorID });
                     toggle[i].GetProperties().SetString("Label", Data.FacePickS[i].Name);
                 }
@@ -200,9 +202,10 @@ namespace ValvaNia.FaceColors
                 else if (block == btGetconfig)
                 {
                     // Reloads the palette configuration and then refreshes the labels, visibility
-                    // and colours.
+                    // and colours; the toggles' selection is read back into the new entries.
                     Data.Init();
                     SetFaceStr();
+                    GetSelect();
                 }
                 else if (block == toggISEntireAss)
                 {

@@ -319,6 +319,29 @@ doubleOffsetEnd = 8
         }
 
         [Fact]
+        public void HangingDeskTrimBodyGrowsAwayFromTheBodyOnTheNegativeSide()
+        {
+            using (var run = new JobRun())
+            {
+                string part = Part(run);
+                run.Answers(@"[Pick]
+objects = STEEL
+[HangingDeskDialog]
+enumDirection = 1
+doubleDistanceStart = 0
+doubleDistanceEnd = 10
+doubleOffsetEnd = 8
+");
+                run.Run(part, "Mt_Hanging_Desk", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                // The ledge is X -10..0; the trim body's 0.5 gap lies outward (X -10.5), not in the body.
+                Assert.Contains("box -10 0 0 100 80 40", Item(saved, "body STEEL"));
+                Assert.Contains("box -10.5 0.5 32 0 79.5 40", Item(saved, "body "));
+            }
+        }
+
+        [Fact]
         public void PartDrawingMakesASheetWithTheTickedViewsAndRefusesNone()
         {
             using (var run = new JobRun())

@@ -179,7 +179,8 @@ namespace ValvaNia.MouldDesign
         /// </summary>
         public double[] GetOrigin(bool trimBody)
         {
-            // The trim body's origin moves back by the gap only on the cross axis.
+            // The trim body's origin moves back by the gap on the cross axis, and outward along
+            // the extension for the negative directions.
             double gap = trimBody ? TrimBodyGap : 0.0;
             double z = BodyBox.WcsMaxZ - OffsetEnd;
             switch (Direction)
@@ -187,11 +188,11 @@ namespace ValvaNia.MouldDesign
                 case HangingDeskDirection.PositiveX:
                     return new[] { BodyBox.WcsMaxX + DistanceStart, BodyBox.WcsMinY + OffsetLeft - gap, z };
                 case HangingDeskDirection.NegativeX:
-                    return new[] { BodyBox.WcsMinX - DistanceEnd, BodyBox.WcsMinY + OffsetLeft - gap, z };
+                    return new[] { BodyBox.WcsMinX - DistanceEnd - gap, BodyBox.WcsMinY + OffsetLeft - gap, z };
                 case HangingDeskDirection.PositiveY:
                     return new[] { BodyBox.WcsMinX + OffsetLeft - gap, BodyBox.WcsMaxY + DistanceStart, z };
                 default:
-                    return new[] { BodyBox.WcsMinX + OffsetLeft - gap, BodyBox.WcsMinY - DistanceEnd, z };
+                    return new[] { BodyBox.WcsMinX + OffsetLeft - gap, BodyBox.WcsMinY - DistanceEnd - gap, z };
             }
         }
 

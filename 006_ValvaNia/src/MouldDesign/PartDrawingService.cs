@@ -581,7 +581,7 @@ namespace ValvaNia.MouldDesign
                         templatePath + Environment.NewLine + PartDrawingRes.Template_Not_Found_Use_Standard);
                 }
 
-                string sheetName = GetUniqueSheetName(string.IsNullOrWhiteSpace(data.Property.Id) ? data.SourcePart.Name : data.Property.Id);
+                string sheetName = GetUniqueSheetName(string.IsNullOrWhiteSpace(data.Property?.Id) ? data.SourcePart.Name : data.Property.Id);
                 builder.Name = sheetName;
                 DraftingDrawingSheet committedSheet = builder.Commit() as DraftingDrawingSheet;
                 if (committedSheet == null)
@@ -1049,7 +1049,7 @@ namespace ValvaNia.MouldDesign
                 string propertyName = match.Groups["property"].Value;
                 System.Reflection.PropertyInfo propertyInfo = typeof(PartPropertyInfo)
                     .GetProperty(propertyName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.IgnoreCase);
-                if (propertyInfo != null)
+                if (propertyInfo != null && data.Property != null)
                 {
                     object value = propertyInfo.GetValue(data.Property, null);
                     if (value != null)

@@ -506,6 +506,22 @@ face_select0 = XMIN,YMIN
             }
         }
 
+        /// <summary>Cancelling the first symmetry dialog gives the part back as it was: the WCS is not left moved.</summary>
+        [Fact]
+        public void SymmetryCheckPointsCancelledLeaveTheWcsWhereItWas()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/S100.prt", "nxpart\nbody BASE\n  box 0 0 0 120 100 10\n");
+                run.Answers("");
+                run.Run(part, "Mt_Part_Symmetry_Check_Point", "save");
+                string saved = run.Read("parts/S100.prt");
+
+                Assert.Contains("body BASE", saved);
+                Assert.DoesNotMatch("(?m)^wcs ", saved);
+            }
+        }
+
         [Fact]
         public void RelocationBringsThePointChosenOnTheBoxToTheAbsoluteOrigin()
         {

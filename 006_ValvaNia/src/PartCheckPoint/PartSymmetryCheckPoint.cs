@@ -74,8 +74,9 @@ namespace ValvaNia.PartCheckPoint
                     }
                     else
                     {
-                        // On cancel the tray body is removed here, because the cleanup in
+                        // On cancel the part and the tray body are released here, because the cleanup in
                         // CreatePartSymmetryCheckPoint never runs on this path.
+                        data.CheckPart.Destroy();
                         data.TrayPreview.DelTrayBodyTag();
                         return new GalnoZo.RunResult();
                     }

@@ -234,9 +234,18 @@ namespace ValvaNia.PartCheckPoint
                     FinishSelPointUpdateCB((Point)pointObject);
                 }
                 else if (block == vector0) { }
-                else if (block == doubleBlock) { }
-                else if (block == doubleBlock1) { }
-                else if (block == doubleBlock2) { }
+                else if (block == doubleBlock)
+                {
+                    Data.ToleranceMax = doubleBlock.GetProperties().GetDouble("Value");
+                }
+                else if (block == doubleBlock1)
+                {
+                    Data.ToleranceMin = doubleBlock1.GetProperties().GetDouble("Value");
+                }
+                else if (block == doubleBlock2)
+                {
+                    Data.CheckPart.PartCheckPointConfig.DefaultRetreatDistance = doubleBlock2.GetProperties().GetDouble("Value");
+                }
                 else if (block == enumeration)
                 {
                     string newValue = enumeration.GetProperties().GetEnumAsString("Value");

@@ -500,7 +500,7 @@ namespace ValvaNia.PartCheckPoint
                     newOrigin = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMinX, detailedBox.WcsMaxY, partMinZ });
                     break;
                 case CoordinateReferencePositionTypeEnum.LeftUpCorner_XMinYMax:
-                    newOrigin = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMinX, detailedBox.WcsMinY, partMinZ });
+                    newOrigin = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMinX, detailedBox.WcsMaxY, partMinZ });
                     break;
                 case CoordinateReferencePositionTypeEnum.RightUpCorner_XMaxYMax:
                     newOrigin = CalcTools.GetAbsPoint3d(new double[] { detailedBox.WcsMaxX, detailedBox.WcsMaxY, partMinZ });
@@ -773,6 +773,7 @@ namespace ValvaNia.PartCheckPoint
             {
                 NXOpen.UI.GetUI().NXMessageBox.Show("CreateCheckPointData", NXMessageBox.DialogType.Error, ex.Message);
             }
+            ExecuteAdd = false;
         }
 
         /// <summary>
@@ -1040,7 +1041,7 @@ namespace ValvaNia.PartCheckPoint
                 PartCheckData = curPartCheckData,
                 WorkDate = DateTime.Now,
                 CreatorName = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName,
-                Measuring_Needle_Name = this.CurCheckPinGroup.Main_Probe_Stylus_Name,
+                Measuring_Needle_Name = this.CurCheckPinGroup?.Main_Probe_Stylus_Name,
                 ImagePath = $"Files\\ElectrodeImage\\{this.OrderNo}.png",
             };
 
@@ -1708,6 +1709,7 @@ namespace ValvaNia.PartCheckPoint
 
             //计算当前点到实体的长度
             double offset = CalcTools.GetDist(faceData.NxTag, jugePoint.Tag);
+            this.ufSession.Obj.DeleteObject(jugePoint.Tag);
 
             // A point more than 0.01 from its face is rejected, so only points lying on the datum
             // face are created.
@@ -1875,10 +1877,10 @@ namespace ValvaNia.PartCheckPoint
 
 
 
-            // The groups are not cleared here, so InitCheckPinData will not re-import pins after
-            // this runs.
+            // The groups are cleared here, so InitCheckPinData re-imports pins after this runs.
             PointTags.Clear();
             this.AllCheckPinDatas.Clear();
+            this.CheckPinGroups.Clear();
         }
 
         /// <summary>

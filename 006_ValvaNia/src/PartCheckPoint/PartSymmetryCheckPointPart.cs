@@ -312,6 +312,16 @@ namespace ValvaNia.PartCheckPoint
             this.RefreshDatumFaceColors();
             // Clearing the stylus groups makes the next point creation import the styli named by
             // the new template.
+            foreach (var pinData in this.AllCheckPins)
+            {
+                try
+                {
+                    this.ufs.Obj.DeleteObject(pinData.PinBody.Tag);
+                }
+                catch (Exception)
+                {
+                }
+            }
             this.CheckPinGroups.Clear();
             this.AllCheckPins.Clear();
             this.AllCheckPinNames.Clear();
@@ -1571,9 +1581,9 @@ namespace ValvaNia.PartCheckPoint
             // Transpose/inverse maps absolute vectors back to WCS.
             return new double[]
             {
-                wcsMatrix.Xx * absVector[0] + wcsMatrix.Yx * absVector[1] + wcsMatrix.Zx * absVector[2],
-                wcsMatrix.Xy * absVector[0] + wcsMatrix.Yy * absVector[1] + wcsMatrix.Zy * absVector[2],
-                wcsMatrix.Xz * absVector[0] + wcsMatrix.Yz * absVector[1] + wcsMatrix.Zz * absVector[2]
+                wcsMatrix.Xx * absVector[0] + wcsMatrix.Xy * absVector[1] + wcsMatrix.Xz * absVector[2],
+                wcsMatrix.Yx * absVector[0] + wcsMatrix.Yy * absVector[1] + wcsMatrix.Yz * absVector[2],
+                wcsMatrix.Zx * absVector[0] + wcsMatrix.Zy * absVector[1] + wcsMatrix.Zz * absVector[2]
             };
         }
         /// <summary>
@@ -2871,14 +2881,14 @@ namespace ValvaNia.PartCheckPoint
                 TrayConfig = this.GetCoordConfig(),
                 BenchmarkType = this.BenchmarkType
             };
-            // CurCheckPinGroup must be set at this point. A null group throws here, before
-            // anything is written to disk.
+            // With no stylus group (the template gave no usable styli) the bill has no stylus
+            // name.
             var cmmBill = new PartCheckBill()
             {
                 PartCheckData = updateData,
                 WorkDate = DateTime.Now,
                 CreatorName = ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName,
-                Measuring_Needle_Name = this.CurCheckPinGroup.Main_Probe_Stylus_Name,
+                Measuring_Needle_Name = this.CurCheckPinGroup?.Main_Probe_Stylus_Name,
                 ImagePath = serverPath
             };
             // A failed JT or STP export only switches the upload off. The bill is still built and
@@ -4115,6 +4125,7 @@ namespace ValvaNia.PartCheckPoint
             }
             this.PointTags.Clear();
             this.AllCheckPins.Clear();
+            this.CheckPinGroups.Clear();
         }
         /// <summary>
         /// 销毁生成的数据

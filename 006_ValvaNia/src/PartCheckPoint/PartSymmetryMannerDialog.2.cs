@@ -140,6 +140,7 @@ namespace ValvaNia.PartCheckPoint {
                 members.Add(dispName);
             }
             enumDatum.GetProperties().SetEnumMembers("Value", members.ToArray());
+            enumDatum.GetProperties().SetEnum("Value", (int)Data.CheckPart.OrderConfig.CoordinateReferencePositionType);
         }
 
 

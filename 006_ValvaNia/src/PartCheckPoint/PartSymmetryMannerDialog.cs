@@ -924,6 +924,8 @@ namespace ValvaNia.PartCheckPoint
                 members.Add(content);
             }
             this.enumDatum.GetProperties().SetEnumMembers("Value", members.ToArray());
+            enumDatum.GetProperties().SetEnum("Value",
+                (int)Data.CheckPart.OrderConfig.CoordinateReferencePositionType);
             if (enumCylinder != null)
             {
                 // The order of these members must match GetCylinderBenchmarkType and

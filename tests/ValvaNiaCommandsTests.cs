@@ -67,6 +67,23 @@ namespace Tests
         }
 
         [Fact]
+        public void FanucProgram_CountsTheZOfArcMovesAsCutting()
+        {
+            string path = WriteProgram("G0 Z50.", "G01 Z-2. F500", "G02 X10. Z-6. R5.", "X20. Z-3.", "G0 Z50.");
+            try
+            {
+                var calc = new FanucNcCodeCalc(path, true, 1, 0);
+                calc.Calc();
+                Assert.Equal(50, calc.Max_z, 6);
+                Assert.Equal(-6, calc.Min_z, 6);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void FanucProgram_SingleToolAddsTheZOffset_AndAnotherStyleIsRejected()
         {
             string single = WriteProgram("G0 Z20.", "G1 Z-3.5", "G0 Z20.");

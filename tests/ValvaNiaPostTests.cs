@@ -16,6 +16,24 @@ namespace Tests
     public class ValvaNiaPostTests
     {
         [Fact]
+        public void IncrementalOutput_AddsUpTheZStepsOfFeedLines()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "valva_post_" + Guid.NewGuid().ToString("N") + ".nc");
+            File.WriteAllLines(path, new[] { "%", "(INCREMENTAL)", "G91", "G0 Z-10.", "G01 Z-2. F500", "G01 Z-3.", "M30" });
+            try
+            {
+                var calc = new IncreaseCodeCalc(path, true, 1, 0);
+                calc.Calc();
+                Assert.True(calc.IsFanucG91);
+                Assert.Equal(-15, calc.Min_z, 6);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void HeidenhainOutput_IsReadAfterTheFanucStylesRejectIt()
         {
             string path = Path.Combine(Path.GetTempPath(), "valva_post_" + Guid.NewGuid().ToString("N") + ".h");

@@ -9,7 +9,7 @@ namespace ValvaNia.PostProcess
         /// Alternatives are unanchored, so a line matches when any of these letter runs appears
         /// anywhere in it.
         /// </summary>
-        public const string G00 = @"G00\s|G0\s|G00|G0";
+        public const string G00 = @"G00\s|G0\s|G00(?!\d)|G0(?!\d)";
         public const string G01 = @"G01\s|G1\s|G01|G1";
         /// <summary>
         /// Captures the Z value with an optional sign and an optional fraction into the group pro,

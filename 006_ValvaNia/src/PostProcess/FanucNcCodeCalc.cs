@@ -106,8 +106,6 @@ namespace ValvaNia.PostProcess
             {
                 IsNoneM6 = true;
             }
-            // The G00 pattern also matches inside "G01". The G01 test below must stay after this
-            // one so that a G01 line ends in feed mode.
             if (Regex.IsMatch(Line, FanucRegexs.G00))
             {
                 G0Start = true;

@@ -119,7 +119,7 @@ namespace ValvaNia.PostProcess
         /// <summary>
         /// G00
         /// </summary>
-        public const string G00 = "G00\\s|G0\\s|G00|G0";
+        public const string G00 = "G00\\s|G0\\s|G00(?!\\d)|G0(?!\\d)";
         /// <summary>
         /// G01
         /// </summary>

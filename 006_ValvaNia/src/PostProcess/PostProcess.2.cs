@@ -21,7 +21,14 @@ namespace ValvaNia.PostProcess
             try
             {
                 styleSetting.InitNxToolDrawingStyle();
-                data.InitPart(null);
+                if (!data.InitPart(null))
+                {
+                    if (data.WringInfos.Count > 0)
+                    {
+                        PubTools.ShowListingWindow(data.WringInfos.ToArray());
+                    }
+                    return;
+                }
                 PostProcessDialog dialog = new PostProcessDialog();
                 dialog.Data = data;
                 if (dialog.Show() == Selection.Response.Ok)

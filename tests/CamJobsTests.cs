@@ -233,13 +233,15 @@ namespace Tests
                 // The second electrode's D10 operations carry tool number 3, unlike their tool (1).
                 string part = run.File("parts/E2.prt", ElectrodePart("M100-E2", 3));
                 run.Answers("[ReportMinToolLengthDialog]\n[PostProcessDialog]\ntoggleUpload = 1\n");
-                string output = run.Run(noCam, "Mt_Quick_Program_Grouping", "Mt_Upload_Program_PDF",
+                string output = run.Run(noCam, "Mt_Quick_Program_Grouping", "Mt_Upload_Program_PDF", "Mt_Post_Process",
                     part, "Mt_Test_B", "Mt_Test_B", "Mt_Report_Min_Tool_Length", "Mt_Post_Process");
 
                 Assert.Equal(0, run.ExitCode);
                 // A part without a CAM setup; the upload setting left off.
                 Assert.Contains(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingOpenCamPart"), output);
                 Assert.Contains(Text("ValvaNia.Utils.ToolsRes", "Please_set_the_upload_data_first"), output);
+                // Post-processing it says so and opens no dialog.
+                Assert.Contains(Text("ValvaNia.PostProcess.PostProcessRes", "The_electrode_is_not_programmed_and_the_program_sheet_cannot_be_generated"), output);
                 // Grouping twice: the second time there is nothing left to group.
                 Assert.Contains(Text("ValvaNia.CAM.ElectrodeProgramRes", "QuickGroupingNoGroups"), output);
                 // The report with the gouge check off asks for it.

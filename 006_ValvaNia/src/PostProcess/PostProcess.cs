@@ -32,7 +32,14 @@ namespace ValvaNia.PostProcess
             try
             {
                 drawingStyleSetting.InitNxToolDrawingStyle();
-                postProcessData.InitPart(null);
+                if (!postProcessData.InitPart(null))
+                {
+                    if (postProcessData.WringInfos.Count > 0)
+                    {
+                        PubTools.ShowListingWindow(postProcessData.WringInfos.ToArray());
+                    }
+                    return;
+                }
                 PostProcessDialog postProcessDialog = new PostProcessDialog();
                 postProcessDialog.Data = postProcessData;
                 if (postProcessDialog.Show() == Selection.Response.Ok)

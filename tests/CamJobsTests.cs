@@ -208,6 +208,32 @@ namespace Tests
         }
 
         [Fact]
+        public void PostProcess_TickingSeveralSelectedSheetsTicksTheProgramsOfEach()
+        {
+            using (var run = new JobRun())
+            {
+                // Two sheets, P1 and P2, of one program each.
+                string text = ElectrodePart("M100-E1"), operations = "";
+                text = text.Substring(0, text.IndexOf("program "));
+                foreach (string p in new[] { "P1", "P2" })
+                {
+                    text += "program " + p + "\n  subtype mill_contour PROGRAM\nprogram " + p + "R\n  parent " + p + "\n  subtype mill_contour PROGRAM\n"
+                        + "program " + p + "R1\n  parent " + p + "R\n  subtype mill_contour PROGRAM\n";
+                    operations += Operation(p + "_ROUGH", "CAVITY_MILL", p + "R1", "D10", "M100-E1", 1, "2.5 800");
+                }
+                string part = run.File("parts/E1.prt", text + operations);
+                // Both unticked one by one, then both selected and ticked with one click.
+                run.Answers("[PostProcessDialog]\ntree_control0 = P1 [ ]\ntree_control0 = P2 [ ]\ntree_control0 = P1\ntree_control0 = +P2\ntree_control0 = P1 [x]\n");
+                run.Run(part, "Mt_Post_Process");
+
+                Assert.Equal(0, run.ExitCode);
+                string saved = run.Read("parts/E1.prt");
+                Assert.Contains("sheet P1\n", saved);
+                Assert.Contains("sheet P2\n", saved);
+            }
+        }
+
+        [Fact]
         public void ToolLibrary_RefusesAMillWhoseLowerRadiusIsLargerThanItsRadius()
         {
             using (var run = new JobRun())

@@ -483,8 +483,13 @@ namespace ValvaNia.PostProcess
             {
                 foreach (Node selected in selectedNodes)
                 {
+                    Node selectedRoot = selected;
+                    while (selectedRoot.ParentNode != null)
+                    {
+                        selectedRoot = selectedRoot.ParentNode;
+                    }
                     selected.SetState(newState);
-                    SetProgramNodeState(selected, newState, rootNode);
+                    SetProgramNodeState(selected, newState, selectedRoot);
                 }
             }
             else

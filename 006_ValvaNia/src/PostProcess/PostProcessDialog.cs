@@ -1043,13 +1043,18 @@ public class PostProcessDialog : DialogBase
                 {
                     item.SetState(NodeStateUnchecked);
                 }
+                Node itemRoot = item;
+                while (itemRoot.ParentNode != null)
+                {
+                    itemRoot = itemRoot.ParentNode;
+                }
                 if (b1)
                 {
-                    StateChangeChildNode(item, NodeStateChecked, rootNode);
+                    StateChangeChildNode(item, NodeStateChecked, itemRoot);
                 }
                 else
                 {
-                    StateChangeChildNode(item, NodeStateUnchecked, rootNode);
+                    StateChangeChildNode(item, NodeStateUnchecked, itemRoot);
                 }
             }
         }else
@@ -1549,6 +1554,14 @@ public class PostProcessDialog : DialogBase
                     Data.AutoSavePart = Data.Template.AutoSavePart;
                     Data.MinTool = Data.Template.MinTool;
                     Data.UploadImage = Data.Template.UploadImage;
+                    toggleGougeCheck.GetProperties().SetLogical("Value", Data.GougeCheck);
+                    toggleToolCollisionCheck.GetProperties().SetLogical("Value", Data.ToolCollisionCheck);
+                    togglePackage.GetProperties().SetLogical("Value", Data.Package);
+                    toggleDeleteFileAfterCompleted.GetProperties().SetLogical("Value", Data.DeleteFileAfterCompleted);
+                    toggleElectrodeToolLengthUseDepth.GetProperties().SetLogical("Value", Data.ElectrodeToolLengthUseDepth);
+                    toggleAutoSavePart.GetProperties().SetLogical("Value", Data.AutoSavePart);
+                    toggleMinTool.GetProperties().SetLogical("Value", Data.MinTool);
+                    ChangeUItoggleShow();
                 }
             }
             else if (block == toggleAutoSavePart)

@@ -321,13 +321,12 @@ namespace ValvaNia.PostProcess
                             NXObject.ZAxisigMaximum = calcG9X.Max_z + bill.Z_Offset;
                             NXObject.ZAxisigMinimum = calcG9X.Min_z + bill.Z_Offset;
                             // Group values start from whatever the group already holds and only
-                            // grow, so they accumulate across every machine and every selected
+                            // widen, so they accumulate across every machine and every selected
                             // operation in the group.
                             group.ZAxisigMaximum=Math.Max(group.ZAxisigMaximum, calcG9X.Max_z + bill.Z_Offset);
-                            // The group minimum is combined with Math.Max, the same as the
-                            // maximum, so it holds the highest of the operation minimums rather
-                            // than the lowest.
-                            group.ZAxisigMinimum = Math.Max(group.ZAxisigMinimum, calcG9X.Min_z + bill.Z_Offset);
+                            // The group minimum is combined with Math.Min, so it holds the lowest
+                            // of the operation minimums.
+                            group.ZAxisigMinimum = Math.Min(group.ZAxisigMinimum, calcG9X.Min_z + bill.Z_Offset);
                             NXObject.Updateed = true;
                             if (bill.ToolLengthUseDepth)
                             {
@@ -609,6 +608,10 @@ namespace ValvaNia.PostProcess
                     continue;
                 }
                 DrawingSheet dfs = CreateDrawingSheet(bill.SheetName, data.Template.FirstPageTemplateName, data.Template.ProjectionAngle);
+                if (dfs == null)
+                {
+                    continue;
+                }
                 dfs.Open();
                 PropertyTool.SetAttribute(dfs, bill.SheetName, 1);
                 bill.Sheets.Add(dfs);

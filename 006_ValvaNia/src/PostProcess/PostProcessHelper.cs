@@ -1492,6 +1492,7 @@ namespace ValvaNia.PostProcess
                 // In silent runs a sheet creation error is thrown instead of being shown in a
                 // message box.
                 DrawingSheet drawingSheet = CreateDrawingSheet(bill.SheetName, Data.Template.FirstPageTemplateName, Data.Template.ProjectionAngle, SilentDrawing);
+                if (drawingSheet == null) continue;
                 // The new sheet is opened before views are imported into it.
                 drawingSheet.Open();
 

@@ -77,6 +77,10 @@ namespace ValvaNia.PostProcess
                 else
                 {
                     var sheet = PostProcessHelper.CreateDrawingSheet(item.SheetName, mTemplate.NextPageTemplateName, mTemplate.ProjectionAngle);
+                    if (sheet == null)
+                    {
+                        continue;
+                    }
                     sheet.Open();
                     // The new sheet is tagged with the bill name and added to the bill's sheet
                     // list so later steps see all pages.

@@ -84,6 +84,7 @@ namespace ValvaNia.PostProcess
                 else
                 {
                     DrawingSheet drawingSheet = PostProcessHelper.CreateDrawingSheet(viewPage.SheetName, Template.NextPageTemplateName, Template.ProjectionAngle, Template.SilentDrawingOnPostProcess);
+                    if (drawingSheet == null) continue;
                     // Opening the new sheet before Draw makes it the current sheet, so the table
                     // and labels land on it and not on the previous page.
                     drawingSheet.Open();

@@ -533,6 +533,7 @@ namespace ValvaNia.PostProcess
         /// </summary>
         private void WriteBackToAttributes(List<ToolCollisionLengthAnalyzer.Result> results)
         {
+            NXOpen.Session.UndoMarkId markId = NXOpen.Session.GetSession().SetUndoMark(NXOpen.Session.MarkVisibility.Visible, "最短刀长属性");
             foreach (ToolCollisionLengthAnalyzer.Result result in results)
             {
                 ToolCollisionLengthAnalyzer.WriteAttributes(result);
@@ -540,8 +541,7 @@ namespace ValvaNia.PostProcess
 
             // One visible undo mark covers all attribute writes, and the update runs once after
             // the whole loop.
-            NXOpen.Session.GetSession().UpdateManager.DoUpdate(
-                NXOpen.Session.GetSession().SetUndoMark(NXOpen.Session.MarkVisibility.Visible, "最短刀长属性"));
+            NXOpen.Session.GetSession().UpdateManager.DoUpdate(markId);
         }
         #endregion
 

@@ -422,6 +422,8 @@ namespace ValvaNia.PritarixWizard.Steps
             // Leading separators are stripped because Path.Combine returns a rooted second
             // argument unchanged. Without this, "\application\A4_EDM.prt" would resolve against
             // the drive root.
+            if (relativePath.StartsWith(@"\\"))
+                return relativePath;
             string cleanPath = relativePath.TrimStart('\\', '/');
             string baseDir = AppDomain.CurrentDomain.BaseDirectory;
             
@@ -471,7 +473,10 @@ namespace ValvaNia.PritarixWizard.Steps
             // Unescaping restores percent-encoded characters such as spaces. A base of
             // "C:\NX\startup\" and a file "C:\NX\startup\application\A4_EDM.prt" give
             // "application\A4_EDM.prt".
-            return Uri.UnescapeDataString(fromUri.MakeRelativeUri(toUri).ToString()).Replace('/', '\\');
+            var relativeUri = fromUri.MakeRelativeUri(toUri);
+            if (relativeUri.IsAbsoluteUri)
+                return toPath;
+            return Uri.UnescapeDataString(relativeUri.ToString()).Replace('/', '\\');
         }
 
         /// <summary>

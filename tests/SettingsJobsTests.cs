@@ -113,6 +113,8 @@ namespace Tests
                     typeof(GalnoZo.Config.NxColorDialog.NxColorDataHelper).GetField("_NxToolColros", BindingFlags.Static | BindingFlags.NonPublic)
                         .SetValue(null, new Dictionary<int, GalnoZo.Config.NxColorDialog.MtNxColorData> { { 0, new GalnoZo.Config.NxColorDialog.MtNxColorData { ColorName = "Background" } } });
                     ConfigData.Config.ElectrodeManagementType = ElectrodeManagementTypeEnum.Assemble;
+                    // A stored standard stock height other than 100 shows on its page and is kept.
+                    ConfigData.Config.DefaultElectrodeBaseConfig.StandardMaterialMaxHeight = 150;
                     MtImsV2.MainClass.Mt_Lanrelor_Wizard_Config(null);
                     var wizard = Application.OpenForms.OfType<ValvaNia.PritarixWizard.WizardForm>().Single();
                     var steps = (System.Collections.IList)Field(wizard, "steps");
@@ -125,6 +127,7 @@ namespace Tests
                     WhileShown<Form>(box => box.DialogResult = DialogResult.OK, () => ((Button)Field(wizard, "btnFinish")).PerformClick());
                 });
                 Assert.Contains("<ElectrodeManagementType>Layer</ElectrodeManagementType>", run.Read("application/Config.xml"));
+                Assert.Contains("<StandardMaterialMaxHeight>150</StandardMaterialMaxHeight>", run.Read("application/Config.xml"));
                 // The creator typed on page 3 is kept with the login settings.
                 Assert.Contains("<DefaultCreatorName>Zhang Wei</DefaultCreatorName>", run.Read("application/LoginConfig.xml"));
             }

@@ -87,7 +87,7 @@ namespace ValvaNia.PritarixWizard.Steps
             AddMaterialRow(groupMaterial, "铣通夹具底座装夹高度：", ref yMat, out numClampHeightNCThrough, 1, 100, 1);
             AddMaterialRow(groupMaterial, "平板夹具底座装夹高度：", ref yMat, out numPlateClampHeight, 5, 100, 5);
             AddMaterialRow(groupMaterial, "平板夹具石墨增加高度：", ref yMat, out numPlateClampGRHeight, 10, 100, 10);
-            AddMaterialRow(groupMaterial, "标准材料规格最大高度：", ref yMat, out numMaterialMaxHeight, 100, 100, 100);
+            AddMaterialRow(groupMaterial, "标准材料规格最大高度：", ref yMat, out numMaterialMaxHeight, 0, int.MaxValue, 100);
             AddMaterialRow(groupMaterial, "石墨夹具底座装夹高度：", ref yMat, out numGRClampHeight, 18, 100, 18);
 
             this.Controls.Add(groupColor);
@@ -236,8 +236,7 @@ namespace ValvaNia.PritarixWizard.Steps
             numClampHeightNCThrough.Value = baseConfig.BaseClampingHeightNCThrough;
             numPlateClampHeight.Value = baseConfig.PlateClampLockScrewClampHeight;
             numPlateClampGRHeight.Value = baseConfig.FlatClampGRScrewToIncreaseClampHeight;
-            // This spinner is fixed at 100 because Minimum equals Maximum, so any other stored
-            // height throws here.
+            // This spinner accepts any non-negative height that fits the int stored in the config.
             numMaterialMaxHeight.Value = baseConfig.StandardMaterialMaxHeight;
             numGRClampHeight.Value = baseConfig.GRBaseClampingHeight;
         }

@@ -86,7 +86,7 @@ namespace ValvaNia.Public.GenerateBodyWindow
                     {
                         try
                         {
-                           ufs.Modl.SubtractBodiesWithRetainedOptions(boxtag, _block_body_tag, false, false, out result_tag);
+                           ufs.Modl.SubtractBodiesWithRetainedOptions(boxtag, _block_body_tag, false, true, out result_tag);
                         }
                         catch (Exception)
                         {
@@ -98,8 +98,9 @@ namespace ValvaNia.Public.GenerateBodyWindow
 
                 try
                 {
-                    // Strips the block's feature parameters; failures are ignored.
+                    // Strips the block's feature parameters and deletes the block; failures are ignored.
                     ufs.Modl.DeleteBodyParms(new NXOpen.Tag[1] { _block_body_tag });
+                    ufs.Obj.DeleteObject(_block_body_tag);
                 }
                 catch (Exception)
                 {

@@ -85,8 +85,8 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                 ufSession.Csys.MapPoint(1, CenterPoint, 3, array3);
                 double[] array4 = new double[3]
                 {
-                    array3[0],
-                    array3[1],
+                    array3[0] - BlockLength / 2.0,
+                    array3[1] - BlockWidth / 2.0,
                     Box.WcsMinZ - margin
                 };
                 double[] array5 = new double[3]
@@ -121,7 +121,7 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                         if (CheckInterference(BlockBody, item))
                         {
                             Tag a;
-                             ufSession.Modl.SubtractBodiesWithRetainedOptions(item, BlockBody,false, false, out a);
+                             ufSession.Modl.SubtractBodiesWithRetainedOptions(item, BlockBody,false, true, out a);
                         }
                     }
                 }
@@ -135,6 +135,7 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                     {
                         BlockBody
                     });
+                     ufSession.Obj.DeleteObject(BlockBody);
                 }
                 catch (Exception)
                 {

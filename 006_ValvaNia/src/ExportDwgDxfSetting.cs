@@ -85,7 +85,7 @@ public class ExportDwgDxfSetting : SetLayerList
                 }
                 else if (this.PdfNameState == ExportPdfSetting.PdfNameEnum.PartId)
                 {
-                    outPath = Path.Combine(path, ValvaNia.Utils.PropertyTool.GetComponentId(workPart, false));
+                    outPath = Path.Combine(path, ValvaNia.Utils.PropertyTool.GetComponentId(workPart, false) + (ds.Count > 1 ? $"-{i}" : string.Empty));
                 }
                 else
                 {
@@ -98,24 +98,24 @@ public class ExportDwgDxfSetting : SetLayerList
                     string dwgPath = outPath + ".dwg";
                     theDXFDWGCreator1.OutputFileType = OutputFileTypeOption.Dwg;
                     theDXFDWGCreator1.OutputFile = dwgPath;
-                    theDXFDWGCreator1.Commit();
-                    m.Files.Add(dwgPath);
                     if (File.Exists(dwgPath))
                     {
                         File.Delete(dwgPath);
                     }
+                    theDXFDWGCreator1.Commit();
+                    m.Files.Add(dwgPath);
                 }
                 if (cbDxfChk)
                 {
                     string dxfPath = outPath + ".dxf";
                     theDXFDWGCreator1.OutputFileType = OutputFileTypeOption.Dxf;
                     theDXFDWGCreator1.OutputFile = dxfPath;
-                    theDXFDWGCreator1.Commit();
-                    m.Files.Add(dxfPath);
                     if (File.Exists(dxfPath))
                     {
                         File.Delete(dxfPath);
                     }
+                    theDXFDWGCreator1.Commit();
+                    m.Files.Add(dxfPath);
                 }
             }
 

@@ -74,7 +74,7 @@ using System.Collections.Generic;
                             name = Path.Combine(path, sheetname + ".pdf");
                             break;
                         case PdfNameEnum.PartId:
-                            name = Path.Combine(path, PropertyTool.GetComponentId(workPart,false) + ".pdf");
+                            name = Path.Combine(path, PropertyTool.GetComponentId(workPart,false) + (sheets.Count > 1 ? $"-{sheets.IndexOf(sheet) + 1}" : string.Empty) + ".pdf");
                             break;
                         case PdfNameEnum.PartIdandSheet:
                             name = Path.Combine(path, PropertyTool.GetComponentId(workPart, false) + sheetname + ".pdf");

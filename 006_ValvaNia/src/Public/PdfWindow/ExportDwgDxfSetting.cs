@@ -94,7 +94,7 @@ namespace ValvaNia.Public.PdfWindow
                     }
                     else if (PdfNameState == ExportPdfSetting.PdfNameEnum.PartId)
                     {
-                        saveName = Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false));
+                        saveName = Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + (sheets.Count != 1 ? string.Format("-{0}", i) : string.Empty));
                     }
                     else
                     {
@@ -106,17 +106,18 @@ namespace ValvaNia.Public.PdfWindow
                         string fileName = saveName + ".dwg";
                         dxfdwgCreator1.OutputFileType = DxfdwgCreator.OutputFileTypeOption.Dwg;
                         dxfdwgCreator1.OutputFile = fileName;
-                        dxfdwgCreator1.Commit();
-
-                        // The path is recorded in Files, and then the file at that path is deleted
-                        // straight after the commit.
-                        m.Files.Add(fileName);
-                       
 
                         if (System.IO.File.Exists(fileName))
                         {
                             System.IO.File.Delete(fileName);
                         }
+
+                        dxfdwgCreator1.Commit();
+
+                        // The path is recorded in Files; any older file at that path is deleted
+                        // before the commit.
+                        m.Files.Add(fileName);
+                       
 
                     }
 
@@ -127,14 +128,16 @@ namespace ValvaNia.Public.PdfWindow
                         string fileName = saveName + ".dxf";
                         dxfdwgCreator1.OutputFileType = DxfdwgCreator.OutputFileTypeOption.Dxf;
                         dxfdwgCreator1.OutputFile = fileName;
-                        dxfdwgCreator1.Commit();
 
-                        m.Files.Add(fileName);
-                        
                         if (System.IO.File.Exists(fileName))
                         {
                             System.IO.File.Delete(fileName);
                         }
+
+                        dxfdwgCreator1.Commit();
+
+                        m.Files.Add(fileName);
+                        
                     }
 
 

@@ -92,15 +92,15 @@ namespace ValvaNia.Public.PdfWindow
 
                     if (PdfOptionState == PdfOptionEnum.SingleFile)
                     {
-                        // Each sheet writes its own file; with the PartId naming every sheet gets
-                        // the same name, so later sheets overwrite earlier ones.
+                        // Each sheet writes its own file; with the PartId naming and more than one
+                        // sheet a 1-based index is appended, so no sheet overwrites another.
                         nXObject.Append = false;
                         switch (PdfNameState) {
                             case PdfNameEnum.Sheet:
                                 savePdfName = System.IO.Path.Combine(savePath, sheetName + ".pdf");
                                 break;
                             case PdfNameEnum.PartId:
-                                savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + ".pdf");
+                                savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + (sheets.Count != 1 ? string.Format("-{0}", sheets.IndexOf(sheet) + 1) : string.Empty) + ".pdf");
                                 break;
                             case PdfNameEnum.PartIdandSheet:
                                 savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + sheetName + ".pdf");

@@ -107,7 +107,8 @@ namespace ValvaNia.Public.PdfWindow
                     if (openLayStr == "" && iKeepout == 0)
                     {
                         openLayStr += i;
-                        firstLayerIdx = i;
+                        firstLayerIdx = i - 1;
+                        checkL = 0;
                         
                     }
                     else if(iKeepout > 0){
@@ -151,8 +152,8 @@ namespace ValvaNia.Public.PdfWindow
 
                 int ckCyayer =  checkCloseLayer(i);
 
-                // A closed work layer cannot be hidden, so it is kept as work layer; the random
-                // draw only loops until it picks an open layer and its result is unused.
+                // A closed work layer cannot be hidden, so a randomly drawn open layer becomes the
+                // work layer and the closed layer is then hidden.
                 if (ckCyayer == 0 && i == workpart.Layers.WorkLayer)
                 {
                     int resetLayer; 
@@ -164,7 +165,8 @@ namespace ValvaNia.Public.PdfWindow
                     }
                     while (resetLayer <= 0);
 
-                    workpart.Layers.SetState(i, Layer.State.WorkLayer);
+                    workpart.Layers.SetState(resetLayer, Layer.State.WorkLayer);
+                    workpart.Layers.SetState(i, Layer.State.Hidden);
 
                 }
                 else if (ckCyayer == 0)

@@ -111,13 +111,19 @@ namespace ValvaNia.SelectObject
                 .GetProperties()
                 .GetTaggedObjectVector("SelectedObjects");
             // Clears the marker attribute from every previously stored face before the new set is
-            // written, so deselected faces lose it.
-            RemoveOldSymmetryFaces();
+            // written, so deselected faces lose it. Angle mode leaves the stored faces untouched.
+            if ((SelectFaceType & SelectFaceTypeEnum.AngleDimensions) == 0)
+            {
+                RemoveOldSymmetryFaces();
+            }
             if (taggedObjects != null && taggedObjects.Length > 0)
             {
                 foreach (var selectedObject in taggedObjects)
                 {
-                    Data.SymmetryFaces.Add(selectedObject.Tag);
+                    if ((SelectFaceType & SelectFaceTypeEnum.AngleDimensions) == 0)
+                    {
+                        Data.SymmetryFaces.Add(selectedObject.Tag);
+                    }
                     PropertyTool.SetAttribute(selectedObject.Tag, SelectFaceType.ToString(), 1);
                 }
                 Data.SelectFaceType |= SelectFaceType;

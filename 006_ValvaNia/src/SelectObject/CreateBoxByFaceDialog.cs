@@ -77,13 +77,20 @@ namespace ValvaNia.SelectObject
             }
             var faces = selectionSymmetry.GetProperties().GetTaggedObjectVector("SelectedObjects");
             // Attributes on previously stored faces are removed and the list is emptied first, so
-            // the list and the attributes only reflect the current selection.
-            DelFaceAtt();
+            // the list and the attributes only reflect the current selection. Angle mode leaves the
+            // stored faces untouched.
+            if ((SelectFaceType & SelectFaceTypeEnum.AngleDimensions) == 0)
+            {
+                DelFaceAtt();
+            }
             if (faces != null && faces.Length > 0)
             {
                 foreach (var face in faces)
                 {
-                    Data.SymmetryFaces.Add(face.Tag);
+                    if ((SelectFaceType & SelectFaceTypeEnum.AngleDimensions) == 0)
+                    {
+                        Data.SymmetryFaces.Add(face.Tag);
+                    }
                     PropertyTool.SetAttribute(face.Tag, SelectFaceType.ToString(), 1);
                 }
 

@@ -90,7 +90,7 @@ public class SetLayerList
                     {
                         str = str + "-" + (i - 1);
                     }
-                    else if (!isentirelayer)
+                    else if (starint == 1 && i - starint == 2)
                     {
                         str = str + "," + (i - 1);
                     }
@@ -118,8 +118,8 @@ public class SetLayerList
     }
 
     /// <summary>
-    /// Hides closed layers and makes non-empty open layers selectable; the work layer is never
-    /// hidden here.
+    /// Hides closed layers and makes non-empty open layers selectable; a closed work layer first
+    /// hands the work layer to an open layer.
     /// </summary>
     public void SetPrtLayer(NXOpen.Part workpart)
     {
@@ -136,9 +136,10 @@ public class SetLayerList
                     restoreTmp = Wklay(rd.Next(1, 257));
                 } while (restoreTmp <= 0);
 
-                // A closed layer that is the current work layer stays the work layer instead of
-                // being hidden.
-                workpart.Layers.SetState(i, Layer.State.WorkLayer);
+                // A closed layer that is the current work layer hands the work layer to the
+                // randomly drawn open layer and is then hidden.
+                workpart.Layers.SetState(restoreTmp, Layer.State.WorkLayer);
+                workpart.Layers.SetState(i, Layer.State.Hidden);
             }
             else if (layers == 0)
             {

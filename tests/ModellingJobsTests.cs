@@ -139,6 +139,21 @@ namespace Tests
             }
         }
 
+        /// <summary>Set_Wcs: the reverse arrow turns the WCS over (X and Z reversed, still right-handed),
+        /// so a quarter turn about X then lays Y along -Z.</summary>
+        [Fact]
+        public void SetWcsReverseTurnsTheWcsOver()
+        {
+            using (var run = new JobRun())
+            {
+                Parts(run, "R");
+                run.Answers(string.Join("\n", "[Pick]", "objects = R1", "[SetWcsDialog]", "direction0 = 1", "enumRotateAxis = 0", "buttonRotate = 1", ""));
+                run.Run("parts/R.prt", "Mt_Set_Wcs", "save");
+                Assert.Equal(0, run.ExitCode);
+                Assert.Matches(@"wcs \S+ \S+ \S+ -1 0 0 0 \S+ -1\n", run.Read("parts/R.prt").Replace("\r", ""));
+            }
+        }
+
         /// <summary>The five split jobs, each on a part of its own; each ends when the user picks nothing.</summary>
         [Fact]
         public void SplitJobsCutThePickedBodies()

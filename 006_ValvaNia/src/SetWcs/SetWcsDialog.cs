@@ -223,7 +223,7 @@ namespace ValvaNia.SetWcs
         private void m3x3Reverse()
         {
             double[] doubles = new double[9];
-            // Only the X row is negated, and the Y and Z rows are copied as they are. X entries
+            // The X and Z rows are negated, and the Y row is copied as it is. X entries
             // that round to zero at five decimals become exactly 0 instead of being negated: Xx =
             // 1e-7 gives 0, while Xx = 0.5 gives -0.5.
             if (Math.Round(Data.M3x3.Xx, 5) != 0)
@@ -242,9 +242,9 @@ namespace ValvaNia.SetWcs
             doubles[3] = Data.M3x3.Yx;
             doubles[4] = Data.M3x3.Yy;
             doubles[5] = Data.M3x3.Yz;
-            doubles[6] = Data.M3x3.Zx;
-            doubles[7] = Data.M3x3.Zy;
-            doubles[8] = Data.M3x3.Zz;
+            doubles[6] = -Data.M3x3.Zx;
+            doubles[7] = -Data.M3x3.Zy;
+            doubles[8] = -Data.M3x3.Zz;
             Data.M3x3 = new Matrix3x3()
             {
                 Xx = doubles[0],
@@ -267,9 +267,9 @@ namespace ValvaNia.SetWcs
                 if (selectedObject is Face)
                 {
                     FaceData face = new FaceData(selectedObject.Tag);
-                    // A cylinder is accepted only when its axis component along WCS Z is exactly
-                    // +1 or -1. Anything else returns 0 and is rejected.
-                    if (!(face.FaceType == FaceTypeEnum.Cylinder && Math.Abs(face.WcsDirection[2]) == 1))
+                    // A cylinder is accepted only when its axis component along WCS Z rounds to
+                    // +1 or -1 at five decimals. Anything else returns 0 and is rejected.
+                    if (!(face.FaceType == FaceTypeEnum.Cylinder && Math.Round(Math.Abs(face.WcsDirection[2]), 5) == 1))
                     {
                         return 0;
                     }
@@ -280,9 +280,9 @@ namespace ValvaNia.SetWcs
                 if (selectedObject is Face)
                 {
                     FaceData face = new FaceData(selectedObject.Tag);
-                    // A plane is accepted only when it is bounded and its WCS Z direction is
-                    // exactly +1, so faces pointing down are rejected.
-                    if (!(face.FaceType == FaceTypeEnum.BoundedPlane && face.WcsDirection[2] == 1))
+                    // A plane is accepted only when it is bounded and its WCS Z direction rounds
+                    // to +1 at five decimals, so faces pointing down are rejected.
+                    if (!(face.FaceType == FaceTypeEnum.BoundedPlane && Math.Round(face.WcsDirection[2], 5) == 1))
                     {
                         return 0;
                     }

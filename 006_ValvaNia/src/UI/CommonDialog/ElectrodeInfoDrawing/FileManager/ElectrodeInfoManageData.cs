@@ -67,10 +67,14 @@ namespace ValvaNia.UI.CommonDialog.ElectrodeInfoDrawing.FileManager
         public static void LoadInformation(NXOpen.BasePart part)
         {
             var path = GetInformationFilePath(part);
-            // A missing file leaves the previous part's data in place unless it was null.
+            // A missing file starts the part with empty data.
             if (File.Exists(path))
             {
                 information = ValvaNia.ElectrodeInfo.LocalFileManager.ReadDataFormFile<ElectrodeInfoManageData>(path);
+            }
+            else
+            {
+                information = null;
             }
 
             // Guarantees Information is never null after a load.

@@ -215,6 +215,8 @@ namespace ValvaNia.UIbase
                     // Rebuilding the tree replaces every node, so the old selection no longer
                     // refers to a node in the tree.
                     LoadTree();
+                    selectedNode = null;
+                    UpdateButtons();
                 }
             }
             catch (Exception exception)

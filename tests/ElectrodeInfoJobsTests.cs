@@ -275,6 +275,31 @@ namespace Tests
             }
         }
 
+        /// <summary>Check_Data with Upload ticked for an electrode not on the server's list: the
+        /// refused upload is shown to the user (a warning box, Error) and logged, not dropped.</summary>
+        [Fact]
+        public void CheckData_UploadRefusedByTheServer_IsShownToTheUser()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart());
+                run.Answers(ExportAnswers + "[ElectrodeCheckPointDialog]\ntoggleIsEDMMiddleZ = no\ntoggleUpload = yes\n");
+                string electrode = Path.Combine(run.Root, "parts", "M100", "Part", "M100-E1.prt");
+                run.Run(part, "Mt_Electrode_Export");
+                File.AppendAllText(electrode, Styli());
+                bool shown = false;
+                Task user = Task.Run(() =>
+                {
+                    shown = Desktop.Xdotool("search --sync --onlyvisible --name \"^Error$\"", 60000).Length > 0;
+                    Desktop.Xdotool("search --onlyvisible --name \"^OK$\" mousemove --window %1 5 5 click 1");
+                });
+                string output = run.Run(electrode, "Mt_Electrode_Check_Data");
+                user.Wait();
+                Assert.True(shown, output);
+                Assert.Contains("Measurement point upload failed", output);
+            }
+        }
+
         [Fact]
         public void LabelPositionDesigner_DeletedLabel_IsGoneFromTheSavedSettings_TheOthersReadBack()
         {

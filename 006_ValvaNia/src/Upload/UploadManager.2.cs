@@ -35,6 +35,17 @@ namespace ValvaNia.Upload
         public void UploadBills(UploadData data)
         {
             PrepareBackgroundWorker();
+            m_Worker.RunWorkerCompleted += (sender, e) =>
+            {
+                string info = e.Error != null
+                    ? e.Error.GetBaseException().Message
+                    : (e.Cancelled ? null : e.Result as string);
+                if (!string.IsNullOrWhiteSpace(info))
+                {
+                    PubTools.WriteNXLog(info);
+                    System.Windows.Forms.MessageBox.Show(info, ToolsRes.Error, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                }
+            };
             // Runs the upload on a thread-pool thread; the worker is created anew per call, so a
             // second call replaces m_Worker while an earlier upload may still run.
             m_Worker.RunWorkerAsync(data);

@@ -40,6 +40,17 @@ namespace ValvaNia.Upload
         {
             // Returns at once. Use UploadBillsSync when the server result is needed.
             InitBackgroundWorker();
+            backgroundWorker.RunWorkerCompleted += (sender, e) =>
+            {
+                string info = e.Error != null
+                    ? e.Error.GetBaseException().Message
+                    : (e.Cancelled ? null : e.Result as string);
+                if (!string.IsNullOrWhiteSpace(info))
+                {
+                    PubTools.WriteNXLog(info);
+                    ShowBoomError(info);
+                }
+            };
             backgroundWorker.RunWorkerAsync(data);
         }
 
@@ -154,10 +165,15 @@ namespace ValvaNia.Upload
 
         private void ElectrodeBoomCheckWorker_Completed(ElectrodeBoomRequest request, RunWorkerCompletedEventArgs e)
         {
-            // A set ErrorInfo, including a failed server check, ends here without a message box.
-            // Only e.Error is reported to the user.
-            if (e.Cancelled || request == null || !string.IsNullOrWhiteSpace(request.ErrorInfo))
+            // A set ErrorInfo, including a failed server check, is shown to the user and ends here.
+            if (e.Cancelled || request == null)
             {
+                return;
+            }
+
+            if (!string.IsNullOrWhiteSpace(request.ErrorInfo))
+            {
+                ShowBoomError(request.ErrorInfo);
                 return;
             }
 

@@ -176,7 +176,8 @@ namespace ValvaNia.Utils
         /// Keeps the edges whose WCS Z extent is non-zero at three decimals, then picks one edge
         /// per corner with the location comparers. Each flagged corner goes to EdgeChamfers and
         /// every other corner to EdgeRounds. That gives four tags in total, and the same edge can
-        /// be picked for more than one corner. With no such edge, indexing the empty list throws.
+        /// be picked for more than one corner. With no such edge, both lists stay empty and the
+        /// result is false.
         /// </summary>
         public static bool GetBodyBySideEdges(ChamferDirectionType ChamferDirection, Tag bodytag, out List<Tag> EdgeChamfers, out List<Tag> EdgeRounds)
         {
@@ -193,6 +194,12 @@ namespace ValvaNia.Utils
                 {
                     edgeDetailBoxs.Add(edgedatumBox);
                 }
+            }
+            if (edgeDetailBoxs.Count == 0)
+            {
+                EdgeChamfers = new List<Tag>();
+                EdgeRounds = new List<Tag>();
+                return false;
             }
 
             edgeDetailBoxs.Sort(new BoxDataLocationComparer(LocationTypeEnum.LeftTop));
@@ -764,11 +771,9 @@ namespace ValvaNia.Utils
 
                 workPart.Expressions.CreateExpression("Number", string.Format("{0}={1}", ChamferName, Chamfer.ToString()));
 
-                var n_edges = edge_blks.Length;
-
                 Tag chamfer_tag;
-                //Chamfer number 参数没使用
-                theUfSession.Modl.CreateChamfer(n_edges, ChamferName, ChamferName, angle.ToString(), edge_blks, out chamfer_tag);
+                // Subtype 3: one offset and the angle.
+                theUfSession.Modl.CreateChamfer(3, ChamferName, ChamferName, angle.ToString(), edge_blks, out chamfer_tag);
 
                 return chamfer_tag;
             }
@@ -1027,7 +1032,7 @@ namespace ValvaNia.Utils
                 cylinderBuilder1.Diameter.RightHandSide = diameterName;
                 cylinderBuilder1.Height.RightHandSide = heightName;
 
-                Vector3d vector5 = new Vector3d(dirMatrix.Xz, dirMatrix.Yz, dirMatrix.Zz);
+                Vector3d vector5 = new Vector3d(dirMatrix.Zx, dirMatrix.Zy, dirMatrix.Zz);
                 NXOpen.Axis axis1 = workPart.Axes.CreateAxis(point3d1, vector5, NXOpen.SmartObject.UpdateOption.WithinModeling);
                 cylinderBuilder1.Axis = axis1;
 
@@ -1513,8 +1518,7 @@ namespace ValvaNia.Utils
             {
                 List<double> allDire = new List<double>();
 
-                // Faces are keyed by area. An exact repeat of an area makes Add throw, and nothing
-                // in this method catches it.
+                // Faces are keyed by area. An exact repeat of an area keeps the later face.
                 Dictionary<double, Tag> aa = new Dictionary<double, Tag>();
 
                 foreach (var item in faceResults)
@@ -1531,7 +1535,7 @@ namespace ValvaNia.Utils
                     if (fdata.WcsDirection[2] > 0.5)
                     {
                         allDire.Add(fdata.FaceArea);
-                        aa.Add(fdata.FaceArea, item.Tag);
+                        aa[fdata.FaceArea] = item.Tag;
                     }
                 }
 

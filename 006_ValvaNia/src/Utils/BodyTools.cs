@@ -194,6 +194,12 @@ namespace ValvaNia.Utils
                     allBoxdata.Add(box);
                 }
             }
+            if (allBoxdata.Count == 0)
+            {
+                EdgeChamfers = new List<Tag>();
+                EdgeRounds = new List<Tag>();
+                return false;
+            }
             // Each corner edge is the first entry after sorting by that location, so one edge can
             // be picked for more than one corner.
             allBoxdata.Sort(new BoxDataLocationComparer(LocationTypeEnum.LeftTop));
@@ -781,7 +787,7 @@ namespace ValvaNia.Utils
                 }
 
                 workPart.Expressions.CreateExpression("Number", string.Format("{0}={1}", ChamferName, Chamfer.ToString()));
-                int num = edge_blks.Length;
+                int num = 3;
                 Tag ChamferFeature;
                 // The same expression name is passed for both offsets, so the chamfer uses one
                 // distance plus the angle. The angle is in degrees and defaults to 45.
@@ -1004,7 +1010,7 @@ namespace ValvaNia.Utils
                 builder1.Origin = p3d;
                 builder1.Diameter.RightHandSide = diameterName;
                 builder1.Height.RightHandSide = heightName;
-                Vector3d vector1 = new Vector3d(dirMatrix.Xz, dirMatrix.Yz, dirMatrix.Zz);
+                Vector3d vector1 = new Vector3d(dirMatrix.Zx, dirMatrix.Zy, dirMatrix.Zz);
                 Point point1 = workPart.Points.CreatePoint(expression1, SmartObject.UpdateOption.WithinModeling);
                 Direction direction1 = workPart.Directions.CreateDirection(p3d, vector1, SmartObject.UpdateOption.WithinModeling);
                 Axis axis1 = workPart.Axes.CreateAxis(point1, direction1, SmartObject.UpdateOption.WithinModeling);

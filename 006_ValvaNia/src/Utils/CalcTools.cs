@@ -1334,9 +1334,9 @@ namespace ValvaNia.Utils
                     else
                     {
                         FaceData1 = new FaceData(facex.Tag);
-                        FaceData2 = new FaceData(facesY[0].Tag);
                     }
                 }
+                FaceData2 = new FaceData(facesY[0].Tag);
                 m3.Yx = -FaceData2.dir[0];
                 m3.Yy = -FaceData2.dir[1];
                 m3.Yz = -FaceData2.dir[2];
@@ -1352,19 +1352,22 @@ namespace ValvaNia.Utils
             else if (L_XEdge != null)
             {
                 var facesX = L_XEdge.GetFaces().ToList();
-                // Faces are keyed by area, so two adjacent faces of equal area make Add throw. The
-                // smaller face sets the reversed axis and the larger one sets Z.
+                // Faces are keyed by area; when two adjacent faces have equal area, the second one
+                // sets Z. The smaller face sets the reversed axis and the larger one sets Z.
                 Dictionary<double, FaceData> faceDatas = new Dictionary<double, FaceData>();
                 List<double> FaceAreas = new List<double>();
                 foreach (var facex in facesX)
                 {
                     var _FaceData = new FaceData(facex.Tag);
-                    faceDatas.Add(_FaceData.FaceArea, _FaceData);
+                    if (faceDatas.ContainsKey(_FaceData.FaceArea))
+                        FaceData3 = _FaceData;
+                    else
+                        faceDatas.Add(_FaceData.FaceArea, _FaceData);
                     FaceAreas.Add(_FaceData.FaceArea);
                 }
 
                 FaceData2 = faceDatas[FaceAreas.Min()];
-                FaceData3 = faceDatas[FaceAreas.Max()];
+                FaceData3 = FaceData3 ?? faceDatas[FaceAreas.Max()];
 
                 m3.Yx = -FaceData2.dir[0];
                 m3.Yy = -FaceData2.dir[1];
@@ -1386,11 +1389,14 @@ namespace ValvaNia.Utils
                 foreach (var facex in facesX)
                 {
                     var _FaceData = new FaceData(facex.Tag);
-                    faceDatas.Add(_FaceData.FaceArea, _FaceData);
+                    if (faceDatas.ContainsKey(_FaceData.FaceArea))
+                        FaceData3 = _FaceData;
+                    else
+                        faceDatas.Add(_FaceData.FaceArea, _FaceData);
                     FaceAreas.Add(_FaceData.FaceArea);
                 }
                 FaceData1 = faceDatas[FaceAreas.Min()];
-                FaceData3 = faceDatas[FaceAreas.Max()];
+                FaceData3 = FaceData3 ?? faceDatas[FaceAreas.Max()];
                 m3.Xx = -FaceData1.dir[0];
                 m3.Xy = -FaceData1.dir[1];
                 m3.Xz = -FaceData1.dir[2];
@@ -1689,9 +1695,9 @@ namespace ValvaNia.Utils
             arc_data.arc_center = new double[2];
             arc_data.matrix_tag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Tag;
             s_ufsession.Curve.AskArcData(edgetag, out arc_data);
-            // A full ring is detected when start plus end angle equals exactly 2π, with no
-            // tolerance. The arc data is read in the WCS matrix set just above.
-            if ((arc_data.start_angle + arc_data.end_angle) == TOL)
+            // A full ring is detected when the span from start to end angle equals 2π, compared
+            // at 7 decimals. The arc data is read in the WCS matrix set just above.
+            if (Math.Round(arc_data.end_angle - arc_data.start_angle, 7) == Math.Round(TOL, 7))
             {
                 return true;
             }

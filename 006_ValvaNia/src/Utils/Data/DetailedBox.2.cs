@@ -81,17 +81,21 @@ namespace ValvaNia.Utils.Data
 
                 // 数据存储
                 this.WcsPoint1 = absCorner;
-                // The max corner is the min corner plus the three edge lengths, for example min
-                // (10, 0, 5) with lengths (20, 4, 3) gives (30, 4, 8).
-                this.WcsPoint2 = new double[]{ absCorner[0] + Distances[0],
-                                                    absCorner[1] + Distances[1],
-                                                    absCorner[2] + Distances[2] };
-                this.WcsMinX = this.WcsPoint1[0];
-                this.WcsMinY = this.WcsPoint1[1];
-                this.WcsMinZ = this.WcsPoint1[2];
-                this.WcsMaxX = this.WcsPoint2[0];
-                this.WcsMaxY = this.WcsPoint2[1];
-                this.WcsMaxZ = this.WcsPoint2[2];
+                // The max corner is the min corner plus the three edge lengths along the box axes,
+                // mapped to WCS like the min corner. With Csys equal to the WCS, min (10, 0, 5)
+                // with lengths (20, 4, 3) gives (30, 4, 8).
+                double[] maxCorner = new double[3];
+                for (int i = 0; i < 3; i++)
+                    maxCorner[i] = MinCorner[i] + Directions[0, i] * Distances[0] + Directions[1, i] * Distances[1] + Directions[2, i] * Distances[2];
+                this.WcsPoint2 = new double[3];
+                ufSession.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_COORDS, maxCorner,
+                    UFConstants.UF_CSYS_ROOT_WCS_COORDS, this.WcsPoint2);
+                this.WcsMinX = Math.Min(this.WcsPoint1[0], this.WcsPoint2[0]);
+                this.WcsMinY = Math.Min(this.WcsPoint1[1], this.WcsPoint2[1]);
+                this.WcsMinZ = Math.Min(this.WcsPoint1[2], this.WcsPoint2[2]);
+                this.WcsMaxX = Math.Max(this.WcsPoint1[0], this.WcsPoint2[0]);
+                this.WcsMaxY = Math.Max(this.WcsPoint1[1], this.WcsPoint2[1]);
+                this.WcsMaxZ = Math.Max(this.WcsPoint1[2], this.WcsPoint2[2]);
                 this.WcsLength = Distances[0];
                 this.WcsWidth = Distances[1];
                 this.WcsHeight = Distances[2];

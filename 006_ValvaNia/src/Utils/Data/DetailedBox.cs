@@ -168,16 +168,24 @@ namespace ValvaNia.Utils.Data
                 // the current WCS, whichever Csys the box was measured in.
                 ufsession.Csys.MapPoint(NXOpen.UF.UFConstants.UF_CSYS_ROOT_COORDS, this.MinCorner, NXOpen.UF.UFConstants.UF_CSYS_ROOT_WCS_COORDS, point1);
                 this.WcsPoint1 = point1;
-                // Distances lie along the Directions axes of Csys and are added index by index to
-                // the WCS corner. Example: corner (10,20,0) and distances (50,30,15) give
+                // Distances lie along the Directions axes of Csys. The opposite corner is built in
+                // absolute coordinates and mapped into the WCS like MinCorner. Example with Csys
+                // equal to the WCS: corner (10,20,0) and distances (50,30,15) give
                 // WcsPoint2 (60,50,15).
-                this.WcsPoint2 = new double[3] { point1[0] + this.Distances[0], point1[1] + this.Distances[1], point1[2] + this.Distances[2] };
-                this.WcsMinX = this.WcsPoint1[0];
-                this.WcsMinY = this.WcsPoint1[1];
-                this.WcsMinZ = this.WcsPoint1[2];
-                this.WcsMaxX = this.WcsPoint2[0];
-                this.WcsMaxY = this.WcsPoint2[1];
-                this.WcsMaxZ = this.WcsPoint2[2];
+                double[] corner2 = new double[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    corner2[i] = this.MinCorner[i] + this.Directions[0, i] * this.Distances[0] + this.Directions[1, i] * this.Distances[1] + this.Directions[2, i] * this.Distances[2];
+                }
+                double[] point2 = new double[3];
+                ufsession.Csys.MapPoint(NXOpen.UF.UFConstants.UF_CSYS_ROOT_COORDS, corner2, NXOpen.UF.UFConstants.UF_CSYS_ROOT_WCS_COORDS, point2);
+                this.WcsPoint2 = point2;
+                this.WcsMinX = Math.Min(this.WcsPoint1[0], this.WcsPoint2[0]);
+                this.WcsMinY = Math.Min(this.WcsPoint1[1], this.WcsPoint2[1]);
+                this.WcsMinZ = Math.Min(this.WcsPoint1[2], this.WcsPoint2[2]);
+                this.WcsMaxX = Math.Max(this.WcsPoint1[0], this.WcsPoint2[0]);
+                this.WcsMaxY = Math.Max(this.WcsPoint1[1], this.WcsPoint2[1]);
+                this.WcsMaxZ = Math.Max(this.WcsPoint1[2], this.WcsPoint2[2]);
                 // Length, Width and Height are the extents along index 0, 1 and 2. In the example
                 // above they are 50, 30 and 15.
                 this.WcsLength = this.Distances[0];

@@ -111,9 +111,9 @@ namespace ValvaNia.Utils.Data
             Pi = Math.PI * 2;
 
             ufsession.Curve.AskArcData(edgetag, out arcdatas1);
-            // This is true only when the two angles sum to exactly 2π, for example start 0 and end
-            // 2π. No tolerance is applied.
-            if (arcdatas1.start_angle + arcdatas1.end_angle == Pi)
+            // This is true only when the swept span from start to end angle is 2π, for example
+            // start 0 and end 2π, compared at 7 decimals.
+            if (Math.Round(arcdatas1.end_angle - arcdatas1.start_angle, 7) == Math.Round(Pi, 7))
             {
                 return true;
             }

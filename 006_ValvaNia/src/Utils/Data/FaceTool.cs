@@ -32,7 +32,7 @@ namespace ValvaNia.Utils.Data
             }
             // Example: 1 degree gives a threshold of 0.017452406. A non-cylinder passes when the
             // |WCS Z| of its direction is at most that. A cylinder passes when |Z| is at least
-            // that.
+            // the cosine of the angle.
             double radians = verticalAngle * Math.PI / 180;
             double threshold = Math.Round(Math.Sin(radians),9);
 
@@ -47,7 +47,7 @@ namespace ValvaNia.Utils.Data
                 return true;
             //圆柱面
             else if (fd.FaceType== FaceTypeEnum.Cylinder &&
-                Math.Abs( Math.Round(fd.WcsDirection[2], 7)) >= threshold && verticalAngle > 0)
+                Math.Abs( Math.Round(fd.WcsDirection[2], 7)) >= Math.Round(Math.Cos(radians), 9) && verticalAngle > 0)
                 return true;
             else return false;
         }

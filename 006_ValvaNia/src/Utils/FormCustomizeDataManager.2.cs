@@ -152,7 +152,7 @@ namespace ValvaNia.Utils
                 // indices; any error leaves the order partly applied.
                 try
                 {
-                    for (int i = 0; i < settings.ColumnOrder.Count; i++)
+                    foreach (int i in Enumerable.Range(0, settings.ColumnOrder.Count).OrderBy(c => settings.ColumnOrder[c]))
                     {
                         listView.Columns[i].DisplayIndex = settings.ColumnOrder[i];
                     }
@@ -235,7 +235,7 @@ namespace ValvaNia.Utils
                 // 设置列顺序
                 if (settings.ColumnOrder.Count == dataGridView.Columns.Count)
                 {
-                    for (int i = 0; i < settings.ColumnOrder.Count; i++)
+                    foreach (int i in Enumerable.Range(0, settings.ColumnOrder.Count).OrderBy(c => settings.ColumnOrder[c]))
                     {
                         // Out-of-range indices are skipped one by one, unlike the ListView path,
                         // which relies on the catch.

@@ -152,7 +152,7 @@ namespace ValvaNia.Utils
                 // throw part way leaves the columns before it already moved.
                 try
                 {
-                    for (int i = 0; i < settings.ColumnOrder.Count; i++)
+                    foreach (int i in Enumerable.Range(0, settings.ColumnOrder.Count).OrderBy(c => settings.ColumnOrder[c]))
                     {
                         listView.Columns[i].DisplayIndex = settings.ColumnOrder[i];
                     }
@@ -245,7 +245,7 @@ namespace ValvaNia.Utils
                 // 恢复列顺序
                 if (settings.ColumnOrder.Count == dataGridView.Columns.Count)
                 {
-                    for (int i = 0; i < settings.ColumnOrder.Count; i++)
+                    foreach (int i in Enumerable.Range(0, settings.ColumnOrder.Count).OrderBy(c => settings.ColumnOrder[c]))
                     {
                         // Out-of-range indices are skipped one by one, so the other columns still
                         // get their saved order.

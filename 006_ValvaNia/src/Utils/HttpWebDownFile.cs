@@ -100,7 +100,7 @@ namespace ValvaNia.Utils
 			{
 				MtUpdateSystemLog.WriteLog($"文件下载失败: {ex.Message}");
 				e.Result = -1;
-				e.Cancel = true;
+				e.Cancel = false;
 			}
 		}
 		/// <summary>

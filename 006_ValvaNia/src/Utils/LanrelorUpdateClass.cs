@@ -102,11 +102,22 @@ namespace ValvaNia.Utils
                 return;
             }
 
-            if (string.Compare(_serverSystemVersion, _systemVersion) > 0 && !_isRuning)
+            if (CompareVersion(_serverSystemVersion, _systemVersion) > 0 && !_isRuning)
             {
                 MtUpdateSystemLog.WriteLog("发现新版本，开始更新流程");
                 UpdateSystem();
             }
+        }
+
+        private static int CompareVersion(string a, string b)
+        {
+            Version va;
+            Version vb;
+            if (Version.TryParse(a?.Trim(), out va) && Version.TryParse(b?.Trim(), out vb))
+            {
+                return va.CompareTo(vb);
+            }
+            return string.Compare(a, b);
         }
 
         /// <summary>

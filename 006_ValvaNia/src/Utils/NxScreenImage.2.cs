@@ -375,9 +375,9 @@ namespace ValvaNia.Utils
 
             int tempFeatureW = featureMaxX - featureMinX;
             int tempFeatureH = featureMaxY - featureMinY;
-            // The longer side of the feature fills the target; e.g. a 400x200 feature into 200x200
-            // gives newH = 100 and yStart = 50.
-            if (tempFeatureW > tempFeatureH)
+            // The feature side that is longer relative to the target's aspect fills the target; e.g.
+            // a 400x200 feature into 200x200 gives newH = 100 and yStart = 50.
+            if ((long)tempFeatureW * ImageHeight > (long)tempFeatureH * ImageWidth)
             {
                 int newH = (int)(((double)ImageWidth / (double)tempFeatureW) * tempFeatureH);
                 yStart = ImageHeight / 2 - newH / 2;

@@ -368,9 +368,10 @@ namespace ValvaNia.Utils
 
             int dstY = 0, dstX = 0, dstW, dstH;
             int w = rx - lx, h = dy - ty;
-            // The longer side of the box fills the target. Example with a 300x300 target and a
-            // 600x400 box: dstW 300, dstH 300/600*400 = 200, dstY 150 - 100 = 50.
-            if (w > h)
+            // The box side that is longer relative to the target's aspect fills the target. Example
+            // with a 300x300 target and a 600x400 box: dstW 300, dstH 300/600*400 = 200,
+            // dstY 150 - 100 = 50.
+            if ((long)w * ImageHeight > (long)h * ImageWidth)
             {
                 dstW = ImageWidth;
                 dstH = (int)((double)ImageWidth / w * h);

@@ -87,9 +87,12 @@ namespace ValvaNia.Utils
             OWcsCartesianDirection = WorkPart.WCS.CoordinateSystem.Orientation.Element;
 
             OWorkLayer = WorkPart.Layers.WorkLayer;
-            OMatrix = WorkPart.ModelingViews.WorkView.Matrix;
-            OOrigin = WorkPart.ModelingViews.WorkView.Origin;
-            OZoomOut = WorkPart.ModelingViews.WorkView.Scale;
+            if (WorkPart.ModelingViews.WorkView != null)
+            {
+                OMatrix = WorkPart.ModelingViews.WorkView.Matrix;
+                OOrigin = WorkPart.ModelingViews.WorkView.Origin;
+                OZoomOut = WorkPart.ModelingViews.WorkView.Scale;
+            }
             for (int i = 1; i <= MaxLayer; i++)
             {
                 // The work layer is skipped because its status is put back separately through
@@ -145,7 +148,7 @@ namespace ValvaNia.Utils
         /// </summary>
         public void ToOrigianWorkView()
         {
-            if (WorkPart.Views.WorkView is ModelingView)
+            if (WorkPart.Views.WorkView is ModelingView && OZoomOut > 0)
             {
                 View originalView = WorkPart.ModelingViews.WorkView;
                 originalView?.SetRotationTranslationScale(OMatrix, OOrigin, OZoomOut);

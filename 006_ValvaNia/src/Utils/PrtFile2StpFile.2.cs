@@ -95,12 +95,10 @@ namespace ValvaNia.Utils
                 
                 using (Process process = Process.Start(processInfo))
                 {
-                    // Both streams are read to the end before WaitForExit, so the timeout only
-                    // starts once the translator has closed its output; a translator that hangs
-                    // with stdout open blocks here without limit. Reading stdout fully before
-                    // stderr can stall if the translator fills the stderr pipe first.
-                    string output = process.StandardOutput.ReadToEnd();
-                    string error = process.StandardError.ReadToEnd();
+                    // Both streams are read asynchronously, so neither pipe can fill and block the
+                    // translator, and the timeout applies while it runs.
+                    var output = process.StandardOutput.ReadToEndAsync();
+                    var error = process.StandardError.ReadToEndAsync();
                     // 等待进程完成
                     bool completed = process.WaitForExit(config.TimeoutMinutes * 60 * 1000);
                     
@@ -128,6 +126,11 @@ namespace ValvaNia.Utils
                         File.Delete(logaFile);
                     if (File.Exists(logbFile))
                         File.Delete(logbFile);
+
+                    if (process.ExitCode != 0)
+                        return false;
+                    if (!string.IsNullOrEmpty(config.OutputFile) && !File.Exists(Path.Combine(ugNet214Path, config.OutputFile)))
+                        return false;
                     
                 }
                 // 延时等待

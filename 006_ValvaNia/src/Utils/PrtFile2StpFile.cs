@@ -73,7 +73,7 @@ namespace ValvaNia.Utils
         /// <summary>
         /// Steps run in this order: validate, write the definition file, build the arguments, run
         /// the script, wait, delete the temporary files, then pause if configured. True means the
-        /// process exited within the timeout. Its exit code and output are not inspected.
+        /// process exited within the timeout with exit code 0 and the output file exists.
         /// </summary>
         private static bool ConvertFile(Step214UgConfig config)
         {
@@ -119,8 +119,8 @@ namespace ValvaNia.Utils
                 // redirected.
                 using (var process = Process.Start(startInfo))
                 {
-                    string output = process.StandardOutput.ReadToEnd();
-                    string error = process.StandardError.ReadToEnd();
+                    var output = process.StandardOutput.ReadToEndAsync();
+                    var error = process.StandardError.ReadToEndAsync();
 
                     // 设置超时
                     bool exited = process.WaitForExit(config.TimeoutMinutes * 60 * 1000);
@@ -152,6 +152,10 @@ namespace ValvaNia.Utils
                     {
                         File.Delete(batLogPath);
                     }
+                    if (process.ExitCode != 0)
+                        return false;
+                    if (!string.IsNullOrEmpty(config.OutputFile) && !File.Exists(Path.Combine(progPath, config.OutputFile)))
+                        return false;
                 }
                 // Optional pause after a finished run, in seconds: a setting of 3 sleeps 3000 ms
                 // on the calling thread. Zero or a negative value skips it.

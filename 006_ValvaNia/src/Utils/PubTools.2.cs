@@ -23,7 +23,15 @@ namespace ValvaNia.Utils
             // The wildcard filters leave the choice to the two components added below.
             electrodeCheckingBuilder.WorkpieceNameFilter = "*";
             electrodeCheckingBuilder.ElectrodeNameFilter = "*";
-            NXOpen.Body body = workPart.Bodies.FindObject("UNPARAMETERIZED_FEATURE(0)");
+            NXOpen.Body body = null;
+            try
+            {
+                body = workPart.Bodies.FindObject("UNPARAMETERIZED_FEATURE(0)");
+            }
+            catch (系统.Exception)
+            {
+                body = null;
+            }
             bool notifyOnCreate = electrodeCheckingBuilder.Workpiece.Add(Workpiece);
             bool notifyOnCreate2 = electrodeCheckingBuilder.Electrode.Add(Electrode);
             electrodeCheckingBuilder.SameParent = true;

@@ -42,7 +42,7 @@ namespace ValvaNia.Utils
 
             electrodeCheckingBuilder1.ElectrodeNameFilter = "*";
 
-            Body body1 = (Body)workPart.Bodies.FindObject("UNPARAMETERIZED_FEATURE(0)");
+            Body body1 = workPart.Bodies.ToArray().FirstOrDefault(b => b.JournalIdentifier == "UNPARAMETERIZED_FEATURE(0)");
 
 
             bool added1;

@@ -76,9 +76,8 @@ namespace ValvaNia.Utils
             {
                 targets = new List<T>();
             }
-            // The foreach casts every element to T, so an element of another type throws
-            // InvalidCastException.
-            foreach (T item in sources)
+            // Elements of any type are mapped by property name into new T instances.
+            foreach (var item in sources)
             {
                 T _target = default(T);
                 Clone(item, ref _target);

@@ -64,8 +64,14 @@ namespace ValvaNia.Utils
                 }
                 else
                 {
-                    // Any other character stops the carry without changing, so "a-9" gives "a-0"
-                    // and the carry is lost.
+                    // Any other character is kept, and a pending carry adds a new character after
+                    // it, so "a-9" gives "a-10".
+                    if (index < chars.Length - 1)
+                    {
+                        char next = chars[index + 1];
+                        string lead = char.IsDigit(next) ? "1" : char.IsLower(next) ? "a" : "A";
+                        return new string(chars, 0, index + 1) + lead + new string(chars, index + 1, chars.Length - index - 1);
+                    }
                     needIncrement = false;
                 }
                 index--;

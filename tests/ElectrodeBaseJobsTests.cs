@@ -198,6 +198,23 @@ body E1
         }
 
         /// <summary>
+        /// Batch renumbering from a start name ending in a separator and a 9 carries into a new
+        /// digit (M100-9, M100-10), not back to M100-0.
+        /// </summary>
+        [Fact]
+        public void BatchModifyElectrodeNumberCarriesPastASeparator()
+        {
+            using (var run = new JobRun())
+            {
+                RunOnMould(run, "[BatchModifyElectrodeNumberDialog]\nenumProcessType = 1\nselection0 = E1,E2\nstringName = M100-9\n",
+                    "Mt_Batch_Modify_Electrode_Number");
+                string part = run.Read("parts/M100.prt");
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-9", Body(part, "M100-9"));
+                Assert.Contains("attribute string [Pritarix] Electorde_ID = M100-10", Body(part, "M100-10"));
+            }
+        }
+
+        /// <summary>
         /// Rename: an empty search text is refused ("Please enter search") and the dialog shows
         /// again; searching M100 and replacing it by M200 renames the part file and the electrodes.
         /// </summary>

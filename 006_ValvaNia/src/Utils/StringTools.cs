@@ -21,7 +21,8 @@ namespace ValvaNia.Utils
             bool carryOver = true;
 
             // The loop walks right to left while a carry remains. A character that is neither a
-            // digit nor a letter stops the carry unchanged, e.g. "B-9" becomes "B-0".
+            // digit nor a letter is kept, and a pending carry adds a new character after it,
+            // e.g. "B-9" becomes "B-10".
             while (i >= 0 && carryOver)
             {
                 char currentChar = chars[i];
@@ -70,6 +71,12 @@ namespace ValvaNia.Utils
                 else
                 {
                     // 無進位
+                    if (i < chars.Length - 1)
+                    {
+                        char next = chars[i + 1];
+                        string lead = char.IsDigit(next) ? "1" : char.IsLower(next) ? "a" : "A";
+                        return new string(chars, 0, i + 1) + lead + new string(chars, i + 1, chars.Length - i - 1);
+                    }
                     carryOver = false;
                 }
                 i--;

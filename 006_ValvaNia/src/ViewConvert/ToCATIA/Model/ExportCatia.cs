@@ -55,9 +55,15 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                     catiav5Creator.Commit();
                     catiav5Creator.Destroy();
                     // Blocks until the output file appears, polling once a second; if the export
-                    // never writes it, this loop never ends.
+                    // never writes it, the wait gives up after a bounded number of polls.
+                    int waited = 0;
                     while (!System.IO.File.Exists(text))
                     {
+                        if (waited++ >= 600)
+                        {
+                            this.TaskInformations.Add("Output file was not created: " + text);
+                            break;
+                        }
                         System.Threading.Thread.Sleep(1000);
                     }
                 }

@@ -76,9 +76,15 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                     igesCreator.Commit();
                     igesCreator.Destroy();
                     // Polls once a second until the file exists; if the export never writes it,
-                    // this loop never ends.
+                    // the wait gives up after a bounded number of polls.
+                    int waited = 0;
                     while (!System.IO.File.Exists(text))
                     {
+                        if (waited++ >= 600)
+                        {
+                            this.TaskInformations.Add("Output file was not created: " + text);
+                            break;
+                        }
                         System.Threading.Thread.Sleep(1000);
                     }
                 }

@@ -187,6 +187,11 @@ namespace ValvaNia.Export
                 // continues, and the result is decided by File.Exists.
                 pauseEvent.WaitOne((180 * 1000));
                 watcher.Dispose();
+                lock (pauseLock)
+                {
+                    (pauseEvent as IDisposable).Dispose();
+                    pauseEvent = null;
+                }
                 Thread.Sleep(500);
                 // The log path changes the file's extension, e.g. C:\a\part.stp becomes
                 // C:\a\part.log.
@@ -218,22 +223,27 @@ namespace ValvaNia.Export
         /// Shared by all calls and signalled from the watcher's thread by either handler.
         /// </summary>
         static ManualResetEvent pauseEvent;
+        static readonly object pauseLock = new object();
         //NX2020导出Step 214生成stp后NX有概率卡死，通过监控文件生成事件结束等待
 
         private static void FileSystemWatcher_Renamed(object sender, System.IO.RenamedEventArgs e)
         {
-            if (pauseEvent != null)
+            lock (pauseLock)
             {
-                pauseEvent.Set();
-                (pauseEvent as IDisposable).Dispose();
+                if (pauseEvent != null)
+                {
+                    pauseEvent.Set();
+                }
             }
         }
         private static void FileSystemWatcher_Created(object sender, System.IO.FileSystemEventArgs e)
         {
-            if (pauseEvent != null)
+            lock (pauseLock)
             {
-                pauseEvent.Set();
-                (pauseEvent as IDisposable).Dispose();
+                if (pauseEvent != null)
+                {
+                    pauseEvent.Set();
+                }
             }
         }
         #endregion

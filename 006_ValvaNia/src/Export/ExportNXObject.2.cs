@@ -95,20 +95,16 @@ namespace ValvaNia.Export {
 
                 fsw.Filter = "*.stp";
                 fsw.Created += (a, b) => {
-                    // The handle is disposed after the first event; a later event in the same call
-                    // then reaches a disposed handle.
+                    // Only signals; the handle is disposed once the watcher has been disposed.
                     manual?.Set();
-                    manual?.Dispose();
                 };
                 fsw.Renamed += (a, b) => {
                     manual?.Set();
-                    manual?.Dispose();
                 };
-                fsw.EnableRaisingEvents = true;
 
-                // Created after the watcher is enabled, so an event in between sees the previous
-                // call's handle or null.
+                // Created before the watcher is enabled, so every event sees this call's handle.
                 manual = new ManualResetEvent(false);
+                fsw.EnableRaisingEvents = true;
 
                 step = Session.GetSession().DexManager.CreateStepCreator();
                 step.OutputFile = stpFile;
@@ -133,6 +129,7 @@ namespace ValvaNia.Export {
                 // depends on whether the file exists.
                 manual.WaitOne(180000); // 等待最大180秒
                 fsw.Dispose();
+                manual.Dispose();
                 // Short pause after the file appears before its log is deleted.
                 Thread.Sleep(500);
 

@@ -312,16 +312,7 @@ namespace ValvaNia.PartCheckPoint
             this.RefreshDatumFaceColors();
             // Clearing the stylus groups makes the next point creation import the styli named by
             // the new template.
-            foreach (var pinData in this.AllCheckPins)
-            {
-                try
-                {
-                    this.ufs.Obj.DeleteObject(pinData.PinBody.Tag);
-                }
-                catch (Exception)
-                {
-                }
-            }
+            this.DeleteCheckPinBodies();
             this.CheckPinGroups.Clear();
             this.AllCheckPins.Clear();
             this.AllCheckPinNames.Clear();
@@ -4112,6 +4103,17 @@ namespace ValvaNia.PartCheckPoint
 
                 }
             }
+            this.DeleteCheckPinBodies();
+            this.PointTags.Clear();
+            this.AllCheckPins.Clear();
+            this.CheckPinGroups.Clear();
+        }
+
+        /// <summary>
+        /// Deletes the imported styli's bodies, ignoring any already deleted.
+        /// </summary>
+        private void DeleteCheckPinBodies()
+        {
             foreach (var pinData in this.AllCheckPins)
             {
                 try
@@ -4123,9 +4125,6 @@ namespace ValvaNia.PartCheckPoint
 
                 }
             }
-            this.PointTags.Clear();
-            this.AllCheckPins.Clear();
-            this.CheckPinGroups.Clear();
         }
         /// <summary>
         /// 销毁生成的数据

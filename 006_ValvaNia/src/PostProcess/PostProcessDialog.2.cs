@@ -469,11 +469,7 @@ namespace ValvaNia.PostProcess
             // The top-level ancestor is found here because SetProgramNodeState only recurses while
             // the node or child sits directly under this root, which limits how deep the cascade
             // goes.
-            Node rootNode = node;
-            for (Node parent = node.ParentNode; parent != null; parent = parent.ParentNode)
-            {
-                rootNode = parent;
-            }
+            Node rootNode = RootOf(node);
 
             // A checkbox click toggles relative to the clicked node's current state: unchecked (1)
             // becomes checked (2), anything else becomes unchecked (1).
@@ -483,19 +479,23 @@ namespace ValvaNia.PostProcess
             {
                 foreach (Node selected in selectedNodes)
                 {
-                    Node selectedRoot = selected;
-                    while (selectedRoot.ParentNode != null)
-                    {
-                        selectedRoot = selectedRoot.ParentNode;
-                    }
                     selected.SetState(newState);
-                    SetProgramNodeState(selected, newState, selectedRoot);
+                    SetProgramNodeState(selected, newState, RootOf(selected));
                 }
             }
             else
             {
                 SetProgramNodeState(node, newState, rootNode);
             }
+        }
+
+        private static Node RootOf(Node node)
+        {
+            while (node.ParentNode != null)
+            {
+                node = node.ParentNode;
+            }
+            return node;
         }
 
         private void SetProgramNodeState(Node node, int state, Node rootNode)

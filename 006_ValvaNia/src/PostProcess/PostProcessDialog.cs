@@ -1021,13 +1021,7 @@ public class PostProcessDialog : DialogBase
             tree.SelectNode(node, true,true);
             nodes = new Node[0];
         }
-        Node rootNode = node;
-        Node parentNode = node.ParentNode;
-        while (parentNode != null)
-        {
-            rootNode = parentNode;
-            parentNode = parentNode.ParentNode;
-        }
+        Node rootNode = RootOf(node);
         // The new state is the opposite of the clicked node's current state. The handler sets
         // every state itself, including the clicked node's when it is part of the selection.
         bool b1 = node.GetState() == NodeStateUnchecked;
@@ -1043,11 +1037,7 @@ public class PostProcessDialog : DialogBase
                 {
                     item.SetState(NodeStateUnchecked);
                 }
-                Node itemRoot = item;
-                while (itemRoot.ParentNode != null)
-                {
-                    itemRoot = itemRoot.ParentNode;
-                }
+                Node itemRoot = RootOf(item);
                 if (b1)
                 {
                     StateChangeChildNode(item, NodeStateChecked, itemRoot);
@@ -1068,6 +1058,17 @@ public class PostProcessDialog : DialogBase
                 StateChangeChildNode(node, NodeStateUnchecked, rootNode);
             }
         }
+    }
+    /// <summary>
+    /// The node's top-level ancestor (the node itself when it has no parent).
+    /// </summary>
+    private static Node RootOf(Node node)
+    {
+        while (node.ParentNode != null)
+        {
+            node = node.ParentNode;
+        }
+        return node;
     }
     /// <summary>
     /// Sets a node's state and mirrors it into the matching sheet, group or program Selected flag.

@@ -77,7 +77,7 @@ namespace ValvaNia.PostProcess
                 return;
             }
             // A rapid line resets the running Z, so depth is measured from the most recent rapid.
-            if (Regex.IsMatch(first, FanucRegexs.G00) && !Regex.IsMatch(first, @"G0*1(?!\d)"))
+            if (Regex.IsMatch(first, FanucRegexs.G00))
             {
                 Temp_z = 0;
             }

@@ -222,7 +222,7 @@ buttonDelete = 1
 
         /// <summary>
         /// The tree lists, under an electrode component, the parts copied into it: CreateComponent
-        /// tags them as design components (CreateElectrodeAssembly.2.cs tested the part-assembly
+        /// tags them as design components (CreateElectrodeAssemblyDialog.cs tested the part-assembly
         /// type twice and left them out).
         /// </summary>
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The CAM programming and post-processing jobs (issue 23), each run as a user runs it from
+    /// The CAM programming and post-processing jobs, each run as a user runs it from
     /// ./start.sh: the menu action through NxHost, on parts and answers written here. The CAM
     /// settings they keep are ROOT/application/CamConfig.xml.
     /// </summary>

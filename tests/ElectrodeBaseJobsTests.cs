@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The electrode base and design jobs (issue 21), each run as a user runs it: ./start.sh's way
+    /// The electrode base and design jobs, each run as a user runs it: ./start.sh's way
     /// (JobRun) on a mould part written by hand and the user's answers, the part saved with the
     /// host's 'save' (File > Save) and read back. Where a job stops at WPF (the standard-stock
     /// prompt PubTools.MessageShow), its entry class is run in this process past that call.

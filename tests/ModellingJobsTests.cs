@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The electrode modelling tools (issue 20), run as a user runs them: each job on a part file of
+    /// The electrode modelling tools, run as a user runs them: each job on a part file of
     /// its own (bodies, faces and boxes written by hand), with the user's answers and picks, then
     /// "save" (File > Save All); the result is read from the saved part files.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The mould, part and assembly jobs (issue 19), run as a user runs them: ./start.sh's host on a
+    /// The mould, part and assembly jobs, run as a user runs them: ./start.sh's host on a
     /// mould part written by hand (a steel body with its faces, two electrode bodies), the user's
     /// answers, then File > Save ("save"); the results are read from the part files written.
     /// </summary>

@@ -515,7 +515,7 @@ namespace ValvaNia.CAM
             }
 
             // Only items whose Generate value is 2 become operations in this one-click path.
-            var items = workingScheme.CurrentScheme.Where(item => item.Generate == 2).ToList();
+            var items = workingScheme.CurrentScheme.Where(item => item.Generate == OperationItemData.GenerateEnabled).ToList();
             var operations = workingScheme.GroupByTool
                 ? CreateOperationsByToolGroup(items, stage, workingScheme, stageGroup)
                 : CreateOperationsFlat(items, stage, workingScheme, stageGroup);

@@ -258,12 +258,12 @@ namespace ValvaNia.CAM
                             bool isCurrentlyChecked = tempNode.GetState() == 1;
                             if (isCurrentlyChecked)
                             {
-                                item.Generate = 2;
+                                item.Generate = OperationItemData.GenerateEnabled;
                                 tempNode.SetState(2);
                             }
                             else
                             {
-                                item.Generate = 1;
+                                item.Generate = OperationItemData.GenerateDisabled;
                                 tempNode.SetState(1);
                             }
                         }
@@ -275,12 +275,12 @@ namespace ValvaNia.CAM
                             bool isCurrentlyChecked = node1.GetState() == 1;
                             if (isCurrentlyChecked)
                             {
-                                TryGetItem(node1).Generate = 2;
+                                TryGetItem(node1).Generate = OperationItemData.GenerateEnabled;
                                 node1.SetState(2);
                             }
                             else
                             {
-                                TryGetItem(node1).Generate = 1;
+                                TryGetItem(node1).Generate = OperationItemData.GenerateDisabled;
                                 node1.SetState(1);
                             }
 

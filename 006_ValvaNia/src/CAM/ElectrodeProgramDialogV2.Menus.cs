@@ -405,7 +405,7 @@ namespace ValvaNia.CAM
                     {
                         Node childNode = treeProgramManager.GetNode(changedItem);
                         // The node state is 2 when Generate is 2 and 1 for every other value.
-                        childNode?.SetState(changedItem.Generate == 2 ? 2 : 1);
+                        childNode?.SetState(changedItem.Generate == OperationItemData.GenerateEnabled ? NodeStateChecked : NodeStateUnchecked);
                     }
                     break;
 

@@ -262,7 +262,7 @@ namespace ValvaNia.CAM
                 // A null item still triggers the refresh; refresh errors are only logged.
                 if (item != null)
                 {
-                    item.Generate = 1;
+                    item.Generate = OperationItemData.GenerateDisabled;
                 }
 
                 RefreshNodeShow();

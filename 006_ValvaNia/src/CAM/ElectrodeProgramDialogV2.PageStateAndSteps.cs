@@ -499,7 +499,7 @@ namespace ValvaNia.CAM {
             // Only rows awaiting retry whose Generate value is 2 are recreated. The set is
             // materialised first so that the loop works on a fixed list while rows are renamed and
             // their flags cleared.
-            foreach (var item in _workingScheme.CurrentScheme.Where(row => row != null && row.RetryRequired && row.Generate == 2).ToList()) {
+            foreach (var item in _workingScheme.CurrentScheme.Where(row => row != null && row.RetryRequired && row.Generate == OperationItemData.GenerateEnabled).ToList()) {
                 var currentGroup = _workingScheme.FindGroupOfItem(item);
                 if (!_loadedProgramService.TryGetLoadedGroup(currentGroup, Session.GetSession().Parts.Work, out var targetGroup)) {
                     ShowLoadedProgramTargetWarning("待重试工序的目标程序组不存在，请先选择有效程序组。" + item.OperationName);

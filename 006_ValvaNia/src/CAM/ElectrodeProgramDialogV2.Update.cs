@@ -76,7 +76,7 @@ namespace ValvaNia.CAM
                         OperationBatchResultV2 autoResult = _electrodeProgram.CreatePreviewOperation(_workingScheme, true, true, true);
                         // Completion buttons are enabled only if at least one item has Generate ==
                         // 2 after the preview.
-                        SetCompletionButtonsEnabled(_workingScheme.CurrentScheme.Any(item => item != null && item.Generate == 2));
+                        SetCompletionButtonsEnabled(_workingScheme.CurrentScheme.Any(item => item != null && item.Generate == OperationItemData.GenerateEnabled));
                         buttonAddGroup.Enable = true;
                         RefreshNodeShow();
                         WarnMissingSchemeTools(selectedLibrary, missingTools);

@@ -211,7 +211,7 @@ namespace ValvaNia.CAM
                 && pageStateForRestore.Groups != null
                 && pageStateForRestore.Groups.Any(g => g != null && g.Items != null && g.Items.Count > 0);
             var hasGeneratedRowSnapshot = hasStepGroupSnapshot
-                && pageStateForRestore.Groups.Any(g => g?.Items?.Any(item => item != null && item.Generate == 1) == true);
+                && pageStateForRestore.Groups.Any(g => g?.Items?.Any(item => item != null && item.Generate == OperationItemData.GenerateDisabled) == true);
             // Saved settings are applied before material-dependent settings are synchronized, so
             // the sync sees the restored values.
             if (pageStateForRestore != null)
@@ -360,7 +360,7 @@ namespace ValvaNia.CAM
                     {
                         if (operationItem == null || previewItems.Contains(operationItem)) continue;
                         operationItem.OperationTag = Tag.Null;
-                        operationItem.Generate = 1;
+                        operationItem.Generate = OperationItemData.GenerateDisabled;
                     }
                     _workingScheme.LastCreateScheme = _workingScheme.CurrentScheme
                         .Where(item => item != null && previewItems.Contains(item))
@@ -373,7 +373,7 @@ namespace ValvaNia.CAM
                 }
                 RefreshNodeShow();
                 // Completion buttons are enabled only if some row has Generate == 2.
-                SetCompletionButtonsEnabled(_workingScheme.CurrentScheme.Any(item => item != null && item.Generate == 2));
+                SetCompletionButtonsEnabled(_workingScheme.CurrentScheme.Any(item => item != null && item.Generate == OperationItemData.GenerateEnabled));
                 LogPageSchemeSource("NX 预览工序(PROGRAM)", _workingScheme.CurrentScheme.Count);
             }
             //如果有原始构图，NX中已存在当前评估电极的 XXX 程序 → 进已生成分支，建 xxx-程序 节点+纯工序子行.

@@ -386,7 +386,7 @@ namespace ValvaNia.CAM
             foreach (OperationItemData item in targets)
             {
                 // 2 becomes 1 and any other value becomes 2, e.g. 0 → 2, 1 → 2, 2 → 1.
-                item.Generate = item.Generate == 2 ? 1 : 2;
+                item.Generate = item.Generate == OperationItemData.GenerateEnabled ? OperationItemData.GenerateDisabled : OperationItemData.GenerateEnabled;
             }
 
             IReadOnlyList<OperationItemData> result = targets;

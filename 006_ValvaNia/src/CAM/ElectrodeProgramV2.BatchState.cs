@@ -205,7 +205,7 @@ namespace ValvaNia.CAM
 					snapshot.RoughGap,
 					snapshot.FinishGap,
 					(operation, item) => { },
-					item => { if (item != null) item.Generate = 1; },
+					item => { if (item != null) item.Generate = OperationItemData.GenerateDisabled; },
 					message => { warning = message; },
 					() => { });
 				if (!service.LastCompletionSucceeded)

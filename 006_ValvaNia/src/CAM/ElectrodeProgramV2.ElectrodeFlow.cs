@@ -451,7 +451,7 @@ namespace ValvaNia.CAM
                             // Flag the saved plan item so the deleted empty operation is generated
                             // again later. The page state is saved before the deletion runs.
                             matchingscheme.RetryRequired = true;
-                            matchingscheme.Generate = 1;
+                            matchingscheme.Generate = OperationItemData.GenerateDisabled;
                             emptyCompletedOperations.Add(operation);
                         }
                     }

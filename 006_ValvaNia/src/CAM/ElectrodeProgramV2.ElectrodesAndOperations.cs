@@ -521,7 +521,7 @@ namespace ValvaNia.CAM
             // list returns NoChanges before any CAM setup is touched. Without filtering, the whole
             // scheme is passed on, even if it is null.
             List<OperationItemData> requestedItems = skipDisabledOperations
-                ? workingScheme?.CurrentScheme?.Where(item => item != null && item.Generate == 2).ToList()
+                ? workingScheme?.CurrentScheme?.Where(item => item != null && item.Generate == OperationItemData.GenerateEnabled).ToList()
                 : workingScheme?.CurrentScheme;
             if (skipDisabledOperations && requestedItems != null && requestedItems.Count == 0)
             {
@@ -810,7 +810,7 @@ namespace ValvaNia.CAM
 
             // Each stage filters the whole scheme again, so every stage gets the same items whose
             // Generate is 2.
-            List<OperationItemData> items = workingScheme.CurrentScheme.Where(item => item != null && item.Generate == 2).ToList();
+            List<OperationItemData> items = workingScheme.CurrentScheme.Where(item => item != null && item.Generate == OperationItemData.GenerateEnabled).ToList();
             OperationBatchResultV2 result = workingScheme.GroupByTool
                 ? CreateOperationsByToolGroup(items, stage, workingScheme, stageGroup)
                 : CreateOperationsFlat(items, stage, workingScheme, stageGroup);

@@ -603,9 +603,9 @@ namespace ValvaNia.CAM
                 ? scheme.GetChanges(scheme.CurrentScheme, scheme.LastCreateScheme)
                     .Concat(scheme.CurrentScheme.Where(item =>
                         item != null &&
-                        item.Generate == 2 &&
+                        item.Generate == OperationItemData.GenerateEnabled &&
                         !OperationExistsInNX(item.OperationName)))
-                    .Where(item => item != null && item.Generate == 2)
+                    .Where(item => item != null && item.Generate == OperationItemData.GenerateEnabled)
                     .Distinct()
                     .ToList()
                 : operationItems

@@ -83,7 +83,7 @@ namespace ValvaNia.CAM
             var historical = new List<OperationItemData>();
             var legacyIssues = new List<string>();
             // Only scheme items whose Generate value is 2 are checked.
-            foreach (var item in scheme.CurrentScheme.Where(item => item != null && item.Generate == 2))
+            foreach (var item in scheme.CurrentScheme.Where(item => item != null && item.Generate == OperationItemData.GenerateEnabled))
             {
                 Operation operation = null;
                 try { operation = setup.CAMOperationCollection.FindObject(item.OperationName); } catch (Exception) { }

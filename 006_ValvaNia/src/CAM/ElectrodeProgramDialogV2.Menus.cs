@@ -285,11 +285,9 @@ namespace ValvaNia.CAM
                 subMenu.AddMenuItem(i + 100, camConfig.OperationApplications[i].Name);
             }
 
-            // flag needs a current row and a non-empty scheme. flag3 further requires that row to
-            // be an operation rather than a group.
-            bool flag = treeProgramManager.CurrentDataRow != null && _workingScheme.CurrentScheme.Count != 0;
-            bool flag2 = _workingScheme.CurrentScheme.Count != 0;
-            bool flag3 = treeProgramManager.CurrentDataRow != null && treeProgramManager.CurrentDataRow is OperationItemData;
+            bool hasCurrentRowAndScheme = treeProgramManager.CurrentDataRow != null && _workingScheme.CurrentScheme.Count != 0;
+            bool schemeHasItems = _workingScheme.CurrentScheme.Count != 0;
+            bool currentRowIsOperation = treeProgramManager.CurrentDataRow != null && treeProgramManager.CurrentDataRow is OperationItemData;
             bool isSingleSelection = treeProgram.GetSelectedNodes().Length == 1;
             var contextOperationItems = GetContextOperationItems(tree, node);
             // Copying needs exactly one transferable operation. Pasting needs faces already copied
@@ -298,18 +296,18 @@ namespace ValvaNia.CAM
             bool canPasteAreaFaces = _cutAreaFaceTransferService.HasCopiedFaces
                 && contextOperationItems.Count > 0
                 && contextOperationItems.All(CanTransferArea);
-            menu.SetItemDisable(1, !(flag3 && isSingleSelection));
-            menu.SetItemDisable(2, !flag);
-            menu.SetItemDisable(3, !flag);
-            menu.SetItemDisable(4, !(flag3 && isSingleSelection));
-            menu.SetItemDisable(5, !flag);
-            menu.SetItemDisable(6, !flag);
-            menu.SetItemDisable(7, !flag);
-            menu.SetItemDisable(8, !flag);
-            menu.SetItemDisable(9, !(flag && isSingleSelection));
+            menu.SetItemDisable(1, !(currentRowIsOperation && isSingleSelection));
+            menu.SetItemDisable(2, !hasCurrentRowAndScheme);
+            menu.SetItemDisable(3, !hasCurrentRowAndScheme);
+            menu.SetItemDisable(4, !(currentRowIsOperation && isSingleSelection));
+            menu.SetItemDisable(5, !hasCurrentRowAndScheme);
+            menu.SetItemDisable(6, !hasCurrentRowAndScheme);
+            menu.SetItemDisable(7, !hasCurrentRowAndScheme);
+            menu.SetItemDisable(8, !hasCurrentRowAndScheme);
+            menu.SetItemDisable(9, !(hasCurrentRowAndScheme && isSingleSelection));
             menu.SetItemDisable(10, false);
-            menu.SetItemDisable(11, !flag2);
-            menu.SetItemDisable(12, !flag2);
+            menu.SetItemDisable(11, !schemeHasItems);
+            menu.SetItemDisable(12, !schemeHasItems);
             menu.SetItemDisable(13, !canCopyAreaFaces);
             menu.SetItemDisable(14, !canPasteAreaFaces);
 

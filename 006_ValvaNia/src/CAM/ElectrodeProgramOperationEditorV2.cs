@@ -30,7 +30,7 @@ namespace ValvaNia.CAM
             // The column title, not the column ID, selects the field, so titles are matched
             // against the ElectrodeProgramRes strings. A title that matches none of them changes
             // no value, but the node is still refreshed and the scheme is still marked.
-            string text = _getColumnTitle(columnID);
+            string columnTitle = _getColumnTitle(columnID);
             // When RetryRequired is set, only the item data is updated. The NX operation is
             // neither looked up nor changed, and the method returns once the node is refreshed and
             // the scheme is marked.
@@ -38,36 +38,36 @@ namespace ValvaNia.CAM
             {
                 // An empty edit is read as 0. Text that double.Parse rejects throws out of Edit
                 // before any field is written.
-                double num = double.Parse((string.IsNullOrEmpty(editText) ? "0" : editText));
-                if (text == ElectrodeProgramRes.Side_Stock)
+                double editedValue = double.Parse((string.IsNullOrEmpty(editText) ? "0" : editText));
+                if (columnTitle == ElectrodeProgramRes.Side_Stock)
                 {
-                    operationItemData.PartSideStock = num;
+                    operationItemData.PartSideStock = editedValue;
                 }
-                else if (text == ElectrodeProgramRes.Floor_Stock)
+                else if (columnTitle == ElectrodeProgramRes.Floor_Stock)
                 {
-                    operationItemData.PartFloorStock = num;
+                    operationItemData.PartFloorStock = editedValue;
                 }
-                else if (text == ElectrodeProgramRes.Tolerance)
+                else if (columnTitle == ElectrodeProgramRes.Tolerance)
                 {
-                    operationItemData.Tolerance = num;
+                    operationItemData.Tolerance = editedValue;
                 }
-                else if (text == ElectrodeProgramRes.Stepover)
+                else if (columnTitle == ElectrodeProgramRes.Stepover)
                 {
-                    operationItemData.Stepover = num;
+                    operationItemData.Stepover = editedValue;
                 }
-                else if (text == ElectrodeProgramRes.Depth_of_Cut)
+                else if (columnTitle == ElectrodeProgramRes.Depth_of_Cut)
                 {
-                    operationItemData.DepthPerCut = num;
+                    operationItemData.DepthPerCut = editedValue;
                 }
-                else if (text == ElectrodeProgramRes.Spindle_Speed)
+                else if (columnTitle == ElectrodeProgramRes.Spindle_Speed)
                 {
-                    operationItemData.SpindleSpeed = num;
+                    operationItemData.SpindleSpeed = editedValue;
                 }
                 else
                 {
-                    if (text == ElectrodeProgramRes.Feed_Rate)
+                    if (columnTitle == ElectrodeProgramRes.Feed_Rate)
                     {
-                        operationItemData.FeedRate = num;
+                        operationItemData.FeedRate = editedValue;
                     }
                 }
                 _updateNode(operationItemData);
@@ -83,7 +83,7 @@ namespace ValvaNia.CAM
             {
                 editText = "0";
             }
-            if (text == ElectrodeProgramRes.Side_Stock)
+            if (columnTitle == ElectrodeProgramRes.Side_Stock)
             {
                 operationItemData.PartSideStock = double.Parse(editText);
                 operationBuilder.CutParameters.PartStock.Value = operationItemData.PartSideStock;
@@ -91,13 +91,13 @@ namespace ValvaNia.CAM
                 // value along unchanged.
                 CamSchemeStockAttributeV2.Save(operation, operationItemData.PartSideStock, operationItemData.PartFloorStock);
             }
-            else if (text == ElectrodeProgramRes.Floor_Stock)
+            else if (columnTitle == ElectrodeProgramRes.Floor_Stock)
             {
                 operationItemData.PartFloorStock = double.Parse(editText);
                 operationBuilder.CutParameters.FloorStock.Value = operationItemData.PartFloorStock;
                 CamSchemeStockAttributeV2.Save(operation, operationItemData.PartSideStock, operationItemData.PartFloorStock);
             }
-            else if (text == ElectrodeProgramRes.Tolerance)
+            else if (columnTitle == ElectrodeProgramRes.Tolerance)
             {
                 operationItemData.Tolerance = double.Parse(editText);
                 // The same tolerance fills both entries of the 2D parameter, e.g. 0.01 gives
@@ -109,15 +109,15 @@ namespace ValvaNia.CAM
                 };
                 uFSession.Param.Set2dValue(operation.Tag, 109, value);
             }
-            else if (text == ElectrodeProgramRes.Stepover)
+            else if (columnTitle == ElectrodeProgramRes.Stepover)
             {
                 operationItemData.Stepover = double.Parse(editText);
-                int num2;
-                int num4;
-                UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out num2, out num4);
+                int operationType;
+                int operationSubtype;
+                UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out operationType, out operationSubtype);
                 // Subtype 210 goes through ApplyOperationStepover. Other subtypes write the value
                 // straight to one of two parameters, chosen by whether StepoverType is ToolFlat.
-                if (num4 == 210)
+                if (operationSubtype == 210)
                 {
                     ElectrodeProgramHelperV2.ApplyOperationStepover(operation, operationItemData);
                 }
@@ -130,18 +130,18 @@ namespace ValvaNia.CAM
                     uFSession.Param.SetDoubleValue(operation.Tag, 273, operationItemData.Stepover);
                 }
             }
-            else if (text == ElectrodeProgramRes.Depth_of_Cut)
+            else if (columnTitle == ElectrodeProgramRes.Depth_of_Cut)
             {
                 operationItemData.DepthPerCut = double.Parse(editText);
-                int num2;
-                int num5;
-                UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out num2, out num5);
+                int operationType;
+                int operationSubtype;
+                UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out operationType, out operationSubtype);
                 // Each listed subtype gets its own builder, which is committed and destroyed
                 // inside its branch. For any other subtype the operation is left unchanged, while
                 // the item still holds the new depth.
                 try
                 {
-                    if (num5 == 210)
+                    if (operationSubtype == 210)
                     {
                         SurfaceContourBuilder surfaceContourBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
                         surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.StepoverType = StepoverBuilder.StepoverTypes.ConstantDepth;
@@ -149,21 +149,21 @@ namespace ValvaNia.CAM
                         surfaceContourBuilder.Commit();
                         surfaceContourBuilder.Destroy();
                     }
-                    else if (num5 == 261)
+                    else if (operationSubtype == 261)
                     {
                         FaceMillingBuilder faceMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
                         faceMillingBuilder.DepthPerCut.Value = operationItemData.DepthPerCut;
                         faceMillingBuilder.Commit();
                         faceMillingBuilder.Destroy();
                     }
-                    else if (num5 == 110)
+                    else if (operationSubtype == 110)
                     {
                         PlanarMillingBuilder planarMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(operation);
                         planarMillingBuilder.CutLevel.CommonDepth.Value = operationItemData.DepthPerCut;
                         planarMillingBuilder.Commit();
                         planarMillingBuilder.Destroy();
                     }
-                    else if (num5 == 260)
+                    else if (operationSubtype == 260)
                     {
                         CavityMillingBuilder cavityMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
                         // InitializeData runs before the level type and global depth are set.
@@ -179,7 +179,7 @@ namespace ValvaNia.CAM
                         cavityMillingBuilder.Commit();
                         cavityMillingBuilder.Destroy();
                     }
-                    else if (num5 == 263)
+                    else if (operationSubtype == 263)
                     {
                         ZLevelMillingBuilder zLev = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
                         zLev.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
@@ -192,12 +192,12 @@ namespace ValvaNia.CAM
                     _showParameterError(ex);
                 }
             }
-            else if (text == ElectrodeProgramRes.Spindle_Speed)
+            else if (columnTitle == ElectrodeProgramRes.Spindle_Speed)
             {
                 operationItemData.SpindleSpeed = double.Parse(editText);
                 operationBuilder.FeedsBuilder.SpindleRpmBuilder.Value = operationItemData.SpindleSpeed;
             }
-            else if (text == ElectrodeProgramRes.Feed_Rate)
+            else if (columnTitle == ElectrodeProgramRes.Feed_Rate)
             {
                 operationItemData.FeedRate = double.Parse(editText);
                 operationBuilder.FeedsBuilder.FeedCutBuilder.Value = operationItemData.FeedRate;
@@ -207,14 +207,14 @@ namespace ValvaNia.CAM
                 // Depth and stepover were already written through their own builders or parameter
                 // calls, so the shared builder is committed only for the other columns. A failed
                 // commit is passed to the error callback and does not leave Edit.
-                if (text != ElectrodeProgramRes.Depth_of_Cut && text != ElectrodeProgramRes.Stepover)
+                if (columnTitle != ElectrodeProgramRes.Depth_of_Cut && columnTitle != ElectrodeProgramRes.Stepover)
                 {
                     operationBuilder.Commit();
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                _showParameterError(ex2);
+                _showParameterError(ex);
             }
             // The shared builder is destroyed whether or not it was committed. The node and the
             // scheme flag are updated even after a commit error.

@@ -155,8 +155,8 @@ namespace ValvaNia.CAM
                     else
                     {
                         // 弹窗确认是否要直接退出
-                        var dialog1 = UI.GetUI();
-                        var result = dialog1.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Question, ElectrodeProgramRes.Choosing_Cancel_Will_Not_Save_The_Operation);
+                        var ui = UI.GetUI();
+                        var result = ui.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Question, ElectrodeProgramRes.Choosing_Cancel_Will_Not_Save_The_Operation);
                         // Only answer 1 exits. Any other answer clears the analysis flag and shows
                         // the dialog again.
                         if (result == 1)

@@ -496,14 +496,14 @@ namespace ValvaNia.CAM
                 ufSession.Modl.AskAdjacFaces(camFace.NxTag, out Tag[] adjFaceTag);
                 foreach (var adjTag in adjFaceTag)
                 {
-                    var camFacte = electrodeProgramData.AllCamFaces.FirstOrDefault(f => f.NxTag == adjTag);
-                    if (camFacte == null)
+                    var adjacentFace = electrodeProgramData.AllCamFaces.FirstOrDefault(f => f.NxTag == adjTag);
+                    if (adjacentFace == null)
                         continue;
                     // 仅保留垂直面
-                    if (Math.Abs(camFacte.WcsDirection[2]) > 0.001) continue;
+                    if (Math.Abs(adjacentFace.WcsDirection[2]) > 0.001) continue;
                     // Only neighbours with |Z| up to 0.001 reach here, a looser test than the
                     // exact zero used in classification.
-                    if (IsHorizontalFaceBelowVerticalFace(camFace, camFacte))
+                    if (IsHorizontalFaceBelowVerticalFace(camFace, adjacentFace))
                     {
                         // The horizontal face goes into both lists and the wall only into
                         // FlowCutFaces; the shared set keeps a wall that borders several faces
@@ -516,7 +516,7 @@ namespace ValvaNia.CAM
 
                         if (added.Add(adjTag))
                         {
-                            electrodeProgramData.FlowCutFaces.Add(camFacte);
+                            electrodeProgramData.FlowCutFaces.Add(adjacentFace);
                         }
                     }
                 }

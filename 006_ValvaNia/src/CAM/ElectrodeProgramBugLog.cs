@@ -259,24 +259,24 @@ namespace ValvaNia.CAM
                 fallbackPathApplied = true;
                 try
                 {
-                    string temp;
+                    string fallbackPath;
                     try
                     {
                         // GetTempPath can throw. The bare file name then resolves against the
                         // process's current directory.
-                        temp = Path.Combine(Path.GetTempPath(), LogFileName);
+                        fallbackPath = Path.Combine(Path.GetTempPath(), LogFileName);
                     }
                     catch (Exception)
                     {
-                        temp = LogFileName;
+                        fallbackPath = LogFileName;
                     }
 
                     lock (Gate)
                     {
-                        logFilePath = temp;
+                        logFilePath = fallbackPath;
                     }
 
-                    TryAppendLine(temp, "WARN", "外挂目录不可写，日志已改写到: " + temp);
+                    TryAppendLine(fallbackPath, "WARN", "外挂目录不可写，日志已改写到: " + fallbackPath);
                 }
                 catch (Exception)
                 {

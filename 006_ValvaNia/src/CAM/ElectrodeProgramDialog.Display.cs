@@ -567,11 +567,11 @@ namespace ValvaNia.CAM
                 // stepover and the flow non-steep stepover get the value.
                 if (realSubType == 210)
                 {
-                    var builder210 = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(ncOperation);
-                    builder210.DmareaMillingBuilder.StepoverBuilder.DistanceBuilder.Value = operationItemData.Stepover;
-                    builder210.FlowBuilder.NonSteepCutting.Stepover.DistanceBuilder.Value = operationItemData.Stepover;
-                    builder210.Commit();
-                    builder210.Destroy();
+                    var surfaceContourBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(ncOperation);
+                    surfaceContourBuilder.DmareaMillingBuilder.StepoverBuilder.DistanceBuilder.Value = operationItemData.Stepover;
+                    surfaceContourBuilder.FlowBuilder.NonSteepCutting.Stepover.DistanceBuilder.Value = operationItemData.Stepover;
+                    surfaceContourBuilder.Commit();
+                    surfaceContourBuilder.Destroy();
                 }
                 else
                 {

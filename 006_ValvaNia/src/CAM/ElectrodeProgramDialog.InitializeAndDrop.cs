@@ -183,13 +183,13 @@ namespace ValvaNia.CAM
 
         private void OnDefaultWorkpieceActionCallback(Tree tree, Node node, int columnID)
         {
-            var electordeData = treeWorkpieceManager.GetValue(node);
+            var electrodeData = treeWorkpieceManager.GetValue(node);
             // Workpiece nodes with no electrode data are ignored.
-            if (electordeData == null)  return;
+            if (electrodeData == null)  return;
 
             // The current electrode is set from the part before GetCurrentElectrode runs, so it
             // reads the newly chosen one.
-            _electrodeProgram.electrodeState.SetCurrentByPart(electordeData.Part);
+            _electrodeProgram.electrodeState.SetCurrentByPart(electrodeData.Part);
             _electrodeProgram.GetCurrentElectrode();
 
             // Analysis runs automatically only when the default template's AutoAnalysis flag is

@@ -578,12 +578,12 @@ namespace ValvaNia.CAM
 
             // 步骤3：循环生成唯一名称
             var candidate = cleanName;
-            var num = 0;   //复制扩展后缀
+            var copyIndex = 0;   //复制扩展后缀
             while (_workingScheme.CurrentScheme.Any(x => x.OperationName == candidate) ||
                    (usedNames != null && usedNames.Contains(candidate)))
             {
-                candidate = $"{cleanName}_COPY{num}";
-                num++;
+                candidate = $"{cleanName}_COPY{copyIndex}";
+                copyIndex++;
             }
             return candidate;
         }

@@ -434,18 +434,18 @@ namespace ValvaNia.CAM
                 var tool = toolLibrary.Tools.FirstOrDefault(t => t.ToolName == item.DefaultTool);
                 if (tool != null)
                 {
-                    var array = tool.CuttingParameters.Select(cp => cp.Name).ToArray();
+                    var cuttingParameterNames = tool.CuttingParameters.Select(cp => cp.Name).ToArray();
                     // With no cutting sets or an empty Cutting value, the cell gets no editor.
-                    if (array.Length != 0 && item.Cutting != "")
+                    if (cuttingParameterNames.Length != 0 && item.Cutting != "")
                     {
-                        var index = Array.IndexOf(array, item.Cutting);
+                        var index = Array.IndexOf(cuttingParameterNames, item.Cutting);
                         // An unknown current value preselects the first option.
                         if (index == -1)
                         {
                             index = 0;
                         }
 
-                        tree.SetEditOptions(array, index);
+                        tree.SetEditOptions(cuttingParameterNames, index);
                     }
                     else
                     {
@@ -470,10 +470,10 @@ namespace ValvaNia.CAM
                 }
                 else
                 {
-                    var array3 = GalnoZo.PubClass.GetEnumDisplayOptions(typeof(StepoverTypeEnum));
+                    var stepoverTypeOptions = GalnoZo.PubClass.GetEnumDisplayOptions(typeof(StepoverTypeEnum));
                     // The preselected index is the enum's integer value, so the display options
                     // must be in the same order as the StepoverTypeEnum values.
-                    tree.SetEditOptions(array3, (int)item.StepoverType);
+                    tree.SetEditOptions(stepoverTypeOptions, (int)item.StepoverType);
                     return NXOpen.BlockStyler.Tree.ControlType.ListBox;
                 }
             }

@@ -389,11 +389,11 @@ namespace ValvaNia.CAM
                                 // "E1-CAV-R3" gives "3", so the copy is named "E1-CAV-F3". If
                                 // there is no match, "1" is used.
                                 Match indexMatch = Regex.Match(op.Name, @"-" + ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName + @"(\d+)");
-                                string num = indexMatch.Success ? indexMatch.Groups[1].Value : "1";
+                                string roughIndex = indexMatch.Success ? indexMatch.Groups[1].Value : "1";
                                 camSetup.BufferObjects(CAMSetup.View.ProgramOrder, new[] { op });
                                 CAMObject[] pasted = camSetup.CopyObjects(CAMSetup.View.ProgramOrder, new[] { op }, op, CAMSetup.Paste.Inside);
                                 Operation newOp = (Operation)pasted[0];
-                                string fOpName = oldOpName + "-" + ConfigData.Config.DefaultElectrodeProgramTemplate.FinishOperationGroupName + num;
+                                string fOpName = oldOpName + "-" + ConfigData.Config.DefaultElectrodeProgramTemplate.FinishOperationGroupName + roughIndex;
                                 newOp.SetName(fOpName);
                                 // Each copy is moved from next to its source into the matching
                                 // finish subgroup.
@@ -635,15 +635,15 @@ namespace ValvaNia.CAM
                     if (selectedItem is StepGroupPlaceholder ph) { _workingScheme.MoveGroupUp(ph.GroupId); _electrodeProgram.SortOperations(_workingScheme); }
                     else if (selectedItem is OperationItemData opItem)
                     {
-                        var sg = _workingScheme.FindGroupOfItem(opItem);
-                        int index = sg.Items.IndexOf(opItem);
+                        var stepGroup = _workingScheme.FindGroupOfItem(opItem);
+                        int index = stepGroup.Items.IndexOf(opItem);
                         // The first item of a group cannot move up. The neighbour's name is read
                         // before the list changes, and the model is reordered before NX.
                         if (index > 0)
                         {
-                            string preOpName = sg.Items[index - 1].OperationName;
-                            sg.Items.Remove(opItem);
-                            sg.Items.Insert(index - 1, opItem);
+                            string preOpName = stepGroup.Items[index - 1].OperationName;
+                            stepGroup.Items.Remove(opItem);
+                            stepGroup.Items.Insert(index - 1, opItem);
                             _workingScheme.RebuildFlatList();
                             _electrodeProgram.MoveOperationUp(opItem.OperationName, preOpName);
                         }
@@ -657,15 +657,15 @@ namespace ValvaNia.CAM
                     if (selectedItem is StepGroupPlaceholder ph) { _workingScheme.MoveGroupDown(ph.GroupId); _electrodeProgram.SortOperations(_workingScheme); }
                     else if (selectedItem is OperationItemData opItem)
                     {
-                        var sg = _workingScheme.FindGroupOfItem(opItem);
-                        int index = sg.Items.IndexOf(opItem);
+                        var stepGroup = _workingScheme.FindGroupOfItem(opItem);
+                        int index = stepGroup.Items.IndexOf(opItem);
                         // The last item of a group cannot move down. The neighbour's name is read
                         // before the list changes.
-                        if (index < sg.Items.Count - 1)
+                        if (index < stepGroup.Items.Count - 1)
                         {
-                            string nextOpName = sg.Items[index + 1].OperationName;
-                            sg.Items.Remove(opItem);
-                            sg.Items.Insert(index + 1, opItem);
+                            string nextOpName = stepGroup.Items[index + 1].OperationName;
+                            stepGroup.Items.Remove(opItem);
+                            stepGroup.Items.Insert(index + 1, opItem);
                             _workingScheme.RebuildFlatList();
                             _electrodeProgram.MoveOperationDown(opItem.OperationName, nextOpName);
                         }
@@ -896,27 +896,27 @@ namespace ValvaNia.CAM
                 }
                 else if (block == btSynchronizeToolLibrary)
                 {
-                    string rqm = string.Empty;
+                    string material = string.Empty;
                     string toolLibraryName = string.Empty;
                     // The material comes from the first enabled step, checked in the order rough,
                     // semi-finish, finish. With none enabled, no library matches and no operation
                     // is updated.
-                    if (useRough.Value) rqm = stringRoughMaterials.Value;
-                    else if (useSemiFinish.Value) rqm = stringSemiFinishMaterials.Value;
-                    else if (useFine.Value) rqm = stringFinishMaterials.Value;
-                    if (string.Equals(rqm, ElectrodeProgramRes.Cu) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.General_Machine_Tool))
+                    if (useRough.Value) material = stringRoughMaterials.Value;
+                    else if (useSemiFinish.Value) material = stringSemiFinishMaterials.Value;
+                    else if (useFine.Value) material = stringFinishMaterials.Value;
+                    if (string.Equals(material, ElectrodeProgramRes.Cu) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.General_Machine_Tool))
                     {
                         toolLibraryName = ConfigData.Config.DefaultElectrodeProgramTemplate.GenCuToolLibrary;
                     }
-                    else if (string.Equals(rqm, ElectrodeProgramRes.Cu) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.High_Speed_Machine_Tool))
+                    else if (string.Equals(material, ElectrodeProgramRes.Cu) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.High_Speed_Machine_Tool))
                     {
                         toolLibraryName = ConfigData.Config.DefaultElectrodeProgramTemplate.HSCuToolLibrary;
                     }
-                    else if (string.Equals(rqm, ElectrodeProgramRes.Graphite) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.General_Machine_Tool))
+                    else if (string.Equals(material, ElectrodeProgramRes.Graphite) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.General_Machine_Tool))
                     {
                         toolLibraryName = ConfigData.Config.DefaultElectrodeProgramTemplate.GenGrToolLibrary;
                     }
-                    else if (string.Equals(rqm, ElectrodeProgramRes.Graphite) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.High_Speed_Machine_Tool))
+                    else if (string.Equals(material, ElectrodeProgramRes.Graphite) && string.Equals(emumMachineType.ValueAsString, ElectrodeProgramRes.High_Speed_Machine_Tool))
                     {
                         toolLibraryName = ConfigData.Config.DefaultElectrodeProgramTemplate.HSGrToolLibrary;
                     }
@@ -944,21 +944,21 @@ namespace ValvaNia.CAM
                                 o.EngageUnitType = CloneTool.ToClone(toolCuttingParameter.EngageUnitType);
                                 o.TransferFeed = CloneTool.ToClone(toolCuttingParameter.TransferFeed);
                                 o.TransferUnitType = CloneTool.ToClone(toolCuttingParameter.TransferUnitType);
-                                Operation hcm = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(o.OperationName);
-                                MillOperationBuilder millBuilderNow = OperationHelper.GetOperationBuilder(hcm as MillOperation);
+                                Operation operation = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(o.OperationName);
+                                MillOperationBuilder millBuilderNow = OperationHelper.GetOperationBuilder(operation as MillOperation);
                                 // A zero stepover leaves the operation's stepover untouched. The
                                 // stepover type decides which pair of parameter writes is used.
                                 if (o.Stepover != 0d)
                                 {
                                     if (o.StepoverType == StepoverTypeEnum.Constant)
                                     {
-                                        UFSession.GetUFSession().Param.SetIntValue(hcm.Tag, 270, 1);
-                                        UFSession.GetUFSession().Param.SetDoubleValue(hcm.Tag, 272, o.Stepover);
+                                        UFSession.GetUFSession().Param.SetIntValue(operation.Tag, 270, 1);
+                                        UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, 272, o.Stepover);
                                     }
                                     else
                                     {
-                                        UFSession.GetUFSession().Param.SetIntValue(hcm.Tag, 270, 4);
-                                        UFSession.GetUFSession().Param.SetDoubleValue(hcm.Tag, 273, o.Stepover);
+                                        UFSession.GetUFSession().Param.SetIntValue(operation.Tag, 270, 4);
+                                        UFSession.GetUFSession().Param.SetDoubleValue(operation.Tag, 273, o.Stepover);
                                     }
                                 }
                                 // Depth and feeds are written only when depth, speed and feed are

@@ -148,12 +148,12 @@ namespace ValvaNia.CAM
             if (camSetup == null || operationTag == Tag.Null) return null;
             try
             {
-                var obj = NXObjectManager.Get(operationTag) as Operation;
+                var operation = NXObjectManager.Get(operationTag) as Operation;
                 var workPart = Session.GetSession().Parts.Work;
                 // The tag must still resolve to an Operation owned by the current work part. Any
                 // failure returns null instead of throwing.
-                return obj != null && obj.Tag == operationTag && workPart != null && obj.OwningPart != null && obj.OwningPart.Tag == workPart.Tag
-                    ? obj : null;
+                return operation != null && operation.Tag == operationTag && workPart != null && operation.OwningPart != null && operation.OwningPart.Tag == workPart.Tag
+                    ? operation : null;
             }
             catch (Exception) { return null; }
         }

@@ -141,11 +141,11 @@ namespace ValvaNia.CAM
 
                 item.Stepover = stepover;
 
-                ufs.Obj.AskTypeAndSubtype(operation.Tag, out int kt, out int st);
+                ufs.Obj.AskTypeAndSubtype(operation.Tag, out int operationType, out int operationSubtype);
                 // Must stay after the stepover reads above, because for subtype 210 this call
                 // overwrites Stepover and StepoverType with the values from the surface-contour
                 // builder.
-                ReadDepthPerCutForSubtype(operation, st, item);
+                ReadDepthPerCutForSubtype(operation, operationSubtype, item);
 
                 // Any exception in an earlier step skips these reads, so speed and feed keep their
                 // previous values, and the failure is only written to the debug log.
@@ -174,7 +174,7 @@ namespace ValvaNia.CAM
 
         private void ReadDepthPerCutForSubtype(
             NXOpen.CAM.Operation operation,
-            int operationType,
+            int operationSubtype,
             OperationItemData item)
         {
             Builder builder = null;
@@ -186,38 +186,38 @@ namespace ValvaNia.CAM
                 // Subtypes not listed here leave DepthPerCut unchanged. Each branch assigns
                 // builder before reading, so the finally block destroys it even when the read
                 // throws.
-                if (operationType == 210)
+                if (operationSubtype == 210)
                 {
                     var b = collection.CreateSurfaceContourBuilder(operation);
                     builder = b;
                     item.DepthPerCut = b.DmareaMillingBuilder.SteepCutting.DepthPerCut.DistanceBuilder.Value;
                     // A name containing "FLOW_CUT" in any case takes the flow builder's non-steep
                     // stepover. A null name compares as false and uses the area-milling stepover.
-                    var so = (operation.Name?.IndexOf("FLOW_CUT", StringComparison.OrdinalIgnoreCase) >= 0)
+                    var stepoverBuilder = (operation.Name?.IndexOf("FLOW_CUT", StringComparison.OrdinalIgnoreCase) >= 0)
                         ? b.FlowBuilder.NonSteepCutting.Stepover
                         : b.DmareaMillingBuilder.StepoverBuilder;
-                    item.Stepover = ElectrodeProgramHelperV2.ReadBuilderStepover(so, out StepoverTypeEnum sot);
-                    item.StepoverType = sot;
+                    item.Stepover = ElectrodeProgramHelperV2.ReadBuilderStepover(stepoverBuilder, out StepoverTypeEnum stepoverType);
+                    item.StepoverType = stepoverType;
                 }
-                else if (operationType == 261)
+                else if (operationSubtype == 261)
                 {
                     var b = collection.CreateFaceMillingBuilder(operation);
                     builder = b;
                     item.DepthPerCut = b.DepthPerCut.Value;
                 }
-                else if (operationType == 110)
+                else if (operationSubtype == 110)
                 {
                     var b = collection.CreatePlanarMillingBuilder(operation);
                     builder = b;
                     item.DepthPerCut = b.CutLevel.CommonDepth.Value;
                 }
-                else if (operationType == 260)
+                else if (operationSubtype == 260)
                 {
                     var b = collection.CreateCavityMillingBuilder(operation);
                     builder = b;
                     item.DepthPerCut = b.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value;
                 }
-                else if (operationType == 263)
+                else if (operationSubtype == 263)
                 {
                     var b = collection.CreateZlevelMillingBuilder(operation);
                     builder = b;

@@ -53,8 +53,8 @@ namespace ValvaNia.CAM
             // and its children are operation items.
             if (node.ParentNode == null)
             {
-                var group1 = TryGetGroup(node);
-                var group = _workingScheme.FindGroup(group1.Id);
+                var nodeGroup = TryGetGroup(node);
+                var group = _workingScheme.FindGroup(nodeGroup.Id);
                 foreach (var o in group.Items)
                 {
                     EditNodeData(o, columnID, editedText);

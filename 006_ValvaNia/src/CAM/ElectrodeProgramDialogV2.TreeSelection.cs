@@ -263,8 +263,8 @@ namespace ValvaNia.CAM
         {
             if (node != null)
             {
-                object rmanager = treeManager.GetValue(node);
-                if (rmanager is ManufacturingScheme ms)
+                object nodeValue = treeManager.GetValue(node);
+                if (nodeValue is ManufacturingScheme ms)
                 {
                     //说明数据为temp
                     if (ms.Guid == "123456789")
@@ -340,7 +340,7 @@ namespace ValvaNia.CAM
                         WarnMissingSchemeTools(selectedLibrary, missingTools);
                     }
                 }
-                else if (rmanager is ManufacturingSchemeItem msitem)
+                else if (nodeValue is ManufacturingSchemeItem msitem)
                 {
                     // Double-clicking a template item adds nothing until a scheme has been loaded
                     // into the working scheme.
@@ -348,7 +348,7 @@ namespace ValvaNia.CAM
                         return;
                     AddDefaultActionOperation(new OperationItemData(msitem, _workingScheme.ToolLibrary));
                 }
-                else if (rmanager is OperationApplication operation)
+                else if (nodeValue is OperationApplication operation)
                 {
                     if (_workingScheme.CurrentScheme.Count == 0)
                         return;

@@ -1014,24 +1014,24 @@ namespace ValvaNia.CAM
                 {
                     // 上下移动
                     if (this.treeProgramManager.CurrentDataRow == null) return 0;
-                    object dataRow0 = this.treeProgramManager.CurrentDataRow;
+                    object selectedRow = this.treeProgramManager.CurrentDataRow;
 
                     bool isMoveUp = (block == buttonUpProgram);
 
-                    if (dataRow0 is StepGroupPlaceholder placeholder0)
+                    if (selectedRow is StepGroupPlaceholder placeholder)
                     {
                         if (isMoveUp)
-                            this._workingScheme.MoveGroupUp(placeholder0.GroupId);
+                            this._workingScheme.MoveGroupUp(placeholder.GroupId);
                         else
-                            this._workingScheme.MoveGroupDown(placeholder0.GroupId);
+                            this._workingScheme.MoveGroupDown(placeholder.GroupId);
                         // After a group moves, the CAM operations are re-sorted to follow the new
                         // group order.
                         _electrodeProgram.SortOperations(this._workingScheme);
                     }
-                    else if (dataRow0 is OperationItemData item2)
+                    else if (selectedRow is OperationItemData operationItem)
                     {
-                        var group = this._workingScheme.FindGroupOfItem(item2);
-                        int index = group.Items.IndexOf(item2);
+                        var group = this._workingScheme.FindGroupOfItem(operationItem);
+                        int index = group.Items.IndexOf(operationItem);
 
                         if (isMoveUp)
                         {
@@ -1041,10 +1041,10 @@ namespace ValvaNia.CAM
                                 // Remove and Insert shift the indexes. The CAM order is then
                                 // changed to match by name.
                                 string oldName = group.Items[index - 1].OperationName;
-                                group.Items.Remove(item2);
-                                group.Items.Insert(index - 1, item2);
+                                group.Items.Remove(operationItem);
+                                group.Items.Insert(index - 1, operationItem);
                                 this._workingScheme.RebuildFlatList();
-                                this._electrodeProgram.MoveOperationUp(item2.OperationName, oldName);
+                                this._electrodeProgram.MoveOperationUp(operationItem.OperationName, oldName);
                             }
                         }
                         else
@@ -1054,15 +1054,15 @@ namespace ValvaNia.CAM
                             if (index < group.Items.Count - 1)
                             {
                                 string oldName = group.Items[index + 1].OperationName;
-                                group.Items.Remove(item2);
-                                group.Items.Insert(index + 1, item2);
+                                group.Items.Remove(operationItem);
+                                group.Items.Insert(index + 1, operationItem);
                                 this._workingScheme.RebuildFlatList();
-                                this._electrodeProgram.MoveOperationDown(item2.OperationName, oldName);
+                                this._electrodeProgram.MoveOperationDown(operationItem.OperationName, oldName);
                             }
                         }
                     }
 
-                    RefreshAndReselect(dataRow0);
+                    RefreshAndReselect(selectedRow);
                 }
                 else if (block == drawingArea0)
                 {

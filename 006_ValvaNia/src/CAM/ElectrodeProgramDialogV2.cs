@@ -109,12 +109,12 @@ namespace ValvaNia.CAM
             var scheme = new ManufacturingScheme();
             scheme.Guid = "123456789";
             scheme.Name = TreeOperationName;
-            var root2 = treeManager.CreateNode(null, null, scheme);
-            root2.DisplayIcon = "Mt_Operation";
-            root2.SelectedIcon = "Mt_Operation";
+            var operationsRoot = treeManager.CreateNode(null, null, scheme);
+            operationsRoot.DisplayIcon = "Mt_Operation";
+            operationsRoot.SelectedIcon = "Mt_Operation";
             foreach (var item in camConfig.OperationApplications)
             {
-                var node = treeManager.CreateNode(root2, null, item);
+                var node = treeManager.CreateNode(operationsRoot, null, item);
             }
 
             string[] libraryNames = GalnoZo.CAM.CamConfigData.Config.ToolLibrarys

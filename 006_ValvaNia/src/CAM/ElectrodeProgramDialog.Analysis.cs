@@ -49,9 +49,9 @@ namespace ValvaNia.CAM
         {
             // The allowance and scanning height are read when the button is clicked, so a
             // re-analysis picks up any edited values.
-            double datumProteationAllowance = this.doubleDatumProtectionAllowance.Value;
+            double datumProtectionAllowance = this.doubleDatumProtectionAllowance.Value;
             double scanningHeight = this.doubleScanningHeight.Value;
-            _electrodeProgram.EleAnalysis(datumProteationAllowance, scanningHeight);
+            _electrodeProgram.EleAnalysis(datumProtectionAllowance, scanningHeight);
             _electrodeProgram.InitGeometry(this.enumMCS.ValueAsString);
 
             this.ButtonEnable(true);

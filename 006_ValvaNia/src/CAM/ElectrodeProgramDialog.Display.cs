@@ -45,17 +45,17 @@ namespace ValvaNia.CAM
                 var stepGroup = TryGetGroup(StepGroupNode);
                 foreach (var item in stepGroup.Items)
                 {
-                    var ncgroup = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(item.OperationName);
-                    ObjectList.Add(ncgroup);
+                    var operation = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(item.OperationName);
+                    ObjectList.Add(operation);
                 }
             }
-            foreach (var Operation in OperationDataNode)
+            foreach (var operationNode in OperationDataNode)
             {
                 // An operation whose parent step group is also selected was already added through
                 // that group; skipping it keeps each operation in the generate array only once.
-                if (!StepGroupNodes.Contains(Operation.ParentNode))
+                if (!StepGroupNodes.Contains(operationNode.ParentNode))
                 {
-                    var operationItem = TryGetItem(Operation);
+                    var operationItem = TryGetItem(operationNode);
                     var ncoperation = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(operationItem.OperationName);
                     ObjectList.Add(ncoperation);
                 }
@@ -175,9 +175,9 @@ namespace ValvaNia.CAM
                 }
             }
             // 节点生成失败
-            catch (System.Exception ex1)
+            catch (System.Exception ex)
             {
-                theUI.NXMessageBox.Show(ElectrodeProgramRes.TreeRefreshError, NXMessageBox.DialogType.Error, ex1.ToString());
+                theUI.NXMessageBox.Show(ElectrodeProgramRes.TreeRefreshError, NXMessageBox.DialogType.Error, ex.ToString());
             }
 
         }

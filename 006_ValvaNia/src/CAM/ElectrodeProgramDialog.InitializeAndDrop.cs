@@ -430,14 +430,14 @@ namespace ValvaNia.CAM
             bool isChecked = node.GetState() == 1;
             if (selectedNodes.Length != 0)
             {
-                foreach (Node node2 in selectedNodes)
+                foreach (Node selectedNode in selectedNodes)
                 {
                     if (isChecked)
                     {
-                        node2.SetState(2);
+                        selectedNode.SetState(2);
                         // The operation to restore is found by name prefix among earlier-removed
                         // items. When several names share the prefix, the first match wins.
-                        OperationItemData src = LastDeletedItems.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(node2).OperationName));
+                        OperationItemData src = LastDeletedItems.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(selectedNode).OperationName));
                         LastAddItems.Items.Add(src);
                         _workingScheme.CurrentScheme.Add(src);
                         RefreshNodeShow();
@@ -448,8 +448,8 @@ namespace ValvaNia.CAM
                     }
                     else
                     {
-                        node2.SetState(1);
-                        OperationItemData operationItemData = LastAddItems.Items.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(node2).OperationName));
+                        selectedNode.SetState(1);
+                        OperationItemData operationItemData = LastAddItems.Items.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(selectedNode).OperationName));
                         // The NX operation is deleted by name first, then the tree node, then the
                         // scheme entry. Only after that does the item move from the added list to
                         // the removed list.

@@ -268,20 +268,20 @@ namespace ValvaNia.CAM
                             }
                         }
                     }
-                    foreach (var node1 in selectOperNodeList)
+                    foreach (var operationNode in selectOperNodeList)
                     {
-                        if (!selectStepGroupNodeList.Contains(node1.ParentNode))
+                        if (!selectStepGroupNodeList.Contains(operationNode.ParentNode))
                         {
-                            bool isCurrentlyChecked = node1.GetState() == 1;
+                            bool isCurrentlyChecked = operationNode.GetState() == 1;
                             if (isCurrentlyChecked)
                             {
-                                TryGetItem(node1).Generate = OperationItemData.GenerateEnabled;
-                                node1.SetState(2);
+                                TryGetItem(operationNode).Generate = OperationItemData.GenerateEnabled;
+                                operationNode.SetState(2);
                             }
                             else
                             {
-                                TryGetItem(node1).Generate = OperationItemData.GenerateDisabled;
-                                node1.SetState(1);
+                                TryGetItem(operationNode).Generate = OperationItemData.GenerateDisabled;
+                                operationNode.SetState(1);
                             }
 
                         }
@@ -476,7 +476,7 @@ namespace ValvaNia.CAM
                 HashSet<string> usedNames = new HashSet<string>();
 
                 // 选中group的显示名，用于创建复制后的文件夹
-                var operRenamingFoders = nodesToCopy.Select(n => TryGetGroup(n)).Where(g => g != null).Select(g => g.DisplayName).Where(n => !string.IsNullOrEmpty(n)).ToList();
+                var selectedGroupNames = nodesToCopy.Select(n => TryGetGroup(n)).Where(g => g != null).Select(g => g.DisplayName).Where(n => !string.IsNullOrEmpty(n)).ToList();
 
                 var groupItems = nodesToCopy
                     .Select(n => (treeProgramManager.GetValue(n) as StepGroupPlaceholder).GroupId)
@@ -492,9 +492,9 @@ namespace ValvaNia.CAM
                 {
                     var newGroup = groupItems[i];
                     string newFolderName;
-                    if (i < operRenamingFoders.Count)
+                    if (i < selectedGroupNames.Count)
                     {
-                        newFolderName = _electrodeProgram.CreateCopySubGroupFolder(operRenamingFoders[i]);
+                        newFolderName = _electrodeProgram.CreateCopySubGroupFolder(selectedGroupNames[i]);
                         // When CreateCopySubGroupFolder returns null, the clone keeps its own
                         // DisplayName.
                         if (newFolderName != null)

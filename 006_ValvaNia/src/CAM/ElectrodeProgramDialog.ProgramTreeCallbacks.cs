@@ -73,8 +73,8 @@ namespace ValvaNia.CAM
 
                 // This runs after the sibling and group checks, so with several nodes selected it
                 // overrides them and also disables the move and More buttons.
-                Node[] node1 = treeProgram.GetSelectedNodes();
-                if (node1 == null || node1.Length > 1)
+                Node[] selectedNodes = treeProgram.GetSelectedNodes();
+                if (selectedNodes == null || selectedNodes.Length > 1)
                 {
                     buttonSurfaceOffset.Enable = false;
                     buttonSetArea.Enable = false;

@@ -455,8 +455,7 @@ namespace ValvaNia.CAM
             double posY = minY;
             double posZ = (box[2] + box[5]) / 2;
 
-            NXOpen.Point3d centerPoint = new NXOpen.Point3d(posX, posY, posZ);
-            return centerPoint;
+            return new NXOpen.Point3d(posX, posY, posZ);
         }
 
         /// <summary>

@@ -1363,8 +1363,7 @@ namespace ValvaNia.CAM
             var x = (facePoint[3] + facePoint[0]) / 2.0;
             var y = yPoint;
             var z = (facePoint[2] + facePoint[5]) / 2.0;
-            var result = new Point3d(x, y, z);
-            return result;
+            return new Point3d(x, y, z);
         }
 
         [Obsolete("刻字必须通过包含实际刀具、刀柄和夹持器包络的安全重载创建。", true)]

@@ -103,8 +103,7 @@ namespace ValvaNia.CAM
             try
             {
                 // A failed lookup or a failed cast is reported as null.
-                var tool = (Tool)CamSetup.CAMGroupCollection.FindObject(targetToolName);
-                return tool;
+                return (Tool)CamSetup.CAMGroupCollection.FindObject(targetToolName);
             }
             catch (Exception)
             {
@@ -124,8 +123,7 @@ namespace ValvaNia.CAM
             // 查找并返回刀具对象
             try
             {
-                var tool = (Tool)Session.GetSession().Parts.Work.CAMSetup.CAMGroupCollection.FindObject(targetToolName);
-                return tool;
+                return (Tool)Session.GetSession().Parts.Work.CAMSetup.CAMGroupCollection.FindObject(targetToolName);
             }
             catch (Exception)
             {
@@ -141,8 +139,7 @@ namespace ValvaNia.CAM
         {
             Part workPart = Session.GetSession().Parts.Work;
             NXObject[] toolList = workPart.CAMSetup.CAMGroupCollection.ToArray();
-            var toolNames = toolList.OfType<NXOpen.CAM.Tool>().Select(t => t.Name).ToList();
-            return toolNames;
+            return toolList.OfType<NXOpen.CAM.Tool>().Select(t => t.Name).ToList();
         }
 
         /// <summary>

@@ -389,8 +389,7 @@ namespace ValvaNia.CAM
                 item.Generate = item.Generate == OperationItemData.GenerateEnabled ? OperationItemData.GenerateDisabled : OperationItemData.GenerateEnabled;
             }
 
-            IReadOnlyList<OperationItemData> result = targets;
-            return result;
+            return targets;
         }
 
 

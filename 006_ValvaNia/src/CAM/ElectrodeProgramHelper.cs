@@ -158,7 +158,7 @@ namespace ValvaNia.CAM
 
 
             // The second value returned selects the builder type.
-            UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out int Subtype, out int type);
+            UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out int operationType, out int operationSubtype);
 
             // 获取参考刀具对象
             var refTool = EnsureToolExists(referenceTool);
@@ -171,7 +171,7 @@ namespace ValvaNia.CAM
             try
             {
                 // 根据操作类型创建相应的Builder设置参考刀具
-                SetReferenceToolByOperationType(operation, refTool, type);
+                SetReferenceToolByOperationType(operation, refTool, operationSubtype);
             }
             catch (Exception)
             {
@@ -629,50 +629,50 @@ namespace ValvaNia.CAM
                 return;
             }
             // The second value returned is the one compared with 261, 263 and 210 below.
-            UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out var Subtype, out var type);
-            dynamic cOoperationBuilder = null;
+            UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out var operationType, out var operationSubtype);
+            dynamic operationBuilder = null;
             /*  210.  surface contour
                 261. face mill
                 263.  zlevel mill*/
-            if (type == 261)
+            if (operationSubtype == 261)
             {
-                cOoperationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
-                cOoperationBuilder.CutAreaGeometry.InitializeData(false);
-                GeometrySet geometrySet = (GeometrySet)cOoperationBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                operationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
+                operationBuilder.CutAreaGeometry.InitializeData(false);
+                GeometrySet geometrySet = (GeometrySet)operationBuilder.CutAreaGeometry.GeometryList.FindItem(0);
                 FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(faces.ToArray());
                 geometrySet.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
                 // Operations whose name contains "SEL_SURF" also get one blank boundary per face,
                 // with the tool kept on the inside or left side.
                 if (operation.Name.Contains("SEL_SURF"))
                 {
-                    NXOpen.CAM.Boundary blankBoundary = cOoperationBuilder.BlankBoundary;
+                    NXOpen.CAM.Boundary blankBoundary = operationBuilder.BlankBoundary;
                     foreach (var face in faces)
                     {
                         blankBoundary.AppendFaceBoundary(face, true, false, false, BoundarySet.ToolSideTypes.InsideOrLeft);
                     }
                 }
-                cOoperationBuilder.Commit();
-                cOoperationBuilder.Destroy();
+                operationBuilder.Commit();
+                operationBuilder.Destroy();
             }
             else
             {
                 // Only subtypes 263 and 210 create a builder in this branch.
-                if (type == 263)
+                if (operationSubtype == 263)
                 {
-                    cOoperationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
+                    operationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
                 }
-                else if (type == 210)
+                else if (operationSubtype == 210)
                 {
-                    cOoperationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
+                    operationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
                 }
                 // Cut-area data is initialised before FindItem(0) so that the first geometry set
                 // can be read. ReplaceRules then discards any previous selection.
-                cOoperationBuilder.CutAreaGeometry.InitializeData(false);
-                GeometrySet geometrySet1 = (GeometrySet)cOoperationBuilder.CutAreaGeometry.GeometryList.FindItem(0);
-                FaceDumbRule faceDumbRule1 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(faces.ToArray());
-                geometrySet1.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule1 }, false);
-                cOoperationBuilder.Commit();
-                cOoperationBuilder.Destroy();
+                operationBuilder.CutAreaGeometry.InitializeData(false);
+                GeometrySet geometrySet = (GeometrySet)operationBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(faces.ToArray());
+                geometrySet.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
+                operationBuilder.Commit();
+                operationBuilder.Destroy();
             }
         }
 
@@ -742,39 +742,39 @@ namespace ValvaNia.CAM
 
         private void SetCutLevels(Operation operation, List<CamFace> camFaces, OperationItemData itemData)
         {
-            UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out var Subtype, out var type);
-            dynamic cOoperationBuilder = null;
-            if (type == 260)
+            UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out var operationType, out var operationSubtype);
+            dynamic operationBuilder = null;
+            if (operationSubtype == 260)
             {
-                cOoperationBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
+                operationBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
             }
-            else if (type == 263)
+            else if (operationSubtype == 263)
             {
-                cOoperationBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
+                operationBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
             }
 
             // Only subtypes 260 and 263 create a builder here. The first range is deleted after
             // switching to user-defined, so the ranges become exactly one per face from the top
             // face down.
-            cOoperationBuilder.CutLevel.InitializeData();
-            cOoperationBuilder.CutLevel.RangeType = CutLevel.RangeTypes.UserDefined;
-            cOoperationBuilder.CutLevel.DeleteRange(0);
+            operationBuilder.CutLevel.InitializeData();
+            operationBuilder.CutLevel.RangeType = CutLevel.RangeTypes.UserDefined;
+            operationBuilder.CutLevel.DeleteRange(0);
 
             UFCamgeom.AppData[] attrs = new UFCamgeom.AppData[1];
             UFSession.GetUFSession().Camgeom.AppendItems
                 (operation.Tag, CamGeomType.CamCheck, 1, new Tag[] { Data.DatumPlan.NxTag }, attrs);
             // The datum plane is appended as check geometry, and its check stock is
             // DatumPlaneProtect.
-            cOoperationBuilder.CutParameters.CheckStock.Value = Data.DatumPlaneProtect;
-            cOoperationBuilder.CutLevel.SetTopGeometry(Data.TopFace.Face);
+            operationBuilder.CutParameters.CheckStock.Value = Data.DatumPlaneProtect;
+            operationBuilder.CutLevel.SetTopGeometry(Data.TopFace.Face);
             foreach (var camFace in camFaces)
             {
-                cOoperationBuilder.CutLevel.AddRangeFromGeometry(camFace.Face, itemData.DepthPerCut);
+                operationBuilder.CutLevel.AddRangeFromGeometry(camFace.Face, itemData.DepthPerCut);
             }
-            cOoperationBuilder.CutLevel.ApplyGlobalDepthPerCut();
+            operationBuilder.CutLevel.ApplyGlobalDepthPerCut();
 
-            cOoperationBuilder.Commit();
-            cOoperationBuilder.Destroy();
+            operationBuilder.Commit();
+            operationBuilder.Destroy();
         }
 
         private void SetDatumBody(Operation operation, OperationItemData itemData)
@@ -866,8 +866,8 @@ namespace ValvaNia.CAM
             {
                 var surfaceContourBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(oper);
                 surfaceContourBuilder.CutAreaGeometry.InitializeData(false);
-                GeometrySet geometrySet1 = surfaceContourBuilder.CutAreaGeometry.GeometryList.FindItem(0);
-                SetCurFace(geometrySet1, faceTags);
+                GeometrySet geometrySet = surfaceContourBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                SetCurFace(geometrySet, faceTags);
                 surfaceContourBuilder.Commit();
                 surfaceContourBuilder.Destroy();
             }
@@ -877,8 +877,8 @@ namespace ValvaNia.CAM
                 {
                     var faceMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(oper);
                     faceMillingBuilder.CutAreaGeometry.InitializeData(false);
-                    GeometrySet geometrySet1 = faceMillingBuilder.CutAreaGeometry.GeometryList.FindItem(0);
-                    SetCurFace(geometrySet1, faceTags);
+                    GeometrySet geometrySet = faceMillingBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                    SetCurFace(geometrySet, faceTags);
                     faceMillingBuilder.Commit();
                     faceMillingBuilder.Destroy();
                 }
@@ -906,8 +906,8 @@ namespace ValvaNia.CAM
             {
                 var zLevelMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(oper);
                 zLevelMillingBuilder.CutAreaGeometry.InitializeData(false);
-                GeometrySet geometrySet1 = zLevelMillingBuilder.CutAreaGeometry.GeometryList.FindItem(0);
-                SetCurFace(geometrySet1, faceTags);
+                GeometrySet geometrySet = zLevelMillingBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                SetCurFace(geometrySet, faceTags);
                 zLevelMillingBuilder.Commit();
                 zLevelMillingBuilder.Destroy();
             }
@@ -915,8 +915,8 @@ namespace ValvaNia.CAM
             {
                 var cavityMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(oper);
                 cavityMillingBuilder.CutAreaGeometry.InitializeData(false);
-                GeometrySet geometrySet1 = cavityMillingBuilder.CutAreaGeometry.GeometryList.FindItem(0);
-                SetCurFace(geometrySet1, faceTags);
+                GeometrySet geometrySet = cavityMillingBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                SetCurFace(geometrySet, faceTags);
                 cavityMillingBuilder.Commit();
                 cavityMillingBuilder.Destroy();
             }
@@ -933,7 +933,7 @@ namespace ValvaNia.CAM
         /// Tags that do not resolve to a Face are skipped. The new rule is applied only when the
         /// collector has no rules, so an existing selection always wins.
         /// </summary>
-        private void SetCurFace(GeometrySet geometrySet1, Tag[] faceTags)
+        private void SetCurFace(GeometrySet geometrySet, Tag[] faceTags)
         {
             Part workPart = Session.GetSession().Parts.Work;
             List<Face> faces = new List<Face>();
@@ -944,7 +944,7 @@ namespace ValvaNia.CAM
                     faces.Add(face);
                 }
             }
-            var ruleCollector = geometrySet1.ScCollector;
+            var ruleCollector = geometrySet.ScCollector;
             var faceDumbRule = workPart.ScRuleFactory.CreateRuleFaceDumb(faces.ToArray());
             ruleCollector.GetRules(out var rules);
             if (rules.Length == 0)

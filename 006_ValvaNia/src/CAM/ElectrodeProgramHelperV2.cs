@@ -928,11 +928,11 @@ namespace ValvaNia.CAM
                     }
 
                     cutAreaGeometry.InitializeData(false);
-                    GeometrySet geometrySet1 = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(cutAreaGeometry);
-                    FaceDumbRule faceDumbRule1 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(validFaces.ToArray());
+                    GeometrySet geometrySet = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(cutAreaGeometry);
+                    FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(validFaces.ToArray());
                     // ReplaceRules swaps the set's rules for this one face rule instead of adding
                     // to them.
-                    geometrySet1.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule1 }, false);
+                    geometrySet.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
                 });
 
         }
@@ -969,10 +969,10 @@ namespace ValvaNia.CAM
                         }
 
                         cutAreaGeometry.InitializeData(false);
-                        GeometrySet geometrySet1 = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(cutAreaGeometry);
+                        GeometrySet geometrySet = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(cutAreaGeometry);
 
-                        FaceDumbRule faceDumbRule1 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(validFaces.ToArray());
-                        geometrySet1.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule1 }, false);
+                        FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(validFaces.ToArray());
+                        geometrySet.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
 
                         // SEL_SURF names also get each face added as a blank boundary with the
                         // tool inside or left, in addition to the cut area.
@@ -1011,7 +1011,7 @@ namespace ValvaNia.CAM
 
             List<Face> validFaces = CutAreaGeometryHelperV2.NormalizeFaces(faces);
             cutAreaGeometry.InitializeData(false);
-            GeometrySet geometrySet1 = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(cutAreaGeometry);
+            GeometrySet geometrySet = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(cutAreaGeometry);
             // The data is initialised and the first set created before this check. An empty list
             // returns without replacing rules, so any existing rules stay.
             if (validFaces.Count == 0)
@@ -1019,8 +1019,8 @@ namespace ValvaNia.CAM
                 return;
             }
 
-            FaceDumbRule faceDumbRule1 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(validFaces.ToArray());
-            geometrySet1.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule1 }, false);
+            FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(validFaces.ToArray());
+            geometrySet.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
         }
 
         /// <summary>
@@ -1354,15 +1354,15 @@ namespace ValvaNia.CAM
                 builder =>
                 {
                     builder.CutLevel.InitializeData();
-                    GeometrySet geometrySet1 = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(builder.CutAreaGeometry);
+                    GeometrySet geometrySet = CutAreaGeometryHelperV2.GetOrCreateFirstGeometrySet(builder.CutAreaGeometry);
                     // 有值的时候才设置切削区域
                     if (zLevelSelectFinishTags.Count != 0)
                     {
                         List<Face> selFaceList = CutAreaGeometryHelperV2.NormalizeFaces(zLevelSelectFinishTags.Select(t => (Face)NXObjectManager.Get(t)));
                         if (selFaceList.Count > 0)
                         {
-                            FaceDumbRule faceDumbRule1 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(selFaceList.ToArray());
-                            geometrySet1.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule1 }, false);
+                            FaceDumbRule faceDumbRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(selFaceList.ToArray());
+                            geometrySet.ScCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
                         }
                     }
 
@@ -1427,8 +1427,8 @@ namespace ValvaNia.CAM
                     surfaceContourBuilder =>
                     {
                         surfaceContourBuilder.CutAreaGeometry.InitializeData(false);
-                        GeometrySet geometrySet1 = surfaceContourBuilder.CutAreaGeometry.GeometryList.FindItem(0);
-                        SetCurFace(geometrySet1, faceTags);
+                        GeometrySet geometrySet = surfaceContourBuilder.CutAreaGeometry.GeometryList.FindItem(0);
+                        SetCurFace(geometrySet, faceTags);
                     });
             }
             // UF_mill_face_milling_subtype = 261
@@ -1441,8 +1441,8 @@ namespace ValvaNia.CAM
                         builder =>
                         {
                             builder.CutAreaGeometry.InitializeData(false);
-                            GeometrySet geometrySet1 = builder.CutAreaGeometry.GeometryList.FindItem(0);
-                            SetCurFace(geometrySet1, faceTags);
+                            GeometrySet geometrySet = builder.CutAreaGeometry.GeometryList.FindItem(0);
+                            SetCurFace(geometrySet, faceTags);
                         });
                 }
                 else
@@ -1469,8 +1469,8 @@ namespace ValvaNia.CAM
                     builder =>
                     {
                         builder.CutAreaGeometry.InitializeData(false);
-                        GeometrySet geometrySet1 = builder.CutAreaGeometry.GeometryList.FindItem(0);
-                        SetCurFace(geometrySet1, faceTags);
+                        GeometrySet geometrySet = builder.CutAreaGeometry.GeometryList.FindItem(0);
+                        SetCurFace(geometrySet, faceTags);
                     });
             }
             // UF_mill_cavity_op_subtype = 260
@@ -1481,8 +1481,8 @@ namespace ValvaNia.CAM
                     builder =>
                     {
                         builder.CutAreaGeometry.InitializeData(false);
-                        GeometrySet geometrySet1 = builder.CutAreaGeometry.GeometryList.FindItem(0);
-                        SetCurFace(geometrySet1, faceTags);
+                        GeometrySet geometrySet = builder.CutAreaGeometry.GeometryList.FindItem(0);
+                        SetCurFace(geometrySet, faceTags);
                     });
             }
             else
@@ -1502,7 +1502,7 @@ namespace ValvaNia.CAM
                 );
             }
         }
-        private void SetCurFace(GeometrySet geometrySet1, Tag[] faceTags)
+        private void SetCurFace(GeometrySet geometrySet, Tag[] faceTags)
         {
             Part workPart = Session.GetSession().Parts.Work;
             // Tags that do not resolve to a Face are dropped.
@@ -1511,14 +1511,14 @@ namespace ValvaNia.CAM
                 .Where(face => face != null)
                 .ToList();
             // 仅在几何集尚无选择规则时写入面规则
-            ScCollector scCollector = geometrySet1.ScCollector;
-            FaceDumbRule faceDumbRule1 = workPart.ScRuleFactory.CreateRuleFaceDumb(targetFaceList.ToArray());
+            ScCollector scCollector = geometrySet.ScCollector;
+            FaceDumbRule faceDumbRule = workPart.ScRuleFactory.CreateRuleFaceDumb(targetFaceList.ToArray());
             scCollector.GetRules(out SelectionIntentRule[] selectionIntentRules);
             // Rules are written only when the set has none, so an existing template selection is
             // kept. The first geometry set must already exist.
             if (selectionIntentRules.Length == 0)
             {
-                scCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule1 }, false);
+                scCollector.ReplaceRules(new SelectionIntentRule[] { faceDumbRule }, false);
             }
         }
 

@@ -1699,40 +1699,40 @@ namespace ValvaNia.CAM
             double textSize, double aspect, double spacing, double lineSpacing, double fontAngle)
         {
             SimpleDraftingAid nullNXOpen_DraftingAid = null;
-            NXOpen.Annotations.DraftingNoteBuilder draftingNoteBuilder1 = workPart.Annotations.CreateDraftingNoteBuilder(nullNXOpen_DraftingAid);
+            NXOpen.Annotations.DraftingNoteBuilder draftingNoteBuilder = workPart.Annotations.CreateDraftingNoteBuilder(nullNXOpen_DraftingAid);
             try
             {
-                draftingNoteBuilder1.Origin.Plane.PlaneMethod = PlaneBuilder.PlaneMethodType.XyPlane;
-                draftingNoteBuilder1.Text.TextBlock.SetText(textLines);
-                draftingNoteBuilder1.Style.LetteringStyle.GeneralTextSize = textSize;
-                draftingNoteBuilder1.Style.LetteringStyle.GeneralTextAspectRatio = aspect;
-                draftingNoteBuilder1.Style.LetteringStyle.GeneralTextCharSpaceFactor = spacing;
-                draftingNoteBuilder1.Style.LetteringStyle.GeneralTextLineSpaceFactor = lineSpacing;
-                draftingNoteBuilder1.Style.LetteringStyle.Angle = fontAngle;
+                draftingNoteBuilder.Origin.Plane.PlaneMethod = PlaneBuilder.PlaneMethodType.XyPlane;
+                draftingNoteBuilder.Text.TextBlock.SetText(textLines);
+                draftingNoteBuilder.Style.LetteringStyle.GeneralTextSize = textSize;
+                draftingNoteBuilder.Style.LetteringStyle.GeneralTextAspectRatio = aspect;
+                draftingNoteBuilder.Style.LetteringStyle.GeneralTextCharSpaceFactor = spacing;
+                draftingNoteBuilder.Style.LetteringStyle.GeneralTextLineSpaceFactor = lineSpacing;
+                draftingNoteBuilder.Style.LetteringStyle.Angle = fontAngle;
 
                 if (!string.IsNullOrEmpty(TextConfig?.FontName))
                 {
                     try
                     {
-                        var ft = UGFontStytle.UGFonts
+                        var fontCollectionType = UGFontStytle.UGFonts
                                 .Where(uft => uft.FontName == TextConfig.FontName)
                                 .Select(uft => uft.FontCollectionType)
                                 .FirstOrDefault();
 
-                        int foutId = workPart.Fonts.AddFont(TextConfig.FontName, ft);
-                        draftingNoteBuilder1.Style.LetteringStyle.GeneralTextFont = foutId;
+                        int fontId = workPart.Fonts.AddFont(TextConfig.FontName, fontCollectionType);
+                        draftingNoteBuilder.Style.LetteringStyle.GeneralTextFont = fontId;
                     }
                     catch (Exception) { }
                 }
 
-                draftingNoteBuilder1.Origin.Origin.SetValue(null, null, origin);
+                draftingNoteBuilder.Origin.Origin.SetValue(null, null, origin);
 
-                var nXObject1 = draftingNoteBuilder1.Commit();
+                var noteObject = draftingNoteBuilder.Commit();
                 if (TextConfig != null && TextConfig.FontColor >= 0)
                 {
-                    UFSession.GetUFSession().Obj.SetColor(nXObject1.Tag, TextConfig.FontColor);
+                    UFSession.GetUFSession().Obj.SetColor(noteObject.Tag, TextConfig.FontColor);
                 }
-                return nXObject1.Tag;
+                return noteObject.Tag;
             }
             catch (Exception e)
             {
@@ -1741,7 +1741,7 @@ namespace ValvaNia.CAM
             }
             finally
             {
-                draftingNoteBuilder1.Destroy();
+                draftingNoteBuilder.Destroy();
             }
         }
 

@@ -559,14 +559,14 @@ namespace ValvaNia.CAM
                     material_side = CamMaterialSide.CamMaterialSideOutRight,
                     ignore_islands = 0
                 };
-                int pointer;
+                int boundaryCount;
                 IntPtr[] list_boundaries;
-                UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out pointer, out list_boundaries);
+                UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out boundaryCount, out list_boundaries);
                 // Adds the face boundary and the plane only when the operation has no part
                 // boundary, so a second call does not stack duplicates. The face append is guarded
                 // by the datum plane tag, not by faceTag. Each call creates a new plane object at
                 // zLevel with a +Z normal.
-                if (pointer == 0)
+                if (boundaryCount == 0)
                 {
                     if (Data.DatumPlan.NxTag != Tag.Null)
                     {
@@ -692,10 +692,10 @@ namespace ValvaNia.CAM
                     ignore_islands = 0
                 };
                 IntPtr[] list_boundaries = new IntPtr[0];
-                UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out var pointer, out list_boundaries);
+                UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out var boundaryCount, out list_boundaries);
                 // Boundaries and the check plane are added only when the operation has no part
                 // boundary yet. Cut depth is written on every call.
-                if (pointer == 0)
+                if (boundaryCount == 0)
                 {
                     if (Data.DatumPlan.NxTag != Tag.Null)
                     {
@@ -704,11 +704,11 @@ namespace ValvaNia.CAM
                         UFSession.Cambnd.AppendBndFromFace(operation.Tag, CamGeomType.CamPart, Data.DatumPlan.NxTag, ref boundaryData);
                     }
                     list_boundaries = new IntPtr[0];
-                    UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out var pointer2, out list_boundaries);
+                    UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out var boundaryCountAfterAppend, out list_boundaries);
                     // Walks backwards from the last boundary down to index 1, so deleting one
                     // entry does not shift the ones still to visit. Only the first boundary
                     // survives.
-                    for (int i = pointer2 - 1; i >= 1; i--)
+                    for (int i = boundaryCountAfterAppend - 1; i >= 1; i--)
                     {
                         UFSession.Cambnd.DeleteBoundary(operation.Tag, CamGeomType.CamPart, list_boundaries[i]);
                     }

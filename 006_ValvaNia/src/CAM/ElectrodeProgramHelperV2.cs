@@ -1051,13 +1051,13 @@ namespace ValvaNia.CAM
                         // The datum-face boundary is added only when a datum tag exists.
                         UFSession.Cambnd.AppendBndFromFace(operation.Tag, CamGeomType.CamPart, Data.DatumPlan.NxTag, ref boundaryData);
                     }
-                    IntPtr[] bndTags1 = new IntPtr[0];
-                    UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out int numBoundaries1, out bndTags1);
+                    IntPtr[] bndTagsAfterAppend = new IntPtr[0];
+                    UFSession.Cambnd.AskBoundaries(operation.Tag, CamGeomType.CamPart, out int numBoundariesAfterAppend, out bndTagsAfterAppend);
                     // Walks from the end and stops before index 0, so only the first boundary
                     // remains. Deleting from the back keeps the remaining indices valid.
-                    for (int i = numBoundaries1 - 1; i >= 1; i--)
+                    for (int i = numBoundariesAfterAppend - 1; i >= 1; i--)
                     {
-                        UFSession.Cambnd.DeleteBoundary(operation.Tag, CamGeomType.CamPart, bndTags1[i]);
+                        UFSession.Cambnd.DeleteBoundary(operation.Tag, CamGeomType.CamPart, bndTagsAfterAppend[i]);
                     }
                     // The floor sits above the body top by the protect value. Example: top Z 20
                     // with protect 0.5 gives 20.5.
@@ -1090,10 +1090,10 @@ namespace ValvaNia.CAM
                 throw new InvalidOperationException("当前工作部件无效，无法创建工序底面平面。");
             }
 
-            Point3d origin3 = new Point3d(0, 0, zLevel);
-            Vector3d normal2 = new Vector3d(0, 0, 1);
+            Point3d origin = new Point3d(0, 0, zLevel);
+            Vector3d normal = new Vector3d(0, 0, 1);
             // The plane passes through (0, 0, z) with normal +Z in absolute coordinates, not WCS.
-            Plane plane = WorkPart.Planes.CreatePlane(origin3, normal2, SmartObject.UpdateOption.WithinModeling);
+            Plane plane = WorkPart.Planes.CreatePlane(origin, normal, SmartObject.UpdateOption.WithinModeling);
             if (plane == null || plane.Tag == Tag.Null)
             {
                 throw new InvalidOperationException("NX 未返回有效的工序底面平面。");
@@ -1609,21 +1609,21 @@ namespace ValvaNia.CAM
                 }
 
                 // 添加底平面
-                Point3d origin3;
+                Point3d origin;
                 // The floor height comes from the floor face's box minimum Z, or from the body's
                 // lowest Z when there is no floor face.
                 if (Data.FloorPlan != null)
                 {
                     Utils.Data.DetailedBox detailedBox = new Utils.Data.DetailedBox(Data.FloorPlan.NxTag);
-                    origin3 = new Point3d(0, 0, detailedBox.MinZ);
+                    origin = new Point3d(0, 0, detailedBox.MinZ);
                 }
                 else
                 {
                     // 底平面回退到实体的最低点
-                    origin3 = new Point3d(0, 0, Data.detailedBox.MinZ);
+                    origin = new Point3d(0, 0, Data.detailedBox.MinZ);
                 }
 
-                Plane evaluatedPlane = CreateEvaluatedFloorPlane(origin3.Z);
+                Plane evaluatedPlane = CreateEvaluatedFloorPlane(origin.Z);
                 UFSession.Param.SetTagValue(operation.Tag, 3007, evaluatedPlane.Tag);
 
                 // 在基准倒角处添加自定义点
@@ -1637,11 +1637,11 @@ namespace ValvaNia.CAM
                         throw new InvalidOperationException("基准倒角没有返回完整的 WCS 坐标。");
                     }
 
-                    Point3d point3 = new Point3d(wcsPoint[0], wcsPoint[1], wcsPoint[2]);
-                    Point SessionPoint = Session.GetSession().Parts.Work.Points.CreatePoint(point3);
-                    UFCamgeom.CustomPoint[] pointArray1 = new UFCamgeom.CustomPoint[1];
-                    pointArray1[0].point_tag = SessionPoint.Tag;
-                    UFSession.Camgeom.AppendCustomPoints(operation.Tag, UFCamgeom.CustomPointType.RegionStart, 1, pointArray1);
+                    Point3d startPoint = new Point3d(wcsPoint[0], wcsPoint[1], wcsPoint[2]);
+                    Point SessionPoint = Session.GetSession().Parts.Work.Points.CreatePoint(startPoint);
+                    UFCamgeom.CustomPoint[] customPoints = new UFCamgeom.CustomPoint[1];
+                    customPoints[0].point_tag = SessionPoint.Tag;
+                    UFSession.Camgeom.AppendCustomPoints(operation.Tag, UFCamgeom.CustomPointType.RegionStart, 1, customPoints);
                 }
                 UFSession.Param.SetDoubleValue(operation.Tag, 312, itemData.DepthPerCut);
 

@@ -437,9 +437,9 @@ namespace ValvaNia.CAM
                         selectedNode.SetState(2);
                         // The operation to restore is found by name prefix among earlier-removed
                         // items. When several names share the prefix, the first match wins.
-                        OperationItemData src = LastDeletedItems.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(selectedNode).OperationName));
-                        LastAddItems.Items.Add(src);
-                        _workingScheme.CurrentScheme.Add(src);
+                        OperationItemData deletedItem = LastDeletedItems.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(selectedNode).OperationName));
+                        LastAddItems.Items.Add(deletedItem);
+                        _workingScheme.CurrentScheme.Add(deletedItem);
                         RefreshNodeShow();
                         // The whole working scheme is passed in, with "PROGRAM" as the folder
                         // argument.
@@ -466,9 +466,9 @@ namespace ValvaNia.CAM
             if (isChecked)
             {
                 node.SetState(2);
-                OperationItemData src2 = LastDeletedItems.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(node).OperationName));
-                LastAddItems.Items.Add(src2);
-                _workingScheme.CurrentScheme.Add(src2);
+                OperationItemData deletedItem = LastDeletedItems.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(node).OperationName));
+                LastAddItems.Items.Add(deletedItem);
+                _workingScheme.CurrentScheme.Add(deletedItem);
                 RefreshNodeShow();
                 _electrodeProgram.AddOperation(_workingScheme, "PROGRAM");
                 _workingScheme.MarkAsCreated();
@@ -477,12 +477,12 @@ namespace ValvaNia.CAM
             node.SetState(1);
             // The operation to remove is found by name prefix among the items this dialog added.
             // When several names share the prefix, the first match wins.
-            OperationItemData operationItemData2 = LastAddItems.Items.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(node).OperationName));
-            _electrodeProgram.OperationDelete(operationItemData2.OperationName);
-            treeProgramManager.DeleteNodeByData(operationItemData2);
-            _workingScheme.CurrentScheme.Remove(operationItemData2);
-            LastDeletedItems.Add(operationItemData2);
-            LastAddItems.Items.Remove(operationItemData2);
+            OperationItemData addedItem = LastAddItems.Items.FirstOrDefault((OperationItemData s) => s.OperationName.StartsWith(treeTemplateManager.GetValue(node).OperationName));
+            _electrodeProgram.OperationDelete(addedItem.OperationName);
+            treeProgramManager.DeleteNodeByData(addedItem);
+            _workingScheme.CurrentScheme.Remove(addedItem);
+            LastDeletedItems.Add(addedItem);
+            LastAddItems.Items.Remove(addedItem);
             _workingScheme.MarkAsCreated();
 
         }

@@ -324,9 +324,9 @@ namespace ValvaNia.CAM
                         NXOpen.BlockStyler.Node curNode = null;
                         if (this.treeProgram != null)
                         {
-                            NXOpen.BlockStyler.Node[] nodes1 = this.treeProgram.GetSelectedNodes();
-                            if (nodes1 != null && nodes1.Length > 0)
-                                curNode = nodes1[0];
+                            NXOpen.BlockStyler.Node[] selectedNodes = this.treeProgram.GetSelectedNodes();
+                            if (selectedNodes != null && selectedNodes.Length > 0)
+                                curNode = selectedNodes[0];
                         }
                         OperationItemData curItem = null;
                         if (curNode != null)

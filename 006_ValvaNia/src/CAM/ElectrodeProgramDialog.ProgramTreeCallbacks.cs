@@ -182,7 +182,7 @@ namespace ValvaNia.CAM
                     }
                 }
 
-                else if (dataRow is ManufacturingSchemeItem op2)
+                else if (dataRow is ManufacturingSchemeItem schemeItem)
                 {
                     // Items and templates can be added only after a scheme has been loaded.
                     if (_workingScheme.CurrentScheme.Count == 0)
@@ -203,7 +203,7 @@ namespace ValvaNia.CAM
                         ? TryGetItem(selectedNode)
                         : null;
 
-                    var baseName = op2.OperationName;
+                    var baseName = schemeItem.OperationName;
                     var newName = baseName;
                     int i = 0;
                     // Suffixes are always built from the base name, not chained. If "FINISH" and
@@ -215,7 +215,7 @@ namespace ValvaNia.CAM
                         i++;
                     }
 
-                    var newItem = new OperationItemData(op2, _workingScheme.ToolLibrary);
+                    var newItem = new OperationItemData(schemeItem, _workingScheme.ToolLibrary);
                     newItem.OperationName = newName;
 
                     // With an operation selected, the copy goes straight after it in the same
@@ -276,7 +276,7 @@ namespace ValvaNia.CAM
 
                     _electrodeProgram.AddOperation(_workingScheme, parentName);
                 }
-                else if (dataRow is OperationApplication op3)
+                else if (dataRow is OperationApplication application)
                 {
                     if (_workingScheme.CurrentScheme.Count == 0)
                     {
@@ -297,7 +297,7 @@ namespace ValvaNia.CAM
                         : null;
 
                     // Unique name suffix while cloning — appended to OperationApplication.OperationName.
-                    var baseName = op3.OperationName;
+                    var baseName = application.OperationName;
                     var newName = baseName;
                     int i = 0;
                     while (_workingScheme.CurrentScheme.Any(x => x.OperationName == newName))
@@ -306,7 +306,7 @@ namespace ValvaNia.CAM
                         i++;
                     }
 
-                    var newItem = new OperationItemData(op3, _workingScheme.ToolLibrary);
+                    var newItem = new OperationItemData(application, _workingScheme.ToolLibrary);
                     newItem.OperationName = newName;
 
                     if (selectedItem != null)

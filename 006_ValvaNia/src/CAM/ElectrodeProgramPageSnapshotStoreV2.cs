@@ -617,15 +617,15 @@ namespace ValvaNia.CAM
 
         private static double ParseDouble(string value)
         {
-            double out0;
+            double parsed;
             // Any unparsable text becomes 0, e.g. a damaged gap value reads as 0.
-            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out out0) ? out0 : 0d;
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) ? parsed : 0d;
         }
 
         private static int ParseInt(string value, int fallback)
         {
-            int out0;
-            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out out0) ? out0 : fallback;
+            int parsed;
+            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out parsed) ? parsed : fallback;
         }
     }
 }

@@ -331,8 +331,8 @@ namespace ValvaNia.CAM
                 mcsGroup = camSetup.CAMGroupCollection.CreateGeometry(mModel, config.AutoCamTemplateFileName,
             "MCS", NCGroupCollection.UseDefaultName.False, "MCS");
             }
-            OrientGeometry mcsGroup2 = (OrientGeometry)mcsGroup;
-            MillOrientGeomBuilder builder = camSetup.CAMGroupCollection.CreateMillOrientGeomBuilder(mcsGroup2);
+            OrientGeometry mcsGeometry = (OrientGeometry)mcsGroup;
+            MillOrientGeomBuilder builder = camSetup.CAMGroupCollection.CreateMillOrientGeomBuilder(mcsGeometry);
             // Identity orientation: the MCS axes always match the absolute axes, and only the
             // origin depends on the mcs argument.
             Matrix3x3 matrix = new Matrix3x3
@@ -375,8 +375,8 @@ namespace ValvaNia.CAM
             }
 
             Xform xform = NXOpen.Session.GetSession().Parts.Work.Xforms.CreateXform(origin, matrix, SmartObject.UpdateOption.AfterModeling, 1.0);
-            CartesianCoordinateSystem mcs2 = NXOpen.Session.GetSession().Parts.Work.CoordinateSystems.CreateCoordinateSystem(xform, SmartObject.UpdateOption.AfterModeling);
-            builder.Mcs = mcs2;
+            CartesianCoordinateSystem mcsCsys = NXOpen.Session.GetSession().Parts.Work.CoordinateSystems.CreateCoordinateSystem(xform, SmartObject.UpdateOption.AfterModeling);
+            builder.Mcs = mcsCsys;
             builder.TransferClearanceBuilder.ClearanceType = NcmClearanceBuilder.ClearanceTypes.Plane;
             // A plane clearance at a safe distance of 10, in work part units.
             builder.TransferClearanceBuilder.SafeDistance = 10;
@@ -384,7 +384,7 @@ namespace ValvaNia.CAM
             builder.Destroy();
             // The MCS is looked up again by name after the commit, and the workpiece is created
             // under that object.
-            OrientGeometry mcsGroup3 = (OrientGeometry)camSetup.CAMGroupCollection.FindObject("MCS");
+            OrientGeometry mcsGeometryAfterCommit = (OrientGeometry)camSetup.CAMGroupCollection.FindObject("MCS");
             electrodeAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(electrodeBody) ?? new ElectrodeAttribute();
 
             // If the body has no stored attribute type, it is filled from the body's NX
@@ -422,7 +422,7 @@ namespace ValvaNia.CAM
             {
                 // 几何缺失时先创建工件几何；真正的 NX 块和几何集在创建后显式提交。
                 workpieceGroup = (FeatureGeometry)camSetup.CAMGroupCollection.CreateGeometry(
-                    mcsGroup3,
+                    mcsGeometryAfterCommit,
                     config.AutoCamTemplateFileName,
                     "WORKPIECE",
                     NCGroupCollection.UseDefaultName.False,

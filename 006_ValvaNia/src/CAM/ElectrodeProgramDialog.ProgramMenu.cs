@@ -255,8 +255,8 @@ namespace ValvaNia.CAM
                             NXOpen.BlockStyler.Node tempNode = treeProgramManager.GetNode(item);
                             // Each item flips from its own state, so a group with mixed states
                             // stays mixed but inverted: items at 1, 2 become 2, 1.
-                            bool isCurrentlyChecked = tempNode.GetState() == 1;
-                            if (isCurrentlyChecked)
+                            bool isCurrentlyUnchecked = tempNode.GetState() == 1;
+                            if (isCurrentlyUnchecked)
                             {
                                 item.Generate = OperationItemData.GenerateEnabled;
                                 tempNode.SetState(2);
@@ -272,8 +272,8 @@ namespace ValvaNia.CAM
                     {
                         if (!selectStepGroupNodeList.Contains(operationNode.ParentNode))
                         {
-                            bool isCurrentlyChecked = operationNode.GetState() == 1;
-                            if (isCurrentlyChecked)
+                            bool isCurrentlyUnchecked = operationNode.GetState() == 1;
+                            if (isCurrentlyUnchecked)
                             {
                                 TryGetItem(operationNode).Generate = OperationItemData.GenerateEnabled;
                                 operationNode.SetState(2);

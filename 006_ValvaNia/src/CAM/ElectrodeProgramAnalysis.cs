@@ -627,16 +627,16 @@ namespace ValvaNia.CAM
 
                 foreach (var adjTag in adjFaceTag)
                 {
-                    var camface = electrodeProgramData.AllCamFaces.FirstOrDefault(f => f.NxTag == adjTag);
-                    if (camface == null)
+                    var adjacentFace = electrodeProgramData.AllCamFaces.FirstOrDefault(f => f.NxTag == adjTag);
+                    if (adjacentFace == null)
                         continue;
 
                     // Neighbours at the same centre height set neither flag.
-                    if (camface.GetCenterZ() > camFace.GetCenterZ())
+                    if (adjacentFace.GetCenterZ() > camFace.GetCenterZ())
                     {
                         hasHigher = true;
                     }
-                    else if (camface.GetCenterZ() < camFace.GetCenterZ())
+                    else if (adjacentFace.GetCenterZ() < camFace.GetCenterZ())
                     {
                         hasLower = true;
                     }
@@ -660,10 +660,10 @@ namespace ValvaNia.CAM
 
         public List<Tag> SetTopBountary(DetailedBox detailedBox)
         {
-            var rtList = new List<Tag>();
+            var lineTags = new List<Tag>();
             // A null box yields an empty list and creates no curves.
             if (detailedBox == null)
-                return rtList;
+                return lineTags;
 
             // Worked example: WcsMinX −10 and WcsMaxX 10 give a rectangle from −15 to 15, drawn 3
             // above MaxZ.
@@ -678,35 +678,35 @@ namespace ValvaNia.CAM
 
             // 创建矩形四边线
             UFCurve.Line line;
-            Tag rtTag;
+            Tag lineTag;
 
             // 线1: 左下→右下
             line.start_point = new double[] { minX, minY, zHeight };
             line.end_point = new double[] { maxX, minY, zHeight };
             // Each line starts where the previous one ended, so the four form a closed loop.
-            ufSession.Curve.CreateLine(ref line, out rtTag);
-            rtList.Add(rtTag);
+            ufSession.Curve.CreateLine(ref line, out lineTag);
+            lineTags.Add(lineTag);
 
             // 线2: 右下→右上
             line.start_point = new double[] { maxX, minY, zHeight };
             line.end_point = new double[] { maxX, maxY, zHeight };
-            ufSession.Curve.CreateLine(ref line, out rtTag);
-            rtList.Add(rtTag);
+            ufSession.Curve.CreateLine(ref line, out lineTag);
+            lineTags.Add(lineTag);
 
             // 线3: 右上→左上
             line.start_point = new double[] { maxX, maxY, zHeight };
             line.end_point = new double[] { minX, maxY, zHeight };
-            ufSession.Curve.CreateLine(ref line, out rtTag);
-            rtList.Add(rtTag);
+            ufSession.Curve.CreateLine(ref line, out lineTag);
+            lineTags.Add(lineTag);
 
             // 线4: 左上→左下
             line.start_point = new double[] { minX, maxY, zHeight };
             line.end_point = new double[] { minX, minY, zHeight };
-            ufSession.Curve.CreateLine(ref line, out rtTag);
-            rtList.Add(rtTag);
+            ufSession.Curve.CreateLine(ref line, out lineTag);
+            lineTags.Add(lineTag);
 
             // 设置视觉样式
-            foreach (var tag in rtList)
+            foreach (var tag in lineTags)
             {
                 ufSession.Obj.SetColor(tag, 123);
                 ufSession.Obj.SetLayer(tag, 256);
@@ -714,7 +714,7 @@ namespace ValvaNia.CAM
                 // returned in creation order.
                 ufSession.Obj.SetBlankStatus(tag, 1);
             }
-            return rtList;
+            return lineTags;
         }
     }
 }

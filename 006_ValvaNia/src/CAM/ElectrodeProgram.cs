@@ -242,8 +242,8 @@ namespace ValvaNia.CAM
             // At the last index a notice is shown and the current electrode is kept.
             if (electrodeState.CurrentIndex >= electrodeState.MaxIndex)
             {
-                var notice = UI.GetUI();
-                notice.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Information, ElectrodeProgramRes.Already_at_the_end);
+                var ui = UI.GetUI();
+                ui.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Information, ElectrodeProgramRes.Already_at_the_end);
                 return;
             }
 
@@ -262,8 +262,8 @@ namespace ValvaNia.CAM
             // At index 0 a notice is shown and the current electrode is kept.
             if (electrodeState.CurrentIndex - 1 < 0)
             {
-                var currentElectrode = UI.GetUI();
-                currentElectrode.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Information, ElectrodeProgramRes.Already_at_the_first);
+                var ui = UI.GetUI();
+                ui.NXMessageBox.Show(ElectrodeProgramRes.Tip, NXMessageBox.DialogType.Information, ElectrodeProgramRes.Already_at_the_first);
                 return;
             }
 
@@ -1209,8 +1209,8 @@ namespace ValvaNia.CAM
                 scheme.DisplayStepGroups.RemoveAll(g => g.Items.Count == 0);
                 scheme.RebuildFlatList();
                 scheme.MarkAsCreated();
-                var dialog = UI.GetUI();
-                dialog.NXMessageBox.Show(ElectrodeProgramRes.CreateOperationFailed, NXMessageBox.DialogType.Error,   ElectrodeProgramRes.OperationsCreateFailedRemoved + string.Join("\n", operationDatas.Select(i => i.OperationName)) + string.Format(ElectrodeProgramRes.ErrorDetail, ex.Message + ex.StackTrace));
+                var ui = UI.GetUI();
+                ui.NXMessageBox.Show(ElectrodeProgramRes.CreateOperationFailed, NXMessageBox.DialogType.Error,   ElectrodeProgramRes.OperationsCreateFailedRemoved + string.Join("\n", operationDatas.Select(i => i.OperationName)) + string.Format(ElectrodeProgramRes.ErrorDetail, ex.Message + ex.StackTrace));
                 return;
             }
 
@@ -1263,8 +1263,8 @@ namespace ValvaNia.CAM
             {
                 // A lookup error counts as a missing tool. The tool is then created under its
                 // converted name.
-                var existingTools = camHelper.ValidateToolNoStock(toolName);
-                if (existingTools != null)
+                var existingTool = camHelper.ValidateToolNoStock(toolName);
+                if (existingTool != null)
                 {
                     return;
                 }
@@ -1428,8 +1428,8 @@ namespace ValvaNia.CAM
                     }
                     catch (Exception ex)
                     {
-                        var notice = UI.GetUI();
-                        notice.NXMessageBox.Show(ElectrodeProgramRes.SortFailed, NXMessageBox.DialogType.Error, "SortOperations" + ex.Message + ex.StackTrace);
+                        var ui = UI.GetUI();
+                        ui.NXMessageBox.Show(ElectrodeProgramRes.SortFailed, NXMessageBox.DialogType.Error, "SortOperations" + ex.Message + ex.StackTrace);
                     }
                 }
             }

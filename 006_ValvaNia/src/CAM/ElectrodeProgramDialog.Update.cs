@@ -592,8 +592,8 @@ namespace ValvaNia.CAM
                             OperationItemData operationItemData = TryGetItem(node);
                             if (operationItemData != null) itemDatas.Add(operationItemData);
                         }
-                        List<string> operationName = itemDatas.Select(item => item?.OperationName).ToList();
-                        CheckBodyDialog.SelecctCheckBody(operationName);
+                        List<string> operationNames = itemDatas.Select(item => item?.OperationName).ToList();
+                        CheckBodyDialog.SelecctCheckBody(operationNames);
                     }
                     else
                     {

@@ -25,8 +25,8 @@ namespace ValvaNia.CAM
 		{
 			applicable = false;
 			error = null;
-			Part displayPart = Session.GetSession().Parts.Work;
-			CAMSetup camSetup = displayPart?.CAMSetup;
+			Part workPart = Session.GetSession().Parts.Work;
+			CAMSetup camSetup = workPart?.CAMSetup;
 			string electrodeId = snapshot?.ElectrodeId;
 			if (camSetup == null || string.IsNullOrWhiteSpace(electrodeId) || snapshot.Groups == null)
 			{
@@ -159,7 +159,7 @@ namespace ValvaNia.CAM
 			}
 
 			applicable = true;
-			ElectrodeProgramLogV2.Write("PROJECT", "独立批量窗口：检测到 F 组待补齐工序 | 部件=" + SafePartName(displayPart) + " | 数量=" + pendingOperations.Count);
+			ElectrodeProgramLogV2.Write("PROJECT", "独立批量窗口：检测到 F 组待补齐工序 | 部件=" + SafePartName(workPart) + " | 数量=" + pendingOperations.Count);
 			try
 			{
 				// These instance fields are set before the service receives this instance.
@@ -184,7 +184,7 @@ namespace ValvaNia.CAM
 				var loadedProgram = new ElectrodeProgramLoadedProgramServiceV2();
 				// Binding fails before any change, which is why the message states the finish
 				// group was not modified.
-				if (!loadedProgram.TryEnter(snapshotScheme, camSetup, displayPart, roughOperationGroupName))
+				if (!loadedProgram.TryEnter(snapshotScheme, camSetup, workPart, roughOperationGroupName))
 				{
 					throw new InvalidOperationException("无法绑定当前 R 程序组，未修改 F 组。");
 				}

@@ -342,10 +342,10 @@ namespace ValvaNia.CAM
                 if (this.treeProgramManager.CurrentDataRow != null)
                 {
                     // 2a. 找到真正可插入的“工序组”父节点
-                    var Parentnode = (treeProgramManager.CurrentNode.ParentNode != null) ? treeProgramManager.CurrentNode.ParentNode : treeProgramManager.CurrentNode;
-                    var currentRowValue = this.treeProgramManager.GetValue(Parentnode);
+                    var groupNode = (treeProgramManager.CurrentNode.ParentNode != null) ? treeProgramManager.CurrentNode.ParentNode : treeProgramManager.CurrentNode;
+                    var currentRowValue = this.treeProgramManager.GetValue(groupNode);
 
-                    var targetGroup = this.TryGetGroup(Parentnode);
+                    var targetGroup = this.TryGetGroup(groupNode);
 
                     // 2b. 类型匹配校验
                     if (targetGroup.StepType == stepName)

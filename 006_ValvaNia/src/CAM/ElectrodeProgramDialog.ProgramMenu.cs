@@ -41,11 +41,11 @@ namespace ValvaNia.CAM
             // 尝试获取刀具信息有可能会报错，因为导入工艺模板后SG类没有链接到刀柄组件上，获取属性值时会出错
             try
             {
-                var eamTool = (NXOpen.CAM.Tool)operation.GetParent(CAMSetup.View.MachineTool);
+                var parentTool = (NXOpen.CAM.Tool)operation.GetParent(CAMSetup.View.MachineTool);
                 
                 // Strips a trailing "_SG" followed by digits and dots, so "D10_SG12.5" becomes
                 // "D10". A tool with no name gives "".
-                string estimateToolName = eamTool?.Name == null ? "" : Regex.Replace(eamTool.Name, @"_SG[\d.]+$", "");
+                string estimateToolName = parentTool?.Name == null ? "" : Regex.Replace(parentTool.Name, @"_SG[\d.]+$", "");
                 item.DefaultTool = estimateToolName;
             }
             catch (Exception)

@@ -582,12 +582,12 @@ namespace ValvaNia.CAM
             _electrodeProgram.OnElectrodeListUpdated += RefreshDisplayList;
 
             // Parse existing CAM content and rebuild the working scheme model
-            var op = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.ToArray();
+            var operations = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.ToArray();
 
             // 按工序的步骤类型归组（同类型工序放入同一个 StepGroup）
-            if (op.Length != 0 && _workingScheme.CurrentScheme.Count == 0 && !op[0].Name.Contains("-" + ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName))
+            if (operations.Length != 0 && _workingScheme.CurrentScheme.Count == 0 && !operations[0].Name.Contains("-" + ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName))
             {
-                foreach (var p in op)
+                foreach (var p in operations)
                 {
                     OperationItemData data = new OperationItemData();
                     GetParamaters(p, data);
@@ -625,7 +625,7 @@ namespace ValvaNia.CAM
                 RefreshNodeShow(); // Refresh working tree to show items
             }
             // 荒加工工序存在，电火花加工工序不存在
-            else if (op.Length != 0 && _workingScheme.CurrentScheme.Count == 0 && op[0].Name.Contains("-" + ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName))
+            else if (operations.Length != 0 && _workingScheme.CurrentScheme.Count == 0 && operations[0].Name.Contains("-" + ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName))
             {
                 this.buttonAnalyze.Enable = false;
                 this.buttonAuto.Enable = false;

@@ -657,14 +657,14 @@ namespace ValvaNia.CAM
                     // Only child NCGroups whose names start with the rough group name are read.
                     // Operations sitting directly in the parent group are ignored, and child
                     // groups with no operations are dropped below.
-                    if (!(member is NCGroup gNc)) continue; // 只取子层级 NCGroup
-                    string childName = gNc.Name;
+                    if (!(member is NCGroup childGroup)) continue; // 只取子层级 NCGroup
+                    string childName = childGroup.Name;
                     if (!childName.StartsWith(EleProperty.Electorde_ID + "-" + ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName)) continue;
 
                     var list = new List<OperationItemData>();
-                    foreach (CAMObject gm in gNc.GetMembers())
+                    foreach (CAMObject childMember in childGroup.GetMembers())
                     {
-                        if (!(gm is Operation camOp)) continue;
+                        if (!(childMember is Operation camOp)) continue;
                         OperationItemData item = new OperationItemData();
                         GetParamaters(camOp, item);
                         list.Add(item);
@@ -681,11 +681,11 @@ namespace ValvaNia.CAM
                 _workingScheme.DisplayStepGroups = new List<StepGroup>();
                 foreach (var gName in groupOrder)
                 {
-                    var opsX = opByGroup[gName];
+                    var groupOperations = opByGroup[gName];
                     // Each group's step type is taken from its first operation, which exists
                     // because empty lists were never stored. The NX group name is kept as the
                     // display name.
-                    var newGroup = new StepGroup(opsX[0].OperationStep, opsX) { DisplayName = gName };
+                    var newGroup = new StepGroup(groupOperations[0].OperationStep, groupOperations) { DisplayName = gName };
                     _workingScheme.DisplayStepGroups.Add(newGroup);
                 }
                 

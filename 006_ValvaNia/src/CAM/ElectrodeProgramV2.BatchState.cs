@@ -174,9 +174,9 @@ namespace ValvaNia.CAM
 				};
 				// Snapshots with Version below 2 use the template default instead of the stored
 				// protection value.
-				double dpp = snapshot.Version >= 2 ? snapshot.DatumPlaneProtection : GalnoZo.Config.ConfigData.Config.DefaultElectrodeProgramTemplate.DatumPlaneProtection;
+				double datumPlaneProtection = snapshot.Version >= 2 ? snapshot.DatumPlaneProtection : GalnoZo.Config.ConfigData.Config.DefaultElectrodeProgramTemplate.DatumPlaneProtection;
 				// A missing scan height falls back to 3.0.
-				EleAnalysis(dpp, snapshot.ScanHeightUserValue ?? 3.0);
+				EleAnalysis(datumPlaneProtection, snapshot.ScanHeightUserValue ?? 3.0);
 				if (!IsAnalysised || electrode == null)
 				{
 					throw new InvalidOperationException(ElectrodeProgramRes.BatchAnalysisNoData);

@@ -862,8 +862,8 @@ namespace ValvaNia.CAM
             MillOperationBuilder mob = OperationHelper.GetOperationBuilder(camObject as MillOperation);
             // The builder is committed unchanged before the operation is moved under the item's
             // tool in the machine tool view.
-            NXObject nXObject = mob.Commit();
-            MillOperation operation = nXObject as MillOperation;
+            NXObject committedObject = mob.Commit();
+            MillOperation operation = committedObject as MillOperation;
             mob.Destroy();
             
             var tool = CAMOperationMethod.CreateTool(item.DefaultTool, toolLibraryName);

@@ -530,7 +530,7 @@ namespace ValvaNia.CAM
             string column = treeProgram.GetColumnTitle(columnID);
             var session = NXOpen.Session.GetSession();
             NXOpen.CAM.Operation ncOperation = session.Parts.Work.CAMSetup.CAMOperationCollection.FindObject(operationItemData.OperationName);
-            UFSession uFSession = UFSession.GetUFSession();
+            UFSession ufSession = UFSession.GetUFSession();
             NXOpen.CAM.MillOperationBuilder builder = OperationHelper.GetOperationBuilder(ncOperation as MillOperation);
             // An empty cell counts as 0. Other text is parsed with double.Parse in the current
             // culture.
@@ -556,7 +556,7 @@ namespace ValvaNia.CAM
                 double[] tol = new double[] { operationItemData.Tolerance, operationItemData.Tolerance };
                 // Tolerance is written straight to the operation tag through the UF parameter API
                 // as a pair, with the same value twice, not through the builder.
-                uFSession.Param.Set2dValue(ncOperation.Tag, 109, tol);
+                ufSession.Param.Set2dValue(ncOperation.Tag, 109, tol);
 
             }
             else if (column == ElectrodeProgramRes.Stepover)
@@ -578,9 +578,9 @@ namespace ValvaNia.CAM
                     // For other subtypes, StepoverType picks which UF parameter receives the
                     // value: one for ToolFlat, the other for every other type.
                     if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
-                        uFSession.Param.SetDoubleValue(ncOperation.Tag, 272, operationItemData.Stepover);
+                        ufSession.Param.SetDoubleValue(ncOperation.Tag, 272, operationItemData.Stepover);
                     else
-                        uFSession.Param.SetDoubleValue(ncOperation.Tag, 273, operationItemData.Stepover);
+                        ufSession.Param.SetDoubleValue(ncOperation.Tag, 273, operationItemData.Stepover);
                 }
             }
             else if (column == ElectrodeProgramRes.Depth_of_Cut)

@@ -192,8 +192,8 @@ namespace ValvaNia.CAM
             var originalOp = this.CamSetup.CAMOperationCollection.FindObject(operationName);
             // 复制操作到当前设置
             this.CamSetup.BufferObjects(CAMSetup.View.ProgramOrder, new CAMObject[] { originalOp });
-            CAMObject[] cAMObjects = CamSetup.CopyObjects(CAMSetup.View.ProgramOrder, new CAMObject[] { originalOp }, NcGroup, CAMSetup.Paste.Below);
-            Operation newOperation = (Operation)cAMObjects[0];
+            CAMObject[] copiedObjects = CamSetup.CopyObjects(CAMSetup.View.ProgramOrder, new CAMObject[] { originalOp }, NcGroup, CAMSetup.Paste.Below);
+            Operation newOperation = (Operation)copiedObjects[0];
             newOperation.SetName(item.OperationName);
 
             // 设置电火花参数

@@ -77,7 +77,7 @@ namespace ValvaNia.CAM
             // The operation is found by name in the work part's CAM setup. The shared builder is
             // created before the branches, so the spindle and feed branches can write to it.
             Operation operation = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.FindObject(operationItemData.OperationName);
-            UFSession uFSession = UFSession.GetUFSession();
+            UFSession ufSession = UFSession.GetUFSession();
             MillOperationBuilder operationBuilder = OperationHelper.GetOperationBuilder(operation as MillOperation);
             if (editText == "")
             {
@@ -107,7 +107,7 @@ namespace ValvaNia.CAM
                             operationItemData.Tolerance,
                             operationItemData.Tolerance
                 };
-                uFSession.Param.Set2dValue(operation.Tag, 109, value);
+                ufSession.Param.Set2dValue(operation.Tag, 109, value);
             }
             else if (columnTitle == ElectrodeProgramRes.Stepover)
             {
@@ -123,11 +123,11 @@ namespace ValvaNia.CAM
                 }
                 else if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
                 {
-                    uFSession.Param.SetDoubleValue(operation.Tag, 272, operationItemData.Stepover);
+                    ufSession.Param.SetDoubleValue(operation.Tag, 272, operationItemData.Stepover);
                 }
                 else
                 {
-                    uFSession.Param.SetDoubleValue(operation.Tag, 273, operationItemData.Stepover);
+                    ufSession.Param.SetDoubleValue(operation.Tag, 273, operationItemData.Stepover);
                 }
             }
             else if (columnTitle == ElectrodeProgramRes.Depth_of_Cut)

@@ -1064,7 +1064,7 @@ namespace ValvaNia.CAM
         {
             try
             {
-                UFCambnd.BoundaryData boundaryData1
+                UFCambnd.BoundaryData boundaryData
                     = new UFCambnd.BoundaryData()
                     {
                         boundary_type = CamBoundaryType.CamBoundaryTypeClosed,
@@ -1080,9 +1080,9 @@ namespace ValvaNia.CAM
                 {
                     foreach (var face in Data.DirectionTopFaces_NonDatum)
                     {
-                        UFCambnd.AppData[] bndAppdatas1 = new UFCambnd.AppData[1];
-                        boundaryData1.app_data = bndAppdatas1;
-                        UFSession.Cambnd.AppendBndFromFace(operation.Tag, CamGeomType.CamBlank, face.NxTag, ref boundaryData1);
+                        UFCambnd.AppData[] bndAppdatas = new UFCambnd.AppData[1];
+                        boundaryData.app_data = bndAppdatas;
+                        UFSession.Cambnd.AppendBndFromFace(operation.Tag, CamGeomType.CamBlank, face.NxTag, ref boundaryData);
                     }
                 }
 

@@ -810,8 +810,6 @@ namespace ValvaNia.CAM
         /// <param name="scheme"></param>
         private void InitToolList(WorkingScheme scheme)
         {
-            var toolRegex = new Regex(@"(D)(0)(\d+)", RegexOptions.Compiled);
-
             var nonEmptyToolNames = scheme.CurrentScheme
                 .Select(a => a.DefaultTool)
                 .Where(t => !string.IsNullOrEmpty(t))

@@ -575,7 +575,6 @@ namespace ValvaNia.CAM
         }
         private void GetDatumSteepFaces()
         {
-            var added = new HashSet<Tag>();
             if (electrodeProgramData.DatumPlan == null)
                 return;
             // Only direct neighbours of the datum that are also in DatumFaces and centred at or

@@ -1073,7 +1073,6 @@ namespace ValvaNia.CAM
                         ignore_islands = 0
                     };
 
-                List<Tag> planebodys = new List<Tag>();
                 // Each top non-datum face becomes its own closed blank boundary. An empty list
                 // returns true with nothing added.
                 if (Data.DirectionTopFaces_NonDatum.Count > 0)

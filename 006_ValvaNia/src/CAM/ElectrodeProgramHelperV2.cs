@@ -1666,7 +1666,6 @@ namespace ValvaNia.CAM
                 boundaryData.material_side = CamMaterialSide.CamMaterialSideOutRight;
                 boundaryData.ignore_islands = 0;
 
-                List<Tag> tags = new List<Tag>();
                 // Adds one closed blank boundary per top face, with fresh app data for each. With
                 // no faces nothing is added and true is still returned.
                 if (Data.DirectionTopFaces_NonDatum.Count > 0)

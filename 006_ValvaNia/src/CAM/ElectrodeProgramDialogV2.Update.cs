@@ -174,9 +174,9 @@ namespace ValvaNia.CAM
                     // it carries "-<R>", the existing rough preview is reused and only the finish
                     // operations are rebuilt. Otherwise, or when the last batch failed, everything
                     // is created from the scheme.
-                    Operation fopt = ops?.FirstOrDefault(operation => operation != null && !string.IsNullOrEmpty(operation.Name));
+                    Operation firstOperation = ops?.FirstOrDefault(operation => operation != null && !string.IsNullOrEmpty(operation.Name));
                     bool hasBatchFailure = _electrodeProgram.CurrentOperationBatchFailed;
-                    if (hasBatchFailure || fopt == null || !fopt.Name.Contains($"-{ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName}"))
+                    if (hasBatchFailure || firstOperation == null || !firstOperation.Name.Contains($"-{ConfigData.Config.DefaultElectrodeProgramTemplate.RoughOperationGroupName}"))
                     {
                         CreateOperationScheme scheme = new CreateOperationScheme(
                             this.toggleAllowGeneration.Value,

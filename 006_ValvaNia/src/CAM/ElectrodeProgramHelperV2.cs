@@ -371,10 +371,10 @@ namespace ValvaNia.CAM
                 return tool;
             }
 
-            string gouginErodeName = ToolNameHelperV2.ConvertToolName(toolName);
+            string convertedToolName = ToolNameHelperV2.ConvertToolName(toolName);
             // A missing standard tool is created from the scheme's library with spark gap 0, under
             // the converted standard name.
-            Tool createdTool = CAMOperationMethod.CreateTool(gouginErodeName, WorkingScheme.ToolLibrary, 0, "LanrelorCamV1");
+            Tool createdTool = CAMOperationMethod.CreateTool(convertedToolName, WorkingScheme.ToolLibrary, 0, "LanrelorCamV1");
 
             if (createdTool != null)
             {
@@ -609,19 +609,19 @@ namespace ValvaNia.CAM
         /// </summary>
         private void ApplyElectrodeBodyStrategy(Operation operation, OperationItemData itemData)
         {
-            CutLevelsStruct outOutCutLevels = new CutLevelsStruct();
+            CutLevelsStruct cutLevels = new CutLevelsStruct();
             // Switching to user-defined and then back to automatic makes NX recompute the
             // automatic levels into the struct that is read next.
-            UFSession.GetUFSession().CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeUserDefined, ref outOutCutLevels);
-            UFSession.GetUFSession().CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeAutomatic, ref outOutCutLevels);
+            UFSession.GetUFSession().CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeUserDefined, ref cutLevels);
+            UFSession.GetUFSession().CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeAutomatic, ref cutLevels);
             // Expects at least one level in the struct. Only when the lowest automatic level lies
             // below the datum Z is it removed and the datum face added as check geometry.
-            if (outOutCutLevels.cut_levels[outOutCutLevels.num_levels - 1].z_level < Data.DatumZLevel)
+            if (cutLevels.cut_levels[cutLevels.num_levels - 1].z_level < Data.DatumZLevel)
             {
                 try
                 {
                     // A failed delete is ignored, and the check geometry is still added.
-                    UFSession.GetUFSession().CutLevels.DeleteLevel(operation.Tag, outOutCutLevels.num_levels - 1, ref outOutCutLevels);
+                    UFSession.GetUFSession().CutLevels.DeleteLevel(operation.Tag, cutLevels.num_levels - 1, ref cutLevels);
                 }
                 catch (Exception)
                 {
@@ -1330,16 +1330,16 @@ namespace ValvaNia.CAM
             try
             {
                 UFSession.Param.SetDoubleValue(operation.Tag, 342, itemData.DepthPerCut);
-                CutLevelsStruct outOutCutLevels = new CutLevelsStruct();
+                CutLevelsStruct cutLevels = new CutLevelsStruct();
                 // Uses a single range: level 0 at datum Z and level 1 at the body's lowest Z.
                 // Example: datum 10 and lowest Z -5 give a range from 10 down to -5.
-                UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeSingle, ref outOutCutLevels);
-                UFSession.CutLevels.EditLevelUsingZ(operation.Tag, 0, Data.DatumZLevel, itemData.DepthPerCut, ref outOutCutLevels);
+                UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeSingle, ref cutLevels);
+                UFSession.CutLevels.EditLevelUsingZ(operation.Tag, 0, Data.DatumZLevel, itemData.DepthPerCut, ref cutLevels);
                 // Level 1 is edited only when it differs from the body's lowest Z. Any failure in
                 // this method is ignored without a message, and values already written stay.
-                if (outOutCutLevels.cut_levels[1].z_level != Data.detailedBox.MinZ)
+                if (cutLevels.cut_levels[1].z_level != Data.detailedBox.MinZ)
                 {
-                    UFSession.CutLevels.EditLevelUsingZ(operation.Tag, 1, Data.detailedBox.MinZ, itemData.DepthPerCut, ref outOutCutLevels);
+                    UFSession.CutLevels.EditLevelUsingZ(operation.Tag, 1, Data.detailedBox.MinZ, itemData.DepthPerCut, ref cutLevels);
                 }
             }
             catch (Exception)
@@ -1529,12 +1529,12 @@ namespace ValvaNia.CAM
         /// <param name="itemData">工序数据项</param>
         private void SetDatumPlanFillet(Operation operation, OperationItemData itemData)
         {
-            CutLevelsStruct outOutCutLevels = new CutLevelsStruct();
-            UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeSingle, ref outOutCutLevels);
+            CutLevelsStruct cutLevels = new CutLevelsStruct();
+            UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeSingle, ref cutLevels);
             // Level 0 comes from the datum face and level 1 sits one unit below the body's lowest
             // point. Example: lowest Z 2 gives 1.
-            UFSession.CutLevels.EditLevelUsingGeom(operation.Tag, 0, Data.DatumPlan.NxTag, itemData.DepthPerCut, ref outOutCutLevels);
-            UFSession.CutLevels.EditLevelUsingZ(operation.Tag, 1, Data.detailedBox.MinZ - 1, itemData.DepthPerCut, ref outOutCutLevels);
+            UFSession.CutLevels.EditLevelUsingGeom(operation.Tag, 0, Data.DatumPlan.NxTag, itemData.DepthPerCut, ref cutLevels);
+            UFSession.CutLevels.EditLevelUsingZ(operation.Tag, 1, Data.detailedBox.MinZ - 1, itemData.DepthPerCut, ref cutLevels);
             UFSession.Param.SetDoubleValue(operation.Tag, 342, itemData.DepthPerCut);
 
         }
@@ -1699,13 +1699,13 @@ namespace ValvaNia.CAM
             try
             {
                 UFSession.Param.SetDoubleValue(operation.Tag, 342, itemData.DepthPerCut);
-                CutLevelsStruct outOutCutLevels = new CutLevelsStruct();
+                CutLevelsStruct cutLevels = new CutLevelsStruct();
 
-                UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeUserDefined, ref outOutCutLevels);
-                UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeAutomatic, ref outOutCutLevels);
-                if (outOutCutLevels.cut_levels[1].z_level != (Data.FloorPlan.GetCenterZ()))
+                UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeUserDefined, ref cutLevels);
+                UFSession.CutLevels.SetRangeType(operation.Tag, ParamClvRangeType.ParamClvRangeTypeAutomatic, ref cutLevels);
+                if (cutLevels.cut_levels[1].z_level != (Data.FloorPlan.GetCenterZ()))
                 {
-                    UFSession.CutLevels.EditLevelUsingZ(operation.Tag, outOutCutLevels.num_levels - 1, Data.FloorPlan.GetCenterZ(), itemData.DepthPerCut, ref outOutCutLevels);
+                    UFSession.CutLevels.EditLevelUsingZ(operation.Tag, cutLevels.num_levels - 1, Data.FloorPlan.GetCenterZ(), itemData.DepthPerCut, ref cutLevels);
                 }
                 return true;
             }

@@ -394,17 +394,16 @@ namespace ValvaNia.CAM
                     maxAreaIndex = i;
                 }
             }
-            int marIndex = maxAreaIndex;
 
             // 5. 分类边组
             // 将面积最大组的边添加到外边界列表
-            electrodeProgramData.ExternalDatumEdges.AddRange(electrodeProgramData.DatumEdgeGroups[marIndex]);
+            electrodeProgramData.ExternalDatumEdges.AddRange(electrodeProgramData.DatumEdgeGroups[maxAreaIndex]);
 
             // 其他组作为内边界
             for (int i = 0; i < electrodeProgramData.DatumEdgeGroups.Count; i++)
             {
                 // Every other group is kept whole as one inner loop.
-                if (i != marIndex)
+                if (i != maxAreaIndex)
                 {
                     electrodeProgramData.InsideDatumEdges.Add(
                         electrodeProgramData.DatumEdgeGroups[i]);

@@ -241,7 +241,7 @@ namespace ValvaNia.CAM
             CamFaceLocationComparer comparer = new CamFaceLocationComparer(GalnoZo.SortTypeEnum.Desc, GalnoZo.SortAxisTypeEnum.Z);
             electrodeProgramData.DirectionTopFaces.Sort(comparer);
 
-            List<CamFace> faceDatum = new List<CamFace>();
+            List<CamFace> markedDatumFaces = new List<CamFace>();
             foreach (CamFace f in electrodeProgramData.DirectionTopFaces)
             {
                 object attributes = PropertyTool.GetAttribute(f.Face, "DatumPlan");
@@ -255,14 +255,14 @@ namespace ValvaNia.CAM
                 // ignored.
                 if (datumMarker == "DatumPlan" || datumMarker == "1")
                 {
-                    faceDatum.Add(f);
+                    markedDatumFaces.Add(f);
                 }
             }
 
-            if (faceDatum.Count >= 1)
+            if (markedDatumFaces.Count >= 1)
             {
                 // Several faces may be marked as datum; the lowest one is used.
-                electrodeProgramData.DatumPlan = faceDatum.OrderBy(f => f.GetCenterZ()).First();
+                electrodeProgramData.DatumPlan = markedDatumFaces.OrderBy(f => f.GetCenterZ()).First();
             }
             else if (electrodeProgramData.DirectionTopFaces.Count >= 1)
             {

@@ -313,13 +313,13 @@ namespace ValvaNia.CAM
             if (camSetup == null) return;
             // FindObject throws when a name is missing. The MCS and workpiece lookups below rely
             // on that to fall back to creating the group.
-            NCGroup mModel = camSetup.CAMGroupCollection.FindObject("GEOMETRY");
+            NCGroup geometryGroup = camSetup.CAMGroupCollection.FindObject("GEOMETRY");
 
             // The shared config's template name is overwritten on every call. Both geometry groups
             // created below use it.
             config.AutoCamTemplateFileName = "LanrelorCamV1";
             // Every call removes all user attributes from the root GEOMETRY group.
-            mModel.DeleteUserAttributes(NXObject.AttributeType.Any, Update.Option.Now);
+            geometryGroup.DeleteUserAttributes(NXObject.AttributeType.Any, Update.Option.Now);
             NCGroup mcsGroup;
             try
             {
@@ -328,7 +328,7 @@ namespace ValvaNia.CAM
             catch (Exception)
             {
                 // 创建MCS
-                mcsGroup = camSetup.CAMGroupCollection.CreateGeometry(mModel, config.AutoCamTemplateFileName,
+                mcsGroup = camSetup.CAMGroupCollection.CreateGeometry(geometryGroup, config.AutoCamTemplateFileName,
             "MCS", NCGroupCollection.UseDefaultName.False, "MCS");
             }
             OrientGeometry mcsGeometry = (OrientGeometry)mcsGroup;

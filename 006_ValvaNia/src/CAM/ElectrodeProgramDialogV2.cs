@@ -380,14 +380,14 @@ namespace ValvaNia.CAM
             else if (_workingScheme.CurrentScheme.Count == 0 && weHaveGeneratedImplist)
             {
                 var implistName = generatedGroupName;
-                var implistGroup = generatedImpGroup;
+                var generatedGroup = generatedImpGroup;
                 // 先扫 NX 拿到 本组名 → 纯工序 List, 再按组挂到方案树.  NX 为真相.
                 var generatedGroupOperations = new Dictionary<string, List<OperationItemData>>();
                 var generatedGroupTags = new Dictionary<string, NXOpen.CAM.NCGroup>();
                 var generatedGroupOrder = new List<string>();
                 // Only child NC groups whose names carry the root prefix are taken. Groups with no
                 // operations are dropped, and NX member order is kept for the tree.
-                foreach (NXOpen.CAM.CAMObject grpObj in implistGroup.GetMembers())
+                foreach (NXOpen.CAM.CAMObject grpObj in generatedGroup.GetMembers())
                 {
                     if (grpObj is not NXOpen.CAM.NCGroup cycleGrp) continue;
                     // 判定分配: 道具组名 "<ElectrodeID>-<程序类型>".  只按名字前缀匹配所属程序组.

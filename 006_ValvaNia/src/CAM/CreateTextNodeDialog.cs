@@ -549,35 +549,35 @@ namespace ValvaNia.CAM
             Part part = NXOpen.Session.GetSession().Parts.Work;
             // The current WCS matrix is only a starting value. All nine elements are overwritten
             // below.
-            Matrix3x3 l1 = part.WCS.CoordinateSystem.Orientation.Element;
-            l1.Xx = Data.VectorX.X;
-            l1.Xy = Data.VectorX.Y;
-            l1.Xz = Data.VectorX.Z;
-            l1.Yx = Data.VectorY.X;
-            l1.Yy = Data.VectorY.Y;
-            l1.Yz = Data.VectorY.Z;
+            Matrix3x3 wcsMatrix = part.WCS.CoordinateSystem.Orientation.Element;
+            wcsMatrix.Xx = Data.VectorX.X;
+            wcsMatrix.Xy = Data.VectorX.Y;
+            wcsMatrix.Xz = Data.VectorX.Z;
+            wcsMatrix.Yx = Data.VectorY.X;
+            wcsMatrix.Yy = Data.VectorY.Y;
+            wcsMatrix.Yz = Data.VectorY.Z;
             // Z is the cross product X × Y, taken before any reversal. Example: X=(1,0,0),
             // Y=(0,1,0) gives Z=(0,0,1). The axes are not normalised here, so the result is only a
             // rotation when the manipulator gives unit, perpendicular axes.
-            l1.Zx = l1.Xy * l1.Yz - l1.Xz * l1.Yy;
-            l1.Zy = l1.Xz * l1.Yx - l1.Xx * l1.Yz;
-            l1.Zz = l1.Xx * l1.Yy - l1.Xy * l1.Yx;
+            wcsMatrix.Zx = wcsMatrix.Xy * wcsMatrix.Yz - wcsMatrix.Xz * wcsMatrix.Yy;
+            wcsMatrix.Zy = wcsMatrix.Xz * wcsMatrix.Yx - wcsMatrix.Xx * wcsMatrix.Yz;
+            wcsMatrix.Zz = wcsMatrix.Xx * wcsMatrix.Yy - wcsMatrix.Xy * wcsMatrix.Yx;
 
             // Reversal flips the WCS X and Z axes, so the text reads mirrored from the
             // manipulator's side and the matrix stays right-handed. Data.VectorX keeps the
             // manipulator's unreversed direction.
             if (Data.IsReverse)
             {
-                l1.Xx = -l1.Xx;
-                l1.Xy = -l1.Xy;
-                l1.Xz = -l1.Xz;
-                l1.Zx = -l1.Zx;
-                l1.Zy = -l1.Zy;
-                l1.Zz = -l1.Zz;
+                wcsMatrix.Xx = -wcsMatrix.Xx;
+                wcsMatrix.Xy = -wcsMatrix.Xy;
+                wcsMatrix.Xz = -wcsMatrix.Xz;
+                wcsMatrix.Zx = -wcsMatrix.Zx;
+                wcsMatrix.Zy = -wcsMatrix.Zy;
+                wcsMatrix.Zz = -wcsMatrix.Zz;
             }
             // Side effect: every GetData call, from each UI update and from apply, moves the work
             // part's WCS to the manipulator origin and axes.
-            part.WCS.SetOriginAndMatrix(Data.P3d, l1);
+            part.WCS.SetOriginAndMatrix(Data.P3d, wcsMatrix);
         }
 
     }

@@ -330,25 +330,25 @@ namespace ValvaNia.CAM
             }
 
             /// <summary>生成单行文本</summary>
-            private NXObject AddSingleText(string id, Point3d point1)
+            private NXObject AddSingleText(string id, Point3d origin)
             {
                 // Returns null on any failure. The builder is destroyed in both cases.
                 Part workPart = Session.GetSession().Parts.Work;
-                DraftingNoteBuilder draftingNoteBuilder1 = null;
+                DraftingNoteBuilder draftingNoteBuilder = null;
                 try
                 {
                     SimpleDraftingAid nullAnn_SimpleDraftingAid = null;
-                    draftingNoteBuilder1 = workPart.Annotations.CreateDraftingNoteBuilder(nullAnn_SimpleDraftingAid);
-                    draftingNoteBuilder1.Origin.Plane.PlaneMethod = NXOpen.Annotations.PlaneBuilder.PlaneMethodType.XyPlane;
-                    draftingNoteBuilder1.Text.TextBlock.SetText(new[] { id });
+                    draftingNoteBuilder = workPart.Annotations.CreateDraftingNoteBuilder(nullAnn_SimpleDraftingAid);
+                    draftingNoteBuilder.Origin.Plane.PlaneMethod = NXOpen.Annotations.PlaneBuilder.PlaneMethodType.XyPlane;
+                    draftingNoteBuilder.Text.TextBlock.SetText(new[] { id });
                     
-                    draftingNoteBuilder1.Style.LetteringStyle.GeneralTextSize = _data.TextSize;
-                    draftingNoteBuilder1.Style.LetteringStyle.GeneralTextAspectRatio = _data.AspectRatio;
-                    draftingNoteBuilder1.Style.LetteringStyle.GeneralTextCharSpaceFactor = _data.TextSpacingFactor;
-                    draftingNoteBuilder1.Style.LetteringStyle.GeneralTextLineSpaceFactor = _data.LineSpacingFactor;
+                    draftingNoteBuilder.Style.LetteringStyle.GeneralTextSize = _data.TextSize;
+                    draftingNoteBuilder.Style.LetteringStyle.GeneralTextAspectRatio = _data.AspectRatio;
+                    draftingNoteBuilder.Style.LetteringStyle.GeneralTextCharSpaceFactor = _data.TextSpacingFactor;
+                    draftingNoteBuilder.Style.LetteringStyle.GeneralTextLineSpaceFactor = _data.LineSpacingFactor;
 
                     // 设置文本与X轴的夹角
-                    draftingNoteBuilder1.Style.LetteringStyle.Angle = _data.FontAngle;
+                    draftingNoteBuilder.Style.LetteringStyle.Angle = _data.FontAngle;
                     
                     // 设置字体
                     if (!string.IsNullOrEmpty(_data.FontName))
@@ -362,7 +362,7 @@ namespace ValvaNia.CAM
                                 .Select(uft => uft.FontCollectionType)
                                 .FirstOrDefault();
                             int fontIndex = workPart.Fonts.AddFont(_data.FontName, fontType);
-                            draftingNoteBuilder1.Style.LetteringStyle.GeneralTextFont = fontIndex;
+                            draftingNoteBuilder.Style.LetteringStyle.GeneralTextFont = fontIndex;
                         }
                         catch (Exception ex)
                         {
@@ -370,13 +370,13 @@ namespace ValvaNia.CAM
                         }
                     }
 
-                    draftingNoteBuilder1.Origin.Origin.SetValue(null, null, point1);
-                    NXObject nXObject1 = draftingNoteBuilder1.Commit();
-                    if (null != nXObject1)
+                    draftingNoteBuilder.Origin.Origin.SetValue(null, null, origin);
+                    NXObject note = draftingNoteBuilder.Commit();
+                    if (null != note)
                     {
                         // The layer is set after Commit, on the committed object.
-                        _ufs.Obj.SetLayer(nXObject1.Tag, _data.Layer);
-                        return nXObject1;
+                        _ufs.Obj.SetLayer(note.Tag, _data.Layer);
+                        return note;
                     }
                 }
                 catch (Exception ex)
@@ -385,8 +385,8 @@ namespace ValvaNia.CAM
                 }
                 finally
                 {
-                    if (null != draftingNoteBuilder1)
-                        draftingNoteBuilder1.Destroy();
+                    if (null != draftingNoteBuilder)
+                        draftingNoteBuilder.Destroy();
                 }
                 return null;
             }

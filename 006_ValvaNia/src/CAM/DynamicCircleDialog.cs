@@ -590,7 +590,7 @@ namespace ValvaNia.CAM
 
             double[] xform = new double[3];
             Tag viewTag;
-            int num = -1;
+            int response = -1;
 
             UFUi.MotionFnT motionFunc = new UFUi.MotionFnT(
                 delegate (double[] screenPos, ref UFUi.MotionCbData motionData, IntPtr data)
@@ -603,11 +603,11 @@ namespace ValvaNia.CAM
                 }
             );
 
-            theUFUi.SpecifyScreenPosition("", motionFunc, IntPtr.Zero, xform, out viewTag, out num);
+            theUFUi.SpecifyScreenPosition("", motionFunc, IntPtr.Zero, xform, out viewTag, out response);
 
             // Only these three return codes place shapes; any other code returns false, which ends
             // the repeat loop and reopens the dialog.
-            if (num == 1 || num == 5 || num == 0)
+            if (response == 1 || response == 5 || response == 0)
             {
                 Point3d spec = new Point3d(xform[0], xform[1], xform[2]);
                 // The undo mark is set before any curve is created, so one undo removes everything

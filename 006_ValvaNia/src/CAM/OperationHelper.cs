@@ -181,11 +181,11 @@ namespace ValvaNia.CAM
             // This only queues the object; nothing is removed until DoUpdate runs.
             int nErrs1 = theSession.UpdateManager.AddObjectsToDeleteList(objects);
 
-            Session.UndoMarkId markId4;
-            markId4 = default(Session.UndoMarkId);
+            Session.UndoMarkId markId;
+            markId = default(Session.UndoMarkId);
 
             // A default mark id is passed, so this update is not tied to an undo mark set here.
-            int nErrs2 = theSession.UpdateManager.DoUpdate(markId4);
+            int nErrs2 = theSession.UpdateManager.DoUpdate(markId);
         }
 
     }

@@ -169,8 +169,8 @@ namespace ValvaNia.CAM
                             // With the Vector type, each apply creates a new direction in the work
                             // part from the picked point and vector. The direction is set to
                             // update after modeling.
-                            NXOpen.Direction vector1 = this.WorkPart.Directions.CreateDirection(point, vector, NXOpen.SmartObject.UpdateOption.AfterModeling);
-                            cutAngle.Vector = vector1;
+                            NXOpen.Direction direction = this.WorkPart.Directions.CreateDirection(point, vector, NXOpen.SmartObject.UpdateOption.AfterModeling);
+                            cutAngle.Vector = direction;
                         }
                     }
                     // Toolpath direction is visible only for profile patterns, so other patterns
@@ -197,8 +197,8 @@ namespace ValvaNia.CAM
                         {
                             NXOpen.Point3d point = this.vector0.Point;
                             NXOpen.Vector3d vector = this.vector0.Vector;
-                            NXOpen.Direction vector1 = this.WorkPart.Directions.CreateDirection(point, vector, NXOpen.SmartObject.UpdateOption.AfterModeling);
-                            cutAngle.Vector = vector1;
+                            NXOpen.Direction direction = this.WorkPart.Directions.CreateDirection(point, vector, NXOpen.SmartObject.UpdateOption.AfterModeling);
+                            cutAngle.Vector = direction;
                         }
                     }
                     if (enumToolPathDirection.Show)
@@ -221,8 +221,8 @@ namespace ValvaNia.CAM
                         {
                             NXOpen.Point3d point = this.vector0.Point;
                             NXOpen.Vector3d vector = this.vector0.Vector;
-                            NXOpen.Direction vector1 = this.WorkPart.Directions.CreateDirection(point, vector, NXOpen.SmartObject.UpdateOption.AfterModeling);
-                            cutAngle.Vector = vector1;
+                            NXOpen.Direction direction = this.WorkPart.Directions.CreateDirection(point, vector, NXOpen.SmartObject.UpdateOption.AfterModeling);
+                            cutAngle.Vector = direction;
                         }
                     }
                     if (enumToolPathDirection.Show)
@@ -429,16 +429,16 @@ namespace ValvaNia.CAM
                 string[] cutAngleAry = { SetCutDirectionRes.Automatic.ToString(), SetCutDirectionRes.Specify.ToString(), SetCutDirectionRes.Longest_Edge.ToString(), SetCutDirectionRes.Vector.ToString() };
                 enumCutAngle.SetEnumMembers(cutAngleAry);
                 NXOpen.CAM.CutAngle cutAngle = builder.CutParameters.CutAngle;
-                NXOpen.CAM.CutAngle.Types cutAngle1 = cutAngle.Type;
+                NXOpen.CAM.CutAngle.Types cutAngleType = cutAngle.Type;
                 // Only Specify and Vector need extra input. Automatic and Longest Edge show the
                 // type alone.
-                enumCutAngle.ValueAsString = CutAngleMap.GetKey(cutAngle1);
-                if (cutAngle1 == NXOpen.CAM.CutAngle.Types.Specify)
+                enumCutAngle.ValueAsString = CutAngleMap.GetKey(cutAngleType);
+                if (cutAngleType == NXOpen.CAM.CutAngle.Types.Specify)
                 {
                     doubleAngle.Show = true;
                     doubleAngle.Value = cutAngle.Value;
                 }
-                else if (cutAngle1 == NXOpen.CAM.CutAngle.Types.Vector)
+                else if (cutAngleType == NXOpen.CAM.CutAngle.Types.Vector)
                 {
                     vector0.Show = true;
                     // The picker is seeded from the stored direction's origin and vector. Applying
@@ -492,14 +492,14 @@ namespace ValvaNia.CAM
                 string[] cutAngleAry = { SetCutDirectionRes.Automatic.ToString(), SetCutDirectionRes.Specify.ToString(), SetCutDirectionRes.Longest_Edge.ToString(), SetCutDirectionRes.Vector.ToString() };
                 enumCutAngle.SetEnumMembers(cutAngleAry);
                 NXOpen.CAM.CutAngle cutAngle = builder.CutParameters.CutAngle;
-                NXOpen.CAM.CutAngle.Types cutAngle1 = cutAngle.Type;
-                enumCutAngle.ValueAsString = CutAngleMap.GetKey(cutAngle1);
-                if (cutAngle1 == NXOpen.CAM.CutAngle.Types.Specify)
+                NXOpen.CAM.CutAngle.Types cutAngleType = cutAngle.Type;
+                enumCutAngle.ValueAsString = CutAngleMap.GetKey(cutAngleType);
+                if (cutAngleType == NXOpen.CAM.CutAngle.Types.Specify)
                 {
                     doubleAngle.Show = true;
                     doubleAngle.Value = cutAngle.Value;
                 }
-                else if (cutAngle1 == NXOpen.CAM.CutAngle.Types.Vector)
+                else if (cutAngleType == NXOpen.CAM.CutAngle.Types.Vector)
                 {
                     vector0.Show = true;
                     vector0.Point = cutAngle.Vector.Origin;
@@ -554,14 +554,14 @@ namespace ValvaNia.CAM
                 string[] cutAngleAry = { SetCutDirectionRes.Automatic.ToString(), SetCutDirectionRes.Specify.ToString(), SetCutDirectionRes.Longest_Edge.ToString(), SetCutDirectionRes.Vector.ToString() };
                 enumCutAngle.SetEnumMembers(cutAngleAry);
                 NXOpen.CAM.CutAngle cutAngle = builder.CutParameters.CutAngle;
-                NXOpen.CAM.CutAngle.Types cutAngle1 = cutAngle.Type;
-                enumCutAngle.ValueAsString = CutAngleMap.GetKey(cutAngle1);
-                if (cutAngle1 == NXOpen.CAM.CutAngle.Types.Specify)
+                NXOpen.CAM.CutAngle.Types cutAngleType = cutAngle.Type;
+                enumCutAngle.ValueAsString = CutAngleMap.GetKey(cutAngleType);
+                if (cutAngleType == NXOpen.CAM.CutAngle.Types.Specify)
                 {
                     doubleAngle.Show = true;
                     doubleAngle.Value = cutAngle.Value;
                 }
-                else if (cutAngle1 == NXOpen.CAM.CutAngle.Types.Vector)
+                else if (cutAngleType == NXOpen.CAM.CutAngle.Types.Vector)
                 {
                     vector0.Show = true;
                     vector0.Point = cutAngle.Vector.Origin;

@@ -81,59 +81,59 @@ namespace ValvaNia.CAM
             {
                 // The extract is non-associative and fixed at the current timestamp, so the copy
                 // does not follow later edits of the source face. The original face stays visible.
-                ExtractFaceBuilder eftBuilder2 = workPart.Features.CreateExtractFaceBuilder(null);
-                eftBuilder2.Type = ExtractFaceBuilder.ExtractType.FaceRegion;
-                eftBuilder2.Associative = false;
-                eftBuilder2.FixAtCurrentTimestamp = true;
-                eftBuilder2.HideOriginal = false;
-                eftBuilder2.DeleteHoles = false;
-                eftBuilder2.ObjectToExtract.Add(face);
-                NXObject nXObject3 = eftBuilder2.Commit();
-                eftBuilder2.Destroy();
+                ExtractFaceBuilder extractFaceBuilder = workPart.Features.CreateExtractFaceBuilder(null);
+                extractFaceBuilder.Type = ExtractFaceBuilder.ExtractType.FaceRegion;
+                extractFaceBuilder.Associative = false;
+                extractFaceBuilder.FixAtCurrentTimestamp = true;
+                extractFaceBuilder.HideOriginal = false;
+                extractFaceBuilder.DeleteHoles = false;
+                extractFaceBuilder.ObjectToExtract.Add(face);
+                NXObject extractResult = extractFaceBuilder.Commit();
+                extractFaceBuilder.Destroy();
 
-                AdmMoveFaceBuilder admMFBuilder1 = workPart.Features.CreateAdmMoveFaceBuilder(null);
-                admMFBuilder1.Motion.Option = NXOpen.GeometricUtilities.ModlMotion.Options.Distance;
+                AdmMoveFaceBuilder moveFaceBuilder = workPart.Features.CreateAdmMoveFaceBuilder(null);
+                moveFaceBuilder.Motion.Option = NXOpen.GeometricUtilities.ModlMotion.Options.Distance;
                 // The distance goes in as expression text; for example, 0.5 becomes "0.5".
-                admMFBuilder1.Motion.DistanceValue.RightHandSide = offsetValue.ToString();
-                Point3d origin1 = new Point3d(0.0, 0.0, 0.0);
-                Vector3d normal2 = new Vector3d(0.0, 0.0, 1.0);
+                moveFaceBuilder.Motion.DistanceValue.RightHandSide = offsetValue.ToString();
+                Point3d origin = new Point3d(0.0, 0.0, 0.0);
+                Vector3d zAxis = new Vector3d(0.0, 0.0, 1.0);
                 // The move direction is absolute +Z through the origin, whatever the face normal
                 // is.
-                Direction direction1 = workPart.Directions.CreateDirection(origin1, normal2, SmartObject.UpdateOption.WithinModeling);
+                Direction moveDirection = workPart.Directions.CreateDirection(origin, zAxis, SmartObject.UpdateOption.WithinModeling);
 
-                admMFBuilder1.Motion.DistanceVector = direction1;
-                NXOpen.Features.Feature feature3 = (Feature)nXObject3;
+                moveFaceBuilder.Motion.DistanceVector = moveDirection;
+                NXOpen.Features.Feature extractFeature = (Feature)extractResult;
 
                 // The rule selects the faces of the extract feature, so the move acts on the copy
                 // and not on the picked face.
-                FaceFeatureRule rule1 = workPart.ScRuleFactory.CreateRuleFaceFeature(new Feature[] { feature3 });
-                admMFBuilder1.FaceToMove.FaceCollector.ReplaceRules(new SelectionIntentRule[] { rule1 }, false);
-                admMFBuilder1.Commit();
+                FaceFeatureRule extractFaceRule = workPart.ScRuleFactory.CreateRuleFaceFeature(new Feature[] { extractFeature });
+                moveFaceBuilder.FaceToMove.FaceCollector.ReplaceRules(new SelectionIntentRule[] { extractFaceRule }, false);
+                moveFaceBuilder.Commit();
 
-                admMFBuilder1.Destroy();
+                moveFaceBuilder.Destroy();
 
                 RemoveParametersBuilder remParamBuilder = workPart.Features.CreateRemoveParametersBuilder();
-                Tag feattag = nXObject3.Tag;
-                Tag txtTag = Tag.Null;
+                Tag feattag = extractResult.Tag;
+                Tag bodyTag = Tag.Null;
                     UFSession theUFSession = UFSession.GetUFSession();
                     // This fetches the body that the extract feature produced, so its layer can be
                     // set and its parameters removed.
-                    theUFSession.Modl.AskFeatBody(feattag, out txtTag);
-                Body body = (Body)NXObjectManager.Get(txtTag);
-                UFSession.GetUFSession().Obj.SetLayer(txtTag, 252);
+                    theUFSession.Modl.AskFeatBody(feattag, out bodyTag);
+                Body body = (Body)NXObjectManager.Get(bodyTag);
+                UFSession.GetUFSession().Obj.SetLayer(bodyTag, 252);
                 // Neither list is ever cleared, so bodies and faces from earlier applies in the
                 // same dialog are used again on every later apply.
                 addedBodies.Add(body);
 
-                Face[] faces1 = null;
+                Face[] bodyFaces = null;
                 if (body != null)
                 {
                     remParamBuilder.Objects.Add(body);
                     remParamBuilder.Commit();
                     // Faces are read after the parameter removal is committed, so they are taken
                     // from the body in its final state.
-                    faces1 = body.GetFaces();
-                    addedFaces.AddRange(faces1.ToList());
+                    bodyFaces = body.GetFaces();
+                    addedFaces.AddRange(bodyFaces.ToList());
                 }
                 remParamBuilder.Destroy();
             }
@@ -220,12 +220,12 @@ namespace ValvaNia.CAM
                 geomList.Erase(0, NXOpen.ObjectList.DeleteOption.Delete);
             }
 
-            BodyDumbRule bodyDumbRule1 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleBodyDumb(bodies, true);
-            SelectionIntentRule[] rules9 = { bodyDumbRule1 };
+            BodyDumbRule groupBodyRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleBodyDumb(bodies, true);
+            SelectionIntentRule[] groupRules = { groupBodyRule };
             var elementGeomSet = geomBuilder.PartGeometry.CreateGeometrySet();
             geomList.Append(elementGeomSet);
-            ScCollector parts1 = elementGeomSet.ScCollector;
-            parts1.ReplaceRules(rules9, false);
+            ScCollector groupCollector = elementGeomSet.ScCollector;
+            groupCollector.ReplaceRules(groupRules, false);
 
             geomBuilder.Commit();
             geomBuilder.Destroy();
@@ -236,16 +236,16 @@ namespace ValvaNia.CAM
             workPart.CAMSetup.MoveObjects(CAMSetup.View.Geometry, objects, toolGeom, CAMSetup.Paste.Inside);
 
             BodyDumbRule bodyDumbRule = workPart.ScRuleFactory.CreateRuleBodyDumb(bodies, true);
-            SelectionIntentRule[] rules6 = new SelectionIntentRule[1];
-            rules6[0] = bodyDumbRule;
+            SelectionIntentRule[] bodyRules = new SelectionIntentRule[1];
+            bodyRules[0] = bodyDumbRule;
             List<Face> planarFaces = new List<Face>();
-            var bdyBuilder2 = builder.PartGeometry;
+            var partGeometry = builder.PartGeometry;
             // The operation's own part geometry is replaced with the same body set given to the
             // group.
-            bdyBuilder2.GeometryList.Clear();
-            GeometrySet partGeomSet = bdyBuilder2.CreateGeometrySet();
-            partGeomSet.ScCollector.ReplaceRules(rules6, false);
-            bdyBuilder2.GeometryList.Append(partGeomSet);
+            partGeometry.GeometryList.Clear();
+            GeometrySet partGeomSet = partGeometry.CreateGeometrySet();
+            partGeomSet.ScCollector.ReplaceRules(bodyRules, false);
+            partGeometry.GeometryList.Append(partGeomSet);
 
             // Only for these strategies is the cut area rebuilt. Faces from every existing
             // cut-area set, plus the added faces, are merged into one rule on the first set.
@@ -272,8 +272,8 @@ namespace ValvaNia.CAM
                 }
                 planarFaces.AddRange(addedFaces);
                 //设置获取几何体规则
-                FaceDumbRule rule11 = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(planarFaces.ToArray());
-                firstGeom.ScCollector.ReplaceRules(new SelectionIntentRule[] { rule11 }, false);
+                FaceDumbRule cutAreaRule = Session.GetSession().Parts.Work.ScRuleFactory.CreateRuleFaceDumb(planarFaces.ToArray());
+                firstGeom.ScCollector.ReplaceRules(new SelectionIntentRule[] { cutAreaRule }, false);
             }
             builder.Commit();
             builder.Destroy();

@@ -343,13 +343,13 @@ namespace ValvaNia.CAM
 
                 // 工序部件几何 = 制件几何体
                 var Rule = workPart.ScRuleFactory.CreateRuleBodyDumb(bodies, true);   // 选择制件几何
-                var rule1 = new SelectionIntentRule[1];
-                rule1[0] = Rule;
+                var bodyRules = new SelectionIntentRule[1];
+                bodyRules[0] = Rule;
                 // Existing sets are cleared before one set is appended with the same
                 // electrode-layer bodies and offset bodies as the group.
                 partGeometry.GeometryList.Clear();
                 var GeoSet = partGeometry.CreateGeometrySet();
-                GeoSet.ScCollector.ReplaceRules(rule1, false);
+                GeoSet.ScCollector.ReplaceRules(bodyRules, false);
                 partGeometry.GeometryList.Append(GeoSet);
                 // 指定选择策略时，把偏置出来的面加入切削区域
                 if (ItemData.SelectionStrategy == ManufacturingSchemeItem.SelectionStrategyEnum.布尔union ||
@@ -371,8 +371,8 @@ namespace ValvaNia.CAM
                         var ff = Gset.GetItems();
                         foreach (var item in ff)
                         {
-                            var f1 = item as Face;
-                            facesList.Add(f1);
+                            var face = item as Face;
+                            facesList.Add(face);
                         }
 
                     }

@@ -155,47 +155,47 @@ namespace ValvaNia.CAM
                 switch (operation_subtype)
                 {
                     case 260/*型腔铣*/:
-                        var cavityMillingBuilder1 = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(Operation);
-                        cavityMillingBuilder1.CutLevel.InitializeData();
-                        cavityMillingBuilder1.CutLevel.CutLevelType = TypesMap[enumCutLevel.ValueAsString];
-                        cavityMillingBuilder1.CutLevel.GlobalDepthPerCut.StepoverType = StepoverTypesMap[enumDepthPerCut.ValueAsString];
-                        cavityMillingBuilder1.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = ParamValueIntentMap[enumUnit.ValueAsString];
+                        var cavityMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(Operation);
+                        cavityMillingBuilder.CutLevel.InitializeData();
+                        cavityMillingBuilder.CutLevel.CutLevelType = TypesMap[enumCutLevel.ValueAsString];
+                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.StepoverType = StepoverTypesMap[enumDepthPerCut.ValueAsString];
+                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = ParamValueIntentMap[enumUnit.ValueAsString];
 
                         // The comparison uses the localized label, so only the field that matches
                         // the chosen stepover type is written.
                         if (enumDepthPerCut.ValueAsString == SetCutLevelRes.Constant)
                         {
-                            cavityMillingBuilder1.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = doubleMaxDistance.Value;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = doubleMaxDistance.Value;
                         }
                         else
                         {
-                            cavityMillingBuilder1.CutLevel.GlobalDepthPerCut.ScallopBuilder.Value = doubleMaxScallopHeight.Value;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.ScallopBuilder.Value = doubleMaxScallopHeight.Value;
                         }
 
                         // Commit writes the changes to the operation; Destroy then frees the
                         // builder. An exception between create and Destroy leaves the builder
                         // undestroyed and reports error 1.
-                        cavityMillingBuilder1.Commit();
-                        cavityMillingBuilder1.Destroy();
+                        cavityMillingBuilder.Commit();
+                        cavityMillingBuilder.Destroy();
 
                         break;
                     case 263/*Zlevel铣*/:
-                        var zlevelMillingBuilder2 = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(Operation);
-                        zlevelMillingBuilder2.CutLevel.InitializeData();
-                        zlevelMillingBuilder2.CutLevel.CutLevelType = TypesMap[enumCutLevel.ValueAsString];
-                        zlevelMillingBuilder2.CutLevel.GlobalDepthPerCut.StepoverType = StepoverTypesMap[enumDepthPerCut.ValueAsString];
+                        var zlevelMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(Operation);
+                        zlevelMillingBuilder.CutLevel.InitializeData();
+                        zlevelMillingBuilder.CutLevel.CutLevelType = TypesMap[enumCutLevel.ValueAsString];
+                        zlevelMillingBuilder.CutLevel.GlobalDepthPerCut.StepoverType = StepoverTypesMap[enumDepthPerCut.ValueAsString];
 
                         if (enumDepthPerCut.ValueAsString == SetCutLevelRes.Constant)
                         {
-                            zlevelMillingBuilder2.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = doubleMaxDistance.Value;
-                            zlevelMillingBuilder2.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = ParamValueIntentMap[enumUnit.ValueAsString];
+                            zlevelMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = doubleMaxDistance.Value;
+                            zlevelMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = ParamValueIntentMap[enumUnit.ValueAsString];
                         }
                         else
                         {
-                            zlevelMillingBuilder2.CutLevel.GlobalDepthPerCut.ScallopBuilder.Value = doubleMaxScallopHeight.Value;
+                            zlevelMillingBuilder.CutLevel.GlobalDepthPerCut.ScallopBuilder.Value = doubleMaxScallopHeight.Value;
                         }
-                        zlevelMillingBuilder2.Commit();
-                        zlevelMillingBuilder2.Destroy();
+                        zlevelMillingBuilder.Commit();
+                        zlevelMillingBuilder.Destroy();
                         break;
                     default:
                         break;
@@ -213,22 +213,20 @@ namespace ValvaNia.CAM
 
         public override void dialogShown_cb()
         {
-            // The out names are in the reverse order from apply_cb. The switch still reads the
-            // second out value, the subtype, so it picks the same cases.
-            uFSession.Obj.AskTypeAndSubtype(Operation.Tag, out int operation_subtype, out int operation_type);
+            uFSession.Obj.AskTypeAndSubtype(Operation.Tag, out int operation_type, out int operation_subtype);
             try
             {
                 //---------------------Enter your code here-----------------------------------
-                switch (operation_type)
+                switch (operation_subtype)
                 {
                     case 260/*型腔铣*/:
-                        var cavityMillingBuilder1 = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(Operation);
-                        AskCutLevel(cavityMillingBuilder1);
+                        var cavityMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(Operation);
+                        AskCutLevel(cavityMillingBuilder);
 
                         break;
                     case 263/*Zlevel铣*/:
-                        var zlevelMillingBuilder2 = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(Operation);
-                        AskCutLevel(zlevelMillingBuilder2);
+                        var zlevelMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(Operation);
+                        AskCutLevel(zlevelMillingBuilder);
 
                         break;
                     default:
@@ -306,17 +304,17 @@ namespace ValvaNia.CAM
                     // The range type is changed natively first. The controls are then refilled
                     // from a fresh builder, which also reloads cut_levels through AskCutLevel.
                     NXOpen.UF.UFSession.GetUFSession().CutLevels.SetRangeType(Operation.Tag, ParamClvRangeTypeMap[enumRangeType.ValueAsString], ref cut_levels);
-                    uFSession.Obj.AskTypeAndSubtype(Operation.Tag, out int operation_type1, out int operation_subtype);
+                    uFSession.Obj.AskTypeAndSubtype(Operation.Tag, out int operation_type, out int operation_subtype);
 
                     switch (operation_subtype)
                     {
                         case 260/*型腔铣*/:
-                            var cavityMillingBuilder1 = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(Operation);
-                            AskCutLevel(cavityMillingBuilder1);
+                            var cavityMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(Operation);
+                            AskCutLevel(cavityMillingBuilder);
                             break;
                         case 263/*Zlevel铣*/:
-                            var zlevelMillingBuilder2 = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(Operation);
-                            AskCutLevel(zlevelMillingBuilder2);
+                            var zlevelMillingBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(Operation);
+                            AskCutLevel(zlevelMillingBuilder);
 
                             break;
                         default:

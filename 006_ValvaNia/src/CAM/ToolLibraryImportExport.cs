@@ -607,49 +607,49 @@ namespace ValvaNia.CAM
             if (ToolTypeMap.TryGetValue(typeStr, out string mapped)) typeStr = mapped;
             if (Enum.TryParse(typeStr, out ToolTypeEnum tEnum)) tool.ToolType = tEnum;
 
-            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀具编号", "刀号", "Tool Number" }), out int n); tool.ToolNumber = n;
-            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "寄存补偿器", "Adjust Register" }), out int n2); tool.AdjustRegister = n2;
-            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀具继承补偿器", "Cutcom Register" }), out int n3); tool.CutcomRegister = n3;
+            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀具编号", "刀号", "Tool Number" }), out int toolNumber); tool.ToolNumber = toolNumber;
+            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "寄存补偿器", "Adjust Register" }), out int adjustRegister); tool.AdjustRegister = adjustRegister;
+            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀具继承补偿器", "Cutcom Register" }), out int cutcomRegister); tool.CutcomRegister = cutcomRegister;
 
             // This needs an exact "直径" or "Diameter" header. Without one, the substring pass takes
             // the leftmost header containing either, such as "颈部直径" or "刀柄直径".
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "直径", "Diameter" }), out double d); tool.Diameter = d;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "直径", "Diameter" }), out double diameter); tool.Diameter = diameter;
             // The same applies to "长度"/"Length": without an exact header, a column like "倒斜角长度" or
             // "Flute Length" is picked up instead.
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "长度", "Length" }), out double l); tool.Length = l;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刃长", "Flute Length" }), out double fl); tool.FluteLength = fl;
-            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀刃", "刃数", "Flutes" }), out int fInt); tool.Flutes = fInt;
-            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "Y中心", "Y Center" }), out int yi); tool.Ycenter = yi;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "下半径", "Lower Radius" }), out double d2); tool.LowerRadius = d2;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "上半径", "Up Radius" }), out double d3); tool.UpRadius = d3;
-            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "尖角", "Tip Angle" }), out int ti); tool.TipAngle = ti;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "锥角", "Taper Angle" }), out double d4); tool.TaperAngle = d4;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "螺距", "Pitch" }), out double d5); tool.Pitch = d5;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "倒斜角长度", "Chamfer Length" }), out double d6); tool.ChamferLength = d6;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "倒斜角角度", "Chamfer Angle" }), out double d7); tool.ChamferAngle = d7;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "颈部直径", "Neck Diameter" }), out double d8); tool.NeckDiameter = d8;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "桶状半径", "Barrel Radius" }), out double d9); tool.BarrelRadius = d9;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀尖角度", "Point Angle" }), out double d10); tool.PointAngle = d10;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀尖长度", "Point Length" }), out double d11); tool.PointLength = d11;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "拐角半径", "Corner Radius" }), out double d12); tool.CornerRadius = d12;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "锥度直径距离", "Taper Diameter Distance" }), out double d13); tool.TaperDiameterDistance = d13;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀尖直径", "Tip Diameter" }), out double d14); tool.TipDiameter = d14;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "最小孔", "Min Hole Diameter" }), out double d15); tool.MinHoleDiameter = d15;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀片尺寸", "Insert Size" }), out double d16); tool.InsertSize = d16;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀铃角度", "Bell Angle" }), out double d17); tool.BellAngle = d17;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀铃直径", "Bell Diameter" }), out double d18); tool.BellDiameter = d18;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "长度", "Length" }), out double length); tool.Length = length;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刃长", "Flute Length" }), out double fluteLength); tool.FluteLength = fluteLength;
+            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀刃", "刃数", "Flutes" }), out int flutes); tool.Flutes = flutes;
+            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "Y中心", "Y Center" }), out int ycenter); tool.Ycenter = ycenter;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "下半径", "Lower Radius" }), out double lowerRadius); tool.LowerRadius = lowerRadius;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "上半径", "Up Radius" }), out double upRadius); tool.UpRadius = upRadius;
+            int.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "尖角", "Tip Angle" }), out int tipAngle); tool.TipAngle = tipAngle;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "锥角", "Taper Angle" }), out double taperAngle); tool.TaperAngle = taperAngle;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "螺距", "Pitch" }), out double pitch); tool.Pitch = pitch;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "倒斜角长度", "Chamfer Length" }), out double chamferLength); tool.ChamferLength = chamferLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "倒斜角角度", "Chamfer Angle" }), out double chamferAngle); tool.ChamferAngle = chamferAngle;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "颈部直径", "Neck Diameter" }), out double neckDiameter); tool.NeckDiameter = neckDiameter;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "桶状半径", "Barrel Radius" }), out double barrelRadius); tool.BarrelRadius = barrelRadius;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀尖角度", "Point Angle" }), out double pointAngle); tool.PointAngle = pointAngle;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀尖长度", "Point Length" }), out double pointLength); tool.PointLength = pointLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "拐角半径", "Corner Radius" }), out double cornerRadius); tool.CornerRadius = cornerRadius;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "锥度直径距离", "Taper Diameter Distance" }), out double taperDiameterDistance); tool.TaperDiameterDistance = taperDiameterDistance;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀尖直径", "Tip Diameter" }), out double tipDiameter); tool.TipDiameter = tipDiameter;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "最小孔", "Min Hole Diameter" }), out double minHoleDiameter); tool.MinHoleDiameter = minHoleDiameter;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀片尺寸", "Insert Size" }), out double insertSize); tool.InsertSize = insertSize;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀铃角度", "Bell Angle" }), out double bellAngle); tool.BellAngle = bellAngle;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀铃直径", "Bell Diameter" }), out double bellDiameter); tool.BellDiameter = bellDiameter;
             // "(TL)" relies on the substring pass and matches any header containing it.
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "(TL)", "Tip Length" }), out double d19); tool.TipLength = d19;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "前刀片长度", "Front Insert Length" }), out double d20); tool.FrontInsertLength = d20;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "后刀片长度", "Back Insert Length" }), out double d21); tool.BackInsertLength = d21;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "前倾角", "Lead Angle" }), out double d22); tool.LeadAngle = d22;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "(TL)", "Tip Length" }), out double tipLength); tool.TipLength = tipLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "前刀片长度", "Front Insert Length" }), out double frontInsertLength); tool.FrontInsertLength = frontInsertLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "后刀片长度", "Back Insert Length" }), out double backInsertLength); tool.BackInsertLength = backInsertLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "前倾角", "Lead Angle" }), out double leadAngle); tool.LeadAngle = leadAngle;
             // The export has no column for InsertAngle, ReliefLength, ReliefWidth or
             // PilotDiameter. They are read only when the sheet supplies a matching header, and are
             // otherwise 0.
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀片角", "Insert Angle" }), out double d23); tool.InsertAngle = d23;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "退刀槽长度", "Relief Length" }), out double d24); tool.ReliefLength = d24;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "退刀槽宽度", "Relief Width" }), out double d25); tool.ReliefWidth = d25;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "前导直径", "Pilot Diameter" }), out double d26); tool.PilotDiameter = d26;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀片角", "Insert Angle" }), out double insertAngle); tool.InsertAngle = insertAngle;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "退刀槽长度", "Relief Length" }), out double reliefLength); tool.ReliefLength = reliefLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "退刀槽宽度", "Relief Width" }), out double reliefWidth); tool.ReliefWidth = reliefWidth;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "前导直径", "Pilot Diameter" }), out double pilotDiameter); tool.PilotDiameter = pilotDiameter;
 
             string defShankStr = GetValueByHeader(workbookPart, cells, headerMap, new[] { "定义刀柄", "Define Shank" });
             int defShank = 0;
@@ -658,15 +658,15 @@ namespace ValvaNia.CAM
             // writes "1" or "0".
             tool.DefineShank = defShank != 0 || defShankStr.Equals("True", StringComparison.OrdinalIgnoreCase) || defShankStr.Equals("true", StringComparison.OrdinalIgnoreCase) || defShankStr.Equals("是", StringComparison.OrdinalIgnoreCase);
 
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀柄直径", "Shank Diameter" }), out double d27); tool.ShankDiameter = d27;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀柄长度", "Shank Length" }), out double d28); tool.ShankLength = d28;
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "锥柄长度", "Shank Taper Length" }), out double d29); tool.ShankTaperLength = d29;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀柄直径", "Shank Diameter" }), out double shankDiameter); tool.ShankDiameter = shankDiameter;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "刀柄长度", "Shank Length" }), out double shankLength); tool.ShankLength = shankLength;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "锥柄长度", "Shank Taper Length" }), out double shankTaperLength); tool.ShankTaperLength = shankTaperLength;
 
             tool.HolderName = GetValueByHeader(workbookPart, cells, headerMap, new[] { "夹持器名称", "Holder Name" });
             // Falls back to a broader "夹持器"/"Holder" header when the holder-name column is missing
             // or blank.
             if (string.IsNullOrEmpty(tool.HolderName)) tool.HolderName = GetValueByHeader(workbookPart, cells, headerMap, new[] { "夹持器", "Holder" });
-            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "偏置", "Offset" }), out double d30); tool.Offset = d30;
+            double.TryParse(GetValueByHeader(workbookPart, cells, headerMap, new[] { "偏置", "Offset" }), out double offset); tool.Offset = offset;
 
             // 兼容 Z偏置 / Z Offset 列
             if (tool.Offset == 0.0)
@@ -730,10 +730,10 @@ namespace ValvaNia.CAM
                 }
 
                 // int.TryParse rejects decimals, so a speed or feed such as "1200.5" becomes 0.
-                int.TryParse(speedStr, out int s1);
-                int.TryParse(feedStr, out int f1);
-                double.TryParse(depthStr, out double d1);
-                double.TryParse(stepValStr, out double v1);
+                int.TryParse(speedStr, out int speed);
+                int.TryParse(feedStr, out int feed);
+                double.TryParse(depthStr, out double depth);
+                double.TryParse(stepValStr, out double stepValue);
 
                 // These lookups match substrings within the block. "进刀" also matches "进刀单位", and
                 // "移刀" also matches "移刀单位". The feed columns must stay left of their unit columns,
@@ -743,8 +743,8 @@ namespace ValvaNia.CAM
                 string transferStr = GetValueInRange(workbookPart, cells, headerMap, start, end, new[] { "移刀" });
                 string transferUnitStr = GetValueInRange(workbookPart, cells, headerMap, start, end, new[] { "移刀单位" });
 
-                double.TryParse(engageStr, out double d2);
-                double.TryParse(transferStr, out double d3);
+                double.TryParse(engageStr, out double engageFeed);
+                double.TryParse(transferStr, out double transferFeed);
 
                 FeedUnitTypeEnum engageU = FeedUnitTypeEnum.Mmpm;
                 FeedUnitTypeEnum transferU = FeedUnitTypeEnum.Mmpm;
@@ -795,16 +795,16 @@ namespace ValvaNia.CAM
                 {
                     stepT = StepoverTypeEnum.ToolFlat; // 刀具直径
                     // ToolFlat 模式：步距值应为小数（如 0.1=10%），若用户填的是整数百分比(50)则转换
-                    if (v1 > 1.0) v1 = v1 / 100.0;
+                    if (stepValue > 1.0) stepValue = stepValue / 100.0;
                 }
                 else
                 {
                     // 完全没有类型列：根据步距值特征推断
                     // 如果步距值 > 1 且为简单整数（如 50），判定为"刀具%"模式
-                    if (v1 > 1.0 && Math.Abs(v1 - Math.Round(v1)) < 0.001)
+                    if (stepValue > 1.0 && Math.Abs(stepValue - Math.Round(stepValue)) < 0.001)
                     {
                         stepT = StepoverTypeEnum.ToolFlat; // 刀具直径
-                        v1 = v1 / 100.0; // 转换为小数格式
+                        stepValue = stepValue / 100.0; // 转换为小数格式
                     }
                     else
                     {
@@ -824,14 +824,14 @@ namespace ValvaNia.CAM
                 {
                     TypeValue = typeValue,
                     Name = name,
-                    Speed = s1,
-                    Feed = f1,
-                    Depth = d1,
+                    Speed = speed,
+                    Feed = feed,
+                    Depth = depth,
                     StepoverType = stepT,
-                    MaximumValue = v1,
-                    EngageFeed = d2,
+                    MaximumValue = stepValue,
+                    EngageFeed = engageFeed,
                     EngageUnitType = engageU,
-                    TransferFeed = d3,
+                    TransferFeed = transferFeed,
                     TransferUnitType = transferU
                 });
             }

@@ -302,9 +302,9 @@ namespace ValvaNia.CAM
                 }
                 double parm; double[] curvePoint = new double[3];
                 if (!TryGetClosestCurveParameter(edge, point, out parm, curvePoint)) return new Vector3d(0, 0, 1);
-                double[] point2 = new double[3], tangent = new double[3], curvature = new double[3], torsion = new double[3];
+                double[] evaluatedPoint = new double[3], tangent = new double[3], curvature = new double[3], torsion = new double[3];
                 double arcLen, curvatureRadius;
-                ufs.Modl.AskCurveProps(edge.Tag, parm, point2, tangent, curvature, torsion, out arcLen, out curvatureRadius);
+                ufs.Modl.AskCurveProps(edge.Tag, parm, evaluatedPoint, tangent, curvature, torsion, out arcLen, out curvatureRadius);
                 return Normalize(new Vector3d(tangent[0], tangent[1], tangent[2]));
             }
             catch (Exception) { return new Vector3d(0, 0, 1); }

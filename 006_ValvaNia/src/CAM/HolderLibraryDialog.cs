@@ -617,10 +617,10 @@ namespace ValvaNia.CAM {
                     return;
                 }
                 StepsRegionSetToNullable(false);
-                var temp = libraryTreeManger.GetValue(n);
-                if (temp != null)
+                var nodeValue = libraryTreeManger.GetValue(n);
+                if (nodeValue != null)
                 {
-                    var currentHolder = temp as Holder;
+                    var currentHolder = nodeValue as Holder;
                     // The tree is bound to the holder's own list, so step add, delete and move
                     // operations change the holder directly.
                     stepTreeManager.DataSource = currentHolder.HolderSections;
@@ -669,10 +669,10 @@ namespace ValvaNia.CAM {
                     return;
                 }
                 SetButtonNullable(false);
-                var temp = stepTreeManager.GetValue(n);
-                if (temp != null)
+                var nodeValue = stepTreeManager.GetValue(n);
+                if (nodeValue != null)
                 {
-                    var step = temp as HolderSection;
+                    var step = nodeValue as HolderSection;
                     this.Data.CurrentSection = step;
                     doubleLowerDiameter.Value = this.Data.CurrentSection.LowerDiameter;
                     doubleLength.Value = this.Data.CurrentSection.Length;

@@ -50,25 +50,25 @@ namespace ValvaNia.CAM
             var programData = new ProgramData();
             ProgramDatas.Add(programData);
 
-            var temp = new ProgramDataItem();
+            var item = new ProgramDataItem();
             // InitData overwrites every item name with the display name of its type before nodes
             // are made, so these names never reach the tree.
-            temp.Name = "aa";
-            temp.ProgramDataType = ProgramDataTypeEnum.Specify_Part;
-            programData.Items.Add(temp);
+            item.Name = "aa";
+            item.ProgramDataType = ProgramDataTypeEnum.Specify_Part;
+            programData.Items.Add(item);
 
 
-            temp = new ProgramDataItem();
-            temp.Name = "bb";
-            temp.ProgramDataType = ProgramDataTypeEnum.Machine_Tool;
-            programData.Items.Add(temp);
+            item = new ProgramDataItem();
+            item.Name = "bb";
+            item.ProgramDataType = ProgramDataTypeEnum.Machine_Tool;
+            programData.Items.Add(item);
 
-            temp = new ProgramDataItem();
-            temp.Name = "cc";
+            item = new ProgramDataItem();
+            item.Name = "cc";
             // Program_Group (the top plane) has no case of its own in OnProgramSelectcallback and falls to the
             // default branch, which shows the manufacturing scheme panel.
-            temp.ProgramDataType = ProgramDataTypeEnum.Program_Group;
-            programData.Items.Add(temp);
+            item.ProgramDataType = ProgramDataTypeEnum.Program_Group;
+            programData.Items.Add(item);
         }
     }
 

@@ -772,7 +772,7 @@ namespace ValvaNia.CAM
         /// <returns></returns>
         private Component CreatePart(List<Tag> tags)
         {
-            CreateNewComponentBuilder createNewComponentBuilder1 = null;
+            CreateNewComponentBuilder createNewComponentBuilder = null;
 
             try
             {
@@ -781,45 +781,45 @@ namespace ValvaNia.CAM
                 // The part uses a blank millimetre template, is not made the displayed part, and
                 // is named by partId.
                 string filename = "Preview" + partId.ToString() + ".prt";
-                FileNew fileNew1 = Session.GetSession().Parts.FileNew();
-                fileNew1.UseBlankTemplate = true;
-                fileNew1.ApplicationName = "GatewayTemplate";
-                fileNew1.Units = NXOpen.Part.Units.Millimeters;
-                fileNew1.RelationType = "";
-                fileNew1.UsesMasterModel = "No";
-                fileNew1.TemplateType = NXOpen.FileNewTemplateType.Item;
-                fileNew1.TemplatePresentationName = "";
-                fileNew1.ItemType = "";
-                fileNew1.Specialization = "";
-                fileNew1.SetCanCreateAltrep(false);
-                fileNew1.NewFileName = filename;
-                fileNew1.MasterFileName = "";
-                fileNew1.MakeDisplayedPart = false;
-                fileNew1.DisplayPartOption = NXOpen.DisplayPartOption.AllowAdditional;
+                FileNew fileNew = Session.GetSession().Parts.FileNew();
+                fileNew.UseBlankTemplate = true;
+                fileNew.ApplicationName = "GatewayTemplate";
+                fileNew.Units = NXOpen.Part.Units.Millimeters;
+                fileNew.RelationType = "";
+                fileNew.UsesMasterModel = "No";
+                fileNew.TemplateType = NXOpen.FileNewTemplateType.Item;
+                fileNew.TemplatePresentationName = "";
+                fileNew.ItemType = "";
+                fileNew.Specialization = "";
+                fileNew.SetCanCreateAltrep(false);
+                fileNew.NewFileName = filename;
+                fileNew.MasterFileName = "";
+                fileNew.MakeDisplayedPart = false;
+                fileNew.DisplayPartOption = NXOpen.DisplayPartOption.AllowAdditional;
 
-                createNewComponentBuilder1 = workPart.AssemblyManager.CreateNewComponentBuilder();
+                createNewComponentBuilder = workPart.AssemblyManager.CreateNewComponentBuilder();
 
-                createNewComponentBuilder1.NewComponentName = "_MODEL2";
-                createNewComponentBuilder1.ReferenceSet = CreateNewComponentBuilder.ComponentReferenceSetType.EntirePartOnly;
-                createNewComponentBuilder1.ReferenceSetName = "PART";
+                createNewComponentBuilder.NewComponentName = "_MODEL2";
+                createNewComponentBuilder.ReferenceSet = CreateNewComponentBuilder.ComponentReferenceSetType.EntirePartOnly;
+                createNewComponentBuilder.ReferenceSetName = "PART";
 
                 foreach (Tag tag in tags)
                 {
                     // Every tag must resolve to a Body. Anything else throws, which is caught
                     // below and makes the method return null.
                     Body body = (Body)NXObjectManager.Get(tag);
-                    createNewComponentBuilder1.ObjectForNewComponent.Add(body);
+                    createNewComponentBuilder.ObjectForNewComponent.Add(body);
                 }
 
-                createNewComponentBuilder1.ComponentOrigin = CreateNewComponentBuilder.ComponentOriginType.Absolute;
-                createNewComponentBuilder1.LayerOption = CreateNewComponentBuilder.ComponentLayerOptionType.WorkLayer;
+                createNewComponentBuilder.ComponentOrigin = CreateNewComponentBuilder.ComponentOriginType.Absolute;
+                createNewComponentBuilder.LayerOption = CreateNewComponentBuilder.ComponentLayerOptionType.WorkLayer;
                 // The source bodies stay in the work part. Preview records their tags in Tsag so
                 // ClearTsag can delete them later.
-                createNewComponentBuilder1.OriginalObjectsDeleted = false;
-                createNewComponentBuilder1.NewFile = fileNew1;
-                createNewComponentBuilder1.LayerNumber = 1;
+                createNewComponentBuilder.OriginalObjectsDeleted = false;
+                createNewComponentBuilder.NewFile = fileNew;
+                createNewComponentBuilder.LayerNumber = 1;
 
-                var res = createNewComponentBuilder1.Commit();
+                var res = createNewComponentBuilder.Commit();
 
                 Component component = res as Component;
                 // partId is incremented only after a successful Commit, so each committed preview
@@ -836,8 +836,8 @@ namespace ValvaNia.CAM
             finally
             {
                 // The builder is destroyed on every path, including when Commit throws.
-                if (createNewComponentBuilder1 != null)
-                    createNewComponentBuilder1.Destroy();
+                if (createNewComponentBuilder != null)
+                    createNewComponentBuilder.Destroy();
             }
         }
 
@@ -862,14 +862,14 @@ namespace ValvaNia.CAM
 
         private Holder getNewHolder()
         {
-            Holder holder01 = new Holder
+            Holder holder = new Holder
             {
                 HolderName = "BT40-30-L120",
                 HolderSections = new List<HolderSection>()
             };
             // The tuple fields map in order to LowerDiameter, Length, UpperDiameter, TaperAngle
             // and CornerRadius. StepID counts from 1.
-            var param01s = new List<Tuple<double, double, double, double, double>>
+            var sectionParams = new List<Tuple<double, double, double, double, double>>
             {
                 Tuple.Create(30.0, 120.0, 30.0, 0.0, 1.0),
                 Tuple.Create(30.0, 8.0, 44.007, 41.2, 0.0),
@@ -882,20 +882,20 @@ namespace ValvaNia.CAM
                 Tuple.Create(10.0, 5.0, 10.0, 0.0, 0.0),
                 Tuple.Create(15.0, 5.0, 15.0, 0.0, 0.0)
             };
-            for (int i = 0; i < param01s.Count; i++)
+            for (int i = 0; i < sectionParams.Count; i++)
             {
-                var param01 = param01s[i];
-                holder01.HolderSections.Add(new HolderSection
+                var sectionParam = sectionParams[i];
+                holder.HolderSections.Add(new HolderSection
                 {
                     StepID = i + 1,
-                    LowerDiameter = param01.Item1,
-                    Length = param01.Item2,
-                    UpperDiameter = param01.Item3,
-                    TaperAngle = param01.Item4,
-                    CornerRadius = param01.Item5,
+                    LowerDiameter = sectionParam.Item1,
+                    Length = sectionParam.Item2,
+                    UpperDiameter = sectionParam.Item3,
+                    TaperAngle = sectionParam.Item4,
+                    CornerRadius = sectionParam.Item5,
                 });
             }
-            return holder01;
+            return holder;
         }
         private ToolFaceInfo GetToolFaces(Body body)
         {

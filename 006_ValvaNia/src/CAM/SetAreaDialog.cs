@@ -357,7 +357,7 @@ namespace ValvaNia.CAM
                 toggle3 = (Toggle)theDialog.TopBlock.FindBlock("toggle3");
                 colorPicker4 = (ObjectColorPicker)theDialog.TopBlock.FindBlock("colorPicker4");
                 toggle4 = (Toggle)theDialog.TopBlock.FindBlock("toggle4");
-                var selectionFilter = new Selection.MaskTriple(70, 0, 20);
+                var selectionFilter = new Selection.MaskTriple(UFConstants.UF_solid_type, UFConstants.UF_solid_body_subtype, UFConstants.UF_UI_SEL_FEATURE_ANY_FACE);
                 // 设置选择过滤器：选择实体面
                 Selection.MaskTriple[] selection0_filter = {selectionFilter};
                 // ClearAndEnableSpecific turns off every other type, so only objects matching the

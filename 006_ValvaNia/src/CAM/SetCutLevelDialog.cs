@@ -281,7 +281,7 @@ namespace ValvaNia.CAM
                 list_box0.SetDeleteHandler(DeleteCallback);
                 // Both selection blocks share this one filter. Objects from selection1 are later
                 // cast to Face.
-                Selection.MaskTriple maskTriple0 = new Selection.MaskTriple(NXOpen.UF.UFConstants.UF_solid_type, NXOpen.UF.UFConstants.UF_solid_body_subtype, 20);
+                Selection.MaskTriple maskTriple0 = new Selection.MaskTriple(NXOpen.UF.UFConstants.UF_solid_type, NXOpen.UF.UFConstants.UF_solid_body_subtype, NXOpen.UF.UFConstants.UF_UI_SEL_FEATURE_ANY_FACE);
                 Selection.MaskTriple[] mask_array0 = { maskTriple0 };
                 selection0.SetSelectionFilter(Selection.SelectionAction.ClearAndEnableSpecific, mask_array0);
                 selection1.SetSelectionFilter(Selection.SelectionAction.ClearAndEnableSpecific, mask_array0);

@@ -1121,9 +1121,9 @@ namespace ValvaNia.CAM
                 list_box0.SetDeleteHandler(DeleteCallback);
                 Selection.MaskTriple[] mask =
                 {
-                    new Selection.MaskTriple(70, 0, 20),
-                    new Selection.MaskTriple(70, 0, 1),
-                    new Selection.MaskTriple(2, 0, 0)
+                    new Selection.MaskTriple(UFConstants.UF_solid_type, UFConstants.UF_solid_body_subtype, UFConstants.UF_UI_SEL_FEATURE_ANY_FACE),
+                    new Selection.MaskTriple(UFConstants.UF_solid_type, UFConstants.UF_solid_body_subtype, UFConstants.UF_UI_SEL_FEATURE_ANY_EDGE),
+                    new Selection.MaskTriple(UFConstants.UF_point_type, 0, 0)
                 };
                 selection0.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, mask);
                 selection1.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, mask);

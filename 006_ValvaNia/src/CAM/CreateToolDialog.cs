@@ -92,8 +92,8 @@ namespace ValvaNia.CAM
             List<string> bitmaps = new List<string>();
             foreach (object value in values)
             {
-                string ii = PubClass.GetItemDispName(tooltype.GetField(value.ToString()));
-                toolTyeShows.Add(ii);
+                string displayName = PubClass.GetItemDispName(tooltype.GetField(value.ToString()));
+                toolTyeShows.Add(displayName);
                 ToolTypes.Add(value.ToString());
                 // Round nose mills reuse the mill icon, so the bitmap name becomes Mt_MILL.24.
                 string bit = value.ToString() == "ROUND_NOSE_MILL" ? "MILL" : value.ToString();

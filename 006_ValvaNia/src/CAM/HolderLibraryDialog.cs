@@ -532,7 +532,7 @@ namespace ValvaNia.CAM {
         {
             // The holder field is a cloned snapshot of what was last drawn. Comparing against it
             // detects in-place edits to CurrentHolder, which a reference comparison would miss.
-            bool f = !CheckEq(this.Data.CurrentHolder, holder);
+            bool holderChanged = !CheckEq(this.Data.CurrentHolder, holder);
             if (togglePreview.Value)
             {
                 // Redraw only when the holder changed or nothing has been drawn yet; otherwise
@@ -542,7 +542,7 @@ namespace ValvaNia.CAM {
                     toolHolderPreview.HidePreview();
                     holder = null;
                 }
-                else if (f || holder == null)
+                else if (holderChanged || holder == null)
                 {
                     toolHolderPreview.Preview(this.Data.CurrentHolder,null);
                     // Store a clone, not the reference, so later edits to the current holder are

@@ -364,12 +364,12 @@ namespace ValvaNia.CAM
 
                     GeometrySet scList = scLists.FindItem(0);
                     List<Face> facesList = new List<Face>();
-                    int oddcount = scLists.Length;
-                    for (int i = 0; i < oddcount; i++)
+                    int setCount = scLists.Length;
+                    for (int i = 0; i < setCount; i++)
                     {
-                        GeometrySet Gset = scLists.FindItem(i);
-                        var ff = Gset.GetItems();
-                        foreach (var item in ff)
+                        GeometrySet geometrySet = scLists.FindItem(i);
+                        var setItems = geometrySet.GetItems();
+                        foreach (var item in setItems)
                         {
                             var face = item as Face;
                             facesList.Add(face);

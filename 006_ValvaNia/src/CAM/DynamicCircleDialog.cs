@@ -97,7 +97,7 @@ namespace ValvaNia.CAM
                             // Created curves are always put on layer 1, so that layer's status is
                             // set after each placement and the view is regenerated.
                             SetLayerStatus(1, 1);
-                            ((ModelingView)((BasePart)Session.GetSession().Parts.Work).ModelingViews.WorkView).Regenerate();
+                            ((BasePart)Session.GetSession().Parts.Work).ModelingViews.WorkView.Regenerate();
                         }
                         // Exited loop, dialog will reopen
                     }
@@ -108,7 +108,7 @@ namespace ValvaNia.CAM
                         if (result)
                         {
                             SetLayerStatus(1, 1);
-                            ((ModelingView)((BasePart)Session.GetSession().Parts.Work).ModelingViews.WorkView).Regenerate();
+                            ((BasePart)Session.GetSession().Parts.Work).ModelingViews.WorkView.Regenerate();
                         }
                         // Loop continues, dialog reopens
                     }

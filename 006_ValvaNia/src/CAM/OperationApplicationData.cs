@@ -95,11 +95,11 @@ namespace ValvaNia.CAM
                     {
                         // Only the first configured entry with the same OperationName is reused.
                         // Operations without a match keep the defaults taken from the operation.
-                        var op = ((IEnumerable<OperationApplication>)operationApplications).Where(oper => oper.OperationName == operation.Name).ToArray();
+                        var matches = operationApplications.Where(oper => oper.OperationName == operation.Name).ToArray();
                         OperationApplication oldOperationApp = null;
-                        if (op != null && op.Length > 0)
+                        if (matches != null && matches.Length > 0)
                         {
-                            oldOperationApp = op[0];
+                            oldOperationApp = matches[0];
                         }
                         OperationApplication operationApplication = AddOperationApplication(oldOperationApp, operation, this.TemplateName);
                         keyValuePairs.Add(operationApplication, operation);

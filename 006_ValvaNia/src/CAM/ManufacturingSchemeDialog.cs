@@ -1714,8 +1714,7 @@ namespace ValvaNia.CAM
             }
 
             // 2. 在刀具库中查找匹配名称（区分大小写）
-            var tool = toolLibrary.Tools.FirstOrDefault(d => d.ToolName == toolName);
-            return tool;
+            return toolLibrary.Tools.FirstOrDefault(d => d.ToolName == toolName);
         }
 
         #region Helper

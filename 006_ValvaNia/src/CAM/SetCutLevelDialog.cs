@@ -624,8 +624,7 @@ namespace ValvaNia.CAM
 
         private Face GetTopFace()
         {
-            var top = (Face)selection0.GetSelectedObjects()[0];
-            return top;
+            return (Face)selection0.GetSelectedObjects()[0];
         }
 
         /// <summary>

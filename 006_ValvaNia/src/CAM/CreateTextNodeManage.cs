@@ -235,19 +235,19 @@ namespace ValvaNia.CAM
                     id = CreateGroup.CreateGroup.GetAutoIncrease(_tmpId);
                 else
                     id = _tmpId;
-                var arr = AddTexts(id, p);
+                var notes = AddTexts(id, p);
                 // A failed cell does not advance _tmpId, so the next cell gets the same number
                 // again.
-                if (arr.Count == 0) return;
-                _texts.AddRange(arr);
+                if (notes.Count == 0) return;
+                _texts.AddRange(notes);
                 _tmpId = id;
                 // 添加电极类型与标记映射
                 if (!_eleTypeTagMap.ContainsKey(_currentEleType))
                 {
                     // 只取第一个文本对象（第一行）
-                    _eleTypeTagMap.Add(_currentEleType, arr[0].Tag);
+                    _eleTypeTagMap.Add(_currentEleType, notes[0].Tag);
                     // 取所有文本对象
-                    _eleTypeTagGroupMap.Add(_currentEleType, arr.Select(textObject => textObject.Tag).ToList());
+                    _eleTypeTagGroupMap.Add(_currentEleType, notes.Select(textObject => textObject.Tag).ToList());
                 }
             }
 

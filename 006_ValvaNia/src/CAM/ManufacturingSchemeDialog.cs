@@ -181,12 +181,12 @@ namespace ValvaNia.CAM
                 { }
                 else if (block == btNewScheme)
                 {
-                    // arr[0] is the entered name and arr[1] is the tool library name for the new
+                    // nameAndLibrary[0] is the entered name and [1] is the tool library name for the new
                     // scheme. A name that is empty after trimming cancels creation without a
                     // message.
                     var newName = Data.GetManufacturingSchemeName(null, false);
-                    var arr = NewManufacturingSchemeDialog.GetString(Data.Schemes, newName);
-                    newName = arr[0];
+                    var nameAndLibrary = NewManufacturingSchemeDialog.GetString(Data.Schemes, newName);
+                    newName = nameAndLibrary[0];
                     newName = newName.Trim();
                     if (string.IsNullOrEmpty(newName))
                     {
@@ -197,7 +197,7 @@ namespace ValvaNia.CAM
                         Guid = Guid.NewGuid().ToString(),
                         Name = newName,
                         Description = "",
-                        ToolLibraryName = arr[1]
+                        ToolLibraryName = nameAndLibrary[1]
                     };
                     Data.Schemes.Add(node);
                     // The node for the new scheme exists only after the full refresh, so the

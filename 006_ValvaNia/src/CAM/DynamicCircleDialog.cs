@@ -411,24 +411,24 @@ namespace ValvaNia.CAM
             // diameter and the circle touches its sides. For diameter 5, the corners sit at ±2.5
             // along xBox and yBox.
             double a = radius;
-            double s1x = screenPos[0], s1y = screenPos[1], s1z = screenPos[2];
+            double screenX = screenPos[0], screenY = screenPos[1], screenZ = screenPos[2];
             double[,] box = new double[4, 3];
 
-            box[0, 0] = s1x - a * xBox.X - a * yBox.X;
-            box[0, 1] = s1y - a * xBox.Y - a * yBox.Y;
-            box[0, 2] = s1z - a * xBox.Z - a * yBox.Z;
+            box[0, 0] = screenX - a * xBox.X - a * yBox.X;
+            box[0, 1] = screenY - a * xBox.Y - a * yBox.Y;
+            box[0, 2] = screenZ - a * xBox.Z - a * yBox.Z;
 
-            box[1, 0] = s1x + a * xBox.X - a * yBox.X;
-            box[1, 1] = s1y + a * xBox.Y - a * yBox.Y;
-            box[1, 2] = s1z + a * xBox.Z - a * yBox.Z;
+            box[1, 0] = screenX + a * xBox.X - a * yBox.X;
+            box[1, 1] = screenY + a * xBox.Y - a * yBox.Y;
+            box[1, 2] = screenZ + a * xBox.Z - a * yBox.Z;
 
-            box[2, 0] = s1x + a * xBox.X + a * yBox.X;
-            box[2, 1] = s1y + a * xBox.Y + a * yBox.Y;
-            box[2, 2] = s1z + a * xBox.Z + a * yBox.Z;
+            box[2, 0] = screenX + a * xBox.X + a * yBox.X;
+            box[2, 1] = screenY + a * xBox.Y + a * yBox.Y;
+            box[2, 2] = screenZ + a * xBox.Z + a * yBox.Z;
 
-            box[3, 0] = s1x - a * xBox.X + a * yBox.X;
-            box[3, 1] = s1y - a * xBox.Y + a * yBox.Y;
-            box[3, 2] = s1z - a * xBox.Z + a * yBox.Z;
+            box[3, 0] = screenX - a * xBox.X + a * yBox.X;
+            box[3, 1] = screenY - a * xBox.Y + a * yBox.Y;
+            box[3, 2] = screenZ - a * xBox.Z + a * yBox.Z;
 
             if (showCircle)
             {

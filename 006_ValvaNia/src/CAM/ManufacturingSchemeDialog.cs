@@ -1298,8 +1298,8 @@ namespace ValvaNia.CAM
                 var draggedData = new List<ManufacturingSchemeItem>();
                 // Only the first selected item is checked for membership in the current scheme's
                 // list.
-                int index_t = treeManufacturingSchemeManager.CurrentDataRow.ManufacturingSchemeItems.IndexOf(treeManufacturingSchemeItemManager.GetValue(selectedNodes[0]));
-                if (index_t==-1)
+                int firstSelectedIndex = treeManufacturingSchemeManager.CurrentDataRow.ManufacturingSchemeItems.IndexOf(treeManufacturingSchemeItemManager.GetValue(selectedNodes[0]));
+                if (firstSelectedIndex==-1)
                 {
                     return false;
                 }
@@ -1600,8 +1600,8 @@ namespace ValvaNia.CAM
             // Returns -1 for a missing library, otherwise the number of bad tool names. In the
             // default pass, blank names are counted but left as they are.
             int nullToolCount = 0;                                                             // 统计无效刀具数量
-            var tLib = CamConfigData.Config.ToolLibrarys.FirstOrDefault(d => d.Name == scheme.ToolLibraryName);
-            if (tLib is null)
+            var toolLibrary = CamConfigData.Config.ToolLibrarys.FirstOrDefault(d => d.Name == scheme.ToolLibraryName);
+            if (toolLibrary is null)
                 return -1;
             if (isTool)
             {
@@ -1617,7 +1617,7 @@ namespace ValvaNia.CAM
                     }
 
                     // 刀具存在性检查（区分大小写）
-                    bool toolExists = tLib.Tools.Any(t => t.ToolName == currentToolName);
+                    bool toolExists = toolLibrary.Tools.Any(t => t.ToolName == currentToolName);
 
                     // Names must match exactly, including case. An unknown name is cleared to ""
                     // and counted.
@@ -1645,7 +1645,7 @@ namespace ValvaNia.CAM
                     }
 
                     // 刀具存在性检查（区分大小写）
-                    bool toolExists = tLib.Tools.Any(t => t.ToolName == currentToolName);
+                    bool toolExists = toolLibrary.Tools.Any(t => t.ToolName == currentToolName);
 
                     if (!toolExists)
                     {

@@ -191,25 +191,25 @@ namespace ValvaNia.CAM
             //获取底部余量和侧壁余量
             uf.Param.AskDoubleValue(operation.Tag, 264, out double PartFloorStock);
             uf.Param.AskDoubleValue(operation.Tag, 265, out double PartSideStock);
-            NXOpen.CAM.MillOperationBuilder mill_operation_builder1;
-            mill_operation_builder1 = OperationHelper.GetOperationBuilder(operation);//获取当前工序的builder
+            NXOpen.CAM.MillOperationBuilder millOperationBuilder;
+            millOperationBuilder = OperationHelper.GetOperationBuilder(operation);//获取当前工序的builder
             //获取误差
-            double horzntlToler = mill_operation_builder1.CutParameters.Tolerances.Value0;
-            double vrticlToler = mill_operation_builder1.CutParameters.Tolerances.Value1;
+            double horzntlToler = millOperationBuilder.CutParameters.Tolerances.Value0;
+            double vrticlToler = millOperationBuilder.CutParameters.Tolerances.Value1;
 
             operationApplication.PartFloorStock = PartFloorStock;//底部余量
             operationApplication.PartSideStock = PartSideStock;//侧壁余量
             operationApplication.Tolerance = Math.Min(horzntlToler, vrticlToler);//误差
 
             //获取参考刀具
-            var refTool = mill_operation_builder1.ReferenceTool;
+            var refTool = millOperationBuilder.ReferenceTool;
             if (refTool != null)
             {
                 operationApplication.ReferenceTool = refTool.Name;
             }
             // The builder must not be used after Destroy. The default tool is read from the
             // operation's machine-tool parent, and is left as it was when that parent is not a Tool.
-            mill_operation_builder1.Destroy();
+            millOperationBuilder.Destroy();
 
             //获取默认刀具
             var tool = operation.GetParent(CAMSetup.View.MachineTool) as NXOpen.CAM.Tool;

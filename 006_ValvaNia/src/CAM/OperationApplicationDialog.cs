@@ -779,9 +779,9 @@ namespace ValvaNia.CAM
                 // 查找操作对象
                 var cutData = camsetup.CAMOperationCollection.FindObject(operationName);
                 var afterCutData = camsetup.CAMOperationCollection.FindObject(previousOperationName);
-                var nc = new CAMObject[] { cutData };
+                var movedObjects = new CAMObject[] { cutData };
                 // 移动操作对象
-                camsetup.MoveObjects(CAMSetup.View.ProgramOrder, nc, afterCutData, position);
+                camsetup.MoveObjects(CAMSetup.View.ProgramOrder, movedObjects, afterCutData, position);
                 // 刷新界面
                 UFSession.GetUFSession().UiOnt.Refresh();
             }

@@ -148,12 +148,12 @@ namespace ValvaNia.CAM
                 NXOpen.Features.Feature feature = extractFeature as NXOpen.Features.Feature;
                 // The feature rule picks up every face of the extracted sheet, so the whole copy
                 // moves as one.
-                var fr = workPart.ScRuleFactory.CreateRuleFaceFeature(new NXOpen.Features.Feature[] { feature });
-                builderFaceMove.FaceToMove.FaceCollector.ReplaceRules(new SelectionIntentRule[] { fr }, false);
+                var faceRule = workPart.ScRuleFactory.CreateRuleFaceFeature(new NXOpen.Features.Feature[] { feature });
+                builderFaceMove.FaceToMove.FaceCollector.ReplaceRules(new SelectionIntentRule[] { faceRule }, false);
                 builderFaceMove.Commit();
                 builderFaceMove.Destroy();
                 // 3. 对偏置的面去除参数
-                RemoveParametersBuilder rb = workPart.Features.CreateRemoveParametersBuilder();
+                RemoveParametersBuilder removeParametersBuilder = workPart.Features.CreateRemoveParametersBuilder();
                 Tag extractFeat = extractFeature.Tag;
                 Tag aBody = Tag.Null;
                 UFSession ufSession = UFSession.GetUFSession();
@@ -171,14 +171,14 @@ namespace ValvaNia.CAM
                 // are recorded for it.
                 if (body != null)
                 {
-                    rb.Objects.Add(body);
-                    rb.Commit();
+                    removeParametersBuilder.Objects.Add(body);
+                    removeParametersBuilder.Commit();
                     // Faces are read after parameters are removed, so the cut area receives the
                     // faces of the non-parametric body.
                     faces = body.GetFaces();
                     addedFaces.AddRange(faces.ToList());
                 }
-                rb.Destroy();
+                removeParametersBuilder.Destroy();
             }
             UFSession.GetUFSession().Obj.AskTypeAndSubtype(Operation.Tag, out _, out int subType);
             // Each supported subtype creates its own builder type; all of them pass PartGeometry

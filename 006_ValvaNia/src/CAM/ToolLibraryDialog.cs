@@ -1034,8 +1034,8 @@ namespace ValvaNia.CAM
             try
             {
                 // 先刷新UF显示
-                UFSession ufses = UFSession.GetUFSession();
-                ufses.Disp.Refresh();
+                UFSession ufSession = UFSession.GetUFSession();
+                ufSession.Disp.Refresh();
 
                 // 刷新所有视图
                 foreach (NXOpen.View view in workPart.Views)

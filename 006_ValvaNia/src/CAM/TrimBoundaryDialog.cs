@@ -181,8 +181,8 @@ namespace ValvaNia.CAM
             where TBuilder : class
         {
             ufSession.Obj.AskTypeAndSubtype(Operation.Tag, out _, out int opType);
-            var perent = getBoundary(builder);
-            return new OperationBuilderContext(opType, builder, perent, null);
+            var boundary = getBoundary(builder);
+            return new OperationBuilderContext(opType, builder, boundary, null);
         }
 
         private OperationBuilderContext BuildPlanarCtx(int opType)

@@ -1017,16 +1017,16 @@ namespace ValvaNia.CAM
 
         private void ApplyRatio()
         {
-            var RTFDepth = TargetTool.CuttingParameters.FirstOrDefault(a => a.TypeValue == "FinishPlanar").Depth;
+            var finishPlanarDepth = TargetTool.CuttingParameters.FirstOrDefault(a => a.TypeValue == "FinishPlanar").Depth;
             foreach (var item in TargetTool.CuttingParameters)
             {
                 if (item.TypeValue == "SemiFinishContour" || item.TypeValue == "SemiFinishPlanar")
                 {
-                    item.Depth = RTFDepth * TargetTool.DepthRatio.STFDepthRatio;
+                    item.Depth = finishPlanarDepth * TargetTool.DepthRatio.STFDepthRatio;
                 }
                 else if (item.TypeValue == "RoughCut")
                 {
-                    item.Depth = RTFDepth * TargetTool.DepthRatio.RTFDepthRatio;
+                    item.Depth = finishPlanarDepth * TargetTool.DepthRatio.RTFDepthRatio;
                 }
             }
             LoadFromTargetTool();
@@ -1034,10 +1034,10 @@ namespace ValvaNia.CAM
         }
         private void MakeConstant()
         {
-            var RTFDepth = TargetTool.CuttingParameters.FirstOrDefault(a => a.TypeValue == "FinishPlanar").Depth;
+            var finishPlanarDepth = TargetTool.CuttingParameters.FirstOrDefault(a => a.TypeValue == "FinishPlanar").Depth;
             foreach (var item in TargetTool.CuttingParameters)
             {
-                item.Depth = RTFDepth;
+                item.Depth = finishPlanarDepth;
             }
             LoadFromTargetTool();
             RefreshTree();

@@ -208,8 +208,8 @@ namespace ValvaNia.CAM
 
                         // Rejects a name already used by any loaded operation. The comparison is
                         // an exact, case-sensitive match.
-                        var opration = Data.Operations.Where(d => d.Name == newName).ToArray();
-                        if (opration.Length > 0)
+                        var sameNameOperations = Data.Operations.Where(d => d.Name == newName).ToArray();
+                        if (sameNameOperations.Length > 0)
                         {
                             theUI.NXMessageBox.Show(ManufacturingRes.Input_OperationApplication_Name, NXMessageBox.DialogType.Warning, string.Format(ManufacturingRes.Operation_Name_Already_Exists, newName));
                             return 0;

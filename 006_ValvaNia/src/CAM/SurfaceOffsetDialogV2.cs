@@ -333,11 +333,11 @@ namespace ValvaNia.CAM
                 millGeomBuilder.Destroy();
 
                 // 将工序移动到工件几何组
-                CAMObject[] CAMObject = new CAMObject[1];
-                CAMObject[0] = Operation;
+                CAMObject[] movedObjects = new CAMObject[1];
+                movedObjects[0] = Operation;
                 workPart.CAMSetup.MoveObjects(
                    CAMSetup.View.Geometry, 
-                   CAMObject,
+                   movedObjects,
                    workpiece, 
                    CAMSetup.Paste.After);
 

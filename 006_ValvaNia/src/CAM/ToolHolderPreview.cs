@@ -566,8 +566,8 @@ namespace ValvaNia.CAM
                     // The chamfer angle is the full included tip angle in degrees. Radius 5 and
                     // TipLength 5 give atan(1) = 45°, doubled to 90.
                     double coneAngle = Math.Atan(radius / tool.TipLength);
-                    double AngleDouble = coneAngle * 2 * (180 / Math.PI);
-                    Utils.BodyTools.CreateChamfer(edgeInfo.BaseFaceEdges, name, tool.TipLength, AngleDouble);
+                    double includedAngle = coneAngle * 2 * (180 / Math.PI);
+                    Utils.BodyTools.CreateChamfer(edgeInfo.BaseFaceEdges, name, tool.TipLength, includedAngle);
                 }
             }
 
@@ -1043,8 +1043,8 @@ namespace ValvaNia.CAM
             {
                 if (tag != Tag.Null)
                 {
-                    var st = NXObjectManager.Get(tag);
-                    NXObject nXObject = st as NXObject;
+                    var taggedObject = NXObjectManager.Get(tag);
+                    NXObject nXObject = taggedObject as NXObject;
                     if (nXObject != null)
                     {
                         ufs.Obj.DeleteObject(tag);

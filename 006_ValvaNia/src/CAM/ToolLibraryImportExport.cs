@@ -723,10 +723,10 @@ namespace ValvaNia.CAM
                 {
                     // Alternate layouts split the step value into a constant column and a
                     // tool-percent column. The constant one wins when both are filled.
-                    var c = GetValueInRange(workbookPart, cells, headerMap, start, end, new[] { "步距（恒定）", "步距(恒定" });
-                    var t = GetValueInRange(workbookPart, cells, headerMap, start, end, new[] { "步距（刀具%", "步距(刀具%" });
-                    if (!string.IsNullOrWhiteSpace(c)) stepValStr = c;
-                    else if (!string.IsNullOrWhiteSpace(t)) stepValStr = t;
+                    var constantStep = GetValueInRange(workbookPart, cells, headerMap, start, end, new[] { "步距（恒定）", "步距(恒定" });
+                    var toolPercentStep = GetValueInRange(workbookPart, cells, headerMap, start, end, new[] { "步距（刀具%", "步距(刀具%" });
+                    if (!string.IsNullOrWhiteSpace(constantStep)) stepValStr = constantStep;
+                    else if (!string.IsNullOrWhiteSpace(toolPercentStep)) stepValStr = toolPercentStep;
                 }
 
                 // int.TryParse rejects decimals, so a speed or feed such as "1200.5" becomes 0.

@@ -872,7 +872,7 @@ namespace ValvaNia.CAM
                 ufs.Modl.AskFaceData(face.Tag, out faceType, root, dir, box, out major, out minor, out sense);
                 // Face type 22 is reported as infinite in both directions without evaluating the
                 // surface.
-                if (faceType == 22)
+                if (faceType == (int)Utils.Data.FaceTypeEnum.BoundedPlane)
                 {
                     minR = double.PositiveInfinity;
                     maxR = double.PositiveInfinity;

@@ -175,8 +175,7 @@ namespace ValvaNia.CAM.Data
         {
             // Box comes from AskFaceData and is not mapped to the WCS; for zmin 10 and zmax 30
             // this returns 20.
-            double centerZ = (Box[2] + Box[5]) / 2;
-            return centerZ;
+            return (Box[2] + Box[5]) / 2;
         }
 
         /// <summary>

@@ -154,15 +154,15 @@ namespace ValvaNia.CAM
                 builderFaceMove.Destroy();
                 // 3. 对偏置的面去除参数
                 RemoveParametersBuilder removeParametersBuilder = workPart.Features.CreateRemoveParametersBuilder();
-                Tag extractFeat = extractFeature.Tag;
-                Tag aBody = Tag.Null;
+                Tag extractFeatureTag = extractFeature.Tag;
+                Tag bodyTag = Tag.Null;
                 UFSession ufSession = UFSession.GetUFSession();
                 // This asks for the sheet body produced by the extract feature.
-                ufSession.Modl.AskFeatBody(extractFeat, out aBody);
+                ufSession.Modl.AskFeatBody(extractFeatureTag, out bodyTag);
 
-                Body body = NXObjectManager.Get(aBody) as Body;
+                Body body = NXObjectManager.Get(bodyTag) as Body;
                 // The extracted body is put on layer 252.
-                UFSession.GetUFSession().Obj.SetLayer(aBody, 252);
+                UFSession.GetUFSession().Obj.SetLayer(bodyTag, 252);
 
                 // 加入容器中，便于后面放到工件几何组
                 addedBodies.Add(body);

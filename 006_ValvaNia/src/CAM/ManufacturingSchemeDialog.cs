@@ -1686,8 +1686,7 @@ namespace ValvaNia.CAM
                 return Array.Empty<string>();
             }
             // 映射刀具参数Name
-            string[] cuttingNames = tool.CuttingParameters.Select(p => p.Name).ToArray() ?? new string[0];
-            return cuttingNames;
+            return tool.CuttingParameters.Select(p => p.Name).ToArray() ?? new string[0];
         }
 
         /// <summary>

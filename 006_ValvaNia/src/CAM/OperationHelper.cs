@@ -144,28 +144,23 @@ namespace ValvaNia.CAM
             Part workPart = theSession.Parts.Work;
             if (operation is PlanarMilling)
             {
-                PlanarMillingBuilder planarMillingBuilder = workPart.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(operation);
-                return planarMillingBuilder;
+                return workPart.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(operation);
             }
             else if (operation is CavityMilling)
             {
-                CavityMillingBuilder cavityMillingBuilder = workPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
-                return cavityMillingBuilder;
+                return workPart.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
             }
             else if (operation is FaceMilling)
             {
-                FaceMillingBuilder faceMillingBuilder = workPart.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
-                return faceMillingBuilder;
+                return workPart.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
             }
             else if (operation is SurfaceContour)
             {
-                SurfaceContourBuilder surfaceContourBuilder = workPart.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
-                return surfaceContourBuilder;
+                return workPart.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
             }
             else if (operation is ZLevelMilling)
             {
-                ZLevelMillingBuilder zlevelMillingBuilder = workPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
-                return zlevelMillingBuilder;
+                return workPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
             }
             else
             {

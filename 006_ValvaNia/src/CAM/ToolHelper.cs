@@ -46,9 +46,7 @@ namespace ValvaNia.CAM
             NCGroup tool = workPart.CAMSetup.CAMGroupCollection.CreateTool(nCGroup, typeName, subtypeName, NCGroupCollection.UseDefaultName.False, name);
 
             // This cast assumes CreateTool always returns a Tool for these template names.
-            NXOpen.CAM.Tool toolNX = (NXOpen.CAM.Tool)tool;
-
-            return toolNX;
+            return (NXOpen.CAM.Tool)tool;
         }
 
         /// <summary>

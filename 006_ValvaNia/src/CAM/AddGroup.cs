@@ -9,9 +9,9 @@ namespace ValvaNia.CAM
     {
         public static OperationStepEnum? Main()
         {
-            AddGroupDialog test = new AddGroupDialog();
-            test.Show();
-            return test.StepEnum;
+            AddGroupDialog dialog = new AddGroupDialog();
+            dialog.Show();
+            return dialog.StepEnum;
         }
     }
 

@@ -34,13 +34,13 @@ namespace ValvaNia.CAM
             {
                 // Restores the part that was displayed before the dialog opened, whether or not
                 // the user confirmed.
-                theSession.Parts.SetDisplay(currentDisplayPart, true, true, out PartLoadStatus partLoadStatus1);
+                theSession.Parts.SetDisplay(currentDisplayPart, true, true, out PartLoadStatus partLoadStatus);
                 dialog.Data.Colse();
                 return dialog.Data.SelectOperationApplications;
             }
             else
             {
-                theSession.Parts.SetDisplay(currentDisplayPart, true, true, out PartLoadStatus partLoadStatus2);
+                theSession.Parts.SetDisplay(currentDisplayPart, true, true, out PartLoadStatus partLoadStatus);
                 dialog.Data.Colse();
                 return null;
             }

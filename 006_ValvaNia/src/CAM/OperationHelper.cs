@@ -174,13 +174,13 @@ namespace ValvaNia.CAM
             TaggedObject[] objects = new TaggedObject[1];
             objects[0] = operation;
             // This only queues the object; nothing is removed until DoUpdate runs.
-            int nErrs1 = theSession.UpdateManager.AddObjectsToDeleteList(objects);
+            int deleteListErrorCount = theSession.UpdateManager.AddObjectsToDeleteList(objects);
 
             Session.UndoMarkId markId;
             markId = default(Session.UndoMarkId);
 
             // A default mark id is passed, so this update is not tied to an undo mark set here.
-            int nErrs2 = theSession.UpdateManager.DoUpdate(markId);
+            int updateErrorCount = theSession.UpdateManager.DoUpdate(markId);
         }
 
     }

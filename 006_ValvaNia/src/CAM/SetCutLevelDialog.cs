@@ -669,18 +669,18 @@ namespace ValvaNia.CAM
             cutLevels.num_top_off_levels = _local.num_top_off_levels;
             arrayLength = _local.num_top_off_levels;
             structSize = Marshal.SizeOf(typeof(NXOpen.UF.CutLevelSingle));
-            long ptr2 = _local.top_off_levels.ToInt64();
+            long topOffPtr = _local.top_off_levels.ToInt64();
             if (arrayLength > 0)
             {
                 cutLevels.top_off_levels = new NXOpen.UF.CutLevelSingle[arrayLength];
             }
 
-            if (ptr2 != 0)
+            if (topOffPtr != 0)
             {
                 for (int i = 0; i < arrayLength; i++)
                 {
-                    cutLevels.top_off_levels[i] = (NXOpen.UF.CutLevelSingle)Marshal.PtrToStructure(new IntPtr(ptr2), typeof(NXOpen.UF.CutLevelSingle));
-                    ptr2 += structSize;
+                    cutLevels.top_off_levels[i] = (NXOpen.UF.CutLevelSingle)Marshal.PtrToStructure(new IntPtr(topOffPtr), typeof(NXOpen.UF.CutLevelSingle));
+                    topOffPtr += structSize;
                 }
             }
             _local.top_off_levels = IntPtr.Zero;

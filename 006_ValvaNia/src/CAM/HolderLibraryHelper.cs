@@ -23,13 +23,13 @@ namespace ValvaNia.CAM
         /// <summary>
         /// The library whose existing names GetUniqueHolderName checks for duplicates.
         /// </summary>
-        private HolderLibraryData mHolderManager;
+        private HolderLibraryData holderLibrary;
 
-        public HolderLibraryHelper(HolderLibraryData a)
+        public HolderLibraryHelper(HolderLibraryData holderLibrary)
         {
-            mHolderManager = a;
+            this.holderLibrary = holderLibrary;
         }
-        public void ExportToXlsx(List<Holder> a)
+        public void ExportToXlsx(List<Holder> holders)
         {
             FolderBrowserDialog folderDialog = new FolderBrowserDialog
             {
@@ -43,7 +43,7 @@ namespace ValvaNia.CAM
             try
             {
                 int exportCount = 0;
-                if (a == null || a.Count == 0)
+                if (holders == null || holders.Count == 0)
                 {
                     string baseFileName = "HolderTemplate";
                     string fileName = baseFileName + ".xlsx";
@@ -93,7 +93,7 @@ namespace ValvaNia.CAM
                 }
                 else
                 {
-                    foreach (Holder holder in a)
+                    foreach (Holder holder in holders)
                     {
                         // A null HolderName falls back to the position in the list, for example
                         // "Holder_3" for the third holder. The chosen name also becomes the sheet
@@ -207,7 +207,7 @@ namespace ValvaNia.CAM
 
                 // The message depends on the same empty-list test as above, so a null or empty
                 // list always reports the template message.
-                string message = a == null || a.Count == 0
+                string message = holders == null || holders.Count == 0
      ? HolderLibraryRes.The_empty_template_is_exported_successfully_you_can_fill_in_the_data_and_re_import_it
      : string.Format(HolderLibraryRes.Export_Files_Success, exportCount, exportDirectory);
 
@@ -357,9 +357,9 @@ namespace ValvaNia.CAM
         {
             if (string.IsNullOrWhiteSpace(baseName))
             {
-                // A blank base name gets its name from mHolderManager instead of from the suffix
+                // A blank base name gets its name from holderLibrary instead of from the suffix
                 // loop.
-                return mHolderManager.GetHolderName(string.Empty);
+                return holderLibrary.GetHolderName(string.Empty);
             }
 
             string uniqueName = baseName;
@@ -367,9 +367,9 @@ namespace ValvaNia.CAM
 
             // The name match ignores case, so "ABC" and "abc" count as the same holder. Names are
             // numbered from the base name: "H", then "H1", "H2", and so on. Holders imported
-            // earlier in this batch are not in mHolderManager yet, so two files whose names differ
+            // earlier in this batch are not in holderLibrary yet, so two files whose names differ
             // only by case may get the same name.
-            while (mHolderManager.Holders.Any(h => h.HolderName.Equals(uniqueName, StringComparison.OrdinalIgnoreCase)))
+            while (holderLibrary.Holders.Any(h => h.HolderName.Equals(uniqueName, StringComparison.OrdinalIgnoreCase)))
             {
                 uniqueName = $"{baseName}{suffix}";
                 System.Diagnostics.Debug.WriteLine(string.Format(HolderLibraryRes.Duplicate_Name_Trying, uniqueName));

@@ -47,7 +47,7 @@ namespace GalnoZo.Config
             Type type = Config.GetType();
             this.Text = PubClass.GetItemDispName(type);
             PropertyInfo[] propertys = type.GetProperties(BindingFlags.Instance | BindingFlags.Public);
-            Dictionary<string, List<PropertyInfo>> dic = new Dictionary<string, List<PropertyInfo>>();
+            Dictionary<string, List<PropertyInfo>> propertiesByTab = new Dictionary<string, List<PropertyInfo>>();
             List<PropertyInfo> listProps = new List<PropertyInfo>();
             foreach (var property in propertys)
             {
@@ -67,16 +67,16 @@ namespace GalnoZo.Config
                         // title comes from the first property in the group, localised by
                         // GetConfigTypeDispName.
                         string key = ((ConfigTypeAttribute)att).DefaultLanguage;
-                        if (!dic.ContainsKey(key))
+                        if (!propertiesByTab.ContainsKey(key))
                         {
-                            dic.Add(key, new List<PropertyInfo>());
+                            propertiesByTab.Add(key, new List<PropertyInfo>());
                         }
-                        dic[key].Add(property);
+                        propertiesByTab[key].Add(property);
                     }
                 }
             }
             this.tcSub.TabPages.Clear();
-            foreach (var item in dic)
+            foreach (var item in propertiesByTab)
             {
                 TabPage tab = new TabPage();
                 this.tcSub.TabPages.Add(tab);
@@ -312,11 +312,11 @@ namespace GalnoZo.Config
         private void SelectColor_Click(object sender, EventArgs e)
         {
             Button button = (Button)sender;
-            ColorDialog color = new ColorDialog();
-            if (color.ShowDialog() == DialogResult.OK)
+            ColorDialog colorDialog = new ColorDialog();
+            if (colorDialog.ShowDialog() == DialogResult.OK)
             {
                 ColorPanel panel = button.Tag as ColorPanel;
-                panel.PanelColor = color.Color;
+                panel.PanelColor = colorDialog.Color;
             }
         }
 
@@ -332,23 +332,23 @@ namespace GalnoZo.Config
             table.Dock = DockStyle.Fill;
 
             Button button = new Button();
-            TextBox panel = new TextBox();
+            TextBox textBox = new TextBox();
             // The box and the button hold each other in Tag, so each handler can reach the other.
-            panel.Tag = button;
+            textBox.Tag = button;
             // Every change of Text, including values set by the binding, recolors the paired
             // button.
-            panel.TextChanged += textBox_TextChanged;
-            panel.DataBindings.Add("Text", this.source, pi.Name, true);
+            textBox.TextChanged += textBox_TextChanged;
+            textBox.DataBindings.Add("Text", this.source, pi.Name, true);
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            table.Controls.Add(panel, 0, table.RowStyles.Count - 1);
-            panel.Dock = DockStyle.Fill;
+            table.Controls.Add(textBox, 0, table.RowStyles.Count - 1);
+            textBox.Dock = DockStyle.Fill;
             button.Name = "SelectNXColorID";
             button.Text = "";
             button.Width = 100;
             button.Height = 24;
             button.Click += SelectMtNxColorIDButton_Click;
             table.Controls.Add(button, 1, table.RowStyles.Count - 1);
-            button.Tag = panel;
+            button.Tag = textBox;
         }
 
         private void textBox_TextChanged(object sender, EventArgs e)
@@ -376,19 +376,19 @@ namespace GalnoZo.Config
             table.Dock = DockStyle.Fill;
 
             Button button = new Button();
-            TextBox panel = new TextBox();
-            panel.Tag = button;
-            panel.DataBindings.Add("Text", this.source, pi.Name, true);
+            TextBox textBox = new TextBox();
+            textBox.Tag = button;
+            textBox.DataBindings.Add("Text", this.source, pi.Name, true);
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            table.Controls.Add(panel, 0, table.RowStyles.Count - 1);
-            panel.Dock = DockStyle.Fill;
+            table.Controls.Add(textBox, 0, table.RowStyles.Count - 1);
+            textBox.Dock = DockStyle.Fill;
             button.Name = "TestLoginServer";
             button.Text = ConfigFormRes.Login;
             button.Width = 100;
             button.Height = 24;
             button.Click += TestLoginServerButton_Click;
             table.Controls.Add(button, 1, table.RowStyles.Count - 1);
-            button.Tag = panel;
+            button.Tag = textBox;
         }
 
         private void TestLoginServerButton_Click(object sender, EventArgs e)
@@ -412,7 +412,7 @@ namespace GalnoZo.Config
 
         public void AddSingleByCall(System.Attribute at, PropertyInfo pi, TableLayoutPanel table)
         {
-            SingleFromCallListAttribute conlist = (SingleFromCallListAttribute)at;
+            SingleFromCallListAttribute callListAttribute = (SingleFromCallListAttribute)at;
             string propertyDisp = GalnoZo.PubClass.GetItemDispName(pi);
             System.Windows.Forms.Label propertyLab = new System.Windows.Forms.Label();
             propertyLab.Text = propertyDisp;
@@ -425,7 +425,7 @@ namespace GalnoZo.Config
             ComboBox cb = new ComboBox();
             List<DataItem> DataList = new List<DataItem>();
 
-            var function = conlist.GetDelegate();
+            var function = callListAttribute.GetDelegate();
             if (function != null)
             {
                 // Each returned item is stored as its ToString text, and that text is what the
@@ -448,7 +448,7 @@ namespace GalnoZo.Config
 
         private void AddSingleByStrings(System.Attribute at, PropertyInfo pi, TableLayoutPanel table)
         {
-            DormeTia.SingleFromStringsAttribute conlist = (DormeTia.SingleFromStringsAttribute)at;
+            DormeTia.SingleFromStringsAttribute stringsAttribute = (DormeTia.SingleFromStringsAttribute)at;
             string propertyDisp = GalnoZo.PubClass.GetItemDispName(pi);
             System.Windows.Forms.Label propertyLab = new System.Windows.Forms.Label();
             propertyLab.Text = propertyDisp;
@@ -461,11 +461,11 @@ namespace GalnoZo.Config
             ComboBox cb = new ComboBox();
             // The first non-empty source wins, tried in this order: RootConfig, Config,
             // ParentConfig.
-            List<DataItem> DataList = GetBaseList(this.RootConfig, conlist.PropertyName, !conlist.AllowEdit);
+            List<DataItem> DataList = GetBaseList(this.RootConfig, stringsAttribute.PropertyName, !stringsAttribute.AllowEdit);
             if(DataList == null || DataList.Count < 1)
-                DataList = GetBaseList(this.Config, conlist.PropertyName, !conlist.AllowEdit);
+                DataList = GetBaseList(this.Config, stringsAttribute.PropertyName, !stringsAttribute.AllowEdit);
             if (DataList == null || DataList.Count < 1)
-                DataList = GetBaseList(this.ParentConfig, conlist.PropertyName, !conlist.AllowEdit);
+                DataList = GetBaseList(this.ParentConfig, stringsAttribute.PropertyName, !stringsAttribute.AllowEdit);
 
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.Controls.Add(cb, 0, table.RowStyles.Count - 1);
@@ -474,7 +474,7 @@ namespace GalnoZo.Config
             cb.ValueMember = "Text";
             // A fixed list binds the selected value and allows only listed entries. An editable
             // list binds Text, so any typed value is stored.
-            if(!conlist.AllowEdit)
+            if(!stringsAttribute.AllowEdit)
             {
                 cb.DropDownStyle = ComboBoxStyle.DropDownList;
                 cb.DataSource = DataList;
@@ -533,19 +533,19 @@ namespace GalnoZo.Config
 
         private void AddSingleControlByBaseList(System.Attribute at, PropertyInfo pi, TableLayoutPanel table)
         {
-            DormeTia.SingleFromListAttribute conlist = (DormeTia.SingleFromListAttribute)at;
+            DormeTia.SingleFromListAttribute listAttribute = (DormeTia.SingleFromListAttribute)at;
             string propertyDisp = PubClass.GetItemDispName(pi);
-            Type memberType = conlist.MemberType;
+            Type memberType = listAttribute.MemberType;
             System.Collections.IList DataList = new System.Collections.ArrayList();
             // Options are looked up only under RootConfig. Without a RootConfig the list stays
             // empty.
-            GetBaseList(this.RootConfig, memberType, conlist.PropertyName, DataList);
+            GetBaseList(this.RootConfig, memberType, listAttribute.PropertyName, DataList);
             // The None entry is a clone of the first option with only Name changed. All its other
             // values, including the value member, are the first option's.
-            if (conlist.IsNone && DataList.Count > 0)
+            if (listAttribute.IsNone && DataList.Count > 0)
             {
-                iClone obj = ((iClone)DataList[0]);
-                iClone none = (iClone)obj.Clone();
+                iClone firstOption = ((iClone)DataList[0]);
+                iClone none = (iClone)firstOption.Clone();
                 none.Name = "None";
                 DataList.Insert(0, none);
             }
@@ -560,8 +560,8 @@ namespace GalnoZo.Config
 
             ComboBox cb = new ComboBox();
             cb.DataSource = DataList;
-            cb.DisplayMember = conlist.DisplayMember;
-            cb.ValueMember = conlist.ValueMember;
+            cb.DisplayMember = listAttribute.DisplayMember;
+            cb.ValueMember = listAttribute.ValueMember;
             cb.DropDownStyle = ComboBoxStyle.DropDownList;
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.Controls.Add(cb, 0, table.RowStyles.Count - 1);
@@ -580,12 +580,12 @@ namespace GalnoZo.Config
 
         private void AddMultipleControlByBaseList(System.Attribute at, PropertyInfo pi, TableLayoutPanel table)
         {
-            DormeTia.MultipleFromListAttribute conlist = (DormeTia.MultipleFromListAttribute)at;
+            DormeTia.MultipleFromListAttribute listAttribute = (DormeTia.MultipleFromListAttribute)at;
             string propertyDisp = PubClass.GetItemDispName(pi);
-            Type memberType = conlist.MemberType;
+            Type memberType = listAttribute.MemberType;
 
             System.Collections.IList DataList = new System.Collections.ArrayList();
-            GetBaseList(this.RootConfig, memberType, conlist.PropertyName, DataList);
+            GetBaseList(this.RootConfig, memberType, listAttribute.PropertyName, DataList);
             System.Windows.Forms.Label propertyLab = new System.Windows.Forms.Label();
             propertyLab.Text = propertyDisp;
             propertyLab.Padding = new Padding(0, 5, 0, 0);
@@ -608,8 +608,8 @@ namespace GalnoZo.Config
                     cb.DataSource = DataList;
                 }
                 catch (Exception) { }
-                cb.DisplayMember = conlist.DisplayMember;
-                cb.ValueMember = conlist.ValueMember;
+                cb.DisplayMember = listAttribute.DisplayMember;
+                cb.ValueMember = listAttribute.ValueMember;
             }
             cb.CheckOnClick = true;
             cb.Dock = DockStyle.Fill;
@@ -617,7 +617,7 @@ namespace GalnoZo.Config
 
         private void AddMultipleByEnum(System.Attribute at, PropertyInfo pi, TableLayoutPanel table)
         {
-            DormeTia.MultipleFromEnumAttribute conlist = at as DormeTia.MultipleFromEnumAttribute;
+            DormeTia.MultipleFromEnumAttribute enumAttribute = at as DormeTia.MultipleFromEnumAttribute;
             string propertyDisp = PubClass.GetItemDispName(pi);
             System.Windows.Forms.Label propertyLab = new System.Windows.Forms.Label();
             propertyLab.Text = propertyDisp;
@@ -628,7 +628,7 @@ namespace GalnoZo.Config
             propertyLab.Dock = DockStyle.Fill;
 
             CheckGroupByEnum panel = new CheckGroupByEnum();
-            panel.HideZero = conlist.HideZero;
+            panel.HideZero = enumAttribute.HideZero;
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             panel.EnumItem = pi.PropertyType;
             panel.DataBindings.Add("Tag", this.source, pi.Name, true);
@@ -764,17 +764,17 @@ namespace GalnoZo.Config
             table.Controls.Add(propertyLab, 0, table.RowStyles.Count - 1);
             table.Dock = DockStyle.Fill;
 
-            TextBox text = new TextBox();
-            text.DataBindings.Add("Text", this.source, pi.Name, true);
-            text.Validating += TextBox_Validating;
+            TextBox textBox = new TextBox();
+            textBox.DataBindings.Add("Text", this.source, pi.Name, true);
+            textBox.Validating += TextBox_Validating;
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            table.Controls.Add(text, 0, table.RowStyles.Count - 1);
-            text.Dock = DockStyle.Fill;
+            table.Controls.Add(textBox, 0, table.RowStyles.Count - 1);
+            textBox.Dock = DockStyle.Fill;
 
             propertyLab = new System.Windows.Forms.Label();
             propertyLab.ForeColor = Color.Red;
             // Each validated text box has its own red label in column 1 for messages.
-            TextBoxLabels.Add(text, propertyLab);
+            TextBoxLabels.Add(textBox, propertyLab);
             table.Controls.Add(propertyLab, 1, table.RowStyles.Count - 1);
             propertyLab.Dock = DockStyle.Fill;
         }
@@ -784,17 +784,17 @@ namespace GalnoZo.Config
             TextBox tb = (TextBox)sender;
             Binding bind = tb.DataBindings["Text"];
             BindingSource bs = (BindingSource)bind.DataSource;
-            object obj = bs.Current;
+            object boundObject = bs.Current;
             string fieldName = bind.BindingMemberInfo.BindingField;
             // Current is the bound Config, and the field name selects the property whose type and
             // attributes decide the check.
-            Type dataType = obj.GetType().GetProperty(fieldName).PropertyType;
-            Attribute att = Attribute.GetCustomAttribute(obj.GetType().GetProperty(fieldName), typeof(DormeTia.NotAllowNothingAttribute));
-            Attribute att1 = Attribute.GetCustomAttribute(obj.GetType().GetProperty(fieldName), typeof(DormeTia.RegexAttribute));
+            Type dataType = boundObject.GetType().GetProperty(fieldName).PropertyType;
+            Attribute notAllowNothing = Attribute.GetCustomAttribute(boundObject.GetType().GetProperty(fieldName), typeof(DormeTia.NotAllowNothingAttribute));
+            Attribute regexAttribute = Attribute.GetCustomAttribute(boundObject.GetType().GetProperty(fieldName), typeof(DormeTia.RegexAttribute));
             bool isVaild = false;
             // StockValue of a machining type is checked as a range. A failure shows the message in
             // the red label and keeps focus in the box.
-            if (obj is GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig && fieldName == nameof(GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig.StockValue))
+            if (boundObject is GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig && fieldName == nameof(GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig.StockValue))
             {
                 isVaild = GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig.TryParseStockValue(tb.Text.Trim(), out _, out _, out _);
                 TextBoxLabels[tb].Text = isVaild ? "" : "请输入有效范围，如 0.15-0.2 或 -0.02--0.01";
@@ -835,18 +835,18 @@ namespace GalnoZo.Config
             {
                 string regS = @"^\d+, \d+$";
                 Regex regex = new Regex(regS);
-                bool value = regex.IsMatch(tb.Text.Trim());
-                if (!(value))
+                bool isPoint = regex.IsMatch(tb.Text.Trim());
+                if (!(isPoint))
                 {
                     TextBoxLabels[tb].Text = ConfigFormRes.Value_validation_failed;
-                    e.Cancel = value;
+                    e.Cancel = isPoint;
                 }
                 else
                 {
                     TextBoxLabels[tb].Text = "";
                 }
             }
-            else if (att != null)
+            else if (notAllowNothing != null)
             {
                 if (string.IsNullOrEmpty(tb.Text.Trim()))
                 {
@@ -860,10 +860,10 @@ namespace GalnoZo.Config
             }
             // The regex check runs after the type checks, and its pattern is the attribute's
             // ToString text.
-            if (att1 != null)
+            if (regexAttribute != null)
             {
                 string Strsource = tb.Text.Trim();
-                string reg = att1.ToString();
+                string reg = regexAttribute.ToString();
                 Regex _regex = new Regex(reg);
                 Match m = _regex.Match(Strsource);
                 if (m.Success)
@@ -930,11 +930,11 @@ namespace GalnoZo.Config
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.Controls.Add(propertyLab, 0, table.RowStyles.Count - 1);
             table.Dock = DockStyle.Fill;
-            TextBox text = new TextBox();
-            text.DataBindings.Add("Text", this.source, pi.Name, true);
+            TextBox textBox = new TextBox();
+            textBox.DataBindings.Add("Text", this.source, pi.Name, true);
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            table.Controls.Add(text, 0, table.RowStyles.Count - 1);
-            text.Dock = DockStyle.Fill;
+            table.Controls.Add(textBox, 0, table.RowStyles.Count - 1);
+            textBox.Dock = DockStyle.Fill;
             Button button = new Button();
             button.Name = "SelectFile";
             button.Text = ConfigFormRes.Select;
@@ -942,7 +942,7 @@ namespace GalnoZo.Config
             button.Height = 24;
             button.Click += SelectFilePathButton_Click;
             table.Controls.Add(button, 1, table.RowStyles.Count - 1);
-            button.Tag = text;
+            button.Tag = textBox;
         }
 
         private void SelectFilePathButton_Click(object sender, EventArgs e)
@@ -972,11 +972,11 @@ namespace GalnoZo.Config
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.Controls.Add(propertyLab, 0, table.RowStyles.Count - 1);
             table.Dock = DockStyle.Fill;
-            TextBox text = new TextBox();
-            text.DataBindings.Add("Text", this.source, pi.Name, true);
+            TextBox textBox = new TextBox();
+            textBox.DataBindings.Add("Text", this.source, pi.Name, true);
             table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
-            table.Controls.Add(text, 0, table.RowStyles.Count - 1);
-            text.Dock = DockStyle.Fill;
+            table.Controls.Add(textBox, 0, table.RowStyles.Count - 1);
+            textBox.Dock = DockStyle.Fill;
             Button button = new Button();
             button.Name = "SelectFolder";
             button.Text = ConfigFormRes.Select;
@@ -984,7 +984,7 @@ namespace GalnoZo.Config
             button.Height = 24;
             button.Click += FolderPahtButton_Click;
             table.Controls.Add(button, 1, table.RowStyles.Count - 1);
-            button.Tag = text;
+            button.Tag = textBox;
         }
 
         private void FolderPahtButton_Click(object sender, EventArgs e)
@@ -1050,18 +1050,18 @@ namespace GalnoZo.Config
                     }
                     else if (property.GetSetMethod() != null && (typeof(IList).IsAssignableFrom(PropertyType) || (PropertyType.IsClass && !PropertyType.IsGenericType)) && PropertyType != typeof(string) && !typeof(Image).IsAssignableFrom(PropertyType))
                     {
-                        var obj = property.GetValue(o);
-                        var rlist = obj as IList;
-                        if (rlist != null)
+                        var propertyValue = property.GetValue(o);
+                        var valueList = propertyValue as IList;
+                        if (valueList != null)
                         {
-                            foreach (var item in rlist)
+                            foreach (var item in valueList)
                             {
                                 GetBaseList(item, t, propertyName, DataList);
                             }
                         }
                         else
                         {
-                            GetBaseList(obj, t, propertyName, DataList);
+                            GetBaseList(propertyValue, t, propertyName, DataList);
                         }
                     }
                 }
@@ -1081,10 +1081,10 @@ namespace GalnoZo.Config
             {
                 if (property.Name == propertyName)
                 {
-                    var obj = property.GetValue(o);
-                    if (obj != null)
+                    var propertyValue = property.GetValue(o);
+                    if (propertyValue != null)
                     {
-                        string value = obj.ToString();
+                        string value = propertyValue.ToString();
                         string[] items;
                         // The text is split on ';' and ','. "A;B,,C" gives A, B, C when empty
                         // entries are removed, and A, B, "", C when they are kept.
@@ -1188,10 +1188,10 @@ namespace GalnoZo.Config
                 tab.Text = propertyDisp;
                 // The tab name is "tp" plus the display name with all whitespace removed.
                 tab.Name = "tp" + PubClass.Replace(@"\s+", propertyDisp, "");
-                Attribute att = Attribute.GetCustomAttribute(item, typeof(System.Xml.Serialization.XmlIgnoreAttribute));
+                Attribute xmlIgnore = Attribute.GetCustomAttribute(item, typeof(System.Xml.Serialization.XmlIgnoreAttribute));
                 // Lists marked XmlIgnore go under the library tab, which is added to tcMain only
                 // when the first such list appears.
-                if (att != null)
+                if (xmlIgnore != null)
                 {
                     if (!this.tcMain.Contains(tpAttributesLibrary))
                     {
@@ -1254,7 +1254,7 @@ namespace GalnoZo.Config
                 return; 
             InitedPages.Add(tabPage);
                
-            Attribute att = Attribute.GetCustomAttribute(pi, typeof(System.Xml.Serialization.XmlIgnoreAttribute));
+            Attribute xmlIgnore = Attribute.GetCustomAttribute(pi, typeof(System.Xml.Serialization.XmlIgnoreAttribute));
             CallbackAttribute callback = (CallbackAttribute)Attribute.GetCustomAttribute(pi, typeof(CallbackAttribute));
             // The property must hold a list instance. The item type is read from the runtime
             // list's first generic argument, so a null or non-generic list throws.
@@ -1280,7 +1280,7 @@ namespace GalnoZo.Config
             ControlData controlData = new ControlData(list, type, dataGridView, callback);
             // XmlIgnore lists are shown in green as read only. Double-click editing is detached
             // and the whole button panel is disabled.
-            if (att != null)
+            if (xmlIgnore != null)
             {
                 // Green marks a list that is displayed but not editable here.
                 dataGridView.ForeColor = Color.Green;
@@ -1739,12 +1739,12 @@ namespace GalnoZo.Config
                         for (int i = 0; i < FileNames.Length; i++)
                         {
                             string file = FileNames[i];
-                            object obj = PubClass.Deserialize(controlData.ItemType, file);
+                            object imported = PubClass.Deserialize(controlData.ItemType, file);
                             // Files that deserialize to null are skipped. Imported items are added
                             // as they are, with no ID or name check.
-                            if (obj is object)
+                            if (imported is object)
                             {
-                                controlData.Items.Add(obj);
+                                controlData.Items.Add(imported);
                             }
                         }
                         BindingSource bs = (BindingSource)controlData.DataGrid.DataSource;
@@ -1789,14 +1789,14 @@ namespace GalnoZo.Config
                 case "Up":
                     if (controlData.DataGrid.CurrentRow != null)
                     {
-                        object obj = controlData.DataGrid.CurrentRow.DataBoundItem;
+                        object currentItem = controlData.DataGrid.CurrentRow.DataBoundItem;
                         IList items = (IList)controlData.DataGrid.DataSource;
-                        int index = items.IndexOf(obj);
+                        int index = items.IndexOf(currentItem);
                         if (index > 0)
                         {
                             index = index - 1;
-                            items.Remove(obj);
-                            items.Insert(index, obj);
+                            items.Remove(currentItem);
+                            items.Insert(index, currentItem);
                         }
                         // After any move every item's ID is rewritten to its position plus one.
                         // For example, moving the third of four items up gives IDs 1, 2, 3, 4 in
@@ -1819,14 +1819,14 @@ namespace GalnoZo.Config
                 case "Down":
                     if (controlData.DataGrid.CurrentRow != null)
                     {
-                        object obj = controlData.DataGrid.CurrentRow.DataBoundItem;
+                        object currentItem = controlData.DataGrid.CurrentRow.DataBoundItem;
                         IList items = (IList)controlData.DataGrid.DataSource;
-                        int index = items.IndexOf(obj);
+                        int index = items.IndexOf(currentItem);
                         if (index < items.Count - 1)
                         {
                             index = index + 1;
-                            items.Remove(obj);
-                            items.Insert(index, obj);
+                            items.Remove(currentItem);
+                            items.Insert(index, currentItem);
                         }
                         int id = 1;
                         foreach (var item in items)
@@ -1871,14 +1871,14 @@ namespace GalnoZo.Config
             int count = 0;
             foreach (var pi in propertys)
             {
-                Attribute att = Attribute.GetCustomAttribute(pi, typeof(DormeTia.ShowOnColumnAttribute));//获取对象属性的属性集合，判断显示控件
-                if (att != null)
+                Attribute showOnColumn = Attribute.GetCustomAttribute(pi, typeof(DormeTia.ShowOnColumnAttribute));//获取对象属性的属性集合，判断显示控件
+                if (showOnColumn != null)
                 {
                     string propertyDisp = GalnoZo.PubClass.GetItemDispName(pi);
                     DataGridViewColumn dgvc = GetDataGridViewColumn(pi.PropertyType);
                     dgvc.HeaderText = propertyDisp;
                     dgvc.DataPropertyName = pi.Name;
-                    if (!((DormeTia.ShowOnColumnAttribute)att).AllowEdit)
+                    if (!((DormeTia.ShowOnColumnAttribute)showOnColumn).AllowEdit)
                     {
                         dgvc.ReadOnly = true;
                     }

@@ -38,8 +38,7 @@ namespace GalnoZo.CAM
                 System.Type type = typeof(MachiningMethodType);
                 // GetField returns null when MachiningMethod holds a value that is not a named
                 // member, because ToString then yields the number.
-                string result = PubClass.GetItemDispName(type.GetField(MachiningMethod.ToString()));
-                return result;
+                return PubClass.GetItemDispName(type.GetField(MachiningMethod.ToString()));
             }
         }
 
@@ -76,8 +75,7 @@ namespace GalnoZo.CAM
             get
             {
                 System.Type type = typeof(StepoverTypeEnum);
-                string result = PubClass.GetItemDispName(type.GetField(StepoverType.ToString()));
-                return result;
+                return PubClass.GetItemDispName(type.GetField(StepoverType.ToString()));
             }
         }
 

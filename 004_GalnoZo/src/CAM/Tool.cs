@@ -33,8 +33,7 @@ namespace GalnoZo.CAM
             get
             {
                 System.Type type = typeof(ToolTypeEnum);
-                string result = PubClass.GetItemDispName(type.GetField(ToolType.ToString()));
-                return result;
+                return PubClass.GetItemDispName(type.GetField(ToolType.ToString()));
             }
         }
 

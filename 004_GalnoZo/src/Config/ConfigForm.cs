@@ -1922,8 +1922,7 @@ namespace GalnoZo.Config
         {
             if (type == typeof(bool))
             {
-                DataGridViewCheckBoxColumn col = new DataGridViewCheckBoxColumn();
-                return col;
+                return new DataGridViewCheckBoxColumn();
             }
             else if (type == typeof(System.Drawing.Image))
             {
@@ -1933,8 +1932,7 @@ namespace GalnoZo.Config
             }
             else
             {
-                DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
-                return col;
+                return new DataGridViewTextBoxColumn();
             }
         }
 

@@ -15,7 +15,7 @@ namespace GalnoZo.Config
         public String Separator { set; get; } = ",";
         protected override void OnValidated(EventArgs e)
         {
-            string guid = string.Empty;
+            string joinedIds = string.Empty;
             string prop = this.ValueMember;
 
             if (prop != null)
@@ -28,19 +28,19 @@ namespace GalnoZo.Config
                     object id = selectedItem.GetType().GetProperty(prop).GetValue(selectedItem);
                     ids.Add(id.ToString());
                 }
-                guid = string.Join(Separator, ids.ToArray());
+                joinedIds = string.Join(Separator, ids.ToArray());
             }
 
-            if (guid != null && this.DataBindings.Count > 0)
+            if (joinedIds != null && this.DataBindings.Count > 0)
             {
-                var b = this.DataBindings[0];
-                var d = b.DataSource;
-                var p = b.BindingMemberInfo.BindingMember;
-                if (d != null)
+                var binding = this.DataBindings[0];
+                var boundObject = binding.DataSource;
+                var boundMember = binding.BindingMemberInfo.BindingMember;
+                if (boundObject != null)
                 {
                     // Writes straight to the binding's data source object, so BindingMember must
                     // be a writable string property on it.
-                    d.GetType().GetProperty(p).SetValue(d, guid);
+                    boundObject.GetType().GetProperty(boundMember).SetValue(boundObject, joinedIds);
                 }
             }
 
@@ -64,18 +64,18 @@ namespace GalnoZo.Config
                 var list = this.DataSource as IList; // 绑定了 Binding Source
                 if (this.DataBindings.Count > 0)
                 {
-                    var b = this.DataBindings[0];
-                    var d = b.DataSource;
-                    var p = b.BindingMemberInfo.BindingMember;
-                    Type type = d.GetType().GetProperty(p).PropertyType;
+                    var binding = this.DataBindings[0];
+                    var boundObject = binding.DataSource;
+                    var boundMember = binding.BindingMemberInfo.BindingMember;
+                    Type type = boundObject.GetType().GetProperty(boundMember).PropertyType;
                     if (type == typeof(string))
                     {
-                        string guid = (string)(d.GetType().GetProperty(p).GetValue(d));
-                        if (!string.IsNullOrEmpty(guid))
+                        string joinedIds = (string)(boundObject.GetType().GetProperty(boundMember).GetValue(boundObject));
+                        if (!string.IsNullOrEmpty(joinedIds))
                         {
                             // RemoveEmptyEntries drops blanks from input such as "3,,7" or a
                             // trailing separator.
-                            string[] ids = guid.Split(new string[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] ids = joinedIds.Split(new string[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
                             List<int> index = new List<int>();
                             foreach (var q in this.Items)
                             {

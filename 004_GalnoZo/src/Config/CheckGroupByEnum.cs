@@ -45,7 +45,7 @@ namespace GalnoZo.Config
             }
         }
 
-        private List<CheckBox> checkedListBoxs;
+        private List<CheckBox> checkBoxes;
 
         /// <summary>
         /// 是否隐藏值为0的枚举项
@@ -53,12 +53,12 @@ namespace GalnoZo.Config
         public bool HideZero = false;
         public CheckGroupByEnum()
         {
-            checkedListBoxs = new List<CheckBox>();
+            checkBoxes = new List<CheckBox>();
         }
 
         private void OnEnumChanged()
         {
-            checkedListBoxs.Clear();
+            checkBoxes.Clear();
             Array values = Enum.GetValues(enumItem);
             foreach (var v in values)
             {
@@ -77,7 +77,7 @@ namespace GalnoZo.Config
                     checkBox.Tag = v;
                     checkBox.AutoSize = true;
                     Controls.Add(checkBox);
-                    checkedListBoxs.Add(checkBox);
+                    checkBoxes.Add(checkBox);
                 }
             }
             Debug.WriteLine("");
@@ -106,10 +106,10 @@ namespace GalnoZo.Config
             {
                 // Starts from the current value, so bits covered by no box survive. With 5 and an
                 // unchecked box for 4, 5|4 is 5, so 5^4 leaves 1; an unchecked 2 leaves 5 alone.
-                for (int i = 0; i < checkedListBoxs.Count; i++)
+                for (int i = 0; i < checkBoxes.Count; i++)
                 {
-                    int v = (int)(checkedListBoxs[i].Tag);
-                    if (checkedListBoxs[i].Checked)
+                    int v = (int)(checkBoxes[i].Tag);
+                    if (checkBoxes[i].Checked)
                     {
                         _CheckValue |= v;
                     }
@@ -122,14 +122,14 @@ namespace GalnoZo.Config
                     }
                 }
             }
-            var b = this.DataBindings[0];
+            var binding = this.DataBindings[0];
             // The binding's DataSource must be a BindingSource; the property is read and written
             // on its DataSource object directly.
-            var d = (b.DataSource as BindingSource).DataSource;
-            var p = b.BindingMemberInfo.BindingMember;
-            if (d != null)
+            var boundObject = (binding.DataSource as BindingSource).DataSource;
+            var boundMember = binding.BindingMemberInfo.BindingMember;
+            if (boundObject != null)
             {
-                d.GetType().GetProperty(p).SetValue(d, _CheckValue);
+                boundObject.GetType().GetProperty(boundMember).SetValue(boundObject, _CheckValue);
 
             }
         }
@@ -144,12 +144,12 @@ namespace GalnoZo.Config
                 return;
             }
             {
-                var b = this.DataBindings[0];
-                var d = (b.DataSource as BindingSource).DataSource;
-                var p = b.BindingMemberInfo.BindingMember;
-                if (d != null)
+                var binding = this.DataBindings[0];
+                var boundObject = (binding.DataSource as BindingSource).DataSource;
+                var boundMember = binding.BindingMemberInfo.BindingMember;
+                if (boundObject != null)
                 {
-                    _CheckValue = (int)(d.GetType().GetProperty(p).GetValue(d));
+                    _CheckValue = (int)(boundObject.GetType().GetProperty(boundMember).GetValue(boundObject));
                 }
             }
             if (enumItem == null)
@@ -168,7 +168,7 @@ namespace GalnoZo.Config
                     int tag = (int)v;
                     // A box is checked when all its bits are set: value 6 checks 2 (6|2 is 6) but
                     // not 1 (6|1 is 7). A shown zero member is always checked.
-                    checkedListBoxs[index].Checked = (_CheckValue == (tag | _CheckValue));
+                    checkBoxes[index].Checked = (_CheckValue == (tag | _CheckValue));
                     index = index + 1;
                 }
             }

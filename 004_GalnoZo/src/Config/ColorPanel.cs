@@ -61,14 +61,14 @@ namespace GalnoZo.Config
             {
                 return;
             }
-            var b = this.DataBindings[0];
+            var binding = this.DataBindings[0];
             // The binding's DataSource must be a BindingSource; its DataSource object is read and
             // written by reflection.
-            var d = (b.DataSource as BindingSource).DataSource;
-            if (d != null)
+            var boundObject = (binding.DataSource as BindingSource).DataSource;
+            if (boundObject != null)
             {
-                var p = b.BindingMemberInfo.BindingMember;
-                var v = (Color)(d.GetType().GetProperty(p).GetValue(d));
+                var boundMember = binding.BindingMemberInfo.BindingMember;
+                var v = (Color)(boundObject.GetType().GetProperty(boundMember).GetValue(boundObject));
                 PanelColor = v;
             }
         }
@@ -79,12 +79,12 @@ namespace GalnoZo.Config
             {
                 return;
             }
-            var b = this.DataBindings[0];
-            var d = (b.DataSource as BindingSource).DataSource;
-            var p = b.BindingMemberInfo.BindingMember;
-            if (d != null)
+            var binding = this.DataBindings[0];
+            var boundObject = (binding.DataSource as BindingSource).DataSource;
+            var boundMember = binding.BindingMemberInfo.BindingMember;
+            if (boundObject != null)
             {
-                d.GetType().GetProperty(p).SetValue(d, this.PanelColor);
+                boundObject.GetType().GetProperty(boundMember).SetValue(boundObject, this.PanelColor);
 
             }
         }

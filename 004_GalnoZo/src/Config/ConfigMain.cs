@@ -17,12 +17,12 @@ namespace GalnoZo.Config
         { 
             ConfigForm mainForm = new ConfigForm();
             //深拷贝一份
-            SystemConfig temp = ConfigData.Config.Clone() as SystemConfig;
+            SystemConfig configCopy = ConfigData.Config.Clone() as SystemConfig;
             //提取空间管理类型
-            ElectrodeManagementTypeEnum electrodeManagementTypeEnum = temp.ElectrodeManagementType;
+            ElectrodeManagementTypeEnum previousElectrodeManagementType = configCopy.ElectrodeManagementType;
             // The dialog edits a deep copy, so Cancel or closing the window leaves
             // ConfigData.Config untouched.
-            mainForm.Config = temp;
+            mainForm.Config = configCopy;
             //设置根配置类，目前只有用户全局配置有用不到
             mainForm.RootConfig = mainForm.Config;
             //对话框展示出来
@@ -37,7 +37,7 @@ namespace GalnoZo.Config
                 // so the comparison below sees any change made in it.
                 ConfigData.SaveLoginConfig();
                 //判断空间管理类型是否发生变化
-                if (electrodeManagementTypeEnum != ConfigData.Config.ElectrodeManagementType)
+                if (previousElectrodeManagementType != ConfigData.Config.ElectrodeManagementType)
                 {
                     //参数发生变化时，给出提示信息
                     UI.GetUI().NXMessageBox.Show("Information", NXMessageBox.DialogType.Information, ConfigFormRes.The_configuration_has_been_modified);

@@ -9,13 +9,13 @@ namespace GalnoZo.Config
     /// </summary>
     public class RadioGroupByEnum : FlowLayoutPanel
     {
-        private System.Collections.Generic.List<RadioButton> radions;
+        private System.Collections.Generic.List<RadioButton> radioButtons;
 
         private object value;
 
         public RadioGroupByEnum()
         {
-            radions = new System.Collections.Generic.List<RadioButton>();
+            radioButtons = new System.Collections.Generic.List<RadioButton>();
         }
 
 
@@ -29,13 +29,13 @@ namespace GalnoZo.Config
             {
                 return;
             }
-            Binding b = this.DataBindings[0];
-            BindingSource d = b.DataSource as BindingSource;
-            var v = d.DataSource;
-            string p = b.BindingMemberInfo.BindingMember;
-            if (v != null)
+            Binding binding = this.DataBindings[0];
+            BindingSource bindingSource = binding.DataSource as BindingSource;
+            var boundObject = bindingSource.DataSource;
+            string boundMember = binding.BindingMemberInfo.BindingMember;
+            if (boundObject != null)
             {
-                value = d.DataSource.GetType().GetProperty(p).GetValue(d.DataSource);
+                value = bindingSource.DataSource.GetType().GetProperty(boundMember).GetValue(bindingSource.DataSource);
                 OnEnumChanged(value);
             }
             base.OnBindingContextChanged(e);
@@ -44,18 +44,18 @@ namespace GalnoZo.Config
 
         private void OnEnumChanged(object value)
         {
-            foreach (var r in radions)
+            foreach (var r in radioButtons)
             {
                 Controls.Remove(r);
                 r.Dispose();
             }
-            radions.Clear();
+            radioButtons.Clear();
 
-            Type mType = value.GetType();
-            Array values = Enum.GetValues(mType);
+            Type enumType = value.GetType();
+            Array values = Enum.GetValues(enumType);
             foreach (var v in values)
             {
-                var dispName = mType.GetField(v.ToString()).GetItemDispName();// 获取默认显示名称
+                var dispName = enumType.GetField(v.ToString()).GetItemDispName();// 获取默认显示名称
                 RadioButton radioButton = new RadioButton();
                 radioButton.Text = dispName;
                 radioButton.Tag = v;
@@ -64,7 +64,7 @@ namespace GalnoZo.Config
                 // checked.
                 radioButton.Checked = (v.ToString() == value.ToString());
                 Controls.Add(radioButton);
-                radions.Add(radioButton);
+                radioButtons.Add(radioButton);
             }
         }
 
@@ -75,7 +75,7 @@ namespace GalnoZo.Config
         protected override void OnValidating(CancelEventArgs e)
         {
             base.OnValidating(e);
-            foreach (var q in radions)
+            foreach (var q in radioButtons)
             {
                 if (q.Checked)
                 {
@@ -89,12 +89,12 @@ namespace GalnoZo.Config
             }
 
             {
-                Binding b = this.DataBindings[0];
-                BindingSource d = b.DataSource as BindingSource;
-                string p = b.BindingMemberInfo.BindingMember;
-                if (d.DataSource != null)
+                Binding binding = this.DataBindings[0];
+                BindingSource bindingSource = binding.DataSource as BindingSource;
+                string boundMember = binding.BindingMemberInfo.BindingMember;
+                if (bindingSource.DataSource != null)
                 {
-                    d.DataSource.GetType().GetProperty(p).SetValue(d.DataSource, value);
+                    bindingSource.DataSource.GetType().GetProperty(boundMember).SetValue(bindingSource.DataSource, value);
                 }
             }
         }

@@ -122,9 +122,9 @@ namespace GalnoZo.Config.ElectrodeDrawings
                 if (!File.Exists(pngPath))
                 {
                     // 备选路径
-                    string r1 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, templatePath);
-                    string r2 = Path.ChangeExtension(r1, ".png");
-                    if (File.Exists(r2)) pngPath = r2;
+                    string baseDirTemplatePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, templatePath);
+                    string baseDirPngPath = Path.ChangeExtension(baseDirTemplatePath, ".png");
+                    if (File.Exists(baseDirPngPath)) pngPath = baseDirPngPath;
                 }
 
                 this.statusLabelInfo.Text = "查找预览图: " + pngPath;
@@ -167,22 +167,22 @@ namespace GalnoZo.Config.ElectrodeDrawings
 
         private string GetDisplayText(object data)
         {
-            var a = data as ElectrodeAssemblyLabel;
-            if (a != null)
-                return a.DisplayText ?? a.Name;
+            var assemblyLabel = data as ElectrodeAssemblyLabel;
+            if (assemblyLabel != null)
+                return assemblyLabel.DisplayText ?? assemblyLabel.Name;
 
             // data must not be null here, because GetType would throw. Any object with a non-empty
             // string DisplayText property uses it in place of a ViewLable's Name.
             var pi = data.GetType().GetProperty("DisplayText");
             if (pi != null)
             {
-                string val = pi.GetValue(data) as string;
-                if (!string.IsNullOrEmpty(val))
-                    return val;
+                string displayText = pi.GetValue(data) as string;
+                if (!string.IsNullOrEmpty(displayText))
+                    return displayText;
             }
 
-            var v = data as ViewLable;
-            return v != null ? v.Name : data?.ToString();
+            var viewLabel = data as ViewLable;
+            return viewLabel != null ? viewLabel.Name : data?.ToString();
         }
 
         private void RefreshCanvas()

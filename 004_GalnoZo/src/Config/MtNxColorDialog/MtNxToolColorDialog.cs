@@ -15,8 +15,8 @@ namespace GalnoZo.Config.MtNxColorDialog
         }
         public MtNxColorData Data { get; set; }
         private Size buttonSize = new Size(23, 23);
-        Dictionary<int, Button> bts;
-        Button Curbt;
+        Dictionary<int, Button> colorButtons;
+        Button currentButton;
         private void btAccept_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.OK;
@@ -38,7 +38,7 @@ namespace GalnoZo.Config.MtNxColorDialog
             // Sized for 12 columns and 18 rows of buttons: 12*23+80 = 356 wide and 18*23+226 = 640
             // high.
             this.ClientSize = new Size(buttonSize.Width * 12 + 80, buttonSize.Height * 18 + 226);
-            bts = new Dictionary<int, Button>();
+            colorButtons = new Dictionary<int, Button>();
             int x = 0;
             int y = 0;
             // Ids run from 216 down to 1, so the top row holds 216..205 and the bottom row 12..1.
@@ -60,11 +60,11 @@ namespace GalnoZo.Config.MtNxColorDialog
                 bt.Tag = i;
                 bt.MouseClick += Color_Button_Click;
                 groupBox1.Controls.Add(bt);
-                bts.Add(i, bt);
+                colorButtons.Add(i, bt);
                 x += buttonSize.Width;
             }
-            // Value is set only after bts is filled, so the highlight in NumtbColorIdChanged can
-            // find its button.
+            // Value is set only after colorButtons is filled, so the highlight in NumtbColorIdChanged
+            // can find its button.
             if (Data == null)
                 NumtbColorId.Value = 1;
             else
@@ -88,20 +88,20 @@ namespace GalnoZo.Config.MtNxColorDialog
             NumericUpDown num = (NumericUpDown)sender;
             NumtbColorIdChanged((int)num.Value);
         }
-        void NumtbColorIdChanged(int NumtbColorId)
+        void NumtbColorIdChanged(int colorId)
         {
-            int id = NumtbColorId;
+            int id = colorId;
             Data = NxColorDataHelper.GetColorByid(id);
             pictureBox1.BackColor = Data.NxColor;
             tbColorName.Text = Data.ColorName;
-            if (Curbt != null)
-                Curbt.FlatStyle = FlatStyle.Standard;
-            // bts is still null if ValueChanged fires before the buttons exist. Id 0 has no
+            if (currentButton != null)
+                currentButton.FlatStyle = FlatStyle.Standard;
+            // colorButtons is still null if ValueChanged fires before the buttons exist. Id 0 has no
             // button, so after selecting it no button stays highlighted.
-            if (bts == null || !bts.ContainsKey(Data.ColorId))
+            if (colorButtons == null || !colorButtons.ContainsKey(Data.ColorId))
                 return;
-            Curbt = bts[Data.ColorId];
-            Curbt.FlatStyle = FlatStyle.Popup;
+            currentButton = colorButtons[Data.ColorId];
+            currentButton.FlatStyle = FlatStyle.Popup;
         }
     }
 }

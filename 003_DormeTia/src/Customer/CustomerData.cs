@@ -32,18 +32,18 @@ namespace DormeTia.Customer
             {
                 // A null value is stored as a null entry. The key stays present, but reading it
                 // returns null, the same as for a missing key.
-                var pair = data != null ? new TypedValue(data) : null;
+                var typedValue = data != null ? new TypedValue(data) : null;
                 if (Data.KeyValuePairs == null)
                 {
                     Data.KeyValuePairs = new Dictionary<string, TypedValue>();
                 }
                 if (Data.KeyValuePairs.ContainsKey(key))
                 {
-                    Data.KeyValuePairs[key] = pair;
+                    Data.KeyValuePairs[key] = typedValue;
                 }
                 else
                 {
-                    Data.KeyValuePairs.Add(key, pair);
+                    Data.KeyValuePairs.Add(key, typedValue);
                 }
                 // The whole store is rewritten on every save. If anything throws, the method
                 // returns false, but the in-memory entry has already changed.

@@ -48,10 +48,10 @@ namespace DormeTia.Server
                 if (string.IsNullOrEmpty(value)) return;
                 // Empty entries are dropped, so "2//3" gives two parts and is rejected. Spaces
                 // around each part are trimmed.
-                var sz = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                var parts = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
                 // All three parts must parse as integers, otherwise no count changes.
-                if (sz.Length == 3)
-                    if (int.TryParse(sz[0].Trim(), out var rough) && int.TryParse(sz[1].Trim(), out var semiFinish) && int.TryParse(sz[2].Trim(), out var fine))
+                if (parts.Length == 3)
+                    if (int.TryParse(parts[0].Trim(), out var rough) && int.TryParse(parts[1].Trim(), out var semiFinish) && int.TryParse(parts[2].Trim(), out var fine))
                     {
                         Rough_Count = rough;
                         Semi_Finish_Count = semiFinish;
@@ -71,12 +71,12 @@ namespace DormeTia.Server
             {
                 // Both parts must parse, otherwise neither count nor gap changes.
                 if (string.IsNullOrEmpty(value)) return;
-                var sz = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-                if (sz.Length == 2)
-                    if (int.TryParse(sz[0].Trim(), out var count) && double.TryParse(sz[1].Trim(), out var fineGap))
+                var parts = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 2)
+                    if (int.TryParse(parts[0].Trim(), out var count) && double.TryParse(parts[1].Trim(), out var gap))
                     {
                         Rough_Count = count;
-                        Rough_Gap = fineGap;
+                        Rough_Gap = gap;
                     }
             }
         }
@@ -93,12 +93,12 @@ namespace DormeTia.Server
             set
             {
                 if (string.IsNullOrEmpty(value)) return;
-                var sz = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-                if (sz.Length == 2)
-                    if (int.TryParse(sz[0].Trim(), out var count) && double.TryParse(sz[1].Trim(), out var fineGap))
+                var parts = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 2)
+                    if (int.TryParse(parts[0].Trim(), out var count) && double.TryParse(parts[1].Trim(), out var gap))
                     {
                         Semi_Finish_Count = count;
-                        Semi_Finish_Gap = fineGap;
+                        Semi_Finish_Gap = gap;
                     }
             }
         }
@@ -114,12 +114,12 @@ namespace DormeTia.Server
             set
             {
                 if (string.IsNullOrEmpty(value)) return;
-                var sz = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-                if (sz.Length == 2)
-                    if (int.TryParse(sz[0].Trim(), out var count) && double.TryParse(sz[1].Trim(), out var fineGap))
+                var parts = value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 2)
+                    if (int.TryParse(parts[0].Trim(), out var count) && double.TryParse(parts[1].Trim(), out var gap))
                     {
                         Fine_Count = count;
-                        Fine_Gap = fineGap;
+                        Fine_Gap = gap;
                     }
             }
         }
@@ -186,10 +186,10 @@ namespace DormeTia.Server
                 // "✓", while "200*20*20" or "20*200" give "".
                 if (string.IsNullOrEmpty(this.Specs))
                     return "";
-                var szOut = this.Specs.Split(new char[] { '*' }); //200*20*20
-                if (szOut.Length == 3)
+                var sizes = this.Specs.Split(new char[] { '*' }); //200*20*20
+                if (sizes.Length == 3)
                 {
-                    if (Double.TryParse(szOut[0], out var d) && Double.TryParse(szOut[1], out var fine) && d < fine)
+                    if (Double.TryParse(sizes[0], out var firstSize) && Double.TryParse(sizes[1], out var secondSize) && firstSize < secondSize)
                     {
                         return "✓";
                     }

@@ -311,10 +311,10 @@ namespace GalnoZo.Config
                 // duplicate names resolve to the earliest one in the list. The match uses string
                 // ==, which is ordinal and case-sensitive. If EDMListLineArrowStyleTemplates has
                 // been set to null, Where throws ArgumentNullException.
-                var obj = EDMListLineArrowStyleTemplates.Where(f => f.Name == DefaultLineArrowStyleTemplateName).FirstOrDefault();
-                if (obj != null)
+                var template = EDMListLineArrowStyleTemplates.Where(f => f.Name == DefaultLineArrowStyleTemplateName).FirstOrDefault();
+                if (template != null)
                 {
-                    return obj;
+                    return template;
                 }
                 // This is the fallback when the name is null, has no match, or no longer matches
                 // after a template was renamed or removed. An empty list yields null, so callers

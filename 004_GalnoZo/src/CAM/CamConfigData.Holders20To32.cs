@@ -10,18 +10,18 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder20()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 1, LowerDiameter = 35.0, Length = 73.0, UpperDiameter = 35.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 2, LowerDiameter = 35.0, Length = 8.0, UpperDiameter = 51.0, TaperAngle = 45.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 3, LowerDiameter = 63.0, Length = 8.0, UpperDiameter = 63.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 4, LowerDiameter = 53.0, Length = 6.0, UpperDiameter = 53.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 5, LowerDiameter = 63.0, Length = 11.0, UpperDiameter = 63.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 6, LowerDiameter = 45.0, Length = 60.0, UpperDiameter = 22.109, TaperAngle = -10.8, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 7, LowerDiameter = 22.0, Length = 5.0, UpperDiameter = 22.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 8, LowerDiameter = 10.0, Length = 20.0, UpperDiameter = 10.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 9, LowerDiameter = 10.0, Length = 5.0, UpperDiameter = 10.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            list.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 10, LowerDiameter = 15.0, Length = 5.0, UpperDiameter = 15.0, TaperAngle = 0.0, CornerRadius = 0.0 });
-            return list;
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 1, LowerDiameter = 35.0, Length = 73.0, UpperDiameter = 35.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 2, LowerDiameter = 35.0, Length = 8.0, UpperDiameter = 51.0, TaperAngle = 45.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 3, LowerDiameter = 63.0, Length = 8.0, UpperDiameter = 63.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 4, LowerDiameter = 53.0, Length = 6.0, UpperDiameter = 53.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 5, LowerDiameter = 63.0, Length = 11.0, UpperDiameter = 63.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 6, LowerDiameter = 45.0, Length = 60.0, UpperDiameter = 22.109, TaperAngle = -10.8, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 7, LowerDiameter = 22.0, Length = 5.0, UpperDiameter = 22.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 8, LowerDiameter = 10.0, Length = 20.0, UpperDiameter = 10.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 9, LowerDiameter = 10.0, Length = 5.0, UpperDiameter = 10.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            sections.Add(new HolderSection { HolderName = "D4-3-L73", StepID = 10, LowerDiameter = 15.0, Length = 5.0, UpperDiameter = 15.0, TaperAngle = 0.0, CornerRadius = 0.0 });
+            return sections;
         }
 
         /// <summary>
@@ -32,9 +32,9 @@ namespace GalnoZo.CAM
         /// </summary>
         private static List<HolderSection> CylinderHolder(string holderName, double diameter, double length)
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add(new HolderSection { HolderName = holderName, StepID = 1, LowerDiameter = diameter, Length = length, UpperDiameter = diameter, TaperAngle = 0.0, CornerRadius = 0.0 });
-            return list;
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add(new HolderSection { HolderName = holderName, StepID = 1, LowerDiameter = diameter, Length = length, UpperDiameter = diameter, TaperAngle = 0.0, CornerRadius = 0.0 });
+            return sections;
         }
 
         /// <summary>

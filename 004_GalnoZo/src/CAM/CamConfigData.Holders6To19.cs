@@ -11,13 +11,13 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder6()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // StepID is written by hand and always equals the list position plus one. Inserting or
             // removing a section means renumbering every section after it. This first section's
             // diameter of 50.0 and length of 70.0 are the two numbers in the holder name, so
             // change them together with the name. A TaperAngle of 0.0 marks a plain cylinder,
             // where LowerDiameter and UpperDiameter are equal.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -34,7 +34,7 @@ namespace GalnoZo.CAM
             // with the angle in degrees measured from the axis. Here 50.0 + 2 × 8.0 × tan 35° =
             // 50.0 + 11.203 = 61.203. If you edit one of these three values, recompute the other
             // or they stop agreeing.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -50,7 +50,7 @@ namespace GalnoZo.CAM
             // Neighbouring sections do not have to meet. Section 2 ends at 61.203 and this one
             // starts at 63.0, so the stack is a series of steps rather than one continuous
             // outline.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -63,7 +63,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -76,7 +76,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -95,7 +95,7 @@ namespace GalnoZo.CAM
             // sections of InitHolder7, InitHolder8, InitHolder9 and InitHolder16 to InitHolder19.
             // Each method keeps its own copy, so a change here has to be repeated there if those
             // shapes are meant to stay alike.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -108,7 +108,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -123,7 +123,7 @@ namespace GalnoZo.CAM
             );
             // Sections 8 and 9 have the same 10.0 diameter but stay separate entries. Merging them
             // would change the section count and shift the StepID of the last section.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -136,7 +136,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -149,7 +149,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -162,7 +162,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -172,10 +172,10 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder7()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // This is the only BT40 stack that opens with a taper. 63.0 + 2 × 10.0 × tan 26.6° =
             // 63.0 + 10.015 = 73.015, and the next section starts at 73.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -188,7 +188,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -201,7 +201,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -214,7 +214,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -227,7 +227,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -240,7 +240,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -253,7 +253,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -267,7 +267,7 @@ namespace GalnoZo.CAM
                 }
             );
             // Same narrowing as section 6 of InitHolder6: 45.0 − 2 × 60.0 × tan 10.8° = 22.109.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -280,7 +280,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -293,7 +293,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -306,7 +306,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -319,7 +319,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -332,7 +332,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -343,10 +343,10 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder8()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // atan((32.0 − 23.0) / 2 / 80.0) = atan(0.05625) = 3.219°, so a 9.0 rise in diameter
             // over 80.0 of length.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -361,7 +361,7 @@ namespace GalnoZo.CAM
             );
             // A short, steep flare: atan((42.0 − 32.0) / 2 / 6.0) = atan(0.8333) = 39.806°. The
             // next section then steps out from 42.0 to 64.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -376,7 +376,7 @@ namespace GalnoZo.CAM
             );
             // This section is 64.0 here, where sections 3 to 5 of InitHolder6 start at 63.0. The
             // sections from here to the end match InitHolder9 exactly.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -389,7 +389,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -402,7 +402,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -416,7 +416,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 45.0 + 2 × 60.0 × tan(−10.8°) = 22.109, the same section as in InitHolder6.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -429,7 +429,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -442,7 +442,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -455,7 +455,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -468,7 +468,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -481,7 +481,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -491,10 +491,10 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder9()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // atan((40.0 − 23.0) / 2 / 160.0) = atan(0.053125) = 3.041°. This is the longest
             // single section in the file.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -509,7 +509,7 @@ namespace GalnoZo.CAM
             );
             // atan((42.0 − 40.0) / 2 / 6.0) = atan(0.1667) = 9.462°. It ends at 42.0, as section 2
             // of InitHolder8 does.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -522,7 +522,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -535,7 +535,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -548,7 +548,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -562,7 +562,7 @@ namespace GalnoZo.CAM
                 }
             );
             // Same narrowing section as in InitHolder6: 45.0 − 22.891 = 22.109.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -575,7 +575,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -588,7 +588,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -601,7 +601,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -614,7 +614,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -627,7 +627,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -637,9 +637,9 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder10()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // The 30.0 diameter and 60.0 length of section 1 are the two numbers in the name.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -652,7 +652,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -665,7 +665,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -678,7 +678,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -693,7 +693,7 @@ namespace GalnoZo.CAM
             );
             // 70.0 + 2 × 105.0 × tan(−8.2°) = 70.0 − 30.261 = 39.739, which leaves a 0.261 step up
             // to the 40.0 section that follows.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -706,7 +706,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -721,7 +721,7 @@ namespace GalnoZo.CAM
             );
             // The 16.0 diameter sits between the 40.0 and 22.0 sections, so the stack narrows and
             // then widens again near its end.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -734,7 +734,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -747,7 +747,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -756,8 +756,8 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder11()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add
             (
                 new HolderSection
                 {
@@ -770,7 +770,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -783,7 +783,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -796,7 +796,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -810,7 +810,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 70.0 − 2 × 105.0 × tan 8.2° = 39.739, the same as InitHolder10.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -823,7 +823,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -836,7 +836,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -849,7 +849,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -862,7 +862,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -871,8 +871,8 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder12()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add
             (
                 new HolderSection
                 {
@@ -885,7 +885,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -898,7 +898,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -911,7 +911,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -924,7 +924,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -937,7 +937,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -950,7 +950,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -963,7 +963,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -976,7 +976,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -986,9 +986,9 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder13()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // CornerRadius 0.0 here is the only difference from the first section of InitHolder12.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1001,7 +1001,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1014,7 +1014,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1027,7 +1027,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1041,7 +1041,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 70.0 − 2 × 105.0 × tan 8.2° = 39.739, as in the other BT50 stacks.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1054,7 +1054,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1067,7 +1067,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1080,7 +1080,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1093,7 +1093,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -1103,10 +1103,10 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder14()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // 73.0 + 2 × 10.0 × tan 31° = 73.0 + 12.017 = 85.017, and the next section starts at
             // 85.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1119,7 +1119,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1134,7 +1134,7 @@ namespace GalnoZo.CAM
             );
             // The diameter alternates between 85.0 and 88.0 across sections 2 to 5, which keeps
             // these as four separate entries rather than one.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1147,7 +1147,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1160,7 +1160,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1173,7 +1173,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1186,7 +1186,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1201,7 +1201,7 @@ namespace GalnoZo.CAM
             );
             // 70.0 + 2 × 105.0 × tan(−8.1°) = 70.0 − 29.887 = 40.113. The next section steps down
             // to 38.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1214,7 +1214,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1227,7 +1227,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1242,7 +1242,7 @@ namespace GalnoZo.CAM
             );
             // 23.0 + 2 × 13.0 × tan 2.2° = 23.0 + 0.999 = 23.999. This is the only stack in the
             // file whose last section is a taper rather than a cylinder.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1255,7 +1255,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -1265,10 +1265,10 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder15()
         {
-            List<HolderSection> list = new List<HolderSection>();
+            List<HolderSection> sections = new List<HolderSection>();
             // atan((33.0 − 23.0) / 2 / 100.0) = atan(0.05) = 2.862°. The following section jumps
             // from 33.0 to 100.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1281,7 +1281,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 1.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1294,7 +1294,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1307,7 +1307,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1321,7 +1321,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 70.0 − 2 × 105.0 × tan 8.2° = 39.739, the same as InitHolder10.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1334,7 +1334,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1347,7 +1347,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1360,7 +1360,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1373,7 +1373,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -1384,8 +1384,8 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder16()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1400,7 +1400,7 @@ namespace GalnoZo.CAM
             );
             // 35.0 + 2 × 8.0 × tan 45° = 35.0 + 16.0 = 51.0. At 45° the diameter grows by exactly
             // twice the length.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1413,7 +1413,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1426,7 +1426,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1439,7 +1439,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1453,7 +1453,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 45.0 − 2 × 60.0 × tan 10.8° = 22.109, the same section used by the BT40 stacks.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1466,7 +1466,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1479,7 +1479,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1492,7 +1492,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1505,7 +1505,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1518,7 +1518,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -1528,8 +1528,8 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder17()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1543,7 +1543,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 35.0 + 2 × 8.0 × tan 45° = 51.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1556,7 +1556,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1569,7 +1569,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1582,7 +1582,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1595,7 +1595,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1608,7 +1608,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1621,7 +1621,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1634,7 +1634,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1647,7 +1647,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1660,7 +1660,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -1669,8 +1669,8 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder18()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1684,7 +1684,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 35.0 + 2 × 8.0 × tan 45° = 51.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1697,7 +1697,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1710,7 +1710,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1723,7 +1723,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1736,7 +1736,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1749,7 +1749,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1762,7 +1762,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1775,7 +1775,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1788,7 +1788,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1801,7 +1801,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
 
         /// <summary>
@@ -1810,8 +1810,8 @@ namespace GalnoZo.CAM
         /// </summary>
         public static List<HolderSection> InitHolder19()
         {
-            List<HolderSection> list = new List<HolderSection>();
-            list.Add
+            List<HolderSection> sections = new List<HolderSection>();
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1825,7 +1825,7 @@ namespace GalnoZo.CAM
                 }
             );
             // 35.0 + 2 × 8.0 × tan 45° = 51.0.
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1838,7 +1838,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1851,7 +1851,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1864,7 +1864,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1877,7 +1877,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1890,7 +1890,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1903,7 +1903,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1916,7 +1916,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1929,7 +1929,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            list.Add
+            sections.Add
             (
                 new HolderSection
                 {
@@ -1942,7 +1942,7 @@ namespace GalnoZo.CAM
                     CornerRadius = 0.0
                 }
             );
-            return list;
+            return sections;
         }
     }
 }

@@ -20,13 +20,13 @@ namespace GalnoZo.CAM
         public static List<Tool> InitTools4() {
             // Only Add calls follow, so the list is never empty on return and its order is the
             // order the entries appear below.
-            var list = new List<Tool>() { };
+            var tools = new List<Tool>() { };
           
             // Ball-mill names follow "D<diameter>R<corner radius>", and the two numbers match the
             // Diameter and LowerRadius fields. For example, "D50R5" means Diameter 50 and
             // LowerRadius 5. Changing one without the other leaves the name and the geometry
             // telling different stories.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D50R5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -42,7 +42,7 @@ namespace GalnoZo.CAM
             // Entries are not sorted by diameter. This 35 mm tool sits between two 50 mm tools, so
             // code that needs size order has to sort the list itself rather than rely on
             // ToolNumber.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D35R5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -55,7 +55,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D50R3",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -70,7 +70,7 @@ namespace GalnoZo.CAM
             });
             // Same 50 mm body and length as tools 1 and 3, differing only in corner radius.
             // LowerRadius 0.8 here against 5 and 3 there.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D50R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -85,7 +85,7 @@ namespace GalnoZo.CAM
             });
             // From here on, ball-mill lengths are mostly 60 rather than 55, while flute length
             // stays at 15 down to tool 19.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D26R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -98,7 +98,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.8
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D25R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -111,7 +111,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.8
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D32R2",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -124,7 +124,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 2
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D30R5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -137,7 +137,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D26R2",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -150,7 +150,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 2
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D25R5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -163,7 +163,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D21R2",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -176,7 +176,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 2
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D21R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -189,7 +189,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.8
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D17R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -202,7 +202,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.8
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D16R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -215,7 +215,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.8
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D17R2",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -228,7 +228,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 2
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D16R3.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -241,7 +241,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 3.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D15R3.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -254,7 +254,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 3.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D12R2",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -267,7 +267,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 2
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D12R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -283,7 +283,7 @@ namespace GalnoZo.CAM
             // Flute length rises from 15 to 25 at this entry while the diameter stays at 12. The
             // 12 mm tools 18–19 and 20–21 therefore differ in flute length as well as in corner
             // radius.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D12R0.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -296,7 +296,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D12R1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -309,7 +309,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 1
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D10R1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -322,7 +322,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 1
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D10R0.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -335,7 +335,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D10R0.8",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -348,7 +348,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.8
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D10R2",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -363,7 +363,7 @@ namespace GalnoZo.CAM
             });
             // LowerRadius 3 on a Diameter 8 body leaves a flat centre of 8 − 2 × 3 = 2 across the
             // tip.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D8R3",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -376,7 +376,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 3
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D8R0.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -391,7 +391,7 @@ namespace GalnoZo.CAM
             });
             // The 6 mm ball mills take flute length 20, between the 25 of the 8–12 mm group and
             // the 15 of the 5 mm tool that follows.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D6R0.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -404,7 +404,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D6R1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -417,7 +417,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 1
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D5R1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -432,7 +432,7 @@ namespace GalnoZo.CAM
             });
             // Length falls to 40 for several of the smaller ball mills, though not for all of
             // them. Tools 32 and 34 keep 60, so length cannot be inferred from diameter alone.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D4R0.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -445,7 +445,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D4R0.3",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -460,7 +460,7 @@ namespace GalnoZo.CAM
             });
             // LowerRadius 0.1 is the smallest corner radius in the catalogue. Tools 33, 36, 37 and
             // 38 use it.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D4R0.1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -473,7 +473,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.1
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D3R0.5",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -486,7 +486,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D3R0.3",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -499,7 +499,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.3
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D3R0.1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -512,7 +512,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.1
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D2R0.1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -527,7 +527,7 @@ namespace GalnoZo.CAM
             });
             // Last ball mill. Its 1 mm diameter with a 0.1 corner radius leaves a flat tip of 1 −
             // 2 × 0.1 = 0.8.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D1R0.1",
                 ToolType = ToolTypeEnum.BALL_MILL,
@@ -542,7 +542,7 @@ namespace GalnoZo.CAM
             });
             // Flat mills (MILL) set no LowerRadius, so that field keeps whatever default Tool
             // gives it. Names here are plain "D<diameter>", for example "D16" with Diameter 16.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D16",
                 ToolType = ToolTypeEnum.MILL,
@@ -554,7 +554,7 @@ namespace GalnoZo.CAM
                 FluteLength = 25,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D12",
                 ToolType = ToolTypeEnum.MILL,
@@ -566,7 +566,7 @@ namespace GalnoZo.CAM
                 FluteLength = 25,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D10",
                 ToolType = ToolTypeEnum.MILL,
@@ -580,7 +580,7 @@ namespace GalnoZo.CAM
             });
             // Flat-mill length steps down with size: 85 for 10–16 mm, 70 for 8 mm, 60 for 6 mm and
             // 40 for 4 mm and below.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D8",
                 ToolType = ToolTypeEnum.MILL,
@@ -592,7 +592,7 @@ namespace GalnoZo.CAM
                 FluteLength = 25,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D6",
                 ToolType = ToolTypeEnum.MILL,
@@ -604,7 +604,7 @@ namespace GalnoZo.CAM
                 FluteLength = 20,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D4",
                 ToolType = ToolTypeEnum.MILL,
@@ -616,7 +616,7 @@ namespace GalnoZo.CAM
                 FluteLength = 13,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D3",
                 ToolType = ToolTypeEnum.MILL,
@@ -628,7 +628,7 @@ namespace GalnoZo.CAM
                 FluteLength = 11,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D2",
                 ToolType = ToolTypeEnum.MILL,
@@ -642,7 +642,7 @@ namespace GalnoZo.CAM
             });
             // Fractional diameters are written in the name as they are, so "D1.5" carries Diameter
             // 1.5. Names alone do not stay integer.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D1.5",
                 ToolType = ToolTypeEnum.MILL,
@@ -654,7 +654,7 @@ namespace GalnoZo.CAM
                 FluteLength = 8,
                 Flutes = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "D1",
                 ToolType = ToolTypeEnum.MILL,
@@ -669,7 +669,7 @@ namespace GalnoZo.CAM
             // The last flat mill uses a lowercase name. Its Diameter 21.8, Length 50 and
             // FluteLength 45 equal those of drill Z21.8 (tool 81). The name does not follow the
             // "D<diameter>" pattern used by the other flat mills.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "d66",
                 ToolType = ToolTypeEnum.MILL,
@@ -684,7 +684,7 @@ namespace GalnoZo.CAM
             // Spherical mills use "R<radius>" names, with Diameter equal to twice LowerRadius. For
             // example, "R6" has LowerRadius 6 and Diameter 12. Keeping that ratio means the tip is
             // a full hemisphere with no flat.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R6",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -697,7 +697,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 6
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R5",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -712,7 +712,7 @@ namespace GalnoZo.CAM
             });
             // Spherical-mill lengths fall with size: 85 for R6 and R5, 70 for R4, and 40 from R3
             // down.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R4",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -725,7 +725,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 4
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R3",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -739,7 +739,7 @@ namespace GalnoZo.CAM
                 LowerRadius = 3
             });
             // Flute length drops from 15 to 10 at R2 and to 8 at R1 and below.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R2",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -752,7 +752,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 2
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R1.5",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -765,7 +765,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 1.5
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R1",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -780,7 +780,7 @@ namespace GalnoZo.CAM
             });
             // R0.75 gives Diameter 1.5, matching flat mill D1.5. R0.5 gives Diameter 1, matching
             // D1 and ball mill D1R0.1.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R0.75",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -793,7 +793,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 LowerRadius = 0.75
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "R0.5",
                 ToolType = ToolTypeEnum.SPHERICAL_MILL,
@@ -809,7 +809,7 @@ namespace GalnoZo.CAM
             // Drills (STD_DRILL) are named "Z<diameter>" and set PointAngle instead of
             // LowerRadius. Every drill shares Length 50, FluteLength 45, Flutes 4 and PointAngle
             // 120, so only the name, number and diameter change from one entry to the next.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z2",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -822,7 +822,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle =120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z4",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -835,7 +835,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z6",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -848,7 +848,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -864,7 +864,7 @@ namespace GalnoZo.CAM
             // Drill diameters run in rising order from here to the end. Several sizes come in a
             // pair a little under and a little over a whole millimetre, such as 9.8 and 10, or
             // 11.8 and 12.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z8.7",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -877,7 +877,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z9.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -890,7 +890,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z10",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -905,7 +905,7 @@ namespace GalnoZo.CAM
             });
             // The value 10.5 is typed with no space after the equals sign. This is only formatting
             // and does not change the stored diameter.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z10.5",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -918,7 +918,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z11.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -931,7 +931,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z12",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -944,7 +944,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z12.5",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -957,7 +957,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z13.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -970,7 +970,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z14.5",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -983,7 +983,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z15.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -996,7 +996,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z16",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1009,7 +1009,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z16.5",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1022,7 +1022,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z17.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1035,7 +1035,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z18",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1048,7 +1048,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z18.5",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1061,7 +1061,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z19.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1074,7 +1074,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z20",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1087,7 +1087,7 @@ namespace GalnoZo.CAM
                 Flutes = 4,
                 PointAngle = 120
             });
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z20.5",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1102,7 +1102,7 @@ namespace GalnoZo.CAM
             });
             // Highest tool number in the catalogue. A tool added after this one would take 82 for
             // ToolNumber, AdjustRegister and CutcomRegister alike.
-            list.Add(new Tool()
+            tools.Add(new Tool()
             {
                 ToolName = "Z21.8",
                 ToolType = ToolTypeEnum.STD_DRILL,
@@ -1117,7 +1117,7 @@ namespace GalnoZo.CAM
             });
             // Returns the 81 entries built above, with nothing read from files, settings or the
             // open part.
-            return list;
+            return tools;
         }
 
     }

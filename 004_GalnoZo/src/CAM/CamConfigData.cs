@@ -135,12 +135,12 @@ namespace GalnoZo.CAM
         public static List<PresetItem> InitConfigurationPreset()
         {
             List<PresetItem> presets = new List<PresetItem>();
-            var defaultSchemes = config.ManufacturingSchemes[1]
+            var defaultSchemeItems = config.ManufacturingSchemes[1]
                 .ManufacturingSchemeItems;
             //粗加工工步预设
             PresetItem preset = new PresetItem(OperationStepEnum.Roughing);
 
-            var roughingStep = defaultSchemes.Where(item => item.OperationStep == OperationStepEnum.Roughing).ToList().ToClone();
+            var roughingStep = defaultSchemeItems.Where(item => item.OperationStep == OperationStepEnum.Roughing).ToList().ToClone();
             for (int i = 0; i < roughingStep.Count(); i++)
             {
                 roughingStep[i].StepIndex = i + 1;
@@ -150,7 +150,7 @@ namespace GalnoZo.CAM
 
             //二次开粗工步预设
             preset = new PresetItem(OperationStepEnum.RestRoughing);
-            var restRoughingSteps = defaultSchemes.Where(item => item.OperationStep == OperationStepEnum.RestRoughing).ToList().ToClone();
+            var restRoughingSteps = defaultSchemeItems.Where(item => item.OperationStep == OperationStepEnum.RestRoughing).ToList().ToClone();
             for (int i = 0; i < restRoughingSteps.Count(); i++)
             {
                 restRoughingSteps[i].StepIndex = i + 1;
@@ -160,7 +160,7 @@ namespace GalnoZo.CAM
 
             //基准加工工步预设
             preset = new PresetItem(OperationStepEnum.Datum);
-            var datumSteps = defaultSchemes.Where(item => item.OperationStep == OperationStepEnum.Datum).ToList().ToClone();
+            var datumSteps = defaultSchemeItems.Where(item => item.OperationStep == OperationStepEnum.Datum).ToList().ToClone();
             for (int i = 0; i < datumSteps.Count(); i++)
             {
                 datumSteps[i].StepIndex = i + 1;
@@ -170,7 +170,7 @@ namespace GalnoZo.CAM
 
             //半精加工工步预设
             preset = new PresetItem(OperationStepEnum.SemiFinishing);
-            var semiFinishingSteps = defaultSchemes.Where(item => item.OperationStep == OperationStepEnum.SemiFinishing).ToList().ToClone();
+            var semiFinishingSteps = defaultSchemeItems.Where(item => item.OperationStep == OperationStepEnum.SemiFinishing).ToList().ToClone();
             for (int i = 0; i < semiFinishingSteps.Count(); i++)
             {
                 semiFinishingSteps[i].StepIndex = i + 1;
@@ -180,7 +180,7 @@ namespace GalnoZo.CAM
 
             //精加工工步预设
             preset = new PresetItem(OperationStepEnum.Finishing);
-            var finishingSteps = defaultSchemes.Where(item => item.OperationStep == OperationStepEnum.Finishing).ToList().ToClone();
+            var finishingSteps = defaultSchemeItems.Where(item => item.OperationStep == OperationStepEnum.Finishing).ToList().ToClone();
             for (int i = 0; i < finishingSteps.Count(); i++)
             {
                 finishingSteps[i].StepIndex = i + 1;
@@ -190,7 +190,7 @@ namespace GalnoZo.CAM
 
             //文字刻字工步预设
             preset = new PresetItem(OperationStepEnum.TextEngraving);
-            var textEngravingSteps = defaultSchemes.Where(item => item.OperationStep == OperationStepEnum.TextEngraving).ToList().ToClone();
+            var textEngravingSteps = defaultSchemeItems.Where(item => item.OperationStep == OperationStepEnum.TextEngraving).ToList().ToClone();
             for (int i = 0; i < textEngravingSteps.Count(); i++)
             {
                 textEngravingSteps[i].StepIndex = i + 1;

@@ -327,12 +327,12 @@ namespace GalnoZo.Config
             {
                 // Written as a loop, but the rule is the same as the LINQ getters: the first exact
                 // ordinal match, else the first entry, else null. A null list throws from foreach,
-                // and a null entry throws on tooling.Name.
-                foreach (var tooling in DesignInformationInterfaces)
+                // and a null entry throws on designInterface.Name.
+                foreach (var designInterface in DesignInformationInterfaces)
                 {
-                    if (tooling.Name == DefaultDesignInterfaceName)
+                    if (designInterface.Name == DefaultDesignInterfaceName)
                     {
-                        return tooling;
+                        return designInterface;
                     }
                 }
                 return DesignInformationInterfaces.FirstOrDefault();
@@ -356,11 +356,11 @@ namespace GalnoZo.Config
             {
                 // Same rule as DefaultDesignInterface: the first exact name match, else the first
                 // server config, else null on an empty list.
-                foreach (var tooling in AutomationServerConfigs)
+                foreach (var serverConfig in AutomationServerConfigs)
                 {
-                    if (tooling.Name == DefaultAutomationServerConfigName)
+                    if (serverConfig.Name == DefaultAutomationServerConfigName)
                     {
-                        return tooling;
+                        return serverConfig;
 
                     }
                 }

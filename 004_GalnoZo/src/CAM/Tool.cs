@@ -253,7 +253,7 @@ namespace GalnoZo.CAM
             // SemiFinishPlanar, FinishContour and FinishPlanar, ten entries in all. TypeValue
             // repeats within a group, so only TypeValue together with Name tells entries apart.
             // Every numeric value starts at zero and both feed units start at None.
-            List<ToolCuttingParameter> list = new List<ToolCuttingParameter>
+            return new List<ToolCuttingParameter>
             {
                 //Custome 自定义
                 new ToolCuttingParameter(){
@@ -335,8 +335,6 @@ namespace GalnoZo.CAM
                     TransferFeed =0,TransferUnitType = FeedUnitTypeEnum.None
                 }
             };
-
-            return list;
 
         }
     }

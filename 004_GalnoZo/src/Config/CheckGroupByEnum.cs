@@ -165,10 +165,9 @@ namespace GalnoZo.Config
                 }
                 else
                 {
-                    int tag = (int)v;
                     // A box is checked when all its bits are set: value 6 checks 2 (6|2 is 6) but
                     // not 1 (6|1 is 7). A shown zero member is always checked.
-                    checkBoxes[index].Checked = (_CheckValue == (tag | _CheckValue));
+                    checkBoxes[index].Checked = (_CheckValue == (value | _CheckValue));
                     index = index + 1;
                 }
             }

@@ -68,8 +68,7 @@ namespace GalnoZo.Config
             if (boundObject != null)
             {
                 var boundMember = binding.BindingMemberInfo.BindingMember;
-                var v = (Color)(boundObject.GetType().GetProperty(boundMember).GetValue(boundObject));
-                PanelColor = v;
+                PanelColor = (Color)(boundObject.GetType().GetProperty(boundMember).GetValue(boundObject));
             }
         }
 

@@ -90,8 +90,7 @@ namespace GalnoZo.Config.MtNxColorDialog
         }
         void NumtbColorIdChanged(int colorId)
         {
-            int id = colorId;
-            Data = NxColorDataHelper.GetColorByid(id);
+            Data = NxColorDataHelper.GetColorByid(colorId);
             pictureBox1.BackColor = Data.NxColor;
             tbColorName.Text = Data.ColorName;
             if (currentButton != null)

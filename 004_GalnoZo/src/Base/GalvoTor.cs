@@ -293,7 +293,7 @@ namespace GalnoZo.Base
                 {
                     // At factor 1.25 a 9 pt font becomes 7.2 pt; results outside 0..200 leave the
                     // font unchanged.
-                    float newFontSize = (float)original.Font.Size / _scaleFactorY;
+                    float newFontSize = original.Font.Size / _scaleFactorY;
                     // 限制字体大小范围，确保合理性
                     if (newFontSize > 0 && newFontSize < 200)
                     {

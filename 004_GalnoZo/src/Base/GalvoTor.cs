@@ -23,8 +23,8 @@ namespace GalnoZo.Base
         private float _scaleFactorY = 1.0f;
 
         // DPI缩放相关字段
-        private float _currentDpiX = 96f;
-        private float _currentDpiY = 96f;
+        private float _currentDpiX = StandardDpi;
+        private float _currentDpiY = StandardDpi;
         private bool _autoScaleEnabled = true;
 
         private bool _scaleFonts = true;
@@ -137,8 +137,8 @@ namespace GalnoZo.Base
             {
                 // Any failure falls back to 96 DPI, giving factors of 1.0, which turns scaling off
                 // in OnLoad and OnShown.
-                _currentDpiX = 96f;
-                _currentDpiY = 96f;
+                _currentDpiX = StandardDpi;
+                _currentDpiY = StandardDpi;
             }
         }
 

@@ -61,7 +61,6 @@ namespace GalnoZo.Config
             var s = this.DataSource;
             if (s != null)
             {
-                var list = this.DataSource as IList; // 绑定了 Binding Source
                 if (this.DataBindings.Count > 0)
                 {
                     var binding = this.DataBindings[0];

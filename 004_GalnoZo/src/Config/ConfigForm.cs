@@ -55,7 +55,6 @@ namespace GalnoZo.Config
                 // property that also has ConfigType shows on a property tab as well.
                 if (property.PropertyType.IsGenericType)
                 {
-                    Attribute at = Attribute.GetCustomAttribute(property, typeof(System.Xml.Serialization.XmlIgnoreAttribute));
                     listProps.Add(property);
                 }
                 Attribute att = Attribute.GetCustomAttribute(property, typeof(ConfigTypeAttribute));
@@ -639,9 +638,7 @@ namespace GalnoZo.Config
 
         private void AddSingleControlByEnum(PropertyInfo pi, TableLayoutPanel table)
         {
-            Type enumType = pi.PropertyType;
             string propertyDisp = PubClass.GetItemDispName(pi);
-            Type propertyType = pi.PropertyType;
             System.Windows.Forms.Label propertyLab = new System.Windows.Forms.Label();
             propertyLab.Text = propertyDisp;
             propertyLab.Padding = new Padding(0, 5, 0, 0);

@@ -183,8 +183,8 @@ namespace GalnoZo.Config
         public static List<String> LoadSystemFonts()
         {
             List<String> fonts = new List<string>();
-            var fontFamilyLsit = new System.Drawing.Text.InstalledFontCollection();
-            foreach (var item in fontFamilyLsit.Families)
+            var installedFonts = new System.Drawing.Text.InstalledFontCollection();
+            foreach (var item in installedFonts.Families)
             {
                 fonts.Add(item.Name);
             }
@@ -583,8 +583,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 // Each enum value's field name becomes a lookup key, and its display name comes
                 // from PubClass.GetItemDispName on that field.
@@ -1222,8 +1222,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tableHeadNameDatas.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });
@@ -1277,8 +1277,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tableHeadNameDatas.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });
@@ -1315,8 +1315,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tableHeadNameDatas.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });
@@ -1696,8 +1696,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tableHeadNameDatas.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });
@@ -2014,8 +2014,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tableHeadNameDatas.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });
@@ -2171,8 +2171,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tablePropertys.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });
@@ -2357,8 +2357,8 @@ namespace GalnoZo.Config
 
             Type tableGroupType = typeof(ViewLableTypeEnum);
 
-            Array allGourps = Enum.GetValues(tableGroupType);
-            foreach (var item in allGourps)
+            Array allGroups = Enum.GetValues(tableGroupType);
+            foreach (var item in allGroups)
             {
                 String displayText = PubClass.GetItemDispName(tableGroupType.GetField(item.ToString()));
                 tablePropertys.Add(new PropertyNameData { Name = item.ToString(), DisplayText = displayText });

@@ -57,15 +57,15 @@ namespace GalnoZo.Config
                 {
                     listProps.Add(property);
                 }
-                Attribute att = Attribute.GetCustomAttribute(property, typeof(ConfigTypeAttribute));
-                if (att != null)
+                Attribute configTypeAttribute = Attribute.GetCustomAttribute(property, typeof(ConfigTypeAttribute));
+                if (configTypeAttribute != null)
                 {
-                    if (att.GetType() == typeof(ConfigTypeAttribute))
+                    if (configTypeAttribute.GetType() == typeof(ConfigTypeAttribute))
                     {
                         // Tabs are grouped by DefaultLanguage in the order first met. The tab
                         // title comes from the first property in the group, localised by
                         // GetConfigTypeDispName.
-                        string key = ((ConfigTypeAttribute)att).DefaultLanguage;
+                        string key = ((ConfigTypeAttribute)configTypeAttribute).DefaultLanguage;
                         if (!propertiesByTab.ContainsKey(key))
                         {
                             propertiesByTab.Add(key, new List<PropertyInfo>());

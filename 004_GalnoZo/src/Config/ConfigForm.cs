@@ -788,22 +788,22 @@ namespace GalnoZo.Config
             Type dataType = boundObject.GetType().GetProperty(fieldName).PropertyType;
             Attribute notAllowNothing = Attribute.GetCustomAttribute(boundObject.GetType().GetProperty(fieldName), typeof(DormeTia.NotAllowNothingAttribute));
             Attribute regexAttribute = Attribute.GetCustomAttribute(boundObject.GetType().GetProperty(fieldName), typeof(DormeTia.RegexAttribute));
-            bool isVaild = false;
+            bool isValid = false;
             // StockValue of a machining type is checked as a range. A failure shows the message in
             // the red label and keeps focus in the box.
             if (boundObject is GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig && fieldName == nameof(GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig.StockValue))
             {
-                isVaild = GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig.TryParseStockValue(tb.Text.Trim(), out _, out _, out _);
-                TextBoxLabels[tb].Text = isVaild ? "" : "请输入有效范围，如 0.15-0.2 或 -0.02--0.01";
-                e.Cancel = !isVaild;
+                isValid = GalnoZo.Config.ProgramBill.ProgramMachiningTypeConfig.TryParseStockValue(tb.Text.Trim(), out _, out _, out _);
+                TextBoxLabels[tb].Text = isValid ? "" : "请输入有效范围，如 0.15-0.2 或 -0.02--0.01";
+                e.Cancel = !isValid;
             }
             else if (dataType == typeof(int))
             {
                 int value;
                 // TryParse uses the current culture, so the accepted decimal separator follows the
                 // user's settings.
-                isVaild = int.TryParse(tb.Text.Trim(), out value);
-                if (!isVaild)
+                isValid = int.TryParse(tb.Text.Trim(), out value);
+                if (!isValid)
                 {
                     TextBoxLabels[tb].Text = ConfigFormRes.Value_validation_failed;
                 }
@@ -812,13 +812,13 @@ namespace GalnoZo.Config
                     TextBoxLabels[tb].Text = "";
                 }
                 // Setting Cancel keeps focus in the text box until the value parses.
-                e.Cancel = !isVaild;
+                e.Cancel = !isValid;
             }
             else if (dataType == typeof(double))
             {
                 double value;
-                isVaild = double.TryParse(tb.Text.Trim(), out value);
-                if (!isVaild)
+                isValid = double.TryParse(tb.Text.Trim(), out value);
+                if (!isValid)
                 {
                     TextBoxLabels[tb].Text = ConfigFormRes.Value_validation_failed;
                 }
@@ -826,7 +826,7 @@ namespace GalnoZo.Config
                 {
                     TextBoxLabels[tb].Text = "";
                 }
-                e.Cancel = !isVaild;
+                e.Cancel = !isValid;
             }
             else if (dataType == typeof(System.Drawing.Point))
             {
@@ -1986,9 +1986,9 @@ namespace GalnoZo.Config
 
         private void btEnter_Click(object sender, EventArgs e)
         {
-            bool isVaild = this.Validate();
-            isVaild = this.ValidateChildren();
-            if (isVaild)
+            bool isValid = this.Validate();
+            isValid = this.ValidateChildren();
+            if (isValid)
             {
                 // Items is set only when this form was opened from a parent grid. Config must then
                 // implement iClone, or the cast throws.

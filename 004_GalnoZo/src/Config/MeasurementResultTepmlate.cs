@@ -148,8 +148,8 @@ namespace GalnoZo.Config
             get
             {
                 // If two styles share a name, the first one in list order wins.
-                LineArrowStyleClass classConfig = LineArrowStyleTemplates.Where((LineArrowStyleClass f) => f.Name == DefaultLineArrowStyleTemplateName).FirstOrDefault();
-                if (classConfig != null) return classConfig;
+                LineArrowStyleClass template = LineArrowStyleTemplates.Where((LineArrowStyleClass f) => f.Name == DefaultLineArrowStyleTemplateName).FirstOrDefault();
+                if (template != null) return template;
                 // This is null when LineArrowStyleTemplates is empty, so callers must handle
                 // having no style at all.
                 return LineArrowStyleTemplates.FirstOrDefault();

@@ -292,10 +292,10 @@ namespace ValvaNia.ElectrodeBase
             if (string.IsNullOrEmpty(data.ElectrodeData.Attribute.Surface_Roughness))
             {
                 string roughnesBase = config.RoughnesBase;
-                string text = (roughnesBase == null) ? null : roughnesBase.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault<string>();
-                if (!string.IsNullOrEmpty(text))
+                string firstRoughness = (roughnesBase == null) ? null : roughnesBase.Split(new char[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault<string>();
+                if (!string.IsNullOrEmpty(firstRoughness))
                 {
-                    data.Roughness = text;
+                    data.Roughness = firstRoughness;
                 }
             }
             // Captured after ReadOtherAttribute because that call may have reoriented the WCS.
@@ -846,42 +846,42 @@ namespace ValvaNia.ElectrodeBase
             Matrix3x3 faceM3 = CalcTools.GetFaceM3(faceTag);
             double[] dirWorkZ = CalcTools.AbsDirToWcsDir(new double[] { workM3.Zx, workM3.Zy, workM3.Zz });
             double[] dirFaceZ = CalcTools.AbsDirToWcsDir(new double[] { faceM3.Zx, faceM3.Zy, faceM3.Zz });
-            double num = Math.Round(CalcTools.GetAngle(dirWorkZ, dirFaceZ), 3);
+            double faceAngle = Math.Round(CalcTools.GetAngle(dirWorkZ, dirFaceZ), 3);
             data.BaseM3 = faceM3;
             // Below 1 degree the face is taken as parallel to the work Z, so BaseM3 goes back to
             // the unchanged work matrix.
-            if (num < 1.0)
+            if (faceAngle < 1.0)
             {
                 data.BaseM3 = workM3;
             }
-            else if (num == 180.0)
+            else if (faceAngle == 180.0)
             {
                 workM3 = CalcTools.GetYAxisRotate180(workM3);
                 data.WorkM3 = workM3;
                 data.BaseM3 = workM3;
             }
-            else if (num == 90.0 || num == 270.0)
+            else if (faceAngle == 90.0 || faceAngle == 270.0)
             {
                 data.WorkM3 = faceM3;
             }
-            else if (num != 270.0 && num != 90.0)
+            else if (faceAngle != 270.0 && faceAngle != 90.0)
             {
                 data.BaseM3 = faceM3;
-                double num2 = Math.Round(dirFaceZ[0], 3);
-                double num3 = Math.Round(dirFaceZ[1], 3);
-                if (num2 > 0.0)
+                double faceZx = Math.Round(dirFaceZ[0], 3);
+                double faceZy = Math.Round(dirFaceZ[1], 3);
+                if (faceZx > 0.0)
                 {
                     data.CutDatumX = CutDatumType.Front;
                 }
-                else if (num2 < 0.0)
+                else if (faceZx < 0.0)
                 {
                     data.CutDatumX = CutDatumType.Back;
                 }
-                if (num3 > 0.0)
+                if (faceZy > 0.0)
                 {
                     data.CutDatumY = CutDatumType.Front;
                 }
-                else if (num3 < 0.0)
+                else if (faceZy < 0.0)
                 {
                     data.CutDatumY = CutDatumType.Back;
                 }
@@ -939,10 +939,10 @@ namespace ValvaNia.ElectrodeBase
         private int FilterProc(Tag _object, int[] type, IntPtr user_data, IntPtr select_)
         {
             UFSession ufs = UFSession.GetUFSession();
-            TaggedObject obj = ufs.GetObjectManager().GetTaggedObject(_object);
-            if (obj is Face)
+            TaggedObject selectedObject = ufs.GetObjectManager().GetTaggedObject(_object);
+            if (selectedObject is Face)
             {
-                Face face = (Face)obj;
+                Face face = (Face)selectedObject;
                 if (face.SolidFaceType == Face.FaceType.Planar)
                 {
                     if (!IsEdit || PropertyTool.IsElectrode(face.GetBody()))
@@ -951,9 +951,9 @@ namespace ValvaNia.ElectrodeBase
                     }
                 }
             }
-            if (obj is Body)
+            if (selectedObject is Body)
             {
-                if (!IsEdit || PropertyTool.IsElectrode(obj as Body))
+                if (!IsEdit || PropertyTool.IsElectrode(selectedObject as Body))
                 {
                     return UFConstants.UF_UI_SEL_ACCEPT;
                 }

@@ -668,16 +668,16 @@ namespace ValvaNia.ElectrodeBase
                 return;
             }
             Tag[] members;
-            int num;
+            int memberCount;
             try
             {
-                ufs.Group.AskGroupData(groupTag, out members, out num);
+                ufs.Group.AskGroupData(groupTag, out members, out memberCount);
             }
             catch (Exception)
             {
                 return;
             }
-            if (members == null || num == 0)
+            if (members == null || memberCount == 0)
             {
                 return;
             }

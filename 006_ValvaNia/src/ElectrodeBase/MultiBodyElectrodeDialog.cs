@@ -984,7 +984,7 @@ namespace ValvaNia.ElectrodeBase
         /// <summary>
         /// Rebuilds the rough, semi-finish and fine range lists from the array size and keeps each
         /// stored range inside its list. For RoughAndFineElectrode with 3 columns, 2 rows, AutoCoordMove and no
-        /// semi-finish, num is 6. The fine list is just "6" and the rough list is 5,4,3,2,1, with
+        /// semi-finish, bodyCount is 6. The fine list is just "6" and the rough list is 5,4,3,2,1, with
         /// Rough_Range defaulting to 5. Other types get emptied lists.
         /// </summary>
         private void CalcNumRange()
@@ -1033,44 +1033,44 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                int num = MultiAttribute.Matrix_Colunm * MultiAttribute.Matrix_Row;
+                int bodyCount = MultiAttribute.Matrix_Colunm * MultiAttribute.Matrix_Row;
                 // In JumpCoordMove mode only one line of the array is counted. For 4 columns x 3 rows,
-                // X gives num 4 and Y gives num 3.
+                // X gives bodyCount 4 and Y gives bodyCount 3.
                 if (MultiAttribute.Generate_Coord_Type == MultiBodyGenerateCoordEnum.JumpCoordMove)
                 {
                     if (MultiAttribute.Jump_Direction == JumpDirectionEnum.X)
                     {
-                        num = MultiAttribute.Matrix_Colunm;
+                        bodyCount = MultiAttribute.Matrix_Colunm;
                     }
                     else
                     {
-                        num = MultiAttribute.Matrix_Row;
+                        bodyCount = MultiAttribute.Matrix_Row;
                     }
                 }
-                List<string> array = new List<string>();
+                List<string> arrayRough = new List<string>();
                 List<string> arraySemiFinish = new List<string>();
-                List<string> arrayTemp = new List<string>();
+                List<string> arrayFine = new List<string>();
                 // The semi-finish list always starts with a blank entry. The loop's Contains
                 // checks never match it, because i.ToString() is never blank.
                 arraySemiFinish.Add("");
-                arrayTemp.Add(num.ToString());
+                arrayFine.Add(bodyCount.ToString());
                 strFineRange.GetProperties().SetString("Value", "");
-                strFineRange.GetProperties().SetStrings("ListItems", arrayTemp.ToArray());
+                strFineRange.GetProperties().SetStrings("ListItems", arrayFine.ToArray());
                 // The fine range is always the full count, and it is the only item in the fine
                 // list.
-                MultiAttribute.Fine_Range = num;
-                for (int i = num; i >= 1; i--)
+                MultiAttribute.Fine_Range = bodyCount;
+                for (int i = bodyCount; i >= 1; i--)
                 {
-                    if (arrayTemp.Contains(i.ToString()) || arraySemiFinish.Contains(i.ToString()))
+                    if (arrayFine.Contains(i.ToString()) || arraySemiFinish.Contains(i.ToString()))
                     {
                         continue;
                     }
                     if (MultiAttribute.Use_Semi_Finish_Multi)
                     {
-                        // A rough range of num-1 leaves no index above it for semi-finish, since
-                        // num itself is skipped. It is therefore cleared here and re-picked at the
+                        // A rough range of bodyCount-1 leaves no index above it for semi-finish, since
+                        // bodyCount itself is skipped. It is therefore cleared here and re-picked at the
                         // first rough candidate below.
-                        if (MultiAttribute.Rough_Range == num - 1)
+                        if (MultiAttribute.Rough_Range == bodyCount - 1)
                         {
                             MultiAttribute.Rough_Range = 0;
                         }
@@ -1084,13 +1084,13 @@ namespace ValvaNia.ElectrodeBase
                         }
                     }
                     // Rough candidates are the indices below the semi-finish range when
-                    // semi-finish is used, otherwise below the fine range. With num 6, Rough_Range
+                    // semi-finish is used, otherwise below the fine range. With bodyCount 6, Rough_Range
                     // 2 and semi-finish on, the semi list is 5,4,3 and the rough list is 4,3,2,1.
                     bool semi = MultiAttribute.Use_Semi_Finish_Multi && i < MultiAttribute.Semi_finish_Range && MultiAttribute.Semi_finish_Range > 0;
                     bool fine = !MultiAttribute.Use_Semi_Finish_Multi && i < MultiAttribute.Fine_Range && MultiAttribute.Fine_Range > 0;
                     if (semi || fine)
                     {
-                        array.Add(i.ToString());
+                        arrayRough.Add(i.ToString());
                         if (MultiAttribute.Rough_Range == 0)
                         {
                             MultiAttribute.Rough_Range = i;
@@ -1103,16 +1103,16 @@ namespace ValvaNia.ElectrodeBase
                 strRoughRange.GetProperties().SetString("Value", "");
                 strSemiFinishRange.GetProperties().SetString("Value", "");
                 strSemiFinishRange.GetProperties().SetStrings("ListItems", arraySemiFinish.ToArray());
-                strRoughRange.GetProperties().SetStrings("ListItems", array.ToArray());
-                // A stored range missing from its list is reset: fine to num, semi-finish to 0,
+                strRoughRange.GetProperties().SetStrings("ListItems", arrayRough.ToArray());
+                // A stored range missing from its list is reset: fine to bodyCount, semi-finish to 0,
                 // rough to 1.
-                if (arrayTemp.Contains(MultiAttribute.Fine_Range.ToString()))
+                if (arrayFine.Contains(MultiAttribute.Fine_Range.ToString()))
                 {
                     strFineRange.GetProperties().SetString("Value", MultiAttribute.Fine_Range.ToString());
                 }
                 else
                 {
-                    MultiAttribute.Fine_Range = num;
+                    MultiAttribute.Fine_Range = bodyCount;
                 }
                 if (arraySemiFinish.Contains(MultiAttribute.Semi_finish_Range.ToString()))
                 {
@@ -1122,7 +1122,7 @@ namespace ValvaNia.ElectrodeBase
                 {
                     MultiAttribute.Semi_finish_Range = 0;
                 }
-                if (array.Contains(MultiAttribute.Rough_Range.ToString()))
+                if (arrayRough.Contains(MultiAttribute.Rough_Range.ToString()))
                 {
                     strRoughRange.GetProperties().SetString("Value", MultiAttribute.Rough_Range.ToString());
                 }

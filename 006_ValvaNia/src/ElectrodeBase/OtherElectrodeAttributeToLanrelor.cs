@@ -633,9 +633,9 @@ namespace ValvaNia.ElectrodeBase
                 {
                     continue;
                 }
-                Body item1 = (Body)item;
-                if (item1.Name != body1.Name) { continue; }
-                otherEle.ElectrodeBodys.Add(item1);
+                Body sameNameBody = (Body)item;
+                if (sameNameBody.Name != body1.Name) { continue; }
+                otherEle.ElectrodeBodys.Add(sameNameBody);
                 AllElectrodeTags.Add(item.Tag);
             }
             // One body lacking the attribute marks the whole row, and ToConvert then skips it.
@@ -726,7 +726,7 @@ namespace ValvaNia.ElectrodeBase
             // 耗时
             Stopwatch watch1 = Stopwatch.StartNew();
             ProgressManager.SetProgress(OtherElectrodeAttributeToLanrelorRes.Other_Electrode_Attribute_To_Lanrelor, OtherElectrodeAttributeToLanrelorRes.Other_Electrode_Attribute_To_Lanrelor, 0, 0);
-            bool flag = true;
+            bool allSucceeded = true;
 
             List<OtherElectrodeData> otherElectrodes = new List<OtherElectrodeData>();
             foreach (var otherElectrode in this.OtherElectrodes)
@@ -747,7 +747,7 @@ namespace ValvaNia.ElectrodeBase
                 // A failed row clears the result flag but does not stop the remaining rows.
                 if (!this.otherToLanrelor(otherElectrode))
                 {
-                    flag = false;
+                    allSucceeded = false;
                 }
                 ++currentStep;
             }
@@ -764,7 +764,7 @@ namespace ValvaNia.ElectrodeBase
                 PubTools.ShowListingWindow(strList.ToArray());
             }
             ValvaNia.PublicForm.ProgressManager.Close();
-            return flag;
+            return allSucceeded;
         }
          
         /// <summary>
@@ -982,18 +982,18 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         public void InitWcsName()
         {
-            var xx1 = WorkMM3X3;
-            List<string> list1 = new List<string>();
-            list1.Add(Math.Round(xx1.Xx, 7).ToString());//1
-            list1.Add(Math.Round(xx1.Xy, 7).ToString());//2
-            list1.Add(Math.Round(xx1.Xz, 7).ToString());//3
-            list1.Add(Math.Round(xx1.Yx, 7).ToString());//4
-            list1.Add(Math.Round(xx1.Yy, 7).ToString());//5
-            list1.Add(Math.Round(xx1.Yz, 7).ToString());//6
-            list1.Add(Math.Round(xx1.Zx, 7).ToString());//7
-            list1.Add(Math.Round(xx1.Zy, 7).ToString());//8
-            list1.Add(Math.Round(xx1.Zz, 7).ToString());//9
-            this.WcsName = "WCS" + string.Join(",", list1);
+            var matrix = WorkMM3X3;
+            List<string> matrixEntries = new List<string>();
+            matrixEntries.Add(Math.Round(matrix.Xx, 7).ToString());//1
+            matrixEntries.Add(Math.Round(matrix.Xy, 7).ToString());//2
+            matrixEntries.Add(Math.Round(matrix.Xz, 7).ToString());//3
+            matrixEntries.Add(Math.Round(matrix.Yx, 7).ToString());//4
+            matrixEntries.Add(Math.Round(matrix.Yy, 7).ToString());//5
+            matrixEntries.Add(Math.Round(matrix.Yz, 7).ToString());//6
+            matrixEntries.Add(Math.Round(matrix.Zx, 7).ToString());//7
+            matrixEntries.Add(Math.Round(matrix.Zy, 7).ToString());//8
+            matrixEntries.Add(Math.Round(matrix.Zz, 7).ToString());//9
+            this.WcsName = "WCS" + string.Join(",", matrixEntries);
         }
     }
 }

@@ -74,12 +74,12 @@ namespace ValvaNia.ElectrodeInfo
             #endregion
 
             var messagelist = new List<string>();
-            // num is the sheet total over all selected electrodes and is the progress maximum. For
+            // sheetTotal counts the sheets of all selected electrodes and is the progress maximum. For
             // example, 3 sheets plus 1 sheet gives 4, so the third sheet shows 3/4 75%.
-            var num = SelectElectrodes.Select(e => e.Sheets.Count).Sum();
+            var sheetTotal = SelectElectrodes.Select(e => e.Sheets.Count).Sum();
             // If no electrode has any drawing, this lists every electrode ID under one header and
             // returns before any application switch.
-            if (num == 0)
+            if (sheetTotal == 0)
             {
                 messagelist = SelectElectrodes.Select(e => e.Attribute.Electorde_ID).ToList();
                 messagelist.Insert(0, ElectrodeExplorerRes.There_are_no_drawings);
@@ -113,7 +113,7 @@ namespace ValvaNia.ElectrodeInfo
                 foreach (var sheet in item.Sheets)
                 {
                     i++;
-                    SetBarProgressValue(tpBarProgress, lable, num, i, ElectrodeExplorerRes.Export_PDF + " " + sheet.Name);
+                    SetBarProgressValue(tpBarProgress, lable, sheetTotal, i, ElectrodeExplorerRes.Export_PDF + " " + sheet.Name);
                     var paht = LocalFileManager.GetElectrodeDrawingPdfFilePath(sheet.Name);
 
                     var result = ExportTools.ExportPdf(sheet, paht);
@@ -614,11 +614,11 @@ namespace ValvaNia.ElectrodeInfo
         /// <param name="message"></param>
         private void SetBarProgressValue(ToolStripProgressBar tpBarProgress, ToolStripLabel lbBarProgress, int maxNum, int value, string message)
         {
-            // Callers pass value no larger than maxNum and maxNum above zero, so num stays between
+            // Callers pass value no larger than maxNum and maxNum above zero, so percent stays between
             // 0 and 100. For example, 3 of 4 gives 75.
-            var num = (int)((double)value / maxNum * 100);
-            var barText = $"{value}/{maxNum} {num}% {message}";
-            tpBarProgress.Value = num;
+            var percent = (int)((double)value / maxNum * 100);
+            var barText = $"{value}/{maxNum} {percent}% {message}";
+            tpBarProgress.Value = percent;
             lbBarProgress.Text = barText;
         }
     }

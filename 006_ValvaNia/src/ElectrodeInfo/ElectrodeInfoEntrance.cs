@@ -167,10 +167,10 @@ namespace ValvaNia.ElectrodeInfo
             // A pre-selection always wins over the dialog. If everything selected is an electrode,
             // the result is empty and the user is not prompted. This path also has no prefix
             // fallback for empty names.
-            int num = UI.GetUI().SelectionManager.GetNumSelectedObjects();
-            if (num > 0)// 选择了元素就不走手动选择
+            int selectedCount = UI.GetUI().SelectionManager.GetNumSelectedObjects();
+            if (selectedCount > 0)// 选择了元素就不走手动选择
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < selectedCount; i++)
                 {
                     var selected = UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
                     if (PropertyTool.IsElectrode(selected.Tag))
@@ -285,10 +285,10 @@ namespace ValvaNia.ElectrodeInfo
         {
             // The first selected electrode is returned. When there is a selection but no electrode
             // in it, the result is null and no dialog is shown.
-            int num = UI.GetUI().SelectionManager.GetNumSelectedObjects();
-            if (num > 0)
+            int selectedCount = UI.GetUI().SelectionManager.GetNumSelectedObjects();
+            if (selectedCount > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < selectedCount; i++)
                 {
                     var selected = UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
                     if (!PropertyTool.IsElectrode(selected.Tag))
@@ -664,13 +664,13 @@ namespace ValvaNia.ElectrodeInfo
         private static Dictionary<string, List<Component>> GetElectrodeComponents()
         {
             Dictionary<string, List<Component>> electrodeComponents = new Dictionary<string, List<Component>>();
-            int num = UI.GetUI().SelectionManager.GetNumSelectedObjects();
+            int selectedCount = UI.GetUI().SelectionManager.GetNumSelectedObjects();
             // Any pre-selection takes precedence over walking the assembly. Selected
             // non-components and non-electrodes are ignored, so a selection of only bodies yields
             // an empty dictionary.
-            if (num != 0)// 选择了元素就不走手动选择
+            if (selectedCount != 0)// 选择了元素就不走手动选择
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < selectedCount; i++)
                 {
                     NXObject selectedItem = (NXObject)UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
                     if (!(selectedItem is Component))

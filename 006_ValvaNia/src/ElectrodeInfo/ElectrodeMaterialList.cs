@@ -108,7 +108,7 @@ namespace ValvaNia.ElectrodeInfo
       {
         double length = 0.0;
         double width = 0.0;
-        double num = 0.0;
+        double height = 0.0;
         string[] strArray = target.Material_Spec.Split(new string[1]
         {
           "*"
@@ -117,7 +117,7 @@ namespace ValvaNia.ElectrodeInfo
         {
           double.TryParse(strArray[0], out length);
           double.TryParse(strArray[1], out width);
-          double.TryParse(strArray[2], out num);
+          double.TryParse(strArray[2], out height);
           double val1 = Math.Max(length, width);
           double val2 = Math.Min(length, width);
           target.Material_Spec = string.Format("{0}*{1}*{2}", (object) val1.ToString("n0"), (object) val2.ToString("n0"), (object) strArray[2]);
@@ -247,9 +247,9 @@ namespace ValvaNia.ElectrodeInfo
       {
         ';'
       }, StringSplitOptions.RemoveEmptyEntries);
-      foreach (string str1 in strArray)
+      foreach (string mapping in strArray)
       {
-        string[] strArray1 = str1.Split(new char[1]
+        string[] strArray1 = mapping.Split(new char[1]
         {
           '='
         }, StringSplitOptions.RemoveEmptyEntries);

@@ -254,14 +254,14 @@ namespace DorlaRen
                 }
 
                 var processedIds = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-                foreach (var item2 in electrodes)
+                foreach (var electrode in electrodes)
                 {
                     // Null entries are skipped when collecting mould ids but rejected here.
-                    if (item2 == null)
+                    if (electrode == null)
                     {
                         return new RunResult(-1, "上传电极属性失败：电极数据为空。");
                     }
-                    var electrodeId = item2.Electorde_ID?.Trim();
+                    var electrodeId = electrode.Electorde_ID?.Trim();
                     if (string.IsNullOrWhiteSpace(electrodeId))
                     {
                         return new RunResult(-1, "上传电极属性失败：电极编号为空。");
@@ -271,10 +271,10 @@ namespace DorlaRen
                     {
                         return new RunResult(-1, PubResource.The_saved_data_contains_duplicate_electrode_numbers + electrodeId);
                     }
-                    item2.Electorde_ID = electrodeId;
-                    if (item2.Mould_ID != null)
+                    electrode.Electorde_ID = electrodeId;
+                    if (electrode.Mould_ID != null)
                     {
-                        item2.Mould_ID = item2.Mould_ID.Trim();
+                        electrode.Mould_ID = electrode.Mould_ID.Trim();
                     }
                     var serverData = serverDataList.FirstOrDefault(m => string.Equals(m?.ResId?.Trim(), electrodeId, StringComparison.OrdinalIgnoreCase));
                     // When the mould list lacks the electrode, for example because its Mould_ID is
@@ -285,11 +285,11 @@ namespace DorlaRen
                         var moduleResult = ele.GetMk_MouldResById(electrodeId);
                         if (moduleResult == null)
                         {
-                            return new RunResult(-1, item2.Electorde_ID + PubResource.Obtaining_electrode_list_is_abnormal + "服务端未返回结果。");
+                            return new RunResult(-1, electrode.Electorde_ID + PubResource.Obtaining_electrode_list_is_abnormal + "服务端未返回结果。");
                         }
                         if (moduleResult.Code < 0)
                         {
-                            return new RunResult(moduleResult.Code, item2.Electorde_ID + PubResource.Obtaining_electrode_list_is_abnormal + moduleResult.Msg);
+                            return new RunResult(moduleResult.Code, electrode.Electorde_ID + PubResource.Obtaining_electrode_list_is_abnormal + moduleResult.Msg);
                         }
                         serverData = moduleResult.Data;
                     }
@@ -299,7 +299,7 @@ namespace DorlaRen
                         // Init copies the local attributes over the server record. The server's
                         // ResId is put back afterwards when it has one, so the stored key stays.
                         string modId = serverData.ResId;
-                        serverData.Init(item2);
+                        serverData.Init(electrode);
                         if (!string.IsNullOrWhiteSpace(modId))
                         {
                             serverData.ResId = modId;
@@ -308,7 +308,7 @@ namespace DorlaRen
                     }
                     else
                     {
-                        modules.Add(new Mk_MouldRes(item2));
+                        modules.Add(new Mk_MouldRes(electrode));
                     }
                 }
 

@@ -111,16 +111,16 @@ namespace DorlaRen
                 // before any stream is opened.
                 using (System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Open))
                 {
-                    bool flag;
+                    bool loaded;
                     try
                     {
                         var xml = new System.Xml.Serialization.XmlSerializer(typeof(T));
                         mr.Tag = (T)xml.Deserialize(stream);
-                        flag = true;
+                        loaded = true;
                     }
                     catch (Exception ex)
                     {
-                        flag = false;
+                        loaded = false;
                         mr.Result = -2;
                         mr.ResultInfo = ex.Message;
                     }
@@ -132,7 +132,7 @@ namespace DorlaRen
                     // released and the delete can succeed. A file that fails to parse is then
                     // removed, so the next load reports a missing file (-1) instead of failing
                     // again (-2).
-                    if (!flag)
+                    if (!loaded)
                     {
                         //防止格式由于不正常而一直报错，深层次去报错
                         System.IO.File.Delete(filePath);

@@ -1567,12 +1567,12 @@ namespace ValvaNia.ElectrodeBase
             Dictionary<string, string> oldNewRegPair = new Dictionary<string, string>();
             foreach (var item in regArray)
             {
-                var array = item.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries).ToList(); ;
+                var regPair = item.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries).ToList(); ;
                 // Entries that do not split into exactly two parts are skipped.
-                if (array.Count == 2)
+                if (regPair.Count == 2)
                 {
                     // A pattern repeated in the configuration makes Dictionary.Add throw.
-                    oldNewRegPair.Add(array[0], array[1]);
+                    oldNewRegPair.Add(regPair[0], regPair[1]);
                 }
 
             }

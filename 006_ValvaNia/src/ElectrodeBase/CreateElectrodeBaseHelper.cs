@@ -498,8 +498,8 @@ namespace ValvaNia.ElectrodeBase
             // consumed by the union.
             foreach (var item in Data.Body_tags)
             {
-                var obj = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item);
-                Data.OriginalPartState.RemoveObj(obj as NXObject);
+                var bodyObject = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item);
+                Data.OriginalPartState.RemoveObj(bodyObject as NXObject);
             }
 
             // If the union fails, all preview geometry is cleared and nothing is finalised.
@@ -737,8 +737,8 @@ namespace ValvaNia.ElectrodeBase
             }
             foreach (var item in Data.Shapes)
             {
-                var obj = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item.ShapeBox.Tag) as Body;
-                DeleteElectrodeBase.DeleteBodyProperty(obj);
+                var shapeBody = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(item.ShapeBox.Tag) as Body;
+                DeleteElectrodeBase.DeleteBodyProperty(shapeBody);
                 // Shapes reaching within 1 of the clamp Z are trimmed the same way. Plate
                 // electrodes are never trimmed here.
                 if (item.ShapeBox.WcsMaxZ > Data.BaseClampZC - 1 && !(Data.SideDirectionType == EDMSideDirectionEnum.plateElectrode)

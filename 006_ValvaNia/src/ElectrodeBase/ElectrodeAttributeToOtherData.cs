@@ -85,10 +85,10 @@ namespace ValvaNia.ElectrodeBase
 
         private int FilterProc(Tag nxTag, int[] type, IntPtr userData, IntPtr select)
         {
-            var obj = ufs.GetObjectManager().GetTaggedObject(nxTag);
+            var candidate = ufs.GetObjectManager().GetTaggedObject(nxTag);
             // Returning 1 accepts the object during selection. Only bodies carrying an electrode
-            // Object_Type can be picked.
-            return obj is Body b && IsLanrelorElectrode(b) ? 1 : 0;
+            // Object_Type can be candidate.
+            return candidate is Body b && IsLanrelorElectrode(b) ? 1 : 0;
         }
 
         private void CreateElectrodeData(Body body)

@@ -681,10 +681,10 @@ public class ElectrodeNonStandardDialog : DialogBase
             
             UpDateUISize();
             //是否手动指定了有料毛坯尺寸
-            var flag = Data.BaseConfig.IsManualBlankSize;
-            bkL.Enable = flag;
-            bkW.Enable = flag;
-            bkH.Enable = flag;
+            var manualBlankSize = Data.BaseConfig.IsManualBlankSize;
+            bkL.Enable = manualBlankSize;
+            bkW.Enable = manualBlankSize;
+            bkH.Enable = manualBlankSize;
 
             labelBaseDistance.GetProperties().SetString("Label", "");
             //烧火基准角

@@ -122,8 +122,8 @@ namespace ValvaNia.ElectrodeBase
             //删除原几何体和电极
             foreach (Tag t in Data.Body_tags)
             {
-                var obj = ufs.GetObjectManager().GetTaggedObject(t) as NXObject;
-                Data.OriginalPartState.RemoveObj(obj);
+                var bodyObject = ufs.GetObjectManager().GetTaggedObject(t) as NXObject;
+                Data.OriginalPartState.RemoveObj(bodyObject);
             }
 
             if (Data.EditEleCom!=null)

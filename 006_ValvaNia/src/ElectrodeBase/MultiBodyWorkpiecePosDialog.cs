@@ -191,18 +191,18 @@ namespace ValvaNia.ElectrodeBase
 
         Node CreateNodeLoadData(int id, List<NXObject> faceList)
         {
-            var obj = ReflectionTool.GetDynamic("MultiBodyWorkpiecePosNodeData", new List<string> { "WorkpiecePos", "NumberOfFaces" });
+            var nodeData = ReflectionTool.GetDynamic("MultiBodyWorkpiecePosNodeData", new List<string> { "WorkpiecePos", "NumberOfFaces" });
             // The label is "W" plus the id, e.g. id 3 gives "W3". Engraving reads this column
             // text, so it also becomes the engraved string.
-            ReflectionTool.SetDynamicProperty(obj, "WorkpiecePos", "W" + id);
-            ReflectionTool.SetDynamicProperty(obj, "NumberOfFaces", faceList.Count);
-            var node = treeManager.CreateNode(null, null, obj, "Select_Face", 0, true);
-            var list = new List<TaggedObject>();
+            ReflectionTool.SetDynamicProperty(nodeData, "WorkpiecePos", "W" + id);
+            ReflectionTool.SetDynamicProperty(nodeData, "NumberOfFaces", faceList.Count);
+            var node = treeManager.CreateNode(null, null, nodeData, "Select_Face", 0, true);
+            var taggedFaces = new List<TaggedObject>();
             foreach (var face in faceList)
             {
-                list.Add(face as TaggedObject);
+                taggedFaces.Add(face as TaggedObject);
             }            
-            keyValues.Add(node, list);
+            keyValues.Add(node, taggedFaces);
             keyIds.Add(node, id);
             return node;
         }
@@ -220,8 +220,8 @@ namespace ValvaNia.ElectrodeBase
                     break;
                 }
             }
-            var obj = CreateNodeLoadData(newId, new List<NXObject>());
-            tree_control0.SelectNode(obj, true, true);
+            var newNode = CreateNodeLoadData(newId, new List<NXObject>());
+            tree_control0.SelectNode(newNode, true, true);
         }
 
         void DeleteNode()
@@ -458,8 +458,8 @@ namespace ValvaNia.ElectrodeBase
         int FilterProc(Tag _object, int[] type, IntPtr user_data, IntPtr select_)
         {
             UFSession theUfSession = UFSession.GetUFSession();
-            TaggedObject obj = theUfSession.GetObjectManager().GetTaggedObject(_object);//这是具体的实体
-            if (obj is Face)
+            TaggedObject candidate = theUfSession.GetObjectManager().GetTaggedObject(_object);//这是具体的实体
+            if (candidate is Face)
             {
                 // These are the same attribute and downward-normal checks as filter_cb, but
                 // without the one-position-per-face rule, because colouring works on any face.

@@ -33,16 +33,16 @@ namespace ValvaNia.ElectrodeInfo
       // Splits on *, ×, x or X with optional spaces, so "50 x 30 x 20" gives three parts.
       string[] strArray = Regex.Split(specification.Trim(), "\\s*[*×xX]\\s*");
       // A leading D, Φ, φ, Ø or ⌀ marks a round blank written as diameter*length, e.g. "D20*30".
-      bool flag = strArray[0].StartsWith("D", StringComparison.OrdinalIgnoreCase) ||
+      bool isRoundBlank = strArray[0].StartsWith("D", StringComparison.OrdinalIgnoreCase) ||
                   strArray[0].StartsWith("Φ") || strArray[0].StartsWith("φ") || strArray[0].StartsWith("Ø") ||
                   strArray[0].StartsWith("⌀");
-      if (!flag && strArray.Length != 3 || flag && strArray.Length != 2 ||
-          (!TryParseDimension(flag ? strArray[0].Substring(1) : strArray[0], out double dimension1) ||
+      if (!isRoundBlank && strArray.Length != 3 || isRoundBlank && strArray.Length != 2 ||
+          (!TryParseDimension(isRoundBlank ? strArray[0].Substring(1) : strArray[0], out double dimension1) ||
            !TryParseDimension(strArray[1], out double dimension2)))
         return false;
       // Round blank: π·d²/4·L, so D20*30 gives about 9424.8. Box blank: the product of the three
       // parts, so 50*30*20 gives 30000.
-      if (flag)
+      if (isRoundBlank)
         volume = 3.1415926535897931 * dimension1 * dimension1 / 4.0 * dimension2;
       else if (!TryParseDimension(strArray[2], out double dimension3))
         return false;

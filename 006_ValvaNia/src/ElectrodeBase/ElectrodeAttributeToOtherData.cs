@@ -88,7 +88,7 @@ namespace ValvaNia.ElectrodeBase
             var candidate = ufs.GetObjectManager().GetTaggedObject(nxTag);
             // Returning 1 accepts the object during selection. Only bodies carrying an electrode
             // Object_Type can be candidate.
-            return candidate is Body b && IsLanrelorElectrode(b) ? 1 : 0;
+            return candidate is Body b && IsLanrelorElectrode(b) ? UFConstants.UF_UI_SEL_ACCEPT : UFConstants.UF_UI_SEL_REJECT;
         }
 
         private void CreateElectrodeData(Body body)

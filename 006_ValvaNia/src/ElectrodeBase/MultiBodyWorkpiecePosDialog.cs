@@ -465,7 +465,7 @@ namespace ValvaNia.ElectrodeBase
                 // without the one-position-per-face rule, because colouring works on any face.
                 foreach (var name in attributeNames)
                 {
-                    if (PropertyTool.CheckPropertyExist(_object, name)) return 0;
+                    if (PropertyTool.CheckPropertyExist(_object, name)) return UFConstants.UF_UI_SEL_REJECT;
                 }
                 var faceData = new FaceData(_object);
                 var z = Math.Round(faceData.WcsDirection[2], 5);
@@ -476,10 +476,10 @@ namespace ValvaNia.ElectrodeBase
                 }
                 if (z < -0.1)
                 {
-                    return 0;
+                    return UFConstants.UF_UI_SEL_REJECT;
                 }
             }
-            return (int)UFConstants.UF_UI_SEL_ACCEPT;
+            return UFConstants.UF_UI_SEL_ACCEPT;
         }
 
     }

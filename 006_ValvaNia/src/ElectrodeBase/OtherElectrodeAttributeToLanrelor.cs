@@ -602,12 +602,12 @@ namespace ValvaNia.ElectrodeBase
                         strTypeMagicTag == "RoughAndFineElectrode"
                         )
                     {
-                        return (int)UFConstants.UF_UI_SEL_REJECT;
+                        return UFConstants.UF_UI_SEL_REJECT;
                     }
                 }
-                return (int)UFConstants.UF_UI_SEL_ACCEPT;
+                return UFConstants.UF_UI_SEL_ACCEPT;
             }
-            return (int)UFConstants.UF_UI_SEL_REJECT;
+            return UFConstants.UF_UI_SEL_REJECT;
         }
 
 

@@ -43,7 +43,7 @@ namespace ValvaNia.ElectrodeInfo
       // Round blank: π·d²/4·L, so D20*30 gives about 9424.8. Box blank: the product of the three
       // parts, so 50*30*20 gives 30000.
       if (isRoundBlank)
-        volume = 3.1415926535897931 * dimension1 * dimension1 / 4.0 * dimension2;
+        volume = Math.PI * dimension1 * dimension1 / 4.0 * dimension2;
       else if (!TryParseDimension(strArray[2], out double dimension3))
         return false;
       else

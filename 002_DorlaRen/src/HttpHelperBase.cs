@@ -89,8 +89,7 @@ namespace DorlaRen
                     {
                         var result = response.Content.ReadAsStringAsync().Result;
                         if (IsWriteLog) LogHelper.writeProgramLog(LogHelper.LogTypeEnum.Other, "HttpPostBase Result", result);
-                        var value = JsonHelper.FromJSON<T>(result);
-                        return value;
+                        return JsonHelper.FromJSON<T>(result);
                     }
                     return default;
                 }

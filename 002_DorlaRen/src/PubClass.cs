@@ -77,8 +77,7 @@ namespace DorlaRen
             try
             {
                 System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(type);
-                object obj = xmlSerializer.Deserialize(fileStream);
-                return obj;
+                return xmlSerializer.Deserialize(fileStream);
             }
             catch (Exception ex)
             {

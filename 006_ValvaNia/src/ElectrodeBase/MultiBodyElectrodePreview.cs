@@ -150,8 +150,7 @@ namespace ValvaNia.ElectrodeBase
         private double GetZLineHeight(double z, int lineIndex, double lineZ)
         {
             double offset = lineIndex * lineZ;
-            double ZLineHeight = z + offset;
-            return ZLineHeight;
+            return z + offset;
         }
 
         /// <summary>

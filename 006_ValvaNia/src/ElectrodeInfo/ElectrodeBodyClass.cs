@@ -864,8 +864,7 @@ namespace ValvaNia.ElectrodeInfo
                 }
                 else
                 {
-                    int retval = x.Attribute.Electorde_ID.CompareTo(y.Attribute.Electorde_ID);
-                    return retval;
+                    return x.Attribute.Electorde_ID.CompareTo(y.Attribute.Electorde_ID);
                 }
             }
         }

@@ -322,8 +322,7 @@ namespace ValvaNia.ElectrodeInfo
         {
             if (type == typeof(bool))
             {
-                DataGridViewCheckBoxColumn column = new DataGridViewCheckBoxColumn();
-                return column;
+                return new DataGridViewCheckBoxColumn();
             }
             else if (type == typeof(Image))
             {
@@ -333,8 +332,7 @@ namespace ValvaNia.ElectrodeInfo
             }
             else
             {
-                DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
-                return column;
+                return new DataGridViewTextBoxColumn();
             }
         }
 

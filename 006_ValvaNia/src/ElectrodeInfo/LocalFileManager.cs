@@ -685,8 +685,7 @@ namespace ValvaNia.ElectrodeInfo
                 return null;
             }
 
-            var files = Directory.GetFiles(cptPath, fileName);
-            return files;
+            return Directory.GetFiles(cptPath, fileName);
         }
 
         public static CheckDataPacket GetElectrodeCheckPointsFromParent(string ElectrodeId)
@@ -696,8 +695,7 @@ namespace ValvaNia.ElectrodeInfo
             string cptPath = GetElectrodeExportPartFilePath(
                 parentFilePath, ConfigData.Config.ElectrodeExportCheckPointFolder);
             string path = Path.Combine(cptPath, ElectrodeId + ".cpt");
-            CheckDataPacket checkDataPacket = ReadDataFormFile<CheckDataPacket>(path);
-            return checkDataPacket;
+            return ReadDataFormFile<CheckDataPacket>(path);
         }
 
         #endregion
@@ -744,8 +742,7 @@ namespace ValvaNia.ElectrodeInfo
             // NC program sheets sit in a folder named after the electrode ID, matching the layout
             // built by GetElectrodeNcProgramFilePath.
             string path = Path.Combine(cptPath, ElectrodeId, ElectrodeId + ".ncd");
-            ProgramBillPacket programBillPacket = ReadDataFormFile<ProgramBillPacket>(path);
-            return programBillPacket;
+            return ReadDataFormFile<ProgramBillPacket>(path);
         }
 
         /// <summary>

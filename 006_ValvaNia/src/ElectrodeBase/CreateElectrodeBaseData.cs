@@ -707,16 +707,16 @@ namespace ValvaNia.ElectrodeBase
             // Matching ignores orientation: the longer blank side is tested against the length
             // range and the shorter against the width range. For example, a 40 × 60 blank tests 60
             // against length and 40 against width.
-            double size1 = Math.Max(BlankLength, BlankWidth);
-            double size2 = Math.Min(BlankLength, BlankWidth);
+            double longSide = Math.Max(BlankLength, BlankWidth);
+            double shortSide = Math.Min(BlankLength, BlankWidth);
 
             ElectrodeFixtureTypeTemplate match = null;
             // The first template in configuration order wins. When none matches, FixtureName is
             // left unchanged.
             foreach (var tpl in rangeTemplates)
             {
-                if (tpl.BlankLengthMin <= size1 && size1 <= tpl.BlankLengthMax &&
-                    tpl.BlankWidthMin <= size2 && size2 <= tpl.BlankWidthMax)
+                if (tpl.BlankLengthMin <= longSide && longSide <= tpl.BlankLengthMax &&
+                    tpl.BlankWidthMin <= shortSide && shortSide <= tpl.BlankWidthMax)
                 {
                     match = tpl;
                     break;

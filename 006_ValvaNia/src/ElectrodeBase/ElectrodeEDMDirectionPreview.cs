@@ -205,11 +205,11 @@ namespace ValvaNia.ElectrodeBase
         private void CheckCopyBodys()
         {
             bool result = false;
-            foreach (var item1 in CopyEleBlocks)
+            foreach (var copyBody in CopyEleBlocks)
             {
                 // The flag ends true if any copy hits the steel and false if none do. With no
                 // copies it is left unchanged.
-                result = IsInterfereSteel(item1);
+                result = IsInterfereSteel(copyBody);
 
                 Data.IsEDMDirectionInterfere = result;
                 if (result)

@@ -913,8 +913,8 @@ namespace ValvaNia.ElectrodeInfo
             // The NC remark shown on load has already been passed through the spark gap offset
             // rule for the stored Gap_Offset_Body. On apply the same rule runs again with the
             // toggle's current state.
-            var str = CreateElectrodeBaseData.AppendSparkGapOffsetNCRemark(stringNCRemark.GetProperties().GetString("WideValue"), config, infoData.Attribute.Gap_Offset_Body);
-            stringNCRemark.GetProperties().SetString("WideValue", str);
+            var ncRemark = CreateElectrodeBaseData.AppendSparkGapOffsetNCRemark(stringNCRemark.GetProperties().GetString("WideValue"), config, infoData.Attribute.Gap_Offset_Body);
+            stringNCRemark.GetProperties().SetString("WideValue", ncRemark);
             #endregion
             #endregion
 
@@ -1037,11 +1037,11 @@ namespace ValvaNia.ElectrodeInfo
             var isGapOffset = toggleIsGapOffset.GetProperties().GetLogical("Value");
             // The adjusted remark goes both back into the field and into Processing_Remarks, so
             // the text shown matches what is saved.
-            var str = CreateElectrodeBaseData.AppendSparkGapOffsetNCRemark(stringNCRemark.GetProperties().GetString("WideValue"), config, isGapOffset);
-            stringNCRemark.GetProperties().SetString("WideValue", str);
+            var ncRemark = CreateElectrodeBaseData.AppendSparkGapOffsetNCRemark(stringNCRemark.GetProperties().GetString("WideValue"), config, isGapOffset);
+            stringNCRemark.GetProperties().SetString("WideValue", ncRemark);
             #endregion
             #region 备注
-            infoData.Attribute.Processing_Remarks = str;
+            infoData.Attribute.Processing_Remarks = ncRemark;
             infoData.Attribute.EDM_Remarks = stringEDMRemark.GetProperties().GetString("WideValue");
             #endregion
             #region 工艺描述
@@ -1550,8 +1550,8 @@ namespace ValvaNia.ElectrodeInfo
                     //EDM 放电体偏
                     var isGapOffset = toggleIsGapOffset.GetProperties().GetLogical("Value");
                     // Toggling the offset rewrites the NC remark at once for the new state.
-                    var str = CreateElectrodeBaseData.AppendSparkGapOffsetNCRemark(stringNCRemark.GetProperties().GetString("WideValue"), config, isGapOffset);
-                    stringNCRemark.GetProperties().SetString("WideValue", str);
+                    var ncRemark = CreateElectrodeBaseData.AppendSparkGapOffsetNCRemark(stringNCRemark.GetProperties().GetString("WideValue"), config, isGapOffset);
+                    stringNCRemark.GetProperties().SetString("WideValue", ncRemark);
                 }
                 else if (block == toggleManualCheckPoint)
                 {

@@ -109,18 +109,18 @@ namespace ValvaNia.ElectrodeInfo
         double length = 0.0;
         double width = 0.0;
         double height = 0.0;
-        string[] strArray = target.Material_Spec.Split(new string[1]
+        string[] specParts = target.Material_Spec.Split(new string[1]
         {
           "*"
         }, StringSplitOptions.RemoveEmptyEntries);
-        if (strArray.Length == 3)
+        if (specParts.Length == 3)
         {
-          double.TryParse(strArray[0], out length);
-          double.TryParse(strArray[1], out width);
-          double.TryParse(strArray[2], out height);
-          double val1 = Math.Max(length, width);
-          double val2 = Math.Min(length, width);
-          target.Material_Spec = string.Format("{0}*{1}*{2}", (object) val1.ToString("n0"), (object) val2.ToString("n0"), (object) strArray[2]);
+          double.TryParse(specParts[0], out length);
+          double.TryParse(specParts[1], out width);
+          double.TryParse(specParts[2], out height);
+          double longSide = Math.Max(length, width);
+          double shortSide = Math.Min(length, width);
+          target.Material_Spec = string.Format("{0}*{1}*{2}", (object) longSide.ToString("n0"), (object) shortSide.ToString("n0"), (object) specParts[2]);
         }
       }
       // Runner-wire electrodes keep only their fine count.
@@ -243,18 +243,18 @@ namespace ValvaNia.ElectrodeInfo
       string electrodeMaterialReg = ConfigData.Config.DefaultElectrodeBaseConfig.OtherElectrodeMaterialReg;
       if (string.IsNullOrEmpty(electrodeMaterialReg))
         return material;
-      string[] strArray = electrodeMaterialReg.Split(new char[1]
+      string[] mappings = electrodeMaterialReg.Split(new char[1]
       {
         ';'
       }, StringSplitOptions.RemoveEmptyEntries);
-      foreach (string mapping in strArray)
+      foreach (string mapping in mappings)
       {
-        string[] strArray1 = mapping.Split(new char[1]
+        string[] pair = mapping.Split(new char[1]
         {
           '='
         }, StringSplitOptions.RemoveEmptyEntries);
-        if (strArray1.Length == 2 && strArray1[0].Trim() == material.Trim())
-          return strArray1[1].Trim();
+        if (pair.Length == 2 && pair[0].Trim() == material.Trim())
+          return pair[1].Trim();
       }
       return material;
     }

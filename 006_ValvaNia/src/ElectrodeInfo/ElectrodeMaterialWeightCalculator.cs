@@ -31,20 +31,20 @@ namespace ValvaNia.ElectrodeInfo
       if (string.IsNullOrWhiteSpace(specification))
         return false;
       // Splits on *, ×, x or X with optional spaces, so "50 x 30 x 20" gives three parts.
-      string[] strArray = Regex.Split(specification.Trim(), "\\s*[*×xX]\\s*");
+      string[] specParts = Regex.Split(specification.Trim(), "\\s*[*×xX]\\s*");
       // A leading D, Φ, φ, Ø or ⌀ marks a round blank written as diameter*length, e.g. "D20*30".
-      bool isRoundBlank = strArray[0].StartsWith("D", StringComparison.OrdinalIgnoreCase) ||
-                  strArray[0].StartsWith("Φ") || strArray[0].StartsWith("φ") || strArray[0].StartsWith("Ø") ||
-                  strArray[0].StartsWith("⌀");
-      if (!isRoundBlank && strArray.Length != 3 || isRoundBlank && strArray.Length != 2 ||
-          (!TryParseDimension(isRoundBlank ? strArray[0].Substring(1) : strArray[0], out double dimension1) ||
-           !TryParseDimension(strArray[1], out double dimension2)))
+      bool isRoundBlank = specParts[0].StartsWith("D", StringComparison.OrdinalIgnoreCase) ||
+                  specParts[0].StartsWith("Φ") || specParts[0].StartsWith("φ") || specParts[0].StartsWith("Ø") ||
+                  specParts[0].StartsWith("⌀");
+      if (!isRoundBlank && specParts.Length != 3 || isRoundBlank && specParts.Length != 2 ||
+          (!TryParseDimension(isRoundBlank ? specParts[0].Substring(1) : specParts[0], out double dimension1) ||
+           !TryParseDimension(specParts[1], out double dimension2)))
         return false;
       // Round blank: π·d²/4·L, so D20*30 gives about 9424.8. Box blank: the product of the three
       // parts, so 50*30*20 gives 30000.
       if (isRoundBlank)
         volume = Math.PI * dimension1 * dimension1 / 4.0 * dimension2;
-      else if (!TryParseDimension(strArray[2], out double dimension3))
+      else if (!TryParseDimension(specParts[2], out double dimension3))
         return false;
       else
         volume = dimension1 * dimension2 * dimension3;

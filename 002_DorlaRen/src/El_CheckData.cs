@@ -234,12 +234,12 @@ namespace DorlaRen
             cp.PointId = int.Parse(this.PointId);
             // A value that came in through the constructor may differ from the original double in
             // its last digits after this round trip.
-            cp.X = (double)(decimal)this.X;
-            cp.Y = (double)(decimal)this.Y;
-            cp.Z = (double)(decimal)this.Z;
-            cp.I = (double)(decimal)this.I;
-            cp.J = (double)(decimal)this.J;
-            cp.K = (double)(decimal)this.K;
+            cp.X = (double)this.X;
+            cp.Y = (double)this.Y;
+            cp.Z = (double)this.Z;
+            cp.I = (double)this.I;
+            cp.J = (double)this.J;
+            cp.K = (double)this.K;
             cp.CheckHeadName = this.CheckHeadName;
             cp.CheckPinName = this.CheckPinName;
             cp.CheckPinI = this.CheckPinI;
@@ -255,7 +255,7 @@ namespace DorlaRen
             cp.WorkFaceType = this.WorkType;
             cp.DirectionName = this.Direction;
             cp.IsWithoutFixture = this.UnFixture;
-            cp.RetreatDistance = (double)(decimal)this.RollbackDistance;
+            cp.RetreatDistance = (double)this.RollbackDistance;
             cp.Workstation = this.Workstation;
             return cp;
         }

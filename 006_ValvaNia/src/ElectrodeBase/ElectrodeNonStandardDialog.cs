@@ -803,7 +803,7 @@ public class ElectrodeNonStandardDialog : DialogBase
             // selection.
             var pos = ValvaNia.Utils.CalcTools.GetAbsPoint(new double[] { Data.BaseXC, Data.BaseYC, Data.ZC + Data.BaseConfig.BaseClampingHeight });
             var point = new Point3d(pos[0], pos[1], pos[2]);
-            var fixturePoint = ((Part)Session.GetSession().Parts.Work).Points.CreatePoint(point);
+            var fixturePoint = Session.GetSession().Parts.Work.Points.CreatePoint(point);
 
             pointFixtureCenterPoint.SetSelectedObjects(new TaggedObject[] { fixturePoint });
 
@@ -1853,7 +1853,7 @@ public class ElectrodeNonStandardDialog : DialogBase
                 // A new point is created in the work part every time this branch runs, at the
                 // electrode's BaseAbsPoint. This happens on load and on each switch back from
                 // Datum mode.
-                Point p = ((Part)Session.GetSession().Parts.Work).Points.CreatePoint(DataNonSTD.EleData.ElectrodeData.GraphicData.BaseAbsPoint);
+                Point p = Session.GetSession().Parts.Work.Points.CreatePoint(DataNonSTD.EleData.ElectrodeData.GraphicData.BaseAbsPoint);
                 pointElectrodeCenter.SetSelectedObjects(new TaggedObject[] { p });
                 DataNonSTD.SelectedPoint = p.Coordinates;
                 pointElectrodeCenter.Focus();

@@ -287,7 +287,7 @@ namespace ValvaNia.ElectrodeBase
                         }
                         if (MultiBodyAttribute.Use_Rough_Multi == true)
                         {
-                            attribute.Rough_Gap = (double)MultiBodyAttribute.Rough_Gap_Multi;
+                            attribute.Rough_Gap = MultiBodyAttribute.Rough_Gap_Multi;
                             attribute.Rough_Materials = materials;
                             // An enabled stage keeps its count but never below 1. A disabled stage
                             // gets a count of 0.
@@ -302,7 +302,7 @@ namespace ValvaNia.ElectrodeBase
                         }
                         if (MultiBodyAttribute.Use_Semi_Finish_Multi == true)
                         {
-                            attribute.Semi_Finish_Gap = (double)MultiBodyAttribute.Semi_Finish_Gap_Multi;
+                            attribute.Semi_Finish_Gap = MultiBodyAttribute.Semi_Finish_Gap_Multi;
                             attribute.Semi_Finish_Materials = materials;
                             if (attribute.Semi_Finish_Count < 1)
                             {
@@ -315,7 +315,7 @@ namespace ValvaNia.ElectrodeBase
                         }
                         if (MultiBodyAttribute.Use_Fine_Multi == true)
                         {
-                            attribute.Fine_Gap = (double)MultiBodyAttribute.Fine_Gap_Multi;
+                            attribute.Fine_Gap = MultiBodyAttribute.Fine_Gap_Multi;
                             attribute.Fine_Materials = materials;
                             if (attribute.Fine_Count < 1)
                             {
@@ -349,7 +349,7 @@ namespace ValvaNia.ElectrodeBase
                         }
                         if (MultiBodyAttribute.Use_Rough_Multi == true)
                         {
-                            attribute.Rough_Gap = (double)MultiBodyAttribute.Rough_Gap_Multi;
+                            attribute.Rough_Gap = MultiBodyAttribute.Rough_Gap_Multi;
                             attribute.Rough_Materials = materials;
                             if (attribute.Rough_Count < 1)
                             {
@@ -362,7 +362,7 @@ namespace ValvaNia.ElectrodeBase
                         }
                         if (MultiBodyAttribute.Use_Semi_Finish_Multi == true)
                         {
-                            attribute.Semi_Finish_Gap = (double)MultiBodyAttribute.Semi_Finish_Gap_Multi;
+                            attribute.Semi_Finish_Gap = MultiBodyAttribute.Semi_Finish_Gap_Multi;
                             attribute.Semi_Finish_Materials = materials;
                             if (attribute.Semi_Finish_Count < 1)
                             {
@@ -375,7 +375,7 @@ namespace ValvaNia.ElectrodeBase
                         }
                         if (MultiBodyAttribute.Use_Fine_Multi == true)
                         {
-                            attribute.Fine_Gap = (double)MultiBodyAttribute.Fine_Gap_Multi;
+                            attribute.Fine_Gap = MultiBodyAttribute.Fine_Gap_Multi;
                             attribute.Fine_Materials = materials;
                             if (attribute.Fine_Count < 1)
                             {

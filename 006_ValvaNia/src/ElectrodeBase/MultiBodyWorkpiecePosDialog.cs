@@ -200,7 +200,7 @@ namespace ValvaNia.ElectrodeBase
             var taggedFaces = new List<TaggedObject>();
             foreach (var face in faceList)
             {
-                taggedFaces.Add(face as TaggedObject);
+                taggedFaces.Add(face);
             }            
             keyValues.Add(node, taggedFaces);
             keyIds.Add(node, id);

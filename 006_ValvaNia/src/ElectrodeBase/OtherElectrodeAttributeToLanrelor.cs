@@ -752,7 +752,7 @@ namespace ValvaNia.ElectrodeBase
                 ++currentStep;
             }
             watch1.Stop();
-            PubTools.WriteNXLog(OtherElectrodeAttributeToLanrelorRes.Other_Electrode_Attribute_To_Lanrelor + string.Format("To Convert time is {0} milliseconds;", (object)watch1.ElapsedMilliseconds));
+            PubTools.WriteNXLog(OtherElectrodeAttributeToLanrelorRes.Other_Electrode_Attribute_To_Lanrelor + string.Format("To Convert time is {0} milliseconds;", watch1.ElapsedMilliseconds));
             // The summary appears only when at least one row was attempted.
             if (total > 0)
             {

@@ -102,7 +102,7 @@ namespace ValvaNia.ElectrodeInfo
     /// </summary>
     public static ElectrodeAttribute CloneChangeMaterial_Spec(ElectrodeAttribute attribute)
     {
-      ElectrodeAttribute target = (ElectrodeAttribute) null;
+      ElectrodeAttribute target = null;
       ValvaNia.Utils.ReflectionTool.Clone<ElectrodeAttribute>(attribute, ref target);
       if (ConfigData.Config.DefaultElectrodeBaseConfig.IsMaterialLengthBeforWidth)
       {
@@ -120,7 +120,7 @@ namespace ValvaNia.ElectrodeInfo
           double.TryParse(specParts[2], out height);
           double longSide = Math.Max(length, width);
           double shortSide = Math.Min(length, width);
-          target.Material_Spec = string.Format("{0}*{1}*{2}", (object) longSide.ToString("n0"), (object) shortSide.ToString("n0"), (object) specParts[2]);
+          target.Material_Spec = string.Format("{0}*{1}*{2}", longSide.ToString("n0"), shortSide.ToString("n0"), specParts[2]);
         }
       }
       // Runner-wire electrodes keep only their fine count.
@@ -185,7 +185,7 @@ namespace ValvaNia.ElectrodeInfo
       ElectrodeMaterialBillList source)
     {
       Dictionary<string, ElectrodeMaterialBillList> dictionary = new Dictionary<string, ElectrodeMaterialBillList>();
-      ElectrodeMaterialBillList target = (ElectrodeMaterialBillList) null;
+      ElectrodeMaterialBillList target = null;
       if (!string.IsNullOrEmpty(source.Rough_Materials))
       {
         ValvaNia.Utils.ReflectionTool.Clone<ElectrodeMaterialBillList>(source, ref target);
@@ -200,7 +200,7 @@ namespace ValvaNia.ElectrodeInfo
       {
         if (!dictionary.ContainsKey(source.Semi_Finish_Materials))
         {
-          target = (ElectrodeMaterialBillList) null;
+          target = null;
           ValvaNia.Utils.ReflectionTool.Clone<ElectrodeMaterialBillList>(source, ref target);
           target.ResetMat();
           target.Materials = source.Semi_Finish_Materials;
@@ -217,7 +217,7 @@ namespace ValvaNia.ElectrodeInfo
       {
         if (!dictionary.ContainsKey(source.Fine_Materials))
         {
-          target = (ElectrodeMaterialBillList) null;
+          target = null;
           ValvaNia.Utils.ReflectionTool.Clone<ElectrodeMaterialBillList>(source, ref target);
           target.ResetMat();
           target.Materials = source.Fine_Materials;
@@ -228,7 +228,7 @@ namespace ValvaNia.ElectrodeInfo
         target.Fine_Materials = source.Fine_Materials;
         target.Fine_Gap = source.Fine_Gap;
       }
-      return Enumerable.ToList<ElectrodeMaterialBillList>((IEnumerable<ElectrodeMaterialBillList>) dictionary.Values);
+      return Enumerable.ToList<ElectrodeMaterialBillList>(dictionary.Values);
     }
 
     /// <summary>

@@ -204,8 +204,8 @@ namespace DorlaRen
                                 LogHelper.writeProgramLog(LogHelper.LogTypeEnum.Error, "HttpPostBase", requestUrl + "\r\n" + response.StatusCode.ToString() + response.RequestMessage.ToString());
                                 return new RunResult(-1,response.StatusCode.ToString() + "上传失败!" + response.RequestMessage.ToString());
                             }
-                            var result1 = response.Content.ReadAsStringAsync().Result;
-                            var value = JsonHelper.FromJSON<BaseResponseDto<RunResult>>(result1);
+                            var responseText = response.Content.ReadAsStringAsync().Result;
+                            var value = JsonHelper.FromJSON<BaseResponseDto<RunResult>>(responseText);
                             if (value == null)
                                 return new RunResult(-1,"请求失败!");
                             if (value.Code != 200)

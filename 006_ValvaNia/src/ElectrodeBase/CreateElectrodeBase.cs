@@ -134,27 +134,27 @@ namespace ValvaNia.ElectrodeBase
         {
             try
             {
-                Layer.Category item = null;
+                Layer.Category category = null;
                 try
                 {
-                    // Any exception from the lookup is treated as "not found", leaving item null
+                    // Any exception from the lookup is treated as "not found", leaving category null
                     // so a new category is created.
-                    item = NXOpen.Session.GetSession().Parts.Work.LayerCategories.FindObject(CategoriesName);
+                    category = NXOpen.Session.GetSession().Parts.Work.LayerCategories.FindObject(CategoriesName);
 
                 }
                 catch (Exception) { }
-                if (null == item)
+                if (null == category)
                 {
-                    item = NXOpen.Session.GetSession().Parts.Work.LayerCategories.CreateCategory(CategoriesName, "", new int[] { eleLayer });
+                    category = NXOpen.Session.GetSession().Parts.Work.LayerCategories.CreateCategory(CategoriesName, "", new int[] { eleLayer });
                 }
                 else
                 {
                     List<int> layers = new List<int>();
-                    var dd = item.GetMemberLayers();
-                    layers.AddRange(dd);
+                    var memberLayers = category.GetMemberLayers();
+                    layers.AddRange(memberLayers);
                     // Appends to the existing members rather than replacing them.
                     layers.Add(eleLayer);
-                    item.SetMemberLayers(layers.ToArray());
+                    category.SetMemberLayers(layers.ToArray());
                 }
 
             }
@@ -168,20 +168,20 @@ namespace ValvaNia.ElectrodeBase
             try
             {
                 if (string.IsNullOrEmpty(CategoriesName)) return;
-                Layer.Category item = null;
+                Layer.Category category = null;
                 try
                 {
-                    item = NXOpen.Session.GetSession().Parts.Work.LayerCategories.FindObject(CategoriesName);
+                    category = NXOpen.Session.GetSession().Parts.Work.LayerCategories.FindObject(CategoriesName);
 
                 }
                 catch (Exception) { }
-                if (null == item) return;
+                if (null == category) return;
                 List<int> layers = new List<int>();
-                var dd = item.GetMemberLayers();
-                layers.AddRange(dd);
+                var memberLayers = category.GetMemberLayers();
+                layers.AddRange(memberLayers);
                 // List.Remove drops only the first occurrence of the layer.
                 if (layers.Contains(eleLayer)) layers.Remove(eleLayer);
-                item.SetMemberLayers(layers.ToArray());
+                category.SetMemberLayers(layers.ToArray());
 
             }
             catch (System.Exception ex)

@@ -587,19 +587,19 @@ namespace ValvaNia.ElectrodeBase
         {
             // Bodies already marked as one of the four electrode kinds are rejected, a body
             // without Object_Type is accepted, and anything that is not a body is rejected.
-            TaggedObject prt = ufs.GetObjectManager().GetTaggedObject(_object);
-            if (prt is Body)
+            TaggedObject candidate = ufs.GetObjectManager().GetTaggedObject(_object);
+            if (candidate is Body)
             {
-                Body nXObject = (Body)prt;
+                Body body = (Body)candidate;
 
-                object objTypeMagicTag = PropertyTool.GetAttribute(nXObject, "Object_Type");//体节点属性
-                if (objTypeMagicTag != null)
+                object objectTypeValue = PropertyTool.GetAttribute(body, "Object_Type");//体节点属性
+                if (objectTypeValue != null)
                 {
-                    string strTypeMagicTag = objTypeMagicTag.ToString();
-                    if (strTypeMagicTag == "GeneralElectrode" ||
-                        strTypeMagicTag == "AlienElectrode" ||
-                        strTypeMagicTag == "MultiBodiesElectrode" ||
-                        strTypeMagicTag == "RoughAndFineElectrode"
+                    string objectType = objectTypeValue.ToString();
+                    if (objectType == "GeneralElectrode" ||
+                        objectType == "AlienElectrode" ||
+                        objectType == "MultiBodiesElectrode" ||
+                        objectType == "RoughAndFineElectrode"
                         )
                     {
                         return UFConstants.UF_UI_SEL_REJECT;

@@ -122,7 +122,7 @@ namespace ValvaNia.ElectrodeBase
             }
             else
             {
-                //BUG:#400992 note：变更假电极中心点时，清除手动创建的切削基准面
+                //变更假电极中心点时，清除手动创建的切削基准面
                 if (!EleGDI.BaseSize.Equals(newBaseSIze)
                     ||!EleGDI.BaseCenterPosition.Equals(GraphicData.BaseLeftBottomAbsPoint))
                 {

@@ -29,14 +29,14 @@ namespace ValvaNia
         public static ElectrodeMaterialKind Classify(string material)
         {
             if (string.IsNullOrWhiteSpace(material)) return ElectrodeMaterialKind.None;
-            var text = material.ToUpper();
+            var upperMaterial = material.ToUpper();
             foreach (var mark in GraphiteMarks)
             {
-                if (text.Contains(mark)) return ElectrodeMaterialKind.Graphite;
+                if (upperMaterial.Contains(mark)) return ElectrodeMaterialKind.Graphite;
             }
             foreach (var mark in CopperMarks)
             {
-                if (text.Contains(mark)) return ElectrodeMaterialKind.Copper;
+                if (upperMaterial.Contains(mark)) return ElectrodeMaterialKind.Copper;
             }
             return ElectrodeMaterialKind.None;
         }

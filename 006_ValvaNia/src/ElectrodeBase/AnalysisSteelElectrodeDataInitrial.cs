@@ -104,7 +104,7 @@ namespace ValvaNia.ElectrodeBase
                 ufs.Layer.AskStatus(item.Layer, out status);
                 // Skips components on a layer whose status is 4, as well as blanked or suppressed
                 // ones.
-                if (!(status != 4 && !item.IsBlanked) || item.IsSuppressed) continue;
+                if (!(status != UFConstants.UF_LAYER_INACTIVE_LAYER && !item.IsBlanked) || item.IsSuppressed) continue;
                 Part part = item.Prototype as Part;
                 if (part != null)
                     lstchildComps.Add(item);

@@ -271,7 +271,7 @@ namespace ValvaNia.ElectrodeBase
             for (int i = 1; i < 256; i++)
             {
                 if (!excludeLayers.Contains(i))
-                    theUfSession.Layer.SetStatus(i, 4);
+                    theUfSession.Layer.SetStatus(i, UFConstants.UF_LAYER_INACTIVE_LAYER);
             }
         }
 

@@ -339,7 +339,7 @@ namespace ValvaNia.ElectrodeBase
             //组阵电极 -- 放最后面执行，否则生成的组阵阵列里面不会产生肋板）
             if (Data.IsMultiMatrix)
             {
-                ufs.Layer.SetStatus(Data.EleLayer, 2);
+                ufs.Layer.SetStatus(Data.EleLayer, NXOpen.UF.UFConstants.UF_LAYER_ACTIVE_LAYER);
                 // The WCS stays flipped 180° about Y after this call returns.
                 Data.PartASM.WCS.Rotate(NXOpen.WCS.Axis.YAxis, 180);
                 ValvaNia.ElectrodeBase.MultiBodyWorkPosition.Main(Data.ElectrodeData.BodyObject);
@@ -609,7 +609,7 @@ namespace ValvaNia.ElectrodeBase
                     {
                         //1层和载入层除外
                         if (layer == 1 || layer == Data.WorkLayer) { continue; }
-                        ufs.Layer.SetStatus(layer, 4);
+                        ufs.Layer.SetStatus(layer, NXOpen.UF.UFConstants.UF_LAYER_INACTIVE_LAYER);
                     }
                 }
 
@@ -635,8 +635,8 @@ namespace ValvaNia.ElectrodeBase
                 objTags.AddRange(fixtureBodyTags);
             }
             //如果不是第一层 设对应图层为选中且可编辑
-            if (Data.WorkLayer != 1) { ufs.Layer.SetStatus(1, 1); }
-            ufs.Layer.SetStatus(exclude_ratio_counters, 2);
+            if (Data.WorkLayer != 1) { ufs.Layer.SetStatus(1, NXOpen.UF.UFConstants.UF_LAYER_WORK_LAYER); }
+            ufs.Layer.SetStatus(exclude_ratio_counters, NXOpen.UF.UFConstants.UF_LAYER_ACTIVE_LAYER);
             //创建电极
             NXOpen.Tag component = NXOpen.Tag.Null;
             ufs.Assem.CreateComponentPart(parentPart.Tag, Data.ElectrodeId, compType, Data.ElectrodeId,

@@ -80,7 +80,7 @@ namespace ValvaNia.ElectrodeInfo
                         continue;
                     }
                     ufs.Layer.AskStatus(item.Layer, out int LayerState);
-                    if (LayerState == 4 || (IsSelectVisible && item.IsBlanked))
+                    if (LayerState == UFConstants.UF_LAYER_INACTIVE_LAYER || (IsSelectVisible && item.IsBlanked))
                     {
                         continue;
                     }
@@ -125,7 +125,7 @@ namespace ValvaNia.ElectrodeInfo
                 if (IsSelectVisible)
                 {
                     ufs.Layer.AskStatus(body.Layer, out int LayerState);
-                    if (LayerState == 4)
+                    if (LayerState == UFConstants.UF_LAYER_INACTIVE_LAYER)
                     {
                         continue;
                     }

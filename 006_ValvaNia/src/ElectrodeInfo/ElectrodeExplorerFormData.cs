@@ -282,7 +282,7 @@ namespace ValvaNia.ElectrodeInfo
 
                 // Layer 1 gets status 1. Layers 2 to 256 get status 4, the status ExportPart uses
                 // to hide other layers, so the images show layer 1 only.
-                ufs.Layer.SetStatus(1, 1);
+                ufs.Layer.SetStatus(1, NXOpen.UF.UFConstants.UF_LAYER_WORK_LAYER);
                 int l = 1;
                 while (l <= 256)
                 {
@@ -291,7 +291,7 @@ namespace ValvaNia.ElectrodeInfo
                         l++;
                         continue;
                     }
-                    ufs.Layer.SetStatus(l, 4);
+                    ufs.Layer.SetStatus(l, NXOpen.UF.UFConstants.UF_LAYER_INACTIVE_LAYER);
                     l++;
                 }
                 var screen = new NxScreenImage(200, 200, NXOpen.View.Canned.Top);
@@ -487,7 +487,7 @@ namespace ValvaNia.ElectrodeInfo
 
                 if (nowWorkLayer != layer)
                 {
-                    ufs.Layer.SetStatus(layer, 1);
+                    ufs.Layer.SetStatus(layer, NXOpen.UF.UFConstants.UF_LAYER_WORK_LAYER);
                 }
 
                 //隐藏其他层
@@ -500,7 +500,7 @@ namespace ValvaNia.ElectrodeInfo
                         i++;
                         continue;
                     }
-                    ufs.Layer.SetStatus(i, 4);
+                    ufs.Layer.SetStatus(i, NXOpen.UF.UFConstants.UF_LAYER_INACTIVE_LAYER);
                     i++;
                 }
                 #endregion

@@ -131,7 +131,7 @@ namespace ValvaNia.ElectrodeInfo
                 ufSession.Layer.AskStatus(body.Layer, out int iprmsk);
                 // A status of 4 is what this code treats as a layer that is off. Bodies on such
                 // layers are skipped.
-                if (iprmsk == 4) { continue; }
+                if (iprmsk == UFConstants.UF_LAYER_INACTIVE_LAYER) { continue; }
                 
 
                 bodyNamings.Bodys.Add(body);
@@ -718,7 +718,7 @@ namespace ValvaNia.ElectrodeInfo
                     if (childComponent.IsSuppressed || childComponent.Prototype == null || childComponent.IsBlanked) continue;
                     // 图层过滤：判断图层状态不为 关
                     ufSession.Layer.AskStatus(childComponent.Layer, out int iprmsk);
-                    if (iprmsk == 4) { continue; }
+                    if (iprmsk == UFConstants.UF_LAYER_INACTIVE_LAYER) { continue; }
 
                     ElectrodeAttribute elecAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(childComponent);
                     if (PropertyTool.IsElectrode(childComponent))

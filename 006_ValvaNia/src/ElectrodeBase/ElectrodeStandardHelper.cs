@@ -544,8 +544,8 @@ namespace ValvaNia.ElectrodeBase
             //*************************复合设计********
             NXOpen.Tag curWorkPartTag = ufs.Assem.AskWorkPart();
             string compType = "ELE";
-            int find_mode = 1;
-            int exclude_ratio_counters = Data.EleLayer;
+            int unitsMode = 1;
+            int componentLayer = Data.EleLayer;
             double[] origin = GraphicData.EleCenterPoint;
 
             // Only the X and Y rows of the flipped WCS are passed. They define the component
@@ -636,11 +636,11 @@ namespace ValvaNia.ElectrodeBase
             }
             //如果不是第一层 设对应图层为选中且可编辑
             if (Data.WorkLayer != 1) { ufs.Layer.SetStatus(1, NXOpen.UF.UFConstants.UF_LAYER_WORK_LAYER); }
-            ufs.Layer.SetStatus(exclude_ratio_counters, NXOpen.UF.UFConstants.UF_LAYER_ACTIVE_LAYER);
+            ufs.Layer.SetStatus(componentLayer, NXOpen.UF.UFConstants.UF_LAYER_ACTIVE_LAYER);
             //创建电极
             NXOpen.Tag component = NXOpen.Tag.Null;
             ufs.Assem.CreateComponentPart(parentPart.Tag, Data.ElectrodeId, compType, Data.ElectrodeId,
-                find_mode, exclude_ratio_counters, origin, xform,
+                unitsMode, componentLayer, origin, xform,
                 objTags.Count, objTags.ToArray(),
                 ref component);
             if (Data.WorkLayer != 1) { ufs.Layer.SetStatus(Data.WorkLayer, NXOpen.UF.UFConstants.UF_LAYER_WORK_LAYER); }

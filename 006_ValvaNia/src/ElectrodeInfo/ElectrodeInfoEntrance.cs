@@ -128,10 +128,10 @@ namespace ValvaNia.ElectrodeInfo
 
                 // 图层过滤：图层在 1-256 范围内，且图层状态不为 关
                 if (body.Layer < 1 || body.Layer > 256) { continue; }
-                ufSession.Layer.AskStatus(body.Layer, out int iprmsk);
+                ufSession.Layer.AskStatus(body.Layer, out int layerStatus);
                 // A status of 4 is what this code treats as a layer that is off. Bodies on such
                 // layers are skipped.
-                if (iprmsk == UFConstants.UF_LAYER_INACTIVE_LAYER) { continue; }
+                if (layerStatus == UFConstants.UF_LAYER_INACTIVE_LAYER) { continue; }
                 
 
                 bodyNamings.Bodys.Add(body);
@@ -717,8 +717,8 @@ namespace ValvaNia.ElectrodeInfo
                     // before the layer check.
                     if (childComponent.IsSuppressed || childComponent.Prototype == null || childComponent.IsBlanked) continue;
                     // 图层过滤：判断图层状态不为 关
-                    ufSession.Layer.AskStatus(childComponent.Layer, out int iprmsk);
-                    if (iprmsk == UFConstants.UF_LAYER_INACTIVE_LAYER) { continue; }
+                    ufSession.Layer.AskStatus(childComponent.Layer, out int layerStatus);
+                    if (layerStatus == UFConstants.UF_LAYER_INACTIVE_LAYER) { continue; }
 
                     ElectrodeAttribute elecAttribute = PropertyTool.GetProperty<ElectrodeAttribute>(childComponent);
                     if (PropertyTool.IsElectrode(childComponent))

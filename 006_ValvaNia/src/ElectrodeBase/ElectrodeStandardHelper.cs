@@ -544,7 +544,7 @@ namespace ValvaNia.ElectrodeBase
             //*************************复合设计********
             NXOpen.Tag curWorkPartTag = ufs.Assem.AskWorkPart();
             string compType = "ELE";
-            int unitsMode = 1;
+            int unitsMode = NXOpen.UF.UFConstants.UF_PART_METRIC;
             int componentLayer = Data.EleLayer;
             double[] origin = GraphicData.EleCenterPoint;
 

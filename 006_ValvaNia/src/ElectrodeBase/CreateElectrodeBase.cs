@@ -197,8 +197,8 @@ namespace ValvaNia.ElectrodeBase
                 if (eleLayer < 1 || eleLayer > 256) return;
                 Session theSession = Session.GetSession();
                 Part workPart = theSession.Parts.Work;
-                var cateaories = workPart.LayerCategories.ToArray();
-                foreach (var item in cateaories)
+                var categories = workPart.LayerCategories.ToArray();
+                foreach (var item in categories)
                 {
                     // The ALL category is skipped, matched without regard to case; every other
                     // category loses the layer.

@@ -500,7 +500,7 @@ namespace ValvaNia.ElectrodeBase
                 dif = 10;
             }
 
-            var mysign = BaseConfig.ExtraWideningOnBothSides * 2;
+            var bothSidesWidening = BaseConfig.ExtraWideningOnBothSides * 2;
 
             double mybaseLength = 0, mybaseWidth = 0;
 
@@ -509,13 +509,13 @@ namespace ValvaNia.ElectrodeBase
             // on the longer side, and on X when the two are equal.
             if (ExtraWideningOnBothSidesType == ExtraWideningOnBothSidesEnum.Horizontal)
             {
-                if ((devWidth + mysign) < dif)
+                if ((devWidth + bothSidesWidening) < dif)
                 {
                     mybaseLength = dif;
                 }
                 else
                 {
-                    mybaseLength = (devWidth + mysign);
+                    mybaseLength = (devWidth + bothSidesWidening);
                 }
 
                 if (devLength < dif)
@@ -538,13 +538,13 @@ namespace ValvaNia.ElectrodeBase
                     mybaseLength = devWidth;
                 }
 
-                if ((devLength + mysign) < dif)
+                if ((devLength + bothSidesWidening) < dif)
                 {
                     mybaseWidth = dif;
                 }
                 else
                 {
-                    mybaseWidth = (devLength + mysign);
+                    mybaseWidth = (devLength + bothSidesWidening);
                 }
             }
 
@@ -1386,35 +1386,35 @@ namespace ValvaNia.ElectrodeBase
         /// <returns></returns>
         private string ElectrodeUse()
         {
-            List<string> myStringArr = new List<string>();
+            List<string> useNames = new List<string>();
 
-            if (IsWireCut) myStringArr.Add(CreateElectrodeBaseRes.Wire_Cut);
+            if (IsWireCut) useNames.Add(CreateElectrodeBaseRes.Wire_Cut);
 
-            if (IsSideMilligng) myStringArr.Add(CreateElectrodeBaseRes.Side_Milling);
+            if (IsSideMilligng) useNames.Add(CreateElectrodeBaseRes.Side_Milling);
 
-            if (IsSmooth) myStringArr.Add(CreateElectrodeBaseRes.Smooth);
+            if (IsSmooth) useNames.Add(CreateElectrodeBaseRes.Smooth);
 
-            if (IsLathe) myStringArr.Add(CreateElectrodeBaseRes.Lathe);
+            if (IsLathe) useNames.Add(CreateElectrodeBaseRes.Lathe);
 
-            if (IsLettering) myStringArr.Add(CreateElectrodeBaseRes.Lettering);
+            if (IsLettering) useNames.Add(CreateElectrodeBaseRes.Lettering);
 
-            if (IsInsertIt) myStringArr.Add(CreateElectrodeBaseRes.Insert_It);
+            if (IsInsertIt) useNames.Add(CreateElectrodeBaseRes.Insert_It);
 
-            if (IsFitFace) myStringArr.Add(CreateElectrodeBaseRes.Fit_Face);
+            if (IsFitFace) useNames.Add(CreateElectrodeBaseRes.Fit_Face);
 
-            if (IsTexture) myStringArr.Add(CreateElectrodeBaseRes.Texture);
+            if (IsTexture) useNames.Add(CreateElectrodeBaseRes.Texture);
 
-            if (IsThrough) myStringArr.Add(CreateElectrodeBaseRes.Mill_Through);
+            if (IsThrough) useNames.Add(CreateElectrodeBaseRes.Mill_Through);
 
-            if (IsClearCorner) myStringArr.Add(CreateElectrodeBaseRes.Clear_Corner);
+            if (IsClearCorner) useNames.Add(CreateElectrodeBaseRes.Clear_Corner);
 
-            if (IsAvoid) myStringArr.Add(CreateElectrodeBaseRes.Avoid);
+            if (IsAvoid) useNames.Add(CreateElectrodeBaseRes.Avoid);
 
-            if (IsMirrorFace) myStringArr.Add(CreateElectrodeBaseRes.Mirror_Face);
+            if (IsMirrorFace) useNames.Add(CreateElectrodeBaseRes.Mirror_Face);
 
 
-            if (myStringArr.Count > 0)
-                return string.Join(",", myStringArr.ToArray());
+            if (useNames.Count > 0)
+                return string.Join(",", useNames.ToArray());
             
             return string.Empty;
         }

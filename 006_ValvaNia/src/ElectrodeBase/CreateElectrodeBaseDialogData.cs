@@ -504,10 +504,10 @@ namespace ValvaNia.ElectrodeBase
         private void ChangeTolerance()
         {
             //放电公差索引
-            var cmf = BaseConfig ?? ConfigData.Config.DefaultElectrodeBaseConfig;
+            var config = BaseConfig ?? ConfigData.Config.DefaultElectrodeBaseConfig;
             // The name match is ordinal, so it is case-sensitive. BaseConfig is preferred; the
             // global default config is used only when BaseConfig is null.
-            var getToleranceTemplate = cmf?.ElectrodeToleranceTemplates?.FirstOrDefault(item => string.Equals(item.Name, _ToleranceType, StringComparison.Ordinal));
+            var getToleranceTemplate = config?.ElectrodeToleranceTemplates?.FirstOrDefault(item => string.Equals(item.Name, _ToleranceType, StringComparison.Ordinal));
             if (getToleranceTemplate == null)
             {
                 // On no match, the unknown name stays in _ToleranceType but no template is held.

@@ -704,11 +704,11 @@ namespace ValvaNia.ElectrodeBase
                 }
             }
             GraphicData.BaseSideFaces = tempDatumFaceLst;
-            var ii = 1;
+            var sideFaceIndex = 1;
             foreach (var face in tempSideFaceLst)
             {
-                PropertyTool.SetAttribute(face, DatumFaceEnum.SideFaceAttributeName.ToString(), ii);
-                ii++;
+                PropertyTool.SetAttribute(face, DatumFaceEnum.SideFaceAttributeName.ToString(), sideFaceIndex);
+                sideFaceIndex++;
             }
         }
         #region 模块准备

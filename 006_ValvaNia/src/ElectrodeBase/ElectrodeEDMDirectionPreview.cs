@@ -134,15 +134,15 @@ namespace ValvaNia.ElectrodeBase
                 {
                     return false;
                 }
-                var copyBodys1 = new List<Tag>();
-                copyBodys1.AddRange(copyBodys);
-                copyBodys1.AddRange(Data.FixtureData.GetFixtureBodyTags());
-                if (Data.FixtureData.LongPoleTag != Tag.Null) copyBodys1.Add(Data.FixtureData.LongPoleTag);
-                if (Data.FixtureData.EDMHeadTag != Tag.Null) copyBodys1.Add(Data.FixtureData.EDMHeadTag);
+                var bodiesToCopy = new List<Tag>();
+                bodiesToCopy.AddRange(copyBodys);
+                bodiesToCopy.AddRange(Data.FixtureData.GetFixtureBodyTags());
+                if (Data.FixtureData.LongPoleTag != Tag.Null) bodiesToCopy.Add(Data.FixtureData.LongPoleTag);
+                if (Data.FixtureData.EDMHeadTag != Tag.Null) bodiesToCopy.Add(Data.FixtureData.EDMHeadTag);
                 // Copies are made relative to the origin, so the copy is translated by exactly the
                 // offset. CurPoint then records that offset as the base for the next move.
                 CurPoint = new double[3];
-                var bodys = BodyTools.MoveBodytags(copyBodys1, CurPoint, offset, 0, TransformObject.TransTypeEnum.copy);
+                var bodys = BodyTools.MoveBodytags(bodiesToCopy, CurPoint, offset, 0, TransformObject.TransTypeEnum.copy);
                 if (bodys != null)
                 {
                     CopyEleBlocks.AddRange(bodys);

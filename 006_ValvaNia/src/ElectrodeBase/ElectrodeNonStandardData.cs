@@ -639,25 +639,25 @@ namespace ValvaNia.ElectrodeBase
             foreach (var face in DatumFaces)
             {
                 ufs.Modl.AskAdjacFaces(face, out Tag[] tags);
-                foreach (var tmpTag in tags)
+                foreach (var adjacentTag in tags)
                 {
-                    var tmpThing = NXOpen.Utilities.NXObjectManager.Get(tmpTag);
+                    var adjacentObject = NXOpen.Utilities.NXObjectManager.Get(adjacentTag);
                     // Adjacent tags that are not faces are skipped.
-                    if (!(tmpThing is Face sideFace))
+                    if (!(adjacentObject is Face sideFace))
                         continue;
                     // 过滤非区域面、或非圆柱
                     if (sideFace.SolidFaceType != Face.FaceType.Planar
                         && sideFace.SolidFaceType != Face.FaceType.Cylindrical)
                         continue;
 
-                    var sideFaceData = new FaceData(tmpTag);
+                    var sideFaceData = new FaceData(adjacentTag);
                     var mx = Math.Round(sideFaceData.WcsDirection[0], 7);
                     var my = Math.Round(sideFaceData.WcsDirection[1], 7);
                     var mz = Math.Abs(Math.Round(sideFaceData.WcsDirection[2], 7));
                     if (Math.Abs(Math.Round(mx, 3)) == 0.707 && Math.Abs(Math.Round(my, 3)) == 0.707)
                     {
-                        if (DatumChamfers.Contains(tmpTag)) continue;
-                        DatumChamfers.Add(tmpTag);
+                        if (DatumChamfers.Contains(adjacentTag)) continue;
+                        DatumChamfers.Add(adjacentTag);
                         if (mx < 0 && my < 0) { EleData.LeftBot = true; }
                         else if (mx < 0 && my > 0) { EleData.LeftTop = true; }
                         else if (mx > 0 && my > 0) { EleData.RightTop = true; }

@@ -423,7 +423,7 @@ public class ElectrodeNonStandardDialog : DialogBase
             // reaches 12 on the second name, which gives 2 columns. That is then raised to the
             // minimum of 4.
             var wordLimit = 25;
-            int sbc = 0;
+            int nameLengthSum = 0;
             int columnCount = 0;
             var lang = System.Environment.GetEnvironmentVariable("UGII_LANG");
             switch ((lang ?? string.Empty).ToLower())
@@ -439,8 +439,8 @@ public class ElectrodeNonStandardDialog : DialogBase
             foreach (var item in lstTemplateName)
             {
                 columnCount++;
-                sbc += item.Length;
-                if(sbc >= wordLimit)
+                nameLengthSum += item.Length;
+                if(nameLengthSum >= wordLimit)
                 {
                     break;
                 }
@@ -611,19 +611,19 @@ public class ElectrodeNonStandardDialog : DialogBase
             //选择删除项
             List<int> selectList = list_box.GetProperties().GetIntegerVector("SelectedItems").ToList();
             //所有列表项
-            List<string> alllist = list_box.GetProperties().GetStrings("ListItems").ToList();
+            List<string> allItems = list_box.GetProperties().GetStrings("ListItems").ToList();
             //选择的列表项
             foreach (var index in selectList)
             {
-                lstButton.Add(alllist[index]);
+                lstButton.Add(allItems[index]);
             }
             //剩下的列表项
             foreach (var btn in lstButton)
             {
-                alllist.Remove(btn);
+                allItems.Remove(btn);
             }
             //更新后处理线体选择
-            Data.Postprocess_Name = string.Join(",", alllist);
+            Data.Postprocess_Name = string.Join(",", allItems);
             return 0;
         }
         /// <summary>

@@ -233,7 +233,7 @@ namespace ValvaNia.ElectrodeBase
         {
             // Each direction is given to at most one face: the first bounded plane in face order
             // that has that normal.
-            bool falgA = false, falgAA = false, faglF = false, falgFF = false, falgD = false, falgDD = false;
+            bool hasFaceA = false, hasFaceAA = false, hasFaceF = false, hasFaceFF = false, hasFaceD = false, hasFaceDD = false;
 
             Tag[] faces;
 
@@ -253,39 +253,39 @@ namespace ValvaNia.ElectrodeBase
               // Normals are rounded to 7 places, so -0.99999999 counts as -1 but a tilted -0.9999
               // does not. Because of the else-if chain, a face gets at most one tag. Only the side
               // faces A, AA, F and FF are collected.
-              if (!falgA && Math.Round(face.WcsDirection[1], 7) == -1)
+              if (!hasFaceA && Math.Round(face.WcsDirection[1], 7) == -1)
                 {
                     PropertyTool.SetAttribute(t, DatumFaceEnum.FaceA.ToString(), 1);
                     selectFaces.Add(t);
-                    falgA = true;
+                    hasFaceA = true;
                 }
-                else if (!falgAA && Math.Round(face.WcsDirection[1], 7) == 1)
+                else if (!hasFaceAA && Math.Round(face.WcsDirection[1], 7) == 1)
                 {
                     PropertyTool.SetAttribute(t, DatumFaceEnum.FaceAA.ToString(), 1);
                     selectFaces.Add(t);
-                    falgAA = true;
+                    hasFaceAA = true;
                 }
-                else if (!faglF && Math.Round(face.WcsDirection[0], 7) == -1)
+                else if (!hasFaceF && Math.Round(face.WcsDirection[0], 7) == -1)
                 {
                     PropertyTool.SetAttribute(t, DatumFaceEnum.FaceF.ToString(), 1);
                     selectFaces.Add(t);
-                    faglF = true;
+                    hasFaceF = true;
                 }
-                else if (!falgFF && Math.Round(face.WcsDirection[0], 7) == 1)
+                else if (!hasFaceFF && Math.Round(face.WcsDirection[0], 7) == 1)
                 {
                     PropertyTool.SetAttribute(t, DatumFaceEnum.FaceFF.ToString(), 1);
                     selectFaces.Add(t);
-                    falgFF = true;
+                    hasFaceFF = true;
                 }
-                else if (!falgD && Math.Round(face.WcsDirection[2], 7) == 1)
+                else if (!hasFaceD && Math.Round(face.WcsDirection[2], 7) == 1)
                 {
                     PropertyTool.SetAttribute(t, DatumFaceEnum.FaceD.ToString(), 1);
-                    falgD = true;
+                    hasFaceD = true;
                 }
-                else if (!falgDD && Math.Round(face.WcsDirection[2], 7) == -1)
+                else if (!hasFaceDD && Math.Round(face.WcsDirection[2], 7) == -1)
                 {
                     PropertyTool.SetAttribute(t, DatumFaceEnum.FaceDD.ToString(), 1);
-                    falgDD = true;
+                    hasFaceDD = true;
                 }
             }
           
@@ -302,7 +302,7 @@ namespace ValvaNia.ElectrodeBase
 
             // Success needs one tagged face on each axis. Failing that, the first cylinder box is
             // marked as an auxiliary reference.
-            if ((falgA || falgAA) && (faglF || falgFF) && (falgD || falgDD))
+            if ((hasFaceA || hasFaceAA) && (hasFaceF || hasFaceFF) && (hasFaceD || hasFaceDD))
             {
                 return true;
             }

@@ -81,15 +81,15 @@ namespace ValvaNia.ElectrodeBase
                 // faces by membership, not by position, so a face listed here is excluded from
                 // every box.
                 var ShapesTags = new List<NXOpen.Tag>();
-                var falge = new List<NXOpen.Tag>();
+                var topFaceTags = new List<NXOpen.Tag>();
                 foreach (var item in Data.Shapes)
                 {
                     ShapesTags.Add(item.ShapeBox.Tag);
-                    falge.Add(item.TopFaceBox.Tag);
+                    topFaceTags.Add(item.TopFaceBox.Tag);
                 }
                 // The result is discarded on purpose. Any undercut faces stay red and the warning
                 // stays shown.
-                this.CheckElectrodeBuckleFaces(ShapesTags.ToArray(), falge.ToArray());
+                this.CheckElectrodeBuckleFaces(ShapesTags.ToArray(), topFaceTags.ToArray());
             }
 
             return true;
@@ -582,26 +582,26 @@ namespace ValvaNia.ElectrodeBase
                     }
 
                     //rotation
-                    var rant = 0;
+                    var rotationAngle = 0;
                     // The configured clockwise turn maps to angles about the WCS Z axis: 90 (Left) → -90,
                     // 180 (Back) → 180, 270 (Right) → 90. Any other value means no rotation.
                     switch (GalnoZo.Config.ConfigData.Config.DefaultElectrodeBaseConfig.ExportElectordeRotatesClockwise)
                     {
                         case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Left:
-                            rant = -90;
+                            rotationAngle = -90;
                             break;
                         case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Back:
-                            rant = 180;
+                            rotationAngle = 180;
                             break;
                         case GalnoZo.Config.ExportElectordeRotatesClockwiseEnum.Right:
-                            rant = 90;
+                            rotationAngle = 90;
                             break;
                     }
 
-                    if (rant != 0)
+                    if (rotationAngle != 0)
                     {
                         var to = new Utils.TransformObject(groupTags.ToArray(), Utils.TransformObject.TransTypeEnum.move, 0);
-                        to.Rotation(origin, new double[] { csysMatrix3X3.Zx, csysMatrix3X3.Zy, csysMatrix3X3.Zz }, rant);
+                        to.Rotation(origin, new double[] { csysMatrix3X3.Zx, csysMatrix3X3.Zy, csysMatrix3X3.Zz }, rotationAngle);
                     }
 
                     objTags.AddRange(groupTags);

@@ -92,9 +92,9 @@ namespace ValvaNia.ElectrodeBase
             // Height is rounded to 2 places before the check: 50.004 passes a maximum of 50.
             if (Math.Round(height, 2) > config.StandardMaterialMaxHeight)
             {
-                string ddd2 = string.Format(ToolsRes.Electrode_height_exceeding_the_maximum_height_of_standard_materials,
+                string heightWarning = string.Format(ToolsRes.Electrode_height_exceeding_the_maximum_height_of_standard_materials,
                     length, config.StandardMaterialMaxHeight);
-                PubTools.MessageShow(ToolsRes.Prompt, ddd2, NXOpen.UF.UiMessageDialogType.UiMessageWarning, MessageBoxButton.OK);
+                PubTools.MessageShow(ToolsRes.Prompt, heightWarning, NXOpen.UF.UiMessageDialogType.UiMessageWarning, MessageBoxButton.OK);
                 return null;
             }
             // The cache key is length, width and material, compared by exact double equality.
@@ -104,8 +104,8 @@ namespace ValvaNia.ElectrodeBase
             {
                 return _LastStandardMaterialSpec;
             }
-            var tmplis = GetMaterialSpecs(material);
-            if (tmplis == null || tmplis.Count == 0)
+            var specs = GetMaterialSpecs(material);
+            if (specs == null || specs.Count == 0)
             {
                 if (showMissingMaterialPrompt)
                 {
@@ -114,14 +114,14 @@ namespace ValvaNia.ElectrodeBase
                 return null;
             }
 
-            tmplis.Sort(new MaterialStandardSpecComparer());
+            specs.Sort(new MaterialStandardSpecComparer());
 
             int specIncremental = config.MaterialSizeIncremental;
 
             // The search compares long side with long side and short side with short side, so
             // orientation does not matter. isWidth is used later to turn the result back.
-            double lanthv = Math.Max(length, width);
-            double shotlanthv = Math.Min(length, width);
+            double longSide = Math.Max(length, width);
+            double shortSide = Math.Min(length, width);
 
             // The increment is never below 5. A configured 2 is raised to 5.
             if (specIncremental < 5)
@@ -129,13 +129,13 @@ namespace ValvaNia.ElectrodeBase
                 specIncremental = 5;
             }
             bool isWidth = width > length;
-            StandardMaterialSpec ssp;
+            StandardMaterialSpec standardSpec;
             while (true)
             {
-                ssp = FindStandardSpec(tmplis, lanthv, shotlanthv, specIncremental, isWidth);
+                standardSpec = FindStandardSpec(specs, longSide, shortSide, specIncremental, isWidth);
 
-                string ddd = string.Format(ToolsRes.The_standard_specification_for_increment_was_not_found_Would_you_like_to_increase_the_increment_by_5_and_continue_searching, specIncremental);
-                if (ssp != null)
+                string incrementPrompt = string.Format(ToolsRes.The_standard_specification_for_increment_was_not_found_Would_you_like_to_increase_the_increment_by_5_and_continue_searching, specIncremental);
+                if (standardSpec != null)
                 {
                     break;
                 }
@@ -143,7 +143,7 @@ namespace ValvaNia.ElectrodeBase
                 // 10, 15. After that, each step of 5 needs a Yes. With the option on, every step
                 // asks. A No ends the search with null.
                 if ((!config.IsPromptNoStangardMaterialSpec && specIncremental < 15) ||
-                    PubTools.MessageShow(ToolsRes.Prompt, ddd, NXOpen.UF.UiMessageDialogType.UiMessageQuestion, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                    PubTools.MessageShow(ToolsRes.Prompt, incrementPrompt, NXOpen.UF.UiMessageDialogType.UiMessageQuestion, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     specIncremental += 5;
                 }
@@ -152,7 +152,7 @@ namespace ValvaNia.ElectrodeBase
                     break;
                 }
             }
-            if (ssp == null)
+            if (standardSpec == null)
             {
                 PubTools.MessageShow(ToolsRes.Prompt, ToolsRes.No_suitable_standard_specifications_found, NXOpen.UF.UiMessageDialogType.UiMessageWarning, MessageBoxButton.OK);
             }
@@ -161,8 +161,8 @@ namespace ValvaNia.ElectrodeBase
             _LastLength = length;
             _LaseWidth = width;
             _LastMaterial = material;
-            _LastStandardMaterialSpec = ssp;
-            return ssp;
+            _LastStandardMaterialSpec = standardSpec;
+            return standardSpec;
         }
 
         /// <summary>

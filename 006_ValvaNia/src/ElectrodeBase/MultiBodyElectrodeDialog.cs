@@ -181,7 +181,7 @@ namespace ValvaNia.ElectrodeBase
             ElectrodeBaseConfig ElectrodeBase = ConfigData.Config.DefaultElectrodeBaseConfig;
 
             List<string> arraylist = new List<string>();
-            List<string> arraylistTemp = new List<string>();
+            List<string> typeNames = new List<string>();
 
             //电极类型赋值
             Type type1 = typeof(MultiBodyTypeEnum);
@@ -190,9 +190,9 @@ namespace ValvaNia.ElectrodeBase
                 // The display name comes from the enum field, so list positions follow
                 // Enum.GetValues order.
                 string dispName = PubClass.GetItemDispName(type1.GetField(value.ToString()));
-                arraylistTemp.Add(dispName);
+                typeNames.Add(dispName);
             }
-            enumElectrodeMulti.GetProperties().SetEnumMembers("Value", arraylistTemp.ToArray());
+            enumElectrodeMulti.GetProperties().SetEnumMembers("Value", typeNames.ToArray());
 
             arraylist.Clear();
             foreach (var orbitTemp in ElectrodeBase.OrbitModeBase.Split(new string[] { ";", "," }, StringSplitOptions.RemoveEmptyEntries))

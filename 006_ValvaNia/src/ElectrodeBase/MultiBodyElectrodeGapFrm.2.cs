@@ -119,21 +119,21 @@ namespace ValvaNia.ElectrodeBase
         /// <param name="isDrow">当前cmb呈现消息，则不再处理</param>
         private void DrowPic(int x, int y,bool isDrow)
         {
-            bool flage = false;
+            bool hit = false;
             int index = 0;
             MultiBodyPosition hitPosition = null;
             foreach (var item in Data.EleRec)
             {
                 if (item.PosRegion.IntersectsWith(new Rectangle(x, y, 1, 1)))
                 {
-                    flage= true;
+                    hit= true;
                     hitPosition = item;
                     break;
                 }
                 index++;
             }
 
-            if (flage && !isDrow)
+            if (hit && !isDrow)
             {
                 ElectrodeIndex = index;
                 CurrentEdmPosition = hitPosition;
@@ -144,7 +144,7 @@ namespace ValvaNia.ElectrodeBase
                 this.cmbSparkGapTypes.Text = CurrentEdmPosition.PoleType;
                 this.cmbSparkGapTypes.Visible = true;
             }
-            else if(!flage)
+            else if(!hit)
             {
                 this.cmbSparkGapTypes.Visible = false;
             }

@@ -547,19 +547,19 @@ namespace ValvaNia.ElectrodeBase
             {
                 return;
             }
-            foreach (var body1 in selectedEleTags)
+            foreach (var bodyTag in selectedEleTags)
             {
                 // Bodies already collected, including same-name siblings grouped by an earlier
                 // pick, are skipped so no body lands in two rows.
-                if (this.AllElectrodeTags.Contains(body1))
+                if (this.AllElectrodeTags.Contains(bodyTag))
                 {
                     continue;
                 }
-                this.AllElectrodeTags.Add(body1);
+                this.AllElectrodeTags.Add(bodyTag);
 
                 // The selection filter accepts only bodies, so the cast yields a Body.
-                var nxNxObject1 = ufs.GetObjectManager().GetTaggedObject(body1) as Body;
-                CreateNewOtherElectrodeData(nxNxObject1);
+                var body = ufs.GetObjectManager().GetTaggedObject(bodyTag) as Body;
+                CreateNewOtherElectrodeData(body);
             }
         }
 

@@ -104,17 +104,17 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         private void LoadTreeData()
         {
-            foreach (var itme in Data.OtherElectrodes)
+            foreach (var electrode in Data.OtherElectrodes)
             {
-                var newNode1 = tree_control0.CreateNode(itme.BodyName);
-                tree_control0.InsertNode(newNode1, null, null, Tree.NodeInsertOption.Append);
-                newNode1.DisplayIcon = "Mt_Electrode_Create_Base_a";
-                newNode1.SelectedIcon = "Mt_Electrode_Create_Base_a";
-                newNode1.SetColumnDisplayText(1, itme.WcsName);
-                newNode1.SetColumnDisplayText(2, itme.BodyLayer.ToString());
-                newNode1.SetColumnDisplayText(3, itme.ElectrodeBodys.Count.ToString());
-                newNode1.SetColumnDisplayText(4, itme.Information);
-                AllKeyNodes.Add(newNode1, itme);
+                var node = tree_control0.CreateNode(electrode.BodyName);
+                tree_control0.InsertNode(node, null, null, Tree.NodeInsertOption.Append);
+                node.DisplayIcon = "Mt_Electrode_Create_Base_a";
+                node.SelectedIcon = "Mt_Electrode_Create_Base_a";
+                node.SetColumnDisplayText(1, electrode.WcsName);
+                node.SetColumnDisplayText(2, electrode.BodyLayer.ToString());
+                node.SetColumnDisplayText(3, electrode.ElectrodeBodys.Count.ToString());
+                node.SetColumnDisplayText(4, electrode.Information);
+                AllKeyNodes.Add(node, electrode);
             }
         }
 

@@ -95,31 +95,31 @@ namespace ValvaNia.ElectrodeInfo
             //获取选中电极
             for (int a = 0; a < selectCount; a++)
             {
-                TaggedObject tag = UI.GetUI().SelectionManager.GetSelectedTaggedObject(a);
-                Tag tag1 = tag.Tag;
+                TaggedObject selectedObject = UI.GetUI().SelectionManager.GetSelectedTaggedObject(a);
+                Tag selectedTag = selectedObject.Tag;
                 NXOpen.Features.Brep brep = null;
-                // Selecting a Brep feature counts as selecting its first body, so both tag and
-                // tag1 are switched to that body before the electrode test.
-                if (tag is NXOpen.Features.Brep)
+                // Selecting a Brep feature counts as selecting its first body, so both selectedObject and
+                // selectedTag are switched to that body before the electrode test.
+                if (selectedObject is NXOpen.Features.Brep)
                 {
-                    brep = tag as NXOpen.Features.Brep;
+                    brep = selectedObject as NXOpen.Features.Brep;
                     var bodys = brep.GetBodies();
                     if (bodys != null && bodys.Length > 0)
                     {
-                        tag1 = bodys[0].Tag;
-                        tag = bodys[0];
+                        selectedTag = bodys[0].Tag;
+                        selectedObject = bodys[0];
                     }
                 }
 
-                if (!PropertyTool.IsElectrode(tag1))
+                if (!PropertyTool.IsElectrode(selectedTag))
                 {
                     continue;
                 }
-                if (tag is NXOpen.Assemblies.Component || tag as Body == null)
+                if (selectedObject is NXOpen.Assemblies.Component || selectedObject as Body == null)
                 {
                     continue;
                 }
-                Body body = tag as Body;
+                Body body = selectedObject as Body;
                 // For a selection, the layer status is checked only when IsSelectVisible is set,
                 // and blanked bodies are not filtered.
                 if (IsSelectVisible)

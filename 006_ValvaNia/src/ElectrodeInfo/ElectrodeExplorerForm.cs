@@ -405,9 +405,9 @@ namespace ValvaNia.ElectrodeInfo
         {
             if (listView.Columns.Count < 1)
             {
-                int e1 = 120, e2 = 200;
-                listView.Columns.Add(ElectrodeExplorerRes.Item, e1);
-                listView.Columns.Add(ElectrodeExplorerRes.Value, e2);
+                int itemColumnWidth = 120, valueColumnWidth = 200;
+                listView.Columns.Add(ElectrodeExplorerRes.Item, itemColumnWidth);
+                listView.Columns.Add(ElectrodeExplorerRes.Value, valueColumnWidth);
             }
 
             Type t = item.GetType();

@@ -625,10 +625,10 @@ namespace ValvaNia.ElectrodeInfo
                     // component DisplayName.
                     elecAttribute.Electorde_ID = item.Key;
                     // 保存属性到 part 上
-                    var part1 = tempComponent.Prototype as Part;
+                    var prototypePart = tempComponent.Prototype as Part;
                     // This writes Mould_ID onto the electrode's prototype part, so reading graphic
                     // data has a side effect on the electrode part files loaded in the session.
-                    PropertyTool.SetAttribute(part1, "Mould_ID", elecAttribute.Mould_ID);
+                    PropertyTool.SetAttribute(prototypePart, "Mould_ID", elecAttribute.Mould_ID);
                 }
 
                 electrodeInfoData.Graphic = new ElectrodeGraphicData

@@ -62,7 +62,7 @@ namespace DorlaRen
             /// </summary>
             public RunResult UpdateCheckBill(List<CheckDataPacket> bills, BackgroundWorker backgroundWorker, AutomationServerConfig server)
             {
-                List<El_CheckData> lcds = new List<El_CheckData>();
+                List<El_CheckData> checkPoints = new List<El_CheckData>();
                 List<FileContent> files = new List<FileContent>();
                 backgroundWorker?.ReportProgress(10, PubResource.UploadCheckData);
                 JvElectrodeV9 ele = new JvElectrodeV9(server);
@@ -98,7 +98,7 @@ namespace DorlaRen
                                 modinfo.EleZpoint = string.Format("{0},{1}" , item.X , item.Y);
                             }
                             else
-                                lcds.Add(new El_CheckData(item));
+                                checkPoints.Add(new El_CheckData(item));
 
                         }
                         files.AddRange(bill.FileDatas);
@@ -115,7 +115,7 @@ namespace DorlaRen
                 {
                     return new RunResult(updateMkResult.Code, PubResource.Abnormal_detection_of_updated_electrode_list + updateMkResult.Msg);
                 }
-                var updateCheckResult = ele.InsertEl_CheckData(lcds);
+                var updateCheckResult = ele.InsertEl_CheckData(checkPoints);
                 // Progress reaches 100 before the insert result is checked.
                 backgroundWorker?.ReportProgress(100, PubResource.UploadCheckData);
                 if (updateCheckResult.Code < 0) return new RunResult(updateCheckResult.Code, updateCheckResult.Msg);
@@ -128,14 +128,14 @@ namespace DorlaRen
             /// </summary>
             public RunResult UpdateElectrodeCoordinateBill(List<ElectrodeCoordinateBill> bills, BackgroundWorker backgroundWorker, AutomationServerConfig server)
             {
-                List<El_Coordinate> lcds = new List<El_Coordinate>();
+                List<El_Coordinate> coordinates = new List<El_Coordinate>();
                 List<FileContent> files =new List<FileContent>();
                 backgroundWorker?.ReportProgress(5, PubResource.UploadCoordinateData);
                 foreach (var cd in bills)
                 {
                     foreach (var item in cd.ElectrodeCoordinates)
                     {
-                        lcds.Add(new El_Coordinate(item));
+                        coordinates.Add(new El_Coordinate(item));
                     }
                     if(cd.PdfFiles!=null && cd.PdfFiles.Count>0) files.AddRange(cd.PdfFiles);
                 }
@@ -145,7 +145,7 @@ namespace DorlaRen
                     if (uploadResult.Result < 0) return uploadResult;
                 }
                 JvElectrodeV9 ele = new JvElectrodeV9(server);
-                var result = ele.InsertEl_Coordinate(lcds);
+                var result = ele.InsertEl_Coordinate(coordinates);
                 backgroundWorker?.ReportProgress(100, PubResource.UploadCoordinateData);
                 if (result.Code < 0) return new RunResult(result.Code, result.Msg);
                 return result.Data;
@@ -430,12 +430,12 @@ namespace DorlaRen
                     if (bill.ProgramUpdate)
                     {
                         // 4.1 已有程序单 -> 按查到的单据编号读取服务端程序单
-                        var getpbd = ele.GetProgramObject(targetBillIdByUpdateBill[bill]);
-                        if (getpbd.Code < 0)
+                        var programResult = ele.GetProgramObject(targetBillIdByUpdateBill[bill]);
+                        if (programResult.Code < 0)
                         {
-                            return new RunResult(getpbd.Code, getpbd.Msg);
+                            return new RunResult(programResult.Code, programResult.Msg);
                         }
-                        pbd = getpbd.Data;
+                        pbd = programResult.Data;
                         // Stops if the server returns a sheet other than the one resolved for this
                         // bill.
                         if (pbd?.Program == null ||
@@ -449,12 +449,12 @@ namespace DorlaRen
                     else
                     {
                         // 4.2 新程序单 -> 使用查询接口返回的新增骨架
-                        var getpbd = ele.GetNewProgram();
-                        if (getpbd.Code < 0)
+                        var programResult = ele.GetNewProgram();
+                        if (programResult.Code < 0)
                         {
-                            return new RunResult(getpbd.Code, getpbd.Msg);
+                            return new RunResult(programResult.Code, programResult.Msg);
                         }
-                        pbd = getpbd.Data;
+                        pbd = programResult.Data;
                     }
 
                     // 5. 使用服务端单据的 BillGuid/BillId 覆盖程序单字段
@@ -1361,21 +1361,21 @@ namespace DorlaRen
                     foreach (PartCheckBill checkbill in packet.PartCheckBills)
                     {
                         // 1. 准备检测点和文件集合
-                        var lcds = new List<El_CheckData>();
+                        var checkPoints = new List<El_CheckData>();
                         var demoFiles = new List<FileContent>();
 
                         // 2. 组装接口 Post 请求实体
                         var postData = new PartCheckDataPostDTO();
                         // The list is filled below. The post object holds this same list, so the
                         // points added later are sent.
-                        postData.CheckDatas = lcds;
+                        postData.CheckDatas = checkPoints;
                         postData.El_PartCheckData = new El_PartCheckData(checkbill.PartCheckData);
                         postData.El_PartCheckData.ImagePath = checkbill.ImagePath;
 
                         // 3. 转换检测点数据
                         foreach (CheckPoint item in checkbill.CheckPoints)
                         {
-                            lcds.Add(new El_CheckData(item));
+                            checkPoints.Add(new El_CheckData(item));
                         }
 
                         // 4. 收集检测报告文件
@@ -1570,12 +1570,12 @@ namespace DorlaRen
                     backgroundWorker?.ReportProgress(ProgressPercent(annexIndex, annexTotal), PubResource.UploadProgramBill);
                     annexIndex++;
                     ProgramBillDTO pbd;
-                    var getpbd = ele.GetProgramObject(bill.BillId);
-                    if (getpbd == null || getpbd.Code < 0)
-                        return getpbd == null
+                    var programResult = ele.GetProgramObject(bill.BillId);
+                    if (programResult == null || programResult.Code < 0)
+                        return programResult == null
                             ? new RunResult(-1, "GetProgramObject 未返回结果。")
-                            : new RunResult(getpbd.Code, getpbd.Msg);
-                    pbd = getpbd.Data;
+                            : new RunResult(programResult.Code, programResult.Msg);
+                    pbd = programResult.Data;
                     // The loaded sheet must match the bill's ResId and ResName, trimmed and
                     // ignoring case.
                     if (pbd?.Program == null ||

@@ -42,11 +42,11 @@ namespace DorlaRen
                 {
                     throw new Exception(string.Concat(emb.Mould_ID, "电极清单不存在!", ele.Electorde_ID));
                 }
-                var spd = new SubmitPoleDemand(ele, mr);
+                var demand = new SubmitPoleDemand(ele, mr);
                 // These come from the bill header and are the same on every line.
-                spd.ClassBill = emb.ClassBill;
-                spd.PrTaskBillId = emb.PrTaskBillId;
-                SubmitPoleDemands.Add(spd);
+                demand.ClassBill = emb.ClassBill;
+                demand.PrTaskBillId = emb.PrTaskBillId;
+                SubmitPoleDemands.Add(demand);
             };
 
         }

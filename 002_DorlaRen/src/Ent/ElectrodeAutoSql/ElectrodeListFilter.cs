@@ -137,17 +137,17 @@ namespace Ent.ElectrodeAutoSql
                 // PoleType sorts in reverse by negating the result, then PoleId and PoleName sort
                 // ascending. For example, types "F", "R" and "M" come out as R, M, F. All three
                 // strings must be non-null, because CompareTo is called on x's values.
-                var re = x.PoleType.CompareTo(y.PoleType);
-                if (re == 0)
+                var comparison = x.PoleType.CompareTo(y.PoleType);
+                if (comparison == 0)
                 {
-                    re = x.PoleId.CompareTo(y.PoleId);
-                    if (re == 0)
+                    comparison = x.PoleId.CompareTo(y.PoleId);
+                    if (comparison == 0)
                         return x.PoleName.CompareTo(y.PoleName);
-                    return re;
+                    return comparison;
                 }
                 else
                 {
-                    return -re;
+                    return -comparison;
                 }
 
             }   

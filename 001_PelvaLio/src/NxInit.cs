@@ -300,16 +300,16 @@ namespace PelvaLio
                 // The three files are generated in order. An exception in one skips the remaining
                 // files and the culture selection, and it is shown in the dialog below.
                 CultureInfo culture = new CultureInfo("ja");
-                string fileName = Path.Combine(currentPath, "Japanese.lng");
-                InitLanguage(always, culture, fileName, "Japanese");
+                string japaneseFile = Path.Combine(currentPath, "Japanese.lng");
+                InitLanguage(always, culture, japaneseFile, "Japanese");
 
                 culture = new CultureInfo("en");
-                string fileName2 = Path.Combine(currentPath, "English.lng");
-                InitLanguage(always, culture, fileName2, "English");
+                string englishFile = Path.Combine(currentPath, "English.lng");
+                InitLanguage(always, culture, englishFile, "English");
 
                 culture = new CultureInfo("zh");
-                string fileName3 = Path.Combine(currentPath, "SimpleChinese.lng");
-                InitLanguage(always, culture, fileName3, "Chinese");
+                string chineseFile = Path.Combine(currentPath, "SimpleChinese.lng");
+                InitLanguage(always, culture, chineseFile, "Chinese");
 
                 string UgiiLang = Environment.GetEnvironmentVariable("UGII_LANG");
                 // A missing UGII_LANG is treated as empty. Matching ignores case, and any value
@@ -322,15 +322,15 @@ namespace PelvaLio
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo("zh-CN");
                         // The file is loaded even when generation was skipped. If it was never
                         // created, the load fails and the catch below reports it.
-                        UFSession.GetUFSession().Text.LoadTranslationFile(fileName3);
+                        UFSession.GetUFSession().Text.LoadTranslationFile(chineseFile);
                         break;
                     case "japanese":
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo("ja");
-                        UFSession.GetUFSession().Text.LoadTranslationFile(fileName);
+                        UFSession.GetUFSession().Text.LoadTranslationFile(japaneseFile);
                         break;
                     default:
                         Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
-                        UFSession.GetUFSession().Text.LoadTranslationFile(fileName2);
+                        UFSession.GetUFSession().Text.LoadTranslationFile(englishFile);
                         break;
                 }
             }

@@ -29,9 +29,9 @@ namespace ValvaNia.ElectrodeBase
             PROTO part_display = Session.GetSession().Parts.Display;
             PROTO part_work = Session.GetSession().Parts.Work;
 
-            AnalysisSteelElectrodeDataInitrial a = new AnalysisSteelElectrodeDataInitrial();
-            a.GetPartBodys();
-            List<Tag> steelbodytags = a.SteelBodyTags;
+            AnalysisSteelElectrodeDataInitrial analysis = new AnalysisSteelElectrodeDataInitrial();
+            analysis.GetPartBodys();
+            List<Tag> steelbodytags = analysis.SteelBodyTags;
 
             // Steel bodies are collected above while the work part is still the one the user had.
             // Only then is the display part made the work part, so the electrode pick happens at
@@ -142,8 +142,8 @@ namespace ValvaNia.ElectrodeBase
                 }
                 else if (data.ElectrodeNxObject is COMPONENT)
                 {
-                    var compent = data.ElectrodeNxObject as COMPONENT;
-                    var proto = compent.Prototype as PROTO;
+                    var component = data.ElectrodeNxObject as COMPONENT;
+                    var proto = component.Prototype as PROTO;
                     if (proto == null) return;
                     // For a component, the first body on layer 1 of its part is taken as the
                     // electrode. If there is none, nothing is carved.
@@ -241,10 +241,10 @@ namespace ValvaNia.ElectrodeBase
                     List<int> cpoList = new List<int>();
                     foreach (var b in MultiBodyElectrodeBodys)
                     {
-                        MultiBodyElectrodeAttribute a = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
+                        MultiBodyElectrodeAttribute bodyAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
 
-                        if (a.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || a.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
-                            cpoList.Add(a.WorkpiecePosition);
+                        if (bodyAttribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || bodyAttribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
+                            cpoList.Add(bodyAttribute.WorkpiecePosition);
                     }
                     if (cpoList.Count == 0) { cpoList.Add(0); }
                     MultiBodyAttribute.WorkpiecePosition = cpoList.Max() + 1;
@@ -394,10 +394,10 @@ namespace ValvaNia.ElectrodeBase
                     List<int> cpoList = new List<int>();
                     foreach (var b in MultiBodyElectrodeBodys)
                     {
-                        MultiBodyElectrodeAttribute a = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
+                        MultiBodyElectrodeAttribute bodyAttribute = PropertyTool.GetProperty<MultiBodyElectrodeAttribute>(b);
 
-                        if (a.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || a.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
-                            cpoList.Add(a.WorkpiecePosition);
+                        if (bodyAttribute.Object_Type == ObjectTypeEnum.MultiBodiesElectrode || bodyAttribute.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
+                            cpoList.Add(bodyAttribute.WorkpiecePosition);
                     }
                     if (cpoList.Count == 0) { cpoList.Add(0); }
                     MultiBodyAttribute.WorkpiecePosition = cpoList.Max() + 1;

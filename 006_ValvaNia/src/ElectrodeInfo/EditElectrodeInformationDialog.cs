@@ -481,10 +481,10 @@ namespace ValvaNia.ElectrodeInfo
             #region 添加Tree
             // The property name must match the "Electrode" column defined in LoadData for the ID
             // to show.
-            object dynamic = ReflectionTool.GetDynamic("ElectrodeNodeData", new List<string>() { "Electrode" });
-            ReflectionTool.SetDynamicProperty(dynamic, "Electrode", item.Attribute.Electorde_ID);
+            object nodeData = ReflectionTool.GetDynamic("ElectrodeNodeData", new List<string>() { "Electrode" });
+            ReflectionTool.SetDynamicProperty(nodeData, "Electrode", item.Attribute.Electorde_ID);
 
-            Node node = treeManager?.CreateNode(null, null, dynamic, "Mt_Electrode_Create", 0, true);
+            Node node = treeManager?.CreateNode(null, null, nodeData, "Mt_Electrode_Create", 0, true);
             #endregion
             if (node != null)
             {
@@ -1665,9 +1665,9 @@ namespace ValvaNia.ElectrodeInfo
             // changed.
             if (curNode != null && curNode.NextNode != null)
             {
-                var downer = curNode.NextNode;
+                var nextNode = curNode.NextNode;
                 tree_control0.SelectNode(curNode, false, false);
-                tree_control0.SelectNode(downer, true, false);
+                tree_control0.SelectNode(nextNode, true, false);
             }
         }
 
@@ -1678,9 +1678,9 @@ namespace ValvaNia.ElectrodeInfo
         {
             if (curNode != null && curNode.PreviousNode != null)
             {
-                var downer = curNode.PreviousNode;
+                var previousNode = curNode.PreviousNode;
                 tree_control0.SelectNode(curNode, false, false);
-                tree_control0.SelectNode(downer, true, false);
+                tree_control0.SelectNode(previousNode, true, false);
             }
         }
 

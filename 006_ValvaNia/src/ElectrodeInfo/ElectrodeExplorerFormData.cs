@@ -114,12 +114,12 @@ namespace ValvaNia.ElectrodeInfo
                 {
                     i++;
                     SetBarProgressValue(tpBarProgress, lable, sheetTotal, i, ElectrodeExplorerRes.Export_PDF + " " + sheet.Name);
-                    var paht = LocalFileManager.GetElectrodeDrawingPdfFilePath(sheet.Name);
+                    var pdfPath = LocalFileManager.GetElectrodeDrawingPdfFilePath(sheet.Name);
 
-                    var result = ExportTools.ExportPdf(sheet, paht);
-                    if (result.Success && System.IO.File.Exists(paht))
+                    var result = ExportTools.ExportPdf(sheet, pdfPath);
+                    if (result.Success && System.IO.File.Exists(pdfPath))
                     {
-                        var pdf_content = LocalFileManager.GetFileContent(paht, item.Attribute.Mould_ID, FileInformationTypeEnum.PDF);
+                        var pdf_content = LocalFileManager.GetFileContent(pdfPath, item.Attribute.Mould_ID, FileInformationTypeEnum.PDF);
                         // Entries with the same file name are replaced, so exporting again does
                         // not list a PDF twice.
                         var pdf = item.ElectrodeCoordinate.PdfFiles.Where(p => p.FileName == pdf_content.FileName).ToList();
@@ -153,8 +153,8 @@ namespace ValvaNia.ElectrodeInfo
             {
                 // The path is built only to find the PDF folder. The files deleted are the ones
                 // matching the electrode ID prefix.
-                var paht = LocalFileManager.GetElectrodeDrawingPdfFilePath(item.Attribute.Electorde_ID);
-                var fileInfo = new System.IO.FileInfo(paht);
+                var pdfPath = LocalFileManager.GetElectrodeDrawingPdfFilePath(item.Attribute.Electorde_ID);
+                var fileInfo = new System.IO.FileInfo(pdfPath);
                 if (System.IO.Directory.Exists(fileInfo.DirectoryName))
                 {
                     var files = System.IO.Directory.GetFiles(fileInfo.DirectoryName, $"{item.Attribute.Electorde_ID}*.pdf");

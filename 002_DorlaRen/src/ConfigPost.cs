@@ -28,9 +28,9 @@ namespace DorlaRen
             }
         }
 
-        private void SetValue(object o, string Key,object Value)
+        private void SetValue(object target, string Key,object Value)
         {
-            PropertyInfo[] pros = o.GetType().GetProperties();
+            PropertyInfo[] pros = target.GetType().GetProperties();
             foreach (PropertyInfo p in pros)
             {
                 // Properties without a Description attribute are never set from configuration.
@@ -47,7 +47,7 @@ namespace DorlaRen
                     // keeps its previous value.
                     try
                     {
-                        p.SetValue(o, sCType(p.PropertyType, Value));
+                        p.SetValue(target, ConvertToPropertyType(p.PropertyType, Value));
                     }
                     catch (Exception)
                     {
@@ -61,50 +61,50 @@ namespace DorlaRen
             }
         }
 
-        private object sCType(Type stype, object o )
+        private object ConvertToPropertyType(Type propertyType, object value )
         {
             // Enum properties get the value converted to Int32. For example, "2" becomes 2, not
             // the enum member name.
-            if (stype.IsEnum) return System.Convert.ToInt32(o);
+            if (propertyType.IsEnum) return System.Convert.ToInt32(value);
             // The switch matches the full type name. Nullable and other types fall through to a
             // plain string.
-            switch (stype.ToString())
+            switch (propertyType.ToString())
             {
               
                 case "System.String":
-                    return System.Convert.ToString(o);
+                    return System.Convert.ToString(value);
 
 
                 case "System.Int16":
-                    return Convert.ToInt16(o);
+                    return Convert.ToInt16(value);
 
 
                 case "System.Int32":
-                    return Convert.ToInt32(o);
+                    return Convert.ToInt32(value);
 
 
                 case "System.Int64":
-                    return Convert.ToInt64(o);
+                    return Convert.ToInt64(value);
 
 
                 case "System.DateTime":
-                    return Convert.ToDateTime(o);
+                    return Convert.ToDateTime(value);
 
 
                 case "System.Boolean":
-                    return Convert.ToBoolean(o);
+                    return Convert.ToBoolean(value);
 
 
                 case "System.Decimal":
-                    return Convert.ToDecimal(o);
+                    return Convert.ToDecimal(value);
 
                 case "System.Double":
-                    return Convert.ToDouble(o);
+                    return Convert.ToDouble(value);
 
                 case "System.Single":
-                    return Convert.ToSingle(o);
+                    return Convert.ToSingle(value);
             }
-            return System.Convert.ToString(o);
+            return System.Convert.ToString(value);
         }
     }
 }

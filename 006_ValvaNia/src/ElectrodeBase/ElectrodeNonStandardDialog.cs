@@ -1826,21 +1826,21 @@ public class ElectrodeNonStandardDialog : DialogBase
                 faceDatumPlane.Show = true;
                 btClearDatum.Show = true;
                 faceDatumPlane.Focus();
-                List<TaggedObject> list = new List<TaggedObject>();
+                List<TaggedObject> faces = new List<TaggedObject>();
                 // Datum mode restores the face selections from the tags stored in DataNonSTD.
                 // Those lists are only refreshed by GetMiddleFaceData during apply, so edits made
                 // before apply are not kept across a mode switch.
                 foreach (NXOpen.Tag tag in DataNonSTD.DatumPlans)
                 {
-                    list.Add(NXOpen.Utilities.NXObjectManager.Get(tag));
+                    faces.Add(NXOpen.Utilities.NXObjectManager.Get(tag));
                 }
-                faceDatumPlane.SetSelectedObjects(list.ToArray());
-                list.Clear();
+                faceDatumPlane.SetSelectedObjects(faces.ToArray());
+                faces.Clear();
                 foreach (NXOpen.Tag tag in DataNonSTD.DatumFaces)
                 {
-                    list.Add(NXOpen.Utilities.NXObjectManager.Get(tag));
+                    faces.Add(NXOpen.Utilities.NXObjectManager.Get(tag));
                 }
-                faceDatumFace.SetSelectedObjects(list.ToArray());
+                faceDatumFace.SetSelectedObjects(faces.ToArray());
             }
             else
             {
@@ -1866,15 +1866,15 @@ public class ElectrodeNonStandardDialog : DialogBase
         {
             // The stored lists are cleared before copying, so faces that were deselected drop out
             // and no tag is added twice.
-            List<TaggedObject> pl = faceDatumPlane.GetSelectedObjects().ToList();
+            List<TaggedObject> selectedFaces = faceDatumPlane.GetSelectedObjects().ToList();
             DataNonSTD.DatumPlans.Clear();
-            foreach (TaggedObject t in pl)
+            foreach (TaggedObject t in selectedFaces)
             {
                 DataNonSTD.DatumPlans.Add(t.Tag);
             }
-            pl = faceDatumFace.GetSelectedObjects().ToList();
+            selectedFaces = faceDatumFace.GetSelectedObjects().ToList();
             DataNonSTD.DatumFaces.Clear();
-            foreach (TaggedObject t in pl)
+            foreach (TaggedObject t in selectedFaces)
             {
                 DataNonSTD.DatumFaces.Add(t.Tag);
             }

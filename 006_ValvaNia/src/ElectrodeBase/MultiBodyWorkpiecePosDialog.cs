@@ -104,13 +104,13 @@ namespace ValvaNia.ElectrodeBase
             Data.SaveFaceObjs.Clear();
             foreach (var item in keyValues)
             {
-                var list = new List<NXObject>();
+                var faceObjects = new List<NXObject>();
                 foreach (var face in item.Value)
                 {
-                    list.Add(face as NXObject);
+                    faceObjects.Add(face as NXObject);
                 }
                 // Ids are unique per node, and Dictionary.Add would throw on a duplicate id.
-                Data.SaveFaceObjs.Add(keyIds[item.Key], list);
+                Data.SaveFaceObjs.Add(keyIds[item.Key], faceObjects);
             }
         }
 

@@ -13,8 +13,8 @@ namespace ValvaNia.ElectrodeInfo
             List<ElectrodeInfoData> electrodesPartCreated = ElectrodeInfoEntrance.GetElectrodesPartCreated();
             // Mold-type entries are copied out first; removing them while Where still enumerates
             // the list would throw.
-            List<ElectrodeInfoData> list = electrodesPartCreated.Where((ElectrodeInfoData e) => e.Attribute.MiddleType == DormeTia.MiddleTypeEnum.mold).ToList();
-            foreach (var electrode in list)
+            List<ElectrodeInfoData> moldEntries = electrodesPartCreated.Where((ElectrodeInfoData e) => e.Attribute.MiddleType == DormeTia.MiddleTypeEnum.mold).ToList();
+            foreach (var electrode in moldEntries)
             {
                 electrodesPartCreated.Remove(electrode);
             }

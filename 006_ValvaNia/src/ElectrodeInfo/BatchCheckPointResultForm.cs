@@ -317,11 +317,11 @@ namespace ValvaNia.ElectrodeInfo
             if (resultHelper.IsBusy) { return; }
             // Selected rows are copied out first, because removing a row changes SelectedItems
             // while it is being enumerated.
-            List<ListViewItem> list = new List<ListViewItem>();
+            List<ListViewItem> selectedRows = new List<ListViewItem>();
             if (lvElectrodes.SelectedItems.Count > 0)
             {
-                foreach (ListViewItem item in lvElectrodes.SelectedItems) { list.Add(item); }
-                foreach (ListViewItem item in list) { lvElectrodes.Items.Remove(item); }            
+                foreach (ListViewItem item in lvElectrodes.SelectedItems) { selectedRows.Add(item); }
+                foreach (ListViewItem item in selectedRows) { lvElectrodes.Items.Remove(item); }            
             }
 
             // Button state is updated only when the parts clear successfully. An empty list then
@@ -370,15 +370,15 @@ namespace ValvaNia.ElectrodeInfo
         {
             // The checked rows are snapshotted first, so the count stays fixed for the progress
             // bar while rows are unchecked in the loop.
-            List<ListViewItem> list = new List<ListViewItem>();
+            List<ListViewItem> checkedRows = new List<ListViewItem>();
             foreach (ListViewItem item in this.lvElectrodes.Items)
             {
                 if (!item.Checked) continue;
-                list.Add(item);
+                checkedRows.Add(item);
             }
             int index = 0;
-            int count = list.Count;
-            foreach (var item in list)
+            int count = checkedRows.Count;
+            foreach (var item in checkedRows)
             {
                 // The index is 1-based. With three checked rows, progress reports 1/3, 2/3 and
                 // 3/3.

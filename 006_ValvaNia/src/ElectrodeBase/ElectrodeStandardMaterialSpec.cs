@@ -275,14 +275,14 @@ namespace ValvaNia.ElectrodeBase
         /// <summary>
         /// 查询符合长宽的标准件
         /// </summary>
-        /// <param name="tmplis"></param>
+        /// <param name="specs"></param>
         /// <param name="length"></param>
         /// <param name="width"></param>
         /// <param name="specIncremental">材料尺寸放大增量</param>
         /// <returns></returns>
-        private StandardMaterialSpec FindStandardSpec(List<StandardMaterialSpec> tmplis, double length, double width, int specIncremental, bool isWidth)
+        private StandardMaterialSpec FindStandardSpec(List<StandardMaterialSpec> specs, double length, double width, int specIncremental, bool isWidth)
         {
-            foreach (StandardMaterialSpec sp in tmplis)
+            foreach (StandardMaterialSpec sp in specs)
             {
                 // Both sides must fit, and each overshoot, rounded to 2 places, must be at most
                 // the increment. For 48.3 x 30 with increment 5, 50 x 35 fits (1.7 and 5.0), but
@@ -292,15 +292,15 @@ namespace ValvaNia.ElectrodeBase
                     && (Math.Round(sp.Width - width, 2)) <= specIncremental)
                 {
                     // A clone is returned so that the swap below never changes the stored spec.
-                    StandardMaterialSpec ssp = sp.GetClone();
+                    StandardMaterialSpec matchedSpec = sp.GetClone();
                     // When the input width is the longer side, the result gets the short side as
                     // Length and the long side as Width, matching the input orientation.
                     if (isWidth)
                     {
-                        ssp.Length = Math.Min(sp.Length, sp.Width);
-                        ssp.Width = Math.Max(sp.Length, sp.Width);
+                        matchedSpec.Length = Math.Min(sp.Length, sp.Width);
+                        matchedSpec.Width = Math.Max(sp.Length, sp.Width);
                     }
-                    return ssp;
+                    return matchedSpec;
                 }
             }
             return null;

@@ -1445,8 +1445,8 @@ namespace ValvaNia.ElectrodeBase
             var mass = BodyTools.GetMeasureBodyMass(bodies.ToArray());
             // This adds a block of BlankLength × BaseWidth × clamping height, divided by
             // 1,000,000. For example, 50 × 40 × 15 gives 0.03.
-            var z = BlankLength * BaseWidth * BaseConfig.BaseClampingHeight / 1000000;
-            mass += z;
+            var clampingBlockMass = BlankLength * BaseWidth * BaseConfig.BaseClampingHeight / 1000000;
+            mass += clampingBlockMass;
             return mass;
         }
 

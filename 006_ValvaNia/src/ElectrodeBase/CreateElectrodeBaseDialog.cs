@@ -606,8 +606,8 @@ namespace ValvaNia.ElectrodeBase
             // must run 0, 1, 2 and so on without gaps.
             foreach (var item in Enum.GetValues(type))
             {
-                string dispNa = PubClass.GetItemDispName(type.GetField(item.ToString()));
-                templates.Add(dispNa);
+                string dispName = PubClass.GetItemDispName(type.GetField(item.ToString()));
+                templates.Add(dispName);
             }
             enumDesignGapType.GetProperties().SetEnumMembers("Value", templates.ToArray());
             // Hidden at start, and nothing in this file shows it again.

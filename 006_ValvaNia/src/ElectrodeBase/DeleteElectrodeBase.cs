@@ -62,8 +62,8 @@ namespace ValvaNia.ElectrodeBase
 
             PropertyTool.DeleteAttribute((NXOpen.NXObject)electrodeBody, "Object_Type");
 
-            var fs = electrodeBody.GetFaces();
-            foreach (var item in fs)
+            var faces = electrodeBody.GetFaces();
+            foreach (var item in faces)
             {
                 // Attribute titles are the enum member names, so renaming a member leaves
                 // attributes written under the old name in place.

@@ -426,8 +426,8 @@ namespace ValvaNia.ElectrodeInfo
             }
             #endregion
 
-            var pt = NXOpen.Session.GetSession().Parts.Work;
-            var _FullPath = LocalFileManager.GetElectrodeExportPartFilePath(pt.FullPath, item.Attribute.Electorde_ID + ".prt");
+            var workPart = NXOpen.Session.GetSession().Parts.Work;
+            var _FullPath = LocalFileManager.GetElectrodeExportPartFilePath(workPart.FullPath, item.Attribute.Electorde_ID + ".prt");
             // A part counts as existing if it is on disk or already open in the session.
             if (System.IO.File.Exists(_FullPath) || PubTools.GetPart(_FullPath) != null)
             {
@@ -508,7 +508,7 @@ namespace ValvaNia.ElectrodeInfo
                 #region 导出CAM部件
 
                 //是否生成CAM部件
-                string newCamPartPath = GetCAMPartFilePath(item, pt.FullPath, Operation.OverwriteOldFile);
+                string newCamPartPath = GetCAMPartFilePath(item, workPart.FullPath, Operation.OverwriteOldFile);
 
                 var result = ExportTools.ExportPart(item.Graphic.Bodys[0], _FullPath,
                     item.Graphic.Coordinates.OriginPoint, item.Graphic.Coordinates.PartM3x3, false,

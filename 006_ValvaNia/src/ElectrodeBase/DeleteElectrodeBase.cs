@@ -60,7 +60,7 @@ namespace ValvaNia.ElectrodeBase
             CarveCharacters.DeleteCarveCharacters(electrodeBody.Tag);
             var baseAttr = new ElectrodeAttribute();
 
-            PropertyTool.DeleteAttribute((NXOpen.NXObject)electrodeBody, "Object_Type");
+            PropertyTool.DeleteAttribute(electrodeBody, "Object_Type");
 
             var faces = electrodeBody.GetFaces();
             foreach (var item in faces)
@@ -69,9 +69,9 @@ namespace ValvaNia.ElectrodeBase
                 // attributes written under the old name in place.
                 foreach (var type in Enum.GetValues(typeof(GalnoZo.DatumFaceEnum)))
                 {
-                    PropertyTool.DeleteAttribute((NXOpen.NXObject)item, type.ToString());
+                    PropertyTool.DeleteAttribute(item, type.ToString());
                 }
-                PropertyTool.DeleteAttribute((NXOpen.NXObject)item, "WorkpiecePos");
+                PropertyTool.DeleteAttribute(item, "WorkpiecePos");
             }
         }
 

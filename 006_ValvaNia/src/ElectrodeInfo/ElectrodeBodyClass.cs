@@ -88,7 +88,7 @@ namespace ValvaNia.ElectrodeInfo
                     {
                         continue;
                     }
-                    EleBodys.Add((Body)item);
+                    EleBodys.Add(item);
                 }
                 return EleBodys;
             }
@@ -205,7 +205,7 @@ namespace ValvaNia.ElectrodeInfo
                                 || atr.Object_Type == ObjectTypeEnum.RoughAndFineElectrode)
                                 )
                     {
-                        ElectrodeSingleBodyData elebodyData = new ElectrodeSingleBodyData((Body)item, atr);
+                        ElectrodeSingleBodyData elebodyData = new ElectrodeSingleBodyData(item, atr);
                         AllBodies.Add(elebodyData);
                     }
 

@@ -262,9 +262,9 @@ namespace ValvaNia.ElectrodeBase
             theUfSession.Layer.AskWorkLayer(out int work_layer);
             excludeLayers.Add(work_layer);
             if (!hideSteel)
-                foreach (var var in SteelBodyTags)
+                foreach (var steelBodyTag in SteelBodyTags)
                 {
-                    Body steelBody = theUfSession.GetObjectManager().GetTaggedObject(var) as Body;
+                    Body steelBody = theUfSession.GetObjectManager().GetTaggedObject(steelBodyTag) as Body;
                     if (!excludeLayers.Contains(steelBody.Layer))
                         excludeLayers.Add(steelBody.Layer);
                 }
@@ -327,11 +327,11 @@ namespace ValvaNia.ElectrodeBase
         /// </summary>
         public void DelTmpEleBlocks()
         {
-            foreach (var var in PreviewTempBodyTags)
+            foreach (var previewBodyTag in PreviewTempBodyTags)
             {
                 try
                 {
-                    theUfSession.Obj.DeleteObject(var);
+                    theUfSession.Obj.DeleteObject(previewBodyTag);
                 }
                 catch (Exception) { }
             }

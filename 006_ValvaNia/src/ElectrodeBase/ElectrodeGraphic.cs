@@ -358,15 +358,15 @@ namespace ValvaNia.ElectrodeBase
         {
             Tag faceTag = Tag.Null;
             ufs.Modl.AskBodyFaces(tag, out Tag[] faceTags);
-            foreach (Tag var in faceTags)
+            foreach (Tag candidateTag in faceTags)
             {
-                FaceData faceData = new FaceData(var);
+                FaceData faceData = new FaceData(candidateTag);
                 // Picks the first bounded planar face whose WCS Z component rounds to 1 at five
                 // decimals, e.g. 0.999996 matches and 0.99999 does not. If none matches, the
                 // returned tag stays Tag.Null.
                 if (faceData.FaceType == FaceTypeEnum.BoundedPlane&& Math.Round(faceData.WcsDirection[2],5)==1)
                 {
-                    faceTag = var;
+                    faceTag = candidateTag;
                     break;
                 }
             }

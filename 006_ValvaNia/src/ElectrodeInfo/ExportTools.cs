@@ -327,7 +327,7 @@ namespace ValvaNia.ElectrodeInfo
                 return new OperationResult(e.Message + e.StackTrace);
             }
 
-            StepCreator stepcreator1 = null;
+            StepCreator stepCreator = null;
             try
             {
                 pauseEvent = new ManualResetEvent(false);
@@ -338,15 +338,15 @@ namespace ValvaNia.ElectrodeInfo
                 // creation.
                 fileSystemWatcher.Renamed += FileSystemWatcher_Renamed;
                 fileSystemWatcher.EnableRaisingEvents = true;
-                stepcreator1 = Session.GetSession().DexManager.CreateStepCreator();
-                stepcreator1.InputFile = InputFile;
-                stepcreator1.OutputFile = outputFile;
-                stepcreator1.SettingsFile = PubTools.GetStepSettingsFilePath();
-                stepcreator1.ExportAs = StepCreator.ExportAsOption.Ap214;
-                stepcreator1.LayerMask = "1-256";
-                stepcreator1.FileSaveFlag = false;
+                stepCreator = Session.GetSession().DexManager.CreateStepCreator();
+                stepCreator.InputFile = InputFile;
+                stepCreator.OutputFile = outputFile;
+                stepCreator.SettingsFile = PubTools.GetStepSettingsFilePath();
+                stepCreator.ExportAs = StepCreator.ExportAsOption.Ap214;
+                stepCreator.LayerMask = "1-256";
+                stepCreator.FileSaveFlag = false;
 
-                var nxObject = stepcreator1.Commit();
+                var nxObject = stepCreator.Commit();
                 pauseEvent.WaitOne(180000);
                 Thread.Sleep(500);
                 fileSystemWatcher.Dispose();
@@ -363,7 +363,7 @@ namespace ValvaNia.ElectrodeInfo
             }
             finally
             {
-                stepcreator1?.Destroy();
+                stepCreator?.Destroy();
             }
         }
 
@@ -812,7 +812,7 @@ namespace ValvaNia.ElectrodeInfo
         private static OperationResult CreatePartFile(List<Tag> tags, string fileName, int specifiedLayer,
             Part.Units units = Part.Units.Millimeters, bool useBlankTemplate = false)
         {
-            CreateNewComponentBuilder createNewComponentBuilder1 = null;
+            CreateNewComponentBuilder createNewComponentBuilder = null;
             try
             {
                 if (string.IsNullOrEmpty(fileName))
@@ -824,62 +824,62 @@ namespace ValvaNia.ElectrodeInfo
                 if (!string.IsNullOrEmpty(fileInfo.DirectoryName) && !Directory.Exists(fileInfo.DirectoryName))
                     Directory.CreateDirectory(fileInfo.DirectoryName);
                 var workPart = Session.GetSession().Parts.Work;
-                var fileNew1 = Session.GetSession().Parts.FileNew();
-                fileNew1.UseBlankTemplate = useBlankTemplate;
-                fileNew1.TemplateFileName = useBlankTemplate ? string.Empty : "model-plain-1-mm-template.prt";
-                fileNew1.ApplicationName = useBlankTemplate ? "GatewayTemplate" : "ModelTemplate";
-                fileNew1.Units = units;
-                fileNew1.RelationType = "";
-                fileNew1.UsesMasterModel = "No";
-                fileNew1.TemplateType = FileNewTemplateType.Item;
-                fileNew1.TemplatePresentationName = "";
-                fileNew1.ItemType = "";
-                fileNew1.Specialization = "";
-                fileNew1.SetCanCreateAltrep(false);
-                fileNew1.NewFileName = fileName;
-                fileNew1.MasterFileName = "";
+                var fileNew = Session.GetSession().Parts.FileNew();
+                fileNew.UseBlankTemplate = useBlankTemplate;
+                fileNew.TemplateFileName = useBlankTemplate ? string.Empty : "model-plain-1-mm-template.prt";
+                fileNew.ApplicationName = useBlankTemplate ? "GatewayTemplate" : "ModelTemplate";
+                fileNew.Units = units;
+                fileNew.RelationType = "";
+                fileNew.UsesMasterModel = "No";
+                fileNew.TemplateType = FileNewTemplateType.Item;
+                fileNew.TemplatePresentationName = "";
+                fileNew.ItemType = "";
+                fileNew.Specialization = "";
+                fileNew.SetCanCreateAltrep(false);
+                fileNew.NewFileName = fileName;
+                fileNew.MasterFileName = "";
                 // The new part is not made the displayed part, so the caller's display is
                 // unchanged.
-                fileNew1.MakeDisplayedPart = false;
-                fileNew1.DisplayPartOption = DisplayPartOption.AllowAdditional;
-                createNewComponentBuilder1 = workPart.AssemblyManager.CreateNewComponentBuilder();
-                createNewComponentBuilder1.NewComponentName = "_MODEL2";
-                createNewComponentBuilder1.ReferenceSet =
+                fileNew.MakeDisplayedPart = false;
+                fileNew.DisplayPartOption = DisplayPartOption.AllowAdditional;
+                createNewComponentBuilder = workPart.AssemblyManager.CreateNewComponentBuilder();
+                createNewComponentBuilder.NewComponentName = "_MODEL2";
+                createNewComponentBuilder.ReferenceSet =
                     CreateNewComponentBuilder.ComponentReferenceSetType.UseReferenceSetName;
-                createNewComponentBuilder1.ReferenceSetName = "PART";
+                createNewComponentBuilder.ReferenceSetName = "PART";
                 foreach (var tag in tags)
                 {
                     var body = (Body)NXObjectManager.Get(tag);
-                    createNewComponentBuilder1.ObjectForNewComponent.Add(body);
+                    createNewComponentBuilder.ObjectForNewComponent.Add(body);
                 }
 
                 // The new part's origin is taken from the current WCS, so callers set the WCS
                 // before calling.
-                createNewComponentBuilder1.ComponentOrigin =
+                createNewComponentBuilder.ComponentOrigin =
                     CreateNewComponentBuilder.ComponentOriginType.WorkCoordinateSystem;
                 // Layers 1–255 put every body on that layer; any other value, such as 0, keeps
                 // each body's own layer.
                 if (specifiedLayer >= 1 && specifiedLayer <= 255)
                 {
-                    createNewComponentBuilder1.LayerOption = CreateNewComponentBuilder.ComponentLayerOptionType
+                    createNewComponentBuilder.LayerOption = CreateNewComponentBuilder.ComponentLayerOptionType
                         .AsSpecified;
-                    createNewComponentBuilder1.LayerNumber = specifiedLayer;
+                    createNewComponentBuilder.LayerNumber = specifiedLayer;
                 }
                 else
                 {
-                    createNewComponentBuilder1.LayerOption = CreateNewComponentBuilder.ComponentLayerOptionType
+                    createNewComponentBuilder.LayerOption = CreateNewComponentBuilder.ComponentLayerOptionType
                         .Original;
-                    createNewComponentBuilder1.LayerNumber = 1;
+                    createNewComponentBuilder.LayerNumber = 1;
                 }
 
                 // The given bodies are removed from the current part once they move into the new
                 // file. Callers that must keep a body pass a copy of it.
-                createNewComponentBuilder1.OriginalObjectsDeleted = true;
+                createNewComponentBuilder.OriginalObjectsDeleted = true;
 
-                createNewComponentBuilder1.NewFile = fileNew1;
-                var nXObject1 = createNewComponentBuilder1.Commit();
+                createNewComponentBuilder.NewFile = fileNew;
+                var committedObject = createNewComponentBuilder.Commit();
 
-                var comp = nXObject1 as Component;
+                var comp = committedObject as Component;
                 if (comp == null)
                     return new OperationResult("新建 Part 失败：NX 未返回组件对象（" + fileName + "）。");
                 // The component is returned in Tag; callers read its Prototype to get the new
@@ -892,7 +892,7 @@ namespace ValvaNia.ElectrodeInfo
             }
             finally
             {
-                createNewComponentBuilder1?.Destroy();
+                createNewComponentBuilder?.Destroy();
             }
         }
 

@@ -21,14 +21,14 @@ namespace PelvaLio
             {
                 DirectoryInfo info = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 string dllPath = info.Parent.FullName + @"\application\";
-                List<string> li = new List<string>();
-                li.Add(dllPath);
-                li.AddRange(paths);
+                List<string> pathParts = new List<string>();
+                pathParts.Add(dllPath);
+                pathParts.AddRange(paths);
 
 
                 // Path.Combine drops everything before a segment that is rooted, so an absolute
                 // segment would escape the application folder.
-                dllPath = Path.Combine(li.ToArray());
+                dllPath = Path.Combine(pathParts.ToArray());
 
                 if (!Directory.Exists(dllPath))
                 {

@@ -278,12 +278,12 @@ namespace DorlaRen
             // The state change and the events happen whether or not the item was in the list. The
             // return value only reports whether base.Remove found it.
             SetDeleteState(item);
-            var r = base.Remove(item);
+            var removed = base.Remove(item);
             MyListEventArgs<T> d = new MyListEventArgs<T>();
             d.Data = item;
             OnRemoveItem(this, d);
             OnDataChange(this, new EventArgs());
-            return r;
+            return removed;
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace DorlaRen
             foreach (var item in new List<T>(collection))
             {
                 SetDeleteState(item);
-                var r = base.Remove(item);
+                base.Remove(item);
                 MyListEventArgs<T> d = new MyListEventArgs<T>();
                 d.Data = item;
                 OnRemoveItem(this, d);

@@ -1602,8 +1602,8 @@ namespace ValvaNia.ElectrodeBase
             Point3d point3d = new(ccp[0], ccp[1], ccp[2]);
             // A new point object is created in the work part each time LoadData runs, and it
             // becomes the selector's selection.
-            Point point3D = Session.GetSession().Parts.Work.Points.CreatePoint(point3d);
-            pointFixtureCenterPoint.SetSelectedObjects(new TaggedObject[] { point3D });
+            Point fixtureCenterPoint = Session.GetSession().Parts.Work.Points.CreatePoint(point3d);
+            pointFixtureCenterPoint.SetSelectedObjects(new TaggedObject[] { fixtureCenterPoint });
 
             // If an X or Y cut datum exists, discharge-direction editing is disabled. The X and Y
             // cut fields are enabled only for the axes that have a cut datum, and Z is enabled.

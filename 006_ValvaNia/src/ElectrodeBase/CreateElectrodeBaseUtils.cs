@@ -36,15 +36,15 @@ namespace ValvaNia.ElectrodeBase
                 Part part = com.Prototype as Part;
                 ReferenceSet[] refers = part.GetAllReferenceSets();
 
-                List<NXObject> setObj = new List<NXObject>();
+                List<NXObject> referenceSetMembers = new List<NXObject>();
 
-                foreach (ReferenceSet re in refers)
+                foreach (ReferenceSet referenceSet in refers)
                 {
                     // "Entire Part" adds the members of every reference set, so all bodies
                     // qualify.
-                    if (re.Name == com.ReferenceSet
+                    if (referenceSet.Name == com.ReferenceSet
                         || com.ReferenceSet == "Entire Part")
-                        setObj.AddRange(re.AskMembersInReferenceSet());
+                        referenceSetMembers.AddRange(referenceSet.AskMembersInReferenceSet());
                 }
                 PubTools.SetWorkPart(part);
 
@@ -66,7 +66,7 @@ namespace ValvaNia.ElectrodeBase
 
                     if ((bdy.IsBlanked ||
                         bdy.IsSheetBody )
-                        || (!setObj.Contains(bdy) && setObj.Count > 0 && com.ReferenceSet != "Entire Part")
+                        || (!referenceSetMembers.Contains(bdy) && referenceSetMembers.Count > 0 && com.ReferenceSet != "Entire Part")
                        )
                     {
                         continue;

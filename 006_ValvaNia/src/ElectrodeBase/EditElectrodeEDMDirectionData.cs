@@ -117,18 +117,18 @@ namespace ValvaNia.ElectrodeBase
                 if (layerObjs.Length > 0)
                 {
 
-                    foreach (var var in layerObjs)
+                    foreach (var layerObject in layerObjs)
                     {
-                        if (var is Body)
+                        if (layerObject is Body)
                         {
                             // Only the first body owned by this component is turned into a
                             // wave-linked preview copy, parameters removed. Its tag is recorded so
                             // DelTmpEleBlocks can delete it.
-                            if (var.OwningComponent == ElectrodeNxObject && eleBody == null)
+                            if (layerObject.OwningComponent == ElectrodeNxObject && eleBody == null)
                             {
                                 //获取电极的矩阵
                                 CalcTools.GetEleComponentM3x3(ElectrodeData.ComponentObject, out m3);
-                                var occBody = var.Prototype as Body;
+                                var occBody = layerObject.Prototype as Body;
                                 var occTag = theUfSession.Assem.FindOccurrence(ElectrodeNxObject.Tag, occBody.Tag);
                                 var waveBodyTag = BodyTools.GetWaveLinkBody(occTag);
                                 theUfSession.Modl.DeleteBodyParms(new Tag[] { waveBodyTag });
@@ -138,9 +138,9 @@ namespace ValvaNia.ElectrodeBase
                             // Every body on the layer owned by some component is added as an
                             // occurrence of this component, including the one used for the
                             // preview.
-                            if (var.OwningComponent != null)
+                            if (layerObject.OwningComponent != null)
                             {
-                                var occBody = var.Prototype as Body;
+                                var occBody = layerObject.Prototype as Body;
                                 var occTag = theUfSession.Assem.FindOccurrence(ElectrodeNxObject.Tag, occBody.Tag);
                                 var occBodyWithComponent = theUfSession.GetObjectManager().GetTaggedObject(occTag) as Body;
                                 MultiBodyElectrodeBodys.Add(occBodyWithComponent);

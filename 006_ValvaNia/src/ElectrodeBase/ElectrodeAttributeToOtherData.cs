@@ -396,15 +396,15 @@ namespace ValvaNia.ElectrodeBase
         {
             var detail = ParseSize(source.Specs);
             var stockSize = ParseSize(source.Material_Spec);
-            var pose = new DetailedBox(body.Tag, Tag.Null);
-            var length = PositiveOrFallback(detail[0], pose.WcsLength);
-            var width = PositiveOrFallback(detail[1], pose.WcsWidth);
+            var box = new DetailedBox(body.Tag, Tag.Null);
+            var length = PositiveOrFallback(detail[0], box.WcsLength);
+            var width = PositiveOrFallback(detail[1], box.WcsWidth);
             // Height prefers Shape_Height_Maximun, then the third Specs value, then the body box
             // height.
-            var height = PositiveOrFallback(source.Shape_Height_Maximun, PositiveOrFallback(detail[2], pose.WcsHeight));
+            var height = PositiveOrFallback(source.Shape_Height_Maximun, PositiveOrFallback(detail[2], box.WcsHeight));
             // With no datum-plane Z, the base height is the box height capped at 8. For example, a
             // box height of 5 gives 5 and a box height of 30 gives 8.
-            var baseZ = PositiveOrFallback(source.Datum_Plane_Z_Maximun, Math.Min(8, pose.WcsHeight));
+            var baseZ = PositiveOrFallback(source.Datum_Plane_Z_Maximun, Math.Min(8, box.WcsHeight));
             var stockLength = PositiveOrFallback(stockSize[0], length);
             var stockWidth = PositiveOrFallback(stockSize[1], width);
             var electrodeId = FirstNotEmpty(source.Electorde_ID, source.Object_Name, body.Name);
@@ -437,8 +437,8 @@ namespace ValvaNia.ElectrodeBase
                 基准台尺寸Y = width,
                 基准台尺寸X = length,
                 火花位中 = source.Semi_Finish_Gap,
-                基准台中心Y = pose.WcsMinY + pose.WcsWidth / 2,
-                基准台中心X = pose.WcsMinX + pose.WcsLength / 2,
+                基准台中心Y = box.WcsMinY + box.WcsWidth / 2,
+                基准台中心X = box.WcsMinX + box.WcsLength / 2,
                 电打面积 = source.Processing_Area,
                 基准台面积 = length * width,
                 备料宽 = stockWidth,
@@ -506,7 +506,7 @@ namespace ValvaNia.ElectrodeBase
                 ZhiJU = 0,
                 检测Igs = 0,
                 翻面 = Contains(remark, "翻面") ? 1 : 0,
-                基准台中心Z = pose.WcsMaxZ,
+                基准台中心Z = box.WcsMaxZ,
                 WAIFA = 0,
                 NIUJIAO = 0,
                 车床 = Contains(remark, "车床") ? 1 : 0
@@ -518,10 +518,10 @@ namespace ValvaNia.ElectrodeBase
         {
             var detail = ParseSize(source.Specs);
             var stockSize = ParseSize(source.Material_Spec);
-            var pose = new DetailedBox(body.Tag, Tag.Null);
-            var length = PositiveOrFallback(detail[0], pose.WcsLength);
-            var width = PositiveOrFallback(detail[1], pose.WcsWidth);
-            var height = PositiveOrFallback(source.Shape_Height_Maximun, PositiveOrFallback(detail[2], pose.WcsHeight));
+            var box = new DetailedBox(body.Tag, Tag.Null);
+            var length = PositiveOrFallback(detail[0], box.WcsLength);
+            var width = PositiveOrFallback(detail[1], box.WcsWidth);
+            var height = PositiveOrFallback(source.Shape_Height_Maximun, PositiveOrFallback(detail[2], box.WcsHeight));
             var stockLength = PositiveOrFallback(stockSize[0], length);
             var stockWidth = PositiveOrFallback(stockSize[1], width);
             var stockHeight = PositiveOrFallback(stockSize[2], height);

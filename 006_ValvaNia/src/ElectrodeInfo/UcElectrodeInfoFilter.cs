@@ -47,7 +47,7 @@ namespace ValvaNia.ElectrodeInfo
             this.dateTimeEnd.DataBindings.Add(new Binding("Value", BindingSource1, "EndDate", true));
 
             #region  新建时间类型
-            List<EnumItem> staffs = new List<EnumItem>();
+            List<EnumItem> dateTypes = new List<EnumItem>();
             Type type = typeof(ElectrodeListDateTypeEnum);
             foreach (var value in Enum.GetValues(type))
             {
@@ -57,9 +57,9 @@ namespace ValvaNia.ElectrodeInfo
                 {
                     itemDisp = value.ToString();
                 }
-                staffs.Add(new EnumItem(itemDisp, value));
+                dateTypes.Add(new EnumItem(itemDisp, value));
             }
-            this.cmbState.DataSource = staffs;
+            this.cmbState.DataSource = dateTypes;
             this.cmbState.DisplayMember = "Text";
             this.cmbState.ValueMember = "Value";
             this.cmbState.DropDownStyle = ComboBoxStyle.DropDownList;

@@ -91,13 +91,13 @@ namespace ValvaNia.ElectrodeBase
             if (EleGDI == null)
             {
                 var extrudeLst = new List<ElectrodeGraphic.ExtrudeData>();
-                var tempElectrodeLength = Data.BaseZC;
+                var baseZ = Data.BaseZC;
                 foreach (var shape in Data.Shapes)
                 {
                     // The extrude reaches from the base bottom to 1 below the shape's top face.
                     // For example, with BaseZC 20 and face min Z 15, the distance is 6. It is
                     // rounded to 3 decimals.
-                    var electrodeDistance = Math.Round(tempElectrodeLength - shape.TopFaceBox.WcsMinZ + 1, 3);
+                    var electrodeDistance = Math.Round(baseZ - shape.TopFaceBox.WcsMinZ + 1, 3);
                     var extrudeData = new ElectrodeGraphic.ExtrudeData
                     {
                         ExtrudeFace = shape.TopFaceData.NxTag,
@@ -106,7 +106,7 @@ namespace ValvaNia.ElectrodeBase
                     // The comparison uses the face Z rounded to 2 decimals. A base bottom that is
                     // not above the face gets distance 0, which the graphic treats as "no
                     // extrude".
-                    if (tempElectrodeLength > Math.Round(shape.TopFaceBox.WcsMinZ, 2))   //临时电极底面大于形状电极面
+                    if (baseZ > Math.Round(shape.TopFaceBox.WcsMinZ, 2))   //临时电极底面大于形状电极面
                     {
                         extrudeData.ExtrudeDistance = electrodeDistance;
                     }
@@ -139,16 +139,16 @@ namespace ValvaNia.ElectrodeBase
                 EleGDI.BaseCenterPosition = GraphicData.BaseLeftBottomAbsPoint;
                 EleGDI.RawCenterPosition = GraphicData.ClampAbsp3d;
                 EleGDI.ChamferType = Data.ChamferDirection;
-                var tempElectrodeLength = Data.BaseZC;
+                var baseZ = Data.BaseZC;
                 var index = 0;
                 foreach (var shape in Data.Shapes)
                 {
-                    var electrodeDistance = Math.Round(tempElectrodeLength - shape.TopFaceBox.WcsMinZ + 1, 3);
+                    var electrodeDistance = Math.Round(baseZ - shape.TopFaceBox.WcsMinZ + 1, 3);
                                         // The extrude entries are matched to shapes by index.
                                         // Data.Shapes must keep the same count and order as when
                                         // EleGDI was first built, or this indexing goes wrong.
                                         ElectrodeGraphic.ExtrudeData extrudeData = EleGDI.ExtrudeFaces[index];
-                    if (tempElectrodeLength > Math.Round(shape.TopFaceBox.WcsMinZ, 2))   //临时电极底面大于形状电极面
+                    if (baseZ > Math.Round(shape.TopFaceBox.WcsMinZ, 2))   //临时电极底面大于形状电极面
                     {
                         extrudeData.ExtrudeDistance = electrodeDistance;
                     }

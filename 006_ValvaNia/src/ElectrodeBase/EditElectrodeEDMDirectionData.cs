@@ -277,22 +277,22 @@ namespace ValvaNia.ElectrodeBase
 
         public void UpdateFixtureCenterPoint()
         {
-            double[] temp_p = new double[3];
+            double[] wcsPoint = new double[3];
             Point3d temp_p0 = FixturePoint;
             // An unset FixturePoint (all zero) leaves the centre at WCS origin instead of
             // converting it.
             if (!temp_p0.Equals(default(Point3d)))
             {
-                temp_p = CalcTools.GetWCSPoint(FixturePoint);
+                wcsPoint = CalcTools.GetWCSPoint(FixturePoint);
             }
             if(FixtureData.IsFlatFixture)
             {
                 // Flat fixtures sit raised by BaseClampingHeight from the config.
-                FixtureCentetPoint = new double[] { temp_p[0], temp_p[1], temp_p[2] + mElectrodeBaseConfig.BaseClampingHeight };
+                FixtureCentetPoint = new double[] { wcsPoint[0], wcsPoint[1], wcsPoint[2] + mElectrodeBaseConfig.BaseClampingHeight };
             }
             else
             {
-                FixtureCentetPoint = temp_p;
+                FixtureCentetPoint = wcsPoint;
             }
         }
 

@@ -430,22 +430,22 @@ namespace ValvaNia.ElectrodeBase
             // With through, side-milling or avoid set, the clamping height becomes the largest
             // configured height among them, e.g. through 20 and side 25 give 25. Wire cut alone
             // marks the base height manual but leaves the clamping height unchanged.
-            int tmpSetHeight = EleData.BaseConfig.BaseClampingHeight;
+            int clampingHeight = EleData.BaseConfig.BaseClampingHeight;
             var isManealClampHeightChanged = false;
-            var tmpHeight = 0;
+            var processClampingHeight = 0;
             if (EleData.IsThrough)
             {
-                tmpHeight = Math.Max(tmpHeight, EleData.BaseConfig.BaseClampingHeightNCThrough);
+                processClampingHeight = Math.Max(processClampingHeight, EleData.BaseConfig.BaseClampingHeightNCThrough);
                 isManealClampHeightChanged = true;
             }
             if (EleData.IsSideMilligng)
             {
-                tmpHeight = Math.Max(tmpHeight, EleData.BaseConfig.BaseClampingHeightNCSide);
+                processClampingHeight = Math.Max(processClampingHeight, EleData.BaseConfig.BaseClampingHeightNCSide);
                 isManealClampHeightChanged = true;
             }
             if (EleData.IsAvoid)
             {
-                tmpHeight = Math.Max(tmpHeight, EleData.BaseConfig.BaseClampingHeightAvoidMilling);
+                processClampingHeight = Math.Max(processClampingHeight, EleData.BaseConfig.BaseClampingHeightAvoidMilling);
                 isManealClampHeightChanged = true;
             }
 
@@ -453,11 +453,11 @@ namespace ValvaNia.ElectrodeBase
             EleData.IsManealClampHeight = isManealClampHeightChanged;
             if (isManealClampHeightChanged)
             {
-                tmpSetHeight = tmpHeight;
+                clampingHeight = processClampingHeight;
             }
             // This writes back into the shared config, so later blank calculations use the
             // adjusted height.
-            EleData.BaseConfig.BaseClampingHeight = tmpSetHeight;
+            EleData.BaseConfig.BaseClampingHeight = clampingHeight;
         }
         /// <summary>
         /// 计算毛坯大小和装夹高

@@ -604,17 +604,17 @@ namespace ValvaNia.ElectrodeBase
                 }
                 if (DatumFaces.Count < 3)
                 {
-                    FaceData plan = new FaceData(DatumPlans[0]);
+                    FaceData datumPlane = new FaceData(DatumPlans[0]);
                     FaceData face1 = new FaceData(DatumFaces[0]);
                     FaceData face2 = new FaceData(DatumFaces[1]);
                     var mx = Math.Abs(Math.Round(face1.WcsDirection[0], 5));
                     // Checks whether the first side face is axis-aligned in WCS, i.e. its X normal
                     // component is 0 or 1 to 5 places.
-                    bool isVersical = mx == 0.0 || mx == 1;
+                    bool isAxisAligned = mx == 0.0 || mx == 1;
                     // With exactly two side faces, they must be at 90° or 270° about the plane
                     // normal. The cast truncates, so 89.9 counts as 89 and is rejected.
-                    int angle = (int)CalcTools.GetAngle(face1.Direction, face2.Direction, plan.Direction);
-                    if ((angle != 90 && angle != 270) || (!isVersical && Math.Round(plan.WcsDirection[2], 5) == -1))
+                    int angle = (int)CalcTools.GetAngle(face1.Direction, face2.Direction, datumPlane.Direction);
+                    if ((angle != 90 && angle != 270) || (!isAxisAligned && Math.Round(datumPlane.WcsDirection[2], 5) == -1))
                     {
                         EleData.ErrorInformation = ToolsRes.Please_select_a_right_angled_datum_plane_and_a_side;
                         return false;

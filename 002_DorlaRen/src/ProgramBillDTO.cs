@@ -78,15 +78,15 @@ namespace DorlaRen
 
                 // Rows are matched by file name against the incoming group name, ignoring case.
                 // Rows with a blank file name never match, so an incoming row then adds a new row.
-                var plist = this.ProgramList.FirstOrDefault(lpl => !string.IsNullOrWhiteSpace(lpl.FileName) && string.Equals(lpl.FileName, npl.ProgramGroupName, StringComparison.OrdinalIgnoreCase));
-                if (plist == null) this.ProgramList.Add(new Nc_ProgramList(npl, this.Program));
+                var existingRow = this.ProgramList.FirstOrDefault(lpl => !string.IsNullOrWhiteSpace(lpl.FileName) && string.Equals(lpl.FileName, npl.ProgramGroupName, StringComparison.OrdinalIgnoreCase));
+                if (existingRow == null) this.ProgramList.Add(new Nc_ProgramList(npl, this.Program));
                 else
                 {
                     // SortId is saved before InitProgramList and, on an update, put back
                     // afterwards, so the row keeps its place whatever that call sets.
-                    var sortId = plist.SortId;
-                    plist.InitProgramList(npl, this.Program);
-                    if (npd.ProgramUpdate) plist.SortId = sortId;
+                    var sortId = existingRow.SortId;
+                    existingRow.InitProgramList(npl, this.Program);
+                    if (npd.ProgramUpdate) existingRow.SortId = sortId;
                 }
             }
 

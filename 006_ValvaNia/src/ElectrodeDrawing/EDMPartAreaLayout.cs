@@ -196,7 +196,7 @@ namespace ValvaNia.ElectrodeDrawing
             // Dimension text sits two angle-tag widths outside the view outline.
             double coordinateDimensionTextPos = DrawingConfig.ReferenceAngleTagsWidth * 2.0;
             DimensionObject dimensionObject;
-            double num1 = 0.0, num2 = 0.0;
+            double textX = 0.0, textY = 0.0;
             string DimText = DrawingConfig.PartViewZeroAdditionalText;
 
             #region 坐标系
@@ -239,12 +239,12 @@ namespace ValvaNia.ElectrodeDrawing
 
                 // Box centre maps to view centre. For example, MinX -50, MaxX 150 and point X 150
                 // at scale 0.5 give +50 from the centre.
-                num1 = viewD.ViewCenterPoint[0] + (dimensionObject.Object1.X - ((partBox.WcsMaxX - (partBox.WcsMinX)) / 2.0 + (partBox.WcsMinX))) * viewD.Scale;
+                textX = viewD.ViewCenterPoint[0] + (dimensionObject.Object1.X - ((partBox.WcsMaxX - (partBox.WcsMinX)) / 2.0 + (partBox.WcsMinX))) * viewD.Scale;
 
                 // Text is placed above the top edge of the scaled outline plus the text gap.
-                num2 = viewD.ViewCenterPoint[1] + partBox.WcsWidth / 2.0 * viewD.Scale + coordinateDimensionTextPos;
+                textY = viewD.ViewCenterPoint[1] + partBox.WcsWidth / 2.0 * viewD.Scale + coordinateDimensionTextPos;
 
-                dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+                dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
                 viewD.DimensionObjects.Add(dimensionObject);
             }
 
@@ -257,10 +257,10 @@ namespace ValvaNia.ElectrodeDrawing
                 dimensionObject.Object1 = viewD.ParentSheetData.PartRightTopPoint;
                 dimensionObject.DimensionPosition = DimensionPositionEnum.Top;
 
-                num1 = viewD.ViewCenterPoint[0] + (dimensionObject.Object1.X - ((partBox.WcsMaxX - (partBox.WcsMinX)) / 2.0 + (partBox.WcsMinX))) * viewD.Scale;
-                num2 = viewD.ViewCenterPoint[1] + partBox.WcsWidth / 2.0 * viewD.Scale + coordinateDimensionTextPos;
+                textX = viewD.ViewCenterPoint[0] + (dimensionObject.Object1.X - ((partBox.WcsMaxX - (partBox.WcsMinX)) / 2.0 + (partBox.WcsMinX))) * viewD.Scale;
+                textY = viewD.ViewCenterPoint[1] + partBox.WcsWidth / 2.0 * viewD.Scale + coordinateDimensionTextPos;
 
-                dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+                dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
                 viewD.DimensionObjects.Add(dimensionObject);
             }
 
@@ -273,10 +273,10 @@ namespace ValvaNia.ElectrodeDrawing
                 dimensionObject.Object1 = viewD.ParentSheetData.PartLeftTopPoint;
                 dimensionObject.DimensionPosition = DimensionPositionEnum.Left;
 
-                num1 = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - coordinateDimensionTextPos;
-                num2 = viewD.ViewCenterPoint[1] + (dimensionObject.Object1.Y - ((partBox.WcsMaxY - (partBox.WcsMinY)) / 2.0 + (partBox.WcsMinY))) * viewD.Scale;
+                textX = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - coordinateDimensionTextPos;
+                textY = viewD.ViewCenterPoint[1] + (dimensionObject.Object1.Y - ((partBox.WcsMaxY - (partBox.WcsMinY)) / 2.0 + (partBox.WcsMinY))) * viewD.Scale;
 
-                dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+                dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
                 viewD.DimensionObjects.Add(dimensionObject);
             }
 
@@ -290,10 +290,10 @@ namespace ValvaNia.ElectrodeDrawing
                 dimensionObject.Object1 = viewD.ParentSheetData.PartLeftBottomPoint;
                 dimensionObject.DimensionPosition = DimensionPositionEnum.Left;
 
-                num1 = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - coordinateDimensionTextPos;
-                num2 = viewD.ViewCenterPoint[1] + (dimensionObject.Object1.Y - ((partBox.WcsMaxY - (partBox.WcsMinY)) / 2.0 + (partBox.WcsMinY))) * viewD.Scale;
+                textX = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - coordinateDimensionTextPos;
+                textY = viewD.ViewCenterPoint[1] + (dimensionObject.Object1.Y - ((partBox.WcsMaxY - (partBox.WcsMinY)) / 2.0 + (partBox.WcsMinY))) * viewD.Scale;
 
-                dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+                dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
                 viewD.DimensionObjects.Add(dimensionObject);
             }
             //顶视图中所有编号的标注线指示
@@ -320,41 +320,41 @@ namespace ValvaNia.ElectrodeDrawing
 
             DetailedBox partBox = asmSheetData.PartsViewBox;
 
-            double num1 = 0.0, num2 = 0.0;
+            double textX = 0.0, textY = 0.0;
             if (Dimension.DimensionType == DimensionTypeEnum.Horizontal)
             {
-                num1 = viewData.ViewCenterPoint[0] + (Dimension.Object1.X - ((partBox.WcsMaxX - partBox.WcsMinX) / 2.0 + (partBox.WcsMinX))) * viewData.Scale;
+                textX = viewData.ViewCenterPoint[0] + (Dimension.Object1.X - ((partBox.WcsMaxX - partBox.WcsMinX) / 2.0 + (partBox.WcsMinX))) * viewData.Scale;
                 // Points above the box centre get text above the top edge. Points at or below the
                 // centre get text below. The method also sets DimensionPosition on the passed
                 // dimension.
                 if (((partBox.WcsMaxY - partBox.WcsMinY) / 2.0 + (partBox.WcsMinY)) < Dimension.Object1.Y)
                 {
-                    num2 = viewData.ViewCenterPoint[1] + partBox.WcsWidth / 2.0 * viewData.Scale + dimTextSpace;
+                    textY = viewData.ViewCenterPoint[1] + partBox.WcsWidth / 2.0 * viewData.Scale + dimTextSpace;
                     Dimension.DimensionPosition = DimensionPositionEnum.Top;
                 }
                 else
                 {
-                    num2 = viewData.ViewCenterPoint[1] - partBox.WcsWidth / 2.0 * viewData.Scale - dimTextSpace;
+                    textY = viewData.ViewCenterPoint[1] - partBox.WcsWidth / 2.0 * viewData.Scale - dimTextSpace;
                     Dimension.DimensionPosition = DimensionPositionEnum.Bottom;
                 }
             }
             else
             {
-                num2 = viewData.ViewCenterPoint[1] + (Dimension.Object1.Y - ((partBox.WcsMaxY - partBox.WcsMinY) / 2.0 + partBox.WcsMinY)) * viewData.Scale;
+                textY = viewData.ViewCenterPoint[1] + (Dimension.Object1.Y - ((partBox.WcsMaxY - partBox.WcsMinY) / 2.0 + partBox.WcsMinY)) * viewData.Scale;
                 // Points right of the box centre go to the right edge. Points at or left of the
                 // centre go to the left edge.
                 if (((partBox.WcsMaxX - partBox.WcsMinX) / 2.0 + partBox.WcsMinX) < Dimension.Object1.X)
                 {
-                    num1 = viewData.ViewCenterPoint[0] + partBox.WcsLength / 2.0 * viewData.Scale + dimTextSpace;
+                    textX = viewData.ViewCenterPoint[0] + partBox.WcsLength / 2.0 * viewData.Scale + dimTextSpace;
                     Dimension.DimensionPosition = DimensionPositionEnum.Right;
                 }
                 else
                 {
-                    num1 = viewData.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewData.Scale - dimTextSpace;
+                    textX = viewData.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewData.Scale - dimTextSpace;
                     Dimension.DimensionPosition = DimensionPositionEnum.Left;
                 }
             }
-            return new Point3d(num1, num2, 0.0);
+            return new Point3d(textX, textY, 0.0);
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace ValvaNia.ElectrodeDrawing
             SheetData sheetdata = viewD.ParentSheetData;
 
             DimensionObject dimensionObject;
-            double num1 = 0.0, num2 = 0.0;
+            double textX = 0.0, textY = 0.0;
 
             dimensionObject = new DimensionObject();
             dimensionObject.IsCoordinate = true;
@@ -377,11 +377,11 @@ namespace ValvaNia.ElectrodeDrawing
 
             // The front view offsets its text by one angle-tag width, not the two used in the top
             // view.
-            num1 = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - DrawingConfig.ReferenceAngleTagsWidth;
+            textX = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - DrawingConfig.ReferenceAngleTagsWidth;
             // This reduces to (z - mid Z) * scale. For example, MinZ 0, MaxZ 80 and z 80 at scale
             // 0.5 give +20.
-            num2 = viewD.ViewCenterPoint[1] + ((partBox.WcsMaxZ - (partBox.WcsMinZ)) / 2.0 - (partBox.WcsMaxZ - dimensionObject.Object1.WcsPoint[2])) * viewD.Scale;
-            dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+            textY = viewD.ViewCenterPoint[1] + ((partBox.WcsMaxZ - (partBox.WcsMinZ)) / 2.0 - (partBox.WcsMaxZ - dimensionObject.Object1.WcsPoint[2])) * viewD.Scale;
+            dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
             viewD.DimensionObjects.Add(dimensionObject);
 
             //是否显示外形尺寸
@@ -394,9 +394,9 @@ namespace ValvaNia.ElectrodeDrawing
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = sheetdata.PartCenterMaxZPoint;
-                num1 = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - DrawingConfig.ReferenceAngleTagsWidth;
-                num2 = viewD.ViewCenterPoint[1] + ((partBox.WcsMaxZ - (partBox.WcsMinZ)) / 2.0 - (partBox.WcsMaxZ - dimensionObject.Object1.WcsPoint[2])) * viewD.Scale;
-                dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+                textX = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - DrawingConfig.ReferenceAngleTagsWidth;
+                textY = viewD.ViewCenterPoint[1] + ((partBox.WcsMaxZ - (partBox.WcsMinZ)) / 2.0 - (partBox.WcsMaxZ - dimensionObject.Object1.WcsPoint[2])) * viewD.Scale;
+                dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
                 viewD.DimensionObjects.Add(dimensionObject);
             }
 
@@ -406,9 +406,9 @@ namespace ValvaNia.ElectrodeDrawing
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = sheetdata.PartCenterMinZPoint;
-                num1 = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - DrawingConfig.ReferenceAngleTagsWidth;
-                num2 = viewD.ViewCenterPoint[1] + ((partBox.WcsMaxZ - (partBox.WcsMinZ)) / 2.0 - (partBox.WcsMaxZ - dimensionObject.Object1.WcsPoint[2])) * viewD.Scale;
-                dimensionObject.DimensionLocation = new Point3d(num1, num2, 0);
+                textX = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - DrawingConfig.ReferenceAngleTagsWidth;
+                textY = viewD.ViewCenterPoint[1] + ((partBox.WcsMaxZ - (partBox.WcsMinZ)) / 2.0 - (partBox.WcsMaxZ - dimensionObject.Object1.WcsPoint[2])) * viewD.Scale;
+                dimensionObject.DimensionLocation = new Point3d(textX, textY, 0);
                 viewD.DimensionObjects.Add(dimensionObject);
             }
 

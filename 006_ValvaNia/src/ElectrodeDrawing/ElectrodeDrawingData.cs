@@ -252,9 +252,9 @@ namespace ValvaNia.ElectrodeDrawing
         {
             // objs must hold at least one object. The first one supplies the attribute and the
             // layer.
-            var obj = objs[0];
-            var attr = PropertyTool.GetProperty<ElectrodeAttribute>(obj);
-            var multiBodyElectrodeData = new MultiBodyElectrodeData(obj);
+            var firstObject = objs[0];
+            var attr = PropertyTool.GetProperty<ElectrodeAttribute>(firstObject);
+            var multiBodyElectrodeData = new MultiBodyElectrodeData(firstObject);
             multiBodyElectrodeData.IsDrawing = true;
             multiBodyElectrodeData.LoadAnalysisData();
             // LoadAnalysisData can leave the WCS changed, so it is reset to the parent's original
@@ -266,13 +266,13 @@ namespace ValvaNia.ElectrodeDrawing
 
             // The layer stays 0 when the object is neither a body nor a component.
             int layer = 0;
-            if (obj is Body)
+            if (firstObject is Body)
             {
-                layer = (obj as Body).Layer;
+                layer = (firstObject as Body).Layer;
             }
-            else if (obj is Component)
+            else if (firstObject is Component)
             {
-                layer = (obj as Component).Layer;
+                layer = (firstObject as Component).Layer;
             }
             sheetData.MainElectrodeLayer = layer;
             sheetData.ExistMultiBody = true;
@@ -1625,9 +1625,9 @@ namespace ValvaNia.ElectrodeDrawing
                 return;
             }
             Point point = ufs.GetObjectManager().GetTaggedObject(sheet.PartZDatumPoint.PointTag) as Point;
-            LeaderNoteObject obj = new LeaderNoteObject();
-            obj.ClassObject = point;
-            obj.ArrowsPoint = point.Coordinates;
+            LeaderNoteObject leaderNote = new LeaderNoteObject();
+            leaderNote.ClassObject = point;
+            leaderNote.ArrowsPoint = point.Coordinates;
             //零件尺寸框坐标系
             DetailedBox us = sheet.ParentDrawingData.Workpiece.SymmetryPartBox;
             double[] zt = sheet.PartZDatumPoint.WcsPoint;
@@ -1645,16 +1645,16 @@ namespace ValvaNia.ElectrodeDrawing
             if (zt[0] < 0)
             {
                 tx = viewD.ViewCenterPoint[0] - sheet.PartsViewBox.WcsLength / 2 * viewD.Scale - 15;
-                obj.LocationType = LeaderNoteBase.LeaderSide.Right;
+                leaderNote.LocationType = LeaderNoteBase.LeaderSide.Right;
             }
             else
             {
                 tx = viewD.ViewCenterPoint[0] + sheet.PartsViewBox.WcsLength / 2 * viewD.Scale + 15;
-                obj.LocationType = LeaderNoteBase.LeaderSide.Left;
+                leaderNote.LocationType = LeaderNoteBase.LeaderSide.Left;
             }
             if (zt[1] < 0) ty = viewD.ViewCenterPoint[1] - sheet.PartsViewBox.WcsWidth / 2 * viewD.Scale - 15;
             else ty = viewD.ViewCenterPoint[1] + sheet.PartsViewBox.WcsWidth / 2 * viewD.Scale + 15;
-            obj.TextPoint = new Point3d(tx, ty, 0);
+            leaderNote.TextPoint = new Point3d(tx, ty, 0);
             // "f3" always prints three decimals. For example, 12.5 becomes "Z=12.500".
             string txt = "Z=" + zt[2].ToString("f3");
 
@@ -1663,8 +1663,8 @@ namespace ValvaNia.ElectrodeDrawing
                 txt += Environment.NewLine + DrawingConfig.ZDatumAnnotationText;
             }
 
-            obj.LabelText = txt;
-            viewD.LeaderNoteObjects.Add(obj);
+            leaderNote.LabelText = txt;
+            viewD.LeaderNoteObjects.Add(leaderNote);
         }
         /// <summary>
         /// 初始化电极视图零件润轴图表面标记点
@@ -1679,9 +1679,9 @@ namespace ValvaNia.ElectrodeDrawing
                 return;
             }
             Point point = ufs.GetObjectManager().GetTaggedObject(sheet.PartZDatumPoint.PointTag) as Point;
-            LeaderNoteObject obj = new LeaderNoteObject();
-            obj.ClassObject = point;
-            obj.ArrowsPoint = point.Coordinates;
+            LeaderNoteObject leaderNote = new LeaderNoteObject();
+            leaderNote.ClassObject = point;
+            leaderNote.ArrowsPoint = point.Coordinates;
             //零件尺寸框坐标系
             Matrix3x3 matrix = sheet.SheetCoordinates.AllViewMatrixs[ViewTypeEnum.PartIsometricView];
 
@@ -1702,8 +1702,8 @@ namespace ValvaNia.ElectrodeDrawing
             double ty = viewD.ViewCenterPoint[1] + wy * viewD.Scale;
 
             // The text sits 10 right and 8 up from the projected point.
-            obj.TextPoint = new Point3d(tx + 10, ty + 8, 0);
-            obj.LocationType = LeaderNoteBase.LeaderSide.Left;
+            leaderNote.TextPoint = new Point3d(tx + 10, ty + 8, 0);
+            leaderNote.LocationType = LeaderNoteBase.LeaderSide.Left;
             string txt = "Z=" + posi[2].ToString("f3");
 
             if (DrawingConfig != null && !string.IsNullOrEmpty(DrawingConfig.ZDatumAnnotationText))
@@ -1711,8 +1711,8 @@ namespace ValvaNia.ElectrodeDrawing
                 txt += Environment.NewLine + DrawingConfig.ZDatumAnnotationText;
             }
 
-            obj.LabelText = txt;
-            viewD.LeaderNoteObjects.Add(obj);
+            leaderNote.LabelText = txt;
+            viewD.LeaderNoteObjects.Add(leaderNote);
         }
         /// <summary>
         ///  初始化电极俯视图尺寸
@@ -2115,9 +2115,9 @@ namespace ValvaNia.ElectrodeDrawing
                 // name fits in 126 characters. For example, a 9-character name gives a
                 // 10-character suffix and keeps at most 116 characters. The suffix itself is never
                 // cut.
-                int num = Math.Max(0, 126 - tag.Length);
-                sheetName = sheetName.Substring(0, Math.Min(sheetName.Length, num)) + tag;
-                sheetNameByMouldId = sheetNameByMouldId.Substring(0, Math.Min(sheetNameByMouldId.Length, num)) + tag;
+                int maxBaseLength = Math.Max(0, 126 - tag.Length);
+                sheetName = sheetName.Substring(0, Math.Min(sheetName.Length, maxBaseLength)) + tag;
+                sheetNameByMouldId = sheetNameByMouldId.Substring(0, Math.Min(sheetNameByMouldId.Length, maxBaseLength)) + tag;
             }
             sheet.SheetName = sheetName;
             //如果不需要电极图 不需要删除电极的相关图
@@ -2678,7 +2678,7 @@ namespace ValvaNia.ElectrodeDrawing
                 maxRow = 10;
             }
             Dictionary<int, List<SheetData>> dic = new Dictionary<int, List<SheetData>>();
-            int num = 0;
+            int sheetIndex = 0;
             int pageNum = 0;
 
             var totalTime = 0;
@@ -2687,7 +2687,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // Sheets are split into pages of maxRow entries each. For example, with maxRow 10
                 // and 23 sheets, pages 1, 2 and 3 hold 10, 10 and 3, and PageCount is 3. Page keys
                 // start at 1.
-                if (num % maxRow == 0)
+                if (sheetIndex % maxRow == 0)
                 {
                     pageNum++;
                     dic.Add(pageNum, new List<SheetData>());
@@ -2699,7 +2699,7 @@ namespace ValvaNia.ElectrodeDrawing
                 totalTime += item.Attribute.Rough_Count;
                 totalTime += item.Attribute.Semi_Finish_Count;
                 totalTime += item.Attribute.Fine_Count;
-                num++;
+                sheetIndex++;
             }
             foreach (var item in dic)
             {

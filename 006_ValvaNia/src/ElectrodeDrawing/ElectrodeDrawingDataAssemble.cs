@@ -69,10 +69,10 @@ namespace ValvaNia.ElectrodeDrawing
 			{
 				for (int i = 0; i < count; i++)
 				{
-					NXObject obj = (NXObject)UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
-					if (!(obj is Component))
+					NXObject selectedObject = (NXObject)UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
+					if (!(selectedObject is Component))
 						continue;
-					Component component = obj as Component;
+					Component component = selectedObject as Component;
 					ElectrodeAttribute attribute = PropertyTool.GetProperty<ElectrodeAttribute>(component);
 					if (!ElectrodeEnums.Contains(attribute.Object_Type))
 						continue;
@@ -147,7 +147,7 @@ namespace ValvaNia.ElectrodeDrawing
 					ufs.Obj.SetLayer(item.Tag, existMainElectrodeLayer);
 				// A component on some sheet's main electrode layer is hidden instead of being used
 				// as workpiece.
-				List<SheetData> sheets = this.Sheets.Where(item2 => item2.MainElectrodeLayer == item.Layer).ToList();
+				List<SheetData> sheets = this.Sheets.Where(sheetData => sheetData.MainElectrodeLayer == item.Layer).ToList();
 				if (sheets.Count > 0)
 				{
 					hideParts.Add(item);
@@ -221,11 +221,11 @@ namespace ValvaNia.ElectrodeDrawing
 					sheets.Add(item.Attribute.Electorde_ID + "W" + item.MultiBodyElectrode.MultiBodyAttribute.WorkpiecePosition.ToString(), item);
 				else
 					sheets.Add(item.Attribute.Electorde_ID, item);
-				foreach (var item2 in item.ElectrodeNxObjects)
+				foreach (var electrodeObject in item.ElectrodeNxObjects)
 				{
 					// Electrodes already in a sheet are blanked before picking, so only the others
 					// stay visible.
-					ufs.Obj.SetBlankStatus(item2.Tag, UFConstants.UF_OBJ_BLANKED);
+					ufs.Obj.SetBlankStatus(electrodeObject.Tag, UFConstants.UF_OBJ_BLANKED);
 				}
 			}
 			SelectNxObjectClass sObject = new SelectNxObjectClass(null, SelectTypeEnum.Component);

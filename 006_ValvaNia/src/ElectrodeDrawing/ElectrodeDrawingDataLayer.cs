@@ -85,7 +85,7 @@ namespace ValvaNia.ElectrodeDrawing
             foreach (Body body in partData.Bodys)
             {
                 //验证是否该图层无电极
-                List<SheetData> sheets = Sheets.Where(item2 => item2.MainElectrodeLayer == body.Layer).ToList();
+                List<SheetData> sheets = Sheets.Where(sheetData => sheetData.MainElectrodeLayer == body.Layer).ToList();
                 // A body on the main layer of any sheet goes to the hide list instead of the
                 // workpiece, so Sheets must be filled before this runs.
                 if (sheets.Count > 0)
@@ -427,11 +427,11 @@ namespace ValvaNia.ElectrodeDrawing
             if (groupTag != Tag.Null)
             {
                 Tag[] tags;
-                int num;
-                ufs.Group.AskGroupData(groupTag, out tags, out num);
+                int memberCount;
+                ufs.Group.AskGroupData(groupTag, out tags, out memberCount);
                 // A point is returned only when the body's group holds exactly two members, the
                 // body and a point. In every other case the result is Tag.Null.
-                if (num == 2)
+                if (memberCount == 2)
                 {
                     foreach (var tag in tags)
                     {

@@ -305,9 +305,9 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 if (item == curData)
                     continue;
-                foreach (var item2 in item.Workpiece.PartNXobjects)
+                foreach (var partObject in item.Workpiece.PartNXobjects)
                 {
-                    theUFSession.Obj.SetBlankStatus(item2.Tag, UFConstants.UF_OBJ_BLANKED);
+                    theUFSession.Obj.SetBlankStatus(partObject.Tag, UFConstants.UF_OBJ_BLANKED);
                 }
                 // blank掉导体
                 if (blankElectrode) {
@@ -328,9 +328,9 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 if (item == curData)
                     continue;
-                foreach (var item2 in item.Workpiece.PartNXobjects)
+                foreach (var partObject in item.Workpiece.PartNXobjects)
                 {
-                    theUFSession.Obj.SetBlankStatus(item2.Tag, UFConstants.UF_OBJ_NOT_BLANKED);
+                    theUFSession.Obj.SetBlankStatus(partObject.Tag, UFConstants.UF_OBJ_NOT_BLANKED);
                 }
                 // unblank掉导体
                 item.UnBlankElectrode();

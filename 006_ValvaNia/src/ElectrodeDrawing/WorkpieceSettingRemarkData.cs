@@ -146,26 +146,26 @@ namespace ValvaNia.ElectrodeDrawing
                     // branch.
                     if (System.Math.Abs(maxZ) < 0.01 && System.Math.Abs(minZ) > 0.01)
                     {
-                        string str1 = zType.GetField(WorkpieceSettingZTypeEnum.Top.ToString()).GetItemDispName();
-                        string strx = string.Format(WorkpieceSettingRemarkRes.automatic, str1, maxZ.ToString("f3"));
-                        this.RemarkZ = strx;
+                        string topName = zType.GetField(WorkpieceSettingZTypeEnum.Top.ToString()).GetItemDispName();
+                        string remark = string.Format(WorkpieceSettingRemarkRes.automatic, topName, maxZ.ToString("f3"));
+                        this.RemarkZ = remark;
                     }
                     else if (System.Math.Abs(minZ) < 0.01 && System.Math.Abs(maxZ) > 0.01)
                     {
-                        string str2 = zType.GetField(WorkpieceSettingZTypeEnum.Bottom.ToString()).GetItemDispName();
-                        string strx = string.Format(WorkpieceSettingRemarkRes.automatic, str2, minZ.ToString("f3"));
-                        this.RemarkZ = strx;
+                        string bottomName = zType.GetField(WorkpieceSettingZTypeEnum.Bottom.ToString()).GetItemDispName();
+                        string remark = string.Format(WorkpieceSettingRemarkRes.automatic, bottomName, minZ.ToString("f3"));
+                        this.RemarkZ = remark;
                     }
                     else if (System.Math.Abs(maxZ) > 0.01 && System.Math.Abs(minZ) > 0.01)
                     {
-                        string str3 = zType.GetField(WorkpieceSettingZTypeEnum.Reference.ToString()).GetItemDispName();
-                        string strx = string.Format(WorkpieceSettingRemarkRes.auto_matic, str3);
-                        this.RemarkZ = strx;
+                        string referenceName = zType.GetField(WorkpieceSettingZTypeEnum.Reference.ToString()).GetItemDispName();
+                        string remark = string.Format(WorkpieceSettingRemarkRes.auto_matic, referenceName);
+                        this.RemarkZ = remark;
                     }
                     else
                     {
-                        string strx = string.Format(WorkpieceSettingRemarkRes.auto_matics, maxZ.ToString("f3"));
-                        this.RemarkZ = strx;
+                        string remark = string.Format(WorkpieceSettingRemarkRes.auto_matics, maxZ.ToString("f3"));
+                        this.RemarkZ = remark;
                     }
 
                     break;

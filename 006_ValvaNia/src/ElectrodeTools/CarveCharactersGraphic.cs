@@ -513,9 +513,9 @@ namespace ValvaNia.ElectrodeTools
                 Tag[] faceTags = null;
                 ufs.Modl.AskBodyFaces(item, out faceTags);
                 List<NXObject> nXOs = new List<NXObject>();
-                foreach (var item2 in faceTags)
+                foreach (var faceTag in faceTags)
                 {
-                    nXOs.Add(ufs.GetObjectManager().GetTaggedObject(item2) as NXObject);
+                    nXOs.Add(ufs.GetObjectManager().GetTaggedObject(faceTag) as NXObject);
                 }
                 // The attribute value is all lines joined with "_". Example: "A1" and "B2" give
                 // "A1_B2".

@@ -376,13 +376,13 @@ namespace ValvaNia.ElectrodeTools
         /// 0 places all handles; 1 skips the radius handle and 2 skips the height handles, so a
         /// handle being dragged is not moved under the cursor.
         /// </summary>
-        private void SetHandleOrigin(int num)
+        private void SetHandleOrigin(int skippedHandle)
         {
-            if (num != 1)
+            if (skippedHandle != 1)
             {
                 dim_Radius.HandleOrigin = Data.RadiusHandleOrigin;
             }
-            if (num != 2)
+            if (skippedHandle != 2)
             {
                 dim_HeightTop.HandleOrigin = Data.HeightTopHandleOrigin;
                 dim_HeightBottom.HandleOrigin = Data.HeightBottomHandleOrigin;

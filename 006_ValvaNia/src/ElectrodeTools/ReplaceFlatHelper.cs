@@ -39,11 +39,11 @@ namespace ValvaNia.ElectrodeTools
                 {
                     foreach (var item in _tool)
                     {
-                        int num;
+                        int resultCount;
                         Tag[] dels;
                         // Each tool is subtracted from the selected body. Every returned body
                         // except bodytag is deleted, so only the original body remains.
-                        _ufSession.Modl.SubtractBodies(_data.bodytag, item, out num, out dels);
+                        _ufSession.Modl.SubtractBodies(_data.bodytag, item, out resultCount, out dels);
                         done++;
                         foreach (var p in dels)
                         {
@@ -209,15 +209,15 @@ namespace ValvaNia.ElectrodeTools
                 return null;
             }
 
-            Tag[] array = new Tag[0];
+            Tag[] faceTags = new Tag[0];
             Face best = null;
             double bestDot = 0;
             try
             {
-                _ufSession.Modl.AskBodyFaces(tag, out array);
-                foreach (var farray in array)
+                _ufSession.Modl.AskBodyFaces(tag, out faceTags);
+                foreach (var faceTag in faceTags)
                 {
-                    FaceData faceData = new FaceData(farray);
+                    FaceData faceData = new FaceData(faceTag);
                     if (faceData.FaceType != FaceTypeEnum.BoundedPlane)
                     {
                         continue;
@@ -230,7 +230,7 @@ namespace ValvaNia.ElectrodeTools
                     if (dot < bestDot)
                     {
                         bestDot = dot;
-                        best = NXObjectManager.Get(farray) as Face;
+                        best = NXObjectManager.Get(faceTag) as Face;
                     }
                 }
             }
@@ -257,16 +257,16 @@ namespace ValvaNia.ElectrodeTools
             {
                 Tag tag;
                 var sign = FeatureSigns.Nullsign;
-                var x = this._data.Point;
-                double[] array1 = new double[3];
+                var workPoint = this._data.Point;
+                double[] absolutePoint = new double[3];
                 // The picked point is in work coordinates, but the cylinder is created from
                 // absolute coordinates.
-                _ufSession.Csys.MapPoint(UFConstants.UF_CSYS_WORK_COORDS, x, UFConstants.UF_CSYS_ROOT_COORDS, array1);
+                _ufSession.Csys.MapPoint(UFConstants.UF_CSYS_WORK_COORDS, workPoint, UFConstants.UF_CSYS_ROOT_COORDS, absolutePoint);
                 var height = 3.0;
                 var radius = 1.0;
-                _ufSession.Modl.CreateCylinder(sign, Tag.Null, array1, radius.ToString(), height.ToString(),
-                    new[] { this._data.Vec3d.X, this._data.Vec3d.Y, this._data.Vec3d.Z }, out var tag2);
-                _ufSession.Modl.AskFeatBody(tag2, out tag);
+                _ufSession.Modl.CreateCylinder(sign, Tag.Null, absolutePoint, radius.ToString(), height.ToString(),
+                    new[] { this._data.Vec3d.X, this._data.Vec3d.Y, this._data.Vec3d.Z }, out var cylinderFeature);
+                _ufSession.Modl.AskFeatBody(cylinderFeature, out tag);
                 // The helper cylinder is hidden from view; it exists only to supply the
                 // replacement face.
                 _ufSession.Obj.SetBlankStatus(tag, UFConstants.UF_OBJ_BLANKED);

@@ -20,20 +20,20 @@ namespace ValvaNia.ElectrodeTools
                 return;
             }
 
-            ReplaceFlatDialog a = null;
+            ReplaceFlatDialog dialog = null;
 
             try
             {
-                a = new ReplaceFlatDialog();
+                dialog = new ReplaceFlatDialog();
                 // The two entry points differ only in EnumReplaceType, which dialogShown_cb reads
                 // to configure the dialog.
-                a.Data = new ReplaceFlatData
+                dialog.Data = new ReplaceFlatData
                 {
                     EnumReplaceType = ReplaceFlatData.ReplaceType.ReplaceFlat
                 };
-                var num = a.Show(BlockDialog.DialogMode.Create);
+                var response = dialog.Show(BlockDialog.DialogMode.Create);
                 // Ok needs no action here, because the changes are applied in apply_cb.
-                if (num == Selection.Response.Ok)
+                if (response == Selection.Response.Ok)
                 {
                 }
             }
@@ -43,11 +43,11 @@ namespace ValvaNia.ElectrodeTools
             }
             finally
             {
-                if (a != null)
+                if (dialog != null)
                 {
                     // Disposed in finally, so the dialog is released even after an error.
-                    a.Dispose();
-                    a = null;
+                    dialog.Dispose();
+                    dialog = null;
                 }
             }
         }
@@ -62,16 +62,16 @@ namespace ValvaNia.ElectrodeTools
                 return;
             }
 
-            ReplaceFlatDialog a = null;
+            ReplaceFlatDialog dialog = null;
             try
             {
-                a = new ReplaceFlatDialog();
-                a.Data = new ReplaceFlatData
+                dialog = new ReplaceFlatDialog();
+                dialog.Data = new ReplaceFlatData
                 {
                     EnumReplaceType = ReplaceFlatData.ReplaceType.AvoidingBottomHole
                 };
-                var num = a.Show(BlockDialog.DialogMode.Create);
-                if (num == Selection.Response.Ok)
+                var response = dialog.Show(BlockDialog.DialogMode.Create);
+                if (response == Selection.Response.Ok)
                 {
                 }
             }
@@ -81,10 +81,10 @@ namespace ValvaNia.ElectrodeTools
             }
             finally
             {
-                if (a != null)
+                if (dialog != null)
                 {
-                    a.Dispose();
-                    a = null;
+                    dialog.Dispose();
+                    dialog = null;
                 }
             }
         }

@@ -137,11 +137,11 @@ namespace ValvaNia.MouldDesign
                 keyValuePairs[prop.Description] = prop.Name;
             }
             var result = new Dictionary<string, string>();
-            foreach (var item1 in keyValuePairs)
+            foreach (var pair in keyValuePairs)
             {
                 // The order prefix is removed after sorting, e.g. "3X" becomes "X". Two
                 // descriptions that differ only in prefix collide here, and the later one wins.
-                result[Regex.Replace(item1.Key, @"^\d+", string.Empty)] = item1.Value;
+                result[Regex.Replace(pair.Key, @"^\d+", string.Empty)] = pair.Value;
             }
             return result;
         }

@@ -787,11 +787,11 @@ namespace ValvaNia.Utils
                 }
 
                 workPart.Expressions.CreateExpression("Number", string.Format("{0}={1}", ChamferName, Chamfer.ToString()));
-                int num = 3;
+                int chamferSubtype = 3;
                 Tag ChamferFeature;
                 // The same expression name is passed for both offsets, so the chamfer uses one
                 // distance plus the angle. The angle is in degrees and defaults to 45.
-                ufs.Modl.CreateChamfer(num, ChamferName, ChamferName, angle.ToString(), edge_blks, out ChamferFeature);
+                ufs.Modl.CreateChamfer(chamferSubtype, ChamferName, ChamferName, angle.ToString(), edge_blks, out ChamferFeature);
                 return ChamferFeature;
             }
             catch (Exception ex)

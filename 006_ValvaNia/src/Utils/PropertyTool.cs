@@ -341,7 +341,7 @@ namespace ValvaNia.Utils
 		/// </summary>
 		public static object GetAttribute(NXObject obj, string Title)
 		{
-			bool flag = false;
+			bool hasAttribute = false;
 			object result = null;
 			List<NXObject.AttributeType> list = new List<NXObject.AttributeType>
 			{
@@ -357,8 +357,8 @@ namespace ValvaNia.Utils
 			// produced. Returns null when the title is absent under all five.
 			foreach (NXObject.AttributeType item in list)
 			{
-				flag = obj.HasUserAttribute(Title, item, 0);
-				if (flag)
+				hasAttribute = obj.HasUserAttribute(Title, item, 0);
+				if (hasAttribute)
 				{
 					switch (item)
 					{
@@ -397,7 +397,7 @@ namespace ValvaNia.Utils
 		/// </summary>
 		public static bool CheckPropertyExist(NXObject obj, string title)
 		{
-			bool flag = false;
+			bool hasAttribute = false;
 			List<NXObject.AttributeType> list = new List<NXObject.AttributeType>
 			{
 				NXObject.AttributeType.Boolean,
@@ -408,34 +408,34 @@ namespace ValvaNia.Utils
 			};
 			foreach (NXObject.AttributeType item in list)
 			{
-				flag = obj.HasUserAttribute(title, item, 0);
-				if (flag)
+				hasAttribute = obj.HasUserAttribute(title, item, 0);
+				if (hasAttribute)
 				{
 					return true;
 				}
 			}
-			return flag;
+			return hasAttribute;
 		}
 
 		public static bool IsElectrode(NXObject obj)
 		{
-			bool flag = false;
+			bool isElectrode = false;
 			object attribute = GetAttribute(obj, "Object_Type");
 			// Three tests in order: Object_Type names one of the four ObjectTypeEnum members,
 			// IsElectrode is exactly "YES", or IsEleTopAss exists with any value and type.
 			if (attribute != null && ((string)attribute == ObjectTypeEnum.GeneralElectrode.ToString() || (string)attribute == ObjectTypeEnum.AlienElectrode.ToString() || (string)attribute == ObjectTypeEnum.MultiBodiesElectrode.ToString() || (string)attribute == ObjectTypeEnum.RoughAndFineElectrode.ToString()))
 			{
-				flag = true;
+				isElectrode = true;
 			}
-			if (!flag)
+			if (!isElectrode)
 			{
-				flag = CheckPropertyExist(obj, "IsElectrode") && (string)GetAttribute(obj, "IsElectrode") == "YES";
+				isElectrode = CheckPropertyExist(obj, "IsElectrode") && (string)GetAttribute(obj, "IsElectrode") == "YES";
 			}
-			if (!flag)
+			if (!isElectrode)
 			{
-				flag = CheckPropertyExist(obj, "IsEleTopAss");
+				isElectrode = CheckPropertyExist(obj, "IsEleTopAss");
 			}
-			return flag;
+			return isElectrode;
 		}
 		public static bool IsElectrode(Tag tag)
 		{
@@ -634,13 +634,13 @@ namespace ValvaNia.Utils
 			};
 			try
 			{
-				bool flag = false;
+				bool hasAttribute = false;
 				foreach (NXObject.AttributeType item in list)
 				{
 					foreach (NXObject nxObj in objs)
 					{
-						flag = nxObj.HasUserAttribute(title, item, 0);
-						if (flag)
+						hasAttribute = nxObj.HasUserAttribute(title, item, 0);
+						if (hasAttribute)
 						{
 							nxObj.DeleteUserAttribute(item, title, true, Update.Option.Now);
 						}

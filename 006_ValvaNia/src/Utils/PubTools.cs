@@ -194,12 +194,12 @@ namespace ValvaNia.Utils
                     break;
             }
             
-            int flag;
-            NXOpenAPI.MessageDialog(title, msnText, mnsType, ref messageButtons, out flag);
+            int pressedButton;
+            NXOpenAPI.MessageDialog(title, msnText, mnsType, ref messageButtons, out pressedButton);
 
             // Only Yes, No and Cancel come back. -2 gives Yes, -4 gives No, and -3 or any other
             // value gives Cancel, so MessageBoxResult.OK is never returned.
-            switch (flag)
+            switch (pressedButton)
             {
                 case -2:
                     return MessageBoxResult.Yes;

@@ -144,10 +144,10 @@ namespace ValvaNia.Utils
             var property = obj.GetType().GetProperty(propertyName);
             if (property != null)
             {
-                var _tempValue = property.GetValue(obj);
-                if (_tempValue != null)
+                var value = property.GetValue(obj);
+                if (value != null)
                 {
-                    return _tempValue;
+                    return value;
                 }
             }
             return null;
@@ -158,8 +158,8 @@ namespace ValvaNia.Utils
             List<string> list = new List<string>();
             if (obj != null)
             {
-                var tpinfo1 = obj.GetType().GetProperties();//获取当前对象的属性
-                foreach (var item in tpinfo1)
+                var properties = obj.GetType().GetProperties();//获取当前对象的属性
+                foreach (var item in properties)
                 {
                     // Properties whose value is null are left out, so list positions do not line
                     // up with property order.

@@ -49,8 +49,8 @@ namespace ValvaNia.Utils
             int currTrans = -1;
             foreach (NXOpen.Tag Tag in Cfaces)
             {
-                NXOpen.DisplayableObject obj = theUFSession.GetObjectManager().GetTaggedObject(Tag) as NXOpen.DisplayableObject;
-                NXOpen.Face face = (NXOpen.Face)obj;
+                NXOpen.DisplayableObject faceObject = theUFSession.GetObjectManager().GetTaggedObject(Tag) as NXOpen.DisplayableObject;
+                NXOpen.Face face = (NXOpen.Face)faceObject;
                 // Each owning component is adjusted once, before any face colour is applied.
                 if (face.OwningComponent != null)
                 {
@@ -64,7 +64,7 @@ namespace ValvaNia.Utils
                 // value.
                 if (currTrans < 0)              
                     theUFSession.Obj.AskTranslucency(Tag, out currTrans);
-                Dobjects.Add(obj);
+                Dobjects.Add(faceObject);
             }
             components.Clear();
             /* 這個亂來*/

@@ -95,16 +95,16 @@ namespace ValvaNia.ElectrodeDrawing
                 // X is shifted right by the coordinate-dimension width and the angle-tag width to
                 // leave room for their text. Y centres the view in its band as band centre minus
                 // half the view width.
-                PartTopView = new RectangleF((float)partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, (float)partTopViewarea.Y + sz.Width + dx / 2f - cr.Width / 2f, cr.Length,
+                PartTopView = new RectangleF(partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, partTopViewarea.Y + sz.Width + dx / 2f - cr.Width / 2f, cr.Length,
                     cr.Width);
-                PartFrontView = new RectangleF((float)partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, (float)partTopViewarea.Y + sz.Width + partTopViewarea.Height - frontAreaHeight / 2f - cr.Height / 2f, cr.Length,
+                PartFrontView = new RectangleF(partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, partTopViewarea.Y + sz.Width + partTopViewarea.Height - frontAreaHeight / 2f - cr.Height / 2f, cr.Length,
                     cr.Height);
             }
             else
             {
-                PartTopView = new RectangleF((float)partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, (float)partTopViewarea.Y + sz.Height + partTopViewarea.Height - dx / 2f - cr.Width / 2f, cr.Length,
+                PartTopView = new RectangleF(partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, partTopViewarea.Y + sz.Height + partTopViewarea.Height - dx / 2f - cr.Width / 2f, cr.Length,
                     cr.Width);
-                PartFrontView = new RectangleF((float)partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, (float)partTopViewarea.Y + frontAreaHeight / 2f - cr.Height / 2f, cr.Length,
+                PartFrontView = new RectangleF(partTopViewarea.X + sz.Width + (float)DrawingConfig.ReferenceAngleTagsWidth, partTopViewarea.Y + frontAreaHeight / 2f - cr.Height / 2f, cr.Length,
                     cr.Height);
             }
         }

@@ -78,7 +78,7 @@ namespace ValvaNia.ElectrodeDrawing
             // CalcScale has to run first: it sets isHorizontal and PartScale, and everything below
             // reads them.
             CalcScale();
-            ElectrodeAndPartViewSize = new Size3D((float)Data.ElectrodeAndPartSize.Length * PartScale, (float)Data.ElectrodeAndPartSize.Width * PartScale, (float)Data.ElectrodeAndPartSize.Height * PartScale);
+            ElectrodeAndPartViewSize = new Size3D(Data.ElectrodeAndPartSize.Length * PartScale, Data.ElectrodeAndPartSize.Width * PartScale, Data.ElectrodeAndPartSize.Height * PartScale);
             // Splits the usable height (PartArea.Height minus Interval) between the two views in
             // proportion to their scaled depths. Example: height 150, Interval 10, scaled Width 72
             // and Height 36 give a top band of 140*72/108 = 93.3 and a front band of 46.7.
@@ -92,8 +92,8 @@ namespace ValvaNia.ElectrodeDrawing
                 // labels and angle tags, and each is centred within its own band.
                 if (isHorizontal)
                 {
-                    ElectrodeAndPartTopView = new RectangleF((float)Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, (float)Data.PartArea.Y + topViewHeight / 2 - ElectrodeAndPartViewSize.Width / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
-                    ElectrodeAndPartFrontView = new RectangleF((float)Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, (float)Data.PartArea.Y + Data.PartArea.Height - frontViewHeight / 2 - ElectrodeAndPartViewSize.Height / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
+                    ElectrodeAndPartTopView = new RectangleF(Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, Data.PartArea.Y + topViewHeight / 2 - ElectrodeAndPartViewSize.Width / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
+                    ElectrodeAndPartFrontView = new RectangleF(Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, Data.PartArea.Y + Data.PartArea.Height - frontViewHeight / 2 - ElectrodeAndPartViewSize.Height / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
 
                 }
                 else
@@ -101,8 +101,8 @@ namespace ValvaNia.ElectrodeDrawing
                     // In the vertical case, both views are centred across PartArea.Width. The
                     // label margin sits on the top view's outer side, and the front view is pushed
                     // to the far edge.
-                    ElectrodeAndPartTopView = new RectangleF((float)Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, (float)Data.PartArea.Y + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
-                    ElectrodeAndPartFrontView = new RectangleF((float)Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, (float)Data.PartArea.Y + Data.PartArea.Height - ElectrodeAndPartViewSize.Height, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
+                    ElectrodeAndPartTopView = new RectangleF(Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, Data.PartArea.Y + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
+                    ElectrodeAndPartFrontView = new RectangleF(Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, Data.PartArea.Y + Data.PartArea.Height - ElectrodeAndPartViewSize.Height, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
 
                 }
             }
@@ -110,13 +110,13 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 if (isHorizontal)
                 {
-                    ElectrodeAndPartTopView = new RectangleF((float)Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, (float)Data.PartArea.Y + Data.PartArea.Height - topViewHeight / 2 - ElectrodeAndPartViewSize.Width / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
-                    ElectrodeAndPartFrontView = new RectangleF((float)Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, (float)Data.PartArea.Y + frontViewHeight / 2 - ElectrodeAndPartViewSize.Height / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
+                    ElectrodeAndPartTopView = new RectangleF(Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, Data.PartArea.Y + Data.PartArea.Height - topViewHeight / 2 - ElectrodeAndPartViewSize.Width / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
+                    ElectrodeAndPartFrontView = new RectangleF(Data.PartArea.X + Data.CoordinaterDimensionSize.Width + (float)Data.ReferenceAngleTagsWidth, Data.PartArea.Y + frontViewHeight / 2 - ElectrodeAndPartViewSize.Height / 2, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
                 }
                 else
                 {
-                    ElectrodeAndPartTopView = new RectangleF((float)Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, (float)Data.PartArea.Y + Data.PartArea.Height - ElectrodeAndPartViewSize.Width - Data.CoordinaterDimensionSize.Width - (float)Data.ReferenceAngleTagsWidth, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
-                    ElectrodeAndPartFrontView = new RectangleF((float)Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, (float)Data.PartArea.Y, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
+                    ElectrodeAndPartTopView = new RectangleF(Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, Data.PartArea.Y + Data.PartArea.Height - ElectrodeAndPartViewSize.Width - Data.CoordinaterDimensionSize.Width - (float)Data.ReferenceAngleTagsWidth, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Width);
+                    ElectrodeAndPartFrontView = new RectangleF(Data.PartArea.X + Data.PartArea.Width / 2 - ElectrodeAndPartViewSize.Length / 2, Data.PartArea.Y, ElectrodeAndPartViewSize.Length, ElectrodeAndPartViewSize.Height);
                 }
             }
 

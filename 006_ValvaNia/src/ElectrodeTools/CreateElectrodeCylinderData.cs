@@ -185,7 +185,7 @@ namespace ValvaNia.ElectrodeTools
 
         private void LoadSelectBody(Body bod)
         {
-            if (((NXObject)bod).OwningComponent != null)
+            if (bod.OwningComponent != null)
             {
                 if (!SelectComponentBodyTags.Contains(bod.Tag))
                 {

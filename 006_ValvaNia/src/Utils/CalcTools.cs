@@ -307,7 +307,7 @@ namespace ValvaNia.Utils
             UFSession session = UFSession.GetUFSession();
             // Maps from the WCS to the root/absolute coordinates through the UF session, allocating
             // a new 3-element result each time.
-            session.Csys.MapPoint((int)UFConstants.UF_CSYS_ROOT_WCS_COORDS, wcsPoint, (int)UFConstants.UF_CSYS_ROOT_COORDS, Point);
+            session.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_WCS_COORDS, wcsPoint, UFConstants.UF_CSYS_ROOT_COORDS, Point);
             return Point;
         }
 
@@ -330,7 +330,7 @@ namespace ValvaNia.Utils
         {
             double[] wcsPoint = new double[3];
             UFSession session = UFSession.GetUFSession();
-            session.Csys.MapPoint((int)UFConstants.UF_CSYS_ROOT_COORDS, Point, (int)UFConstants.UF_CSYS_ROOT_WCS_COORDS, wcsPoint);
+            session.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_COORDS, Point, UFConstants.UF_CSYS_ROOT_WCS_COORDS, wcsPoint);
             return wcsPoint;
         }
 

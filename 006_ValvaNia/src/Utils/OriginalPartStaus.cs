@@ -174,7 +174,7 @@ namespace ValvaNia.Utils
                     {
                         firstopenlayer = closeLayer > 1 ? 1 : 2;
                     }
-                    ufs.Layer.SetStatus((int)firstopenlayer, 1);
+                    ufs.Layer.SetStatus(firstopenlayer, 1);
                 }
                 ufs.Layer.SetStatus(closeLayer, 4);
             }

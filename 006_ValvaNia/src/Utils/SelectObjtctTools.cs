@@ -306,13 +306,13 @@ namespace ValvaNia.Utils
                 //solid body
                 if ((selectTypeEnum & SelectTypeEnum.Body) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_solid_type, object_subtype = 0, solid_type = (int)UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_solid_type, object_subtype = 0, solid_type = UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY };
                     selObjMask.Add(mask);
                 }
 
                 if ((selectTypeEnum & SelectTypeEnum.SheetBody) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_solid_type, object_subtype = 0, solid_type = (int)UFConstants.UF_UI_SEL_FEATURE_SHEET_BODY };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_solid_type, object_subtype = 0, solid_type = UFConstants.UF_UI_SEL_FEATURE_SHEET_BODY };
                     selObjMask.Add(mask);
                 }
 
@@ -324,17 +324,17 @@ namespace ValvaNia.Utils
                 }
                 if ((selectTypeEnum & SelectTypeEnum.Point) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_point_type, object_subtype = 0 };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_point_type, object_subtype = 0 };
                     selObjMask.Add(mask);
                 }
                 if ((selectTypeEnum & SelectTypeEnum.Line) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_line_type, object_subtype = 4 };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_line_type, object_subtype = 4 };
                     selObjMask.Add(mask);
                 }
                 if ((selectTypeEnum & SelectTypeEnum.View) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_view_type, object_subtype = 2 };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_view_type, object_subtype = 2 };
                     selObjMask.Add(mask);
                 }
                 if ((selectTypeEnum & SelectTypeEnum.Edge) != 0)
@@ -344,19 +344,19 @@ namespace ValvaNia.Utils
                 }
                 if ((selectTypeEnum & SelectTypeEnum.FacetedBody) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_faceted_model_type, object_subtype = 3 };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_faceted_model_type, object_subtype = 3 };
                     selObjMask.Add(mask);
                 }
                 if ((selectTypeEnum & SelectTypeEnum.Wcs) != 0)
                 {
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_coordinate_system_type, object_subtype = 2 };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_coordinate_system_type, object_subtype = 2 };
                     selObjMask.Add(mask);
                 }
 
                 if ((selectTypeEnum & SelectTypeEnum.Component) != 0)
                 {
                     // Components get an extra solid_type value that narrows the mask.
-                    var mask = new UFUi.Mask() { object_type = (int)UFConstants.UF_component_type, object_subtype = 0, solid_type = 32 };
+                    var mask = new UFUi.Mask() { object_type = UFConstants.UF_component_type, object_subtype = 0, solid_type = 32 };
                     selObjMask.Add(mask);
                 }
                 return selObjMask;
@@ -381,17 +381,17 @@ namespace ValvaNia.Utils
                     case ExcludeNonSelectEnum.Electrode:
                         if(PropertyTool.IsElectrode(selected))
                         {
-                            return (int)UFConstants.UF_UI_SEL_REJECT;
+                            return UFConstants.UF_UI_SEL_REJECT;
                         }
                         break;
                     case ExcludeNonSelectEnum.NonElectrode:
                         if(!PropertyTool.IsElectrode(selected))
                         {
-                            return (int)UFConstants.UF_UI_SEL_REJECT;
+                            return UFConstants.UF_UI_SEL_REJECT;
                         }
                         break;
                 }
-                return (int)UFConstants.UF_UI_SEL_ACCEPT;
+                return UFConstants.UF_UI_SEL_ACCEPT;
             }
         }
 

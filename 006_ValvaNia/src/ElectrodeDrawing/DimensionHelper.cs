@@ -265,17 +265,17 @@ namespace ValvaNia.ElectrodeDrawing
                 if (dimensionTwo.DimensionType == DimensionTypeEnum.Horizontal)
                 {
                     workDimension = (NXOpen.Annotations.Dimension)workPart.Dimensions.CreateHorizontalDimension(dimensionData, textpoint);
-                    var gg = (NXOpen.Annotations.HorizontalDimension)workDimension;
-                    Annotations.LinearTolerance dimensionTolerance = ResetPrimaryDimensionDecimalPlaces(gg.GetTolerance(), dimensionPreferences);
-                    gg.SetTolerance(dimensionTolerance);
+                    var horizontalDimension = (NXOpen.Annotations.HorizontalDimension)workDimension;
+                    Annotations.LinearTolerance dimensionTolerance = ResetPrimaryDimensionDecimalPlaces(horizontalDimension.GetTolerance(), dimensionPreferences);
+                    horizontalDimension.SetTolerance(dimensionTolerance);
                     dimensionTolerance.Dispose();
                 }
                 else
                 {
                     workDimension = (NXOpen.Annotations.Dimension)workPart.Dimensions.CreateVerticalDimension(dimensionData, textpoint);
-                    var gg = (NXOpen.Annotations.VerticalDimension)workDimension;
-                    Annotations.LinearTolerance dimensionTolerance = ResetPrimaryDimensionDecimalPlaces(gg.GetTolerance(), dimensionPreferences);
-                    gg.SetTolerance(dimensionTolerance);
+                    var verticalDimension = (NXOpen.Annotations.VerticalDimension)workDimension;
+                    Annotations.LinearTolerance dimensionTolerance = ResetPrimaryDimensionDecimalPlaces(verticalDimension.GetTolerance(), dimensionPreferences);
+                    verticalDimension.SetTolerance(dimensionTolerance);
                     dimensionTolerance.Dispose();
                 }
             }

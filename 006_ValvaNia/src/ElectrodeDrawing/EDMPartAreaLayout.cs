@@ -436,9 +436,9 @@ namespace ValvaNia.ElectrodeDrawing
 
             // Rounding to 7 digits makes tiny direction components count as zero or positive in
             // the sign tests below.
-            double z = Math.Round(angleFaceData.WcsDirection[0], 7);
-            double x = Math.Round(angleFaceData.WcsDirection[1], 7);
-            double y = Math.Round(angleFaceData.WcsDirection[2], 7);
+            double dirX = Math.Round(angleFaceData.WcsDirection[0], 7);
+            double dirY = Math.Round(angleFaceData.WcsDirection[1], 7);
+            double dirZ = Math.Round(angleFaceData.WcsDirection[2], 7);
 
             double nx;
             // Angle text sits 10 units below the view centre.
@@ -447,9 +447,9 @@ namespace ValvaNia.ElectrodeDrawing
             // Text goes to the left edge when [2] and [0] are both negative, or when [2] is not
             // negative and [0] is positive. Otherwise it goes to the right edge, 4 units outside
             // the outline.
-            if (y < 0)
+            if (dirZ < 0)
             {
-                if (z < 0)
+                if (dirX < 0)
                 {
                     nx = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - 4;
                 }
@@ -460,7 +460,7 @@ namespace ValvaNia.ElectrodeDrawing
             }
             else
             {
-                if (z > 0)
+                if (dirX > 0)
                 {
                     nx = viewD.ViewCenterPoint[0] - partBox.WcsLength / 2.0 * viewD.Scale - 4;
                 }

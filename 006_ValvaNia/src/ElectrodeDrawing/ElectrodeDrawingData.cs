@@ -1723,11 +1723,11 @@ namespace ValvaNia.ElectrodeDrawing
             SheetData sheet = viewD.ParentSheetData;
 
             //比例
-            double ss = viewD.Scale;
+            double scale = viewD.Scale;
             //电极头部长度
-            double ss1 = sheet.ElectrodeShapeBox.WcsLength * ss;
+            double scaledLength = sheet.ElectrodeShapeBox.WcsLength * scale;
             //电极头部宽度
-            double ss2 = sheet.ElectrodeShapeBox.WcsWidth * ss;
+            double scaledWidth = sheet.ElectrodeShapeBox.WcsWidth * scale;
 
             if (sheet.SheetPoints.Contains(sheet.ElectrodeShapeFrontPoint) && sheet.SheetPoints.Contains(sheet.ElectrodeShapeBackPoint))
             {
@@ -1738,25 +1738,25 @@ namespace ValvaNia.ElectrodeDrawing
                 dimy.Object2 = sheet.ElectrodeShapeBackPoint;
                 // A scaled size under 10 mm is too short to hold the dimension text inside, so the
                 // dimension moves outside the view. Otherwise it is centred.
-                double dx2 = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * ss - 6;
+                double dx2 = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * scale - 6;
                 double dy2;
-                if (ss2 < 10) dy2 = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * ss + 6;
+                if (scaledWidth < 10) dy2 = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * scale + 6;
                 else dy2 = viewD.ViewCenterPoint[1];
                 dimy.DimensionLocation = new Point3d(dx2, dy2, 0);
                 viewD.DimensionObjects.Add(dimy);
             }
 
             //电极彻底宽度
-            ss2 = sheet.ElectrodeViewBox.WcsWidth * ss;
+            scaledWidth = sheet.ElectrodeViewBox.WcsWidth * scale;
             var fdimy = new DimensionObject();
             fdimy.DimensionType = DimensionTypeEnum.Vertical;
             fdimy.Object1 = sheet.ElectrodeBaseFrontPoint;
             fdimy.Object2 = sheet.ElectrodeBaseBackPoint;
             // The offsets 6 and 12.5 stack the head and overall dimensions on the same side
             // without overlap.
-            double fdx2 = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * ss - 12.5;
+            double fdx2 = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * scale - 12.5;
             double fdy2;
-            if (ss2 < 10) fdy2 = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * ss + 6;
+            if (scaledWidth < 10) fdy2 = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * scale + 6;
             else fdy2 = viewD.ViewCenterPoint[1];
             fdimy.DimensionLocation = new Point3d(fdx2, fdy2, 0);
             viewD.DimensionObjects.Add(fdimy);
@@ -1768,23 +1768,23 @@ namespace ValvaNia.ElectrodeDrawing
                 dimx1.Object1 = sheet.ElectrodeShapeLeftPoint;
                 dimx1.Object2 = sheet.ElectrodeShapeRightPoint;
                 double dxs;
-                if (ss1 < 10) dxs = viewD.ViewCenterPoint[0] + sheet.ElectrodeViewBox.WcsLength / 2 * ss + 6;
+                if (scaledLength < 10) dxs = viewD.ViewCenterPoint[0] + sheet.ElectrodeViewBox.WcsLength / 2 * scale + 6;
                 else dxs = viewD.ViewCenterPoint[0];
-                double dys = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * ss + 6;
+                double dys = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * scale + 6;
                 dimx1.DimensionLocation = new Point3d(dxs, dys, 0);
                 viewD.DimensionObjects.Add(dimx1);
             }
-            ss1 = sheet.ElectrodeViewBox.WcsLength * ss;
+            scaledLength = sheet.ElectrodeViewBox.WcsLength * scale;
             //电极彻底X尺寸
             var fdimx = new DimensionObject();
             fdimx.DimensionType = DimensionTypeEnum.Horizontal;
-            if (ss1 < 10) fdx2 = viewD.ViewCenterPoint[0] + sheet.ElectrodeViewBox.WcsLength * ss + 6;
+            if (scaledLength < 10) fdx2 = viewD.ViewCenterPoint[0] + sheet.ElectrodeViewBox.WcsLength * scale + 6;
             else fdx2 = viewD.ViewCenterPoint[0];
 
             fdimx.Object1 = sheet.ElectrodeBaseLeftPoint;
             fdimx.Object2 = sheet.ElectrodeBaseRightPoint;
 
-            fdy2 = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * ss + 12.5;
+            fdy2 = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsWidth / 2 * scale + 12.5;
 
             fdimx.DimensionLocation = new Point3d(fdx2, fdy2, 0);
             viewD.DimensionObjects.Add(fdimx);
@@ -1816,7 +1816,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     dimxx2.Object1 = pointA;
                     dimxx2.Object2 = pointB;
-                    double d2y = viewD.ViewCenterPoint[1] - sheet.ElectrodeViewBox.WcsWidth / 2 * ss - 5;
+                    double d2y = viewD.ViewCenterPoint[1] - sheet.ElectrodeViewBox.WcsWidth / 2 * scale - 5;
                     dimxx2.DimensionLocation = new Point3d(d1x, d2y, 0);
                     viewD.DimensionObjects.Add(dimxx2);
                 }
@@ -1838,7 +1838,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     dimxx2.Object1 = pointA;
                     dimxx2.Object2 = pointB;
-                    double d1x = viewD.ViewCenterPoint[0] + sheet.ElectrodeViewBox.WcsLength / 2 * ss + 5;
+                    double d1x = viewD.ViewCenterPoint[0] + sheet.ElectrodeViewBox.WcsLength / 2 * scale + 5;
                     dimxx2.DimensionLocation = new Point3d(d1x, d2y, 0);
                     viewD.DimensionObjects.Add(dimxx2);
                 }
@@ -1857,26 +1857,26 @@ namespace ValvaNia.ElectrodeDrawing
             DimensionObject dimensionZ0;
             double dimZx0, dimZy0;
             //比例
-            double ss = viewD.Scale;
+            double scale = viewD.Scale;
             //几何端点到电极顶部端点高度
-            double ss0 = sheet.ElectrodeCenterTopPoint.WcsPoint[2] - sheet.ElectrodeGeometryStartPoint.WcsPoint[2];
+            double geometryToTopHeight = sheet.ElectrodeCenterTopPoint.WcsPoint[2] - sheet.ElectrodeGeometryStartPoint.WcsPoint[2];
 
             //几何端点到电极顶部端点高度（绝对值）
-            double ss01 = ss0 * ss;
+            double scaledGeometryToTopHeight = geometryToTopHeight * scale;
 
             // The geometry-start-to-top dimension is left out when the two heights agree to 0.1.
-            if (!(Math.Round(ss0, 1) == 0))
+            if (!(Math.Round(geometryToTopHeight, 1) == 0))
             {
                 dimensionZ0 = new DimensionObject();
                 dimensionZ0.DimensionType = DimensionTypeEnum.Vertical;
                 dimensionZ0.Object1 = sheet.ElectrodeGeometryStartPoint;
                 dimensionZ0.Object2 = sheet.ElectrodeCenterTopPoint;
-                dimZx0 = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * ss - 6;
+                dimZx0 = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * scale - 6;
                 // Below 10 mm scaled height, the dimension is placed 6 above the scaled height.
                 // Otherwise it is centred on the span above the geometry start.
-                if (ss01 < 10)
-                    dimZy0 = viewD.ViewCenterPoint[1] + ss01 + 6;
-                else dimZy0 = viewD.ViewCenterPoint[1] + (sheet.ElectrodeViewBox.WcsHeight - ss0) / 2 * ss;
+                if (scaledGeometryToTopHeight < 10)
+                    dimZy0 = viewD.ViewCenterPoint[1] + scaledGeometryToTopHeight + 6;
+                else dimZy0 = viewD.ViewCenterPoint[1] + (sheet.ElectrodeViewBox.WcsHeight - geometryToTopHeight) / 2 * scale;
                 dimensionZ0.DimensionLocation = new Point3d(dimZx0, dimZy0, 0);
                 viewD.DimensionObjects.Add(dimensionZ0);
             }
@@ -1886,14 +1886,14 @@ namespace ValvaNia.ElectrodeDrawing
             dimensionZ.DimensionType = DimensionTypeEnum.Vertical;
             dimensionZ.Object1 = sheet.ElectrodeCenterTopPoint;
             dimensionZ.Object2 = sheet.ElectrodeCenterBottomPoint;
-            double dimZx = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * ss - 12.5;
+            double dimZx = viewD.ViewCenterPoint[0] - sheet.ElectrodeViewBox.WcsLength / 2 * scale - 12.5;
             //电极头部高度（绝对值）
-            double ss02 = sheet.ElectrodeViewBox.WcsHeight / 2 * ss;
+            double scaledHalfHeight = sheet.ElectrodeViewBox.WcsHeight / 2 * scale;
             double dimZy;
             // The half view height is tested against 12, not 10. Short electrodes get the head
             // height dimension 6 above the view top.
-            if (ss02 < 12.00)
-                dimZy = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsHeight / 2 * ss + 6;
+            if (scaledHalfHeight < 12.00)
+                dimZy = viewD.ViewCenterPoint[1] + sheet.ElectrodeViewBox.WcsHeight / 2 * scale + 6;
             else dimZy = viewD.ViewCenterPoint[1];
             dimensionZ.DimensionLocation = new Point3d(dimZx, dimZy, 0);
             viewD.DimensionObjects.Add(dimensionZ);

@@ -996,13 +996,13 @@ namespace ValvaNia.Utils
             UFSession _UFSession = UFSession.GetUFSession();
             NXOpen.Body _Body = _UFSession.GetObjectManager().GetTaggedObject(EleBodyTag) as NXOpen.Body;
             Face[] faces = _Body.GetFaces();
-            FaceData _1FaceData = null;
-            FaceData _3FaceData = null;
-            FaceData _4FaceData = null;
-            FaceData _5FaceData = null;
-            FaceData _6FaceData = null;
-            FaceData FaceData_BaseZp = null;     //ZDirPlan
-            FaceData FaceData_BaseEp = null;     //MinusZDirPlan
+            FaceData datumTopFace = null;
+            FaceData datumFrontFace = null;
+            FaceData datumBackFace = null;
+            FaceData datumLeftFace = null;
+            FaceData datumRightFace = null;
+            FaceData zDirFace = null;     //ZDirPlan
+            FaceData minusZDirFace = null;     //MinusZDirPlan
             m3 = new Matrix3x3();
             foreach (Face face in faces)
             {
@@ -1012,33 +1012,33 @@ namespace ValvaNia.Utils
                 // The else-if chain assigns each face to at most one role, and only the first
                 // tagged face of each role is kept. A face tagged for several roles fills only the
                 // earliest unfilled role in this order.
-                if (FaceData_BaseZp == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.ZDirPlan.ToString()))
+                if (zDirFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.ZDirPlan.ToString()))
                 {
-                    FaceData_BaseZp = new FaceData(tag);
+                    zDirFace = new FaceData(tag);
                 }
-                else if (FaceData_BaseEp == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.MinusZDirPlan.ToString()))
+                else if (minusZDirFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.MinusZDirPlan.ToString()))
                 {
-                    FaceData_BaseEp = new FaceData(tag);
+                    minusZDirFace = new FaceData(tag);
                 }
-                else if (_1FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumPlan.ToString()))//顶部
+                else if (datumTopFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumPlan.ToString()))//顶部
                 {
-                    _1FaceData = new FaceData(tag);
+                    datumTopFace = new FaceData(tag);
                 }
-                else if (_3FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumFront.ToString()))//前部
+                else if (datumFrontFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumFront.ToString()))//前部
                 {
-                    _3FaceData = new FaceData(tag);
+                    datumFrontFace = new FaceData(tag);
                 }
-                else if (_4FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumBack.ToString()))//后部
+                else if (datumBackFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumBack.ToString()))//后部
                 {
-                    _4FaceData = new FaceData(tag);
+                    datumBackFace = new FaceData(tag);
                 }
-                else if (_5FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumLeft.ToString()))//左部
+                else if (datumLeftFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumLeft.ToString()))//左部
                 {
-                    _5FaceData = new FaceData(tag);
+                    datumLeftFace = new FaceData(tag);
                 }
-                else if (_6FaceData == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumRight.ToString()))//右部
+                else if (datumRightFace == null && PropertyTool.CheckPropertyExist(tag, DatumFaceEnum.DatumRight.ToString()))//右部
                 {
-                    _6FaceData = new FaceData(tag);
+                    datumRightFace = new FaceData(tag);
                 }
                 else
                 {
@@ -1048,9 +1048,9 @@ namespace ValvaNia.Utils
 
             // With neither a front nor a back tag but a ZDirPlan face present, orientation comes
             // straight from that face's own matrix and the tagged-axis build is skipped.
-            if (_3FaceData == null && _4FaceData == null && FaceData_BaseZp != null)
+            if (datumFrontFace == null && datumBackFace == null && zDirFace != null)
             {
-                m3 = GetFaceM3(FaceData_BaseZp.NxTag);
+                m3 = GetFaceM3(zDirFace.NxTag);
                 return true;
             }
             else
@@ -1059,42 +1059,42 @@ namespace ValvaNia.Utils
                 // Y is taken from the front face reversed, or from the back face as is; the front
                 // face wins when both are tagged. With neither, the method returns false and m3
                 // stays all zero.
-                if (_3FaceData != null)
+                if (datumFrontFace != null)
                 {
-                    m3.Yx = -_3FaceData.dir[0];
-                    m3.Yy = -_3FaceData.dir[1];
-                    m3.Yz = -_3FaceData.dir[2];
+                    m3.Yx = -datumFrontFace.dir[0];
+                    m3.Yy = -datumFrontFace.dir[1];
+                    m3.Yz = -datumFrontFace.dir[2];
                 }
-                else if (_4FaceData != null)
+                else if (datumBackFace != null)
                 {
-                    m3.Yx = _4FaceData.dir[0];
-                    m3.Yy = _4FaceData.dir[1];
-                    m3.Yz = _4FaceData.dir[2];
+                    m3.Yx = datumBackFace.dir[0];
+                    m3.Yy = datumBackFace.dir[1];
+                    m3.Yz = datumBackFace.dir[2];
                 }
                 else
                     return false;
 
                 // Z precedence is ZDirPlan as is, then MinusZDirPlan reversed, then the DatumPlan face
                 // reversed. X = Y × Z keeps the frame right-handed.
-                if (FaceData_BaseZp != null || FaceData_BaseEp != null || _1FaceData != null)
+                if (zDirFace != null || minusZDirFace != null || datumTopFace != null)
                 {
-                    if (FaceData_BaseZp != null)
+                    if (zDirFace != null)
                     {
-                        m3.Zx = FaceData_BaseZp.dir[0];
-                        m3.Zy = FaceData_BaseZp.dir[1];
-                        m3.Zz = FaceData_BaseZp.dir[2];
+                        m3.Zx = zDirFace.dir[0];
+                        m3.Zy = zDirFace.dir[1];
+                        m3.Zz = zDirFace.dir[2];
                     }
-                    else if (FaceData_BaseEp != null)
+                    else if (minusZDirFace != null)
                     {
-                        m3.Zx = -FaceData_BaseEp.dir[0];
-                        m3.Zy = -FaceData_BaseEp.dir[1];
-                        m3.Zz = -FaceData_BaseEp.dir[2];
+                        m3.Zx = -minusZDirFace.dir[0];
+                        m3.Zy = -minusZDirFace.dir[1];
+                        m3.Zz = -minusZDirFace.dir[2];
                     }
-                    else if (_1FaceData != null)
+                    else if (datumTopFace != null)
                     {
-                        m3.Zx = -_1FaceData.dir[0];
-                        m3.Zy = -_1FaceData.dir[1];
-                        m3.Zz = -_1FaceData.dir[2];
+                        m3.Zx = -datumTopFace.dir[0];
+                        m3.Zy = -datumTopFace.dir[1];
+                        m3.Zz = -datumTopFace.dir[2];
                     }
                     m3.Xx = m3.Yy * m3.Zz - m3.Yz * m3.Zy;
                     m3.Xy = m3.Yz * m3.Zx - m3.Yx * m3.Zz;
@@ -1104,17 +1104,17 @@ namespace ValvaNia.Utils
                 {
                     // Without any Z-side tag, X comes from left (reversed) or right and Z = X × Y.
                     // If neither left nor right is tagged the method returns false.
-                    if (_5FaceData != null)
+                    if (datumLeftFace != null)
                     {
-                        m3.Xx = -_5FaceData.dir[0];
-                        m3.Xy = -_5FaceData.dir[1];
-                        m3.Xz = -_5FaceData.dir[2];
+                        m3.Xx = -datumLeftFace.dir[0];
+                        m3.Xy = -datumLeftFace.dir[1];
+                        m3.Xz = -datumLeftFace.dir[2];
                     }
-                    else if (_6FaceData != null)
+                    else if (datumRightFace != null)
                     {
-                        m3.Xx = _6FaceData.dir[0];
-                        m3.Xy = _6FaceData.dir[1];
-                        m3.Xz = _6FaceData.dir[2];
+                        m3.Xx = datumRightFace.dir[0];
+                        m3.Xy = datumRightFace.dir[1];
+                        m3.Xz = datumRightFace.dir[2];
                     }
                     else
                         return false;

@@ -305,21 +305,21 @@ namespace ValvaNia.ET.RibStrengthenSide
                 Tag tag = new Tag();
                 string[] strs = new string[] { Data.Length.ToString(), Data.Width.ToString(), Data.Height.ToString() };
                 FeatureSigns unite = FeatureSigns.Nullsign;
-                double[] dou1 = new double[0];//坐标系上的点
-                double[] dou = new double[3];//绝对坐标系上的值
+                double[] wcsPoint = new double[0];//坐标系上的点
+                double[] absPoint = new double[3];//绝对坐标系上的值
                 switch (Data.WcsFaceDir)
                 {
                     case RibStrengthenSideData.DirectionEnum.Front:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X - Data.Length / 2, Data.SideBtCenPoint.Y - Data.Width - Data.Offset, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X - Data.Length / 2, Data.SideBtCenPoint.Y - Data.Width - Data.Offset, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.Back:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X - Data.Length / 2, Data.SideBtCenPoint.Y + Data.Offset, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X - Data.Length / 2, Data.SideBtCenPoint.Y + Data.Offset, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.Left:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X - Data.Length - Data.Offset, Data.SideBtCenPoint.Y - Data.Width / 2, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X - Data.Length - Data.Offset, Data.SideBtCenPoint.Y - Data.Width / 2, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.Right:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X + Data.Offset, Data.SideBtCenPoint.Y - Data.Width / 2, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X + Data.Offset, Data.SideBtCenPoint.Y - Data.Width / 2, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.None:
                         break;
@@ -329,11 +329,11 @@ namespace ValvaNia.ET.RibStrengthenSide
                 // The corner is converted from WCS to absolute coordinates, which CreateBlock1
                 // expects.
                 ufs.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_WCS_COORDS,
-                                dou1,
+                                wcsPoint,
                                 UFConstants.UF_CSYS_ROOT_COORDS,
-                                dou);
+                                absPoint);
                 // Nullsign makes a separate body instead of combining it with an existing one.
-                ufs.Modl.CreateBlock1(unite, dou, strs, out tag);
+                ufs.Modl.CreateBlock1(unite, absPoint, strs, out tag);
                 #endregion
 
                 #region 侧面
@@ -361,38 +361,38 @@ namespace ValvaNia.ET.RibStrengthenSide
             try
             {
                 FeatureSigns unite = FeatureSigns.Nullsign;
-                double[] dou1 = new double[0];//坐标系上的点
-                double[] dou = new double[3];//绝对坐标系上的值
+                double[] wcsPoint = new double[0];//坐标系上的点
+                double[] absPoint = new double[3];//绝对坐标系上的值
                 switch (Data.WcsFaceDir)
                 {
                     case RibStrengthenSideData.DirectionEnum.Front:
                         // The cylinder centre sits Diam / 2 + Offset out, so its near side keeps
                         // the same Offset gap. Example: Front, Y 10, Diam 6, Offset 2 puts the
                         // centre at y 5 and the near side at y 8.
-                        dou1 = new double[3] { Data.SideBtCenPoint.X, Data.SideBtCenPoint.Y - Data.Diam / 2 - Data.Offset, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X, Data.SideBtCenPoint.Y - Data.Diam / 2 - Data.Offset, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.Back:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X, Data.SideBtCenPoint.Y + Data.Diam / 2 + Data.Offset, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X, Data.SideBtCenPoint.Y + Data.Diam / 2 + Data.Offset, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.Left:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X - Data.Diam / 2 - Data.Offset, Data.SideBtCenPoint.Y, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X - Data.Diam / 2 - Data.Offset, Data.SideBtCenPoint.Y, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.Right:
-                        dou1 = new double[3] { Data.SideBtCenPoint.X + Data.Diam / 2 + Data.Offset, Data.SideBtCenPoint.Y, Data.SideBtCenPoint.Z };
+                        wcsPoint = new double[3] { Data.SideBtCenPoint.X + Data.Diam / 2 + Data.Offset, Data.SideBtCenPoint.Y, Data.SideBtCenPoint.Z };
                         break;
                     case RibStrengthenSideData.DirectionEnum.None:
                         break;
                 }
                 ufs.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_WCS_COORDS,
-                                dou1,
+                                wcsPoint,
                                 UFConstants.UF_CSYS_ROOT_COORDS,
-                                dou);
+                                absPoint);
                 double Origindiam = Data.Diam;
                 double Originheight = Data.Height;
                 Tag cylinder_Tag;
                 // The axis is the WCS Z row of M3, so the cylinder stands in the rib frame's
                 // height direction.
-                ufs.Modl.CreateCylinder(unite, Tag.Null, dou, Originheight.ToString(), Origindiam.ToString(), new double[] { Data.M3.Zx,Data.M3.Zy,Data.M3.Zz},
+                ufs.Modl.CreateCylinder(unite, Tag.Null, absPoint, Originheight.ToString(), Origindiam.ToString(), new double[] { Data.M3.Zx,Data.M3.Zy,Data.M3.Zz},
                                         out cylinder_Tag);
 
                 //圆柱体侧面

@@ -264,7 +264,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // Any type other than Horizontal produces a vertical dimension.
                 if (dimensionTwo.DimensionType == DimensionTypeEnum.Horizontal)
                 {
-                    workDimension = (NXOpen.Annotations.Dimension)workPart.Dimensions.CreateHorizontalDimension(dimensionData, textpoint);
+                    workDimension = workPart.Dimensions.CreateHorizontalDimension(dimensionData, textpoint);
                     var horizontalDimension = (NXOpen.Annotations.HorizontalDimension)workDimension;
                     Annotations.LinearTolerance dimensionTolerance = ResetPrimaryDimensionDecimalPlaces(horizontalDimension.GetTolerance(), dimensionPreferences);
                     horizontalDimension.SetTolerance(dimensionTolerance);
@@ -272,7 +272,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 else
                 {
-                    workDimension = (NXOpen.Annotations.Dimension)workPart.Dimensions.CreateVerticalDimension(dimensionData, textpoint);
+                    workDimension = workPart.Dimensions.CreateVerticalDimension(dimensionData, textpoint);
                     var verticalDimension = (NXOpen.Annotations.VerticalDimension)workDimension;
                     Annotations.LinearTolerance dimensionTolerance = ResetPrimaryDimensionDecimalPlaces(verticalDimension.GetTolerance(), dimensionPreferences);
                     verticalDimension.SetTolerance(dimensionTolerance);

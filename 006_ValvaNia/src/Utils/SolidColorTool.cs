@@ -145,7 +145,7 @@ namespace ValvaNia.Utils
         public static void SetObjColor(NXOpen.Face[] faces, int color, int NewTranslucency)
         {
             List<NXOpen.DisplayableObject> disobjs = new List<NXOpen.DisplayableObject>();
-            foreach (NXOpen.Face face in faces) disobjs.Add((NXOpen.DisplayableObject)face);
+            foreach (NXOpen.Face face in faces) disobjs.Add(face);
            SetObjColor(disobjs.ToArray(),color, NewTranslucency);
         }
         public static void SetObjColor(NXOpen.Tag ntag , int color, int NewTranslucency)

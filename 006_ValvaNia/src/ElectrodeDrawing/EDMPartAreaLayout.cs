@@ -179,8 +179,7 @@ namespace ValvaNia.ElectrodeDrawing
         {
             RectangleF rect = DrawingConfig.AssPartIsometricView;
             // This returns the centre {x, y} of the isometric area, not a rectangle.
-            double[] numArray = new double[] { rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f };
-            return numArray;
+            return new double[] { rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f };
 
         }
 

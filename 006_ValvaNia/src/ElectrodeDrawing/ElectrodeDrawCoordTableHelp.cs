@@ -454,8 +454,7 @@ namespace ValvaNia.ElectrodeDrawing
 
             public CoordViewLable Clone()
             {
-                CoordViewLable dst = CloneTool.ToClone(this);
-                return dst;
+                return CloneTool.ToClone(this);
             }
 
             public CoordViewLable Clone(string name, double colunmWidth)

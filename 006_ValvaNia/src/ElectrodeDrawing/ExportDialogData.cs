@@ -1060,8 +1060,7 @@ namespace ValvaNia.ElectrodeDrawing
             if (datumFaceXYTags.Count < 1 || datumFaceXZTags.Count < 1)
             {
                 var boxer = new Utils.Data.DetailedBox(eleBody.Tag, Tag.Null);
-                var WCSdatum = new double[3] { boxer.WcsMinX + boxer.WcsLength / 2, boxer.WcsMinY + boxer.WcsWidth / 2, boxer.WcsMaxZ };
-                return WCSdatum;
+                return new double[3] { boxer.WcsMinX + boxer.WcsLength / 2, boxer.WcsMinY + boxer.WcsWidth / 2, boxer.WcsMaxZ };
             }
             var dbox = Utils.CalcTools.MinMergerBaseDetailedBox(datumDetailedBoxs.ToArray());
             // A size that rounds to 0.0 gives a zero offset, so the minimum edge is used as is.

@@ -319,8 +319,7 @@ namespace ValvaNia.ElectrodeDrawing
         private double GetZLineHeight(double z, int lineIndex, double lineZ)
         {
             double z1 = lineIndex * lineZ;
-            double cz = z + z1;
-            return cz;
+            return z + z1;
         }
         /// <summary>
         /// 判断多轴侧面+X左侧Y值

@@ -430,8 +430,7 @@ namespace ValvaNia.Utils
             {
                 return null;
             }
-            NXOpen.Body[] bodys = Body.GetBodies();
-            return bodys;
+            return Body.GetBodies();
         }
 
         static BodyFeature GetExtrudBodyFeature(SelectionIntentRule[] rules, Face[] faces, Vector3d vector1, string StartExtendName, double StartExtend, string EndExtendName, double EndExtend)

@@ -292,8 +292,7 @@ namespace ValvaNia.Utils
         public static Point3d GetAbsPoint3d(double[] wcsPoint)
         {
             double[] wcsP = GetAbsPoint(wcsPoint);
-            Point3d point = new Point3d(wcsP[0], wcsP[1], wcsP[2]);
-            return point;
+            return new Point3d(wcsP[0], wcsP[1], wcsP[2]);
         }
 
         /// <summary>
@@ -610,8 +609,7 @@ namespace ValvaNia.Utils
             double dx = x2 - x1;
             double dy = y2 - y1;
             double dz = z2 - z1;
-            double distance = Math.Sqrt(dx * dx + dy * dy + dz * dz);
-            return distance;
+            return Math.Sqrt(dx * dx + dy * dy + dz * dz);
         }
 
         /// <summary>
@@ -702,8 +700,7 @@ namespace ValvaNia.Utils
             CoordinateSystem cs1 = (Session.GetSession().Parts.Work as BasePart).CoordinateSystems.CreateCoordinateSystem(origin, GetAbsTopTfrIsoMatrix(), true);
             objects1[0] = cs1;
             TransMove(CalcTools.GetAbsCoordinateSystem(), ToCsys, objects1);
-            var m3 = cs1.Orientation.Element;
-            return m3;
+            return cs1.Orientation.Element;
         }
 
         /// <summary>
@@ -720,8 +717,7 @@ namespace ValvaNia.Utils
             var cs2 = (Session.GetSession().Parts.Work as BasePart).CoordinateSystems.CreateCoordinateSystem(origin, ToM3, true);
             TransMove(GetAbsCoordinateSystem(), cs2,
                 new NXObject[] { cs1 });
-            var m3 = cs1.Orientation.Element;
-            return m3;
+            return cs1.Orientation.Element;
         }
 
         /// <summary>

@@ -21,8 +21,7 @@ namespace ValvaNia.Utils
             int[] pixels;
             // Reads the part's stored preview image as one int per pixel.
             workPart.GetPreviewImage(out width, out height, out pixels);  //获得缩略图
-            Image img=ConvertToImage(width, height, pixels);
-           return img;
+            return ConvertToImage(width, height, pixels);
         }
 
         private static Image ConvertToImage(int width, int height, int[] pixels)

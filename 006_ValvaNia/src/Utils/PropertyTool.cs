@@ -499,8 +499,7 @@ namespace ValvaNia.Utils
 				MatchCollection matchCollection = idRegex.Matches(id);
 				foreach (Match item in matchCollection)
 				{
-					string value = item.Groups["pro"].Value;
-					return value;
+					return item.Groups["pro"].Value;
 				}
 				return id;
 			}

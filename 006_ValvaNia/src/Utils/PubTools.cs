@@ -510,8 +510,7 @@ namespace ValvaNia.Utils
                 fullNames.Add(prtFileInfo.DirectoryName);
             }
             fullNames.AddRange(itesm);
-            string dir = Path.Combine(fullNames.ToArray());
-            return dir;
+            return Path.Combine(fullNames.ToArray());
         }
 
         /// <summary>
@@ -682,8 +681,7 @@ namespace ValvaNia.Utils
                 {
                     foreach (Match item in matches)
                     {
-                        string value = item.Value;
-                        return value;
+                        return item.Value;
                     }
                 }
                 return inputName;
@@ -707,8 +705,7 @@ namespace ValvaNia.Utils
         }
         public static string GetJtConfigFile()
         {
-            string path = Path.Combine(GetApplicationPath(), "tessUG.config");
-            return path;
+            return Path.Combine(GetApplicationPath(), "tessUG.config");
         }
 
         /// <summary>
@@ -719,22 +716,19 @@ namespace ValvaNia.Utils
         {
             string curr = PubTools.GetNxMainPath();
 
-            string progPath = Path.Combine(curr, @"step214ug\ugstep214.def");
-            return progPath;
+            return Path.Combine(curr, @"step214ug\ugstep214.def");
         }
         public static string GetCatiaSettingsFilePath()
         {
             string curr = PubTools.GetNxMainPath();
 
-            string progPath = Path.Combine(curr, @"catiav5\catiav5.def");
-            return progPath;
+            return Path.Combine(curr, @"catiav5\catiav5.def");
         }
         public static string GetDwgSettingsFilePath()
         {
             string curr = PubTools.GetNxMainPath();
 
-            string progPath = Path.Combine(curr, @"dxfdwg\dxfdwg.def");
-            return progPath;
+            return Path.Combine(curr, @"dxfdwg\dxfdwg.def");
         }
         /// <summary>
         /// 获取 NX 主安装目录

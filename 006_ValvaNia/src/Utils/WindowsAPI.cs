@@ -53,8 +53,7 @@ namespace ValvaNia.Utils
                 // 获取Windows系统的DPI值
                 uint dpi = GetDpiForSystem();
                 // Windows设置中的缩放等于 DPI值除以标准的DPI值（96）所得到值
-                double scale = ((double)dpi / 96) * 100;
-                return scale;
+                return ((double)dpi / 96) * 100;
             }
             catch (Exception)
             {
@@ -70,8 +69,7 @@ namespace ValvaNia.Utils
         {
             // There is no catch here, so failures propagate. Example: 120 DPI gives 125.
             int dpi = GetDpiForWindow(hWnd);
-            double scale = ((double)dpi / 96) * 100;
-            return scale;
+            return ((double)dpi / 96) * 100;
 
         }
 

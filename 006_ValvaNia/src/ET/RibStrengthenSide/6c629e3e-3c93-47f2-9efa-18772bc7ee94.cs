@@ -402,8 +402,7 @@ namespace ValvaNia.ET.RibStrengthenSide
         /// <returns></returns>
         public static RibStrengthenSideData GetData(Tag bodyTag) {
             RibBaseDataAnalysis A = new RibBaseDataAnalysis(bodyTag);
-            RibStrengthenSideData Base = A.GetTopData();
-            return Base;
+            return A.GetTopData();
         }
     }
 

@@ -45,7 +45,7 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 // Status 1 makes the drawing layer the work layer. LayerOpenColse skips it, so it
                 // keeps that status while other layers are switched per view.
-                ufs.Layer.SetStatus(data.DrawingConfig.DrawingLayer, 1);
+                ufs.Layer.SetStatus(data.DrawingConfig.DrawingLayer, UFConstants.UF_LAYER_WORK_LAYER);
 
                 foreach (ElectrodeDrawingData electrodeData in data.DrawingDatas)//工件的每一个方向生成一个dwg文件。
                 {
@@ -164,8 +164,8 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 if (i == data.DrawingConfig.DrawingLayer) continue;
 
-                if (viewD.OpenLayers.Contains(i)) ufs.Layer.SetStatus(i, 2);
-                else ufs.Layer.SetStatus(i, 4);
+                if (viewD.OpenLayers.Contains(i)) ufs.Layer.SetStatus(i, UFConstants.UF_LAYER_ACTIVE_LAYER);
+                else ufs.Layer.SetStatus(i, UFConstants.UF_LAYER_INACTIVE_LAYER);
             }
         }
         private DraftingView ImportView(DrawingSheet newSheet, ViewData viewD)
@@ -220,11 +220,11 @@ namespace ValvaNia.ElectrodeDrawing
             UFSession ufs = UFSession.GetUFSession();
             foreach (var item in viewD.EraseObjects)
             {
-                ufs.Obj.SetBlankStatus(item.Tag, 1);
+                ufs.Obj.SetBlankStatus(item.Tag, UFConstants.UF_OBJ_BLANKED);
             }
             foreach (var item in viewD.HideComponents)
             {
-                ufs.Obj.SetBlankStatus(item.Tag, 1);
+                ufs.Obj.SetBlankStatus(item.Tag, UFConstants.UF_OBJ_BLANKED);
             }
         }
 
@@ -233,11 +233,11 @@ namespace ValvaNia.ElectrodeDrawing
             UFSession ufs = UFSession.GetUFSession();
             foreach (var item in viewD.EraseObjects)
             {
-                ufs.Obj.SetBlankStatus(item.Tag, 0);
+                ufs.Obj.SetBlankStatus(item.Tag, UFConstants.UF_OBJ_NOT_BLANKED);
             }
             foreach (var item in viewD.HideComponents)
             {
-                ufs.Obj.SetBlankStatus(item.Tag, 0);
+                ufs.Obj.SetBlankStatus(item.Tag, UFConstants.UF_OBJ_NOT_BLANKED);
             }
         }
 

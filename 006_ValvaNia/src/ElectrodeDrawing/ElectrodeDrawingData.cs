@@ -400,7 +400,7 @@ namespace ValvaNia.ElectrodeDrawing
                 foreach (var t in item.ElectrodeNxObjects)
                 {
                     // 1 blanks the object and 0 shows it again, for every object on every sheet.
-                    ufs.Obj.SetBlankStatus(t.Tag, 1);
+                    ufs.Obj.SetBlankStatus(t.Tag, UFConstants.UF_OBJ_BLANKED);
                 }
             }
         }
@@ -414,7 +414,7 @@ namespace ValvaNia.ElectrodeDrawing
             {
                 foreach (var t in item.ElectrodeNxObjects)
                 {
-                    ufs.Obj.SetBlankStatus(t.Tag, 0);
+                    ufs.Obj.SetBlankStatus(t.Tag, UFConstants.UF_OBJ_NOT_BLANKED);
                 }
             }
         }

@@ -138,7 +138,7 @@ namespace ValvaNia.ElectrodeDrawing
 			Part part = Session.GetSession().Parts.Work;
 			int existMainElectrodeLayer = GalnoZo.Config.ConfigData.Config.ElectrodeComponentLayer;
 			// The electrode component layer is opened, and it is recorded in OpenLayers only once.
-			ufs.Layer.SetStatus(existMainElectrodeLayer, 2);
+			ufs.Layer.SetStatus(existMainElectrodeLayer, UFConstants.UF_LAYER_ACTIVE_LAYER);
 			if (!ParentData.OriginalPartState.OpenLayers.Contains(existMainElectrodeLayer))
 				ParentData.OriginalPartState.OpenLayers.Add(existMainElectrodeLayer);
 			foreach (var item in partObjs)

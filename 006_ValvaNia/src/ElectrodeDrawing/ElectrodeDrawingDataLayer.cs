@@ -189,7 +189,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     // Existing electrodes stay blanked even when the selection below is cancelled
                     // and false is returned.
-                    ufs.Obj.SetBlankStatus(item.Tag, 1);
+                    ufs.Obj.SetBlankStatus(item.Tag, NXOpen.UF.UFConstants.UF_OBJ_BLANKED);
                 }
             }
 

@@ -411,7 +411,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // finally block.
                 if (layers.Contains(1))
                 {
-                    ufs.Layer.SetStatus(1, 1);
+                    ufs.Layer.SetStatus(1, UFConstants.UF_LAYER_WORK_LAYER);
                     for (int i = 1; i <= 256; i++)
                     {
                         if (i == 1)
@@ -419,7 +419,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                         }
                         else
-                            ufs.Layer.SetStatus(i, 4);
+                            ufs.Layer.SetStatus(i, UFConstants.UF_LAYER_INACTIVE_LAYER);
                     }
                 }
                 // The JT is exported from the electrode part file on disk, not from the session.
@@ -462,7 +462,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 if (layers.Contains(1))
                 {
-                    ufs.Layer.SetStatus(1, 1);
+                    ufs.Layer.SetStatus(1, UFConstants.UF_LAYER_WORK_LAYER);
                     for (int i = 1; i <= 256; i++)
                     {
                         if (i == 1)
@@ -470,7 +470,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                         }
                         else
-                            ufs.Layer.SetStatus(i, 4);
+                            ufs.Layer.SetStatus(i, UFConstants.UF_LAYER_INACTIVE_LAYER);
                     }
                 }
                 View.Canned canned;
@@ -644,7 +644,7 @@ namespace ValvaNia.ElectrodeDrawing
                 // A blanked body is shown first so it can be exported.
                 if (item.Graphic.Bodys[0].IsBlanked == true)
                 {
-                    ufs.Obj.SetBlankStatus(item.Graphic.Bodys[0].Tag, 0);
+                    ufs.Obj.SetBlankStatus(item.Graphic.Bodys[0].Tag, UFConstants.UF_OBJ_NOT_BLANKED);
                 }
                 int workLayer = -1;
                 ufs.Layer.AskWorkLayer(out workLayer);
@@ -654,7 +654,7 @@ namespace ValvaNia.ElectrodeDrawing
                 if (exportLayer < 1 || exportLayer > 255) exportLayer = 1;
                 if (workLayer != exportLayer)
                 {
-                    ufs.Layer.SetStatus(exportLayer, 1);
+                    ufs.Layer.SetStatus(exportLayer, UFConstants.UF_LAYER_WORK_LAYER);
                 }
                 // Every other layer from 1 to 255 gets status 4, so only the export layer stays in
                 // use.
@@ -665,7 +665,7 @@ namespace ValvaNia.ElectrodeDrawing
 
                     }
                     else
-                        ufs.Layer.SetStatus(i, 4);
+                        ufs.Layer.SetStatus(i, UFConstants.UF_LAYER_INACTIVE_LAYER);
                 }
                 // A null CAM path means the CAM copy is skipped; the reason is already in
                 // camExportErrInfos.
@@ -781,7 +781,7 @@ namespace ValvaNia.ElectrodeDrawing
                     return new OperationResult("Stp non body");
                 }
                 Matrix3x3 matrix = Utils.CalcTools.GetAbsMatrix();
-                ufs.Layer.SetStatus(1, 1);
+                ufs.Layer.SetStatus(1, UFConstants.UF_LAYER_WORK_LAYER);
 
                 // The temporary part is written under the temp folder with a GUID name without
                 // hyphens, so runs and electrodes never share a file.
@@ -866,7 +866,7 @@ namespace ValvaNia.ElectrodeDrawing
                 }
                 Tag tag = copyTags[0];
                 ufs.Obj.SetLayer(tag, 1);
-                ufs.Layer.SetStatus(1, 1);
+                ufs.Layer.SetStatus(1, UFConstants.UF_LAYER_WORK_LAYER);
                 Utils.Data.DetailedBox detailedBox = new Utils.Data.DetailedBox(tag, Tag.Null);
                 // Sizes are compared at 0.1 precision, so a nearly square body is not turned. When
                 // length is less than width, the copy is turned 90 degrees about the electrode Z

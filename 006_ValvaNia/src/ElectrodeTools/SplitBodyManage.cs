@@ -402,7 +402,7 @@ namespace ValvaNia.ElectrodeTools
             theUfSession.Modl.UniteBodies(tag1, tag2);
             theUfSession.Modl.DeleteObjectParms(new Tag[] { tag1 });
             // The tool body is blanked so it does not show while it exists.
-            theUfSession.Obj.SetBlankStatus(tag1, 1);
+            theUfSession.Obj.SetBlankStatus(tag1, UFConstants.UF_OBJ_BLANKED);
             Tag[] faceTags;
             theUfSession.Modl.AskBodyFaces(tag1, out faceTags);
             if (faceTags != null && faceTags.Length > 0)

@@ -142,7 +142,7 @@ namespace ValvaNia.Utils
             {
                 // The saved work layer is made work again first. The layer that is currently work
                 // can then receive its saved status.
-                ufs.Layer.SetStatus(WorkLayer, 1);
+                ufs.Layer.SetStatus(WorkLayer, UFConstants.UF_LAYER_WORK_LAYER);
             }
             //先关闭未来关闭的图层
             foreach (int i in CloseLayers)
@@ -174,9 +174,9 @@ namespace ValvaNia.Utils
                     {
                         firstopenlayer = closeLayer > 1 ? 1 : 2;
                     }
-                    ufs.Layer.SetStatus(firstopenlayer, 1);
+                    ufs.Layer.SetStatus(firstopenlayer, UFConstants.UF_LAYER_WORK_LAYER);
                 }
-                ufs.Layer.SetStatus(closeLayer, 4);
+                ufs.Layer.SetStatus(closeLayer, UFConstants.UF_LAYER_INACTIVE_LAYER);
             }
         }
 
@@ -192,14 +192,14 @@ namespace ValvaNia.Utils
             }
 
             // 将第一个要打开的图层设为工作层（确保其可见）
-            ufs.Layer.SetStatus(openLayers[0], 1);
+            ufs.Layer.SetStatus(openLayers[0], UFConstants.UF_LAYER_WORK_LAYER);
 
             // 隐藏除openLayers外的所有图层（1-256）
             for (int layer = 1; layer <= 256; layer++)
             {
                 if (!openLayers.Contains(layer))
                 {
-                    ufs.Layer.SetStatus(layer, 4);
+                    ufs.Layer.SetStatus(layer, UFConstants.UF_LAYER_INACTIVE_LAYER);
                 }
             }
         }

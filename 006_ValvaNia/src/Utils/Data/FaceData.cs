@@ -112,7 +112,7 @@ namespace ValvaNia.Utils.Data
             // A new array is made, so later writes into Point do not change AbsPoint.
             AbsPoint = new double[] { Point[0], Point[1], Point[2] };
             //计算WCS坐标点
-            ufs.Csys.MapPoint(1, AbsPoint, 3, WcsPoint);
+            ufs.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_COORDS, AbsPoint, UFConstants.UF_CSYS_ROOT_WCS_COORDS, WcsPoint);
             //计算绝对法向
             Direction[0] = dir[0];
             Direction[1] = dir[1];

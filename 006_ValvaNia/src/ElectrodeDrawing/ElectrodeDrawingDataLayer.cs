@@ -383,8 +383,8 @@ namespace ValvaNia.ElectrodeDrawing
                     AllElectrodePointTags.Add(element.ExistedPointTag);
                     if (item != sheet.ElectrodeNxObjects[0])
                     {
-                        var tempTag = ufs.GetObjectManager().GetTaggedObject(element.ExistedPointTag);
-                        sheet.EraseObjects.Add(tempTag as DisplayableObject);
+                        var centerPoint = ufs.GetObjectManager().GetTaggedObject(element.ExistedPointTag);
+                        sheet.EraseObjects.Add(centerPoint as DisplayableObject);
                     }
                 }
 

@@ -213,9 +213,9 @@ namespace ValvaNia.ElectrodeDrawing
         /// <returns></returns>
         public string SelectTypeString()
         {
-            string s = string.Empty;
-            Type type1 = typeof(SelectFaceTypeEnum);
-            SelectFaceTypeEnum type2 = SelectFaceTypeEnum.None;
+            string displayName = string.Empty;
+            Type enumType = typeof(SelectFaceTypeEnum);
+            SelectFaceTypeEnum selectedType = SelectFaceTypeEnum.None;
             // With no symmetry faces the result is the display name of None, whatever
             // SelectFaceType holds.
             if (this.SymmetryFaces.Count > 0)
@@ -223,16 +223,16 @@ namespace ValvaNia.ElectrodeDrawing
                 // Side is checked first, so when both flags are set the Side name is shown.
                 if ((this.SelectFaceType & SelectFaceTypeEnum.Side) != 0)
                 {
-                    type2 = SelectFaceTypeEnum.Side;
+                    selectedType = SelectFaceTypeEnum.Side;
                 }
                 else if ((this.SelectFaceType & SelectFaceTypeEnum.Symmetry) != 0)
                 {
-                    type2 = SelectFaceTypeEnum.Symmetry;
+                    selectedType = SelectFaceTypeEnum.Symmetry;
                 }
             }
-            // The display name is read from the enum field that matches type2.
-            s = PubClass.GetItemDispName(type1.GetField(type2.ToString()));
-            return s;
+            // The display name is read from the enum field that matches selectedType.
+            displayName = PubClass.GetItemDispName(enumType.GetField(selectedType.ToString()));
+            return displayName;
         }
         /// <summary>
         /// 用于记录零件类型是二对称

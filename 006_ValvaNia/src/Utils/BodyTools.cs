@@ -1176,23 +1176,23 @@ namespace ValvaNia.Utils
         /// </summary>
         public static Tag GetWaveLinkBodyTag(Tag bodyTag, Tag workPart)
         {
-            Tag t = 0;
+            Tag linkedBodyTag = 0;
             try
             {
                 Tag FatherTag = 0;
                 bool IsInit = true;
-                Tag LWLTag1 = 0;
+                Tag linkFeatureTag = 0;
 
-                // workPart is the tag of the part that receives the linked body. t stays 0 when
-                // linking fails.
-                ufs.Wave.CreateLinkedBody(bodyTag, FatherTag, workPart, IsInit, out LWLTag1);
-                ufs.Modl.AskFeatBody(LWLTag1, out t);
+                // workPart is the tag of the part that receives the linked body. linkedBodyTag stays 0
+                // when linking fails.
+                ufs.Wave.CreateLinkedBody(bodyTag, FatherTag, workPart, IsInit, out linkFeatureTag);
+                ufs.Modl.AskFeatBody(linkFeatureTag, out linkedBodyTag);
             }
             catch (Exception ex)
             {
                 UI.GetUI().NXMessageBox.Show("GetWaveLinkBodyTag", NXMessageBox.DialogType.Error, ex.ToString());
             }
-            return t;
+            return linkedBodyTag;
         }
 
         /// <summary>

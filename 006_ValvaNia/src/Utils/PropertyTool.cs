@@ -343,7 +343,7 @@ namespace ValvaNia.Utils
 		{
 			bool hasAttribute = false;
 			object result = null;
-			List<NXObject.AttributeType> list = new List<NXObject.AttributeType>
+			List<NXObject.AttributeType> attributeTypes = new List<NXObject.AttributeType>
 			{
 				NXObject.AttributeType.Boolean,
 				NXObject.AttributeType.Integer,
@@ -355,7 +355,7 @@ namespace ValvaNia.Utils
 			// under several types, the last in this list wins: Boolean, Integer, Real, String,
 			// Time. A Time value that fails DateTime.TryParse keeps whatever an earlier type
 			// produced. Returns null when the title is absent under all five.
-			foreach (NXObject.AttributeType item in list)
+			foreach (NXObject.AttributeType item in attributeTypes)
 			{
 				hasAttribute = obj.HasUserAttribute(Title, item, 0);
 				if (hasAttribute)
@@ -398,7 +398,7 @@ namespace ValvaNia.Utils
 		public static bool CheckPropertyExist(NXObject obj, string title)
 		{
 			bool hasAttribute = false;
-			List<NXObject.AttributeType> list = new List<NXObject.AttributeType>
+			List<NXObject.AttributeType> attributeTypes = new List<NXObject.AttributeType>
 			{
 				NXObject.AttributeType.Boolean,
 				NXObject.AttributeType.Integer,
@@ -406,7 +406,7 @@ namespace ValvaNia.Utils
 				NXObject.AttributeType.String,
 				NXObject.AttributeType.Time
 			};
-			foreach (NXObject.AttributeType item in list)
+			foreach (NXObject.AttributeType item in attributeTypes)
 			{
 				hasAttribute = obj.HasUserAttribute(title, item, 0);
 				if (hasAttribute)
@@ -572,7 +572,7 @@ namespace ValvaNia.Utils
 		/// </summary>
 		public static void DeleteAllAttributes(List<NXObject> objs)
 		{
-			List<NXObject.AttributeType> list = new List<NXObject.AttributeType>
+			List<NXObject.AttributeType> attributeTypes = new List<NXObject.AttributeType>
 			{
 				NXObject.AttributeType.Boolean,
 				NXObject.AttributeType.Integer,
@@ -582,7 +582,7 @@ namespace ValvaNia.Utils
 			};
 			try
 			{
-				foreach (NXObject.AttributeType item in list)
+				foreach (NXObject.AttributeType item in attributeTypes)
 				{
 					foreach (NXObject nxObj in objs)
 					{
@@ -623,7 +623,7 @@ namespace ValvaNia.Utils
 		/// </summary>
 		public static void DeleteAttributes(List<NXObject> objs, string title)
 		{
-			List<NXObject.AttributeType> list = new List<NXObject.AttributeType>
+			List<NXObject.AttributeType> attributeTypes = new List<NXObject.AttributeType>
 			{
 				NXObject.AttributeType.Boolean,
 				NXObject.AttributeType.Integer,
@@ -634,7 +634,7 @@ namespace ValvaNia.Utils
 			try
 			{
 				bool hasAttribute = false;
-				foreach (NXObject.AttributeType item in list)
+				foreach (NXObject.AttributeType item in attributeTypes)
 				{
 					foreach (NXObject nxObj in objs)
 					{

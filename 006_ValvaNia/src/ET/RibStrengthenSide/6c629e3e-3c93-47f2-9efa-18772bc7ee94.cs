@@ -339,11 +339,11 @@ namespace ValvaNia.ET.RibStrengthenSide
             if (FaceTag == NXOpen.Tag.Null)return null;
 
             // The cast result is used without a null check, so the tag must refer to a face.
-            var em = NXOpen.Utilities.NXObjectManager.Get(FaceTag) as Face;
+            var sideFace = NXOpen.Utilities.NXObjectManager.Get(FaceTag) as Face;
 
             // GetData may move the WCS while it aligns to the top face; its P3 and M3 hold the
             // resulting frame.
-            RibStrengthenSideData data = GetData(em.GetBody().Tag);
+            RibStrengthenSideData data = GetData(sideFace.GetBody().Tag);
             if (data == null)return null;
             Part p = NXOpen.Session.GetSession().Parts.Work;
 

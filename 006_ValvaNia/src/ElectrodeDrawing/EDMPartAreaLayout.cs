@@ -118,10 +118,10 @@ namespace ValvaNia.ElectrodeDrawing
 
             // The top and front views stack vertically, so width and height add up against the
             // area height while length alone runs across the width.
-            double val1 = partBox.WcsWidth + partBox.WcsHeight;
+            double stackedHeight = partBox.WcsWidth + partBox.WcsHeight;
             double xDimension = partBox.WcsLength;
 
-            if (val1 > xDimension)
+            if (stackedHeight > xDimension)
             {
                 isHorizontal = false;
             }
@@ -131,13 +131,13 @@ namespace ValvaNia.ElectrodeDrawing
             }
 
             //dr: 对于已知的工件高宽
-            var dr = (DrawingConfig.AssPartTopViewArea.Height - (DrawingConfig.CoordinaterDimensionSize.Width + DrawingConfig.ReferenceAngleTagsWidth * 2)) / val1;
+            var dr = (DrawingConfig.AssPartTopViewArea.Height - (DrawingConfig.CoordinaterDimensionSize.Width + DrawingConfig.ReferenceAngleTagsWidth * 2)) / stackedHeight;
             //lengthScale: 对于已知的工件长度
             var lengthScale = (DrawingConfig.AssPartTopViewArea.Width - (DrawingConfig.CoordinaterDimensionSize.Width + DrawingConfig.ReferenceAngleTagsWidth * 2)) / xDimension;
             // Taking the smaller ratio keeps the part inside both directions. With a length ratio
             // of (400 - 30) / 250 = 1.48, the scale is 1.48.
-            var val2 = Math.Min(dr, lengthScale);
-            PartScale = (float)(val2);
+            var fitScale = Math.Min(dr, lengthScale);
+            PartScale = (float)(fitScale);
         }
 
         public double GetPartViewScale()
@@ -170,9 +170,9 @@ namespace ValvaNia.ElectrodeDrawing
 
             // The isometric box width is fitted to the area height and its length to the area
             // width, and the smaller ratio is returned.
-            var val1 = DrawingConfig.AssPartIsometricView.Height / dimension1;
-            var val2 = DrawingConfig.AssPartIsometricView.Width / xDimension;
-            return Math.Min(val1, val2);
+            var heightScale = DrawingConfig.AssPartIsometricView.Height / dimension1;
+            var widthScale = DrawingConfig.AssPartIsometricView.Width / xDimension;
+            return Math.Min(heightScale, widthScale);
         }
 
         public double[] CalcIsoViewRectangle()

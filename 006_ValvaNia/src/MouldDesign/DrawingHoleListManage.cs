@@ -303,18 +303,18 @@ namespace ValvaNia.MouldDesign
                 anchPoint3d.Y += (anchPoint.Y + data.BaseV.Origin.Y) * data.Scale;
 
 
-                double[] data1 = Utils.CalcTools.GetWCSPoint(new double[] { data.BaseV.AbsoluteOrigin.X, data.BaseV.AbsoluteOrigin.Y, data.BaseV.AbsoluteOrigin.Z });//视图原点转工作坐标
+                double[] wcsPoint = Utils.CalcTools.GetWCSPoint(new double[] { data.BaseV.AbsoluteOrigin.X, data.BaseV.AbsoluteOrigin.Y, data.BaseV.AbsoluteOrigin.Z });//视图原点转工作坐标
                 // The first two terms cancel to anchPoint.X, so X = anchPoint.X + (dimension X −
                 // anchor X) / scale, e.g. 10 + (130 − 100) / 2 = 25. Z stays at the WCS Z of the
                 // view origin.
-                data1[0] = data1[0] - (data1[0] - anchPoint.X) + (data.OrdinateDim.AnnotationOrigin.X - anchPoint3d.X) / data.Scale;
-                data1[1] = data1[1] - (data1[1] - anchPoint.Y) + (data.OrdinateDim.AnnotationOrigin.Y - anchPoint3d.Y) / data.Scale;
+                wcsPoint[0] = wcsPoint[0] - (wcsPoint[0] - anchPoint.X) + (data.OrdinateDim.AnnotationOrigin.X - anchPoint3d.X) / data.Scale;
+                wcsPoint[1] = wcsPoint[1] - (wcsPoint[1] - anchPoint.Y) + (data.OrdinateDim.AnnotationOrigin.Y - anchPoint3d.Y) / data.Scale;
 
                 // The conversion runs while the WCS still holds the view matrix. finally restores
                 // the WCS only afterwards.
-                var data2 = Utils.CalcTools.GetAbsPoint(data1);
+                var absPoint = Utils.CalcTools.GetAbsPoint(wcsPoint);
                 data.BaseVP3 = anchPoint3d;
-                data.OrdDimAbsP3 = new NXOpen.Point3d(data2[0], data2[1], data2[2]);
+                data.OrdDimAbsP3 = new NXOpen.Point3d(absPoint[0], absPoint[1], absPoint[2]);
                 return true;
             }
             catch (Exception ex)

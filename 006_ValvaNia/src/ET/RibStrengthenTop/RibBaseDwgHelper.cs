@@ -217,7 +217,7 @@ namespace ValvaNia.ET.RibStrengthenTop
             Tag[] edges;
             ufs.Modl.AskBodyEdges(block_body_tag, out edges);
             var tags = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
-            List<DetailedBox> list = new List<DetailedBox>();
+            List<DetailedBox> verticalEdges = new List<DetailedBox>();
 
             foreach (Tag item in edges)
             {
@@ -227,11 +227,11 @@ namespace ValvaNia.ET.RibStrengthenTop
                 // 3 decimals.
                 if (Math.Round(boxData.WcsPoint1[2], 3) != Math.Round(boxData.WcsPoint2[2], 3))
                 {
-                    list.Add(boxData);
+                    verticalEdges.Add(boxData);
                 }
             }
             // One edge per corner is needed, so fewer than 4 aborts without any rounding.
-            if (list.Count < 4)
+            if (verticalEdges.Count < 4)
             {
                 throw new Exception(RibStrengthenTopRes.Insufficient_number_of_vertical_edges_to_complete_the_twosided_chamfer);//完成两侧倒角的垂直边数量不足
             }
@@ -239,26 +239,26 @@ namespace ValvaNia.ET.RibStrengthenTop
 
             //2.按照x，Y轴的原点边距离排序
             var locationComparer1 = new Utils.Data.Compare.BoxDataLocationComparer(Utils.Data.Compare.LocationTypeEnum.LeftBottom);
-            list.Sort(locationComparer1);
+            verticalEdges.Sort(locationComparer1);
             // After each sort the first element is taken as the edge for that corner comparer.
-            var data1 = list[0];
+            var leftBottomEdge = verticalEdges[0];
             var locationComparer2 = new Utils.Data.Compare.BoxDataLocationComparer(Utils.Data.Compare.LocationTypeEnum.LeftTop);
-            list.Sort(locationComparer2);
-            var data2 = list[0];
+            verticalEdges.Sort(locationComparer2);
+            var leftTopEdge = verticalEdges[0];
 
 
             var locationComparer3 = new Utils.Data.Compare.BoxDataLocationComparer(Utils.Data.Compare.LocationTypeEnum.RightBottom);
-            list.Sort(locationComparer3);
-            var data3 = list[0];
+            verticalEdges.Sort(locationComparer3);
+            var rightBottomEdge = verticalEdges[0];
             var locationComparer4 = new Utils.Data.Compare.BoxDataLocationComparer(Utils.Data.Compare.LocationTypeEnum.RightTop);
-            list.Sort(locationComparer4);
-            var data4 = list[0];
+            verticalEdges.Sort(locationComparer4);
+            var rightTopEdge = verticalEdges[0];
 
             if (IsCreateBlend)
             {
                 // Each edge is blended on its own. A failed edge returns Tag.Null and the rest
                 // still run.
-                CreateBlend(data2.Tag, Radius); CreateBlend(data1.Tag, Radius); CreateBlend(data3.Tag, Radius); CreateBlend(data4.Tag, Radius);
+                CreateBlend(leftTopEdge.Tag, Radius); CreateBlend(leftBottomEdge.Tag, Radius); CreateBlend(rightBottomEdge.Tag, Radius); CreateBlend(rightTopEdge.Tag, Radius);
             }
         }
 

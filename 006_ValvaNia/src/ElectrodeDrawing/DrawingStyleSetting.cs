@@ -75,13 +75,13 @@ namespace ValvaNia.ElectrodeDrawing
                 pref.ArrowheadLength = 2.0;
                 // Color 186 with a solid font and undefined width is applied to every extension
                 // line, arrowhead and arrow line on both sides.
-                var colrFont1 = new LineCfw(186, DisplayableObject.ObjectFont.Solid, NXOpen.Annotations.LineWidth.Undefined);
-                pref.SetFirstExtensionLineCfw(colrFont1);
-                pref.SetFirstArrowheadCfw(colrFont1);
-                pref.SetFirstArrowLineCfw(colrFont1);
-                pref.SetSecondExtensionLineCfw(colrFont1);
-                pref.SetSecondArrowheadCfw(colrFont1);
-                pref.SetSecondArrowLineCfw(colrFont1);
+                var lineCfw = new LineCfw(186, DisplayableObject.ObjectFont.Solid, NXOpen.Annotations.LineWidth.Undefined);
+                pref.SetFirstExtensionLineCfw(lineCfw);
+                pref.SetFirstArrowheadCfw(lineCfw);
+                pref.SetFirstArrowLineCfw(lineCfw);
+                pref.SetSecondExtensionLineCfw(lineCfw);
+                pref.SetSecondArrowheadCfw(lineCfw);
+                pref.SetSecondArrowLineCfw(lineCfw);
                 ((BasePart)workPart).Annotations.Preferences.SetLineAndArrowPreferences(pref);
             }
             catch (Exception ex)
@@ -106,16 +106,16 @@ namespace ValvaNia.ElectrodeDrawing
                 preferencesBuilder.ViewStyle.ViewStyleHiddenLines.Width = Width.Normal;
                 // Only the first Dimension entry is used; if there is none, the dimension
                 // lettering is left alone.
-                var drWentityStyle1 = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.DimensionStyle).FirstOrDefault();
-                if (drWentityStyle1 != null)
+                var dimensionStyle = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.DimensionStyle).FirstOrDefault();
+                if (dimensionStyle != null)
                 {
-                    SetDimensionStyle(preferencesBuilder, drWentityStyle1);
+                    SetDimensionStyle(preferencesBuilder, dimensionStyle);
                 }
                 // The first General entry drives general text; later duplicates are ignored.
-                var drWentityStyle2 = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.TextStyle).FirstOrDefault();
-                if (drWentityStyle2 != null)
+                var textStyle = _drawingConfig.DimensionStyles.Where(d => d.DimensionTextStyle == DimensionTextStyleEnum.TextStyle).FirstOrDefault();
+                if (textStyle != null)
                 {
-                    SetTextStyle(preferencesBuilder, drWentityStyle2);
+                    SetTextStyle(preferencesBuilder, textStyle);
                 }
                 preferencesBuilder.Commit();
             }

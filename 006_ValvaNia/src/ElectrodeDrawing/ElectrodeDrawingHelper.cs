@@ -990,13 +990,13 @@ namespace ValvaNia.ElectrodeDrawing
                     if (data.DrawingConfig.WorkstationType == WorkstationEnum.MultiStation && sheetD.MultiBodyElectrode != null && sheetD.ElectrodeCoordinates.Count > 1)
                     {
                         float pageWidth1 = data.DrawingConfig.PageSize.Width;
-                        var ch1 = new MultiWorkstationCoordTableHelp(sheetD.ElectrodeCoordinates, viewLable, data.DrawingConfig.DimensionDecimalPlaces, pageWidth1, data.DrawingConfig.MultiWorkstationCoordColumnLabels);
-                        ch1.CreateTable();
+                        var multiWorkstationTable = new MultiWorkstationCoordTableHelp(sheetD.ElectrodeCoordinates, viewLable, data.DrawingConfig.DimensionDecimalPlaces, pageWidth1, data.DrawingConfig.MultiWorkstationCoordColumnLabels);
+                        multiWorkstationTable.CreateTable();
                     }
                     else
                     {
-                        var ch = new ElectrodeDrawCoordTableHelp(sheetD.ElectrodeCoordinates, viewLable, data.DrawingConfig.DimensionDecimalPlaces, data.DrawingConfig.CoordinateTableWidth);
-                        ch.CreateTableLeaderNotes();
+                        var coordinateTable = new ElectrodeDrawCoordTableHelp(sheetD.ElectrodeCoordinates, viewLable, data.DrawingConfig.DimensionDecimalPlaces, data.DrawingConfig.CoordinateTableWidth);
+                        coordinateTable.CreateTableLeaderNotes();
                     }
                     break;
                 case ViewLableTypeEnum.PartPath:

@@ -290,64 +290,64 @@ namespace ValvaNia.ElectrodeTools
                 // pp[0] + Dim_X2 equals WcsMinX - OffsetValue, so this handle sits on the offset
                 // face of the box, not on the extended face. It is centred on the other two axes
                 // of the full block.
-                double[] pp1 = new double[]
+                double[] x2HandlePoint = new double[]
                 {
                     pp[0]+Dim_X2,
                     pp[1]+Bsize.Width/2,
                     pp[2]+Bsize.Height/2,
                 };
-                absPoint = CalcTools.GetAbsPoint(pp1);
+                absPoint = CalcTools.GetAbsPoint(x2HandlePoint);
                 X2HandleOrigin = new Point3d(absPoint[0], absPoint[1], absPoint[2]);
 
                 // pp[0] + Length - Dim_X1 works out to WcsMaxX + OffsetValue, the opposite offset
                 // face. Both X handles therefore stay put while their extension changes.
-                double[] pp2 = new double[]
+                double[] x1HandlePoint = new double[]
                 {
                     pp[0]+Bsize.Length-Dim_X1,
                     pp[1]+Bsize.Width/2,
                     pp[2]+Bsize.Height/2,
                 };
-                absPoint = CalcTools.GetAbsPoint(pp2);
+                absPoint = CalcTools.GetAbsPoint(x1HandlePoint);
                 X1HandleOrigin = new Point3d(absPoint[0], absPoint[1], absPoint[2]);
 
                 // Same rule for Y: the Y2 handle is at WcsMinY - OffsetValue.
-                double[] pp3 = new double[]
+                double[] y2HandlePoint = new double[]
                 {
                     pp[0]+Bsize.Length/2,
                     pp[1]+Dim_Y2,
                     pp[2]+Bsize.Height/2,
                 };
-                absPoint = CalcTools.GetAbsPoint(pp3);
+                absPoint = CalcTools.GetAbsPoint(y2HandlePoint);
                 Y2HandleOrigin = new Point3d(absPoint[0], absPoint[1], absPoint[2]);
 
                 // The Y1 handle is at WcsMaxY + OffsetValue.
-                double[] pp4 = new double[]
+                double[] y1HandlePoint = new double[]
                 {
                     pp[0]+Bsize.Length/2,
                     pp[1]+Bsize.Width-Dim_Y1,
                     pp[2]+Bsize.Height/2,
                 };
-                absPoint = CalcTools.GetAbsPoint(pp4);
+                absPoint = CalcTools.GetAbsPoint(y1HandlePoint);
                 Y1HandleOrigin = new Point3d(absPoint[0], absPoint[1], absPoint[2]);
 
                 // The Z2 handle is at WcsMinZ - OffsetValue, centred in X and Y.
-                double[] pp5 = new double[]
+                double[] z2HandlePoint = new double[]
                 {
                     pp[0]+Bsize.Length/2,
                     pp[1]+Bsize.Width/2,
                     pp[2]+Dim_Z2,
                 };
-                absPoint = CalcTools.GetAbsPoint(pp5);
+                absPoint = CalcTools.GetAbsPoint(z2HandlePoint);
                 Z2HandleOrigin = new Point3d(absPoint[0], absPoint[1], absPoint[2]);
 
                 // The Z1 handle is at WcsMaxZ + OffsetValue.
-                double[] pp6 = new double[]
+                double[] z1HandlePoint = new double[]
                 {
                     pp[0]+Bsize.Length/2,
                     pp[1]+Bsize.Width/2,
                     pp[2]+Bsize.Height-Dim_Z1,
                 };
-                absPoint = CalcTools.GetAbsPoint(pp6);
+                absPoint = CalcTools.GetAbsPoint(z1HandlePoint);
                 Z1HandleOrigin = new Point3d(absPoint[0], absPoint[1], absPoint[2]);
             }
         }

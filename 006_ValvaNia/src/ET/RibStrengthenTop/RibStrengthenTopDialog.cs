@@ -57,11 +57,11 @@ namespace ValvaNia.ET.RibStrengthenTop
             else
             {
                 //计算对角线长度
-                double SidesLen1 = Data.RibBox.WcsLength;
-                double SidesLen2 = Data.RibBox.WcsWidth;
+                double boxLength = Data.RibBox.WcsLength;
+                double boxWidth = Data.RibBox.WcsWidth;
                 // The diameter is the rib box diagonal, so the circle covers the rectangle. Sides
                 // 30 and 40 give sqrt(15²+20²)*2 = 50.
-                double diam = Math.Sqrt(SidesLen1 / 2 * SidesLen1 / 2 + SidesLen2 / 2 * SidesLen2 / 2) * 2;
+                double diam = Math.Sqrt(boxLength / 2 * boxLength / 2 + boxWidth / 2 * boxWidth / 2) * 2;
 
                 Data.Diam = diam;
 

@@ -212,12 +212,10 @@ namespace ValvaNia.ElectrodeAssembly
 
 		private void OnSelectionChanged(ValvaNia.ElectrodeAssembly.CreateComponentData data)
 		{
-			bool flag = data != null && data.SelectObjects != null && data.SelectObjects.Length >= 1;
-			if (flag)
+			if (data != null && data.SelectObjects != null && data.SelectObjects.Length >= 1)
 			{
 				NXOpen.Assemblies.Component component = data.SelectObjects[0] as NXOpen.Assemblies.Component;
-				bool flag2 = component != null && component.Prototype != null;
-				if (flag2)
+				if (component != null && component.Prototype != null)
 				{
 					this.ReadPartInformation(data, (NXOpen.NXObject)component.Prototype);
 					this.RefreshControls();
@@ -234,8 +232,7 @@ namespace ValvaNia.ElectrodeAssembly
 		{
 			SystemConfig config = ConfigData.Config;
 			DesignInformationInterface defaultDesignInterface = config.DefaultDesignInterface;
-			bool flag = defaultDesignInterface != null;
-			if (flag)
+			if (defaultDesignInterface != null)
 			{
 				// A dynamic "MouldProperty" object is built whose property names come from the
 				// config values, then filled from the part's attributes.
@@ -243,46 +240,39 @@ namespace ValvaNia.ElectrodeAssembly
 				object obj = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
 				PropertyTool.ReadPropertyToObject(obj, source);
 				object propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.MouldIDAttributeName);
-				bool flag2 = propertyValueByName != null;
-				if (flag2)
+				if (propertyValueByName != null)
 				{
 					data.MouldID = Convert.ToString(propertyValueByName);
 				}
 				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.PartNoAttributeName);
-				bool flag3 = propertyValueByName != null;
-				if (flag3)
+				if (propertyValueByName != null)
 				{
 					data.PartNumber = Convert.ToString(propertyValueByName);
 				}
 				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.PartNameAttributeName);
-				bool flag4 = propertyValueByName != null;
-				if (flag4)
+				if (propertyValueByName != null)
 				{
 					data.PartName = Convert.ToString(propertyValueByName);
 				}
 				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.PartMaterialAttributeName);
-				bool flag5 = propertyValueByName != null;
-				if (flag5)
+				if (propertyValueByName != null)
 				{
 					data.PartMaterial = Convert.ToString(propertyValueByName);
 				}
 				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.DesignerAttributeName);
-				bool flag6 = propertyValueByName != null;
-				if (flag6)
+				if (propertyValueByName != null)
 				{
 					data.Designers = Convert.ToString(propertyValueByName);
 				}
 				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.CustomerAttributeName);
-				bool flag7 = propertyValueByName != null;
-				if (flag7)
+				if (propertyValueByName != null)
 				{
 					data.CustomerInformation = Convert.ToString(propertyValueByName);
 				}
 			}
 			// Falls back to the part name only when MouldID is still null. An empty string is kept
 			// as it is.
-			bool flag8 = data.MouldID == null;
-			if (flag8)
+			if (data.MouldID == null)
 			{
 				data.MouldID = source.Name;
 			}
@@ -297,8 +287,7 @@ namespace ValvaNia.ElectrodeAssembly
 		private void UpdatePreviewName(ValvaNia.ElectrodeAssembly.CreateComponentData data)
 		{
 			SystemConfig config = ConfigData.Config;
-			bool isElectrode = data.IsElectrode;
-			if (isElectrode)
+			if (data.IsElectrode)
 			{
 				string electrodeComponentNameRule = config.ElectrodeComponentNameRule;
 				electrodeComponentNameRule = electrodeComponentNameRule.Replace("{MouldID}", data.MouldID);
@@ -321,8 +310,7 @@ namespace ValvaNia.ElectrodeAssembly
 		/// </summary>
 		public void UpdateSelectionFilter()
 		{
-			bool flag = this.Data.ObjectType == SelectObjectTypeEnum.Component;
-			if (flag)
+			if (this.Data.ObjectType == SelectObjectTypeEnum.Component)
 			{
 				NXOpen.Selection.SelectionAction action = NXOpen.Selection.SelectionAction.ClearAndEnableSpecific;
 				NXOpen.Selection.MaskTriple[] filterTriples = new NXOpen.Selection.MaskTriple[]

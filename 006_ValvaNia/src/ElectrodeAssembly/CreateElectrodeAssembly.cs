@@ -22,16 +22,14 @@ namespace ValvaNia.ElectrodeAssembly
 
 		public static void Main()
 		{
-			bool flag = !PubTools.CheckWorkPrtExist();
-			if (!flag)
+			if (PubTools.CheckWorkPrtExist())
 			{
 				Part workPart = NXOpen.Session.GetSession().Parts.Display;
 				ElectrodeAssemblyComponents propertyToObject = new ElectrodeAssemblyComponents();
 				PropertyTool.ReadPropertyToObject(propertyToObject, workPart);
 				// The command is refused when the displayed part is already tagged as an electrode
 				// or program assembly, which stops an assembly being nested in another.
-				bool flag2 = propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents || propertyToObject.Object_Type == ObjectTypeEnum.ProgramAssemblyComponents;
-				if (flag2)
+				if (propertyToObject.Object_Type == ObjectTypeEnum.ElectrodeAssemblyComponents || propertyToObject.Object_Type == ObjectTypeEnum.ProgramAssemblyComponents)
 				{
 					UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Warning, CreateElectrodeAssemblyRes.The_electrode_assembly_exists);
 				}
@@ -64,42 +62,36 @@ namespace ValvaNia.ElectrodeAssembly
 			Part workPart = NXOpen.Session.GetSession().Parts.Display;
 			SystemConfig config = ConfigData.Config;
 			DesignInformationInterface defaultDesignInterface = config.DefaultDesignInterface;
-			bool flag = defaultDesignInterface != null;
-			if (flag)
+			if (defaultDesignInterface != null)
 			{
 				List<string> objectPropertyValue = ReflectionTool.GetObjectPropertyValue(config.DefaultDesignInterface);
 				object obj = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
 				PropertyTool.ReadPropertyToObject(obj, workPart);
 				object propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.MouldIDAttributeName);
-				bool flag2 = propertyValueByName != null;
-				if (flag2)
+				if (propertyValueByName != null)
 				{
 					data.MouldID = Convert.ToString(propertyValueByName);
 				}
 				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.CustomerAttributeName);
-				bool flag3 = propertyValueByName != null;
-				if (flag3)
+				if (propertyValueByName != null)
 				{
 					data.Customer = Convert.ToString(propertyValueByName);
 				}
 			}
 			// Falls back to the part name only when no mould ID attribute was found. The value is
 			// then used for the regex and the assembly name.
-			bool flag4 = data.MouldID == null;
-			if (flag4)
+			if (data.MouldID == null)
 			{
 				data.MouldID = workPart.Name;
 			}
 			string text = string.Empty;
 			// The regex must define a named group "pro". When it does not match, the text stays
 			// empty and only the century prefix remains.
-			bool flag5 = ConfigData.Config.WorkPathRegex != string.Empty;
-			if (flag5)
+			if (ConfigData.Config.WorkPathRegex != string.Empty)
 			{
 				Regex regex = new Regex(ConfigData.Config.WorkPathRegex);
 				Match match = regex.Match(data.MouldID);
-				bool success = match.Success;
-				if (success)
+				if (match.Success)
 				{
 					text = match.Result("${pro}");
 				}
@@ -149,8 +141,7 @@ namespace ValvaNia.ElectrodeAssembly
 				// a component below.
 				NXOpen.Session.GetSession().Parts.SetDisplay(workPart, true, true, out loadStatus);
 				FileInfo fileInfo = new FileInfo(path);
-				bool exists = fileInfo.Exists;
-				if (exists)
+				if (fileInfo.Exists)
 				{
 					File.Delete(path);
 				}
@@ -173,8 +164,7 @@ namespace ValvaNia.ElectrodeAssembly
 				PropertyTool.SetProperty(designComponent, component);
 				// The folder must exist before SaveAs, since the path combines design root,
 				// temperature part, mould and electrode folder.
-				bool flag = !fileInfo.Directory.Exists;
-				if (flag)
+				if (!fileInfo.Directory.Exists)
 				{
 					Directory.CreateDirectory(fileInfo.Directory.FullName);
 				}
@@ -189,7 +179,7 @@ namespace ValvaNia.ElectrodeAssembly
 				// The assembly attributes mark the new part as an electrode matrix, and Main
 				// checks this same tag when deciding to refuse the command.
 				PropertyTool.SetProperty(electrodeAssemblyComponents, part);
-				PartSaveStatus partSaveStatus = part.SaveAs(path);
+				part.SaveAs(path);
 			}
 			catch (Exception ex)
 			{

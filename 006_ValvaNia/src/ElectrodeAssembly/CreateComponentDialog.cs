@@ -81,30 +81,30 @@ namespace ValvaNia.ElectrodeAssembly
 			this.labelComponentNamePreview.GetProperties().SetString("Label", this.Data.PreviewFileName);
 			// Config lists may be separated by commas or semicolons, and empty entries are
 			// dropped. For example "A,,B;C" gives the items A, B and C.
-			string[] array = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.PartNameBaseInformation.Split(new string[]
+			string[] listItems = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.PartNameBaseInformation.Split(new string[]
 			{
 				",",
 				";"
 			}, StringSplitOptions.RemoveEmptyEntries);
-			this.stringPartName.GetProperties().SetStrings("ListItems", array);
-			array = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.PartsMaterialBaseInformation.Split(new string[]
+			this.stringPartName.GetProperties().SetStrings("ListItems", listItems);
+			listItems = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.PartsMaterialBaseInformation.Split(new string[]
 			{
 				",",
 				";"
 			}, StringSplitOptions.RemoveEmptyEntries);
-			this.stringPartMaterial.GetProperties().SetStrings("ListItems", array);
-			array = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.DesignerBaseInformation.Split(new string[]
+			this.stringPartMaterial.GetProperties().SetStrings("ListItems", listItems);
+			listItems = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.DesignerBaseInformation.Split(new string[]
 			{
 				",",
 				";"
 			}, StringSplitOptions.RemoveEmptyEntries);
-			this.stringDesigners.GetProperties().SetStrings("ListItems", array);
-			array = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.CustomerBaseInformation.Split(new string[]
+			this.stringDesigners.GetProperties().SetStrings("ListItems", listItems);
+			listItems = GalnoZo.Config.ConfigData.Config.DefaultDesignInterface.CustomerBaseInformation.Split(new string[]
 			{
 				",",
 				";"
 			}, StringSplitOptions.RemoveEmptyEntries);
-			this.stringCustomerInformation.GetProperties().SetStrings("ListItems", array);
+			this.stringCustomerInformation.GetProperties().SetStrings("ListItems", listItems);
 		}
 
 		public override void dialogShown_cb()
@@ -237,34 +237,34 @@ namespace ValvaNia.ElectrodeAssembly
 				// A dynamic "MouldProperty" object is built whose property names come from the
 				// config values, then filled from the part's attributes.
 				List<string> objectPropertyValue = ReflectionTool.GetObjectPropertyValue(config.DefaultDesignInterface);
-				object obj = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
-				PropertyTool.ReadPropertyToObject(obj, source);
-				object propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.MouldIDAttributeName);
+				object mouldProperty = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
+				PropertyTool.ReadPropertyToObject(mouldProperty, source);
+				object propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.MouldIDAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.MouldID = Convert.ToString(propertyValueByName);
 				}
-				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.PartNoAttributeName);
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.PartNoAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.PartNumber = Convert.ToString(propertyValueByName);
 				}
-				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.PartNameAttributeName);
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.PartNameAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.PartName = Convert.ToString(propertyValueByName);
 				}
-				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.PartMaterialAttributeName);
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.PartMaterialAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.PartMaterial = Convert.ToString(propertyValueByName);
 				}
-				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.DesignerAttributeName);
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.DesignerAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.Designers = Convert.ToString(propertyValueByName);
 				}
-				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.CustomerAttributeName);
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.CustomerAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.CustomerInformation = Convert.ToString(propertyValueByName);

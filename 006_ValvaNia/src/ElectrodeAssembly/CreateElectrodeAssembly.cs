@@ -38,18 +38,18 @@ namespace ValvaNia.ElectrodeAssembly
 					CreateElectrodeAssemblyDialog createElectrodeAssemblyDialog = new CreateElectrodeAssemblyDialog();
 					createElectrodeAssemblyDialog.BindData(new ControlViewModel());
 					LoadDefaults(createElectrodeAssemblyDialog.Data);
-					bool flag3 = false;
+					bool dataValidated = false;
 					// The dialog is shown again until the data validates or the user leaves with
 					// anything other than OK. Only validated data reaches CreateAssembly.
 					while (createElectrodeAssemblyDialog.Show(null) == NXOpen.Selection.Response.Ok)
 					{
 						if (createElectrodeAssemblyDialog.Data.Validate())
 						{
-							flag3 = true;
+							dataValidated = true;
 							break;
 						}
 					}
-					if (flag3)
+					if (dataValidated)
 					{
 						CreateAssembly(createElectrodeAssemblyDialog.Data);
 					}
@@ -65,14 +65,14 @@ namespace ValvaNia.ElectrodeAssembly
 			if (defaultDesignInterface != null)
 			{
 				List<string> objectPropertyValue = ReflectionTool.GetObjectPropertyValue(config.DefaultDesignInterface);
-				object obj = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
-				PropertyTool.ReadPropertyToObject(obj, workPart);
-				object propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.MouldIDAttributeName);
+				object mouldProperty = ReflectionTool.GetDynamic("MouldProperty", objectPropertyValue);
+				PropertyTool.ReadPropertyToObject(mouldProperty, workPart);
+				object propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.MouldIDAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.MouldID = Convert.ToString(propertyValueByName);
 				}
-				propertyValueByName = ReflectionTool.GetPropertyValueByName(obj, defaultDesignInterface.CustomerAttributeName);
+				propertyValueByName = ReflectionTool.GetPropertyValueByName(mouldProperty, defaultDesignInterface.CustomerAttributeName);
 				if (propertyValueByName != null)
 				{
 					data.Customer = Convert.ToString(propertyValueByName);
@@ -84,7 +84,7 @@ namespace ValvaNia.ElectrodeAssembly
 			{
 				data.MouldID = workPart.Name;
 			}
-			string text = string.Empty;
+			string serialYear = string.Empty;
 			// The regex must define a named group "pro". When it does not match, the text stays
 			// empty and only the century prefix remains.
 			if (ConfigData.Config.WorkPathRegex != string.Empty)
@@ -93,14 +93,14 @@ namespace ValvaNia.ElectrodeAssembly
 				Match match = regex.Match(data.MouldID);
 				if (match.Success)
 				{
-					text = match.Result("${pro}");
+					serialYear = match.Result("${pro}");
 				}
 			}
 			// The first two digits of the current year, so a year 2024 with pro "123" gives
 			// "20123".
-			text = DateTime.Now.Year.ToString().Substring(0, 2) + text;
+			serialYear = DateTime.Now.Year.ToString().Substring(0, 2) + serialYear;
 			data.WorkPath = config.ElectrodeWorkPath;
-			data.SerialYear = text;
+			data.SerialYear = serialYear;
 			data.AssemblyName = $"{data.MouldID}" + ConfigData.Config.ElectrodeAssemblySuffix;
 		}
 
@@ -110,7 +110,7 @@ namespace ValvaNia.ElectrodeAssembly
 			{
 				NXOpen.Session theSession = NXOpen.Session.GetSession();
 				Part workPart = theSession.Parts.Display;
-				string text = Path.Combine(new string[]
+				string assemblyPath = Path.Combine(new string[]
 				{
 					data.DesignRoot,
 					data.TemperatureParName,
@@ -118,12 +118,12 @@ namespace ValvaNia.ElectrodeAssembly
 					ConfigData.Config.ElectrodeFolderName,
 					data.ComponentName + ".prt"
 				});
-				bool flag = File.Exists(text);
+				bool fileExists = File.Exists(assemblyPath);
 				// When the target file exists, the user must confirm, and the existing file is
 				// then deleted in CreateAssemblyPart.
-				if (!flag || (flag && MessageBox.Show(text + "\r\n" + CreateElectrodeAssemblyRes.The_file_already_exists, CreateElectrodeAssemblyRes.Electrode_assembly_already_exists, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK))
+				if (!fileExists || (fileExists && MessageBox.Show(assemblyPath + "\r\n" + CreateElectrodeAssemblyRes.The_file_already_exists, CreateElectrodeAssemblyRes.Electrode_assembly_already_exists, MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.OK))
 				{
-					CreateAssemblyPart(text, data.ComponentName, workPart, ObjectTypeEnum.ElectrodeAssemblyComponents, data);
+					CreateAssemblyPart(assemblyPath, data.ComponentName, workPart, ObjectTypeEnum.ElectrodeAssemblyComponents, data);
 				}
 			}
 			catch (Exception ex)

@@ -564,41 +564,41 @@ namespace ValvaNia.ElectrodeAssembly
                         // component's attributes are read into it, so the field names can change
                         // in the configuration without changing this code.
                         List<string> attrInfo = Utils.ReflectionTool.GetObjectPropertyValue(config.DefaultDesignInterface);
-                        object dType = Utils.ReflectionTool.GetDynamic("MouldProperty", attrInfo);
+                        object mouldProperty = Utils.ReflectionTool.GetDynamic("MouldProperty", attrInfo);
 
-                        Utils.PropertyTool.ReadPropertyToObject(dType, comp);
-                        object obj = null;
+                        Utils.PropertyTool.ReadPropertyToObject(mouldProperty, comp);
+                        object attributeValue = null;
                         // Each design field is overwritten only when the attribute was found, so a
                         // missing attribute keeps whatever value the property object already held.
-                        obj = Utils.ReflectionTool.GetPropertyValueByName(dType, designInfo.MouldIDAttributeName);
-                        if (obj != null)
+                        attributeValue = Utils.ReflectionTool.GetPropertyValueByName(mouldProperty, designInfo.MouldIDAttributeName);
+                        if (attributeValue != null)
                         {
-                            property.Mould_ID = obj.ToString();
+                            property.Mould_ID = attributeValue.ToString();
                         }
-                        obj = Utils.ReflectionTool.GetPropertyValueByName(dType, designInfo.PartNoAttributeName);
-                        if (obj != null)
+                        attributeValue = Utils.ReflectionTool.GetPropertyValueByName(mouldProperty, designInfo.PartNoAttributeName);
+                        if (attributeValue != null)
                         {
-                            property.Part_ID = obj.ToString();
+                            property.Part_ID = attributeValue.ToString();
                         }
-                        obj = Utils.ReflectionTool.GetPropertyValueByName(dType, designInfo.PartNameAttributeName);
-                        if (obj != null)
+                        attributeValue = Utils.ReflectionTool.GetPropertyValueByName(mouldProperty, designInfo.PartNameAttributeName);
+                        if (attributeValue != null)
                         {
-                            property.Object_Name = obj.ToString();
+                            property.Object_Name = attributeValue.ToString();
                         }
-                        obj = Utils.ReflectionTool.GetPropertyValueByName(dType, designInfo.PartMaterialAttributeName);
-                        if (obj != null)
+                        attributeValue = Utils.ReflectionTool.GetPropertyValueByName(mouldProperty, designInfo.PartMaterialAttributeName);
+                        if (attributeValue != null)
                         {
-                            property.Material_Spec = obj.ToString();
+                            property.Material_Spec = attributeValue.ToString();
                         }
-                        obj = Utils.ReflectionTool.GetPropertyValueByName(dType, designInfo.DesignerAttributeName);
-                        if (obj != null)
+                        attributeValue = Utils.ReflectionTool.GetPropertyValueByName(mouldProperty, designInfo.DesignerAttributeName);
+                        if (attributeValue != null)
                         {
-                            property.Designer = obj.ToString();
+                            property.Designer = attributeValue.ToString();
                         }
-                        obj = Utils.ReflectionTool.GetPropertyValueByName(dType, designInfo.CustomerAttributeName);
-                        if (obj != null)
+                        attributeValue = Utils.ReflectionTool.GetPropertyValueByName(mouldProperty, designInfo.CustomerAttributeName);
+                        if (attributeValue != null)
                         {
-                            property.Customer = obj.ToString();
+                            property.Customer = attributeValue.ToString();
                         }
                     }
                     // The child is recorded before its own children are walked, so the tree keeps

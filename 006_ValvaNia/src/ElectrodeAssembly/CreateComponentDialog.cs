@@ -315,7 +315,7 @@ namespace ValvaNia.ElectrodeAssembly
 				NXOpen.Selection.SelectionAction action = NXOpen.Selection.SelectionAction.ClearAndEnableSpecific;
 				NXOpen.Selection.MaskTriple[] filterTriples = new NXOpen.Selection.MaskTriple[]
 				{
-					new NXOpen.Selection.MaskTriple(63, 0, 32)
+					new NXOpen.Selection.MaskTriple(NXOpen.UF.UFConstants.UF_component_type, 0, 32)
 				};
 				this.selectionObject.SetSelectionFilter(action, filterTriples);
 				this.selectionObject.PointOverlay = false;
@@ -326,7 +326,7 @@ namespace ValvaNia.ElectrodeAssembly
 				NXOpen.Selection.SelectionAction action = NXOpen.Selection.SelectionAction.ClearAndEnableSpecific;
 				NXOpen.Selection.MaskTriple[] filterTriples = new NXOpen.Selection.MaskTriple[]
 				{
-					new NXOpen.Selection.MaskTriple(70, 0, 36)
+					new NXOpen.Selection.MaskTriple(NXOpen.UF.UFConstants.UF_solid_type, 0, NXOpen.UF.UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY)
 				};
 				this.selectionObject.SetSelectionFilter(action, filterTriples);
 				this.selectionObject.PointOverlay = false;

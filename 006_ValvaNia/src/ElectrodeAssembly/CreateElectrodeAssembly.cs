@@ -153,7 +153,7 @@ namespace ValvaNia.ElectrodeAssembly
 				Tag tag;
 				// Unit flag 1 is passed to UF Part.New. The new part is created in session under
 				// the component name and saved to the target path only at the end.
-				ufsession.Part.New(name, 1, out tag);
+				ufsession.Part.New(name, UFConstants.UF_PART_METRIC, out tag);
 				Part part = (Part)NXObjectManager.Get(tag);
 				// The work part is added at the absolute origin and orientation, and it is tagged
 				// as a design component that records its source path.

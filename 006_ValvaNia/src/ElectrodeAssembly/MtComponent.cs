@@ -94,10 +94,10 @@ namespace ValvaNia.ElectrodeAssembly
 
                 var uFSession = NXOpen.UF.UFSession.GetUFSession();
                 var work = uFSession.Assem.AskWorkPart();
-                var origin = "Entire Part";
+                var referenceSetName = "Entire Part";
                 int topLvlRefOption = 1;
                 int ipartOccNum = -1;
-                double[] origin2 = new double[3];
+                double[] origin = new double[3];
                 // Six values give the X axis (1,0,0) and Y axis (0,1,0), so the new part gets
                 // absolute orientation at the origin.
                 double[] csys = new double[] { 1.0, 0.0,0.0,0.0,1.0,0.0 };
@@ -106,7 +106,7 @@ namespace ValvaNia.ElectrodeAssembly
                 // The count of 0 and the empty occurrence array mean no existing objects are moved
                 // into the new part.
                 uFSession.Assem.CreateComponentPart(workPart.Tag, data.PreviewFileName,
-                    origin, data.PreviewFileName, topLvlRefOption, ipartOccNum, origin2, csys,
+                    referenceSetName, data.PreviewFileName, topLvlRefOption, ipartOccNum, origin, csys,
                    0, existingOccs, ref existingPartOcc);
                 var occTag = uFSession.Assem.AskChildOfInstance(existingPartOcc);
                 // Looks only at direct children of the display root, matched by exact DisplayName.
@@ -124,61 +124,60 @@ namespace ValvaNia.ElectrodeAssembly
                     // subclasses are skipped.
                     if (selectObject.GetType() == typeof(NXOpen.Assemblies.Component))
                     {
-                        var assembly = selectObject as NXOpen.Assemblies.Component;
-                        if (assembly.Prototype != null)
+                        var selectedComponent = selectObject as NXOpen.Assemblies.Component;
+                        if (selectedComponent.Prototype != null)
                         {
                             NXOpen.Point3d point = default(NXOpen.Point3d);
                             NXOpen.Matrix3x3 orient = default(NXOpen.Matrix3x3);
-                            assembly.GetPosition(out point, out orient);
-                            origin2 = new double[] { point.X, point.Y, point.Z };
+                            selectedComponent.GetPosition(out point, out orient);
+                            origin = new double[] { point.X, point.Y, point.Z };
                             // All nine matrix values are copied so the added instance keeps the
                             // selected component's position and orientation.
                             csys = new double[] { orient.Xx, orient.Xy, orient.Xz, orient.Yx, orient.Yy, orient.Yz, orient.Zx, orient.Zy, orient.Zz };
-                            var sprototypePart = assembly.Prototype as NXOpen.Part;
-                            var coordinateOptions = NXOpen.Tag.Null;
+                            var sprototypePart = selectedComponent.Prototype as NXOpen.Part;
+                            var instanceTag = NXOpen.Tag.Null;
                             var layer = GalnoZo.Config.ConfigData.Config.ElectrodeComponentLayer;
                             NXOpen.UF.UFPart.LoadStatus loadStatus;
-                            // The variable origin holds the reference set name ("Entire Part").
                             // The prototype's Name is used as the instance name.
-                            uFSession.Assem.AddPartToAssembly(part.Tag, sprototypePart.FullPath, origin, sprototypePart.Name, origin2, csys, layer, out coordinateOptions, out loadStatus);
-                            var sresponse = (NXOpen.NXObject)NXOpen.Utilities.NXObjectManager.Get(coordinateOptions);
+                            uFSession.Assem.AddPartToAssembly(part.Tag, sprototypePart.FullPath, referenceSetName, sprototypePart.Name, origin, csys, layer, out instanceTag, out loadStatus);
+                            var instance = (NXOpen.NXObject)NXOpen.Utilities.NXObjectManager.Get(instanceTag);
 
-                            var iresponse = new DesignComponent();
-                            iresponse.Project_Path = sprototypePart.FullPath;
-                            iresponse.Object_Type = ObjectTypeEnum.DesingAssemblyComponents;
+                            var designComponent = new DesignComponent();
+                            designComponent.Project_Path = sprototypePart.FullPath;
+                            designComponent.Object_Type = ObjectTypeEnum.DesingAssemblyComponents;
                             // The new instance is tagged with the source file path so it can be
                             // traced back to its prototype.
-                            ValvaNia.Utils.PropertyTool.SetProperty(iresponse, sresponse);
+                            ValvaNia.Utils.PropertyTool.SetProperty(designComponent, instance);
 
                         }
                     }
                 }
 
-                var tp = new PartAssemblyComponents();
-                tp.Mould_ID = data.MouldID;
-                tp.Part_ID = data.PartNumber;
-                tp.Number_Of_Parts = Convert.ToInt32(data.PartQuantity);
-                tp.Object_Name = data.PartName;
-                tp.Customer = data.CustomerInformation;
-                tp.Designer = data.Designers;
-                tp.Materials = data.PartMaterial;
-                tp.Object_Type = ObjectTypeEnum.ElectrodeAssemblyComponents;
+                var partProperties = new PartAssemblyComponents();
+                partProperties.Mould_ID = data.MouldID;
+                partProperties.Part_ID = data.PartNumber;
+                partProperties.Number_Of_Parts = Convert.ToInt32(data.PartQuantity);
+                partProperties.Object_Name = data.PartName;
+                partProperties.Customer = data.CustomerInformation;
+                partProperties.Designer = data.Designers;
+                partProperties.Materials = data.PartMaterial;
+                partProperties.Object_Type = ObjectTypeEnum.ElectrodeAssemblyComponents;
                 // No null check here. A missing automation server config throws, the catch returns
                 // null, and Main stops looping.
-                tp.Creator = GalnoZo.Config.ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
-                tp.CreateAt = DateTime.Now;
-                tp.DateModified = DateTime.Now;
+                partProperties.Creator = GalnoZo.Config.ConfigData.Config.DefaultAutomationServerConfig.DefaultCreatorName;
+                partProperties.CreateAt = DateTime.Now;
+                partProperties.DateModified = DateTime.Now;
                 // Properties go on the new part itself, not on the component occurrence.
-                PropertyTool.SetProperty(tp, part);
-                var component1 = new MtComponent();
-                component1.ComponentName = component.DisplayName;
-                component1.NxComponent = component;
-                component1.ComponentType = MtComponentTypeEnum.ElectrodeComponent;
-                component1.ObjectProerty = tp;
-                ElectrodeAssemblyData.CreateComponent(component1);
+                PropertyTool.SetProperty(partProperties, part);
+                var mtComponent = new MtComponent();
+                mtComponent.ComponentName = component.DisplayName;
+                mtComponent.NxComponent = component;
+                mtComponent.ComponentType = MtComponentTypeEnum.ElectrodeComponent;
+                mtComponent.ObjectProerty = partProperties;
+                ElectrodeAssemblyData.CreateComponent(mtComponent);
 
                 NXOpen.Session.GetSession().Parts.SetWork(workPart);
-                return component1;
+                return mtComponent;
             }
             catch (Exception ex)
             {
@@ -196,14 +195,14 @@ namespace ValvaNia.ElectrodeAssembly
             var work = NXOpen.Session.GetSession().Parts.Display;
             var layer = GalnoZo.Config.ConfigData.Config.ElectrodeComponentLayer;
             var uFSession = NXOpen.UF.UFSession.GetUFSession();
-            var origin = "MODEL";
-            double[] origin2 = new double[3];
+            var referenceSetName = "MODEL";
+            double[] origin = new double[3];
             double[] csys = new double[] { 1.0, 0.0, 0.0, 0.0, 1.0, 0.0 };
             foreach (var file in files)
             {
                 NXOpen.Tag tag = NXOpen.Tag.Null;
                 NXOpen.UF.UFPart.LoadStatus loadStatus;
-                uFSession.Assem.AddPartToAssembly(work.Tag, file, origin, "", origin2, csys, layer, out tag, out loadStatus);
+                uFSession.Assem.AddPartToAssembly(work.Tag, file, referenceSetName, "", origin, csys, layer, out tag, out loadStatus);
                 var occTag = uFSession.Assem.AskChildOfInstance(tag);
                 var part = NXOpen.Utilities.NXObjectManager.Get(occTag) as NXOpen.Part;
                 Component component = GetComponentByPart(part);
@@ -240,13 +239,13 @@ namespace ValvaNia.ElectrodeAssembly
         private static MtComponent GetMtComponent(Component component)
         {
             var info = PropertyTool.GetProperty<PartAssemblyComponents>(component);
-            var component1 = new MtComponent();
-            component1.ComponentName = component.DisplayName;
-            component1.NxComponent = component;
-            component1.ComponentType = MtComponentTypeEnum.ElectrodeComponent;
-            component1.ObjectProerty = info;
-            ElectrodeAssemblyData.CreateComponent(component1);
-            return component1;
+            var mtComponent = new MtComponent();
+            mtComponent.ComponentName = component.DisplayName;
+            mtComponent.NxComponent = component;
+            mtComponent.ComponentType = MtComponentTypeEnum.ElectrodeComponent;
+            mtComponent.ObjectProerty = info;
+            ElectrodeAssemblyData.CreateComponent(mtComponent);
+            return mtComponent;
         }
         /// <summary>
         /// Example: display part in folder P\M with PreviewFileName "E1". An electrode goes to
@@ -340,8 +339,8 @@ namespace ValvaNia.ElectrodeAssembly
             NXOpen.Tag partTag = uFSession.Assem.AskWorkPart();
             NXOpen.Tag objSlected = NXOpen.Tag.Null;
             uFSession.Obj.CycleObjsInPart1(partTag, NXOpen.UF.UFConstants.UF_solid_type, ref objSlected);
-            NXOpen.Tag[] nXOpen;
-            uFSession.Modl.CreateList(out nXOpen);
+            NXOpen.Tag[] solidBodies;
+            uFSession.Modl.CreateList(out solidBodies);
             // Cycling restarts from Tag.Null and ends when it returns Tag.Null again. Parameters
             // are removed only after the cycle ends, so the walk is not disturbed.
             while (objSlected != 0)
@@ -352,11 +351,11 @@ namespace ValvaNia.ElectrodeAssembly
                 // Subtype 0 keeps solid bodies and drops other objects of the solid type.
                 if (subtype == 0)
                 {
-                    uFSession.Modl.PutListItem(ref nXOpen, objSlected);
+                    uFSession.Modl.PutListItem(ref solidBodies, objSlected);
                 }
                 uFSession.Obj.CycleObjsInPart1(partTag, NXOpen.UF.UFConstants.UF_solid_type, ref objSlected);
             }
-            uFSession.Modl.DeleteObjectParms(nXOpen);
+            uFSession.Modl.DeleteObjectParms(solidBodies);
         }
 
         private static NXOpen.Tag[] ConverTagObjectsToTags(NXOpen.TaggedObject[] taggedObjects)

@@ -51,57 +51,57 @@ public class ElectrodeTrans
 
             EleData eleData = GetEleData(tag);
             // Each array is a frame: origin in 0-2, X axis in 3-5, Y axis in 6-8.
-            double[] p1 = new double[9];
-            double[] p2 = new double[9];
+            double[] refCsys = new double[9];
+            double[] destCsys = new double[9];
 
             //set plate move
-            p2[0] = 0;
-            p2[1] = 0;
+            destCsys[0] = 0;
+            destCsys[1] = 0;
             // With ToTop the target origin sits at the top Z of the body's WCS box; otherwise at Z
             // 0.
             if (form.ToTop)
             {
-                p2[2] = eleData.EleBox.WcsMaxZ;
+                destCsys[2] = eleData.EleBox.WcsMaxZ;
             }
             else
             {
-                p2[2] = 0;
+                destCsys[2] = 0;
             }
             // Only when the box is wider than long and RotateLongToX is set does the target frame
             // turn a quarter turn about Z: X axis (0,1,0), Y axis (-1,0,0).
             if (eleData.EleBox.WcsWidth > eleData.EleBox.WcsLength && form.RotateLongToX)
             {
-                p2[3] = 0;
-                p2[4] = 1;
-                p2[5] = 0;
-                p2[6] = -1;
-                p2[7] = 0;
-                p2[8] = 0;
+                destCsys[3] = 0;
+                destCsys[4] = 1;
+                destCsys[5] = 0;
+                destCsys[6] = -1;
+                destCsys[7] = 0;
+                destCsys[8] = 0;
             }
             else
             {
-                p2[3] = 1;
-                p2[4] = 0;
-                p2[5] = 0;
-                p2[6] = 0;
-                p2[7] = 1;
-                p2[8] = 0;
+                destCsys[3] = 1;
+                destCsys[4] = 0;
+                destCsys[5] = 0;
+                destCsys[6] = 0;
+                destCsys[7] = 1;
+                destCsys[8] = 0;
             }
             //set WCS
 
-            p1[0] = 0;
-            p1[1] = 0;
-            p1[2] = 0;
-            p1[3] = 1;
-            p1[4] = 0;
-            p1[5] = 0;
-            p1[6] = 0;
-            p1[7] = 1;
-            p1[8] = 0;
+            refCsys[0] = 0;
+            refCsys[1] = 0;
+            refCsys[2] = 0;
+            refCsys[3] = 1;
+            refCsys[4] = 0;
+            refCsys[5] = 0;
+            refCsys[6] = 0;
+            refCsys[7] = 1;
+            refCsys[8] = 0;
 
             //start move
             TransformObject transformObject = new TransformObject(new Tag[] { tag }, TransformObject.TransTypeEnum.copy, toglayer);
-            transformObject.CsysMove(p1, p2);
+            transformObject.CsysMove(refCsys, destCsys);
             if (form.SetWorkLayer)
             {
                 // The target layer becomes either the work layer or just active.
@@ -128,9 +128,9 @@ public class ElectrodeTrans
 
     public static EleData GetEleData(Tag EleBodyTag)
     {
-        EleData obj = new EleData();
-        obj.EleBox = new DetailedBox(EleBodyTag, Tag.Null);
-        return obj;
+        EleData eleData = new EleData();
+        eleData.EleBox = new DetailedBox(EleBodyTag, Tag.Null);
+        return eleData;
     }
 
 }

@@ -94,9 +94,9 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
         protected bool IsExclusionFace(Tag face)
         {
             if (face == Tag.Null) return false;
-            var obj = NXObjectManager.Get(face) as DisplayableObject;
-            if (obj == null) return false;
-            return obj.Color == Data.ExclusionFaceColorID || obj.Color == Data.ExclusionFaceColorID2;
+            var faceObject = NXObjectManager.Get(face) as DisplayableObject;
+            if (faceObject == null) return false;
+            return faceObject.Color == Data.ExclusionFaceColorID || faceObject.Color == Data.ExclusionFaceColorID2;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace ValvaNia.ElectrodeInputOut
             List<DetailedBox> sBoxes = new List<DetailedBox>();
             DetailedBox detailedBox;
             Tag[] tags = null;
-            bool isBody = true;
+            bool noBodySelected = true;
             // Supplied tags skip the selection prompt; null or an empty array falls back to it.
             if (partBodyTags != null && partBodyTags.Length > 0)
             {
@@ -59,23 +59,23 @@ namespace ValvaNia.ElectrodeInputOut
             }
             else
             {
-                SelectNxObjectClass tool1 = new SelectNxObjectClass(null, new List<SelectTypeEnum>() { SelectTypeEnum.Body, SelectTypeEnum.Face });
-                tags = tool1.SelectNxObjects(ToolsRes.Please_select_the_face, ToolsRes.Please_select_the_face, false);
+                SelectNxObjectClass selector = new SelectNxObjectClass(null, new List<SelectTypeEnum>() { SelectTypeEnum.Body, SelectTypeEnum.Face });
+                tags = selector.SelectNxObjects(ToolsRes.Please_select_the_face, ToolsRes.Please_select_the_face, false);
             }
 
             // A cancelled or empty selection returns false before anything is drawn.
             if (tags == null || tags.Length == 0)
                 return false;
 
-            // isBody stays true only when no selected object is a Body; a single Body among the
-            // picks sets it false.
-            isBody = true;
+            // noBodySelected stays true only when no selected object is a Body; a single Body among
+            // the picks sets it false.
+            noBodySelected = true;
             foreach (Tag tag in tags)
             {
                 // A tag that resolves to no NXObject gives null, which is not a Body.
-                NXObject obj = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(tag) as NXObject;
-                if (obj is NXOpen.Body)
-                    isBody = false;
+                NXObject selectedObject = UFSession.GetUFSession().GetObjectManager().GetTaggedObject(tag) as NXObject;
+                if (selectedObject is NXOpen.Body)
+                    noBodySelected = false;
 
                 detailedBox = new DetailedBox(tag, Tag.Null);
                 sBoxes.Add(detailedBox);
@@ -83,22 +83,22 @@ namespace ValvaNia.ElectrodeInputOut
             if (sBoxes.Count < 1)
                 return false;
 
-            DetailedBox detailedBox1 = null;
+            DetailedBox mergedBox = null;
             // Picks without a Body merge with MinMergerBaseDetailedBox, picks with any Body with
             // MergerDetailedBox.
-            if (isBody)
+            if (noBodySelected)
             {
-                detailedBox1 = CalcTools.MinMergerBaseDetailedBox(sBoxes.ToArray());
+                mergedBox = CalcTools.MinMergerBaseDetailedBox(sBoxes.ToArray());
             }
             else
             {
-                detailedBox1 = CalcTools.MergerDetailedBox(sBoxes.ToArray());
+                mergedBox = CalcTools.MergerDetailedBox(sBoxes.ToArray());
             }
 
             // Eighteen segments follow: four edges and a diagonal at WcsMaxZ, the same at WcsMinZ,
             // four vertical edges, then one diagonal on each side face. Corners are in WCS terms
             // and pass through GetAbsPoint because UF line points are absolute.
-            double dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ, detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ);
+            double dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ);
             // line is reused for every segment; only its start and end points are set.
             UFCurve.Line line;
             Tag Artifact;
@@ -107,148 +107,148 @@ namespace ValvaNia.ElectrodeInputOut
             // other.
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ, detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ, detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ, detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
             // Top-face diagonal from the (MaxX, MaxY) corner to (MinX, MinY).
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ, detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ, detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ, detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ, detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ, mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ, detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
             // Bottom-face diagonal between the same corners at WcsMinZ.
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ, detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
             // Vertical edges run from WcsMaxZ down to WcsMinZ.
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ, detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ, detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ, detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ, detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
             // Side-face diagonals, in order: X = WcsMaxX, Y = WcsMinY, X = WcsMinX, Y = WcsMaxY.
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ, detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ, detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMinY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ, detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMinY, detailedBox1.WcsMinZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }
-            dis = CalcTools.Calculate3DDistance(detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ, detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ);
+            dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
-                line.start_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMinX, detailedBox1.WcsMaxY, detailedBox1.WcsMaxZ });
-                line.end_point = CalcTools.GetAbsPoint(new double[3] { detailedBox1.WcsMaxX, detailedBox1.WcsMaxY, detailedBox1.WcsMinZ });
+                line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
+                line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 ufs.Curve.CreateLine(ref line, out Artifact);
                 LineTags.Add(Artifact);
             }

@@ -174,8 +174,7 @@ namespace ValvaNia.Base
         {
             // Linear scan by node; throws InvalidOperationException when the node is not mapped,
             // rather than returning default.
-            var data = NodeObjects.Where(dic => dic.Value == node).First().Key;
-            return data;
+            return NodeObjects.Where(dic => dic.Value == node).First().Key;
         }
         /// <summary>
         /// 刪除所有節點
@@ -455,8 +454,7 @@ namespace ValvaNia.Base
                 // error box and a Cancel result.
                 List<string> columns = _ColumnHeaders.Select(e => e.PropertyName).ToList();
                 ColumnSetupDialog dialog = new ColumnSetupDialog(_TreeControl, _CustomizeKey, columns);
-                NXOpen.Selection.Response dialogResult = dialog.Show();
-                return dialogResult;
+                return dialog.Show();
             }
             catch (Exception error)
             {

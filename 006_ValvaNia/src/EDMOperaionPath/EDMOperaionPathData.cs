@@ -475,8 +475,7 @@ namespace ValvaNia.EDMOperaionPath
         /// </summary>
         bool GetVerticallyFaceByVertical(List<Tag> hfs, Tag ftag, List<DetailedBox> tmpfboxs)
         {
-            bool bb = hfs.Contains(ftag) ? true : false;
-            if (!bb)
+            if (!hfs.Contains(ftag))
             {
                 return false;
             } 

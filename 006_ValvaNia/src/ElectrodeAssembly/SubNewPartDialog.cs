@@ -72,9 +72,7 @@ namespace ValvaNia.ElectrodeAssembly
         {
             // Returns 0 when a child was added. Returns 1 when input was rejected or an error was
             // shown.
-            var obj = SetComponentData();
-
-            return obj;
+            return SetComponentData();
         }
         private int SetComponentData()
         {
@@ -158,8 +156,7 @@ namespace ValvaNia.ElectrodeAssembly
         }
         private string GetMouldId()
         {
-            var workPart = SimpleAssemblyEntry.GetMouldId(NXOpen.Session.GetSession().Parts.Work);
-            return workPart;
+            return SimpleAssemblyEntry.GetMouldId(NXOpen.Session.GetSession().Parts.Work);
         }
         /// <summary>
         /// Comparison ignores case. The order is root name, then the child tree, then disk and

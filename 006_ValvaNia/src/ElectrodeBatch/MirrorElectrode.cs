@@ -481,8 +481,7 @@ namespace ValvaNia.ElectrodeBatch {
                 // the temporary linked bodies afterwards.
                 geomcopyBuilder.Associative = false;
                 geomcopyBuilder.CsysMirrorOption = GeomcopyBuilder.CsysMirrorOptions.MirrorYAndZ;
-                bool flag = false;
-                geomcopyBuilder.CopyThreads = flag;
+                geomcopyBuilder.CopyThreads = false;
 
                 foreach (Body body in bodies) {
                     geomcopyBuilder.GeometryToInstance.Add(body);

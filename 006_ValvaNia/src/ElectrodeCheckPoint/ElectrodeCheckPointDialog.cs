@@ -794,8 +794,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 new SelectNxObjectClass(new UFUi.SelFilterFnT(SelEventHandler),
                         SelectTypeEnum.Point);
 
-            Tag[] tags = selectClass.SelectNxObjects(prompt, title, true);
-            return tags;
+            return selectClass.SelectNxObjects(prompt, title, true);
         }
         /// <summary>
         /// Selection filter: only points that already belong to Data can be picked. Returning 0

@@ -201,7 +201,7 @@ namespace ValvaNia.BoxCreate
             int irc = 4;
             int kp = theUFSession.Ui.PickCsys(ElectrodeDrawing.ElectrodeDrawingRes.Mt_Please_select_part_coordinates, ref irc, csys_matrix, origin);
             // Any result other than UF_UI_OK, such as a cancel, goes to the null return below.
-            if (kp == (int)NXOpen.UF.UFConstants.UF_UI_OK)
+            if (kp == NXOpen.UF.UFConstants.UF_UI_OK)
             {
                 CoordinatesData coordinateData = new CoordinatesData(csys_matrix, origin);
                 // Deleted only after the matrix and origin are copied into CoordinatesData, so the

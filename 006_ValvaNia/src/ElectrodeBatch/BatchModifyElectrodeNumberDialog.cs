@@ -103,7 +103,7 @@ namespace ValvaNia.ElectrodeBatch
             // Picking is limited to solid feature bodies; filter_cb then narrows the choice
             // further to electrodes.
             selectionElectrode.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, new[] {
-                new NXOpen.Selection.MaskTriple(){Type= (int)NXOpen.UF.UFConstants.UF_solid_type,Subtype=0,SolidBodySubtype=(int)NXOpen.UF.UFConstants.UF_UI_SEL_FEATURE_BODY}
+                new NXOpen.Selection.MaskTriple(){Type= NXOpen.UF.UFConstants.UF_solid_type,Subtype=0,SolidBodySubtype=NXOpen.UF.UFConstants.UF_UI_SEL_FEATURE_BODY}
             });
 
             // customizeKey identifies this dialog's saved column layout. Changing the value would
@@ -124,9 +124,9 @@ namespace ValvaNia.ElectrodeBatch
         {
             if (PropertyTool.IsElectrode((NXOpen.NXObject)selectedObject))
             {
-                return (int)NXOpen.UF.UFConstants.UF_UI_SEL_ACCEPT;
+                return NXOpen.UF.UFConstants.UF_UI_SEL_ACCEPT;
             }
-            return (int)NXOpen.UF.UFConstants.UF_UI_SEL_REJECT;
+            return NXOpen.UF.UFConstants.UF_UI_SEL_REJECT;
 
 
         }

@@ -272,7 +272,7 @@ namespace ValvaNia.ElectrodeInputOut
             int rsp = ufs.Ui.PickCsys(ElectrodeDrawingRes.Mt_Please_select_part_coordinates, ref view, csys_matrix, origin);
 
             // Helper lines are deleted on both outcomes, so they are visible only during the pick.
-            if (rsp == (int)UFConstants.UF_UI_OK)
+            if (rsp == UFConstants.UF_UI_OK)
             {
                 CoordinatesData coordinates = new CoordinatesData(csys_matrix, origin);
                 DeleteLines();

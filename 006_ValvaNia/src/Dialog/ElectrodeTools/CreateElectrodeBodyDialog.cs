@@ -347,18 +347,18 @@ namespace ValvaNia.Dialog.ElectrodeTools
                     // All enables faces, edges, points and lines together; the other cases enable
                     // one solid entity type each.
                     maskArray = new Selection.MaskTriple[4];
-                    maskArray[0].Type = (int)UFConstants.UF_solid_type;
-                    maskArray[0].Subtype = (int)UFConstants.UF_solid_face_subtype;
+                    maskArray[0].Type = UFConstants.UF_solid_type;
+                    maskArray[0].Subtype = UFConstants.UF_solid_face_subtype;
                     maskArray[0].SolidBodySubtype = 20;
 
-                    maskArray[1].Type = (int)UFConstants.UF_solid_type;
-                    maskArray[1].Subtype = (int)UFConstants.UF_solid_edge_subtype;
+                    maskArray[1].Type = UFConstants.UF_solid_type;
+                    maskArray[1].Subtype = UFConstants.UF_solid_edge_subtype;
                     maskArray[1].SolidBodySubtype = 1;
 
-                    maskArray[2].Type = (int)UFConstants.UF_point_type;
+                    maskArray[2].Type = UFConstants.UF_point_type;
                     maskArray[2].Subtype = 0;
 
-                    maskArray[3].Type = (int)UFConstants.UF_line_type;
+                    maskArray[3].Type = UFConstants.UF_line_type;
                     maskArray[3].Subtype = 0;
 
                     selection_Object.SetSelectionFilter(selectAction, maskArray);
@@ -366,8 +366,8 @@ namespace ValvaNia.Dialog.ElectrodeTools
 
                 case CreateElectrodeBodyData.SelectFiltersEnum.Face:
 
-                    maskArray[0].Type = (int)UFConstants.UF_solid_type;
-                    maskArray[0].Subtype = (int)UFConstants.UF_solid_face_subtype;
+                    maskArray[0].Type = UFConstants.UF_solid_type;
+                    maskArray[0].Subtype = UFConstants.UF_solid_face_subtype;
                     maskArray[0].SolidBodySubtype = 20;
 
                     selection_Object.SetSelectionFilter(selectAction, maskArray);
@@ -375,15 +375,15 @@ namespace ValvaNia.Dialog.ElectrodeTools
 
                 case CreateElectrodeBodyData.SelectFiltersEnum.Edge:
 
-                    maskArray[0].Type = (int)UFConstants.UF_solid_type;
-                    maskArray[0].Subtype = (int)UFConstants.UF_solid_edge_subtype;
+                    maskArray[0].Type = UFConstants.UF_solid_type;
+                    maskArray[0].Subtype = UFConstants.UF_solid_edge_subtype;
                     maskArray[0].SolidBodySubtype = 1;
 
                     selection_Object.SetSelectionFilter(selectAction, maskArray);
                     break;
 
                 case CreateElectrodeBodyData.SelectFiltersEnum.Body:
-                    maskArray[0].Type = (int)UFConstants.UF_solid_type;
+                    maskArray[0].Type = UFConstants.UF_solid_type;
                     maskArray[0].Subtype = 0;
                     maskArray[0].SolidBodySubtype = 36;
 

@@ -349,7 +349,7 @@ namespace ValvaNia.ElectrodeAssembly
                 int subtype;
                 uFSession.Obj.AskTypeAndSubtype(objSlected, out type, out subtype);
                 // Subtype 0 keeps solid bodies and drops other objects of the solid type.
-                if (subtype == 0)
+                if (subtype == NXOpen.UF.UFConstants.UF_solid_body_subtype)
                 {
                     uFSession.Modl.PutListItem(ref solidBodies, objSlected);
                 }

@@ -103,7 +103,7 @@ namespace ValvaNia.ElectrodeBatch
             // Picking is limited to solid feature bodies; filter_cb then narrows the choice
             // further to electrodes.
             selectionElectrode.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, new[] {
-                new NXOpen.Selection.MaskTriple(){Type= NXOpen.UF.UFConstants.UF_solid_type,Subtype=0,SolidBodySubtype=NXOpen.UF.UFConstants.UF_UI_SEL_FEATURE_BODY}
+                new NXOpen.Selection.MaskTriple(){Type= NXOpen.UF.UFConstants.UF_solid_type,Subtype=NXOpen.UF.UFConstants.UF_solid_body_subtype,SolidBodySubtype=NXOpen.UF.UFConstants.UF_UI_SEL_FEATURE_BODY}
             });
 
             // customizeKey identifies this dialog's saved column layout. Changing the value would

@@ -266,7 +266,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 this.ufs.Part.Import(modelPath, ref importMode, new double[9] { 1, 0, 0, 0, 1, 0, 0, 0, 1 }, new double[3], 1, out Tag instanceTag);
                 LoadPinDatas();
                 foreach (int layer in this.allCheckPins.Where(p => p.PinBody != null).Select(p => p.PinBody.Layer).Distinct().ToList())
-                    this.ufs.Layer.SetStatus(layer, 4);
+                    this.ufs.Layer.SetStatus(layer, UFConstants.UF_LAYER_INACTIVE_LAYER);
                 foreach (CheckPinData pin in this.allCheckPins)
                     pin.PinBody?.Blank();
             }

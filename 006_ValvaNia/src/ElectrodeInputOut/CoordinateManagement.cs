@@ -86,9 +86,8 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 Type = 256;//默认坐标系，层
             }
-            // Sets the coordinate layer's status when OK is pressed. The status value 4 is passed
-            // through as it stands.
-            theUfSession.Layer.SetStatus(Type, 4);
+            // Makes the coordinate layer inactive when OK is pressed.
+            theUfSession.Layer.SetStatus(Type, UFConstants.UF_LAYER_INACTIVE_LAYER);
             treeManager?.SaveColumnLayout(true);
             return 0;
         }
@@ -307,7 +306,7 @@ namespace ValvaNia.ElectrodeInputOut
                             // created in the same second get the same name.
                             string coordName = "WCS" + DateTime.Now.ToString("yyMMddHHmmss");
                             cartesianCoordinates.SetName(coordName);
-                            theUfSession.Layer.SetStatus(Layer, 2);
+                            theUfSession.Layer.SetStatus(Layer, UFConstants.UF_LAYER_ACTIVE_LAYER);
                             //坐标系为0个，就加属性
                             if (CoordinateObjs.Count == 0)
                             {

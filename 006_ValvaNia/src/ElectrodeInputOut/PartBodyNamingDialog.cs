@@ -316,7 +316,7 @@ namespace ValvaNia.ElectrodeInputOut
             ufs.Layer.AskStatus(layer, out int state);
             // Layer status 4 is what this dialog writes to hide a layer, and it maps to node state
             // 1. Every other status maps to 2, the "on" state used by SyncLayerState.
-            return state == 4 ? 1 : 2;
+            return state == UFConstants.UF_LAYER_INACTIVE_LAYER ? 1 : 2;
         }
 
         private void OnStateChangecallback(Tree tree, Node node, int state)
@@ -342,7 +342,7 @@ namespace ValvaNia.ElectrodeInputOut
                     this.SyncLayerState(body.Layer, true);
                     return;
                 }
-                this.ufs.Layer.SetStatus(body.Layer, turnOn ? 2 : 4);
+                this.ufs.Layer.SetStatus(body.Layer, turnOn ? UFConstants.UF_LAYER_ACTIVE_LAYER : UFConstants.UF_LAYER_INACTIVE_LAYER);
                 // Row states are re-read from the actual layer status instead of trusting the
                 // requested state.
                 this.SyncLayerState(body.Layer, this.GetLayerNodeState(body.Layer) == 2);
@@ -450,7 +450,7 @@ namespace ValvaNia.ElectrodeInputOut
                         // layer's status is left untouched.
                         if (layer != workLayer)
                         {
-                            ufs.Layer.SetStatus(layer, 2);
+                            ufs.Layer.SetStatus(layer, UFConstants.UF_LAYER_ACTIVE_LAYER);
                         }
                         SyncLayerState(layer, true);
                         RebuildTree(bodies.Select(body => body.Tag),
@@ -505,7 +505,7 @@ namespace ValvaNia.ElectrodeInputOut
                         }
                         if (layer != workLayer)
                         {
-                            ufs.Layer.SetStatus(layer, 2);
+                            ufs.Layer.SetStatus(layer, UFConstants.UF_LAYER_ACTIVE_LAYER);
                         }
                         SyncLayerState(layer, true);
                         RebuildTree(bodies.Select(body => body.Tag),

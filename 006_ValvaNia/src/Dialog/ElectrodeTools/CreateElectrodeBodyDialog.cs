@@ -349,11 +349,11 @@ namespace ValvaNia.Dialog.ElectrodeTools
                     maskArray = new Selection.MaskTriple[4];
                     maskArray[0].Type = UFConstants.UF_solid_type;
                     maskArray[0].Subtype = UFConstants.UF_solid_face_subtype;
-                    maskArray[0].SolidBodySubtype = 20;
+                    maskArray[0].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_ANY_FACE;
 
                     maskArray[1].Type = UFConstants.UF_solid_type;
                     maskArray[1].Subtype = UFConstants.UF_solid_edge_subtype;
-                    maskArray[1].SolidBodySubtype = 1;
+                    maskArray[1].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_ANY_EDGE;
 
                     maskArray[2].Type = UFConstants.UF_point_type;
                     maskArray[2].Subtype = 0;
@@ -368,7 +368,7 @@ namespace ValvaNia.Dialog.ElectrodeTools
 
                     maskArray[0].Type = UFConstants.UF_solid_type;
                     maskArray[0].Subtype = UFConstants.UF_solid_face_subtype;
-                    maskArray[0].SolidBodySubtype = 20;
+                    maskArray[0].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_ANY_FACE;
 
                     selection_Object.SetSelectionFilter(selectAction, maskArray);
                     break;
@@ -377,15 +377,15 @@ namespace ValvaNia.Dialog.ElectrodeTools
 
                     maskArray[0].Type = UFConstants.UF_solid_type;
                     maskArray[0].Subtype = UFConstants.UF_solid_edge_subtype;
-                    maskArray[0].SolidBodySubtype = 1;
+                    maskArray[0].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_ANY_EDGE;
 
                     selection_Object.SetSelectionFilter(selectAction, maskArray);
                     break;
 
                 case CreateElectrodeBodyData.SelectFiltersEnum.Body:
                     maskArray[0].Type = UFConstants.UF_solid_type;
-                    maskArray[0].Subtype = 0;
-                    maskArray[0].SolidBodySubtype = 36;
+                    maskArray[0].Subtype = UFConstants.UF_solid_body_subtype;
+                    maskArray[0].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY;
 
                     selection_Object.SetSelectionFilter(selectAction, maskArray);
                     break;

@@ -208,25 +208,25 @@ namespace ValvaNia.EDMOperaionPath
             Tag ft2 = holefs.Last();
             if (holefs.Count > 2)
             {
-                bool aa = true;
+                bool isRing = true;
                 foreach (Tag h in holefs)
                 {
                     Tag[] hadfs;
                     ufs.Modl.AskAdjacFaces(h, out hadfs);
-                    int adsame = 0;
+                    int neighboursInSet = 0;
                     foreach (Tag hs in hadfs)
                     {
                         if (holefs.Contains(hs))
                         {
-                            adsame++;
+                            neighboursInSet++;
                         }
                     }
-                    if (adsame != 2)
+                    if (neighboursInSet != 2)
                     {
-                        aa = false;
+                        isRing = false;
                     }
                 }                            
-                return aa;
+                return isRing;
             }
             else if (holefs.Count == 2)
             {
@@ -234,15 +234,15 @@ namespace ValvaNia.EDMOperaionPath
                 ufs.Modl.AskFaceEdges(ft1, out ft1es);
                 Tag[] ft2es;
                 ufs.Modl.AskFaceEdges(ft2, out ft2es);
-                int aa = 0;
+                int sharedEdgeCount = 0;
                 foreach (Tag t1 in ft1es)
                 {
                     if (ft2es.Contains(t1))
                     {
-                        aa++;
+                        sharedEdgeCount++;
                     }
                 }
-                if (aa > 1)
+                if (sharedEdgeCount > 1)
                 {
                     return true;
                 }
@@ -315,22 +315,22 @@ namespace ValvaNia.EDMOperaionPath
             {
                 Tag[] adsafs;
                 ufs.Modl.AskAdjacFaces(ft, out adsafs);
-                int aa = 0;
+                int neighboursInSet = 0;
                 foreach (Tag ad in adsafs)
                 {
                     if (AllVerticallyFaces.Contains(ad))
                     {
-                        aa = aa + 1;
+                        neighboursInSet = neighboursInSet + 1;
                     }
                 }
-                if (aa != 2)
+                if (neighboursInSet != 2)
                 {
                     if (adsafs.Length>2)
                     {
                         isSecRing = false;
                     }                 
                 }
-                if (aa == 1 && !first)
+                if (neighboursInSet == 1 && !first)
                 {
                     first = true;
                     firFfs.Add(ft);

@@ -54,8 +54,8 @@ namespace ValvaNia.EDMOperaionPath
             TaggedObject[] pointZP = pointZPlane.GetProperties().GetTaggedObjectVector("SelectedObjects");
             if (pointZP != null && pointZP.Length != 0)
             {
-                Point pptt = (Point)pointZP[0];
-                Data.SpecifyPoint = pptt.Coordinates;
+                Point pickedPoint = (Point)pointZP[0];
+                Data.SpecifyPoint = pickedPoint.Coordinates;
             }
 
             return 0;
@@ -186,12 +186,12 @@ namespace ValvaNia.EDMOperaionPath
 
         void ResetSelobjs()
         {
-            List<TaggedObject> fv1 = new List<TaggedObject>();
+            List<TaggedObject> verticalFaces = new List<TaggedObject>();
             foreach (var item in Data.AllVerticallyFaces)
             {
-                fv1.Add(Session.GetSession().GetObjectManager().GetTaggedObject(item));
+                verticalFaces.Add(Session.GetSession().GetObjectManager().GetTaggedObject(item));
             }
-            face_select01.GetProperties().SetTaggedObjectVector("SelectedObjects", fv1.ToArray());
+            face_select01.GetProperties().SetTaggedObjectVector("SelectedObjects", verticalFaces.ToArray());
             face_select0.GetProperties().SetTaggedObjectVector("SelectedObjects", new TaggedObject[0]);
         }
 

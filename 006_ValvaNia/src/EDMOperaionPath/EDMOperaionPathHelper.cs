@@ -104,7 +104,7 @@ namespace ValvaNia.EDMOperaionPath
         }
         private bool SetOperBoundary(Operation oper)
         {
-            PlanarMillingBuilder planarMillingBuilder1 = null;
+            PlanarMillingBuilder planarMillingBuilder = null;
             try
             {
                 NXOpen.UF.UFCambnd.BoundaryData BData = new NXOpen.UF.UFCambnd.BoundaryData();
@@ -135,48 +135,48 @@ namespace ValvaNia.EDMOperaionPath
                 Vector3d vector1 = new Vector3d(0.0, 0.0, 1.0);
                 Plane planeLow = Session.GetSession().Parts.Work.Planes.CreatePlane(p1, vector1, SmartObject.UpdateOption.AfterModeling);
 
-                planarMillingBuilder1 = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(oper);
+                planarMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(oper);
                 // Closed areas reuse the open-area engage: a 180 degree arc of radius 100 at zero
                 // height and zero minimum clearance.
-                planarMillingBuilder1.NonCuttingBuilder.EngageClosedAreaBuilder.EngRetType = NcmPlanarEngRetBuilder.EngRetTypes.SameAsOpenArea; 
-                planarMillingBuilder1.NonCuttingBuilder.EngageOpenAreaBuilder.ArcAngle = 180;
-                planarMillingBuilder1.NonCuttingBuilder.EngageOpenAreaBuilder.RadiusBuilder.Value = 100;
-                planarMillingBuilder1.NonCuttingBuilder.EngageOpenAreaBuilder.HeightBuilder.Value = 0;
-                planarMillingBuilder1.NonCuttingBuilder.EngageOpenAreaBuilder.MinimumClearance = NcmPlanarEngRetBuilder.MinClearanceTypes.Clearance;
-                planarMillingBuilder1.NonCuttingBuilder.EngageOpenAreaBuilder.MinClearanceBuilder.Value = 0;
+                planarMillingBuilder.NonCuttingBuilder.EngageClosedAreaBuilder.EngRetType = NcmPlanarEngRetBuilder.EngRetTypes.SameAsOpenArea; 
+                planarMillingBuilder.NonCuttingBuilder.EngageOpenAreaBuilder.ArcAngle = 180;
+                planarMillingBuilder.NonCuttingBuilder.EngageOpenAreaBuilder.RadiusBuilder.Value = 100;
+                planarMillingBuilder.NonCuttingBuilder.EngageOpenAreaBuilder.HeightBuilder.Value = 0;
+                planarMillingBuilder.NonCuttingBuilder.EngageOpenAreaBuilder.MinimumClearance = NcmPlanarEngRetBuilder.MinClearanceTypes.Clearance;
+                planarMillingBuilder.NonCuttingBuilder.EngageOpenAreaBuilder.MinClearanceBuilder.Value = 0;
                 
                 NXObject nullNXOpen_NXObject = null;
                 Direction nullNXOpen_Direction = null;
-                planarMillingBuilder1.NonCuttingBuilder.TransferAvoidanceFromBuilder.ToolAxis = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.TransferAvoidanceGohomeBuilder.ToolAxis = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.EngageClosedAreaBuilder.Vector = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.EngageOpenAreaBuilder.Vector = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.EngageInitialClosedBuilder.Vector = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.EngageInitialOpenBuilder.Vector = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.RetractAreaBuilder.Vector = nullNXOpen_Direction;
-                planarMillingBuilder1.NonCuttingBuilder.RetractFinalBuilder.Vector = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.TransferAvoidanceFromBuilder.ToolAxis = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.TransferAvoidanceGohomeBuilder.ToolAxis = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.EngageClosedAreaBuilder.Vector = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.EngageOpenAreaBuilder.Vector = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.EngageInitialClosedBuilder.Vector = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.EngageInitialOpenBuilder.Vector = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.RetractAreaBuilder.Vector = nullNXOpen_Direction;
+                planarMillingBuilder.NonCuttingBuilder.RetractFinalBuilder.Vector = nullNXOpen_Direction;
 
-                planarMillingBuilder1.NonCuttingBuilder.ClearanceBuilder.Axis = nullNXOpen_NXObject;
-                planarMillingBuilder1.NonCuttingBuilder.ClearanceBuilder.ClearanceType = NcmClearanceBuilder.ClearanceTypes.Plane;
-                planarMillingBuilder1.NonCuttingBuilder.ClearanceBuilder.PlaneXform = planeLow;
+                planarMillingBuilder.NonCuttingBuilder.ClearanceBuilder.Axis = nullNXOpen_NXObject;
+                planarMillingBuilder.NonCuttingBuilder.ClearanceBuilder.ClearanceType = NcmClearanceBuilder.ClearanceTypes.Plane;
+                planarMillingBuilder.NonCuttingBuilder.ClearanceBuilder.PlaneXform = planeLow;
 
                 //切削
-                planarMillingBuilder1.NonCuttingBuilder.CutcomType = NcmPlanarBuilder.CutcomTypes.AllFinishPasses;//刀具半径补偿模式
-                planarMillingBuilder1.NonCuttingBuilder.CutcomOutputContactPoint = true;
+                planarMillingBuilder.NonCuttingBuilder.CutcomType = NcmPlanarBuilder.CutcomTypes.AllFinishPasses;//刀具半径补偿模式
+                planarMillingBuilder.NonCuttingBuilder.CutcomOutputContactPoint = true;
 
                 // For holes, the first boundary set, which is the one appended above, cuts from
                 // inside and the cut direction becomes conventional.
                 if (_data.IsInsideHoleFace)
                 {
-                    BoundaryPlanarMill MainBoundary = planarMillingBuilder1.PartBoundary;
+                    BoundaryPlanarMill MainBoundary = planarMillingBuilder.PartBoundary;
                     BoundarySetList bl = MainBoundary.BoundaryList;
                     TaggedObject tagItem = bl.FindItem(0);//获第一的坑
                     BoundarySetPlanarMill boundarySetPlanarMill = (BoundarySetPlanarMill) tagItem;
                     boundarySetPlanarMill.ToolSide = BoundarySet.ToolSideTypes.Inside;
-                    planarMillingBuilder1.CutParameters.CutDirection.Type = CutDirection.Types.Conventional;
+                    planarMillingBuilder.CutParameters.CutDirection.Type = CutDirection.Types.Conventional;
                 }
 
-                NXOpen.NXObject nXObject1 = planarMillingBuilder1.Commit();
+                planarMillingBuilder.Commit();
             }
             catch (Exception ex)
             {
@@ -187,9 +187,9 @@ namespace ValvaNia.EDMOperaionPath
             finally
             {
                 // The builder is destroyed whether Commit succeeded or threw.
-                if (null != planarMillingBuilder1)
+                if (null != planarMillingBuilder)
                 {
-                    planarMillingBuilder1.Destroy();
+                    planarMillingBuilder.Destroy();
                 }
             }
             return true;
@@ -200,12 +200,12 @@ namespace ValvaNia.EDMOperaionPath
         /// <returns></returns>
         private bool SetOperBoundaryToolSide(Operation oper)
         {
-            PlanarMillingBuilder planarMillingBuilder1 = null;
+            PlanarMillingBuilder planarMillingBuilder = null;
             try
             {
 
-                planarMillingBuilder1 = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(oper); 
-                BoundaryPlanarMill MainBoundary = planarMillingBuilder1.PartBoundary;
+                planarMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(oper); 
+                BoundaryPlanarMill MainBoundary = planarMillingBuilder.PartBoundary;
                 BoundarySetList bl = MainBoundary.BoundaryList;
                 TaggedObject tagItem = bl.FindItem(0);//获第一的坑
                 BoundarySetPlanarMill boundarySetPlanarMill = (BoundarySetPlanarMill) tagItem;
@@ -220,7 +220,7 @@ namespace ValvaNia.EDMOperaionPath
                 {
                     boundarySetPlanarMill.ToolSide = BoundarySet.ToolSideTypes.Outside;
                 } 
-                NXOpen.NXObject nXObject1 = planarMillingBuilder1.Commit();
+                planarMillingBuilder.Commit();
             }
             catch (Exception ex)
             {
@@ -230,9 +230,9 @@ namespace ValvaNia.EDMOperaionPath
             }
             finally
             {
-                if (null != planarMillingBuilder1)
+                if (null != planarMillingBuilder)
                 {
-                    planarMillingBuilder1.Destroy();
+                    planarMillingBuilder.Destroy();
                 }
             } 
             return true;
@@ -245,10 +245,10 @@ namespace ValvaNia.EDMOperaionPath
         NXOpen.Plane CreateFloorPlane()
         {
             var wcs = Session.GetSession().Parts.Work.WCS;
-            Matrix3x3 matrix3x31 = ((CoordinateSystem) wcs.CoordinateSystem).Orientation.Element;
+            Matrix3x3 wcsOrientation = ((CoordinateSystem) wcs.CoordinateSystem).Orientation.Element;
             Point3d p1;
             // The floor plane normal is the WCS Z axis for every floor type.
-            NXOpen.Vector3d vector1 = new NXOpen.Vector3d(matrix3x31.Zx, matrix3x31.Zy, matrix3x31.Zz);
+            NXOpen.Vector3d normal = new NXOpen.Vector3d(wcsOrientation.Zx, wcsOrientation.Zy, wcsOrientation.Zz);
             double[] p;
             NXOpen.Plane planeLow;
             switch (_data.SpecifyFloorType)
@@ -272,7 +272,7 @@ namespace ValvaNia.EDMOperaionPath
             }
 
             p1 = new Point3d(p[0], p[1], p[2]);
-            planeLow = Session.GetSession().Parts.Work.Planes.CreatePlane(p1, vector1, SmartObject.UpdateOption.AfterModeling);
+            planeLow = Session.GetSession().Parts.Work.Planes.CreatePlane(p1, normal, SmartObject.UpdateOption.AfterModeling);
             return planeLow;
         }
 
@@ -280,37 +280,37 @@ namespace ValvaNia.EDMOperaionPath
         {
             try
             {
-                string patt = "PLANAR_PROFILE";
-                var v = PelvaLio.Tools.GetRelease();
+                string subtype = "PLANAR_PROFILE";
+                var release = PelvaLio.Tools.GetRelease();
                 // Releases from 1847 on use the subtype PLANAR_PROFILING, and earlier ones use
                 // PLANAR_PROFILE.
-                if (v >= 1847)
+                if (release >= 1847)
                 {
-                    patt = "PLANAR_PROFILING";
+                    subtype = "PLANAR_PROFILING";
                 }
-                NXOpen.Tag tag1;
-                ufs.Oper.Create("mill_planar", patt, out tag1);
-                var tool1 = CreateTool();
-                if (tool1 != null)
+                NXOpen.Tag operTag;
+                ufs.Oper.Create("mill_planar", subtype, out operTag);
+                var tool = CreateTool();
+                if (tool != null)
                 {
-                    ufs.Ncgroup.AcceptMember(tool1.Tag, tag1);
+                    ufs.Ncgroup.AcceptMember(tool.Tag, operTag);
                 }
 
-                NXOpen.CAM.Operation oper1 =
-                    (NXOpen.CAM.Operation)NXOpen.Utilities.NXObjectManager.Get(tag1);
+                NXOpen.CAM.Operation operation =
+                    (NXOpen.CAM.Operation)NXOpen.Utilities.NXObjectManager.Get(operTag);
                 // The operation goes under the workpiece when one exists, and otherwise directly
                 // under the MCS.
                 if (WorkpieceGroup!=null)
                 {
-                    ufs.Ncgroup.AcceptMember(WorkpieceGroup.Tag, tag1);
+                    ufs.Ncgroup.AcceptMember(WorkpieceGroup.Tag, operTag);
                 }
                 else
                 {
-                    ufs.Ncgroup.AcceptMember(MCSGroup.Tag, tag1);
+                    ufs.Ncgroup.AcceptMember(MCSGroup.Tag, operTag);
                 }
 
-                ufs.Ncgroup.AcceptMember(ProParentGroup.Tag, tag1);
-                return oper1;
+                ufs.Ncgroup.AcceptMember(ProParentGroup.Tag, operTag);
+                return operation;
             }
             catch (Exception ex)
             {

@@ -313,9 +313,9 @@ namespace ValvaNia.ElectrodeAssembly
                                 // body selected directly in its own part is passed over.
                                 if (body.Prototype != null)
                                 {
-                                    Body body1 = (Body)body.Prototype;
+                                    Body prototypeBody = (Body)body.Prototype;
                                     //先把旧相关性删除
-                                    BodyTools.RemoveBodyParameter(BodyTools.GetWaveLinkBodyTag(body1.Tag, part.Tag));
+                                    BodyTools.RemoveBodyParameter(BodyTools.GetWaveLinkBodyTag(prototypeBody.Tag, part.Tag));
                                 }
                             }
                         }
@@ -348,11 +348,11 @@ namespace ValvaNia.ElectrodeAssembly
                 UFSession theUFSession = UFSession.GetUFSession();
                 Tag tag = Tag.Null;
                 bool associative = true;
-                Tag tag2 = Tag.Null;
+                Tag linkedBodyTag = Tag.Null;
                 // The null second tag is passed through as given, and associative true keeps the
                 // link updating with its source.
-                theUFSession.Wave.CreateLinkedBody(body, tag, part.Tag, associative, out tag2);
-                return tag2;
+                theUFSession.Wave.CreateLinkedBody(body, tag, part.Tag, associative, out linkedBodyTag);
+                return linkedBodyTag;
             }
             catch (Exception ex)
             {
@@ -424,10 +424,10 @@ namespace ValvaNia.ElectrodeAssembly
                         Part part = (Part)selectedComponent.NxComponent.Prototype;
                         if (body.Prototype != null)
                         {
-                            Body body1 = (Body)body.Prototype;
+                            Body prototypeBody = (Body)body.Prototype;
                             // Rejects a body whose prototype already belongs to the selected
                             // electrode part, so a part's own geometry cannot be linked to itself.
-                            if (body1.OwningPart == part)
+                            if (prototypeBody.OwningPart == part)
                             {
                               return UFConstants.UF_UI_SEL_REJECT;
                             }

@@ -470,7 +470,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             List<ElectrodeCheckResult> crxLeftFronts, List<ElectrodeCheckResult> crxLeftBacks,
             List<ElectrodeCheckResult> crxRightFronts, List<ElectrodeCheckResult> crxRightBacks)
         {
-            int num;
+            int imbalance;
             foreach (var item in CheckResults)
             {
                 switch (SortResultIsYxis(item))
@@ -518,13 +518,13 @@ namespace ValvaNia.ElectrodeCheckPoint
             // moves across. 9 against 2 differs by 7, so 3 move. A difference of 3 or less is left
             // as is. Moved results get CheckResultDirection rewritten, because CalcPointNotes
             // places notes by that field, not by the list that holds them.
-            num = Math.Abs(cryFrontLefts.Count - cryFrontRights.Count);
-            if (num > 3)
+            imbalance = Math.Abs(cryFrontLefts.Count - cryFrontRights.Count);
+            if (imbalance > 3)
             {
-                num = num / 2;
+                imbalance = imbalance / 2;
                 if (cryFrontLefts.Count > cryFrontRights.Count)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = cryFrontLefts[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.FrontRight;
@@ -534,7 +534,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 }
                 else
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = cryFrontRights[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.FrontLeft;
@@ -543,13 +543,13 @@ namespace ValvaNia.ElectrodeCheckPoint
                     }
                 }
             }
-            num = Math.Abs(cryBackLefts.Count - cryBackRights.Count);
-            if (num > 3)
+            imbalance = Math.Abs(cryBackLefts.Count - cryBackRights.Count);
+            if (imbalance > 3)
             {
-                num = num / 2;
+                imbalance = imbalance / 2;
                 if (cryBackLefts.Count > cryBackRights.Count)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = cryBackLefts[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.BackRight;
@@ -559,7 +559,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 }
                 else
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = cryBackRights[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.BackLeft;
@@ -568,13 +568,13 @@ namespace ValvaNia.ElectrodeCheckPoint
                     }
                 }
             }
-            num = Math.Abs(crxLeftFronts.Count - crxLeftBacks.Count);
-            if (num > 3)
+            imbalance = Math.Abs(crxLeftFronts.Count - crxLeftBacks.Count);
+            if (imbalance > 3)
             {
-                num = num / 2;
+                imbalance = imbalance / 2;
                 if (crxLeftFronts.Count > crxLeftBacks.Count)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = crxLeftFronts[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.LeftBack;
@@ -584,7 +584,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 }
                 else
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = crxLeftBacks[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.LeftFront;
@@ -593,13 +593,13 @@ namespace ValvaNia.ElectrodeCheckPoint
                     }
                 }
             }
-            num = Math.Abs(crxRightFronts.Count - crxRightBacks.Count);
-            if (num > 3)
+            imbalance = Math.Abs(crxRightFronts.Count - crxRightBacks.Count);
+            if (imbalance > 3)
             {
-                num = num / 2;
+                imbalance = imbalance / 2;
                 if (crxRightFronts.Count > crxRightBacks.Count)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = crxRightFronts[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.RightBack;
@@ -609,7 +609,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 }
                 else
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < imbalance; i++)
                     {
                         ElectrodeCheckResult item = crxRightBacks[i];
                         item.CheckResultDirection = CheckResultDirectionEnum.RightFront;
@@ -821,7 +821,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             //由大到小顺序
             var XN10Point3d = ViewCenterPoint[0] + (double)cr.TheoryX * ViewScale;
             var XN9Point3d = ViewCenterPoint[1] + (double)cr.TheoryY * ViewScale;
-            bool isOk = cr.Result == "NG";
+            bool isNG = cr.Result == "NG";
             LeaderNoteObject eo = new LeaderNoteObject();
             eo.LineArrowStyle = LineArrowStyleConfig;
             eo.Id = cr.PointId;
@@ -829,7 +829,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             Point point = Session.GetSession().Parts.Work.Points.CreatePoint(pp);//这里的点没有具体含义，而是包含点位箭头坐标，测点坐标，用于制作备注信息
             eo.ClassObject = point;
             eo.ArrowsPoint = pp;
-            eo.ColorId = isOk ? 186 : 211;
+            eo.ColorId = isNG ? 186 : 211;
             if (XN10Point3d < ViewCenterPoint[0] && XN9Point3d <= ViewCenterPoint[1])
             {
                 //left
@@ -865,7 +865,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             //由大到小顺序
             var XN10Point3d = ViewCenterPoint[0] + (double)cr.TheoryX * ViewScale;
             var XN9Point3d = ViewCenterPoint[1] + (double)cr.TheoryX * ViewScale;
-            bool isOk = cr.Result == "NG";
+            bool isNG = cr.Result == "NG";
             string measurementResult = $"{cr.ActualGap.ToString("f3")}";
             if (ResultConfig.IsDisplayDirectionOfTheMeasurementPoint)
             {
@@ -882,7 +882,7 @@ namespace ValvaNia.ElectrodeCheckPoint
             // An NG note always uses 186 and stays visible. Any other note takes the style's text
             // colour when the form reports a changed colour, otherwise 211, and is hidden when
             // OnlyEleResultShowNG is set.
-            if (isOk)
+            if (isNG)
             {
                 eo.ColorId = 186;
             }
@@ -1112,11 +1112,11 @@ namespace ValvaNia.ElectrodeCheckPoint
                     }
                 }
                 //创建视图
-                NXOpen.ModelingView workView1 = Session.GetSession().Parts.Work.ModelingViews.WorkView;
+                NXOpen.ModelingView modelingWorkView = Session.GetSession().Parts.Work.ModelingViews.WorkView;
                 // Sets the work view orientation with zero translation and scale 0.1, then saves
                 // it under the shared name.
-                workView1.SetRotationTranslationScale(item.ViewMatrix, rSp, 0.1);
-                NXOpen.View savedView = Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(workView1, item.ViewName, true, true);
+                modelingWorkView.SetRotationTranslationScale(item.ViewMatrix, rSp, 0.1);
+                NXOpen.View savedView = Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingWorkView, item.ViewName, true, true);
             }
             checkPart.OriginalPartState.ToOrigianWorkView();
         }

@@ -131,55 +131,55 @@ namespace ValvaNia.ElectrodeCheckPoint
         public ViewCheckPoint ManualAddShapeFacePoint(Point point)
         {
             /* 根据Point获取 Face */
-            NXOpen.Face face1 = this.FindFaceByPoint(point);
+            NXOpen.Face face = this.FindFaceByPoint(point);
 
-            if (face1 == null)
+            if (face == null)
             {
                 return null;
             }
 
             /* 获取Point的XYZ坐标 */
-            FaceData curShapeFace = new FaceData(face1.Tag);
+            FaceData curShapeFace = new FaceData(face.Tag);
             // The picked point itself, not the face centre, is used as the point position.
-            double[] faceCentriod = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
-            Direction direction = CheckPart.GetVector(face1.Tag, point);
-            return CheckPart.ManualAddShapeFacePoint(faceCentriod, curShapeFace, direction);
+            double[] pickedPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            Direction direction = CheckPart.GetVector(face.Tag, point);
+            return CheckPart.ManualAddShapeFacePoint(pickedPoint, curShapeFace, direction);
         }
 
         public ViewCheckPoint ManualAddShapeReverseSideFacePoint(Point point)
         {
             /* 根据Point获取 Face */
-            NXOpen.Face face1 = this.FindFaceByPoint(point);
+            NXOpen.Face face = this.FindFaceByPoint(point);
 
-            if (face1 == null)
+            if (face == null)
             {
                 return null;
             }
             
             /* 获取Point的XYZ坐标 */
-            FaceData curShapeFace = new FaceData(face1.Tag);
-            double[] faceCentriod = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
-            Direction direction = CheckPart.GetVector(face1.Tag, point);
-            return CheckPart.ManualAddShapeReverseSideFacePoint(faceCentriod, curShapeFace, direction);
+            FaceData curShapeFace = new FaceData(face.Tag);
+            double[] pickedPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            Direction direction = CheckPart.GetVector(face.Tag, point);
+            return CheckPart.ManualAddShapeReverseSideFacePoint(pickedPoint, curShapeFace, direction);
         }
 
         public ViewCheckPoint ManualAddDatumPlanePoint(Point point)
         {
             /* 根据Point获取 Face */
-            NXOpen.Face face1 = this.FindFaceByPoint(point);
+            NXOpen.Face face = this.FindFaceByPoint(point);
 
-            if (face1 == null)
+            if (face == null)
             {
                 return null;
             }
 
             /* 获取Point的XYZ坐标 */
-            FaceData curShapeFace = new FaceData(face1.Tag);
+            FaceData curShapeFace = new FaceData(face.Tag);
             /* 按电极零件的WCS获取坐标 */
-            double[] faceCentriod = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            double[] pickedPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
             // Datum points are converted to WCS before the axis is chosen, because GetPointAxis
             // compares the X and Y of the point.
-            double[] electrodePoint = CalcTools.GetWCSPoint(faceCentriod);
+            double[] electrodePoint = CalcTools.GetWCSPoint(pickedPoint);
             string axis = this.GetPointAxis(electrodePoint, curShapeFace);
             return CheckPart.AddPointToDatumPlane(electrodePoint, curShapeFace, axis);
         }
@@ -187,18 +187,18 @@ namespace ValvaNia.ElectrodeCheckPoint
         public ViewCheckPoint ManualAddDatumSidePoint(Point point)
         {
             /* 根据Point获取 Face */
-            NXOpen.Face face1 = this.FindFaceByPoint(point);
+            NXOpen.Face face = this.FindFaceByPoint(point);
 
-            if (face1 == null)
+            if (face == null)
             {
                 return null;
             }
             
             /* 获取Point的XYZ坐标 */
-            FaceData curShapeFace = new FaceData(face1.Tag);
+            FaceData curShapeFace = new FaceData(face.Tag);
             /* 按电极零件的WCS获取坐标 */
-            double[] faceCentriod = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
-            double[] electrodePoint = CalcTools.GetWCSPoint(faceCentriod);
+            double[] pickedPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            double[] electrodePoint = CalcTools.GetWCSPoint(pickedPoint);
             string axis = this.GetPointAxis(electrodePoint, curShapeFace);
             return CheckPart.AddPointToDatumFace(electrodePoint, curShapeFace, axis);
         }
@@ -206,18 +206,18 @@ namespace ValvaNia.ElectrodeCheckPoint
         public ViewCheckPoint ManualAddDatumPlaneEDMZPoint(Point point)
         {
             /* 根据Point获取 Face */
-            NXOpen.Face face1 = this.FindFaceByPoint(point);
+            NXOpen.Face face = this.FindFaceByPoint(point);
 
-            if (face1 == null)
+            if (face == null)
             {
                 return null;
             }
             
             /* 获取Point的XYZ坐标 */
-            FaceData curShapeFace = new FaceData(face1.Tag);
+            FaceData curShapeFace = new FaceData(face.Tag);
             /* 按电极零件的WCS获取坐标 */
-            double[] faceCentriod = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
-            double[] electrodePoint = CalcTools.GetWCSPoint(faceCentriod);
+            double[] pickedPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            double[] electrodePoint = CalcTools.GetWCSPoint(pickedPoint);
             // The axis is worked out but not passed on; EDM Z points are added with the face only.
             string axis = this.GetPointAxis(electrodePoint, curShapeFace);
             return CheckPart.AddEDMZPointToDatumPlane(electrodePoint, curShapeFace);
@@ -226,18 +226,18 @@ namespace ValvaNia.ElectrodeCheckPoint
         /// <summary>
         /// 根据坐标点方向和面方向获取坐标点方向
         /// </summary>
-        /// <param name="faceCentriod"></param>
+        /// <param name="wcsPoint"></param>
         /// <param name="curShapeFace"></param>
         /// <returns></returns>
-        private string GetPointAxis(double[] faceCentriod, FaceData curShapeFace)
+        private string GetPointAxis(double[] wcsPoint, FaceData curShapeFace)
         {
             // On a tie, |X| equal to |Y|, the Y branch is used.
-            if (Math.Abs(faceCentriod[0]) > Math.Abs(faceCentriod[1]))
+            if (Math.Abs(wcsPoint[0]) > Math.Abs(wcsPoint[1]))
             {
                 /* 如果Z是1，那么XY是0 */
                 if (Math.Round(curShapeFace.Direction[2], 5) == 1)
                 {
-                    if (faceCentriod[0] > 0)
+                    if (wcsPoint[0] > 0)
                     {
                         return "X";
                     }
@@ -265,7 +265,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 /* 如果Z是1，那么XY是0 */
                 if (Math.Round(curShapeFace.Direction[2], 5) == 1)
                 {
-                    if (faceCentriod[1] > 0)
+                    if (wcsPoint[1] > 0)
                     {
                         return "Y";
                     }
@@ -293,13 +293,13 @@ namespace ValvaNia.ElectrodeCheckPoint
 
         private Face FindFaceByPoint(NXOpen.Point point)
         {
-            foreach (Face face1 in CheckPart.AllFaces)
+            foreach (Face face in CheckPart.AllFaces)
             {
                 // The first face within 0.01 of the point wins, so on a shared edge the result
                 // depends on the order of AllFaces.
-                if (CalcTools.GetDist(face1.Tag, point.Tag) <= 0.01)
+                if (CalcTools.GetDist(face.Tag, point.Tag) <= 0.01)
                 {
-                    return face1;
+                    return face;
                 }
             }
             return null;

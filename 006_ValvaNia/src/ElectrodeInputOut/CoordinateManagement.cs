@@ -81,13 +81,13 @@ namespace ValvaNia.ElectrodeInputOut
         {
             // A configured layer of 0 falls back to layer 256. The same rule is repeated when a
             // coordinate system is created.
-            int Type = GalnoZo.Config.ConfigData.Config.DefaultElectrodeBaseConfig.CoordinateLayer;
-            if (Type == 0)
+            int coordinateLayer = GalnoZo.Config.ConfigData.Config.DefaultElectrodeBaseConfig.CoordinateLayer;
+            if (coordinateLayer == 0)
             {
-                Type = 256;//默认坐标系，层
+                coordinateLayer = 256;//默认坐标系，层
             }
             // Makes the coordinate layer inactive when OK is pressed.
-            theUfSession.Layer.SetStatus(Type, UFConstants.UF_LAYER_INACTIVE_LAYER);
+            theUfSession.Layer.SetStatus(coordinateLayer, UFConstants.UF_LAYER_INACTIVE_LAYER);
             treeManager?.SaveColumnLayout(true);
             return 0;
         }

@@ -516,7 +516,7 @@ namespace ValvaNia.EDMOperaionPath
         /// </summary>
         private bool CheckPeripheralFace(FaceData fd)
         {
-            bool cc = false;
+            bool interferes = false;
             try
             {
                 // Bounded planes must already carry their point and direction. Other faces get a
@@ -543,13 +543,13 @@ namespace ValvaNia.EDMOperaionPath
 
                 if (BodyTools.BodyCheckInterference(SelectBodyBox.Tag, cylTag))
                 {//和Body相交
-                    cc = true;
+                    interferes = true;
                 }
                 ufs.Obj.DeleteObject(cylTag);
             }
             catch (Exception)
             {}
-            return cc;
+            return interferes;
         }
         public void UnHighlightAllFace()
         {

@@ -429,8 +429,8 @@ namespace ValvaNia.ElectrodeBatch {
             List<ElectrodeleBodyData> deleList = new List<ElectrodeleBodyData>();
 
             foreach (ElectrodeleBodyData data in this.LastElectrodeles) {
-                var c = Electrodeles.Where(ele => data.Attribute.Electorde_ID == ele.Attribute.Electorde_ID).Count();
-                if (c == 0) {
+                var matchCount = Electrodeles.Where(ele => data.Attribute.Electorde_ID == ele.Attribute.Electorde_ID).Count();
+                if (matchCount == 0) {
                     deleList.Add(data);
                 }
             }

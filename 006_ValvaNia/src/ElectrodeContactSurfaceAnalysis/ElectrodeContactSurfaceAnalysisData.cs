@@ -82,13 +82,13 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
         {
             // Colours come from a clone of the default check-point template, and the interference
             // flag comes from the drawing config.
-            var f = (ElectrodeCheckPointTemplate)ConfigData.Config.DefaultElectrodeCheckPointTemplateConfig.Clone();
-            ElectrodeFaceColorID = f.ElectrodeShapeFitingFaceColor;
+            var template = (ElectrodeCheckPointTemplate)ConfigData.Config.DefaultElectrodeCheckPointTemplateConfig.Clone();
+            ElectrodeFaceColorID = template.ElectrodeShapeFitingFaceColor;
 
-            PartFaceColorID = f.PartFitingFaceColor;
+            PartFaceColorID = template.PartFitingFaceColor;
 
-            ExclusionFaceColorID = f.ColorOfExclusionSurface;
-            ExclusionFaceColorID2 = f.ColorOfExclusionSurface2;
+            ExclusionFaceColorID = template.ColorOfExclusionSurface;
+            ExclusionFaceColorID2 = template.ColorOfExclusionSurface2;
 
             // IsPartFaceSetColor and ContactFaceType keep their defaults here; the dialog sets
             // both from its own controls when it is shown.

@@ -154,8 +154,8 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 return Tree.EditControlOption.Cancel;
             }
-            var a = CoordinateObjs[node];
-            theUfSession.Obj.SetName(a.Tag, selectedOptionText);
+            var coordinateSystem = CoordinateObjs[node];
+            theUfSession.Obj.SetName(coordinateSystem.Tag, selectedOptionText);
 
             // Remembers the last chosen name so the next edit opens on that name.
             StandardCoord = selectedOptionText;

@@ -145,7 +145,6 @@ namespace ValvaNia.ElectrodeAssembly
 				{
 					File.Delete(path);
 				}
-				string fullPath = workPart.FullPath;
 				UFSession ufsession = UFSession.GetUFSession();
 				int refsetOption = 1;
 				Point3d origin = new Point3d(0.0, 0.0, 0.0);

@@ -78,7 +78,7 @@ namespace ValvaNia.ElectrodeBatch
                 var parentNode = TreeManager.CreateNode(null, null, parInfo, "Mt_Part_Green", 0, true);
                 foreach (var info in parInfo.Electrodes)
                 {
-                    var childNode = TreeManager.CreateNode(parentNode, null, info, "Mt_Electrode_Create", 0, true);
+                    TreeManager.CreateNode(parentNode, null, info, "Mt_Electrode_Create", 0, true);
                 }
                 parentNode.Expand(Node.ExpandOption.Collapse);
             }

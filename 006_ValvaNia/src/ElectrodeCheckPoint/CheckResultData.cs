@@ -657,7 +657,6 @@ namespace ValvaNia.ElectrodeCheckPoint
             var XN9Point3d = ViewCenterPoint[1] + (double)cr.TheoryY * ViewScale;
             double OffsetY = (double)cr.TheoryX / LWScale;
             double offsetX = (double)cr.TheoryY;
-            Point3d location = new Point3d(ViewCenterPoint[0] + XN10Point3d * ViewScale, ViewCenterPoint[1] + XN9Point3d * ViewScale, 0);
             if (XN10Point3d < ViewCenterPoint[0] && XN9Point3d <= ViewCenterPoint[1])
             {
                 if (Math.Abs(OffsetY) > Math.Abs(offsetX))      //根据坐标比例判断是放在X方向还是放在Y方向
@@ -1116,7 +1115,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 // Sets the work view orientation with zero translation and scale 0.1, then saves
                 // it under the shared name.
                 modelingWorkView.SetRotationTranslationScale(item.ViewMatrix, rSp, 0.1);
-                NXOpen.View savedView = Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingWorkView, item.ViewName, true, true);
+                Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingWorkView, item.ViewName, true, true);
             }
             checkPart.OriginalPartState.ToOrigianWorkView();
         }

@@ -78,14 +78,14 @@ namespace ValvaNia.ElectrodeInitialize
                     Matrix3x3 matrix = ValvaNia.Utils.CalcTools.GetAbsMatrix();
 
                     Part newPartObject = (Part)NXObjectManager.Get(newPart);
-                    PartLoadStatus partLoadStatus1;
-                    Component childComp1 = newPartObject.ComponentAssembly.AddMasterPartComponent(wpart, "None", "", origin, matrix, layer, out partLoadStatus1);
+                    PartLoadStatus loadStatus;
+                    newPartObject.ComponentAssembly.AddMasterPartComponent(wpart, "None", "", origin, matrix, layer, out loadStatus);
 
                     //设置属性
                     PropertyTool.SetProperty(data.ProjectInformaion, newPartObject);
                     // The new part gets the project properties; the electrode material is only
                     // stamped in the branch where an assembly already exists.
-                    PartSaveStatus saveStatus = newPartObject.SaveAs(data.ParentPartComponentFileName);
+                    newPartObject.SaveAs(data.ParentPartComponentFileName);
                 }
                 else
                 {

@@ -203,11 +203,11 @@ namespace ElectrodeReport
 		{
 		}
 
-		private void DrawTable(PrintPageEventArgs a)
+		private void DrawTable(PrintPageEventArgs e)
 		{
 			float qWidth = 0;
 			float qBottom = 0;
-			a.Graphics.DrawLine(Pens.Black,
+			e.Graphics.DrawLine(Pens.Black,
 				new PointF(contentBounds.X, contentBounds.Y),
 				new PointF(contentBounds.X + contentBounds.Width, contentBounds.Y));
 			PrintedPage qPage = pages[currentPage];
@@ -215,16 +215,16 @@ namespace ElectrodeReport
 			{
 				foreach (PrintedCell qItem in qRow.Cells)
 				{
-					DrawCell(a, qItem);
+					DrawCell(e, qItem);
 				}
 				qBottom = qRow.Cells[0].Bounds.Y
 					+ qRow.Cells[0].Bounds.Height;
-				a.Graphics.DrawLine(Pens.Black,
+				e.Graphics.DrawLine(Pens.Black,
 					new PointF(contentBounds.X, qBottom),
 					new PointF(contentBounds.X + contentBounds.Width, qBottom));
 			}
 			qWidth = contentBounds.X;
-			a.Graphics.DrawLine(Pens.Black,
+			e.Graphics.DrawLine(Pens.Black,
 				new PointF(qWidth, contentBounds.Y),
 				new PointF(qWidth, contentBounds.Y + qPage.Height));
 			// 绘制表格纵切线
@@ -236,7 +236,7 @@ namespace ElectrodeReport
 					qWidth = contentBounds.X + contentBounds.Width;
 				else
 					qWidth += columns[qI].Width;
-				a.Graphics.DrawLine(Pens.Black,
+				e.Graphics.DrawLine(Pens.Black,
 					new PointF(qWidth, contentBounds.Y),
 					new PointF(qWidth, contentBounds.Y + qPage.Height));
 				// Totals are drawn only on the last page, in a row placed directly below the last
@@ -250,43 +250,43 @@ namespace ElectrodeReport
 						Template.ProgramTableRowHeight);
 					Object qObj = ComputeTotal(columns[qI]);
 					String qText = FormatValue(qObj, columns[qI].FormatString);
-					DrawTotal(a, qText, columns[qI], qRect);
+					DrawTotal(e, qText, columns[qI], qRect);
 				}
 			}
-			DrawFooter(a);
+			DrawFooter(e);
 			// PrintPage is called once per page, and currentPage advances here, after the table
 			// and footer are drawn, so labels drawn earlier in the same call show this page's
 			// number.
 			if (currentPage < pages.Count - 1)
 			{
 				currentPage++;
-				a.HasMorePages = true;
+				e.HasMorePages = true;
 			}
 			else
 			{
-				a.HasMorePages = false;
+				e.HasMorePages = false;
 			}
 		}
 
-		private Object ComputeTotal(TableColumn a)
+		private Object ComputeTotal(TableColumn column)
 		{
 			Object qObj = null;
 			int qInt32 = 0;
 			double qDouble = 0;
 			try
 			{
-				switch (a.TotalType)
+				switch (column.TotalType)
 				{
 					// Count includes every row, even those with empty values.
 					case TotalTypeEnum.Count:
 						qInt32 = 0;
-						foreach (Object qObj1 in a.Values)
+						foreach (Object qObj1 in column.Values)
 							qInt32++;
 						qObj = qInt32;
 						break;
 					case TotalTypeEnum.Sum:
 						qDouble = 0;
-						foreach (Object qObj1 in a.Values)
+						foreach (Object qObj1 in column.Values)
 						{
 							Double qDouble1 = 0;
 							// Values that do not parse as numbers, or are null, are skipped.
@@ -297,7 +297,7 @@ namespace ElectrodeReport
 						break;
 					case TotalTypeEnum.Average:
 						qDouble = 0;
-						foreach (Object qObj1 in a.Values)
+						foreach (Object qObj1 in column.Values)
 						{
 							Double qDouble1 = 0;
 							if (qObj1 != null && Double.TryParse(qObj1.ToString(), out qDouble1))
@@ -305,7 +305,7 @@ namespace ElectrodeReport
 						}
 						// With no values the division gives NaN (or infinity), not an exception,
 						// so the catch does not cover it.
-						Double qVal = qDouble / a.Values.Count;
+						Double qVal = qDouble / column.Values.Count;
 						qObj = qVal;
 						break;
 					default:
@@ -317,23 +317,23 @@ namespace ElectrodeReport
 			return qObj;
 		}
 
-		private void DrawCell(PrintPageEventArgs a, PrintedCell b)
+		private void DrawCell(PrintPageEventArgs e, PrintedCell cell)
 		{
 			SolidBrush qBrush = new SolidBrush(Color.Black);
-			StringFormat qStrF = CreateStringFormat(b.Style.Alignment);
-			a.Graphics.DrawString(b.Text, b.Font, qBrush, b.Bounds, qStrF);
+			StringFormat qStrF = CreateStringFormat(cell.Style.Alignment);
+			e.Graphics.DrawString(cell.Text, cell.Font, qBrush, cell.Bounds, qStrF);
 		}
 
-		private void DrawTotal(PrintPageEventArgs a, String b, TableColumn c, Rectangle d)
+		private void DrawTotal(PrintPageEventArgs e, String text, TableColumn column, Rectangle bounds)
 		{
-			Font qF = CreateFont(c);
+			Font qF = CreateFont(column);
 			qF = new Font(qF, FontStyle.Bold);
 			SolidBrush qBrush = new SolidBrush(Color.Black);
-			StringFormat qStrF = CreateStringFormat(c.Alignment);
-			a.Graphics.DrawString(b, qF, qBrush, d, qStrF);
+			StringFormat qStrF = CreateStringFormat(column.Alignment);
+			e.Graphics.DrawString(text, qF, qBrush, bounds, qStrF);
 		}
 
-		private void DrawFooter(PrintPageEventArgs a)
+		private void DrawFooter(PrintPageEventArgs e)
 		{
 			SolidBrush qBrush = new SolidBrush(Color.Black);
 			StringFormat qStrF = CreateStringFormat(ReportAlignment.Near);
@@ -350,21 +350,21 @@ namespace ElectrodeReport
 				qStr = "示例公司";
 			else
 				qStr = "Sample Company";
-			a.Graphics.DrawString(qStr, SystemFonts.DefaultFont,
+			e.Graphics.DrawString(qStr, SystemFonts.DefaultFont,
 				qBrush, qRect, qStrF);
 		}
 
-		private void DrawQRCode(PrintPageEventArgs a, ReportLabel b)
+		private void DrawQRCode(PrintPageEventArgs e, ReportLabel label)
 		{
-			if (b.LabelType == LabelTypeEnum.QRCode)
+			if (label.LabelType == LabelTypeEnum.QRCode)
 			{
-				Object qObj = GetPropertyValue(MaterialBill, b.Name);
+				Object qObj = GetPropertyValue(MaterialBill, label.Name);
 				if (qObj != null)
 				{
 					Image qImg = GalnoZo.Utils.QRCodeTool.GetQRCode(qObj.ToString());
 					if (qImg != null)
 					{
-						a.Graphics.DrawImage(qImg, b.Bounds);
+						e.Graphics.DrawImage(qImg, label.Bounds);
 					}
 				}
 			}
@@ -374,22 +374,22 @@ namespace ElectrodeReport
 		/// Fills in a missing font name or a size below 1 with defaults by writing them back into
 		/// the style object itself.
 		/// </summary>
-		private Font CreateFont(FontStyleBase a)
+		private Font CreateFont(FontStyleBase style)
 		{
-			if (String.IsNullOrEmpty(a.FontName))
-				a.FontName = SystemFonts.DefaultFont.Name;
-			if (a.FontSize < 1.0f)
-				a.FontSize = 9;
-			if (a.Bold)
-				return new Font(a.FontName, a.FontSize, FontStyle.Bold);
+			if (String.IsNullOrEmpty(style.FontName))
+				style.FontName = SystemFonts.DefaultFont.Name;
+			if (style.FontSize < 1.0f)
+				style.FontSize = 9;
+			if (style.Bold)
+				return new Font(style.FontName, style.FontSize, FontStyle.Bold);
 			else
-				return new Font(a.FontName, a.FontSize);
+				return new Font(style.FontName, style.FontSize);
 		}
 
-		private StringFormat CreateStringFormat(ReportAlignment a)
+		private StringFormat CreateStringFormat(ReportAlignment alignment)
 		{
 			StringFormat qStrF = new StringFormat();
-			switch (a)
+			switch (alignment)
 			{
 				case ReportAlignment.Near:
 					qStrF.Alignment = System.Drawing.StringAlignment.Near;
@@ -407,54 +407,54 @@ namespace ElectrodeReport
 			return qStrF;
 		}
 
-		private void DrawLabels(PrintPageEventArgs a)
+		private void DrawLabels(PrintPageEventArgs e)
 		{
 			foreach (ReportLabel qLb in Template.ReportLabels)
 			{
 				switch (qLb.LabelType)
 				{
 					case LabelTypeEnum.Text:
-						DrawTextLabel(a, qLb);
+						DrawTextLabel(e, qLb);
 						break;
 					case LabelTypeEnum.Title:
-						DrawTextLabel(a, qLb);
+						DrawTextLabel(e, qLb);
 						break;
 					case LabelTypeEnum.Field:
-						DrawTextLabel(a, qLb);
+						DrawTextLabel(e, qLb);
 						break;
 					case LabelTypeEnum.QRCode:
-						DrawQRCode(a, qLb);
+						DrawQRCode(e, qLb);
 						break;
 					case LabelTypeEnum.PageNumber:
-						DrawTextLabel(a, qLb);
+						DrawTextLabel(e, qLb);
 						break;
 				}
 			}
 		}
 
-		private void DrawTextLabel(PrintPageEventArgs a, ReportLabel b)
+		private void DrawTextLabel(PrintPageEventArgs e, ReportLabel label)
 		{
-			Font qF = CreateFont(b);
+			Font qF = CreateFont(label);
 			SolidBrush qBrush = new SolidBrush(Color.Black);
-			RectangleF qRectF = b.Bounds;
-			StringFormat qStrF = CreateStringFormat(b.Alignment);
-			String qStr = GetLabelText(b);
-			a.Graphics.DrawString(qStr, qF, qBrush, qRectF, qStrF);
+			RectangleF qRectF = label.Bounds;
+			StringFormat qStrF = CreateStringFormat(label.Alignment);
+			String qStr = GetLabelText(label);
+			e.Graphics.DrawString(qStr, qF, qBrush, qRectF, qStrF);
 		}
 
-		private String GetLabelText(ReportLabel a)
+		private String GetLabelText(ReportLabel label)
 		{
 			String qText = String.Empty;
-			switch (a.LabelType)
+			switch (label.LabelType)
 			{
 				case LabelTypeEnum.Text:
-					qText = a.DisplayText;
+					qText = label.DisplayText;
 					break;
 				case LabelTypeEnum.Title:
-					qText = a.DisplayText + ":";
+					qText = label.DisplayText + ":";
 					break;
 				case LabelTypeEnum.Field:
-					qText = GetFormattedValue(MaterialBill, a.Name, a.FormatString);
+					qText = GetFormattedValue(MaterialBill, label.Name, label.FormatString);
 					break;
 				case LabelTypeEnum.QRCode:
 					break;
@@ -466,7 +466,7 @@ namespace ElectrodeReport
 			return qText;
 		}
 
-		private void BuildPages(PrintPageEventArgs a)
+		private void BuildPages(PrintPageEventArgs e)
 		{
 			pages = new List<PrintedPage>();
 			foreach (TableColumn qC in columns)
@@ -482,7 +482,7 @@ namespace ElectrodeReport
 			{
 				Font qF = CreateFont(qC);
 				qF = new Font(qF, FontStyle.Bold);
-				SizeF qSizeF = a.Graphics.MeasureString(qC.DisplayText, qF, (int)qC.Width);
+				SizeF qSizeF = e.Graphics.MeasureString(qC.DisplayText, qF, (int)qC.Width);
 				// The row is never shorter than ProgramTableRowHeight; long text wrapped to the
 				// column width can make it taller.
 				qHeiAll = Math.Max(qHeiAll, qSizeF.Height);
@@ -513,7 +513,7 @@ namespace ElectrodeReport
 					Object qObj = GetColumnValue(qC, qMbl);
 					String qStr = FormatValue(qObj, qC.FormatString);
 					Font qF = CreateFont(qC);
-					SizeF qSizeF = a.Graphics.MeasureString(qStr, qF, (int)qC.Width);
+					SizeF qSizeF = e.Graphics.MeasureString(qStr, qF, (int)qC.Width);
 					qHeiAll = Math.Max(qHeiAll, qSizeF.Height);
 					qRow.Cells.Add(new PrintedCell(
 						new Rectangle((int)qX, (int)qY, (int)qC.Width, (int)qHeiAll),
@@ -556,66 +556,66 @@ namespace ElectrodeReport
 			currentPage = 0;
 		}
 
-		private String GetFormattedValue(Object a, String b, String c)
+		private String GetFormattedValue(Object source, String propertyName, String format)
 		{
-			Object qObj = GetPropertyValue(a, b);
-			return FormatValue(qObj, c);
+			Object qObj = GetPropertyValue(source, propertyName);
+			return FormatValue(qObj, format);
 		}
 
-		private Object GetColumnValue(TableColumn a, Object b)
+		private Object GetColumnValue(TableColumn column, Object row)
 		{
-			if (!String.IsNullOrEmpty(a.Expression))
+			if (!String.IsNullOrEmpty(column.Expression))
 			{
-				return EvaluateExpression(a.Expression, b);
+				return EvaluateExpression(column.Expression, row);
 			}
 			else
-				return GetPropertyValue(b, a.Name);
+				return GetPropertyValue(row, column.Name);
 		}
 
-		private String FormatValue(Object a, String b)
+		private String FormatValue(Object value, String format)
 		{
-			if (a == null)
+			if (value == null)
 				return String.Empty;
-			if (String.IsNullOrEmpty(b))
-				return a.ToString();
+			if (String.IsNullOrEmpty(format))
+				return value.ToString();
 			try
 			{
 				// Only the listed types honour the format string; any other type, or a format that
 				// throws, falls back to ToString.
-				if (a.GetType() == typeof(DateTime))
-					return ((DateTime)a).ToString(b);
-				else if (a.GetType() == typeof(int))
-					return ((int)a).ToString(b);
-				else if (a.GetType() == typeof(long))
-					return ((long)a).ToString(b);
-				else if (a.GetType() == typeof(Int16))
-					return ((Int16)a).ToString(b);
-				else if (a.GetType() == typeof(double))
-					return ((double)a).ToString(b);
-				else if (a.GetType() == typeof(float))
-					return ((float)a).ToString(b);
-				else if (a.GetType() == typeof(decimal))
-					return ((decimal)a).ToString(b);
+				if (value.GetType() == typeof(DateTime))
+					return ((DateTime)value).ToString(format);
+				else if (value.GetType() == typeof(int))
+					return ((int)value).ToString(format);
+				else if (value.GetType() == typeof(long))
+					return ((long)value).ToString(format);
+				else if (value.GetType() == typeof(Int16))
+					return ((Int16)value).ToString(format);
+				else if (value.GetType() == typeof(double))
+					return ((double)value).ToString(format);
+				else if (value.GetType() == typeof(float))
+					return ((float)value).ToString(format);
+				else if (value.GetType() == typeof(decimal))
+					return ((decimal)value).ToString(format);
 			}
 			catch (Exception) { }
-			return a.ToString();
+			return value.ToString();
 		}
 
-		private Object EvaluateExpression(String a, Object b)
+		private Object EvaluateExpression(String expression, Object row)
 		{
 			Object qObj = null;
 			DataTable qDT = new DataTable();
-			String qText1 = a;
+			String qText1 = expression;
 			String qStr = @"\{([^}]+)\}";
 			Regex qReg = new Regex(qStr);
 			// Each {Name} placeholder is replaced by that property of the row; placeholders whose
 			// property is missing or null stay in the text, which usually makes Compute fail and
 			// return null.
 			MatchCollection qMC = qReg.Matches(qText1);
-			String qText2 = a;
+			String qText2 = expression;
 			foreach (Match qM in qMC)
 			{
-				Object qObj1 = GetPropertyValue(b, qM.Groups[1].Value);
+				Object qObj1 = GetPropertyValue(row, qM.Groups[1].Value);
 				if (qObj1 != null)
 				{
 					qText2 = qText2.Replace(qM.Groups[0].Value, qObj1.ToString());
@@ -631,17 +631,17 @@ namespace ElectrodeReport
 			return qObj;
 		}
 
-		private static Object GetPropertyValue(Object a, String b)
+		private static Object GetPropertyValue(Object source, String propertyName)
 		{
-			if (a == null)
+			if (source == null)
 				return null;
-			if (String.IsNullOrEmpty(b))
+			if (String.IsNullOrEmpty(propertyName))
 				return null;
-			Type qT = a.GetType();
-			PropertyInfo qProp = qT.GetProperty(b);
+			Type qT = source.GetType();
+			PropertyInfo qProp = qT.GetProperty(propertyName);
 			if (qProp == null)
 				return null;
-			return qProp.GetValue(a);
+			return qProp.GetValue(source);
 		}
 	}
 }

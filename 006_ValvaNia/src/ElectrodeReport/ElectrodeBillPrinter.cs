@@ -242,7 +242,7 @@ namespace ElectrodeReport
 				// Totals are drawn only on the last page, in a row placed directly below the last
 				// table row; qBottom stays 0 if the page has no rows.
 				if (currentPage == pageCount - 1 &&
-					(int)columns[qI].TotalType != 0)
+					columns[qI].TotalType != TotalTypeEnum.None)
 				{
 					Rectangle qRect = new Rectangle(
 						(int)(qWidth - columns[qI].Width),

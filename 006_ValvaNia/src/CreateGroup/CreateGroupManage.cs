@@ -55,11 +55,11 @@ namespace ValvaNia.CreateGroup
                 string parentName, childName;
                 if (Data.PartName)//加载文件名
                 {
-                    Part displayPart = Session.GetSession().Parts.Work;
+                    Part workPart = Session.GetSession().Parts.Work;
                     // The work part's journal identifier is prepended with no separator, and the
                     // numbering below runs on the combined name.
-                    parentName = displayPart.JournalIdentifier + Data.ParentName;
-                    childName = displayPart.JournalIdentifier + Data.ChildName;
+                    parentName = workPart.JournalIdentifier + Data.ParentName;
+                    childName = workPart.JournalIdentifier + Data.ChildName;
                 }
                 else
                 {
@@ -105,9 +105,9 @@ namespace ValvaNia.CreateGroup
             ProgramOrderGroupBuilder programOrderGroupBuilder = workPart.CAMSetup.CAMGroupCollection.CreateProgramOrderGroupBuilder((CAMObject)nCGroup);
             // The object returned by Commit, not the one from CreateProgram, is what gets
             // returned. The builder is destroyed only after the commit.
-            NXObject nXObject = programOrderGroupBuilder.Commit();
+            NXObject committedGroup = programOrderGroupBuilder.Commit();
             programOrderGroupBuilder.Destroy();
-            return (NCGroup)nXObject;
+            return (NCGroup)committedGroup;
         }
     }
 }

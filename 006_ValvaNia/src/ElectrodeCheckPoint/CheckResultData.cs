@@ -297,10 +297,10 @@ namespace ValvaNia.ElectrodeCheckPoint
             // Deletion runs after the loop.
             foreach (DrawingSheet sheet in ElePart.DrawingSheets.ToArray())
             {
-                bool isHave = PropertyTool.CheckPropertyExist(sheet.Tag, SelectCheckType);
-                object obj = PropertyTool.GetAttribute(sheet, SelectCheckType);
-                bool isE = isHave && (string)obj == ElectrodeName;//现在支持了同图纸多个不同电极
-                if (isE)
+                bool hasCheckType = PropertyTool.CheckPropertyExist(sheet.Tag, SelectCheckType);
+                object sheetElectrodeName = PropertyTool.GetAttribute(sheet, SelectCheckType);
+                bool holdsEarlierResults = hasCheckType && (string)sheetElectrodeName == ElectrodeName;//现在支持了同图纸多个不同电极
+                if (holdsEarlierResults)
                 {
                     delete.Add(sheet);
                 }

@@ -83,10 +83,10 @@ namespace ValvaNia.ElectrodeAssembly
         {
             try
             {
-                // This is the display part despite the name. It is made the work part again at the
-                // end, after the new part has been created and saved.
-                NXOpen.Part workPart = NXOpen.Session.GetSession().Parts.Display;
-                System.IO.FileInfo info = new System.IO.FileInfo(workPart.FullPath);
+                // The display part is made the work part again at the end, after the new part has
+                // been created and saved.
+                NXOpen.Part displayPart = NXOpen.Session.GetSession().Parts.Display;
+                System.IO.FileInfo info = new System.IO.FileInfo(displayPart.FullPath);
 
                 var fileName = GetFileName(data);
 
@@ -105,13 +105,13 @@ namespace ValvaNia.ElectrodeAssembly
                 NXOpen.Tag existingPartOcc = NXOpen.Tag.Null;
                 // The count of 0 and the empty occurrence array mean no existing objects are moved
                 // into the new part.
-                uFSession.Assem.CreateComponentPart(workPart.Tag, data.PreviewFileName,
+                uFSession.Assem.CreateComponentPart(displayPart.Tag, data.PreviewFileName,
                     referenceSetName, data.PreviewFileName, topLvlRefOption, ipartOccNum, origin, csys,
                    0, existingOccs, ref existingPartOcc);
                 var occTag = uFSession.Assem.AskChildOfInstance(existingPartOcc);
                 // Looks only at direct children of the display root, matched by exact DisplayName.
                 // First throws if none matches, which the catch turns into a null result.
-                var component = workPart.ComponentAssembly.RootComponent.GetChildren().Where(com => com.DisplayName == data.PreviewFileName).First();
+                var component = displayPart.ComponentAssembly.RootComponent.GetChildren().Where(com => com.DisplayName == data.PreviewFileName).First();
                 var part = NXOpen.Utilities.NXObjectManager.Get(occTag) as NXOpen.Part;
 
 
@@ -176,7 +176,7 @@ namespace ValvaNia.ElectrodeAssembly
                 mtComponent.ObjectProerty = partProperties;
                 ElectrodeAssemblyData.CreateComponent(mtComponent);
 
-                NXOpen.Session.GetSession().Parts.SetWork(workPart);
+                NXOpen.Session.GetSession().Parts.SetWork(displayPart);
                 return mtComponent;
             }
             catch (Exception ex)

@@ -394,11 +394,11 @@ namespace ValvaNia.ElectrodeCheckPoint
                     return false;
                 }
             }
-            global::NXOpen.Part displayPart = Session.GetSession().Parts.Work;
+            global::NXOpen.Part workPart = Session.GetSession().Parts.Work;
 
             // The part is closed and currentData cleared only when both a work part and ElePart
             // exist; otherwise currentData stays set.
-            if (displayPart != null && currentData.ElePart != null)
+            if (workPart != null && currentData.ElePart != null)
             {
                 currentData.ElePart.Close(BasePart.CloseWholeTree.False, BasePart.CloseModified.UseResponses, null);
                 try
@@ -490,9 +490,9 @@ namespace ValvaNia.ElectrodeCheckPoint
                 DimensionHelper.DrawSymbolLeaderNote(item);
             }
             SheetCreateLabels(sheet, electrodeInfo);
-            Part displayPart = Session.GetSession().Parts.Work;
+            Part workPart = Session.GetSession().Parts.Work;
             // Views are updated once, after all notes and labels are placed.
-            displayPart.DraftingViews.UpdateViews(draftingViews.ToArray());
+            workPart.DraftingViews.UpdateViews(draftingViews.ToArray());
         }
 
         /// <summary>
@@ -524,8 +524,8 @@ namespace ValvaNia.ElectrodeCheckPoint
         /// <param name="viewD"></param>
         private DraftingView ImportView(DrawingSheet newSheet, CheckResultData.ViewData viewD)
         {
-            Part displayPart = Session.GetSession().Parts.Work;
-            ModelingView model = displayPart.ModelingViews.FindObject(viewD.ViewName);
+            Part workPart = Session.GetSession().Parts.Work;
+            ModelingView model = workPart.ModelingViews.FindObject(viewD.ViewName);
             UFDraw.ViewInfo viewInfo = default(UFDraw.ViewInfo);
             viewInfo.view_scale = viewD.Scale;
             viewInfo.view_status = UFDraw.ViewStatus.NewView;
@@ -648,9 +648,9 @@ namespace ValvaNia.ElectrodeCheckPoint
             DraftingDrawingSheetBuilder dWorkSheetBuilder = null;
             try
             {
-                Part displayPart = Session.GetSession().Parts.Work;
+                Part workPart = Session.GetSession().Parts.Work;
 
-                dWorkSheetBuilder = displayPart.DraftingDrawingSheets.CreateDraftingDrawingSheetBuilder(null);
+                dWorkSheetBuilder = workPart.DraftingDrawingSheets.CreateDraftingDrawingSheetBuilder(null);
 
                 dWorkSheetBuilder.AutoStartViewCreation = false;
                 dWorkSheetBuilder.StandardMetricScale = DrawingSheetBuilder.SheetStandardMetricScale.S11;
@@ -667,7 +667,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                 // sheet. The finally block destroys that second builder.
                 dWorkSheetBuilder.Destroy();
 
-                dWorkSheetBuilder = displayPart.DraftingDrawingSheets.CreateDraftingDrawingSheetBuilder(dWorkSheet);
+                dWorkSheetBuilder = workPart.DraftingDrawingSheets.CreateDraftingDrawingSheetBuilder(dWorkSheet);
                 dWorkSheetBuilder.Name = SheetName;
                 dWorkSheetBuilder.Commit();
 

@@ -702,9 +702,9 @@ namespace ValvaNia.Base
                     return 1;
                 // Orders by Index and then by ordinal PropertyName, so equal indexes still sort in
                 // a fixed order; nulls come first.
-                int result = ((ColumnInfo)x).Index.CompareTo(((ColumnInfo)y).Index);
+                int result = x.Index.CompareTo(y.Index);
                 if (result == 0)
-                    result = String.Compare(((ColumnInfo)x).PropertyName, ((ColumnInfo)y).PropertyName, StringComparison.Ordinal);
+                    result = String.Compare(x.PropertyName, y.PropertyName, StringComparison.Ordinal);
                 return result;
             }
         }

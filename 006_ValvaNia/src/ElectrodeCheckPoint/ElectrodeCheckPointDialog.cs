@@ -833,7 +833,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                             // Shape and reverse-face points are measured from the datum base
                             // point, so the WCS is moved there.
                             Part workPart = Session.GetSession().Parts.Work;
-                            ((BasePart)workPart).WCS.Origin = Data.CheckPart.DatumBasePoint;
+                            workPart.WCS.Origin = Data.CheckPart.DatumBasePoint;
                         }
                         else if (_lstNdlocate.Contains(node.ParentNode))
                         {
@@ -854,7 +854,7 @@ namespace ValvaNia.ElectrodeCheckPoint
                             ndCurSelected = node;
 
                             Part workPart = Session.GetSession().Parts.Work;
-                            ((BasePart)workPart).WCS.Origin = Data.CheckPart.DatumBasePoint;
+                            workPart.WCS.Origin = Data.CheckPart.DatumBasePoint;
                         }
                         else if (_lstNdlocate.Contains(node))
                         {

@@ -42,14 +42,14 @@ namespace ValvaNia.ElectrodeInitialize
         }
         private void LoadValues()
         {
-            ((UIBlock)stringMoldNumber).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Mold_Number);
-            ((UIBlock)stringElectrodeNumberPrefix).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Electrode_Number_Prefix);
-            ((UIBlock)stringComponentName).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Component_Name);
-            ((UIBlock)stringPartMaterial).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Materials);
-            ((UIBlock)stringTolerance).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Tolerance);
-            ((UIBlock)stringMoldName).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Mold_Name);
-            ((UIBlock)stringCustomerMoldNumber).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Customer_Mold_Number);
-            ((UIBlock)stringNumberOfParts).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Number_Of_Parts);
+            stringMoldNumber.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Mold_Number);
+            stringElectrodeNumberPrefix.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Electrode_Number_Prefix);
+            stringComponentName.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Component_Name);
+            stringPartMaterial.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Materials);
+            stringTolerance.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Tolerance);
+            stringMoldName.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Mold_Name);
+            stringCustomerMoldNumber.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Customer_Mold_Number);
+            stringNumberOfParts.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Number_Of_Parts);
         }
         /// <summary>
         /// Finds the blocks, fills the material and tolerance lists, and shows or hides the
@@ -88,7 +88,7 @@ namespace ValvaNia.ElectrodeInitialize
                 {
                     ProjectData.ProjectInformaion.Materials = PartMaterials[0];
                 }
-                ((UIBlock)stringPartMaterial).GetProperties().SetStrings("ListItems", PartMaterials.ToArray());
+                stringPartMaterial.GetProperties().SetStrings("ListItems", PartMaterials.ToArray());
 
                 // The list variable is reused to hold tolerance template names. These are not
                 // trimmed or de-duplicated.
@@ -97,7 +97,7 @@ namespace ValvaNia.ElectrodeInitialize
                 {
                     PartMaterials.Add(item.Name);
                 }
-                ((UIBlock)stringTolerance).GetProperties().SetStrings("ListItems", PartMaterials.ToArray());
+                stringTolerance.GetProperties().SetStrings("ListItems", PartMaterials.ToArray());
                 if (string.IsNullOrEmpty(ProjectData.ProjectInformaion.Tolerance) && PartMaterials.Count > 0)
                 {
                     ProjectData.ProjectInformaion.Tolerance = PartMaterials[0];
@@ -108,11 +108,11 @@ namespace ValvaNia.ElectrodeInitialize
                 // again from here.
                 if (ConfigData.Config.ElectrodeManagementType == ElectrodeManagementTypeEnum.Layer)
                 {
-                    ((UIBlock)stringComponentName).GetProperties().SetLogical("Show", false);
+                    stringComponentName.GetProperties().SetLogical("Show", false);
                 }
-                ((UIBlock)stringMoldName).GetProperties().SetLogical("Show", ConfigData.Config.ElectrodeMoreInformation);
-                ((UIBlock)stringCustomerMoldNumber).GetProperties().SetLogical("Show", ConfigData.Config.ElectrodeMoreInformation);
-                ((UIBlock)stringNumberOfParts).GetProperties().SetLogical("Show", ConfigData.Config.ElectrodeMoreInformation);
+                stringMoldName.GetProperties().SetLogical("Show", ConfigData.Config.ElectrodeMoreInformation);
+                stringCustomerMoldNumber.GetProperties().SetLogical("Show", ConfigData.Config.ElectrodeMoreInformation);
+                stringNumberOfParts.GetProperties().SetLogical("Show", ConfigData.Config.ElectrodeMoreInformation);
             }
             catch (Exception ex)
             {
@@ -131,40 +131,40 @@ namespace ValvaNia.ElectrodeInitialize
             {
                 if (a == stringMoldNumber)
                 {
-                    ProjectData.ProjectInformaion.Mold_Number = ((UIBlock)stringMoldNumber).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Mold_Number = stringMoldNumber.GetProperties().GetString("Value");
                 }
                 else if(a == stringElectrodeNumberPrefix)
                 {
-                    ProjectData.ProjectInformaion.Electrode_Number_Prefix= ((UIBlock)stringElectrodeNumberPrefix).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Electrode_Number_Prefix= stringElectrodeNumberPrefix.GetProperties().GetString("Value");
                     // Changing the prefix rebuilds the component name as prefix plus the
                     // configured suffix. This overwrites any name typed by hand before, for
                     // example "E01" plus "_ELE" gives "E01_ELE".
                     ProjectData.ProjectInformaion.Component_Name = ProjectData.ProjectInformaion.Electrode_Number_Prefix + ConfigData.Config.ElectrodeComponentSuffix;
-                    ((UIBlock)stringComponentName).GetProperties().SetString("Value", ProjectData.ProjectInformaion.Component_Name);
+                    stringComponentName.GetProperties().SetString("Value", ProjectData.ProjectInformaion.Component_Name);
                 }
                 else if (a == stringPartMaterial)
                 {
-                    ProjectData.ProjectInformaion.Materials = ((UIBlock)stringPartMaterial).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Materials = stringPartMaterial.GetProperties().GetString("Value");
                 }
                 else if (a == stringComponentName)
                 {
-                    ProjectData.ProjectInformaion.Component_Name = ((UIBlock)stringComponentName).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Component_Name = stringComponentName.GetProperties().GetString("Value");
                 }
                 else if (a == stringTolerance)
                 {
-                    ProjectData.ProjectInformaion.Tolerance = ((UIBlock)stringTolerance).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Tolerance = stringTolerance.GetProperties().GetString("Value");
                 }
                 else if (a == stringMoldName)
                 {
-                    ProjectData.ProjectInformaion.Mold_Name = ((UIBlock)stringMoldName).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Mold_Name = stringMoldName.GetProperties().GetString("Value");
                 }
                 else if (a == stringCustomerMoldNumber)
                 {
-                    ProjectData.ProjectInformaion.Customer_Mold_Number = ((UIBlock)stringCustomerMoldNumber).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Customer_Mold_Number = stringCustomerMoldNumber.GetProperties().GetString("Value");
                 }
                 else if (a == stringNumberOfParts)
                 {
-                    ProjectData.ProjectInformaion.Number_Of_Parts = ((UIBlock)stringNumberOfParts).GetProperties().GetString("Value");
+                    ProjectData.ProjectInformaion.Number_Of_Parts = stringNumberOfParts.GetProperties().GetString("Value");
                 }
             }
             catch (Exception ex)

@@ -245,7 +245,7 @@ namespace ValvaNia.EDMOperaionPath
         NXOpen.Plane CreateFloorPlane()
         {
             var wcs = Session.GetSession().Parts.Work.WCS;
-            Matrix3x3 wcsOrientation = ((CoordinateSystem) wcs.CoordinateSystem).Orientation.Element;
+            Matrix3x3 wcsOrientation = wcs.CoordinateSystem.Orientation.Element;
             Point3d p1;
             // The floor plane normal is the WCS Z axis for every floor type.
             NXOpen.Vector3d normal = new NXOpen.Vector3d(wcsOrientation.Zx, wcsOrientation.Zy, wcsOrientation.Zz);

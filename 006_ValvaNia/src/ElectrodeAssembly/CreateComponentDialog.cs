@@ -217,7 +217,7 @@ namespace ValvaNia.ElectrodeAssembly
 				NXOpen.Assemblies.Component component = data.SelectObjects[0] as NXOpen.Assemblies.Component;
 				if (component != null && component.Prototype != null)
 				{
-					this.ReadPartInformation(data, (NXOpen.NXObject)component.Prototype);
+					this.ReadPartInformation(data, component.Prototype);
 					this.RefreshControls();
 				}
 			}

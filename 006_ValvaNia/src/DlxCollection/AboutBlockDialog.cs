@@ -80,19 +80,19 @@ namespace ValvaNia.DlxCollection
 
         public override int update_cb(
           NXOpen.BlockStyler.UIBlock
-            obj
+            block
         )
         {
             try
             {
                 // Every listed block is accepted and nothing is done for it; the result is always
                 // 0.
-                if (obj == drawingArea0)
+                if (block == drawingArea0)
                 {
                 }
-                else if (obj == label0 || obj == label01 || obj == label02 || obj == label03 ||
-                    obj == label04 || obj == label05 || obj == button01 || obj == button02 ||
-                    obj == button03 || obj == button04)
+                else if (block == label0 || block == label01 || block == label02 || block == label03 ||
+                    block == label04 || block == label05 || block == button01 || block == button02 ||
+                    block == button03 || block == button04)
                 {
                 }
 

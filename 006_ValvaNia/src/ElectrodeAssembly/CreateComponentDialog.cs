@@ -26,31 +26,31 @@ namespace ValvaNia.ElectrodeAssembly
 
 		public override int apply_cb() => 0;
 
-		public override int filter_cb(NXOpen.BlockStyler.UIBlock a, NXOpen.TaggedObject b)
+		public override int filter_cb(NXOpen.BlockStyler.UIBlock block, NXOpen.TaggedObject selectedObject)
 
 		{
 			// Exact type test, so subclasses of Component fall through to the base filter.
 			// Components on the exclusion list, matched by lower-cased display name, and
 			// components with children are rejected, so only leaf components can be picked.
-			if (b.GetType() == typeof(NXOpen.Assemblies.Component))
+			if (selectedObject.GetType() == typeof(NXOpen.Assemblies.Component))
 			{
-				NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)b;
+				NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)selectedObject;
 				if (this.Data.ExcludComponents.Contains(component.DisplayName.ToLower()) || component.GetChildren().Length != 0)
 				{
 					return 0;
 				}
 			}
-			else if (b is NXOpen.Body && this.Data.ObjectType != SelectObjectTypeEnum.Component)
+			else if (selectedObject is NXOpen.Body && this.Data.ObjectType != SelectObjectTypeEnum.Component)
 			{
 				// In body mode only bodies outside any component are accepted, so occurrence
 				// bodies inside an assembly are rejected.
-				NXOpen.Body body = (NXOpen.Body)b;
+				NXOpen.Body body = (NXOpen.Body)selectedObject;
 				if (body.OwningComponent != null)
 				{
 					return 0;
 				}
 			}
-			return base.filter_cb(a, b);
+			return base.filter_cb(block, selectedObject);
 		}
 
 		/// <summary>
@@ -142,12 +142,12 @@ namespace ValvaNia.ElectrodeAssembly
 			}
 		}
 
-		public override int update_cb(NXOpen.BlockStyler.UIBlock a)
+		public override int update_cb(NXOpen.BlockStyler.UIBlock block)
 
 		{
 			try
 			{
-				if (a == this.enumObjectType)
+				if (block == this.enumObjectType)
 				{
 					NXOpen.BlockStyler.PropertyList properties = this.enumObjectType.GetProperties();
 					// Changing the object type swaps the selection filter, and that also empties
@@ -155,7 +155,7 @@ namespace ValvaNia.ElectrodeAssembly
 					this.Data.ObjectType = (SelectObjectTypeEnum)properties.GetEnum("Value");
 					this.UpdateSelectionFilter();
 				}
-				else if (a == this.selectionObject)
+				else if (block == this.selectionObject)
 				{
 					NXOpen.BlockStyler.PropertyList properties = this.selectionObject.GetProperties();
 					this.Data.SelectObjects = properties.GetTaggedObjectVector("SelectedObjects");
@@ -166,35 +166,35 @@ namespace ValvaNia.ElectrodeAssembly
 					// is a component.
 					this.OnSelectionChanged(this.Data);
 				}
-				else if (a == this.buttonUndo)
+				else if (block == this.buttonUndo)
 				{
 					this.selectionObject.GetProperties().SetTaggedObjectVector("SelectedObjects", new NXOpen.TaggedObject[0]);
 				}
-				else if (a == this.stringPartNumber)
+				else if (block == this.stringPartNumber)
 				{
 					this.Data.PartNumber = this.stringPartNumber.GetProperties().GetString("Value");
 				}
-				else if (a == this.stringMouldNumber)
+				else if (block == this.stringMouldNumber)
 				{
 					this.Data.MouldID = this.stringMouldNumber.GetProperties().GetString("Value");
 				}
-				else if (a == this.stringPartName)
+				else if (block == this.stringPartName)
 				{
 					this.Data.PartName = this.stringPartName.GetProperties().GetString("Value");
 				}
-				else if (a == this.stringPartMaterial)
+				else if (block == this.stringPartMaterial)
 				{
 					this.Data.PartMaterial = this.stringPartMaterial.GetProperties().GetString("Value");
 				}
-				else if (a == this.stringDesigners)
+				else if (block == this.stringDesigners)
 				{
 					this.Data.Designers = this.stringDesigners.GetProperties().GetString("Value");
 				}
-				else if (a == this.integerPartQuantity)
+				else if (block == this.integerPartQuantity)
 				{
 					this.Data.PartQuantity = this.integerPartQuantity.GetProperties().GetInteger("Value");
 				}
-				else if (a == this.stringCustomerInformation)
+				else if (block == this.stringCustomerInformation)
 				{
 					this.Data.CustomerInformation = this.stringCustomerInformation.GetProperties().GetString("Value");
 				}

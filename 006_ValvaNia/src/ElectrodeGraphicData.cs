@@ -55,7 +55,7 @@ namespace ValvaNia
                 Body electrode = Bodys[0];
                 Matrix3x3 m3x3;
                 Part workPart = Session.GetSession().Parts.Work;
-                Point3d origin = ((CoordinateSystem)workPart.WCS.CoordinateSystem).Origin;
+                Point3d origin = workPart.WCS.CoordinateSystem.Origin;
 
                 // Without a back matrix the method returns early and Coordinates keeps its
                 // previous value.

@@ -199,9 +199,9 @@ namespace ValvaNia.BoxCreate
             double[] origin = new double[3];
             // Passed by ref to PickCsys as its option value; the call may change it.
             int irc = 4;
-            int kp = theUFSession.Ui.PickCsys(ElectrodeDrawing.ElectrodeDrawingRes.Mt_Please_select_part_coordinates, ref irc, csys_matrix, origin);
+            int response = theUFSession.Ui.PickCsys(ElectrodeDrawing.ElectrodeDrawingRes.Mt_Please_select_part_coordinates, ref irc, csys_matrix, origin);
             // Any result other than UF_UI_OK, such as a cancel, goes to the null return below.
-            if (kp == NXOpen.UF.UFConstants.UF_UI_OK)
+            if (response == NXOpen.UF.UFConstants.UF_UI_OK)
             {
                 CoordinatesData coordinateData = new CoordinatesData(csys_matrix, origin);
                 // Deleted only after the matrix and origin are copied into CoordinatesData, so the

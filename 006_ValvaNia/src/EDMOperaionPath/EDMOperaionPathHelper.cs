@@ -132,8 +132,8 @@ namespace ValvaNia.EDMOperaionPath
                 // The clearance plane is 10 above the top of the vertical faces, so a top at Z 30
                 // gives a plane at Z 40.
                 Point3d p1 = new Point3d(0, 0, _data.VerticallyFaceBox.WcsMaxZ + 10);
-                Vector3d vector1 = new Vector3d(0.0, 0.0, 1.0);
-                Plane planeLow = Session.GetSession().Parts.Work.Planes.CreatePlane(p1, vector1, SmartObject.UpdateOption.AfterModeling);
+                Vector3d normal = new Vector3d(0.0, 0.0, 1.0);
+                Plane planeLow = Session.GetSession().Parts.Work.Planes.CreatePlane(p1, normal, SmartObject.UpdateOption.AfterModeling);
 
                 planarMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(oper);
                 // Closed areas reuse the open-area engage: a 180 degree arc of radius 100 at zero

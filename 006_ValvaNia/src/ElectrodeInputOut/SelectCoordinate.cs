@@ -101,7 +101,7 @@ namespace ValvaNia.ElectrodeInputOut
             double dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ);
             // line is reused for every segment; only its start and end points are set.
             UFCurve.Line line;
-            Tag Artifact;
+            Tag lineTag;
             // Zero-length segments are skipped; for a box X 0..10, Y 0..5, Z 0..0 the four
             // verticals vanish and 14 lines are drawn, with the top and bottom sets lying on each
             // other.
@@ -109,32 +109,32 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             // Top-face diagonal from the (MaxX, MaxY) corner to (MinX, MinY).
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ);
@@ -142,40 +142,40 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ, mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             // Bottom-face diagonal between the same corners at WcsMinZ.
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
@@ -183,8 +183,8 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             // Vertical edges run from WcsMaxZ down to WcsMinZ.
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
@@ -192,32 +192,32 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             // Side-face diagonals, in order: X = WcsMaxX, Y = WcsMinY, X = WcsMinX, Y = WcsMaxY.
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
@@ -225,32 +225,32 @@ namespace ValvaNia.ElectrodeInputOut
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ, mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMinY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ, mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMinY, mergedBox.WcsMinZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             dis = CalcTools.Calculate3DDistance(mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ, mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ);
             if (dis > 0)
             {
                 line.start_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMinX, mergedBox.WcsMaxY, mergedBox.WcsMaxZ });
                 line.end_point = CalcTools.GetAbsPoint(new double[3] { mergedBox.WcsMaxX, mergedBox.WcsMaxY, mergedBox.WcsMinZ });
-                ufs.Curve.CreateLine(ref line, out Artifact);
-                LineTags.Add(Artifact);
+                ufs.Curve.CreateLine(ref line, out lineTag);
+                LineTags.Add(lineTag);
             }
             // Returns true even when every segment was zero length and nothing was drawn.
             return true;

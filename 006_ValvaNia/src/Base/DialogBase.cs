@@ -238,7 +238,7 @@ namespace ValvaNia.Base
             }
             else
             {
-                string text = Encoding.UTF8.GetString(DlxResource);
+                string dlxText = Encoding.UTF8.GetString(DlxResource);
 
                 // With tryParents true, a parent culture's set is used when the current UI culture
                 // has none.
@@ -248,16 +248,16 @@ namespace ValvaNia.Base
 
                 if (lableRes != null)
                 {
-                    foreach (DictionaryEntry obj in lableRes)
+                    foreach (DictionaryEntry entry in lableRes)
                     {
                         // Only whole quoted strings are replaced. A key Up turns "Up" into its
                         // value but leaves "UpDown" alone.
-                        string keyWord = "\"" + obj.Key.ToString() + "\"";
-                        string valueWord = "\"" + obj.Value.ToString() + "\"";
+                        string keyWord = "\"" + entry.Key.ToString() + "\"";
+                        string valueWord = "\"" + entry.Value.ToString() + "\"";
 
-                        if (text.Contains(keyWord))
+                        if (dlxText.Contains(keyWord))
                         {
-                            text = text.Replace(keyWord, valueWord);
+                            dlxText = dlxText.Replace(keyWord, valueWord);
                         }
                     }
 
@@ -265,7 +265,7 @@ namespace ValvaNia.Base
                     // bytes behind.
                     FileStream dlx = new FileStream(filePathName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 
-                    byte[] bTemplate = Encoding.UTF8.GetBytes(text);
+                    byte[] bTemplate = Encoding.UTF8.GetBytes(dlxText);
                     dlx.Write(bTemplate, 0, bTemplate.Length);
                     // 释放资源
                     dlx.Close();

@@ -244,8 +244,6 @@ namespace ValvaNia.Base
                 // has none.
                 ResourceSet lableRes = DlxLableResource.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
 
-                CultureInfo oldCi = System.Threading.Thread.CurrentThread.CurrentCulture;
-
                 if (lableRes != null)
                 {
                     foreach (DictionaryEntry entry in lableRes)

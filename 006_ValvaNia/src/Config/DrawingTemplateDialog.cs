@@ -128,7 +128,6 @@ namespace ValvaNia.Config
                 
              
 
-                Part prt = theSession.Parts.Work;
               
               
                 tree_controlLabels.SetOnSelectHandler(

@@ -343,7 +343,6 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
 
         public void OnSelectcallback(Tree tree, Node node, int columnID, bool Selected)
         {
-            Part workPart = NXOpen.Session.GetSession().Parts.Display;
             if (Selected)
             {
                 // Every currently selected node is appended. Any deselection clears the highlight

@@ -19,16 +19,16 @@ namespace NXOpen.UF
         {
             switch (Layers.GetState(layer))
             {
-                case NXOpen.Layer.State.WorkLayer: status = 1; break;
-                case NXOpen.Layer.State.Visible: status = 3; break;
-                case NXOpen.Layer.State.Hidden: status = 4; break;
-                default: status = 2; break;
+                case NXOpen.Layer.State.WorkLayer: status = UFConstants.UF_LAYER_WORK_LAYER; break;
+                case NXOpen.Layer.State.Visible: status = UFConstants.UF_LAYER_REFERENCE_LAYER; break;
+                case NXOpen.Layer.State.Hidden: status = UFConstants.UF_LAYER_INACTIVE_LAYER; break;
+                default: status = UFConstants.UF_LAYER_ACTIVE_LAYER; break;
             }
         }
 
         public void SetStatus(int layer, int status)
         {
-            Layers.SetState(layer, status == 1 ? NXOpen.Layer.State.WorkLayer : status == 3 ? NXOpen.Layer.State.Visible : status == 4 ? NXOpen.Layer.State.Hidden : NXOpen.Layer.State.Selectable);
+            Layers.SetState(layer, status == UFConstants.UF_LAYER_WORK_LAYER ? NXOpen.Layer.State.WorkLayer : status == UFConstants.UF_LAYER_REFERENCE_LAYER ? NXOpen.Layer.State.Visible : status == UFConstants.UF_LAYER_INACTIVE_LAYER ? NXOpen.Layer.State.Hidden : NXOpen.Layer.State.Selectable);
         }
     }
 }

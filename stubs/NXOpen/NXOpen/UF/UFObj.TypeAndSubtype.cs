@@ -20,9 +20,9 @@ namespace NXOpen.UF
                 else if (o is NXOpen.CAM.FaceMilling) subtype = 261;
                 else if (o is NXOpen.CAM.ZLevelMilling) subtype = 263;
             }
-            else if (o is Body) { type = UFConstants.UF_solid_type; subtype = 0; }
-            else if (o is Face) { type = UFConstants.UF_solid_type; subtype = 2; }
-            else if (o is Edge) { type = UFConstants.UF_solid_type; subtype = 3; }
+            else if (o is Body) { type = UFConstants.UF_solid_type; subtype = UFConstants.UF_solid_body_subtype; }
+            else if (o is Face) { type = UFConstants.UF_solid_type; subtype = UFConstants.UF_solid_face_subtype; }
+            else if (o is Edge) { type = UFConstants.UF_solid_type; subtype = UFConstants.UF_solid_edge_subtype; }
         }
     }
 }

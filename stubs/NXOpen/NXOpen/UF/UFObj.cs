@@ -26,7 +26,7 @@ namespace NXOpen.UF
         {
             if (NXObjectManager.Get(obj) is DisplayableObject d)
             {
-                if (status == 1) d.Blank(); else d.Unblank();
+                if (status == UFConstants.UF_OBJ_BLANKED) d.Blank(); else d.Unblank();
             }
         }
 
@@ -56,7 +56,7 @@ namespace NXOpen.UF
         public void AskDisplayProperties(Tag obj, out DispProps props)
         {
             props = new DispProps();
-            if (NXObjectManager.Get(obj) is DisplayableObject d) { props.layer = d.Layer; props.color = d.Color; props.blank_status = d.IsBlanked ? 1 : 0; }
+            if (NXObjectManager.Get(obj) is DisplayableObject d) { props.layer = d.Layer; props.color = d.Color; props.blank_status = d.IsBlanked ? UFConstants.UF_OBJ_BLANKED : UFConstants.UF_OBJ_NOT_BLANKED; }
         }
 
         public void SetColor(Tag obj, int color)

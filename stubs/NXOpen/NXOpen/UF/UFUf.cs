@@ -19,10 +19,10 @@ namespace NXOpen.UF
         {
             switch (Session.GetSession().ApplicationName)
             {
-                case "UG_APP_MODELING": module = 40; break;
-                case "UG_APP_DRAFTING": module = 1; break;
-                case "UG_APP_MANUFACTURING": module = 16; break;
-                default: module = 0; break;
+                case "UG_APP_MODELING": module = (int)UF.ApplicationModuleType.MODELING; break;
+                case "UG_APP_DRAFTING": module = (int)UF.ApplicationModuleType.DRAFTING; break;
+                case "UG_APP_MANUFACTURING": module = (int)UF.ApplicationModuleType.MANUFACTURING; break;
+                default: module = (int)UF.ApplicationModuleType.NONE; break;
             }
         }
         public void PrintSyslog(string message, bool flush)

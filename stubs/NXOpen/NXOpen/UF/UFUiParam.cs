@@ -5,6 +5,6 @@ namespace NXOpen.UF
     public partial class UFUiParam
     {
         /// <summary>Opens the object's parameter dialog; the stand-in closes it with OK (3) at once.</summary>
-        public void EditObject(Tag obj, out int response) { response = 3; }
+        public void EditObject(Tag obj, out int response) { response = UFConstants.UF_UI_OK; }
     }
 }

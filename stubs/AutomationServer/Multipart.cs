@@ -19,11 +19,11 @@ namespace AutomationServer
         /// <summary>Splits a multipart/form-data body at its boundary.</summary>
         public static List<Part> Parse(string contentType, byte[] body)
         {
-            var boundary = MediaTypeHeaderValue.Parse(contentType).Parameters;
-            string b = null;
-            foreach (var p in boundary) if (p.Name.Equals("boundary", StringComparison.OrdinalIgnoreCase)) b = p.Value.Trim('"');
-            if (b == null) throw new ApiError(400, "multipart boundary missing");
-            byte[] delimiter = Encoding.ASCII.GetBytes("--" + b);
+            var parameters = MediaTypeHeaderValue.Parse(contentType).Parameters;
+            string boundary = null;
+            foreach (var p in parameters) if (p.Name.Equals("boundary", StringComparison.OrdinalIgnoreCase)) boundary = p.Value.Trim('"');
+            if (boundary == null) throw new ApiError(400, "multipart boundary missing");
+            byte[] delimiter = Encoding.ASCII.GetBytes("--" + boundary);
             var parts = new List<Part>();
             int pos = IndexOf(body, delimiter, 0);
             while (pos >= 0)

@@ -50,7 +50,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("NX_STUB_DIALOG_ANSWERS", Path.Combine(root, "answers.txt"));
             if (Environment.GetEnvironmentVariable("UGII_LANG") == null) Environment.SetEnvironmentVariable("UGII_LANG", "english");
             PartLoadStatus status;
-            return (Part)Session.GetSession().Parts.OpenDisplay(Path.Combine(root, "parts", "M100.prt"), out status);
+            return Session.GetSession().Parts.OpenDisplay(Path.Combine(root, "parts", "M100.prt"), out status);
         }
 
         /// <summary>

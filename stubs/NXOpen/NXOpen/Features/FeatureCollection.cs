@@ -13,9 +13,9 @@ namespace NXOpen.Features
 
         public MoveObjectBuilder CreateMoveObjectBuilder(Feature moveObject) { return new MoveObjectBuilder(); }
 
-        /// <summary>A builder that edits the datum plane feature given, or makes a new one when it is null.</summary>
         public DraftBuilder CreateDraftBuilder(Feature draft) { return new DraftBuilder(owner); }
 
+        /// <summary>A builder that edits the datum plane feature given, or makes a new one when it is null.</summary>
         public DatumPlaneBuilder CreateDatumPlaneBuilder(Feature datumPlane) { return new DatumPlaneBuilder(owner, datumPlane); }
     }
 }

@@ -11,7 +11,6 @@ namespace NXOpen.UF
         public enum OptStypeCls { Oper, Program, Tool, Geometry, Method, OptStypeClsOperation, OptStypeCamTemplateOp }
         private readonly List<string> templateParts = new List<string>();
         private readonly Dictionary<string, List<string>> subtypes = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
-        /// <summary>Reloads the CAM options from a file (the stand-in keeps what it learned).</summary>
         public enum BlankGeomType { AutomaticBlock, AutomaticOffset }
 
         /// <summary>Sets a workpiece group's automatic blank (type and its six parameters) as a parameter of the group.</summary>

@@ -28,7 +28,6 @@ namespace NXOpen
                 if (obj is CAM.CAMObject cam && cam.Setup != null) cam.Setup.Delete(cam);
                 NXObjectManager.Unregister(obj.Tag);
             }
-            int count = deleteList.Count;
             deleteList.Clear();
             return 0;
         }

@@ -45,8 +45,7 @@ namespace NXOpen
                         {
                             string type = Word(ref rest);
                             int eq = rest.IndexOf('=');
-                            Expression e = part.Expressions.CreateExpression(type, rest.Substring(0, eq).Trim() + "=" + rest.Substring(eq + 1).Trim());
-                            current = e;
+                            current = part.Expressions.CreateExpression(type, rest.Substring(0, eq).Trim() + "=" + rest.Substring(eq + 1).Trim());
                             break;
                         }
                         case "wcs":

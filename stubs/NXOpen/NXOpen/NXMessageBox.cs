@@ -17,7 +17,7 @@ namespace NXOpen
             Console.WriteLine("[{0}] {1}: {2}", type, title, message);
             if (type != DialogType.Question) return 1;
             int answer;
-            return int.TryParse(Environment.GetEnvironmentVariable("NX_STUB_MESSAGE_ANSWER"), out answer) ? answer : 1;
+            return int.TryParse(Environment.GetEnvironmentVariable("NX_STUB_MESSAGE_ANSWER"), out answer) ? answer : (int)Response.Yes;
         }
     }
 }

@@ -8,27 +8,27 @@ namespace ValvaNia.Export.DataExportTools
     {
         /// <summary>
         /// Does nothing unless a work part is open. The dialog is shown again while CheckData
-        /// rejects the input. Cancel leaves the loop with flag2 false, so nothing is exported.
+        /// rejects the input. Cancel leaves the loop with accepted false, so nothing is exported.
         /// </summary>
         public static void Main()
         {
-            bool flag = !ValvaNia.Utils.PubTools.CheckWorkPrtExist();
-            if (!flag)
+            bool noWorkPart = !ValvaNia.Utils.PubTools.CheckWorkPrtExist();
+            if (!noWorkPart)
             {
                 DataExportToolsDialog dataExportToolsDialog = new DataExportToolsDialog();
                 dataExportToolsDialog.Data = new DataExportToolsData();
-                bool flag2 = false;
+                bool accepted = false;
                 while (dataExportToolsDialog.Show(null) == NXOpen.Selection.Response.Ok)
                 {
-                    bool flag3 = dataExportToolsDialog.Data.CheckData();
-                    if (flag3)
+                    bool dataValid = dataExportToolsDialog.Data.CheckData();
+                    if (dataValid)
                     {
-                        flag2 = true;
+                        accepted = true;
                         break;
                     }
                 }
-                bool flag5 = flag2;
-                if (flag5)
+                bool runExport = accepted;
+                if (runExport)
                 {
                     DataExportTools.RunExport(dataExportToolsDialog.Data);
                 }
@@ -43,28 +43,28 @@ namespace ValvaNia.Export.DataExportTools
                 // The BOM file takes the displayed part's name with ".csv". Example: C:\j\m.prt
                 // gives C:\j\m.csv, or <WorkPath>\m.csv when WorkPath is set.
                 string fullPath = NXOpen.Session.GetSession().Parts.Display.FullPath;
-                string text;
+                string bomFile;
                 FileInfo fileInfo = new FileInfo(fullPath);
-                bool flag2 = string.IsNullOrEmpty(data.WorkPath);
-                if (flag2)
+                bool noWorkPath = string.IsNullOrEmpty(data.WorkPath);
+                if (noWorkPath)
                 {
-                    string arg = Path.ChangeExtension(fileInfo.Name, ".csv");
-                    text = Path.Combine(fileInfo.DirectoryName, arg);
+                    string bomFileName = Path.ChangeExtension(fileInfo.Name, ".csv");
+                    bomFile = Path.Combine(fileInfo.DirectoryName, bomFileName);
                 }
                 else
                 {
-                    text = Path.Combine(data.WorkPath, Path.ChangeExtension(fileInfo.Name, ".csv"));
+                    bomFile = Path.Combine(data.WorkPath, Path.ChangeExtension(fileInfo.Name, ".csv"));
                 }
                 // The BOM is written before any geometry export, so it exists even if later steps
                 // fail.
-                PubExportTools.ExportToCSV<ElectrodeAttribute>(data.ElectrodeBoms, text);
+                PubExportTools.ExportToCSV<ElectrodeAttribute>(data.ElectrodeBoms, bomFile);
             }
             foreach (ExportData current in data.Items)
             {
                 // Only parts and components get 3D exports; other item types are passed over here.
                 // NXObject is cast to Component for both kinds.
-                bool flag3 = current.DataType == DataTypeEnum.Component || current.DataType == DataTypeEnum.Part;
-                if (flag3)
+                bool isPartOrComponent = current.DataType == DataTypeEnum.Component || current.DataType == DataTypeEnum.Part;
+                if (isPartOrComponent)
                 {
                     bool stp = data.STP;
                     if (stp)
@@ -74,10 +74,10 @@ namespace ValvaNia.Export.DataExportTools
                         exportStep.AfterExportRenamed = data.AfterExportRenamed;
                         exportStep.LookCharacters = data.LookCharacters;
                         exportStep.ReplaceCharacters = data.ReplaceCharacters;
-                        NXOpen.Assemblies.Component c2 = (NXOpen.Assemblies.Component)current.NXObject;
+                        NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)current.NXObject;
                         // InputFile comes from the prototype's full path. That path is what
                         // Get3DOutFileName turns into the output name.
-                        exportStep.InputFile = ((NXOpen.Part)c2.Prototype).FullPath;
+                        exportStep.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportStep.Execute(0);
                     }
                     bool catia = data.CATIA;
@@ -88,8 +88,8 @@ namespace ValvaNia.Export.DataExportTools
                         exportCATIA.AfterExportRenamed = data.AfterExportRenamed;
                         exportCATIA.LookCharacters = data.LookCharacters;
                         exportCATIA.ReplaceCharacters = data.ReplaceCharacters;
-                        NXOpen.Assemblies.Component c3 = (NXOpen.Assemblies.Component)current.NXObject;
-                        exportCATIA.InputFile = ((NXOpen.Part)c3.Prototype).FullPath;
+                        NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)current.NXObject;
+                        exportCATIA.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportCATIA.Execute(0);
                     }
                     bool igs = data.IGS;
@@ -100,8 +100,8 @@ namespace ValvaNia.Export.DataExportTools
                         exportIGS.AfterExportRenamed = data.AfterExportRenamed;
                         exportIGS.LookCharacters = data.LookCharacters;
                         exportIGS.ReplaceCharacters = data.ReplaceCharacters;
-                        NXOpen.Assemblies.Component c4 = (NXOpen.Assemblies.Component)current.NXObject;
-                        exportIGS.InputFile = ((NXOpen.Part)c4.Prototype).FullPath;
+                        NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)current.NXObject;
+                        exportIGS.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportIGS.Execute(0);
                     }
                     bool x_T = data.X_T;
@@ -112,8 +112,8 @@ namespace ValvaNia.Export.DataExportTools
                         exportX_T.AfterExportRenamed = data.AfterExportRenamed;
                         exportX_T.LookCharacters = data.LookCharacters;
                         exportX_T.ReplaceCharacters = data.ReplaceCharacters;
-                        NXOpen.Assemblies.Component c5 = (NXOpen.Assemblies.Component)current.NXObject;
-                        exportX_T.InputFile = ((NXOpen.Part)c5.Prototype).FullPath;
+                        NXOpen.Assemblies.Component component = (NXOpen.Assemblies.Component)current.NXObject;
+                        exportX_T.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportX_T.Export(0);
                     }
                 }

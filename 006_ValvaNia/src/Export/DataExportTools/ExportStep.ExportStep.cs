@@ -49,7 +49,7 @@ namespace ValvaNia.Export.DataExportTools
             {
                 // The output name is built before InputFile is checked, so an exception here is
                 // caught and reported as its message.
-                string text =
+                string outFileName =
                     PubExportTools.Get3DOutFileName(this.InputFile, this.Destination,
                         this.AfterExportRenamed, this.LookCharacters,
                         this.ReplaceCharacters, this.exportType);
@@ -57,7 +57,7 @@ namespace ValvaNia.Export.DataExportTools
                 {
                     this.TaskInformations.Add("Input File cannot be empty!");
                 }
-                else if (string.IsNullOrEmpty(text))
+                else if (string.IsNullOrEmpty(outFileName))
                 {
                     this.TaskInformations.Add("Input File cannot be empty!");
                 }
@@ -66,7 +66,7 @@ namespace ValvaNia.Export.DataExportTools
                     stepCreator = Session.GetSession().DexManager
                         .CreateStepCreator();
                     stepCreator.InputFile = this.InputFile;
-                    stepCreator.OutputFile = text;
+                    stepCreator.OutputFile = outFileName;
                     stepCreator.SettingsFile = PubTools.GetStepSettingsFilePath();
                     stepCreator.ExportAs = StepCreator.ExportAsOption.Ap214;
                     stepCreator.LayerMask = "1-256";

@@ -51,15 +51,15 @@ namespace ValvaNia.Export.DataExportTools
                 // The name is built before any export work. Building it also deletes an existing
                 // file of that name, so the wait below ends only once the new file is on disk.
                 string outFileName = PubExportTools.Get3DOutFileName(this.InputFile, this.Destination, this.AfterExportRenamed, this.LookCharacters, this.ReplaceCharacters, this.exportType);
-                bool flag = string.IsNullOrEmpty(this.InputFile);
-                if (flag)
+                bool noInputFile = string.IsNullOrEmpty(this.InputFile);
+                if (noInputFile)
                 {
                     this.Errors.Add("Input File cannot be empty!");
                 }
                 else
                 {
-                    bool flag2 = string.IsNullOrEmpty(outFileName);
-                    if (flag2)
+                    bool noOutFileName = string.IsNullOrEmpty(outFileName);
+                    if (noOutFileName)
                     {
                         this.Errors.Add("Input File cannot be empty!");
                     }
@@ -73,15 +73,15 @@ namespace ValvaNia.Export.DataExportTools
                         // Making the prototype the displayed part means Parts.Display.Bodies below
                         // lists this component's own bodies, not those of the assembly.
                         parts.SetDisplay(prototype, true, true, out PartLoadStatus);
-                        List<NXOpen.Tag> list = new List<NXOpen.Tag>();
+                        List<NXOpen.Tag> bodyTags = new List<NXOpen.Tag>();
                         // Bodies are passed to the exporter as tags. An empty list is still handed
                         // on.
                         foreach (NXOpen.NXObject nxobject in NXOpen.Session.GetSession().Parts.Display.Bodies)
                         {
-                            list.Add(nxobject.Tag);
+                            bodyTags.Add(nxobject.Tag);
                         }
                         NXOpen.UF.UFSession ufsession = NXOpen.UF.UFSession.GetUFSession();
-                        ufsession.Ps.ExportData(list.ToArray(), outFileName);
+                        ufsession.Ps.ExportData(bodyTags.ToArray(), outFileName);
                         // The export call may return before the file exists. Polling once a second
                         // holds this method until the file is present or the wait runs out, so
                         // callers see a finished file or an entry in Errors.

@@ -15,8 +15,8 @@ namespace ValvaNia.Export.DataExportTools
         /// </summary>
         public static void ToExportDwg(NXOpen.Drawings.DrawingSheet item, string destination, bool afterExportRenamed, string lookCharacters, string replaceCharacters, ExportTypeEnum exportType)
         {
-            string text = NXOpen.Session.GetSession().Parts.Display.FullPath;
-            string outFileName = PubExportTools.Get2DOutFileName(exportType, item.Name, text, destination, afterExportRenamed, lookCharacters, replaceCharacters);
+            string partFile = NXOpen.Session.GetSession().Parts.Display.FullPath;
+            string outFileName = PubExportTools.Get2DOutFileName(exportType, item.Name, partFile, destination, afterExportRenamed, lookCharacters, replaceCharacters);
             // The sheet is opened and its views updated so the exported geometry matches the
             // current model.
             item.Open();
@@ -48,7 +48,7 @@ namespace ValvaNia.Export.DataExportTools
             dxfdwgCreator.SettingsFile = ValvaNia.Utils.PubTools.GetDwgSettingsFilePath();
             dxfdwgCreator.DrawingList = item.Name;
             dxfdwgCreator.OutputFile = outFileName;
-            dxfdwgCreator.InputFile = text;
+            dxfdwgCreator.InputFile = partFile;
             dxfdwgCreator.Commit();
             dxfdwgCreator.Destroy();
         }
@@ -61,33 +61,33 @@ namespace ValvaNia.Export.DataExportTools
         /// </summary>
         public static string Get2DOutFileName(ExportTypeEnum exportType, string itemName, string InputFile, string destination, bool afterExportRenamed, string lookCharacters, string replaceCharacters)
         {
-            string text;
+            string extension;
             switch (exportType)
             {
                 case ExportTypeEnum.Dwg:
-                    text = ".dwg";
+                    extension = ".dwg";
                     break;
                 case ExportTypeEnum.Dxf:
                     // The DXF extension keeps this casing as written.
-                    text = ".Dxf";
+                    extension = ".Dxf";
                     break;
                 case ExportTypeEnum.PDF:
-                    text = ".pdf";
+                    extension = ".pdf";
                     break;
                 default:
-                    text = ".dwg";
+                    extension = ".dwg";
                     break;
             }
-            string text2;
-            bool flag5 = string.IsNullOrEmpty(destination);
-            if (flag5)
+            string outFileName;
+            bool noDestination = string.IsNullOrEmpty(destination);
+            if (noDestination)
             {
                 FileInfo fileInfo = new FileInfo(InputFile);
-                text2 = Path.Combine(fileInfo.DirectoryName, string.Format("{0}{1}", itemName, text));
+                outFileName = Path.Combine(fileInfo.DirectoryName, string.Format("{0}{1}", itemName, extension));
             }
             else
             {
-                text2 = Path.Combine(destination, string.Format("{0}{1}", itemName, text));
+                outFileName = Path.Combine(destination, string.Format("{0}{1}", itemName, extension));
             }
             bool flag13 = afterExportRenamed;
             if (flag13)
@@ -95,20 +95,20 @@ namespace ValvaNia.Export.DataExportTools
                 // The replacement runs on the whole file name, extension included. With renaming
                 // on, null lookCharacters makes Contains throw, and empty lookCharacters passes
                 // Contains but makes Replace throw.
-                FileInfo fileInfo2 = new FileInfo(text2);
-                bool flag14 = fileInfo2.Name.Contains(lookCharacters);
-                if (flag14)
+                FileInfo fileInfo2 = new FileInfo(outFileName);
+                bool nameHasLookCharacters = fileInfo2.Name.Contains(lookCharacters);
+                if (nameHasLookCharacters)
                 {
-                    string text3 = fileInfo2.Name.Replace(lookCharacters, replaceCharacters);
-                    text2 = Path.Combine(fileInfo2.DirectoryName, text3);
+                    string renamedName = fileInfo2.Name.Replace(lookCharacters, replaceCharacters);
+                    outFileName = Path.Combine(fileInfo2.DirectoryName, renamedName);
                 }
             }
-            bool flag15 = File.Exists(text2);
-            if (flag15)
+            bool outFileExists = File.Exists(outFileName);
+            if (outFileExists)
             {
-                File.Delete(text2);
+                File.Delete(outFileName);
             }
-            return text2;
+            return outFileName;
         }
 
         /// <summary>
@@ -116,8 +116,8 @@ namespace ValvaNia.Export.DataExportTools
         /// </summary>
         public static string ToExportPdf(NXOpen.Drawings.DrawingSheet item, string destination, bool afterExportRenamed, string lookCharacters, string replaceCharacters, ExportTypeEnum exportType)
         {
-            string text = NXOpen.Session.GetSession().Parts.Display.FullPath;
-            string outFileName = PubExportTools.Get2DOutFileName(exportType, item.Name, text, destination, afterExportRenamed, lookCharacters, replaceCharacters);
+            string partFile = NXOpen.Session.GetSession().Parts.Display.FullPath;
+            string outFileName = PubExportTools.Get2DOutFileName(exportType, item.Name, partFile, destination, afterExportRenamed, lookCharacters, replaceCharacters);
             NXOpen.PrintPDFBuilder printPDFBuilder = NXOpen.Session.GetSession().Parts.Display.PlotManager.CreatePrintPdfbuilder();
             printPDFBuilder.Scale = 1d;
             printPDFBuilder.Colors = NXOpen.PrintPDFBuilder.Color.BlackOnWhite;
@@ -130,8 +130,8 @@ namespace ValvaNia.Export.DataExportTools
             printPDFBuilder.RasterImages = true;
             printPDFBuilder.Watermark = "";
             NXOpen.PlotSourceBuilder sourceBuilder = printPDFBuilder.SourceBuilder;
-            NXOpen.NXObject[] array = new NXOpen.Drawings.DrawingSheet[] { item };
-            sourceBuilder.SetSheets(array);
+            NXOpen.NXObject[] sheets = new NXOpen.Drawings.DrawingSheet[] { item };
+            sourceBuilder.SetSheets(sheets);
             // With Append off, each call produces a fresh file instead of adding pages to an
             // existing PDF.
             printPDFBuilder.Append = false;
@@ -187,65 +187,65 @@ namespace ValvaNia.Export.DataExportTools
         /// </summary>
         public static string Get3DOutFileName(string InputFile, string Destination, bool afterExportRenamed, string lookCharacters, string replaceCharacters, ExportTypeEnum exportType)
         {
-            string arg;
+            string extension;
             switch (exportType)
             {
                 case ExportTypeEnum.Stp:
-                    arg = ".stp";
+                    extension = ".stp";
                     break;
                 case ExportTypeEnum.Catia:
-                    arg = ".catpart";
+                    extension = ".catpart";
                     break;
                 case ExportTypeEnum.Igs:
-                    arg = ".igs";
+                    extension = ".igs";
                     break;
                 case ExportTypeEnum.X_T:
-                    arg = ".X_T";
+                    extension = ".X_T";
                     break;
                 // Types without their own case get ".prt".
                 default:
-                    arg = ".prt";
+                    extension = ".prt";
                     break;
             }
-            bool flag5 = string.IsNullOrEmpty(InputFile);
-            string text;
-            if (flag5)
+            bool noInputFile = string.IsNullOrEmpty(InputFile);
+            string outFileName;
+            if (noInputFile)
             {
-                text = string.Empty;
+                outFileName = string.Empty;
             }
             else
             {
-                bool flag6 = string.IsNullOrEmpty(Destination);
-                bool flag7 = flag6;
+                bool noDestination = string.IsNullOrEmpty(Destination);
+                bool flag7 = noDestination;
                 if (flag7)
                 {
-                    text = Path.ChangeExtension(InputFile, arg);
+                    outFileName = Path.ChangeExtension(InputFile, extension);
                 }
                 else
                 {
                     FileInfo fileInfo = new FileInfo(InputFile);
-                    text = Path.Combine(Destination, Path.ChangeExtension(fileInfo.Name, arg));
+                    outFileName = Path.Combine(Destination, Path.ChangeExtension(fileInfo.Name, extension));
                 }
                 bool flag9 = afterExportRenamed;
                 if (flag9)
                 {
                     // Renaming follows the same rules as the 2D name, and applies to the file name
                     // only, not the folder.
-                    FileInfo fileInfo2 = new FileInfo(text);
-                    bool flag10 = fileInfo2.Name.Contains(lookCharacters);
-                    if (flag10)
+                    FileInfo fileInfo2 = new FileInfo(outFileName);
+                    bool nameHasLookCharacters = fileInfo2.Name.Contains(lookCharacters);
+                    if (nameHasLookCharacters)
                     {
-                        string text2 = fileInfo2.Name.Replace(lookCharacters, replaceCharacters);
-                        text = Path.Combine(fileInfo2.DirectoryName, text2);
+                        string renamedName = fileInfo2.Name.Replace(lookCharacters, replaceCharacters);
+                        outFileName = Path.Combine(fileInfo2.DirectoryName, renamedName);
                     }
                 }
-                bool flag11 = File.Exists(text) && !string.Equals(text, InputFile, StringComparison.OrdinalIgnoreCase);
-                if (flag11)
+                bool deleteExisting = File.Exists(outFileName) && !string.Equals(outFileName, InputFile, StringComparison.OrdinalIgnoreCase);
+                if (deleteExisting)
                 {
-                    File.Delete(text);
+                    File.Delete(outFileName);
                 }
             }
-            return text;
+            return outFileName;
         }
 
         /// <summary>
@@ -261,17 +261,17 @@ namespace ValvaNia.Export.DataExportTools
                 using (StreamWriter streamWriter = new StreamWriter(filePath, false, Encoding.UTF8))
                 {
                     PropertyInfo[] properties = typeof(T).GetProperties();
-                    string text = string.Join(",", properties.Select(p => p.Name));
-                    streamWriter.WriteLine(text);
+                    string header = string.Join(",", properties.Select(p => p.Name));
+                    streamWriter.WriteLine(header);
                     foreach (T t in objects)
                     {
-                        string[] array = properties.Select(p =>
+                        string[] fields = properties.Select(p =>
                         {
                             object value = p.GetValue(t);
                             return ((value != null) ? value.ToString() : null) ?? "";
                         }).ToArray<string>();
-                        string text2 = string.Join(",", array);
-                        streamWriter.WriteLine(text2);
+                        string line = string.Join(",", fields);
+                        streamWriter.WriteLine(line);
                     }
                 }
                 Console.WriteLine("数据已成功导出到 " + filePath);

@@ -113,7 +113,7 @@ namespace ValvaNia.Export
                 theJtCreator1.AutolowLod = true;
                 theJtCreator1.AsmStructure = true;
                 theJtCreator1.PreciseGeom = true;
-                NXOpen.NXObject nXObject1 = theJtCreator1.Commit();
+                theJtCreator1.Commit();
                 System.IO.File.Move(exportTemp, jtFile);
                 return true;
             }
@@ -182,7 +182,7 @@ namespace ValvaNia.Export
                 added1 = theStepCreator1.ExportSelectionBlock.SelectionComp.Add(taggedObjects);
                 theStepCreator1.FileSaveFlag = false;
                 theStepCreator1.LayerMask = "1-256";
-                NXOpen.NXObject nXObject1 = theStepCreator1.Commit();
+                theStepCreator1.Commit();
                 // Waits at most 180 s (180 × 1000 ms) for a file event. On timeout execution
                 // continues, and the result is decided by File.Exists.
                 pauseEvent.WaitOne((180 * 1000));

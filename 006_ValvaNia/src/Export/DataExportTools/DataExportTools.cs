@@ -27,8 +27,7 @@ namespace ValvaNia.Export.DataExportTools
                         break;
                     }
                 }
-                bool runExport = accepted;
-                if (runExport)
+                if (accepted)
                 {
                     DataExportTools.RunExport(dataExportToolsDialog.Data);
                 }

@@ -86,7 +86,7 @@ namespace ValvaNia.Export.DataExportTools
                 theCatiav5Creator1.SettingsFile = PubTools.GetCatiaSettingsFilePath();
                 theCatiav5Creator1.FileSaveFlag = false;
 
-                NXOpen.NXObject nXObject1 = theCatiav5Creator1.Commit();
+                theCatiav5Creator1.Commit();
 
                 theCatiav5Creator1.Destroy();
                 // Execute waits for the output file, checking once a second, and stops waiting after ten minutes.

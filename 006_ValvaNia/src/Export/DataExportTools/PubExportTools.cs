@@ -89,8 +89,7 @@ namespace ValvaNia.Export.DataExportTools
             {
                 outFileName = Path.Combine(destination, string.Format("{0}{1}", itemName, extension));
             }
-            bool flag13 = afterExportRenamed;
-            if (flag13)
+            if (afterExportRenamed)
             {
                 // The replacement runs on the whole file name, extension included. With renaming
                 // on, null lookCharacters makes Contains throw, and empty lookCharacters passes
@@ -216,8 +215,7 @@ namespace ValvaNia.Export.DataExportTools
             else
             {
                 bool noDestination = string.IsNullOrEmpty(Destination);
-                bool flag7 = noDestination;
-                if (flag7)
+                if (noDestination)
                 {
                     outFileName = Path.ChangeExtension(InputFile, extension);
                 }
@@ -226,8 +224,7 @@ namespace ValvaNia.Export.DataExportTools
                     FileInfo fileInfo = new FileInfo(InputFile);
                     outFileName = Path.Combine(Destination, Path.ChangeExtension(fileInfo.Name, extension));
                 }
-                bool flag9 = afterExportRenamed;
-                if (flag9)
+                if (afterExportRenamed)
                 {
                     // Renaming follows the same rules as the 2D name, and applies to the file name
                     // only, not the folder.

@@ -753,9 +753,9 @@ namespace ValvaNia.PostProcess
             var data = new ElectrodeDrawing.WorkpieceData(null);
             foreach (var tag in tags)
             {
-                var obj = NXOpen.Utilities.NXObjectManager.Get(tag) as NXObject;
-                if (obj == null) continue;
-                data.PartNXobjects.Add(obj);
+                var partObject = NXOpen.Utilities.NXObjectManager.Get(tag) as NXObject;
+                if (partObject == null) continue;
+                data.PartNXobjects.Add(partObject);
                 data.PartsBodyTags.Add(tag);
                 data.PartBoxs.Add(new DetailedBox(tag));
             }
@@ -884,12 +884,12 @@ namespace ValvaNia.PostProcess
                             group.CutTime += rowData.CutTime;
                             // A merge returns false when the tool numbers differ. The program
                             // group warning is then added once per group name.
-                            var flag = MergeRowData(onxSheetTableRowData, rowData);
-                            if (!flag)
+                            var merged = MergeRowData(onxSheetTableRowData, rowData);
+                            if (!merged)
                             {
-                                var varw = onxSheetTableRowData.ProgramGroupName + PostProcessRes.The_program_group_changes_tools_multiple_times;
-                                if (!WringInfos.Contains(varw))
-                                    WringInfos.Add(varw);
+                                var toolChangeWarning = onxSheetTableRowData.ProgramGroupName + PostProcessRes.The_program_group_changes_tools_multiple_times;
+                                if (!WringInfos.Contains(toolChangeWarning))
+                                    WringInfos.Add(toolChangeWarning);
                             }
                         }
                         //检查NC编程中刀具补偿器号与加工参数中刀具编号是否一致
@@ -974,11 +974,11 @@ namespace ValvaNia.PostProcess
         {
             // The operation's two tool-number parameters must both equal the tool's number.
             // Otherwise the operation is listed.
-            int num1 = 0;
-            _ufSession.Param.AskIntValue(op.Tag, 1038, out num1);
-            int num2 = 0;
-            _ufSession.Param.AskIntValue(op.Tag, 1040, out num2);
-            if (toolNumber != num1 || toolNumber != num2)
+            int opToolNumber = 0;
+            _ufSession.Param.AskIntValue(op.Tag, 1038, out opToolNumber);
+            int opAdjustRegister = 0;
+            _ufSession.Param.AskIntValue(op.Tag, 1040, out opAdjustRegister);
+            if (toolNumber != opToolNumber || toolNumber != opAdjustRegister)
                 toolNumbers.Add(op.JournalIdentifier + "  " + toolName);
         }
 
@@ -1570,9 +1570,9 @@ namespace ValvaNia.PostProcess
             // The Z value is the datum height below the part top, shown as a negative number.
             // Example: a top at 30 and a point at 25 gives "Z=-5.000".
             var depth = box.WcsMaxZ - l[2];
-            var zdz = "Z=" + (-depth).ToString("f3") + Environment.NewLine + "(DATUM)";
+            var zText = "Z=" + (-depth).ToString("f3") + Environment.NewLine + "(DATUM)";
             zNote.TextPoint = new Point3d(xm, ym, 0);
-            zNote.LabelText = zdz;
+            zNote.LabelText = zText;
             a.LeaderNoteObjects.Add(zNote);
         }
 
@@ -1663,13 +1663,13 @@ namespace ValvaNia.PostProcess
             var partsBox = PartsViewBox;
             var center = a.ViewCenterPoint;
             var datumBox = DatumPlaneBox;
-            var pns = "f3";
+            var depthFormat = "f3";
             if (datumBox != null)
             {
                 // The depth runs from the part top down to the lowest Z of the datum plane box.
                 // DatumPlanePoint exists whenever DatumPlaneBox does.
                 var depth = partsBox.WcsMaxZ - datumBox.WcsMinZ;
-                var zText = "Z=" + (-depth).ToString(pns) + Environment.NewLine + "(DATUM)";
+                var zText = "Z=" + (-depth).ToString(depthFormat) + Environment.NewLine + "(DATUM)";
                 var zNote = new ElectrodeDrawing.LeaderNoteObject();
                 zNote.ClassObject = DatumPlanePoint;
                 zNote.ArrowsPoint = DatumPlanePoint.Coordinates;

@@ -418,10 +418,10 @@ namespace ValvaNia.PostProcess
       {
         for (int i = 0; i < selectCount; i++)
         {
-          var obj = UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
-          if (obj is NCGroup)
+          var selected = UI.GetUI().SelectionManager.GetSelectedTaggedObject(i);
+          if (selected is NCGroup)
           {
-            var group = (NCGroup)obj;
+            var group = (NCGroup)selected;
             ncGroups.Add(group);
           }
         }

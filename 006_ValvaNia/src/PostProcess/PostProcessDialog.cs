@@ -301,7 +301,7 @@ public class PostProcessDialog : DialogBase
                         NodePostNXObjects.Add(nodePost, post);
                         foreach (var cam in post.NXObjects)
                         {
-                            dynamic data2 = ReflectionTool.GetDynamic("OperNodeData",new List<string>()
+                            dynamic camNodeData = ReflectionTool.GetDynamic("OperNodeData",new List<string>()
                             {
                                 "Name",
                                 "Geometry",
@@ -312,17 +312,17 @@ public class PostProcessDialog : DialogBase
                                 "NCRemarks",
                                 "GougeCheck"
                             });
-                            ReflectionTool.SetDynamicProperty(data2, "Name", cam.Name);
-                            ReflectionTool.SetDynamicProperty(data2, "Geometry", "");
-                            ReflectionTool.SetDynamicProperty(data2, nameof(Type), post.ProgramType);
-                            ReflectionTool.SetDynamicProperty(data2, "WorkpieceRemark", "");
-                            ReflectionTool.SetDynamicProperty(data2, "DatumPlane ", "");
-                            ReflectionTool.SetDynamicProperty(data2, "ResName", "");
-                            ReflectionTool.SetDynamicProperty(data2, "NCRemarks", "");
-                            ReflectionTool.SetDynamicProperty(data2, "GougeCheck", "");
+                            ReflectionTool.SetDynamicProperty(camNodeData, "Name", cam.Name);
+                            ReflectionTool.SetDynamicProperty(camNodeData, "Geometry", "");
+                            ReflectionTool.SetDynamicProperty(camNodeData, nameof(Type), post.ProgramType);
+                            ReflectionTool.SetDynamicProperty(camNodeData, "WorkpieceRemark", "");
+                            ReflectionTool.SetDynamicProperty(camNodeData, "DatumPlane ", "");
+                            ReflectionTool.SetDynamicProperty(camNodeData, "ResName", "");
+                            ReflectionTool.SetDynamicProperty(camNodeData, "NCRemarks", "");
+                            ReflectionTool.SetDynamicProperty(camNodeData, "GougeCheck", "");
                             // "cam" is the value StateChangeChildNode compares with DisplayIcon to
                             // leave operation rows out of check propagation.
-                            var node2= treeManager?.CreateNode(nodePost, null, data2, "cam");
+                            var node2= treeManager?.CreateNode(nodePost, null, camNodeData, "cam");
                         }
                     }
                 }
@@ -644,12 +644,12 @@ public class PostProcessDialog : DialogBase
     private void LoadWorkpieceRemark(ValvaNia.ElectrodeDrawing.WorkpieceSettingRemarkData workpieceRemarkData, Node nodeBill)
     {
         // Gives e.g. "X:a,Y:b,Z:c"; X and Y share the XY enum type.
-        Type type1 = typeof(WorkpieceSettingXYTypeEnum);
-        Type type2 = typeof(WorkpieceSettingZTypeEnum);
+        Type xyTypeEnum = typeof(WorkpieceSettingXYTypeEnum);
+        Type zTypeEnum = typeof(WorkpieceSettingZTypeEnum);
         List<string> strs = new List<string>();
-        strs.Add("X:" + GalnoZo.PubClass.GetItemDispName(type1.GetField(workpieceRemarkData.WorkpieceSettingXType.ToString())));
-        strs.Add("Y:" + GalnoZo.PubClass.GetItemDispName(type1.GetField(workpieceRemarkData.WorkpieceSettingYType.ToString())));
-        strs.Add("Z:" + GalnoZo.PubClass.GetItemDispName(type2.GetField(workpieceRemarkData.WorkpieceSettingZType.ToString())));
+        strs.Add("X:" + GalnoZo.PubClass.GetItemDispName(xyTypeEnum.GetField(workpieceRemarkData.WorkpieceSettingXType.ToString())));
+        strs.Add("Y:" + GalnoZo.PubClass.GetItemDispName(xyTypeEnum.GetField(workpieceRemarkData.WorkpieceSettingYType.ToString())));
+        strs.Add("Z:" + GalnoZo.PubClass.GetItemDispName(zTypeEnum.GetField(workpieceRemarkData.WorkpieceSettingZType.ToString())));
         nodeBill.SetColumnDisplayText(ColumnWorkpieceRemark, string.Join(",", strs));
     }
 
@@ -1024,12 +1024,12 @@ public class PostProcessDialog : DialogBase
         Node rootNode = RootOf(node);
         // The new state is the opposite of the clicked node's current state. The handler sets
         // every state itself, including the clicked node's when it is part of the selection.
-        bool b1 = node.GetState() == NodeStateUnchecked;
+        bool setChecked = node.GetState() == NodeStateUnchecked;
         if (nodes.Length > 0)
         {
             foreach (var item in nodes)
             {
-                if (b1)
+                if (setChecked)
                 {
                     item.SetState(NodeStateChecked);
                 }
@@ -1038,7 +1038,7 @@ public class PostProcessDialog : DialogBase
                     item.SetState(NodeStateUnchecked);
                 }
                 Node itemRoot = RootOf(item);
-                if (b1)
+                if (setChecked)
                 {
                     StateChangeChildNode(item, NodeStateChecked, itemRoot);
                 }
@@ -1049,7 +1049,7 @@ public class PostProcessDialog : DialogBase
             }
         }else
         {
-            if (b1)
+            if (setChecked)
             {
                 StateChangeChildNode(node, NodeStateChecked, rootNode);
             }
@@ -1283,11 +1283,11 @@ public class PostProcessDialog : DialogBase
         {
             return;
         }
-        double[] array = SelectPointTools.PointSubfunction(ValvaNia.Utils.ToolsRes.Select_the_point_of_the_Z_datum_plane);
+        double[] zDatumPoint = SelectPointTools.PointSubfunction(ValvaNia.Utils.ToolsRes.Select_the_point_of_the_Z_datum_plane);
         // A null result leaves the previous datum point and column text.
-        if (array != null)
+        if (zDatumPoint != null)
         {
-            NodePostBills[CurNode].ZDatumPoint = array;
+            NodePostBills[CurNode].ZDatumPoint = zDatumPoint;
             CurNode.SetColumnDisplayText(ColumnDatumPlane, ElectrodeDrawingRes.Mt_Specify);
         }
     }

@@ -173,13 +173,13 @@ namespace ValvaNia.PostProcess
                 {
                     TraceBatchStage("上传程序单主体 BEGIN");
                         Debug.WriteLine($"[{DateTime.Now:HH:mm:ss}] 开始上传程序单主体并获取 BillId...");
-                        var result1 = ToSaveBilling(true, false);//上传程序
-                    TraceBatchStage("上传程序单主体 END | 结果=" + result1.Result.ToString());
-                        if (result1.Result < 0)
+                        var saveResult = ToSaveBilling(true, false);//上传程序
+                    TraceBatchStage("上传程序单主体 END | 结果=" + saveResult.Result.ToString());
+                        if (saveResult.Result < 0)
                         {
-                            var msg = string.IsNullOrWhiteSpace(result1.ResultInfo)
+                            var msg = string.IsNullOrWhiteSpace(saveResult.ResultInfo)
                                 ? "程序单上传失败。"
-                                : result1.ResultInfo;
+                                : saveResult.ResultInfo;
                             WringInfos.Add(msg);
                             if (msg.Contains("服务端存在重复程序单"))
                                 DuplicateProgramBillError = msg;
@@ -256,14 +256,14 @@ namespace ValvaNia.PostProcess
                     {
                         TraceBatchStage((upload ? "上传" : "本地保存") + "程序单及附件 BEGIN");
                         Debug.WriteLine($"[{DateTime.Now:HH:mm:ss}] 开始{(upload ? "上传" : "保存本地")}程序单及附件...");
-                        var result1 = ToSaveBilling(upload, true);//上传程序
-	                    TraceBatchStage((upload ? "上传" : "本地保存") + "程序单及附件 END | 结果=" + result1.Result.ToString());
-	                    if (result1.Result < 0)
+                        var saveResult = ToSaveBilling(upload, true);//上传程序
+	                    TraceBatchStage((upload ? "上传" : "本地保存") + "程序单及附件 END | 结果=" + saveResult.Result.ToString());
+	                    if (saveResult.Result < 0)
 	                    {
 	                        completedWithNoErrors = false;
-	                        var msg = string.IsNullOrWhiteSpace(result1.ResultInfo)
+	                        var msg = string.IsNullOrWhiteSpace(saveResult.ResultInfo)
 	                            ? (upload ? "程序单上传失败。" : "本地程序单保存失败。")
-	                            : result1.ResultInfo;
+	                            : saveResult.ResultInfo;
 	                        WringInfos.Add(msg);
 	                        if (msg.Contains("服务端存在重复程序单"))
 	                            DuplicateProgramBillError = msg;
@@ -2459,10 +2459,10 @@ namespace ValvaNia.PostProcess
             // These are the custom views already saved on the owner part.
             var curViews = postPart.OwnerPart.Views.GetCustomViews();
             // The origin.
-            Point3d point0 = new Point3d(0, 0, 0);
+            Point3d origin = new Point3d(0, 0, 0);
 
             // This tag is reused for each existing view that is found.
-            NXOpen.Tag tag = default;
+            NXOpen.Tag viewTag = default;
             foreach (var v in viewList)
             {
                 // An existing view of the same name is deleted and saved again. If it is the
@@ -2470,13 +2470,13 @@ namespace ValvaNia.PostProcess
                 if (Array.IndexOf(curViews, v.ViewName) != -1)//如果存在视图
                 {
                     // The existing view's tag.
-                    ufs.View.AskTagOfViewName(v.ViewName, out tag);
+                    ufs.View.AskTagOfViewName(v.ViewName, out viewTag);
                     // The work view's tag.
                     ufs.View.AskWorkView(out NXOpen.Tag workViwTag);
-                    if (workViwTag != tag)
+                    if (workViwTag != viewTag)
                     {
                         // The existing view is replaced.
-                        ufs.View.Delete(tag);
+                        ufs.View.Delete(viewTag);
                     }
                     else
                     {
@@ -2488,7 +2488,7 @@ namespace ValvaNia.PostProcess
                 ModelingView modelingView = NXOpen.Session.GetSession().Parts.Work.ModelingViews.WorkView;
                 // The work view is reoriented to the view matrix at a fixed scale and saved under
                 // the view's name.
-                modelingView.SetRotationTranslationScale(v.ViewMatrix, point0, 0.1);
+                modelingView.SetRotationTranslationScale(v.ViewMatrix, origin, 0.1);
                 // The view is saved under its name.
                 var view = NXOpen.Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingView, v.ViewName, true, true);
             }
@@ -2572,18 +2572,18 @@ namespace ValvaNia.PostProcess
             // Views are checked on the bill's display part.
             var curViews = bill.DisplayPart.Views.GetCustomViews();
             // The origin.
-            Point3d point0 = new Point3d(0, 0, 0);
+            Point3d origin = new Point3d(0, 0, 0);
 
-            NXOpen.Tag tag = default;
+            NXOpen.Tag viewTag = default;
             foreach (var v in viewList)
             {
                 if (Array.IndexOf(curViews, v.ViewName) != -1)
                 {
-                    ufs.View.AskTagOfViewName(v.ViewName, out tag);
+                    ufs.View.AskTagOfViewName(v.ViewName, out viewTag);
                     ufs.View.AskWorkView(out NXOpen.Tag workViwTag);
-                    if (workViwTag != tag)
+                    if (workViwTag != viewTag)
                     {
-                        ufs.View.Delete(tag);
+                        ufs.View.Delete(viewTag);
                     }
                     else
                     {
@@ -2593,7 +2593,7 @@ namespace ValvaNia.PostProcess
 
                 //创建视图
                 ModelingView modelingView = NXOpen.Session.GetSession().Parts.Work.ModelingViews.WorkView;
-                modelingView.SetRotationTranslationScale(v.ViewMatrix, point0, 0.1);
+                modelingView.SetRotationTranslationScale(v.ViewMatrix, origin, 0.1);
                 var view = NXOpen.Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingView, v.ViewName, true, true);
             }
         }

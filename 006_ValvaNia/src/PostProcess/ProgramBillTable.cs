@@ -561,28 +561,28 @@ namespace ValvaNia.PostProcess
                 {
                     if (value.GetType() == typeof(double))
                     {
-                        var num = (double)value;
+                        var number = (double)value;
                         var cellConfig = Columns.FirstOrDefault(c => c.Config.Name == columnName);
                         // A column FormatString takes priority over all the rounding below and
                         // over the serial-0 zero blanking.
                         if (cellConfig != null && !string.IsNullOrEmpty(cellConfig.Config.FormatString))
                         {
-                            return num.ToString(cellConfig.Config.FormatString);
+                            return number.ToString(cellConfig.Config.FormatString);
                         }
 
                         // Feed is cut toward zero, e.g. 1234.9 becomes "1234".
-                        if (columnName == "Feed") num = Math.Truncate(num);
+                        if (columnName == "Feed") number = Math.Truncate(number);
                         // Always three decimals, e.g. -5.2 becomes "-5.200".
-                        if (columnName == "ZAxisigMinimum") return num.ToString("F3");
+                        if (columnName == "ZAxisigMinimum") return number.ToString("F3");
                         // Math.Round rounds midpoints to even. Example: CutDepth 0.456 becomes
                         // 0.46, and the other doubles keep three decimals.
                         if (columnName == "CutDepth" || columnName == "ZAxisigMaximum")
                         {
-                            value = Math.Round(num, 2);
+                            value = Math.Round(number, 2);
                         }
                         else
                         {
-                            value = Math.Round(num, 3);
+                            value = Math.Round(number, 3);
                         }
 
                         if (((double)value) == 0 && sheetRow.SerialNumber == 0)

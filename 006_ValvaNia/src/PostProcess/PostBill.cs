@@ -1541,13 +1541,13 @@ namespace ValvaNia.PostProcess
             zNote.ArrowsPoint = pnt.Coordinates;
             // Shifts the Z datum point by the finding-face centre. The note is then put in the
             // quadrant of the view toward that point, 15 outside the part box.
-            var l = PartZDatumPoint.WcsPoint;
-            var bsxo = FindingFace.WcsMaxX - FindingFace.WcsLength / 2;
-            var bSyo = FindingFace.WcsMaxY - FindingFace.WcsWidth / 2;
-            l[0] -= bsxo;
-            l[1] -= bSyo;
+            var zDatumPoint = PartZDatumPoint.WcsPoint;
+            var findingFaceCenterX = FindingFace.WcsMaxX - FindingFace.WcsLength / 2;
+            var findingFaceCenterY = FindingFace.WcsMaxY - FindingFace.WcsWidth / 2;
+            zDatumPoint[0] -= findingFaceCenterX;
+            zDatumPoint[1] -= findingFaceCenterY;
             double xm;
-            if (l[0] < 0)
+            if (zDatumPoint[0] < 0)
             {
                 xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - 15;
                 zNote.LocationType = ElectrodeDrawing.LeaderNoteBase.LeaderSide.Right;
@@ -1558,7 +1558,7 @@ namespace ValvaNia.PostProcess
                 zNote.LocationType = ElectrodeDrawing.LeaderNoteBase.LeaderSide.Left;
             }
             double ym;
-            if (l[1] < 0)
+            if (zDatumPoint[1] < 0)
             {
                 ym = a.ViewCenterPoint[1] - PartsViewBox.WcsWidth / 2 * a.Scale - 15;
             }
@@ -1569,7 +1569,7 @@ namespace ValvaNia.PostProcess
             var box = PartsViewBox;
             // The Z value is the datum height below the part top, shown as a negative number.
             // Example: a top at 30 and a point at 25 gives "Z=-5.000".
-            var depth = box.WcsMaxZ - l[2];
+            var depth = box.WcsMaxZ - zDatumPoint[2];
             var zText = "Z=" + (-depth).ToString("f3") + Environment.NewLine + "(DATUM)";
             zNote.TextPoint = new Point3d(xm, ym, 0);
             zNote.LabelText = zText;

@@ -725,9 +725,9 @@ public class PostProcessDialog : DialogBase
                 // With two sheets this gives "  1. A\n  2. B".
                 string partialText = string.Join("\n", messageItems.Select((name, index) => $"  {index + 1}. {name}"));
                 string promptMessage = string.Format(PostProcessRes.Confirm_BillNames_Message, partialText);
-                var r=theUI.NXMessageBox.Show(PostProcessRes.ConfirmTitle, NXMessageBox.DialogType.Question, promptMessage);
+                var response=theUI.NXMessageBox.Show(PostProcessRes.ConfirmTitle, NXMessageBox.DialogType.Question, promptMessage);
                 // Any answer other than 1 keeps the dialog open.
-                if (r != 1)
+                if (response != 1)
                 {
                     return 1;
                 }
@@ -1083,10 +1083,10 @@ public class PostProcessDialog : DialogBase
             return;
         }
         node.SetState(state);
-        bool b = state == NodeStateChecked;
-        if (b)
+        bool isChecked = state == NodeStateChecked;
+        if (isChecked)
         {
-            ChangeBillSelected(node, b);
+            ChangeBillSelected(node, isChecked);
             if (NodePostBills.ContainsKey(node))
             {
                 var postBill = NodePostBills[node];
@@ -1101,20 +1101,20 @@ public class PostProcessDialog : DialogBase
         }
         if (NodePostBills.ContainsKey(node))
         {
-            NodePostBills[node].Selected = b;
+            NodePostBills[node].Selected = isChecked;
         }
         if (NodeGroupPostNXObjects.ContainsKey(node))
         {
-            NodeGroupPostNXObjects[node].Selected = b;
-            if (b)
+            NodeGroupPostNXObjects[node].Selected = isChecked;
+            if (isChecked)
             {
                 AutoSelectMachine(NodeGroupPostNXObjects[node]);
             }
         }
         if (NodePostNXObjects.ContainsKey(node))
         {
-            NodePostNXObjects[node].Selected = b;
-            if (b)
+            NodePostNXObjects[node].Selected = isChecked;
+            if (isChecked)
             {
                 var postNX = NodePostNXObjects[node];
                 foreach (var kvp in NodeGroupPostNXObjects)
@@ -1206,12 +1206,12 @@ public class PostProcessDialog : DialogBase
             tree.SelectNode(node, true, true);
             nodes = new Node[0];
         }
-        bool b1 = node.GetState() == NodeStateUnchecked;
+        bool setChecked = node.GetState() == NodeStateUnchecked;
         if (nodes.Length > 0)
         {
             foreach (var item in nodes)
             {
-                if (b1)
+                if (setChecked)
                 {
                     item.SetState(NodeStateChecked);
                 }
@@ -1219,7 +1219,7 @@ public class PostProcessDialog : DialogBase
                 {
                     item.SetState(NodeStateUnchecked);
                 }
-                if (b1)
+                if (setChecked)
                 {
                     MachStateChangeChildNode(item, NodeStateChecked, tree.RootNode);
                 }
@@ -1231,7 +1231,7 @@ public class PostProcessDialog : DialogBase
         }
         else
         {
-            if (b1)
+            if (setChecked)
             {
                 MachStateChangeChildNode(node, NodeStateChecked, tree.RootNode);
             }

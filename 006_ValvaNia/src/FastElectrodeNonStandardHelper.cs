@@ -617,12 +617,12 @@ public class FastElectrodeNonStandardHelper
         //将所有图层设置为不可用
         try
         {
-            int sta;
+            int workLayer;
             int lay = 1;
-            ufs.Layer.AskWorkLayer(out sta);
+            ufs.Layer.AskWorkLayer(out workLayer);
             // Layer 1 is made the work layer before the loop, so the work layer is never among
             // those marked inactive.
-            if (sta != lay)
+            if (workLayer != lay)
             {
                 ufs.Layer.SetStatus(1, UFConstants.UF_LAYER_WORK_LAYER);
             }

@@ -60,10 +60,10 @@ public class SetLayerList
     {
         // Builds a layer list of open layers 1-256 as ranges and single numbers; e.g. Closelayer
         // {5} gives "1-4,6-256".
-        int inttmp = 0;
-        int starint = 1;
+        int closedLayer = 0;
+        int rangeStart = 1;
         bool isentirelayer = false;
-        string str = "";
+        string openLayers = "";
         //如果有关掉的层不为空，则取反
         if (Closelayer.Count > 0)
         {
@@ -74,41 +74,41 @@ public class SetLayerList
                 // Wklay returns 0 only for a closed layer.
                 if (Wklay(i) == 0)
                 {
-                    inttmp = i;
+                    closedLayer = i;
                     isentirelayer = true;
                 }
 
-                if (str == "" && inttmp == 0)
+                if (openLayers == "" && closedLayer == 0)
                 {
-                    str = i.ToString();
-                    starint = i;
+                    openLayers = i.ToString();
+                    rangeStart = i;
                     continue;
                 }
-                if (inttmp > 0)
+                if (closedLayer > 0)
                 {
-                    if (i - starint > 2)
+                    if (i - rangeStart > 2)
                     {
-                        str = str + "-" + (i - 1);
+                        openLayers = openLayers + "-" + (i - 1);
                     }
-                    else if (starint == 1 && i - starint == 2)
+                    else if (rangeStart == 1 && i - rangeStart == 2)
                     {
-                        str = str + "," + (i - 1);
+                        openLayers = openLayers + "," + (i - 1);
                     }
 
-                    inttmp = 0;
-                    starint = i;
+                    closedLayer = 0;
+                    rangeStart = i;
                 }
-                else if (starint > 1 && i - starint == 1)
+                else if (rangeStart > 1 && i - rangeStart == 1)
                 {
-                    str = str + "," + i;
+                    openLayers = openLayers + "," + i;
                     isentirelayer = false;
                 }
                 else if (i == 256 && !isentirelayer)
                 {
-                    str = str + "-" + i;
+                    openLayers = openLayers + "-" + i;
                 }
             }
-            return str;
+            return openLayers;
         }
         else
         {

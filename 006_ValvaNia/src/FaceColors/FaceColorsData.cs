@@ -112,8 +112,8 @@ namespace ValvaNia.FaceColors
             {
                 // Each tag must resolve to a Face. The face colour is reset to the colour of the
                 // body that owns it.
-                var t = uFSession.GetObjectManager().GetTaggedObject(item);
-                var dobject = t as DisplayableObject;
+                var taggedObject = uFSession.GetObjectManager().GetTaggedObject(item);
+                var dobject = taggedObject as DisplayableObject;
                 var face = dobject as Face;
                 var body = face.GetBody();
                 SolidColorTool.SetObjColor(dobject, body.Color, 0);

@@ -144,8 +144,8 @@ namespace ValvaNia.FaceColors
             }
             for (int j = 0; j < toggle.Length; j++)
             {
-                var b = toggle[j].GetProperties().GetLogical("Value");
-                if (b != Data.FacePickS[j].IsSelectBool)
+                var toggleOn = toggle[j].GetProperties().GetLogical("Value");
+                if (toggleOn != Data.FacePickS[j].IsSelectBool)
                 {
                     toggle[j].GetProperties().SetLogical("Value", Data.FacePickS[j].IsSelectBool);
                 }
@@ -186,8 +186,8 @@ namespace ValvaNia.FaceColors
                     {
                         if (block == toggle[i])
                         {
-                            var b = toggle[i].GetProperties().GetLogical("Value");
-                            if (b)
+                            var toggleOn = toggle[i].GetProperties().GetLogical("Value");
+                            if (toggleOn)
                             {
                                 SetSelectbool(i);
                             }

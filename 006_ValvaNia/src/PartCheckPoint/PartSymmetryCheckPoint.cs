@@ -106,8 +106,8 @@ namespace ValvaNia.PartCheckPoint
             {
                 // Only the first selected object is used, and only if it is a program group. Any
                 // failure while reading the selection yields an empty name.
-                int num = NXOpen.UI.GetUI().SelectionManager.GetNumSelectedObjects();
-                if (num > 0)
+                int selectedCount = NXOpen.UI.GetUI().SelectionManager.GetNumSelectedObjects();
+                if (selectedCount > 0)
                 {
                     TaggedObject curSelectObj = NXOpen.UI.GetUI().SelectionManager.GetSelectedTaggedObject(0);
                     // 是程序组

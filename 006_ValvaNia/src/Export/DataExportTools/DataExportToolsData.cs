@@ -72,16 +72,16 @@ namespace ValvaNia.Export.DataExportTools
             var work = Session.GetSession().Parts.Display;
             // Seeds the search text with the part name so renaming starts from that name.
             this.LookCharacters = work.Name;
-            var rel = new List<ExportData>();
+            var exportItems = new List<ExportData>();
 
             // A part with no assembly yields only its drawing sheets.
             if (work.ComponentAssembly.RootComponent == null)
             {
                 foreach (var sheet in work.DrawingSheets.ToArray())
                 {
-                    rel.Add(new ExportData(sheet, DataTypeEnum.Sheet, sheet.Name));
+                    exportItems.Add(new ExportData(sheet, DataTypeEnum.Sheet, sheet.Name));
                 }
-                return rel;
+                return exportItems;
             }
             var childs = work.ComponentAssembly.RootComponent.GetChildren();
             foreach (var item in childs)
@@ -91,18 +91,18 @@ namespace ValvaNia.Export.DataExportTools
                 {
                     // Children sharing a display name are listed once; the first one found fixes
                     // whether the entry is a Component or a Part.
-                    var existing = rel.Where(e => e.DisplayName == item.DisplayName).FirstOrDefault();
+                    var existing = exportItems.Where(e => e.DisplayName == item.DisplayName).FirstOrDefault();
                     if (existing == null)
                     {
-                        rel.Add(new ExportData(item, DataTypeEnum.Component, item.DisplayName));
+                        exportItems.Add(new ExportData(item, DataTypeEnum.Component, item.DisplayName));
                     }
                 }
                 else
                 {
-                    var existing = rel.Where(e => e.DisplayName == item.DisplayName).FirstOrDefault();
+                    var existing = exportItems.Where(e => e.DisplayName == item.DisplayName).FirstOrDefault();
                     if (existing == null)
                     {
-                        rel.Add(new ExportData(item, DataTypeEnum.Part, item.DisplayName));
+                        exportItems.Add(new ExportData(item, DataTypeEnum.Part, item.DisplayName));
                     }
                 }
 
@@ -120,10 +120,10 @@ namespace ValvaNia.Export.DataExportTools
             // Sheets are not de-duplicated by name.
             foreach (var item in work.DrawingSheets.ToArray())
             {
-                rel.Add(new ExportData(item, DataTypeEnum.Sheet, item.Name));
+                exportItems.Add(new ExportData(item, DataTypeEnum.Sheet, item.Name));
             }
 
-            return rel;
+            return exportItems;
         }
 
         public bool AfterExportRenamed { get; set; }

@@ -116,22 +116,22 @@ namespace ValvaNia.Export.DataExportTools
         /// </summary>
         private void createTree(ExportData item)
         {
-            var nd = this.tree_control.CreateNode(item.DisplayName);
+            var node = this.tree_control.CreateNode(item.DisplayName);
             switch (item.DataType)
             {
                 case DataTypeEnum.Part:
-                    nd.DisplayIcon = "Mt_Part_Q";
-                    nd.SelectedIcon = "Mt_Part_Q";
+                    node.DisplayIcon = "Mt_Part_Q";
+                    node.SelectedIcon = "Mt_Part_Q";
 
                     break;
                 case DataTypeEnum.Component:
-                    nd.DisplayIcon = "Mt_Electrode_Create_Base_a";
-                    nd.SelectedIcon = "Mt_Electrode_Create_Base_a";
+                    node.DisplayIcon = "Mt_Electrode_Create_Base_a";
+                    node.SelectedIcon = "Mt_Electrode_Create_Base_a";
 
                     break;
                 case DataTypeEnum.Sheet:
-                    nd.DisplayIcon = "Mt_Drafting_Template";
-                    nd.SelectedIcon = "Mt_Drafting_Template";
+                    node.DisplayIcon = "Mt_Drafting_Template";
+                    node.SelectedIcon = "Mt_Drafting_Template";
 
                     break;
                 default:
@@ -139,10 +139,10 @@ namespace ValvaNia.Export.DataExportTools
             }
             // Dictionary.Add throws on a duplicate key, so each node must be new; CreateNode
             // supplies a fresh one each call.
-            this.dictionary.Add(nd, item);
+            this.dictionary.Add(node, item);
             // Null parent and previous node put the entry at the root, appended after the existing
             // ones.
-            this.tree_control.InsertNode(nd, null, null,NXOpen.BlockStyler.Tree.NodeInsertOption.Last);
+            this.tree_control.InsertNode(node, null, null,NXOpen.BlockStyler.Tree.NodeInsertOption.Last);
         }
 
         /// <summary>

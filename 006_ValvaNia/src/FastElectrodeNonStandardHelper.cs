@@ -258,7 +258,7 @@ public class FastElectrodeNonStandardHelper
             return true;
         }
         var arcs = CurPart.Arcs.ToArray();
-        Arc myCoor = null;
+        Arc eleArc = null;
         foreach (NXObject arc in arcs)
         {
             if (!(arc is Arc))
@@ -266,7 +266,7 @@ public class FastElectrodeNonStandardHelper
             Arc ac = (Arc)arc;
             if (!string.IsNullOrEmpty(ac.Name) && ac.Name.Contains("ELE"))
             {
-                myCoor = ac;
+                eleArc = ac;
                 break;
             }
         }
@@ -284,7 +284,7 @@ public class FastElectrodeNonStandardHelper
         {
             return true;
         }
-        if (myCoor == null)
+        if (eleArc == null)
             return false;
         //搬动至假设的电极坐标系原点
         var targPoint = new double[]
@@ -298,7 +298,7 @@ public class FastElectrodeNonStandardHelper
         //旋转角度并重定位绝对坐标系
         var wcsm3 = CurPart.WCS.CoordinateSystem.Orientation.Element;
         // The arc is moved with the body.
-        return MoveRelocation(wcsm3, p3, myCoor.Tag);
+        return MoveRelocation(wcsm3, p3, eleArc.Tag);
     }
     //这个方法最后实在无奈之下的方案
     //当上述两个方法都无法找到目标坐标系时，直接找底部面作为定位面，X宽作为定位线，几何中心作准原点。再根据此坐标系重新定位图形。
@@ -347,8 +347,8 @@ public class FastElectrodeNonStandardHelper
             ccs.Orientation.Element.Xx, ccs.Orientation.Element.Xy, ccs.Orientation.Element.Xz,
             ccs.Orientation.Element.Yx, ccs.Orientation.Element.Yy, ccs.Orientation.Element.Yz
         };
-        TransformObject obj = new TransformObject(new NXOpen.Tag[] { EleTag, ccs.Tag }, TransformObject.TransTypeEnum.move);
-        return obj.CsysMove(fromCsys, toCsys);
+        TransformObject transform = new TransformObject(new NXOpen.Tag[] { EleTag, ccs.Tag }, TransformObject.TransTypeEnum.move);
+        return transform.CsysMove(fromCsys, toCsys);
     }
     private bool MoveRelocation(Matrix3x3 wcsm3,Point3d p3,NXOpen.Tag obj)
     {
@@ -359,8 +359,8 @@ public class FastElectrodeNonStandardHelper
             wcsm3.Xx, wcsm3.Xy, wcsm3.Xz,
             wcsm3.Yx, wcsm3.Yy, wcsm3.Yz
         };
-        TransformObject t01 = new TransformObject(new NXOpen.Tag[] { EleTag, obj }, TransformObject.TransTypeEnum.move);
-        return t01.CsysMove(fromCsys, toCsys);
+        TransformObject transform = new TransformObject(new NXOpen.Tag[] { EleTag, obj }, TransformObject.TransTypeEnum.move);
+        return transform.CsysMove(fromCsys, toCsys);
     }
 
     #region old func

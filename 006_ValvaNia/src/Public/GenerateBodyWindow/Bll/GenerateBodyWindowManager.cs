@@ -79,17 +79,17 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                     (Box.WcsHeight + margin * 2.0).ToString()
                 };
                 FeatureSigns first = FeatureSigns.Nullsign;
-                double[] array3 = new double[3];
+                double[] centerWcs = new double[3];
                 // Maps the centre from absolute (1) to WCS (3) coordinates so Z can be set below
                 // the box.
-                ufSession.Csys.MapPoint(1, CenterPoint, 3, array3);
-                double[] array4 = new double[3]
+                ufSession.Csys.MapPoint(1, CenterPoint, 3, centerWcs);
+                double[] cornerWcs = new double[3]
                 {
-                    array3[0] - BlockLength / 2.0,
-                    array3[1] - BlockWidth / 2.0,
+                    centerWcs[0] - BlockLength / 2.0,
+                    centerWcs[1] - BlockWidth / 2.0,
                     Box.WcsMinZ - margin
                 };
-                double[] array5 = new double[3]
+                double[] blockOrigin = new double[3]
                 {
                         CenterPoint[0],
                         CenterPoint[1],
@@ -97,8 +97,8 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                 };
                 // Maps the corner back from WCS to absolute coordinates, overwriting array5 before
                 // it is used as the block origin.
-                ufSession.Csys.MapPoint(3, array4, 1, array5);
-                ufSession.Modl.CreateBlock1(first, array5, edgeLengths, out blockFeature);
+                ufSession.Csys.MapPoint(3, cornerWcs, 1, blockOrigin);
+                ufSession.Modl.CreateBlock1(first, blockOrigin, edgeLengths, out blockFeature);
                 ufSession.Modl.AskFeatBody(blockFeature, out BlockBodyTag);
             }
             catch (Exception ex)
@@ -158,35 +158,35 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
             {
                 return a[0];
             }
-            Tag List = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
-            List<DetailedBox> list = new List<DetailedBox>();
+            Tag wcsTag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
+            List<DetailedBox> boxes = new List<DetailedBox>();
 
             foreach (var item in a) {
-                list.Add(new DetailedBox(item, List));
+                boxes.Add(new DetailedBox(item, wcsTag));
             }
-            list.Sort(new DetailedBoxComparer(GalnoZo.ComparerTypeEnum.Height, GalnoZo.SortTypeEnum.Desc));
-            for (int i = 1; i < list.Count; i++)
+            boxes.Sort(new DetailedBoxComparer(GalnoZo.ComparerTypeEnum.Height, GalnoZo.SortTypeEnum.Desc));
+            for (int i = 1; i < boxes.Count; i++)
             {
                 try
                 {
-                    uFSession.Obj.DeleteObject(list[i].Tag);
+                    uFSession.Obj.DeleteObject(boxes[i].Tag);
                 }
                 catch (Exception)
                 {
                 }
             }
-            return list[0].Tag;
+            return boxes[0].Tag;
         }
 
         public bool CheckInterference(Tag target, Tag tool)
         {
-            int[] array = new int[1];
+            int[] interferenceResults = new int[1];
             ufSession.Modl.CheckInterference(target, 1, new Tag[1]
             {
                 tool
-            }, array);
+            }, interferenceResults);
             // The single result flag is 1 when the two bodies interfere.
-            return array[0] == 1;
+            return interferenceResults[0] == 1;
         }
 
         /// <summary>
@@ -202,18 +202,18 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
             {
                 return 0;
             }
-            NXObject nXObject = (NXObject)NXOpen.Utilities.NXObjectManager.Get(featBodies[0]);
+            NXObject firstFeature = (NXObject)NXOpen.Utilities.NXObjectManager.Get(featBodies[0]);
             Part work = NXOpen.Session.GetSession().Parts.Work;
             NXOpen.Features.CopyPasteBuilder copyPasteBuilder = work.Features.CreateCopyPasteBuilder2(new NXObject[]
             {
-                nXObject
+                firstFeature
             });
             copyPasteBuilder.SetBuilderVersion(NXOpen.Features.CopyPasteBuilder.BuilderVersion.Nx7);
-            NXObject nXObject2 = copyPasteBuilder.Commit();
+            NXObject pastedFeature = copyPasteBuilder.Commit();
             // The builder is not destroyed when Commit throws.
             copyPasteBuilder.Destroy();
             Tag result;
-            uFSession.Modl.AskFeatBody(nXObject2.Tag, out result);
+            uFSession.Modl.AskFeatBody(pastedFeature.Tag, out result);
             return result;
         }
     }

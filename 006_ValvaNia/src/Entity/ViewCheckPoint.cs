@@ -278,7 +278,7 @@ namespace ValvaNia.Entity
         {
             // Layer status 2 and 4 are applied before the body is shown or hidden, so that
             // blanking works together with the layer state.
-            theUfSession.Layer.SetStatus(PinBody.Layer, 2);//设置图层状态
+            theUfSession.Layer.SetStatus(PinBody.Layer, UFConstants.UF_LAYER_ACTIVE_LAYER);//设置图层状态
             PinBody.Unblank();                                                            //DisplayableObject.Unblank(this PinBody)―关闭消隐,消隐在hide命令后，再改变图层属性时将保持消隐的特性。
         }
         /// <summary>
@@ -286,7 +286,7 @@ namespace ValvaNia.Entity
         /// </summary>
         public void Hide()
         {
-            theUfSession.Layer.SetStatus(PinBody.Layer, 4);
+            theUfSession.Layer.SetStatus(PinBody.Layer, UFConstants.UF_LAYER_INACTIVE_LAYER);
             PinBody.Blank();                   //DisplayableObject.Blank(this PinBody)―使实体消隐,隐藏
         }
     }

@@ -3397,7 +3397,7 @@ namespace ValvaNia.PartCheckPoint
             }
             foreach (var layer in layers)
             {
-                this.ufs.Layer.SetStatus(layer, 4);
+                this.ufs.Layer.SetStatus(layer, UFConstants.UF_LAYER_INACTIVE_LAYER);
             }
         }
         /// <summary>

@@ -1473,7 +1473,7 @@ namespace ValvaNia.PostProcess
             SetProgramBillBackColor();
 
             // The drawing layer is made selectable before views and tables are drawn.
-            ufs.Layer.SetStatus(Data.Template.DrawingLayer, 1);
+            ufs.Layer.SetStatus(Data.Template.DrawingLayer, UFConstants.UF_LAYER_WORK_LAYER);
             
             CalcView();//计算视图参数
             // Modeling views are saved on the part before any sheet is created, because ImportView

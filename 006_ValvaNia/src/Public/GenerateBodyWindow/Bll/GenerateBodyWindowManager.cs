@@ -80,9 +80,9 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                 };
                 FeatureSigns first = FeatureSigns.Nullsign;
                 double[] centerWcs = new double[3];
-                // Maps the centre from absolute (1) to WCS (3) coordinates so Z can be set below
+                // Maps the centre from absolute to WCS coordinates so Z can be set below
                 // the box.
-                ufSession.Csys.MapPoint(1, CenterPoint, 3, centerWcs);
+                ufSession.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_COORDS, CenterPoint, UFConstants.UF_CSYS_ROOT_WCS_COORDS, centerWcs);
                 double[] cornerWcs = new double[3]
                 {
                     centerWcs[0] - BlockLength / 2.0,
@@ -95,9 +95,9 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
                         CenterPoint[1],
                         Box.WcsMinZ
                 };
-                // Maps the corner back from WCS to absolute coordinates, overwriting array5 before
+                // Maps the corner back from WCS to absolute coordinates, overwriting blockOrigin before
                 // it is used as the block origin.
-                ufSession.Csys.MapPoint(3, cornerWcs, 1, blockOrigin);
+                ufSession.Csys.MapPoint(UFConstants.UF_CSYS_ROOT_WCS_COORDS, cornerWcs, UFConstants.UF_CSYS_ROOT_COORDS, blockOrigin);
                 ufSession.Modl.CreateBlock1(first, blockOrigin, edgeLengths, out blockFeature);
                 ufSession.Modl.AskFeatBody(blockFeature, out BlockBodyTag);
             }

@@ -30,20 +30,20 @@ public class PartRelocationHelper
         // from that frame and not from wherever an earlier call left it.
         workPart.WCS.SetOriginAndMatrix(_Data.p3, _Data.m3);
         DetailedBox box = _Data.box;
-        double[] tmpP = new double[3];
+        double[] absOrigin = new double[3];
         // The default is the box centre in X and Y and its top in Z; e.g. MinX 10 and Length 40
         // give X 30.
-        double tmpX = box.WcsMinX + box.WcsLength / 2;
-        double tmpY = box.WcsMinY + _Data.box.WcsWidth / 2;
-        double tmpZ = box.WcsMaxZ;
+        double originX = box.WcsMinX + box.WcsLength / 2;
+        double originY = box.WcsMinY + _Data.box.WcsWidth / 2;
+        double originZ = box.WcsMaxZ;
 
         switch (_Data.WcsPositionState)
         {
             case GalnoZo.WCSPositionEnum.Top:
-                tmpZ = box.WcsMaxZ;
+                originZ = box.WcsMaxZ;
                 break;
             case GalnoZo.WCSPositionEnum.Buttom:
-                tmpZ = box.WcsMinZ;
+                originZ = box.WcsMinZ;
                 break;
             case GalnoZo.WCSPositionEnum.Datumplane:
                 // Datumplane with no face returns after only resetting the WCS.
@@ -51,7 +51,7 @@ public class PartRelocationHelper
                     return;
                 // Datumplane height is the top Z of the first selected face's box.
                 fbox = new DetailedBox(_Data.Dface[0].Tag, Tag.Null);
-                tmpZ = fbox.WcsMaxZ;
+                originZ = fbox.WcsMaxZ;
                 break;
         }
 
@@ -62,8 +62,8 @@ public class PartRelocationHelper
             if (_Data.Cylinderface == null || _Data.Cylinderface.Length == 0)
                 return;
             FaceData data = new FaceData(_Data.Cylinderface[0].Tag);
-            tmpX = data.WcsPoint[0];
-            tmpY = data.WcsPoint[1];
+            originX = data.WcsPoint[0];
+            originY = data.WcsPoint[1];
         }
         else
         {
@@ -72,47 +72,47 @@ public class PartRelocationHelper
             switch (_Data.WCSPointPosition)
             {
                 case GalnoZo.WCSPointPositionEnum.BottomLeft:
-                    tmpX = box.WcsMinX;
-                    tmpY = box.WcsMinY;
+                    originX = box.WcsMinX;
+                    originY = box.WcsMinY;
                     break;
                 case GalnoZo.WCSPointPositionEnum.MiddleLeft:
-                    tmpX = box.WcsMinX;
-                    tmpY = box.WcsMinY + box.WcsWidth / 2;
+                    originX = box.WcsMinX;
+                    originY = box.WcsMinY + box.WcsWidth / 2;
                     break;
                 case GalnoZo.WCSPointPositionEnum.TopLeft:
-                    tmpX = box.WcsMinX;
-                    tmpY = box.WcsMinY + box.WcsWidth;
+                    originX = box.WcsMinX;
+                    originY = box.WcsMinY + box.WcsWidth;
                     break;
                 case GalnoZo.WCSPointPositionEnum.BottomCenter:
-                    tmpX = box.WcsMinX + box.WcsLength / 2;
-                    tmpY = box.WcsMinY;
+                    originX = box.WcsMinX + box.WcsLength / 2;
+                    originY = box.WcsMinY;
                     break;
                 case GalnoZo.WCSPointPositionEnum.MiddleCenter:
-                    tmpX = box.WcsMinX + box.WcsLength / 2;
-                    tmpY = box.WcsMinY + box.WcsWidth / 2;
+                    originX = box.WcsMinX + box.WcsLength / 2;
+                    originY = box.WcsMinY + box.WcsWidth / 2;
                     break;
                 case GalnoZo.WCSPointPositionEnum.TopCenter:
-                    tmpX = box.WcsMinX + box.WcsLength / 2;
-                    tmpY = box.WcsMinY + box.WcsWidth;
+                    originX = box.WcsMinX + box.WcsLength / 2;
+                    originY = box.WcsMinY + box.WcsWidth;
                     break;
                 case GalnoZo.WCSPointPositionEnum.BottomRight:
-                    tmpX = box.WcsMaxX;
-                    tmpY = box.WcsMinY;
+                    originX = box.WcsMaxX;
+                    originY = box.WcsMinY;
                     break;
                 case GalnoZo.WCSPointPositionEnum.MiddleRight:
-                    tmpX = box.WcsMaxX;
-                    tmpY = box.WcsMinY + box.WcsWidth / 2;
+                    originX = box.WcsMaxX;
+                    originY = box.WcsMinY + box.WcsWidth / 2;
                     break;
                 case GalnoZo.WCSPointPositionEnum.TopRight:
-                    tmpX = box.WcsMaxX;
-                    tmpY = box.WcsMinY + box.WcsWidth;
+                    originX = box.WcsMaxX;
+                    originY = box.WcsMinY + box.WcsWidth;
                     break;
             }
         }
 
-        tmpP = CalcTools.GetAbsPoint(new double[] { tmpX, tmpY, tmpZ });
+        absOrigin = CalcTools.GetAbsPoint(new double[] { originX, originY, originZ });
         // The new origin is paired with m3x3, not the m3 used for the reset above.
-        workPart.WCS.SetOriginAndMatrix(new Point3d(tmpP[0], tmpP[1], tmpP[2]), _Data.m3x3);
+        workPart.WCS.SetOriginAndMatrix(new Point3d(absOrigin[0], absOrigin[1], absOrigin[2]), _Data.m3x3);
 
     }
 
@@ -133,32 +133,32 @@ public class PartRelocationHelper
     {
         // The source frame is the absolute identity; the target frame is the current WCS origin
         // with the m3x3 axes.
-        double[] p1 = new double[9];
-        p1[0] = 0;
-        p1[1] = 0;
-        p1[2] = 0;
-        p1[3] = 1;
-        p1[4] = 0;
-        p1[5] = 0;
-        p1[6] = 0;
-        p1[7] = 1;
-        p1[8] = 0;
+        double[] fromCsys = new double[9];
+        fromCsys[0] = 0;
+        fromCsys[1] = 0;
+        fromCsys[2] = 0;
+        fromCsys[3] = 1;
+        fromCsys[4] = 0;
+        fromCsys[5] = 0;
+        fromCsys[6] = 0;
+        fromCsys[7] = 1;
+        fromCsys[8] = 0;
 
-        CartesianCoordinateSystem c = (Session.GetSession().Parts.Work as Part).WCS.CoordinateSystem;
+        CartesianCoordinateSystem wcs = (Session.GetSession().Parts.Work as Part).WCS.CoordinateSystem;
 
-        double[] p2 = new double[9];
-        p2[0] = c.Origin.X;
-        p2[1] = c.Origin.Y;
-        p2[2] = c.Origin.Z;
-        p2[3] = _Data.m3x3.Xx;
-        p2[4] = _Data.m3x3.Xy;
-        p2[5] = _Data.m3x3.Xz;
-        p2[6] = _Data.m3x3.Yx;
-        p2[7] = _Data.m3x3.Yy;
-        p2[8] = _Data.m3x3.Yz;
+        double[] toCsys = new double[9];
+        toCsys[0] = wcs.Origin.X;
+        toCsys[1] = wcs.Origin.Y;
+        toCsys[2] = wcs.Origin.Z;
+        toCsys[3] = _Data.m3x3.Xx;
+        toCsys[4] = _Data.m3x3.Xy;
+        toCsys[5] = _Data.m3x3.Xz;
+        toCsys[6] = _Data.m3x3.Yx;
+        toCsys[7] = _Data.m3x3.Yy;
+        toCsys[8] = _Data.m3x3.Yz;
 
         TransformObject transformObject = new TransformObject(_Data.BodyTags.ToArray(), TransformObject.TransTypeEnum.move, 0);
-        bool isDone = transformObject.CsysMove(p1, p2);
+        bool isDone = transformObject.CsysMove(fromCsys, toCsys);
         CalcTools.WcsToAbs();
     }
 }

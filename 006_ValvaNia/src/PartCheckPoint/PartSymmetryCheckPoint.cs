@@ -324,15 +324,15 @@ namespace ValvaNia.PartCheckPoint
             NXOpen.Face face = GetPointFace(point, CheckPart.CurWorkpieceData.DatumPlaneTags);
             if (face == null) { return null; }
             FaceData fd = new FaceData(face.Tag);
-            double[] p = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            double[] absPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
             // The point is converted into the WCS set just above.
-            double[] p1 = CalcTools.GetWCSPoint(p);
+            double[] wcsPoint = CalcTools.GetWCSPoint(absPoint);
 
             // Rounded to 3 decimals, so a normal with a Z component of 0 falls back to "Z".
             // Example: -0.9996 rounds to -1 and gives "-Z".
             double isTopFace = Math.Round(fd.Direction[2], 3);
             string isTopFaceStr = isTopFace > 0 ? "Z" : (isTopFace < 0 ? "-Z" : "Z");
-            return CheckPart.AddPointToDatumPlane(p1, fd, isTopFaceStr, false);
+            return CheckPart.AddPointToDatumPlane(wcsPoint, fd, isTopFaceStr, false);
         }
 
         /// <summary>
@@ -344,10 +344,10 @@ namespace ValvaNia.PartCheckPoint
             NXOpen.Face face = GetPointFace(point, CheckPart.CurWorkpieceData.DatumSideTags);
             if (face == null) { return null; }
             FaceData fd = new FaceData(face.Tag);
-            double[] p = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
-            double[] p1 = CalcTools.GetWCSPoint(p);
-            string faceName = GetDriectionName(p1, fd);
-            return CheckPart.AddPointToDatumFace(p1, fd, faceName, false);
+            double[] absPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            double[] wcsPoint = CalcTools.GetWCSPoint(absPoint);
+            string faceName = GetDriectionName(wcsPoint, fd);
+            return CheckPart.AddPointToDatumFace(wcsPoint, fd, faceName, false);
         }
 
         /// <summary>
@@ -489,8 +489,8 @@ namespace ValvaNia.PartCheckPoint
             {
                 fd.WcsDirection = FaceTool.GetFaceWcsDir(face.Tag);
             }
-            double[] p = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
-            double[] p1 = CalcTools.GetWCSPoint(p);
+            double[] absPoint = new double[] { point.Coordinates.X, point.Coordinates.Y, point.Coordinates.Z };
+            double[] wcsPoint = CalcTools.GetWCSPoint(absPoint);
 
             // The normal is taken at the picked point, not from the face as a whole, so curved
             // faces get the local direction. It replaces any WcsDirection set above.
@@ -517,7 +517,7 @@ namespace ValvaNia.PartCheckPoint
                     faceName = nor_dir_arr[1] > 0 ? "Y" : "-Y";
                 }
             }
-            return CheckPart.AddPointToCavityFace(p1, fd, faceName);
+            return CheckPart.AddPointToCavityFace(wcsPoint, fd, faceName);
         }
 
         /// <summary>

@@ -1235,9 +1235,9 @@ namespace ValvaNia.PartCheckPoint
         private void LoadCheckPointData(ViewCheckPoint pointData)
         {
             double[] wcsPoint = new double[] { pointData.X, pointData.Y, pointData.Z };
-            double[] vector3 = new double[] { pointData.I, pointData.J, pointData.K };
+            double[] direction = new double[] { pointData.I, pointData.J, pointData.K };
             pointData.AbsPoint = CalcTools.GetAbsPoint(wcsPoint);
-            pointData.Direction = vector3;
+            pointData.Direction = direction;
             // The stylus search result is not checked here. A stored point is drawn and listed
             // even when no stylus fits it.
             this.GetCheckPin(pointData);
@@ -2494,17 +2494,17 @@ namespace ValvaNia.PartCheckPoint
             {
                 try
                 {
-                    if (!(NXOpen.Utilities.NXObjectManager.Get(faceTag) is Face face2))
+                    if (!(NXOpen.Utilities.NXObjectManager.Get(faceTag) is Face face))
                     {
                         continue;
                     }
-                    var colorRule = this.GetCavityFaceColorRule(face2);
+                    var colorRule = this.GetCavityFaceColorRule(face);
                     int pointCount = 0;
                     double faceArea = CalcTools.GetFaceArea(faceTag);
                     // The point cap is 1 unless a colour rule asks for several points and the face
                     // is large enough. A MaxPointCount of 0 still allows one point.
                     int maxPointCount = colorRule != null && faceArea >= colorRule.MultiPointStartArea && colorRule.PointSpacing > 0 ? Math.Max(1, colorRule.MaxPointCount) : 1;
-                    foreach (CavityFaceCandidate candidate in this.GetCavityFaceCandidatePoints(face2, colorRule))
+                    foreach (CavityFaceCandidate candidate in this.GetCavityFaceCandidatePoints(face, colorRule))
                     {
                         // A fresh FaceData is built for each candidate because its direction is
                         // overwritten with that sample's normal.
@@ -3929,7 +3929,7 @@ namespace ValvaNia.PartCheckPoint
         /// <summary>
         /// 创建视图打点
         /// </summary>
-        private ViewCheckPoint CreateViewCheckPoint(double[] wcsPoint, double[] vector3, FaceData faceData, string directionName, bool pointCheckDist = true)
+        private ViewCheckPoint CreateViewCheckPoint(double[] wcsPoint, double[] direction, FaceData faceData, string directionName, bool pointCheckDist = true)
         {
             double[] vPoint = CalcTools.GetAbsPoint(wcsPoint);
             Point wcsPoint2 = Session.GetSession().Parts.Work.Points.CreatePoint(new Point3d(vPoint[0], vPoint[1], vPoint[2]));
@@ -3956,11 +3956,11 @@ namespace ValvaNia.PartCheckPoint
             viewCheckPoint.X = wcsPoint[0];
             viewCheckPoint.Y = wcsPoint[1];
             viewCheckPoint.Z = wcsPoint[2];
-            viewCheckPoint.I = vector3[0];
-            viewCheckPoint.J = vector3[1];
-            viewCheckPoint.K = vector3[2];
+            viewCheckPoint.I = direction[0];
+            viewCheckPoint.J = direction[1];
+            viewCheckPoint.K = direction[2];
             viewCheckPoint.AbsPoint = vPoint;
-            viewCheckPoint.Direction = vector3;
+            viewCheckPoint.Direction = direction;
             viewCheckPoint.DirectionName = directionName;
             // Points named "-Z" are dropped after the distance test and before any stylus search,
             // so none is ever created through this method.

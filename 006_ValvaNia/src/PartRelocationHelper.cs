@@ -25,7 +25,7 @@ public class PartRelocationHelper
 
     public void ReSetWcs()
     {
-        Part workPart = Session.GetSession().Parts.Work as Part;
+        Part workPart = Session.GetSession().Parts.Work;
         // The WCS is first reset to the stored origin and matrix, so the later conversion starts
         // from that frame and not from wherever an earlier call left it.
         workPart.WCS.SetOriginAndMatrix(_Data.p3, _Data.m3);
@@ -122,7 +122,7 @@ public class PartRelocationHelper
     /// </summary>
     public void Rotate()
     {
-        Part workPart = Session.GetSession().Parts.Work as Part;
+        Part workPart = Session.GetSession().Parts.Work;
         workPart.WCS.Rotate(_Data.WcsAxis, 90);
 
         PartRelocationManage.ResetRelocationData(_Data);
@@ -144,7 +144,7 @@ public class PartRelocationHelper
         fromCsys[7] = 1;
         fromCsys[8] = 0;
 
-        CartesianCoordinateSystem wcs = (Session.GetSession().Parts.Work as Part).WCS.CoordinateSystem;
+        CartesianCoordinateSystem wcs = Session.GetSession().Parts.Work.WCS.CoordinateSystem;
 
         double[] toCsys = new double[9];
         toCsys[0] = wcs.Origin.X;

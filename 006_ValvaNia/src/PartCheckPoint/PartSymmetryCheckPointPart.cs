@@ -530,8 +530,8 @@ namespace ValvaNia.PartCheckPoint
                     }
                 }
             }
-            this.AddDatumFace(datumSideFaces.Select(tag => (TaggedObject)NXOpen.Utilities.NXObjectManager.Get(tag)).ToList());
-            this.AddDatumPlans(datumPlaneFaces.Select(tag => (TaggedObject)NXOpen.Utilities.NXObjectManager.Get(tag)).ToList());
+            this.AddDatumFace(datumSideFaces.Select(tag => NXOpen.Utilities.NXObjectManager.Get(tag)).ToList());
+            this.AddDatumPlans(datumPlaneFaces.Select(tag => NXOpen.Utilities.NXObjectManager.Get(tag)).ToList());
             // Cavity and auto-selected faces are trimmed to the faces of the current bodies. The
             // datum lists are rebuilt through AddDatumFace and AddDatumPlans.
             workpiece.CavityFaceTags.RemoveAll(tag => !selectedFaces.Contains(tag));
@@ -1354,8 +1354,8 @@ namespace ValvaNia.PartCheckPoint
                             {
                                 if (workPartTagged is Body partBody)
                                 {
-                                    List<TaggedObject> collectedDatumSides = keyValue.Value.DatumSideTags.Select(t => (TaggedObject)NXOpen.Utilities.NXObjectManager.Get(t)).ToList();
-                                    List<TaggedObject> collectedDatumPlanes = keyValue.Value.DatumPlaneTags.Select(t => (TaggedObject)NXOpen.Utilities.NXObjectManager.Get(t)).ToList();
+                                    List<TaggedObject> collectedDatumSides = keyValue.Value.DatumSideTags.Select(t => NXOpen.Utilities.NXObjectManager.Get(t)).ToList();
+                                    List<TaggedObject> collectedDatumPlanes = keyValue.Value.DatumPlaneTags.Select(t => NXOpen.Utilities.NXObjectManager.Get(t)).ToList();
                                     this.CollectCavityFaces(partBody, collectedDatumSides, collectedDatumPlanes);
                                 }
                             }

@@ -123,7 +123,7 @@ namespace ValvaNia.Public.GenerateBodyWindow
             if (SubTags.Length == 1) return SubTags[0];
 
 
-            Tag WcsTag = (Session.GetSession().Parts.Work as Part).WCS.CoordinateSystem.Tag;
+            Tag WcsTag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
             List<DetailedBox> dbs = new List<DetailedBox>();
             foreach (Tag SubTag in SubTags)
             {
@@ -166,7 +166,7 @@ namespace ValvaNia.Public.GenerateBodyWindow
             ufs.Modl.AskBodyFeats(original, out features);
             if (features.Length < 1) return Tag.Null;
             NXObject oldObject = (NXObject)NXOpen.Utilities.NXObjectManager.Get(features[0]);
-            NXOpen.Features.CopyPasteBuilder copyBuilder = (Session.GetSession().Parts.Work as Part).Features.CreateCopyPasteBuilder2(new NXObject[] { oldObject });
+            NXOpen.Features.CopyPasteBuilder copyBuilder = Session.GetSession().Parts.Work.Features.CreateCopyPasteBuilder2(new NXObject[] { oldObject });
             copyBuilder.SetBuilderVersion(NXOpen.Features.CopyPasteBuilder.BuilderVersion.Nx9);
             NXObject clone = copyBuilder.Commit();
             copyBuilder.Destroy();

@@ -177,9 +177,7 @@ namespace ValvaNia.Export
                 theStepCreator1.ExportSelectionBlock.SelectionScope = ObjectSelector.Scope.SelectedObjects;
                 theStepCreator1.ObjectTypes.Solids = true;
                 theStepCreator1.InputFile = currentPart.FullPath;
-                var taggedObjects = bodys;
-                bool added1;
-                added1 = theStepCreator1.ExportSelectionBlock.SelectionComp.Add(taggedObjects);
+                theStepCreator1.ExportSelectionBlock.SelectionComp.Add(bodys);
                 theStepCreator1.FileSaveFlag = false;
                 theStepCreator1.LayerMask = "1-256";
                 theStepCreator1.Commit();

@@ -322,7 +322,7 @@ public class PostProcessDialog : DialogBase
                             ReflectionTool.SetDynamicProperty(camNodeData, "GougeCheck", "");
                             // "cam" is the value StateChangeChildNode compares with DisplayIcon to
                             // leave operation rows out of check propagation.
-                            var node2= treeManager?.CreateNode(nodePost, null, camNodeData, "cam");
+                            treeManager?.CreateNode(nodePost, null, camNodeData, "cam");
                         }
                     }
                 }

@@ -73,7 +73,7 @@ namespace ValvaNia.Export.DataExportTools
                     stepCreator.FileSaveFlag = false;
                     // Unlike the CATIA and IGES exports, nothing waits here for the output file to
                     // appear.
-                    NXObject nxobject = stepCreator.Commit();
+                    stepCreator.Commit();
                 }
             }
             catch (Exception ex)

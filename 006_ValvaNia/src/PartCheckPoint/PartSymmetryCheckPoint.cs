@@ -28,7 +28,7 @@ namespace ValvaNia.PartCheckPoint
         /// </summary>
         public static GalnoZo.RunResult PartSymmetryManner(Part part, string probeStylus, bool manual_Check_Point)
         {
-            PartSymmetryCheckPointPart psp = null;
+            PartSymmetryCheckPointPart checkPart = null;
             PartSymmetryCheckPointData data = null;
             PartSymmetryMannerDialog dialog = null;
             try
@@ -38,26 +38,26 @@ namespace ValvaNia.PartCheckPoint
                     return new GalnoZo.RunResult(-1, PartCheckPointRes.Please_set_the_part_dotting_configuration);
                 }
 
-                psp = new PartSymmetryCheckPointPart(part);
+                checkPart = new PartSymmetryCheckPointPart(part);
                 // Cloned so that switching the template type and other edits stay on this run and
                 // leave the shared default untouched.
-                psp.PartCheckPointConfig = (GalnoZo.Config.PartCheckPointTemplate)GalnoZo.Config.ConfigData.Config.DefaultPartCheckPointTemplateConfig.Clone();
+                checkPart.PartCheckPointConfig = (GalnoZo.Config.PartCheckPointTemplate)GalnoZo.Config.ConfigData.Config.DefaultPartCheckPointTemplateConfig.Clone();
                 // 按照类型刷新下设置
-                psp.SwitchPartCheckPointTemplate(psp.OrderConfig.PartCheckType);
-                psp.MainProbeStylus = probeStylus;
-                psp.ProgramGroupName = GetSelectedProgramGroupName();
-                psp.Analyze();
-                psp.OpenCheckPointFromFile();
+                checkPart.SwitchPartCheckPointTemplate(checkPart.OrderConfig.PartCheckType);
+                checkPart.MainProbeStylus = probeStylus;
+                checkPart.ProgramGroupName = GetSelectedProgramGroupName();
+                checkPart.Analyze();
+                checkPart.OpenCheckPointFromFile();
                 // If loading is incomplete, the warnings are shown after the part identifier, one
                 // per line, and the run stops with -1.
-                if (!psp.IsLoadDataFinish)
+                if (!checkPart.IsLoadDataFinish)
                 {
-                    string msg = part.JournalIdentifier + string.Join(Environment.NewLine, psp.WarningInfos);
+                    string msg = part.JournalIdentifier + string.Join(Environment.NewLine, checkPart.WarningInfos);
                     NXOpen.UI.GetUI().NXMessageBox.Show(ToolsRes.Prompt, NXMessageBox.DialogType.Information, msg);
                     return new GalnoZo.RunResult(-1, msg);
                 }
 
-                data = new PartSymmetryCheckPointData(psp);
+                data = new PartSymmetryCheckPointData(checkPart);
                 dialog = new PartSymmetryMannerDialog();//创建对话框
                 dialog.Data = data;
                 // The dialog is shown again until the symmetry check passes. Only then does

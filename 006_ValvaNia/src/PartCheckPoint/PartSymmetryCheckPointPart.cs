@@ -1059,12 +1059,12 @@ namespace ValvaNia.PartCheckPoint
             bool haveCheckBill = this.CurrentPartCheckBill?.PartCheckData != null;
             if (haveCheckBill)
             {
-                string strobje = this.CurrentPartCheckBill.PartCheckData.DataType;
+                string dataType = this.CurrentPartCheckBill.PartCheckData.DataType;
                 // A bill whose DataType cannot be parsed is kept. A bill of a different check type
                 // is dropped.
-                if (Enum.TryParse<DormeTia.PartCheckTypeEnum>(strobje, out var obje))
+                if (Enum.TryParse<DormeTia.PartCheckTypeEnum>(dataType, out var checkType))
                 {
-                    if (obje != this.OrderConfig.PartCheckType)
+                    if (checkType != this.OrderConfig.PartCheckType)
                     {
                         haveCheckBill = false;
                     }
@@ -3448,30 +3448,30 @@ namespace ValvaNia.PartCheckPoint
             foreach (var checkPinData in this.AllCheckPins)
             {
                 string mainStyle = checkPinData.PinBodyAttribute.Check_Head_Name;
-                CheckPinGroup CPG = null;
+                CheckPinGroup pinGroup = null;
                 if (!TempGroup.ContainsKey(mainStyle))
                 {
-                    CPG = new CheckPinGroup() { Main_Probe_Stylus_Name = mainStyle };
-                    TempGroup.Add(mainStyle, CPG);
+                    pinGroup = new CheckPinGroup() { Main_Probe_Stylus_Name = mainStyle };
+                    TempGroup.Add(mainStyle, pinGroup);
 
-                    this.CheckPinGroups.Add(CPG);
+                    this.CheckPinGroups.Add(pinGroup);
                 }
-                CPG = TempGroup[mainStyle];
+                pinGroup = TempGroup[mainStyle];
                 string direction = checkPinData.PinBodyAttribute.Use_Direction;
 
                 // The stylus with direction "Z" is the group's main stylus. If several exist, the
                 // last one read wins.
                 if (direction == "Z")
                 {
-                    CPG.MainCheckPin = checkPinData;
+                    pinGroup.MainCheckPin = checkPinData;
                 }
-                if (!CPG.CheckPins.ContainsKey(direction))
+                if (!pinGroup.CheckPins.ContainsKey(direction))
                 {
-                    CPG.CheckPins.Add(direction, new List<CheckPinData> { checkPinData });
+                    pinGroup.CheckPins.Add(direction, new List<CheckPinData> { checkPinData });
                 }
                 else
                 {
-                    CPG.CheckPins[direction].Add(checkPinData);
+                    pinGroup.CheckPins[direction].Add(checkPinData);
                 }
 
             }
@@ -3874,11 +3874,11 @@ namespace ValvaNia.PartCheckPoint
                 return null;
             }
             // 这里计算一下防止点大于零件的高度地方 如果打进去了
-            double testh = viewCheckPoint.Z - viewCheckPoint.CheckPinRadius - 0.1;
+            double ballBottomZ = viewCheckPoint.Z - viewCheckPoint.CheckPinRadius - 0.1;
             // The point is rejected when the bottom of the ball (Z minus stylus radius minus 0.1)
             // would fall below the part's lowest Z. With radius 1 and minimum Z -20, Z -18 passes
             // (-19.1) and Z -19.5 fails (-20.6).
-            if (testh < this.PartBodyBox.WcsMinZ)
+            if (ballBottomZ < this.PartBodyBox.WcsMinZ)
             {
                 this.DelPoint(viewCheckPoint);
                 return null;
@@ -4017,29 +4017,29 @@ namespace ValvaNia.PartCheckPoint
         /// </summary>
         private int FindUnusedId(int startId, int endId, List<ViewCheckPoint> points)
         {
-            bool corrected = false;
-            int cuid = 0;
+            bool idInUse = false;
+            int candidateId = 0;
             // The first free number wins. Existing 901, 902 and 904 yield 903. Uniqueness holds
             // only within the list passed in.
             for (int i = startId; i <= endId; i++)
             {
-                cuid = i;
-                corrected = false;
+                candidateId = i;
+                idInUse = false;
                 foreach (var pointData in points)
                 {
                     if (pointData.PointId == i)
                     {
-                        corrected = true;
+                        idInUse = true;
                         break;
                     }
                 }
-                if (!corrected)
+                if (!idInUse)
                 {
-                    return cuid;
+                    return candidateId;
                 }
             }
             // When every number in the range is taken, the loop ends on endId and returns it.
-            return cuid;
+            return candidateId;
         }
         /// <summary>
         /// 检查打点是否超出毛坯

@@ -126,22 +126,22 @@ public class SetLayerList
         Random rd = new Random();
         for (int i = 1; i <= 256; i++)
         {
-            int layers = Wklay(i);
-            if (layers == 0 && i == workpart.Layers.WorkLayer)
+            int openLayer = Wklay(i);
+            if (openLayer == 0 && i == workpart.Layers.WorkLayer)
 
             {
-                int restoreTmp;
+                int newWorkLayer;
                 do
                 {
-                    restoreTmp = Wklay(rd.Next(1, 257));
-                } while (restoreTmp <= 0);
+                    newWorkLayer = Wklay(rd.Next(1, 257));
+                } while (newWorkLayer <= 0);
 
                 // A closed layer that is the current work layer hands the work layer to the
                 // randomly drawn open layer and is then hidden.
-                workpart.Layers.SetState(restoreTmp, Layer.State.WorkLayer);
+                workpart.Layers.SetState(newWorkLayer, Layer.State.WorkLayer);
                 workpart.Layers.SetState(i, Layer.State.Hidden);
             }
-            else if (layers == 0)
+            else if (openLayer == 0)
             {
                 workpart.Layers.SetState(i, Layer.State.Hidden);
             }
@@ -156,21 +156,21 @@ public class SetLayerList
     /// Returns 0 if the layer is in Closelayer, otherwise the layer number itself, also when
     /// Closelayer is empty.
     /// </summary>
-    private int Wklay(int worklayer)
+    private int Wklay(int layer)
     {
         for (int i = 0; i < Closelayer.Count; i++)
         {
-            if (worklayer == Closelayer[i])
+            if (layer == Closelayer[i])
             {
                 return 0;
             }
             //最后一次循环
             if (i == Closelayer.Count - 1)
             {
-                return worklayer;
+                return layer;
             }
         }
-        return worklayer;
+        return layer;
     }
 
     public class MoldClass

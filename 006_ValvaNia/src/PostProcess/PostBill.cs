@@ -378,8 +378,8 @@ namespace ValvaNia.PostProcess
             }
             // Z_Offset is the MCS origin height minus the part's top face. A negative value means
             // the MCS origin lies below the top of the part.
-            var pmcs = ValvaNia.Utils.CalcTools.GetWCSPoint(MCS.Origin);
-            Z_Offset = pmcs[2] - PartsViewBox.WcsMaxZ;
+            var mcsWcsOrigin = ValvaNia.Utils.CalcTools.GetWCSPoint(MCS.Origin);
+            Z_Offset = mcsWcsOrigin[2] - PartsViewBox.WcsMaxZ;
 
             //工件坐标系设置备注
             WorkpieceRemarkData.GetWorkpieceRemark(PartsViewBox);

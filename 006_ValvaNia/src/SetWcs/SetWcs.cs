@@ -38,9 +38,9 @@ namespace ValvaNia.SetWcs
                 {
                     return;
                 }
-                SetWcsHelper Hel = new SetWcsHelper(data);
+                SetWcsHelper helper = new SetWcsHelper(data);
                 _swcsDialog.Data = data;
-                _swcsDialog.SWHel = Hel;
+                _swcsDialog.SWHel = helper;
                 // Nothing happens after OK because the WCS is already moved while the dialog is
                 // open.
                 if (_swcsDialog.Show(BlockDialog.DialogMode.Edit) == NXOpen.Selection.Response.Ok)

@@ -150,11 +150,11 @@ namespace ValvaNia.Public.PdfWindow
 
 
 
-                int ckCyayer =  checkCloseLayer(i);
+                int openLayer =  checkCloseLayer(i);
 
                 // A closed work layer cannot be hidden, so a randomly drawn open layer becomes the
                 // work layer and the closed layer is then hidden.
-                if (ckCyayer == 0 && i == workpart.Layers.WorkLayer)
+                if (openLayer == 0 && i == workpart.Layers.WorkLayer)
                 {
                     int resetLayer; 
                     
@@ -169,7 +169,7 @@ namespace ValvaNia.Public.PdfWindow
                     workpart.Layers.SetState(i, Layer.State.Hidden);
 
                 }
-                else if (ckCyayer == 0)
+                else if (openLayer == 0)
                 {
                     workpart.Layers.SetState(i, Layer.State.Hidden);
                 }
@@ -185,17 +185,17 @@ namespace ValvaNia.Public.PdfWindow
         /// Returns 0 when the layer is closed and the layer number itself otherwise, including when
         /// the list is empty.
         /// </summary>
-        private int checkCloseLayer(int a) {
+        private int checkCloseLayer(int layer) {
             for (int x = 0; x < Closelayer.Count; ++x) {
-                if (a == Closelayer[x]) {
+                if (layer == Closelayer[x]) {
                     return 0;
                 }
                 else if (x == Closelayer.Count - 1) {
-                    return a;
+                    return layer;
                     
                 }
             }
-            return a;
+            return layer;
         }
 
        

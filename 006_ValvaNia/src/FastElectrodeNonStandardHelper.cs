@@ -441,7 +441,7 @@ public class FastElectrodeNonStandardHelper
     /// <returns></returns>
     public List<ExportElectrodeData> GetExportEle()
     {
-        bool goon = true;
+        bool keepDuplicates = true;
         //如果存在相同电极，询问是否继续
         if (ExistEles.Count > 0)
         {
@@ -452,7 +452,7 @@ public class FastElectrodeNonStandardHelper
             if (MessageBox.Show(message, ElectrodeRemarkRes.Prompt, MessageBoxButtons.OKCancel,
                 MessageBoxIcon.Question) == DialogResult.Cancel)
             {
-                goon = false;
+                keepDuplicates = false;
             }
         }
         //取得导出到PMD的数据
@@ -464,7 +464,7 @@ public class FastElectrodeNonStandardHelper
             data.IsOtherEle = true;
             foreach (ElePartProperty p in kv.Value)
             {
-                if (goon || !ExistEles.Contains(p.EleProperty.Electorde_ID))
+                if (keepDuplicates || !ExistEles.Contains(p.EleProperty.Electorde_ID))
                 {
                     data.ElectrodeList.Add(p.EleProperty);
                 }

@@ -279,10 +279,10 @@ namespace  ValvaNia.PartCheckPoint
                         {
                             if (DatumFacesBack.Count == 1)
                             {
-                                var tmp = DatumFacesBack[0].WcsPoint;
+                                var firstFacePoint = DatumFacesBack[0].WcsPoint;
                                 // Coplanarity is tested on the Y position rounded to two decimals,
                                 // so 12.004 and 11.996 both give 12.00 and match.
-                                if (Math.Round(tmp[1], 2) ==
+                                if (Math.Round(firstFacePoint[1], 2) ==
                                     Math.Round(faceData.WcsPoint[1], 2))
                                 {
                                     DatumFacesBack.Add(faceData);
@@ -303,8 +303,8 @@ namespace  ValvaNia.PartCheckPoint
                         {
                             if (DatumFacesFront.Count == 1)
                             {
-                                var tmp = DatumFacesFront[0].WcsPoint;
-                                if (Math.Round(tmp[1], 2) ==
+                                var firstFacePoint = DatumFacesFront[0].WcsPoint;
+                                if (Math.Round(firstFacePoint[1], 2) ==
                                     Math.Round(faceData.WcsPoint[1], 2))
                                 {
                                     DatumFacesFront.Add(faceData);
@@ -328,8 +328,8 @@ namespace  ValvaNia.PartCheckPoint
                         {
                             if (DatumFacesRight.Count == 1)
                             {
-                                var tmp = DatumFacesRight[0].WcsPoint;
-                                if (Math.Round(tmp[0], 2) ==
+                                var firstFacePoint = DatumFacesRight[0].WcsPoint;
+                                if (Math.Round(firstFacePoint[0], 2) ==
                                     Math.Round(faceData.WcsPoint[0], 2))
                                 {
                                     DatumFacesRight.Add(faceData);
@@ -350,8 +350,8 @@ namespace  ValvaNia.PartCheckPoint
                         {
                             if (DatumFacesLeft.Count == 1)
                             {
-                                var tmp = DatumFacesLeft[0].WcsPoint;
-                                if (Math.Round(tmp[0], 2) ==
+                                var firstFacePoint = DatumFacesLeft[0].WcsPoint;
+                                if (Math.Round(firstFacePoint[0], 2) ==
                                     Math.Round(faceData.WcsPoint[0], 2))
                                 {
                                     DatumFacesLeft.Add(faceData);
@@ -542,8 +542,8 @@ namespace  ValvaNia.PartCheckPoint
                     }
                     else if (DatumPlanes.Count < 4)
                     {
-                        var tmp = DatumPlanes[0].WcsPoint;
-                        if (Math.Round(tmp[2], 2) ==
+                        var firstFacePoint = DatumPlanes[0].WcsPoint;
+                        if (Math.Round(firstFacePoint[2], 2) ==
                             Math.Round(faceData.WcsPoint[2], 2))
                         {
                             DatumPlanes.Add(faceData);

@@ -1427,12 +1427,12 @@ namespace ValvaNia.PostProcess
             ElectrodeDrawing.DimensionObject dimensionObject;
             double xm = 0;
             double ym = 0;
-            double D = 5;
+            double dimensionOffset = 5;
             dimensionObject = new ElectrodeDrawing.DimensionObject();
             dimensionObject.IsCoordinate = true;
             dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Horizontal;
             dimensionObject.Object1 = PartCenterDimPoint;
-            dimensionObject.DimensionLocation = GetCenterDimensionLocation(a, dimensionObject.DimensionType, D);
+            dimensionObject.DimensionLocation = GetCenterDimensionLocation(a, dimensionObject.DimensionType, dimensionOffset);
             dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
 
             a.DimensionObjects.Add(dimensionObject);
@@ -1440,7 +1440,7 @@ namespace ValvaNia.PostProcess
             dimensionObject.IsCoordinate = true;
             dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
             dimensionObject.Object1 = PartCenterDimPoint;
-            dimensionObject.DimensionLocation = GetCenterDimensionLocation(a, dimensionObject.DimensionType, D);
+            dimensionObject.DimensionLocation = GetCenterDimensionLocation(a, dimensionObject.DimensionType, dimensionOffset);
             dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
             a.DimensionObjects.Add(dimensionObject);
 
@@ -1453,7 +1453,7 @@ namespace ValvaNia.PostProcess
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Horizontal;
                 dimensionObject.Object1 = PartLeftTopPoint;
                 xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale;
-                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + D;
+                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + dimensionOffset;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
                 a.DimensionObjects.Add(dimensionObject);
@@ -1465,7 +1465,7 @@ namespace ValvaNia.PostProcess
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Horizontal;
                 dimensionObject.Object1 = PartRightTopPoint;
                 xm = a.ViewCenterPoint[0] + PartsViewBox.WcsLength / 2 * a.Scale;
-                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + D;
+                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + dimensionOffset;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
                 a.DimensionObjects.Add(dimensionObject);
@@ -1476,7 +1476,7 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartLeftTopPoint;
-                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - D;
+                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - dimensionOffset;
                 ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
@@ -1488,7 +1488,7 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartLeftBottomPoint;
-                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - D;
+                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - dimensionOffset;
                 ym = a.ViewCenterPoint[1] - PartsViewBox.WcsWidth / 2 * a.Scale;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;

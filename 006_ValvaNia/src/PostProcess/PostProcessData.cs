@@ -385,10 +385,10 @@ namespace ValvaNia.PostProcess
             // yields A and B.
             if (!string.IsNullOrEmpty(((ElectrodeAttribute)PostPart.ProgramAttribute).Postprocess_Name))
             {
-                var atts =
+                var postNames =
                     ((ElectrodeAttribute)PostPart.ProgramAttribute).Postprocess_Name.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
                                                 .ToList();
-                foreach (var item in atts)
+                foreach (var item in postNames)
                 {
                     machines = machineList.Where(t => t.Name == item || t.PostName == item).ToList();
                     foreach (var mac in machines)

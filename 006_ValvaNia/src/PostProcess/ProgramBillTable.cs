@@ -122,24 +122,24 @@ namespace ValvaNia.PostProcess
             switch (viewLable.ViewLableType)
             {
                 case ViewLableTypeEnum.Property:
-                    var roV = string.Empty;
+                    var labelValue = string.Empty;
                     if (viewLable.Name == "Materials" && PostBill.ProgramAttribute != null)
                     {
                         // This cast throws if ProgramAttribute is not a PartAssemblyComponents.
                         // The same holds for the ElectrodeAttribute cast below.
-                        roV = ((PartAssemblyComponents)PostBill.ProgramAttribute).Materials ?? "";
+                        labelValue = ((PartAssemblyComponents)PostBill.ProgramAttribute).Materials ?? "";
                     }
                     else if (viewLable.Name == "PartPath")
                     {
-                        roV = WrapPathLabel(GetPartPathLabelValue(), Template.PartPathWrapCharacterCount);
+                        labelValue = WrapPathLabel(GetPartPathLabelValue(), Template.PartPathWrapCharacterCount);
                     }
                     else if (viewLable.Name == "NCPath")
                     {
-                        roV = WrapPathLabel(GetNcPathLabelValue(), Template.NCPathWrapCharacterCount);
+                        labelValue = WrapPathLabel(GetNcPathLabelValue(), Template.NCPathWrapCharacterCount);
                     }
                     else if (viewLable.Name == "Object_Name")
                     {
-                        roV = PostBill.IsElectorde
+                        labelValue = PostBill.IsElectorde
                             ? PostBill.GetWorkpieceName()
                             : PostBill.ParentPostPart?.OwnerPart?.JournalIdentifier ?? string.Empty;
                     }
@@ -147,44 +147,44 @@ namespace ValvaNia.PostProcess
                     {
                         // Branches that end in break add their note at once and never get the
                         // barcode asterisks.
-                        roV = PostBill.ResName ?? "";
-                        viewLable.Name = roV;
+                        labelValue = PostBill.ResName ?? "";
+                        viewLable.Name = labelValue;
                         DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "Electorde_ID" && PostBill.ProgramAttribute != null)
                     {
-                        roV = ((ElectrodeAttribute)PostBill.ProgramAttribute).Electorde_ID ?? "";
-                        if (string.IsNullOrEmpty(roV))
+                        labelValue = ((ElectrodeAttribute)PostBill.ProgramAttribute).Electorde_ID ?? "";
+                        if (string.IsNullOrEmpty(labelValue))
                         {
                             // An empty ID falls back to BillName, then the display part name, then
                             // ResId.
-                            roV = PostBill.BillName ?? PostBill.DisplayPart?.Name ?? PostBill.ParentPostPart?.ResId ?? "";
+                            labelValue = PostBill.BillName ?? PostBill.DisplayPart?.Name ?? PostBill.ParentPostPart?.ResId ?? "";
                         }
-                        viewLable.Name = roV;
+                        viewLable.Name = labelValue;
                         DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "NCRemarks" || viewLable.Name == "NCRemarks")
                     {
-                        roV = PostBill.NCRemarks ?? "";
-                        viewLable.Name = roV;
+                        labelValue = PostBill.NCRemarks ?? "";
+                        viewLable.Name = labelValue;
                         DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "SymmerMethod")
                     {
-                        roV = string.IsNullOrEmpty(PostBill.CenteringMethod) ? PostBill.GetSymmerMethod() ?? "" : PostBill.CenteringMethod;
-                        viewLable.Name = roV;
+                        labelValue = string.IsNullOrEmpty(PostBill.CenteringMethod) ? PostBill.GetSymmerMethod() ?? "" : PostBill.CenteringMethod;
+                        viewLable.Name = labelValue;
                         DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
                     else if (viewLable.Name == "BillId")
                     {
-                        roV = PostBill.ProgramBills?.FirstOrDefault()?.BillId ?? "";
+                        labelValue = PostBill.ProgramBills?.FirstOrDefault()?.BillId ?? "";
                         // An empty bill ID adds no note at all.
-                        if (string.IsNullOrEmpty(roV)) break;
-                        viewLable.Name = roV;
+                        if (string.IsNullOrEmpty(labelValue)) break;
+                        viewLable.Name = labelValue;
                         DimensionHelper.AddNoteByObject(viewLable, null);
                         break;
                     }
@@ -194,7 +194,7 @@ namespace ValvaNia.PostProcess
                         // ProgramAttribute's runtime type. An unknown name or a null value still
                         // writes an empty note.
                         var info = PostBill.ProgramAttribute.GetType().GetProperty(viewLable.Name);
-                        if (info != null) roV = info.GetValue(PostBill.ProgramAttribute) + "";
+                        if (info != null) labelValue = info.GetValue(PostBill.ProgramAttribute) + "";
                     }
                     else
                     {
@@ -206,12 +206,12 @@ namespace ValvaNia.PostProcess
 
                     // Values shown in a font named "barcode" (any case) get '*' added at both ends
                     // as start and stop marks. Empty values get no marks.
-                    if (viewLable.FontName?.ToLower() == "barcode" && !string.IsNullOrEmpty(roV))
+                    if (viewLable.FontName?.ToLower() == "barcode" && !string.IsNullOrEmpty(labelValue))
                     {
-                        roV = "*" + roV + "*";
+                        labelValue = "*" + labelValue + "*";
                     }
 
-                    viewLable.Name = roV;
+                    viewLable.Name = labelValue;
                     DimensionHelper.AddNoteByObject(viewLable, null);
                     break;
                 case ViewLableTypeEnum.NumberQRCodde:

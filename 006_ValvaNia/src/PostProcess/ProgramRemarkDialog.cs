@@ -279,20 +279,20 @@ public class ProgramRemarkDialog : DialogBase
         if (columnID == 2 && _dictNodes.ContainsKey(node))
         {
             var postObj = _dictNodes[node];
-            List<string> optionLst2 = new List<string>();
-            optionLst2.Add("");
-            optionLst2.AddRange(programRemarks);
-            if (!string.IsNullOrEmpty(postObj.Remarks) && !optionLst2.Contains(postObj.Remarks))
+            List<string> options = new List<string>();
+            options.Add("");
+            options.AddRange(programRemarks);
+            if (!string.IsNullOrEmpty(postObj.Remarks) && !options.Contains(postObj.Remarks))
             {
-                optionLst2.Add(postObj.Remarks);
+                options.Add(postObj.Remarks);
             }
             // Falls back to the empty option when the current remark is null.
             int selectedIndex = 0;
-            if (optionLst2.Contains(postObj.Remarks))
+            if (options.Contains(postObj.Remarks))
             {
-                selectedIndex = optionLst2.IndexOf(postObj.Remarks);
+                selectedIndex = options.IndexOf(postObj.Remarks);
             }
-            tree.SetEditOptions(optionLst2.ToArray(), selectedIndex);
+            tree.SetEditOptions(options.ToArray(), selectedIndex);
             return NXOpen.BlockStyler.Tree.ControlType.ListBox;
         }
         else

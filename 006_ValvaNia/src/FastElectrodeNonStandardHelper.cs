@@ -547,38 +547,38 @@ public class FastElectrodeNonStandardHelper
         }
     }
 
-    private void SetProperty(Tag t, DormeTia.ElectrodeAttribute edp)
+    private void SetProperty(Tag eleTag, DormeTia.ElectrodeAttribute edp)
     {
         // A count above 0 writes "gap/count", for example gap 0.1 and count 2 give "0.1/2".
         // Otherwise eight spaces overwrite any earlier value.
         if (edp.Fine_Count > 0)
         {
-            PropertyTool.SetAttribute(t, "FINISH",
+            PropertyTool.SetAttribute(eleTag, "FINISH",
                 string.Format("{0}/{1}", edp.Fine_Gap, edp.Fine_Count));
         }
         else
         {
-            PropertyTool.SetAttribute(t, "FINISH", "        ");
+            PropertyTool.SetAttribute(eleTag, "FINISH", "        ");
         }
 
         if (edp.Rough_Count > 0)
         {
-            PropertyTool.SetAttribute(t, "ROUGH",
+            PropertyTool.SetAttribute(eleTag, "ROUGH",
                 string.Format("{0}/{1}", edp.Rough_Gap, edp.Rough_Count));
         }
         else
         {
-            PropertyTool.SetAttribute(t, "ROUGH", "        ");
+            PropertyTool.SetAttribute(eleTag, "ROUGH", "        ");
         }
 
         if (edp.Semi_Finish_Count > 0)
         {
-            PropertyTool.SetAttribute(t, "SEMI FINISH",
+            PropertyTool.SetAttribute(eleTag, "SEMI FINISH",
                 string.Format("{0}/{1}", edp.Semi_Finish_Gap, edp.Semi_Finish_Count));
         }
         else
         {
-            PropertyTool.SetAttribute(t, "SEMI FINISH", "        ");
+            PropertyTool.SetAttribute(eleTag, "SEMI FINISH", "        ");
         }
     }
 

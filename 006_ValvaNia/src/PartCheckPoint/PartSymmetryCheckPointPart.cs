@@ -3996,16 +3996,16 @@ namespace ValvaNia.PartCheckPoint
         /// <summary>
         /// 如果使用了测针角度需要弹窗提示
         /// </summary>
-        private void IsAangleCheckPinShowMsg(ViewCheckPoint p)
+        private void IsAangleCheckPinShowMsg(ViewCheckPoint point)
         {
             if (!this.PartCheckPointConfig.IsMeasuringNeedleRotationAnglePromptInformation)
             {
                 return;
             }
             // Only a positive angle A triggers the listing-window message.
-            if (p.CheckPin != null && p.CheckPin.PinBodyAttribute.Check_Pin_Angle_A > 0)
+            if (point.CheckPin != null && point.CheckPin.PinBodyAttribute.Check_Pin_Angle_A > 0)
             {
-                string msg = string.Format(ToolsRes.Number_Measuring_needle_Rotation_angle, p.PointIDName, p.CheckPin.PinBodyAttribute.Check_Head_Name, p.CheckPin.PinBodyAttribute.Check_Pin_Name, p.CheckPin.PinBodyAttribute.Check_Pin_Angle_A);
+                string msg = string.Format(ToolsRes.Number_Measuring_needle_Rotation_angle, point.PointIDName, point.CheckPin.PinBodyAttribute.Check_Head_Name, point.CheckPin.PinBodyAttribute.Check_Pin_Name, point.CheckPin.PinBodyAttribute.Check_Pin_Angle_A);
                 ValvaNia.Utils.PubTools.ShowListingWindow(msg);
             }
 

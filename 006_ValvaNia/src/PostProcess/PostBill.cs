@@ -1366,18 +1366,18 @@ namespace ValvaNia.PostProcess
         /// <summary>
         /// 计算wcs下的包容盒子
         /// </summary>
-        /// <param name="a"></param>
-        private void CalcViewBox(ViewData a)
+        /// <param name="viewData"></param>
+        private void CalcViewBox(ViewData viewData)
         {
             var result = new List<DetailedBox>();
             // Changes the display part's WCS as a side effect. After CalcView finishes, the WCS is
             // left at the isometric orientation, not at the MCS.
-            DisplayPart.WCS.SetOriginAndMatrix(MCS.Origin, a.ViewMatrix);
+            DisplayPart.WCS.SetOriginAndMatrix(MCS.Origin, viewData.ViewMatrix);
             foreach (var item in DisplayPartTags)
             {
                 result.Add(new DetailedBox(item));
             }
-            a.Detailed = ValvaNia.Utils.CalcTools.MergerDetailedBox(result.ToArray());
+            viewData.Detailed = ValvaNia.Utils.CalcTools.MergerDetailedBox(result.ToArray());
 
         }
 
@@ -1385,15 +1385,15 @@ namespace ValvaNia.PostProcess
         /// Fits the isometric view's WCS X/Y extent into the template's isometric rectangle. The
         /// scale is the smaller of the two width and height ratios, so neither axis overflows.
         /// </summary>
-        private void CalcIsometricScale(ViewData a)
+        private void CalcIsometricScale(ViewData viewData)
         {
 
-            var length = a.Detailed.WcsLength;
-            var width = a.Detailed.WcsWidth;
+            var length = viewData.Detailed.WcsLength;
+            var width = viewData.Detailed.WcsWidth;
 
             var x = _template.IsometricView.Width / length;
             var y = _template.IsometricView.Height / width;
-            a.Scale = Math.Min(y, x);
+            viewData.Scale = Math.Min(y, x);
         }
 
         /// <summary>
@@ -1404,10 +1404,10 @@ namespace ValvaNia.PostProcess
         /// With a view area 200 wide and 180 high and an interval of 10, scale = min(170/110,
         /// 200/100) ≈ 1.545.
         /// </summary>
-        private void CalcTopViewScale(ViewData a)
+        private void CalcTopViewScale(ViewData viewData)
         {
-            var width = a.Detailed.WcsWidth + a.Detailed.WcsHeight;
-            var length = a.Detailed.WcsLength;
+            var width = viewData.Detailed.WcsWidth + viewData.Detailed.WcsHeight;
+            var length = viewData.Detailed.WcsLength;
             if (width > length)
                 isHorizontal = false;
             else
@@ -1416,12 +1416,12 @@ namespace ValvaNia.PostProcess
             // stacked views plus the gap fit inside ViewArea.
             var y = (_template.ViewArea.Height - _template.TopAndFontViewInterval) / width;
             var x = _template.ViewArea.Width / length;
-            a.Scale = Math.Min(y, x);
+            viewData.Scale = Math.Min(y, x);
         }
-        private void CreateTopViewDimensions(ViewData a)
+        private void CreateTopViewDimensions(ViewData viewData)
         {
-            a.CoordinatePoint = new ElectrodeDrawing.CoordinateObject();
-            a.CoordinatePoint.PointTag = PartCenterDimPoint.PointTag;
+            viewData.CoordinatePoint = new ElectrodeDrawing.CoordinateObject();
+            viewData.CoordinatePoint.PointTag = PartCenterDimPoint.PointTag;
 
             //中心点到原点坐标
             ElectrodeDrawing.DimensionObject dimensionObject;
@@ -1432,17 +1432,17 @@ namespace ValvaNia.PostProcess
             dimensionObject.IsCoordinate = true;
             dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Horizontal;
             dimensionObject.Object1 = PartCenterDimPoint;
-            dimensionObject.DimensionLocation = GetCenterDimensionLocation(a, dimensionObject.DimensionType, dimensionOffset);
+            dimensionObject.DimensionLocation = GetCenterDimensionLocation(viewData, dimensionObject.DimensionType, dimensionOffset);
             dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
 
-            a.DimensionObjects.Add(dimensionObject);
+            viewData.DimensionObjects.Add(dimensionObject);
             dimensionObject = new ElectrodeDrawing.DimensionObject();
             dimensionObject.IsCoordinate = true;
             dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
             dimensionObject.Object1 = PartCenterDimPoint;
-            dimensionObject.DimensionLocation = GetCenterDimensionLocation(a, dimensionObject.DimensionType, dimensionOffset);
+            dimensionObject.DimensionLocation = GetCenterDimensionLocation(viewData, dimensionObject.DimensionType, dimensionOffset);
             dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
-            a.DimensionObjects.Add(dimensionObject);
+            viewData.DimensionObjects.Add(dimensionObject);
 
             // Left and right X ordinates are added only when they differ from the centre at 2
             // decimals. This avoids duplicating the zero dimension.
@@ -1452,11 +1452,11 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Horizontal;
                 dimensionObject.Object1 = PartLeftTopPoint;
-                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale;
-                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + dimensionOffset;
+                xm = viewData.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * viewData.Scale;
+                ym = viewData.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * viewData.Scale + dimensionOffset;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
             if (Math.Round(PartCenterDimPoint.WcsPoint[0], 2) != Math.Round(PartRightTopPoint.WcsPoint[0], 2))
             {
@@ -1464,11 +1464,11 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Horizontal;
                 dimensionObject.Object1 = PartRightTopPoint;
-                xm = a.ViewCenterPoint[0] + PartsViewBox.WcsLength / 2 * a.Scale;
-                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + dimensionOffset;
+                xm = viewData.ViewCenterPoint[0] + PartsViewBox.WcsLength / 2 * viewData.Scale;
+                ym = viewData.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * viewData.Scale + dimensionOffset;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
             if (Math.Round(PartCenterDimPoint.WcsPoint[1], 2) != Math.Round(PartLeftTopPoint.WcsPoint[1], 2))
             {
@@ -1476,11 +1476,11 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartLeftTopPoint;
-                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - dimensionOffset;
-                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale;
+                xm = viewData.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * viewData.Scale - dimensionOffset;
+                ym = viewData.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * viewData.Scale;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
             if (Math.Round(PartCenterDimPoint.WcsPoint[1], 2) != Math.Round(PartLeftBottomPoint.WcsPoint[1], 2))
             {
@@ -1488,11 +1488,11 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartLeftBottomPoint;
-                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - dimensionOffset;
-                ym = a.ViewCenterPoint[1] - PartsViewBox.WcsWidth / 2 * a.Scale;
+                xm = viewData.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * viewData.Scale - dimensionOffset;
+                ym = viewData.ViewCenterPoint[1] - PartsViewBox.WcsWidth / 2 * viewData.Scale;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
 
         }
@@ -1501,28 +1501,28 @@ namespace ValvaNia.PostProcess
         /// The centre ordinate is placed on the finding-face side farther from the origin. The
         /// offset from the view centre is the finding-face centre multiplied by the scale.
         /// </summary>
-        private NXOpen.Point3d GetCenterDimensionLocation(ViewData a, ElectrodeDrawing.DimensionTypeEnum tpe, double disp)
+        private NXOpen.Point3d GetCenterDimensionLocation(ViewData viewData, ElectrodeDrawing.DimensionTypeEnum dimensionType, double offset)
         {
-            if (tpe == ElectrodeDrawing.DimensionTypeEnum.Horizontal)
+            if (dimensionType == ElectrodeDrawing.DimensionTypeEnum.Horizontal)
             {
-                var xm = a.ViewCenterPoint[0] - (FindingFace.WcsMaxX - FindingFace.WcsLength / 2) * a.Scale;
+                var xm = viewData.ViewCenterPoint[0] - (FindingFace.WcsMaxX - FindingFace.WcsLength / 2) * viewData.Scale;
                 double ym;
                 // Equal extents place the horizontal ordinate above the view.
                 if (FindingFace.WcsMaxY <= Math.Abs(FindingFace.WcsMinY))
-                    ym = a.ViewCenterPoint[1] + FindingFace.WcsWidth / 2 * a.Scale + disp;
+                    ym = viewData.ViewCenterPoint[1] + FindingFace.WcsWidth / 2 * viewData.Scale + offset;
                 else
-                    ym = a.ViewCenterPoint[1] - FindingFace.WcsWidth / 2 * a.Scale - disp;
+                    ym = viewData.ViewCenterPoint[1] - FindingFace.WcsWidth / 2 * viewData.Scale - offset;
                 return new NXOpen.Point3d(xm, ym, 0);
 
             }
             else
             {
-                var ym = a.ViewCenterPoint[1] - (FindingFace.WcsMaxY - FindingFace.WcsWidth / 2) * a.Scale;
+                var ym = viewData.ViewCenterPoint[1] - (FindingFace.WcsMaxY - FindingFace.WcsWidth / 2) * viewData.Scale;
                 double xm;
                 if (FindingFace.WcsMaxX <= Math.Abs(FindingFace.WcsMinX))
-                    xm = a.ViewCenterPoint[0] + FindingFace.WcsLength / 2 * a.Scale + disp;
+                    xm = viewData.ViewCenterPoint[0] + FindingFace.WcsLength / 2 * viewData.Scale + offset;
                 else
-                    xm = a.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * a.Scale - disp;
+                    xm = viewData.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * viewData.Scale - offset;
                 return new NXOpen.Point3d(xm, ym, 0);
             }
         }
@@ -1530,8 +1530,8 @@ namespace ValvaNia.PostProcess
         /// <summary>
         /// 电极Z基准值
         /// </summary>
-        /// <param name="a"></param>
-        private void CreateZDatumNote(ViewData a)
+        /// <param name="viewData"></param>
+        private void CreateZDatumNote(ViewData viewData)
         {
             if (PartZDatumPoint == null)
                 return;
@@ -1549,22 +1549,22 @@ namespace ValvaNia.PostProcess
             double xm;
             if (zDatumPoint[0] < 0)
             {
-                xm = a.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * a.Scale - 15;
+                xm = viewData.ViewCenterPoint[0] - PartsViewBox.WcsLength / 2 * viewData.Scale - 15;
                 zNote.LocationType = ElectrodeDrawing.LeaderNoteBase.LeaderSide.Right;
             }
             else
             {
-                xm = a.ViewCenterPoint[0] + PartsViewBox.WcsLength / 2 * a.Scale + 15;
+                xm = viewData.ViewCenterPoint[0] + PartsViewBox.WcsLength / 2 * viewData.Scale + 15;
                 zNote.LocationType = ElectrodeDrawing.LeaderNoteBase.LeaderSide.Left;
             }
             double ym;
             if (zDatumPoint[1] < 0)
             {
-                ym = a.ViewCenterPoint[1] - PartsViewBox.WcsWidth / 2 * a.Scale - 15;
+                ym = viewData.ViewCenterPoint[1] - PartsViewBox.WcsWidth / 2 * viewData.Scale - 15;
             }
             else
             {
-                ym = a.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * a.Scale + 15;
+                ym = viewData.ViewCenterPoint[1] + PartsViewBox.WcsWidth / 2 * viewData.Scale + 15;
             }
             var box = PartsViewBox;
             // The Z value is the datum height below the part top, shown as a negative number.
@@ -1573,13 +1573,13 @@ namespace ValvaNia.PostProcess
             var zText = "Z=" + (-depth).ToString("f3") + Environment.NewLine + "(DATUM)";
             zNote.TextPoint = new Point3d(xm, ym, 0);
             zNote.LabelText = zText;
-            a.LeaderNoteObjects.Add(zNote);
+            viewData.LeaderNoteObjects.Add(zNote);
         }
 
-        private void CreateFrontViewDimensions(ViewData a)
+        private void CreateFrontViewDimensions(ViewData viewData)
         {
-            a.CoordinatePoint = new ElectrodeDrawing.CoordinateObject();
-            a.CoordinatePoint.PointTag = PartCenterDimPoint.PointTag;
+            viewData.CoordinatePoint = new ElectrodeDrawing.CoordinateObject();
+            viewData.CoordinatePoint.PointTag = PartCenterDimPoint.PointTag;
 
             ElectrodeDrawing.DimensionObject dimensionObject;
             double xm = 0;
@@ -1591,13 +1591,13 @@ namespace ValvaNia.PostProcess
             // The front-view centre ordinate goes on the side opposite the larger X extent.
             // Equality puts it on the left.
             if (FindingFace.WcsMaxX < Math.Abs(FindingFace.WcsMinX))
-                xm = a.ViewCenterPoint[0] + FindingFace.WcsLength / 2 * a.Scale + 5;
+                xm = viewData.ViewCenterPoint[0] + FindingFace.WcsLength / 2 * viewData.Scale + 5;
             else
-                xm = a.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * a.Scale - 5;
-            ym = a.ViewCenterPoint[1] - (FindingFace.WcsMaxZ - FindingFace.WcsHeight / 2) * a.Scale;
+                xm = viewData.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * viewData.Scale - 5;
+            ym = viewData.ViewCenterPoint[1] - (FindingFace.WcsMaxZ - FindingFace.WcsHeight / 2) * viewData.Scale;
             dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
 
-            a.DimensionObjects.Add(dimensionObject);
+            viewData.DimensionObjects.Add(dimensionObject);
 
             var center = PartCenterDimPoint.WcsPoint[2];
 
@@ -1608,11 +1608,11 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartCenterMaxZPoint;
-                xm = a.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * a.Scale - 5;
-                ym = a.ViewCenterPoint[1] + FindingFace.WcsHeight / 2 * a.Scale;
+                xm = viewData.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * viewData.Scale - 5;
+                ym = viewData.ViewCenterPoint[1] + FindingFace.WcsHeight / 2 * viewData.Scale;
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
             if (Math.Round(PartCenterDimPoint.WcsPoint[2], 2) != Math.Round(PartCenterMinZPoint.WcsPoint[2], 2))
             {
@@ -1620,8 +1620,8 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartCenterMinZPoint;
-                xm = a.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * a.Scale - 5;
-                ym = a.ViewCenterPoint[1] - FindingFace.WcsHeight / 2 * a.Scale;
+                xm = viewData.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * viewData.Scale - 5;
+                ym = viewData.ViewCenterPoint[1] - FindingFace.WcsHeight / 2 * viewData.Scale;
                 var diff = center - dimensionObject.Object1.WcsPoint[2];
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
                 // When the ordinate is less than 5 below the centre, the dogleg turns down and the
@@ -1632,7 +1632,7 @@ namespace ValvaNia.PostProcess
                     ym -= 4;
                 }
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
 
             if (PartDatumPlanePoint != null)
@@ -1641,9 +1641,9 @@ namespace ValvaNia.PostProcess
                 dimensionObject.IsCoordinate = true;
                 dimensionObject.DimensionType = ElectrodeDrawing.DimensionTypeEnum.Vertical;
                 dimensionObject.Object1 = PartDatumPlanePoint;
-                xm = a.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * a.Scale - 5;
+                xm = viewData.ViewCenterPoint[0] - FindingFace.WcsLength / 2 * viewData.Scale - 5;
                 // The datum plane ordinate is placed relative to the finding-face height range.
-                ym = a.ViewCenterPoint[1] + (FindingFace.WcsMaxZ - PartDatumPlanePoint.WcsPoint[2] - FindingFace.WcsHeight / 2) * a.Scale;
+                ym = viewData.ViewCenterPoint[1] + (FindingFace.WcsMaxZ - PartDatumPlanePoint.WcsPoint[2] - FindingFace.WcsHeight / 2) * viewData.Scale;
                 var diff = center - dimensionObject.Object1.WcsPoint[2];
                 dimensionObject.DoglegCreationOption = NXOpen.Annotations.OrdinateDoglegCreationOption.Up;
 
@@ -1654,14 +1654,14 @@ namespace ValvaNia.PostProcess
                 }
 
                 dimensionObject.DimensionLocation = new NXOpen.Point3d(xm, ym, 0);
-                a.DimensionObjects.Add(dimensionObject);
+                viewData.DimensionObjects.Add(dimensionObject);
             }
         }
 
-        private void CreateIsometricDatumNote(ViewData a)
+        private void CreateIsometricDatumNote(ViewData viewData)
         {
             var partsBox = PartsViewBox;
-            var center = a.ViewCenterPoint;
+            var center = viewData.ViewCenterPoint;
             var datumBox = DatumPlaneBox;
             var depthFormat = "f3";
             if (datumBox != null)
@@ -1675,11 +1675,11 @@ namespace ValvaNia.PostProcess
                 zNote.ArrowsPoint = DatumPlanePoint.Coordinates;
                 // The text sits to the right of the part and below it, at width/1.5 from the
                 // centre.
-                zNote.TextPoint = new NXOpen.Point3d(center[0] + partsBox.WcsLength / 2d * a.Scale, center[1] - partsBox.WcsWidth / 1.5 * a.Scale, 0);
+                zNote.TextPoint = new NXOpen.Point3d(center[0] + partsBox.WcsLength / 2d * viewData.Scale, center[1] - partsBox.WcsWidth / 1.5 * viewData.Scale, 0);
                 zNote.FontSize = 3;
                 zNote.LabelText = zText;
                 zNote.LocationType = ElectrodeDrawing.LeaderNoteBase.LeaderSide.Left;
-                a.LeaderNoteObjects.Add(zNote);
+                viewData.LeaderNoteObjects.Add(zNote);
             }
         }
 

@@ -28,7 +28,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
             {
                 // The output name is built before InputFile is checked, so an exception here is
                 // caught below and reported as its message rather than as the empty-input text.
-                string text = ValvaNia.Export.DataExportTools
+                string outFileName = ValvaNia.Export.DataExportTools
                     .PubExportTools.Get3DOutFileName(
                         this.InputFile, this.Destination, this.AfterExportRenamed,
                         this.LookCharacters, this.ReplaceCharacters,
@@ -37,7 +37,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                 {
                     this.TaskInformations.Add("Input File cannot be empty!");
                 }
-                else if (string.IsNullOrEmpty(text))
+                else if (string.IsNullOrEmpty(outFileName))
                 {
                     // An empty output name gets the same message as an empty input file.
                     this.TaskInformations.Add("Input File cannot be empty!");
@@ -46,7 +46,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                 {
                     NXOpen.Catiav5Creator catiav5Creator = NXOpen.Session.GetSession()
                         .DexManager.CreateCatiav5Creator();
-                    catiav5Creator.OutputFile = text;
+                    catiav5Creator.OutputFile = outFileName;
                     catiav5Creator.InputFile = this.InputFile;
                     catiav5Creator.IncludeIndWireFrame = true;
                     catiav5Creator.SettingsFile = ValvaNia.Utils.PubTools
@@ -57,11 +57,11 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                     // Blocks until the output file appears, polling once a second; if the export
                     // never writes it, the wait gives up after a bounded number of polls.
                     int waited = 0;
-                    while (!System.IO.File.Exists(text))
+                    while (!System.IO.File.Exists(outFileName))
                     {
                         if (waited++ >= 600)
                         {
-                            this.TaskInformations.Add("Output file was not created: " + text);
+                            this.TaskInformations.Add("Output file was not created: " + outFileName);
                             break;
                         }
                         System.Threading.Thread.Sleep(1000);

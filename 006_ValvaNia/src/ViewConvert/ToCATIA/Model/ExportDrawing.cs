@@ -71,7 +71,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                             break;
                         case ValvaNia.Export.DataExportTools.ExportTypeEnum.Print:
                             {
-                                string text = string.Empty;
+                                string printerName = string.Empty;
                                 NXOpen.PrintBuilder.PaperSize paperSize =
                                     NXOpen.PrintBuilder.PaperSize.A4;
                                 NXOpen.PrintBuilder.OrientationOption side =
@@ -104,18 +104,18 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                                 }
                                 if (defaultElectrodeDrawingConfig.DefaultPrinter != null)
                                 {
-                                    text = defaultElectrodeDrawingConfig.DefaultPrinter;
+                                    printerName = defaultElectrodeDrawingConfig.DefaultPrinter;
                                 }
                                 // A null or empty configured printer falls back to the system
                                 // default printer.
-                                if (string.IsNullOrEmpty(text))
+                                if (string.IsNullOrEmpty(printerName))
                                 {
-                                    text = new System.Drawing.Printing.PrinterSettings()
+                                    printerName = new System.Drawing.Printing.PrinterSettings()
                                         .PrinterName;
                                 }
                                 // With no printer found at all, the sheet is skipped silently and
                                 // no error is recorded.
-                                if (!string.IsNullOrEmpty(text))
+                                if (!string.IsNullOrEmpty(printerName))
                                 {
                                     ValvaNia.Export.DataExportTools.PubExportTools
                                         .ToExportPrint(
@@ -123,7 +123,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                                             {
                                                 drawingSheet
                                             },
-                                            text, paperSize, side);
+                                            printerName, paperSize, side);
                                 }
                                 break;
                             }

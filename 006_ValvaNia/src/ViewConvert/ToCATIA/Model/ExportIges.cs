@@ -28,7 +28,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
             {
                 // The output name is built before InputFile is checked, so an exception here is
                 // reported as its message.
-                string text = ValvaNia.Export.DataExportTools
+                string outFileName = ValvaNia.Export.DataExportTools
                     .PubExportTools.Get3DOutFileName(
                         this.InputFile, this.Destination,
                         this.AfterExportRenamed,
@@ -37,7 +37,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                 {
                     this.TaskInformations.Add("Input File cannot be empty!");
                 }
-                else if (string.IsNullOrEmpty(text))
+                else if (string.IsNullOrEmpty(outFileName))
                 {
                     this.TaskInformations.Add("Input File cannot be empty!");
                 }
@@ -65,7 +65,7 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                         default(NXOpen.IgesCreator.CrossHatchMapEnum);
                     igesCreator.BcurveTol = 0.0508;
                     igesCreator.InputFile = this.InputFile;
-                    igesCreator.OutputFile = text;
+                    igesCreator.OutputFile = outFileName;
                     igesCreator.FileSaveFlag = false;
                     // Layers 1 to 256 are exported.
                     igesCreator.LayerMask = "1-256";
@@ -78,11 +78,11 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                     // Polls once a second until the file exists; if the export never writes it,
                     // the wait gives up after a bounded number of polls.
                     int waited = 0;
-                    while (!System.IO.File.Exists(text))
+                    while (!System.IO.File.Exists(outFileName))
                     {
                         if (waited++ >= 600)
                         {
-                            this.TaskInformations.Add("Output file was not created: " + text);
+                            this.TaskInformations.Add("Output file was not created: " + outFileName);
                             break;
                         }
                         System.Threading.Thread.Sleep(1000);

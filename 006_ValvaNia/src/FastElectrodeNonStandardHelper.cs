@@ -422,13 +422,13 @@ public class FastElectrodeNonStandardHelper
             ElePrtPropertys.Add(MouldId, new List<ElePartProperty>());
         }
 
-        List<ElePartProperty> list = ElePrtPropertys[MouldId];
+        List<ElePartProperty> mouldElectrodes = ElePrtPropertys[MouldId];
         ElePartProperty ele = new ElePartProperty();
         ele.MouldId = MouldId;
         ele.ElePrt = CurPart;
         ele.EleProperty = EleProperty;
         ele.ImageFile = imageFile;
-        list.Add(ele);
+        mouldElectrodes.Add(ele);
         if (exist)
         {
             this.ExistEles.Add(EleProperty.Electorde_ID);

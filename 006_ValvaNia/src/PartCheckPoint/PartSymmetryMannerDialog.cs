@@ -414,11 +414,11 @@ namespace ValvaNia.PartCheckPoint
                 {
                     // Reached only while a workpiece node is selected, since this control is
                     // enabled only then. CurWorkpieceNode is used without a null check.
-                    var list = this.selectionBody.GetProperties().GetTaggedObjectVector("SelectedObjects").ToList();
-                    Data.CheckPart.CurWorkpieceData.WorkpieceObjects = list;
+                    var selectedBodies = this.selectionBody.GetProperties().GetTaggedObjectVector("SelectedObjects").ToList();
+                    Data.CheckPart.CurWorkpieceData.WorkpieceObjects = selectedBodies;
                     Data.CheckPart.RefreshSelectedWorkpieceDatumFaces();
                     // Keeps the Quantity column equal to the number of picked bodies.
-                    CurWorkpieceNode.SetColumnDisplayText(1, list.Count.ToString());
+                    CurWorkpieceNode.SetColumnDisplayText(1, selectedBodies.Count.ToString());
                     LoadFaceData();
                 }
                 else if (block == buttonAdd)
@@ -575,14 +575,14 @@ namespace ValvaNia.PartCheckPoint
 
                 if (Data.CheckPart.PartCheckDatas != null && Data.CheckPart.PartCheckDatas.Count > 0)
                 {
-                    var list = Data.CheckPart.PartCheckDatas.Where(pd => pd.CheckType == tmpCheckType).ToList();
-                    if (list.Count < 1)
+                    var matchingCheckDatas = Data.CheckPart.PartCheckDatas.Where(pd => pd.CheckType == tmpCheckType).ToList();
+                    if (matchingCheckDatas.Count < 1)
                     {
-                        list = Data.CheckPart.PartCheckDatas.Where(pd => pd.CheckType == tmpOrder).ToList();
+                        matchingCheckDatas = Data.CheckPart.PartCheckDatas.Where(pd => pd.CheckType == tmpOrder).ToList();
                     }
-                    if (list.Count > 0)
+                    if (matchingCheckDatas.Count > 0)
                     {
-                        var pd = list.FirstOrDefault();
+                        var pd = matchingCheckDatas.FirstOrDefault();
 
                         Data.CheckPart.CurrentPartCheckBill = new PartCheckBill() { PartCheckData = pd };
                         Data.CheckPart.IsLoadPoint = true;

@@ -330,9 +330,9 @@ namespace ValvaNia.PartCheckPoint
 
             // Rounded to 3 decimals, so a normal with a Z component of 0 falls back to "Z".
             // Example: -0.9996 rounds to -1 and gives "-Z".
-            double isTopFace = Math.Round(fd.Direction[2], 3);
-            string isTopFaceStr = isTopFace > 0 ? "Z" : (isTopFace < 0 ? "-Z" : "Z");
-            return CheckPart.AddPointToDatumPlane(wcsPoint, fd, isTopFaceStr, false);
+            double normalZ = Math.Round(fd.Direction[2], 3);
+            string directionName = normalZ > 0 ? "Z" : (normalZ < 0 ? "-Z" : "Z");
+            return CheckPart.AddPointToDatumPlane(wcsPoint, fd, directionName, false);
         }
 
         /// <summary>

@@ -1774,8 +1774,8 @@ namespace ValvaNia.PartCheckPoint
             // This reads Check_Pin_Radius. The clearance is the larger of 1.5 and that value plus
             // 0.2, and each inset is at least the clearance. Radius 2 with configured distances 2
             // and 1 gives insets of 2.2 and 2.2.
-            double soleDiameter = this.CurCheckPinGroup?.MainCheckPin?.PinBodyAttribute.Check_Pin_Radius ?? 0;
-            double safetyDistance = Math.Max(MinimalDistance, soleDiameter + 0.2);
+            double pinRadius = this.CurCheckPinGroup?.MainCheckPin?.PinBodyAttribute.Check_Pin_Radius ?? 0;
+            double safetyDistance = Math.Max(MinimalDistance, pinRadius + 0.2);
             sideDistance = Math.Max(this.PartCheckPointConfig.DatumSideCheckPointToEdgeDistance, safetyDistance);
             topDistance = Math.Max(this.PartCheckPointConfig.DatumSideCheckPointToTopEdgeDistance, safetyDistance);
         }

@@ -34,14 +34,14 @@ public class ExportDwgDxfSetting : SetLayerList
     {
 
         string path = GetPath(workPart.FullPath, m.Mouldid);
-        List<DrawingSheet> ds = new List<DrawingSheet>();
-        foreach (DrawingSheet tag in workPart.DrawingSheets)
+        List<DrawingSheet> sheets = new List<DrawingSheet>();
+        foreach (DrawingSheet sheet in workPart.DrawingSheets)
         {
-            ds.Add(tag);
+            sheets.Add(sheet);
         }
 
         // With no sheets, return before the creator exists, so there is nothing to destroy.
-        if (ds.Count == 0)
+        if (sheets.Count == 0)
         {
             return;
         }
@@ -62,7 +62,7 @@ public class ExportDwgDxfSetting : SetLayerList
             theDXFDWGCreator1.LayerMask = GetOpenLayerStr();
             theDXFDWGCreator1.SettingsFile = Path.Combine(UGPath, "dxfdwg", "dxfdwg.def");
             int i = 0;
-            foreach (DrawingSheet d in ds)
+            foreach (DrawingSheet d in sheets)
             {
                 d.Open();
                 workPart.DraftingViews.UpdateViews(d.GetDraftingViews());
@@ -74,7 +74,7 @@ public class ExportDwgDxfSetting : SetLayerList
                 ++i;
                 // The index is appended only when the part has more than one sheet, e.g. the
                 // second of three sheets "SHT1" becomes "SHT1-2".
-                if (ds.Count > 1)
+                if (sheets.Count > 1)
                 {
                     fileName += $"-{i}";
                 }
@@ -85,7 +85,7 @@ public class ExportDwgDxfSetting : SetLayerList
                 }
                 else if (this.PdfNameState == ExportPdfSetting.PdfNameEnum.PartId)
                 {
-                    outPath = Path.Combine(path, ValvaNia.Utils.PropertyTool.GetComponentId(workPart, false) + (ds.Count > 1 ? $"-{i}" : string.Empty));
+                    outPath = Path.Combine(path, ValvaNia.Utils.PropertyTool.GetComponentId(workPart, false) + (sheets.Count > 1 ? $"-{i}" : string.Empty));
                 }
                 else
                 {

@@ -36,8 +36,7 @@ namespace ValvaNia.Export.DataExportTools
 
         private static void RunExport(DataExportToolsData data)
         {
-            bool bOM = data.BOM;
-            if (bOM)
+            if (data.BOM)
             {
                 // The BOM file takes the displayed part's name with ".csv". Example: C:\j\m.prt
                 // gives C:\j\m.csv, or <WorkPath>\m.csv when WorkPath is set.
@@ -65,8 +64,7 @@ namespace ValvaNia.Export.DataExportTools
                 bool isPartOrComponent = current.DataType == DataTypeEnum.Component || current.DataType == DataTypeEnum.Part;
                 if (isPartOrComponent)
                 {
-                    bool stp = data.STP;
-                    if (stp)
+                    if (data.STP)
                     {
                         ExportStep exportStep = new ExportStep(current, ExportTypeEnum.Stp);
                         exportStep.Destination = data.WorkPath;
@@ -79,8 +77,7 @@ namespace ValvaNia.Export.DataExportTools
                         exportStep.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportStep.Execute(0);
                     }
-                    bool catia = data.CATIA;
-                    if (catia)
+                    if (data.CATIA)
                     {
                         ExporeCatiaV5 exportCATIA = new ExporeCatiaV5(current, ExportTypeEnum.Catia);
                         exportCATIA.Destination = data.WorkPath;
@@ -91,8 +88,7 @@ namespace ValvaNia.Export.DataExportTools
                         exportCATIA.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportCATIA.Execute(0);
                     }
-                    bool igs = data.IGS;
-                    if (igs)
+                    if (data.IGS)
                     {
                         ValvaNia.ViewConvert.ToCATIA.Model.ExportIges exportIGS = new ValvaNia.ViewConvert.ToCATIA.Model.ExportIges(current, ExportTypeEnum.Igs);
                         exportIGS.Destination = data.WorkPath;
@@ -103,8 +99,7 @@ namespace ValvaNia.Export.DataExportTools
                         exportIGS.InputFile = ((NXOpen.Part)component.Prototype).FullPath;
                         exportIGS.Execute(0);
                     }
-                    bool x_T = data.X_T;
-                    if (x_T)
+                    if (data.X_T)
                     {
                         ExportX_T exportX_T = new ExportX_T(current, ExportTypeEnum.X_T);
                         exportX_T.Destination = data.WorkPath;
@@ -117,8 +112,7 @@ namespace ValvaNia.Export.DataExportTools
                     }
                 }
             }
-            bool dwg = data.DWG;
-            if (dwg)
+            if (data.DWG)
             {
                 // Drawing exports run in the drafting application, so each drawing branch switches
                 // to it first.
@@ -132,8 +126,7 @@ namespace ValvaNia.Export.DataExportTools
                 exportDrawings.ReplaceCharacters = data.ReplaceCharacters;
                 for (int i = 0; i < exportDrawings.ItemCount; i++) exportDrawings.Execute(i);
             }
-            bool dxf = data.DXF;
-            if (dxf)
+            if (data.DXF)
             {
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
                 Export2D exportDrawings2 = new Export2D(ExportTypeEnum.Dxf);
@@ -143,8 +136,7 @@ namespace ValvaNia.Export.DataExportTools
                 exportDrawings2.ReplaceCharacters = data.ReplaceCharacters;
                 for (int i = 0; i < exportDrawings2.ItemCount; i++) exportDrawings2.Execute(i);
             }
-            bool pdf = data.PDF;
-            if (pdf)
+            if (data.PDF)
             {
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
                 Export2D exportDrawings3 = new Export2D(ExportTypeEnum.PDF);
@@ -154,8 +146,7 @@ namespace ValvaNia.Export.DataExportTools
                 exportDrawings3.ReplaceCharacters = data.ReplaceCharacters;
                 for (int i = 0; i < exportDrawings3.ItemCount; i++) exportDrawings3.Execute(i);
             }
-            bool print = data.Print;
-            if (print)
+            if (data.Print)
             {
                 NXOpen.Session.GetSession().ApplicationSwitchImmediate("UG_APP_DRAFTING");
                 Export2D exportDrawings4 = new Export2D(ExportTypeEnum.Print);

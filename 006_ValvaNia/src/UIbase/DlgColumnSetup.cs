@@ -169,13 +169,13 @@ namespace ValvaNia.UIbase
                     // Moving swaps the ColumnInfo objects between the two nodes and swaps their
                     // Index values. The nodes themselves stay in place, so only their texts need
                     // refreshing afterwards.
-                    ColumnInfo columnInfo = nodeColumnMap[selectedNode];
-                    ColumnInfo columnInfo2 = nodeColumnMap[selectedNode.PreviousNode];
-                    nodeColumnMap[selectedNode] = columnInfo2;
-                    nodeColumnMap[selectedNode.PreviousNode] = columnInfo;
-                    int index = columnInfo.Index;
-                    columnInfo.Index = columnInfo2.Index;
-                    columnInfo2.Index = index;
+                    ColumnInfo selectedColumn = nodeColumnMap[selectedNode];
+                    ColumnInfo previousColumn = nodeColumnMap[selectedNode.PreviousNode];
+                    nodeColumnMap[selectedNode] = previousColumn;
+                    nodeColumnMap[selectedNode.PreviousNode] = selectedColumn;
+                    int selectedIndex = selectedColumn.Index;
+                    selectedColumn.Index = previousColumn.Index;
+                    previousColumn.Index = selectedIndex;
                     RefreshNodeTexts();
                     // Selecting the neighbour node keeps the selection on the column that just
                     // moved, so repeated clicks keep moving the same column.
@@ -190,13 +190,13 @@ namespace ValvaNia.UIbase
 
                     // Mirror of the move-up branch. The column's ColumnInfo and Index trade places
                     // with those of the next node.
-                    ColumnInfo columnInfo3 = nodeColumnMap[selectedNode];
-                    ColumnInfo columnInfo4 = nodeColumnMap[selectedNode.NextNode];
-                    nodeColumnMap[selectedNode] = columnInfo4;
-                    nodeColumnMap[selectedNode.NextNode] = columnInfo3;
-                    int index2 = columnInfo3.Index;
-                    columnInfo3.Index = columnInfo4.Index;
-                    columnInfo4.Index = index2;
+                    ColumnInfo selectedColumn = nodeColumnMap[selectedNode];
+                    ColumnInfo nextColumn = nodeColumnMap[selectedNode.NextNode];
+                    nodeColumnMap[selectedNode] = nextColumn;
+                    nodeColumnMap[selectedNode.NextNode] = selectedColumn;
+                    int selectedIndex = selectedColumn.Index;
+                    selectedColumn.Index = nextColumn.Index;
+                    nextColumn.Index = selectedIndex;
                     RefreshNodeTexts();
                     treeColumns.SelectNode(selectedNode.NextNode, true, true);
                 }

@@ -79,9 +79,9 @@ namespace ValvaNia.Test
                 }
                 else if (block == button0)
                 {
-                    var dssession = Session.GetSession();
-                    var work = dssession.Parts.Work;
-                    var display = dssession.Parts.Display;
+                    var session = Session.GetSession();
+                    var work = session.Parts.Work;
+                    var display = session.Parts.Display;
 
                     var camSetup = work.CAMSetup;
                     // The work part must already have a CAM setup with a group named
@@ -100,7 +100,7 @@ namespace ValvaNia.Test
                     // other in this branch, is caught below and shown in an error box, and the
                     // callback still returns 0.
                     Tool tool = (Tool)gMillTop;
-                    dssession.CAMSession.PathDisplay.ShowToolPath((CAMObject)tool);
+                    session.CAMSession.PathDisplay.ShowToolPath((CAMObject)tool);
                     // The tool is shown through the CAM path display and also added to the display
                     // by its tag.
                     ufs.Disp.AddItemToDisplay(tool.Tag);

@@ -100,7 +100,7 @@ namespace ValvaNia.Test
                     // other in this branch, is caught below and shown in an error box, and the
                     // callback still returns 0.
                     Tool tool = (Tool)gMillTop;
-                    session.CAMSession.PathDisplay.ShowToolPath((CAMObject)tool);
+                    session.CAMSession.PathDisplay.ShowToolPath(tool);
                     // The tool is shown through the CAM path display and also added to the display
                     // by its tag.
                     ufs.Disp.AddItemToDisplay(tool.Tag);

@@ -197,11 +197,11 @@ public class PostProcessingMachineDialog : DialogBase
         }
         // The state is read before the toggle is applied, so true means the node was unchecked and
         // is about to become checked.
-        bool isChecked = CurrentTreeNode.GetState() == UncheckedState;
+        bool becomesChecked = CurrentTreeNode.GetState() == UncheckedState;
         if (selectedNodes.Length == 0)
         {
 
-            if (isChecked)
+            if (becomesChecked)
             {
                 UpdateTreeControlNodes(CurrentTreeNode, CheckedState, tree.RootNode);
             }
@@ -214,7 +214,7 @@ public class PostProcessingMachineDialog : DialogBase
         {
             foreach (var item in selectedNodes)
             {
-                if (isChecked)
+                if (becomesChecked)
                 {
                     item.SetState(CheckedState);
                 }
@@ -222,7 +222,7 @@ public class PostProcessingMachineDialog : DialogBase
                 {
                     item.SetState(UncheckedState);
                 }
-                if (isChecked)
+                if (becomesChecked)
                 {
                     UpdateTreeControlNodes(item, CheckedState, tree.RootNode);
                 }

@@ -1024,12 +1024,12 @@ public class PostProcessDialog : DialogBase
         Node rootNode = RootOf(node);
         // The new state is the opposite of the clicked node's current state. The handler sets
         // every state itself, including the clicked node's when it is part of the selection.
-        bool setChecked = node.GetState() == NodeStateUnchecked;
+        bool becomesChecked = node.GetState() == NodeStateUnchecked;
         if (nodes.Length > 0)
         {
             foreach (var item in nodes)
             {
-                if (setChecked)
+                if (becomesChecked)
                 {
                     item.SetState(NodeStateChecked);
                 }
@@ -1038,7 +1038,7 @@ public class PostProcessDialog : DialogBase
                     item.SetState(NodeStateUnchecked);
                 }
                 Node itemRoot = RootOf(item);
-                if (setChecked)
+                if (becomesChecked)
                 {
                     StateChangeChildNode(item, NodeStateChecked, itemRoot);
                 }
@@ -1049,7 +1049,7 @@ public class PostProcessDialog : DialogBase
             }
         }else
         {
-            if (setChecked)
+            if (becomesChecked)
             {
                 StateChangeChildNode(node, NodeStateChecked, rootNode);
             }
@@ -1206,12 +1206,12 @@ public class PostProcessDialog : DialogBase
             tree.SelectNode(node, true, true);
             nodes = new Node[0];
         }
-        bool setChecked = node.GetState() == NodeStateUnchecked;
+        bool becomesChecked = node.GetState() == NodeStateUnchecked;
         if (nodes.Length > 0)
         {
             foreach (var item in nodes)
             {
-                if (setChecked)
+                if (becomesChecked)
                 {
                     item.SetState(NodeStateChecked);
                 }
@@ -1219,7 +1219,7 @@ public class PostProcessDialog : DialogBase
                 {
                     item.SetState(NodeStateUnchecked);
                 }
-                if (setChecked)
+                if (becomesChecked)
                 {
                     MachStateChangeChildNode(item, NodeStateChecked, tree.RootNode);
                 }
@@ -1231,7 +1231,7 @@ public class PostProcessDialog : DialogBase
         }
         else
         {
-            if (setChecked)
+            if (becomesChecked)
             {
                 MachStateChangeChildNode(node, NodeStateChecked, tree.RootNode);
             }

@@ -379,8 +379,8 @@ namespace ValvaNia.PartCheckPoint
             // because they could point at deleted nodes.
             while (this.tree_control0.RootNode != null)
             {
-                Node tempTNote = this.tree_control0.RootNode;
-                this.tree_control0.DeleteNode(tempTNote);
+                Node rootNode = this.tree_control0.RootNode;
+                this.tree_control0.DeleteNode(rootNode);
             }
             AllNodes.Clear();
         }

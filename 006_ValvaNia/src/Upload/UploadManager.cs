@@ -289,10 +289,10 @@ namespace ValvaNia.Upload
         private void BackgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             List<string> resultMessages = new List<string>();
-            BackgroundWorker _BackgroundWorker = sender as BackgroundWorker;
+            BackgroundWorker worker = sender as BackgroundWorker;
             // This flag is cleared when the electrode list fails, and it gates only the material
             // bill section.
-            bool bOmUpLoad = true;
+            bool uploadMaterialBills = true;
             // A null argument uploads nothing and sets no result, which UploadBillsSync reports as
             // success.
             if (e.Argument != null)
@@ -305,10 +305,10 @@ namespace ValvaNia.Upload
                 if (data.ElectrodePropertys != null)
                 {
 
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElestrodeList(data.ElectrodePropertys, _BackgroundWorker,server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElestrodeList(data.ElectrodePropertys, worker,server);
                     if (result == null || result.Result < 0)
                     {
-                        bOmUpLoad = false;
+                        uploadMaterialBills = false;
                         // IDs for the message are trimmed and de-duplicated ignoring case, keeping
                         // the first spelling. Example: " E1", "e1", "E2" gives "E1,E2".
                         string electrodeIds = string.Join(
@@ -325,7 +325,7 @@ namespace ValvaNia.Upload
                 }
                 // Cancellation is checked only here and before local files are deleted. Past this
                 // point every section runs.
-                if (_BackgroundWorker != null && _BackgroundWorker.CancellationPending)
+                if (worker != null && worker.CancellationPending)
                 {
                     e.Cancel = true;
                     return;
@@ -334,7 +334,7 @@ namespace ValvaNia.Upload
                 #region 坐标基准
                 if (data.ElectrodeCoordinates != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeCoordinateBill(data.ElectrodeCoordinates, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeCoordinateBill(data.ElectrodeCoordinates, worker, server);
                     if (result.Result < 0)
                     {
                         resultMessages.Add(ToolsRes.The_coordinate_upload_failed + result.ResultInfo);
@@ -344,7 +344,7 @@ namespace ValvaNia.Upload
                 #region 检测记录
                 if (data.CheckDataPackets != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateCheckBill(data.CheckDataPackets, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateCheckBill(data.CheckDataPackets, worker, server);
                     if (result.Result < 0)
                     {
                         // The message reads the first packet, so a failing call expects a
@@ -356,7 +356,7 @@ namespace ValvaNia.Upload
                 #region 零件检测记录
                 if (data.PartCheckDataPackets != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdatePartCheckBill(data.PartCheckDataPackets, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdatePartCheckBill(data.PartCheckDataPackets, worker, server);
                     if (result.Result < 0)
                     {
                         resultMessages.Add(ToolsRes.Measurement_point_upload_failed + data.PartCheckDataPackets[0].Part_ID + result.ResultInfo);
@@ -366,9 +366,9 @@ namespace ValvaNia.Upload
                 #region 材料清单
                 // This section is skipped after an electrode list failure. Uploaded is set only
                 // when it succeeds.
-                if (data.ElectrodeMaterialBills != null && bOmUpLoad)
+                if (data.ElectrodeMaterialBills != null && uploadMaterialBills)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeMaterialBill(data.ElectrodeMaterialBills, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeMaterialBill(data.ElectrodeMaterialBills, worker, server);
                     if (result == null || result.Result < 0)
                     {
                         resultMessages.Add(ToolsRes.The_upload_of_the_bill_of_materials_failed
@@ -383,7 +383,7 @@ namespace ValvaNia.Upload
                 #region 加工程序单
                 if (data.ProgramBillPackets != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateProgramBill(data.ProgramBillPackets, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateProgramBill(data.ProgramBillPackets, worker, server);
                     // A program bill failure stops the upload at once. PDF annexes and files are
                     // not uploaded, and no local file is deleted.
                     if (result.Result < 0)
@@ -397,7 +397,7 @@ namespace ValvaNia.Upload
                 #region 加工程序单PDF附件
                 if (data.ProgramBillAnnexPackets != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateAnnexProgramBill(data.ProgramBillAnnexPackets, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateAnnexProgramBill(data.ProgramBillAnnexPackets, worker, server);
                     if (result.Result < 0)
                     {
                         resultMessages.Add(ToolsRes.The_upload_of_the_NC_program_sheet_PDF_attachment_failed + data.ProgramBillAnnexPackets[0].ResId + result.ResultInfo);
@@ -407,7 +407,7 @@ namespace ValvaNia.Upload
                 #region 文件
                 if (data.Files != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeGraphicFiles(data.Files, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UpdateElectrodeGraphicFiles(data.Files, worker, server);
                     if (result.Result < 0)
                     {
                         resultMessages.Add(ToolsRes.The_upload_of_the_graphic_file_failed + result.ResultInfo);
@@ -415,7 +415,7 @@ namespace ValvaNia.Upload
                 }
                 if (data.FileDatas != null)
                 {
-                    result = GalnoZo.Server.Server.ServerEntrance.UploadFiles(data.FileDatas, _BackgroundWorker, server);
+                    result = GalnoZo.Server.Server.ServerEntrance.UploadFiles(data.FileDatas, worker, server);
                     if (result.Result < 0)
                     {
                         resultMessages.Add(ToolsRes.The_upload_of_the_graphic_file_failed + result.ResultInfo);
@@ -432,7 +432,7 @@ namespace ValvaNia.Upload
                 e.Result = string.Join(Environment.NewLine, resultMessages);
             }
             else if ((e.Argument as UploadData)?.DeleteLocalExportFilesAfterUpload == true
-                && (_BackgroundWorker == null || !_BackgroundWorker.CancellationPending))
+                && (worker == null || !worker.CancellationPending))
             {
                 DeleteUploadedLocalDataFiles(e.Argument as UploadData);
             }

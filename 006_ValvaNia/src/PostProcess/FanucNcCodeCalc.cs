@@ -141,7 +141,7 @@ namespace ValvaNia.PostProcess
                     {
                         // The captured value may start with a sign or any one other character, so
                         // parsing can throw. The rest of this line is then dropped here only.
-                        line_z = decimal.Parse(Regex.Match(Line, FanucRegexs.Z).Result("${pro}"));
+                        line_z = decimal.Parse(Regex.Match(Line, FanucRegexs.Z).Result(FanucRegexs.Result));
                     }
                     catch (Exception)
                     {
@@ -169,7 +169,7 @@ namespace ValvaNia.PostProcess
                     decimal line_z = 0;
                     try
                     {
-                        line_z = decimal.Parse(Regex.Match(Line, FanucRegexs.Z).Result("${pro}"));
+                        line_z = decimal.Parse(Regex.Match(Line, FanucRegexs.Z).Result(FanucRegexs.Result));
                     }
                     catch (Exception)
                     {
@@ -201,7 +201,7 @@ namespace ValvaNia.PostProcess
             // ends the read in Calc.
             if (Regex.IsMatch(Line, FanucRegexs.TCode) && (Regex.IsMatch(Line, FanucRegexs.M6) || IsNoneM6) && this.SingleTool == false)
             {
-                string tool_id = Regex.Match(Line, FanucRegexs.TCode).Result("${pro}");
+                string tool_id = Regex.Match(Line, FanucRegexs.TCode).Result(FanucRegexs.Result);
                 
                 CurDepth = new NcProgramDepthData();
                 CurDepth.ToolNumber = int.Parse(tool_id.Replace("T", ""));
@@ -251,7 +251,7 @@ namespace ValvaNia.PostProcess
                 decimal line_z = 0;
                 try
                 {
-                    line_z = decimal.Parse(Regex.Match(Line, FanucRegexs.Z).Result("${pro}"));
+                    line_z = decimal.Parse(Regex.Match(Line, FanucRegexs.Z).Result(FanucRegexs.Result));
                 }
                 catch (Exception)
                 {
@@ -379,7 +379,7 @@ namespace ValvaNia.PostProcess
                 try
                 {
                     // An unparsable Z adds 0.
-                    line_z = double.Parse(Regex.Match(Line, FanucRegexs.Z).Result("${pro}"));
+                    line_z = double.Parse(Regex.Match(Line, FanucRegexs.Z).Result(FanucRegexs.Result));
                 }
                 catch (Exception)
                 {

@@ -624,12 +624,12 @@ namespace ValvaNia.PostProcess
             {
                 if (!item.Selected)
                     continue;
-                foreach (var attentet in item.PostNXObjects)
+                foreach (var program in item.PostNXObjects)
                 {
-                    if (!attentet.Selected)
+                    if (!program.Selected)
                         continue;
-                    operations.AddRange(attentet.NXObjects);
-                    groups.Add(attentet.NXNcGroup);
+                    operations.AddRange(program.NXObjects);
+                    groups.Add(program.NXNcGroup);
                 }
             }
 
@@ -869,18 +869,18 @@ namespace ValvaNia.PostProcess
                 foreach (var item in group.PostNXObjects)
                 {
                     NxSheetTableRowData onxSheetTableRowData = null;
-                    foreach (var attenet in item.NXObjects)
+                    foreach (var camObject in item.NXObjects)
                     {
                         if (onxSheetTableRowData == null)
                         {
-                            FillRowData(item, attenet as Operation);
+                            FillRowData(item, camObject as Operation);
                             onxSheetTableRowData = item;
                             group.CutTime += onxSheetTableRowData.CutTime;
                         }
                         else
                         {
                             var rowData = new NxSheetTableRowData();
-                            FillRowData(rowData, attenet as Operation);
+                            FillRowData(rowData, camObject as Operation);
                             group.CutTime += rowData.CutTime;
                             // A merge returns false when the tool numbers differ. The program
                             // group warning is then added once per group name.
@@ -893,7 +893,7 @@ namespace ValvaNia.PostProcess
                             }
                         }
                         //检查NC编程中刀具补偿器号与加工参数中刀具编号是否一致
-                        CheckToolNo(attenet as Operation, item.ToolName, item.ToolNumber, tNCountsNotTheSame);
+                        CheckToolNo(camObject as Operation, item.ToolName, item.ToolNumber, tNCountsNotTheSame);
                         // For electrodes, tools with number 0 are listed once each as missing a
                         // tool number.
                         if (item.ToolNumber == 0 && !toolNos.Contains(item.ToolName))

@@ -291,9 +291,9 @@ namespace ValvaNia.PartCheckPoint
         /// </summary>
         public void InitSelectWorkpieces()
         {
-            foreach (var keyDel in this.WorkpieceDatas)
+            foreach (var keyValue in this.WorkpieceDatas)
             {
-                keyDel.Value.ReadAllFaces();
+                keyValue.Value.ReadAllFaces();
             }
         }
         /// <summary>
@@ -3584,19 +3584,19 @@ namespace ValvaNia.PartCheckPoint
                     // A "Z" point also tries the one side group chosen by the larger of its X and
                     // Y components and that component's sign. Direction (0.3, -0.6, 0.7) adds the
                     // "-Y" styli.
-                    foreach (var keyDel in this.CurCheckPinGroup.CheckPins)
+                    foreach (var keyValue in this.CurCheckPinGroup.CheckPins)
                     {
-                        if (keyDel.Key.Trim() == "Z" || keyDel.Key.Trim() == "-Z")
+                        if (keyValue.Key.Trim() == "Z" || keyValue.Key.Trim() == "-Z")
                         {
                             continue;
                         }
                         if (Math.Abs(point.Direction[0]) > Math.Abs(point.Direction[1]))
                         {
-                            if (point.Direction[0] > 0 && keyDel.Key.Trim() != "X")
+                            if (point.Direction[0] > 0 && keyValue.Key.Trim() != "X")
                             {
                                 continue;
                             }
-                            else if (point.Direction[0] < 0 && keyDel.Key.Trim() != "-X")
+                            else if (point.Direction[0] < 0 && keyValue.Key.Trim() != "-X")
                             {
                                 continue;
                             }
@@ -3605,16 +3605,16 @@ namespace ValvaNia.PartCheckPoint
                         {
                             // When X and Y are both zero, neither sign test skips anything, so
                             // every side group is added.
-                            if (point.Direction[1] > 0 && keyDel.Key.Trim() != "Y")
+                            if (point.Direction[1] > 0 && keyValue.Key.Trim() != "Y")
                             {
                                 continue;
                             }
-                            else if (point.Direction[1] < 0 && keyDel.Key.Trim() != "-Y")
+                            else if (point.Direction[1] < 0 && keyValue.Key.Trim() != "-Y")
                             {
                                 continue;
                             }
                         }
-                        checkPinDatas.AddRange(keyDel.Value);
+                        checkPinDatas.AddRange(keyValue.Value);
                     }
                 }
 

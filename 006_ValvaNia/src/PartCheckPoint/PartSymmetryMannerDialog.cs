@@ -191,9 +191,9 @@ namespace ValvaNia.PartCheckPoint
 
             // WorkpieceDatas is keyed by workpiece number. Each value's Number is what
             // keyWorkpieceIds records for its node.
-            foreach (var pose in Data.CheckPart.WorkpieceDatas)
+            foreach (var keyValue in Data.CheckPart.WorkpieceDatas)
             {
-                CreateWorkpieceNodeLoadData(pose.Value);
+                CreateWorkpieceNodeLoadData(keyValue.Value);
             }
         }
 

@@ -586,7 +586,7 @@ namespace ValvaNia.PostProcess
         {
             // Any unselected program marks the bill as an update. The sheet then gets the "Update"
             // suffix and the earlier sheets are collected.
-            var isSelect = false;
+            var anySelected = false;
             foreach (var group in GroupPostNXObjects)
             {
                 foreach (var postObject in group.PostNXObjects)
@@ -594,15 +594,15 @@ namespace ValvaNia.PostProcess
                     if (!postObject.Selected)
                         ProgramUpdate = true;
                     else
-                        isSelect = true;
+                        anySelected = true;
                 }
             }
             // Returns false, with a warning, when nothing at all is selected.
-            if (!isSelect)
+            if (!anySelected)
             {
                 WringInfos.Add(BillName + PostProcessRes.Please_check_the_programs_that_need_post_processing);
             }
-            return isSelect;
+            return anySelected;
         }
 
         /// <summary>

@@ -223,7 +223,7 @@ public class PostProcessDialog : DialogBase
             foreach (var group in postBill.GroupPostNXObjects)
             {
                 // Without an electrode group level, programs hang directly under the sheet.
-                Node nodeAll = nodeBill;
+                Node nodeGroup = nodeBill;
                 if (part.IsElectorde)
                 {
                     dynamic groupData = ReflectionTool.GetDynamic("GroupPostNodeData", new List<string>()
@@ -245,18 +245,18 @@ public class PostProcessDialog : DialogBase
                     ReflectionTool.SetDynamicProperty(groupData, "ResName", "");
                     ReflectionTool.SetDynamicProperty(groupData, "NCRemarks", "");
                     ReflectionTool.SetDynamicProperty(groupData, "GougeCheck", "");
-                    nodeAll = treeManager?.CreateNode(nodeBill, null, groupData, "Mt_Program_Group");
-                    if (nodeAll != null)
+                    nodeGroup = treeManager?.CreateNode(nodeBill, null, groupData, "Mt_Program_Group");
+                    if (nodeGroup != null)
                     {
                         if (group.Selected)
                         {
-                            nodeAll.SetState(NodeStateChecked);
+                            nodeGroup.SetState(NodeStateChecked);
                         }
                         else
                         {
-                            nodeAll.SetState(NodeStateUnchecked);
+                            nodeGroup.SetState(NodeStateUnchecked);
                         }
-                        NodeGroupPostNXObjects.Add(nodeAll, group);
+                        NodeGroupPostNXObjects.Add(nodeGroup, group);
                     }
                 }
                 else
@@ -264,7 +264,7 @@ public class PostProcessDialog : DialogBase
                     // For parts the sheet node itself is the group key. A part sheet must
                     // therefore carry at most one group, or Dictionary.Add throws on the repeated
                     // key. The apply check also reads only the first group of a part sheet.
-                    NodeGroupPostNXObjects.Add(nodeAll, group);
+                    NodeGroupPostNXObjects.Add(nodeGroup, group);
                 }
                 foreach (var post in group.PostNXObjects)
                 {
@@ -287,7 +287,7 @@ public class PostProcessDialog : DialogBase
                     ReflectionTool.SetDynamicProperty(postData, "ResName", "");
                     ReflectionTool.SetDynamicProperty(postData, "NCRemarks", "");
                     ReflectionTool.SetDynamicProperty(postData, "GougeCheck", GetGougeCheckDisplay(post));
-                    Node nodePost=treeManager?.CreateNode(nodeAll,null,postData, "Mt_Program_Group");
+                    Node nodePost=treeManager?.CreateNode(nodeGroup,null,postData, "Mt_Program_Group");
                     if (nodePost != null)
                     {
                         if (post.Selected)

@@ -1689,14 +1689,14 @@ namespace ValvaNia.PartCheckPoint
                 // or more planes nothing is added.
                 faceData = workpiece.DatumPlanes[0];
                 detailedBox = (DetailedBox)faceData.UserTag;
-                string stpDirection = GetDirectionNameFromVector(faceData.WcsDirection);
+                string directionName = GetDirectionNameFromVector(faceData.WcsDirection);
 
                 if (!string.IsNullOrEmpty(workpiece.BenchmarkType))
                 {
                     // For InnerCircle the ring around the cylinder is tried first, then the box
                     // centre, then the four corners. The first success ends the method, so this
                     // path yields at most one plane point.
-                    if (workpiece.BenchmarkType == "InnerCircle" && this.TryAddInnerCircleDatumPlanePoint(workpiece, faceData, detailedBox, distToEdge, stpDirection))
+                    if (workpiece.BenchmarkType == "InnerCircle" && this.TryAddInnerCircleDatumPlanePoint(workpiece, faceData, detailedBox, distToEdge, directionName))
                     {
                         return;
                     }
@@ -1706,7 +1706,7 @@ namespace ValvaNia.PartCheckPoint
                     double zPos = detailedBox.WcsMinZ;
 
                     double[] centerPoint = new double[] { centerX, centerY, zPos };
-                    if (this.AddPointToDatumPlane(centerPoint, faceData, stpDirection, true) != null)
+                    if (this.AddPointToDatumPlane(centerPoint, faceData, directionName, true) != null)
                     {
                         return;
                     }
@@ -1720,19 +1720,19 @@ namespace ValvaNia.PartCheckPoint
                 wcsPointBR = new double[] { detailedBox.WcsMinX + distToEdge, detailedBox.WcsMinY + distToEdge, detailedBox.WcsMinZ };
 
                 //依次尝试四个角，成功一个即返回
-                if (this.AddPointToDatumPlane(wcsPointFL, faceData, stpDirection, true) != null)
+                if (this.AddPointToDatumPlane(wcsPointFL, faceData, directionName, true) != null)
                 {
                     return;
                 }
-                if (this.AddPointToDatumPlane(wcsPointFR, faceData, stpDirection, true) != null)
+                if (this.AddPointToDatumPlane(wcsPointFR, faceData, directionName, true) != null)
                 {
                     return;
                 }
-                if (this.AddPointToDatumPlane(wcsPointBL, faceData, stpDirection, true) != null)
+                if (this.AddPointToDatumPlane(wcsPointBL, faceData, directionName, true) != null)
                 {
                     return;
                 }
-                if (this.AddPointToDatumPlane(wcsPointBR, faceData, stpDirection, true) != null)
+                if (this.AddPointToDatumPlane(wcsPointBR, faceData, directionName, true) != null)
                 {
                     return;
                 }
@@ -3618,10 +3618,10 @@ namespace ValvaNia.PartCheckPoint
                     }
                 }
 
-                CheckPinCompare cpcp = new CheckPinCompare();
+                CheckPinCompare comparer = new CheckPinCompare();
                 // Candidates are tried in the order CheckPinCompare gives, and the first stylus
                 // that does not collide is used.
-                checkPinDatas.Sort(cpcp);
+                checkPinDatas.Sort(comparer);
                 for (int i = 0; i < checkPinDatas.Count; i++)
                 {
                     cp = checkPinDatas[i];

@@ -119,7 +119,7 @@ namespace ValvaNia.Export
             // triples selectable.
             selectedObjects.SetSelectionFilter(
                 SelectionAction.ClearAndEnableSpecific,
-                new[] { new MaskTriple(70, 0, 36), new MaskTriple(70, 0, 20) });
+                new[] { new MaskTriple(UFConstants.UF_solid_type, 0, UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY), new MaskTriple(UFConstants.UF_solid_type, 0, 20) });
         }
 
         public override void dialogShown_cb()

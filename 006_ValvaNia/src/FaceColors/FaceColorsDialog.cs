@@ -119,7 +119,7 @@ namespace ValvaNia.FaceColors
                 selection0.Show = true;
                 face_select0.Show = false;
                 selection0.SetSelectionFilter(SelectionAction.ClearAndEnableSpecific, new MaskTriple[]
-                    { new MaskTriple { Type = 71, SolidBodySubtype = 33 } });
+                    { new MaskTriple { Type = NXOpen.UF.UFConstants.UF_face_type, SolidBodySubtype = 33 } });
             }
             else
             {

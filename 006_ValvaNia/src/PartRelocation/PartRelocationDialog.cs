@@ -79,7 +79,7 @@ namespace ValvaNia.PartRelocation
 
                 Selection.MaskTriple[] maskTriples2 = new Selection.MaskTriple[1];
                 maskTriples2[0].Type = UFConstants.UF_solid_type;
-                maskTriples2[0].SolidBodySubtype = 36;
+                maskTriples2[0].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY;
                 selectionCylinder.SetSelectionFilter(Selection.SelectionAction.ClearAndEnableSpecific, maskTriples1);
                 selectionMainBody.SetSelectionFilter(Selection.SelectionAction.ClearAndEnableSpecific, maskTriples2);
             }

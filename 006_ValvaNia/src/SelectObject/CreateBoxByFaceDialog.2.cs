@@ -157,7 +157,7 @@ namespace ValvaNia.SelectObject
                 // measured.
                 WorkPart = Session.GetSession().Parts.Display;
                 Selection.MaskTriple[] mask_triple = new Selection.MaskTriple[1];
-                mask_triple[0].Type = 71;
+                mask_triple[0].Type = NXOpen.UF.UFConstants.UF_face_type;
                 mask_triple[0].SolidBodySubtype = 33;
                 // Narrows picking to a single mask triple; filter_cb then applies the
                 // face-direction rules per face type.

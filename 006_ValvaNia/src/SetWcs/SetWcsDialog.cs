@@ -58,15 +58,15 @@ namespace ValvaNia.SetWcs
                 // anything.
                 GetEnumPosition();
                 NXOpen.Selection.MaskTriple[] mask_10 = new NXOpen.Selection.MaskTriple[1];
-                mask_10[0].Type = 71;
+                mask_10[0].Type = UFConstants.UF_face_type;
                 mask_10[0].SolidBodySubtype = 33;
                 // Each filter replaces whatever the block allowed before; the face checks in
                 // filter_cb apply on top of it.
                 selectionPlane.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, mask_10);
 
                 NXOpen.Selection.MaskTriple[] mask_11 = new NXOpen.Selection.MaskTriple[1];
-                mask_11[0].Type = 70;
-                mask_11[0].SolidBodySubtype = 36;
+                mask_11[0].Type = UFConstants.UF_solid_type;
+                mask_11[0].SolidBodySubtype = UFConstants.UF_UI_SEL_FEATURE_SOLID_BODY;
                 selectionCylinder.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, mask_10);
 
                 selectionMainBody.SetSelectionFilter(NXOpen.Selection.SelectionAction.ClearAndEnableSpecific, mask_11);

@@ -306,8 +306,7 @@ namespace ValvaNia.Entity
 
             // Pins are ordered by angle A only, so pins with equal A keep no defined order under
             // List.Sort.
-            int result = x.PinBodyAttribute.Check_Pin_Angle_A.CompareTo(y.PinBodyAttribute.Check_Pin_Angle_A);
-            return result;
+            return x.PinBodyAttribute.Check_Pin_Angle_A.CompareTo(y.PinBodyAttribute.Check_Pin_Angle_A);
         }
     }
 }

@@ -487,8 +487,7 @@ namespace ValvaNia.PartCheckPoint
         Tag[] GetSelectPoints(string message, string title)
         {
             SelectNxObjectClass selectNxObjectClass = new SelectNxObjectClass(new UFUi.SelFilterFnT(this.FilterProc), SelectTypeEnum.Point);
-            Tag[] objects = selectNxObjectClass.SelectNxObjects(message, title, true);
-            return objects;
+            return selectNxObjectClass.SelectNxObjects(message, title, true);
         }
         int FilterProc(Tag _object, int[] type, IntPtr user_data, IntPtr select_)
         {

@@ -429,8 +429,7 @@ namespace ValvaNia.PartCheckPoint
             }
             //获取工件可见实体的集合
             this.VisibleBodyTagsForDrawing = new List<Tag>(this.PartBodyTags);
-            DetailedBox returnBox = CalcTools.MergerDetailedBox(findBoxs.ToArray());
-            return returnBox;
+            return CalcTools.MergerDetailedBox(findBoxs.ToArray());
         }
         /// <summary>
         /// 查询所有工件
@@ -2978,8 +2977,7 @@ namespace ValvaNia.PartCheckPoint
             // CreateLoadCheckPointData not to migrate its cavity points.
             this.OrderConfig.WorkPieceIds = this.WorkpieceDatas.Select(w => w.Value.Number).ToList();
             this.OrderConfig.ShapePointZFromDatumPlane = true;
-            string coordConfig = JsonHelper.ToJSON(this.OrderConfig);
-            return coordConfig;
+            return JsonHelper.ToJSON(this.OrderConfig);
         }
 
         private bool TryExportJtAndStp(PartCheckBill nxPointData, out string errorMessage)
@@ -3823,9 +3821,7 @@ namespace ValvaNia.PartCheckPoint
             // The cylinder is centred on the stylus sphere at its backed-off position. Its size
             // argument is twice the stylus radius plus 0.2, its length is 200, and no direction is
             // passed.
-            Tag CylinderTag = ValvaNia.Utils.BodyTools.CreateCylinder(CalcTools.GetWCSPoint(cp.CurSpherePoint), (cp.PinBodyAttribute.Check_Pin_Radius * 2) + increment, 200);
-
-            return CylinderTag;
+            return ValvaNia.Utils.BodyTools.CreateCylinder(CalcTools.GetWCSPoint(cp.CurSpherePoint), (cp.PinBodyAttribute.Check_Pin_Radius * 2) + increment, 200);
         }
         /// <summary>
         /// 获取临时圆柱体-打点方向的 用来验证测针可用性
@@ -3833,9 +3829,7 @@ namespace ValvaNia.PartCheckPoint
         private Tag GetDirTmpCylinderTag(ViewCheckPoint Point, CheckPinData cp, double retreatDistance)
         {
             double increment = 0.1;
-            Tag CylinderTag = ValvaNia.Utils.BodyTools.CreateCylinder(CalcTools.GetWCSPoint(cp.CurSpherePoint), (cp.PinBodyAttribute.Check_Pin_Radius * 2) + increment, retreatDistance, Point.Direction);
-
-            return CylinderTag;
+            return ValvaNia.Utils.BodyTools.CreateCylinder(CalcTools.GetWCSPoint(cp.CurSpherePoint), (cp.PinBodyAttribute.Check_Pin_Radius * 2) + increment, retreatDistance, Point.Direction);
         }
         /// <summary>
         /// 按着一定方向移动距离

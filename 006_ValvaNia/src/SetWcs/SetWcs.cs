@@ -89,7 +89,7 @@ namespace ValvaNia.SetWcs
             d.Allbox = CalcTools.MergerDetailedBox(detailedBoxs.ToArray());
             // A box that has a tag, meaning a main body was picked, is rebuilt in the current WCS.
             // Otherwise the merged box of all bodies is used.
-            if (d.Box != null && (uint)d.Box.Tag != 0)
+            if (d.Box != null && d.Box.Tag != Tag.Null)
             {
                 d.Box = new DetailedBox(d.Box.Tag, orgTag);
             }

@@ -152,7 +152,7 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
             UFSession uFSession = UFSession.GetUFSession();
             if (a.Length < 1)
             {
-                return 0;
+                return Tag.Null;
             }
             if (a.Length == 1)
             {
@@ -200,7 +200,7 @@ namespace ValvaNia.Public.GenerateBodyWindow.Bll
             uFSession.Modl.AskBodyFeats(a, out featBodies);
             if (featBodies.Length < 1)
             {
-                return 0;
+                return Tag.Null;
             }
             NXObject firstFeature = (NXObject)NXOpen.Utilities.NXObjectManager.Get(featBodies[0]);
             Part work = NXOpen.Session.GetSession().Parts.Work;

@@ -88,18 +88,18 @@ namespace ValvaNia.PartRelocation
         {
             // All boxes are computed in the current WCS coordinate system, so calling this again
             // after the WCS moves brings them back in line.
-            var tag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
-            List<DetailedBox> details = new List<DetailedBox>();
+            var wcsTag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
+            List<DetailedBox> boxes = new List<DetailedBox>();
             foreach (var item in d.BodyTags)
             {
-                details.Add(new DetailedBox(item, tag));
+                boxes.Add(new DetailedBox(item, wcsTag));
             }
-            d.Allbox = ValvaNia.Utils.CalcTools.MergerDetailedBox(details.ToArray());
+            d.Allbox = ValvaNia.Utils.CalcTools.MergerDetailedBox(boxes.ToArray());
             if (d.box != null && d.box.Tag != Tag.Null)
             {
                 // A main body box that is already set is rebuilt in the current WCS instead of
                 // being replaced by the merged box.
-                d.box = new DetailedBox(d.box.Tag, tag);
+                d.box = new DetailedBox(d.box.Tag, wcsTag);
             }
             else
             {

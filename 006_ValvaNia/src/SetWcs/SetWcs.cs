@@ -80,18 +80,18 @@ namespace ValvaNia.SetWcs
         /// </summary>
         public static void ResetRelocationData(SetWcsData d)
         {
-            var orgTag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
+            var wcsTag = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Tag;
             List<DetailedBox> detailedBoxs = new List<DetailedBox>();
             foreach (Tag item in d.BodyTags)
             {
-                detailedBoxs.Add(new DetailedBox(item, orgTag));
+                detailedBoxs.Add(new DetailedBox(item, wcsTag));
             }
             d.Allbox = CalcTools.MergerDetailedBox(detailedBoxs.ToArray());
             // A box that has a tag, meaning a main body was picked, is rebuilt in the current WCS.
             // Otherwise the merged box of all bodies is used.
             if (d.Box != null && d.Box.Tag != Tag.Null)
             {
-                d.Box = new DetailedBox(d.Box.Tag, orgTag);
+                d.Box = new DetailedBox(d.Box.Tag, wcsTag);
             }
             else
             {

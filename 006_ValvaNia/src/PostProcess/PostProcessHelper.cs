@@ -2516,7 +2516,7 @@ namespace ValvaNia.PostProcess
             UFSession ufSession = UFSession.GetUFSession();
             // The view is imported at a fixed point and then moved to its computed centre.
             double[] anchorPoint = { 100, 100 };
-            NXOpen.Tag baseViewTag = 0;
+            NXOpen.Tag baseViewTag = NXOpen.Tag.Null;
             // The new view's tag is returned through baseViewTag.
             ufSession.Draw.ImportView(drawingSheet.Tag, modelingView.Tag, anchorPoint, ref viewInfo, out baseViewTag);
             // The imported tag is read back as a base view.

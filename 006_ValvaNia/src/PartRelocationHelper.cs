@@ -158,7 +158,7 @@ public class PartRelocationHelper
         toCsys[8] = _Data.m3x3.Yz;
 
         TransformObject transformObject = new TransformObject(_Data.BodyTags.ToArray(), TransformObject.TransTypeEnum.move, 0);
-        bool isDone = transformObject.CsysMove(fromCsys, toCsys);
+        transformObject.CsysMove(fromCsys, toCsys);
         CalcTools.WcsToAbs();
     }
 }

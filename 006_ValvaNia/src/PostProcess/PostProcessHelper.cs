@@ -2490,7 +2490,7 @@ namespace ValvaNia.PostProcess
                 // the view's name.
                 modelingView.SetRotationTranslationScale(v.ViewMatrix, origin, 0.1);
                 // The view is saved under its name.
-                var view = NXOpen.Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingView, v.ViewName, true, true);
+                NXOpen.Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingView, v.ViewName, true, true);
             }
 
         }
@@ -2594,7 +2594,7 @@ namespace ValvaNia.PostProcess
                 //创建视图
                 ModelingView modelingView = NXOpen.Session.GetSession().Parts.Work.ModelingViews.WorkView;
                 modelingView.SetRotationTranslationScale(v.ViewMatrix, origin, 0.1);
-                var view = NXOpen.Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingView, v.ViewName, true, true);
+                NXOpen.Session.GetSession().Parts.Work.Views.SaveAsPreservingCase(modelingView, v.ViewName, true, true);
             }
         }
 

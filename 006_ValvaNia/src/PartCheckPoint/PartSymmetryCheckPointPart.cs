@@ -1395,7 +1395,6 @@ namespace ValvaNia.PartCheckPoint
             double[] uParamPoint;
 
             double topOffset = this.PartCheckPointConfig.DatumSideCheckPointToTopEdgeDistance;
-            double sideOffset = this.PartCheckPointConfig.DatumSideCheckPointToEdgeDistance;
 
             faceData = workpiece.DatumFacesLeft[0];
             detailedBox = (DetailedBox)faceData.UserTag;
@@ -1444,7 +1443,6 @@ namespace ValvaNia.PartCheckPoint
             double[] uParamPoint;
 
             double topOffset = this.PartCheckPointConfig.DatumSideCheckPointToTopEdgeDistance;
-            double sideOffset = this.PartCheckPointConfig.DatumSideCheckPointToEdgeDistance;
 
             faceData = workpiece.DatumFacesRight[0];
             detailedBox = (DetailedBox)faceData.UserTag;
@@ -1593,7 +1591,6 @@ namespace ValvaNia.PartCheckPoint
             double[] uParamPoint;
 
             double topOffset = this.PartCheckPointConfig.DatumSideCheckPointToTopEdgeDistance;
-            double sideOffset = this.PartCheckPointConfig.DatumSideCheckPointToEdgeDistance;
 
             faceData = workpiece.DatumFacesFront[0];
             detailedBox = (DetailedBox)faceData.UserTag;
@@ -1639,7 +1636,6 @@ namespace ValvaNia.PartCheckPoint
             double[] uParamPoint;
 
             double topOffset = this.PartCheckPointConfig.DatumSideCheckPointToTopEdgeDistance;
-            double sideOffset = this.PartCheckPointConfig.DatumSideCheckPointToEdgeDistance;
 
             faceData = workpiece.DatumFacesBack[0];
             detailedBox = (DetailedBox)faceData.UserTag;

@@ -48,26 +48,26 @@ using System.Collections.Generic;
 
             // Everything from the first '(' on is dropped, for example "SH1(1)" gives "SH1".
             string sheetname = sheet.Name.Split('(')[0];
-            PrintPDFBuilder plotBuilders1 = workPart.PlotManager.CreatePrintPdfbuilder();
+            PrintPDFBuilder printPDFBuilder = workPart.PlotManager.CreatePrintPdfbuilder();
             try
             {
-                plotBuilders1.Scale = 1.0;
-                plotBuilders1.Colors = PrintPDFBuilder.Color.BlackOnWhite;
-                plotBuilders1.Widths = PrintPDFBuilder.Width.CustomThreeWidths;
-                plotBuilders1.Size = PrintPDFBuilder.SizeOption.Dimensions;
+                printPDFBuilder.Scale = 1.0;
+                printPDFBuilder.Colors = PrintPDFBuilder.Color.BlackOnWhite;
+                printPDFBuilder.Widths = PrintPDFBuilder.Width.CustomThreeWidths;
+                printPDFBuilder.Size = PrintPDFBuilder.SizeOption.Dimensions;
                 // The same fixed page size is used for every sheet.
-                plotBuilders1.XDimension = 215.9;
-                plotBuilders1.YDimension = 279.4;
-                plotBuilders1.RasterImages = true;
+                printPDFBuilder.XDimension = 215.9;
+                printPDFBuilder.YDimension = 279.4;
+                printPDFBuilder.RasterImages = true;
 
-                plotBuilders1.Watermark = "";
-                plotBuilders1.SourceBuilder.SetSheets(new NXObject[] { sheet });
+                printPDFBuilder.Watermark = "";
+                printPDFBuilder.SourceBuilder.SetSheets(new NXObject[] { sheet });
 
                 // SingleFile writes one file per sheet. MergerFile appends every sheet to one file
                 // named after the component ID.
                 if (PdfOptionState == PdfOptionEnum.SingleFile)
                 {
-                    plotBuilders1.Append = false;
+                    printPDFBuilder.Append = false;
                     switch (PdfNameState)
                     {
                         case PdfNameEnum.Sheet:
@@ -86,17 +86,17 @@ using System.Collections.Generic;
                 }
                 else
                 {
-                    plotBuilders1.Append = true;
+                    printPDFBuilder.Append = true;
                     name = Path.Combine(path, PropertyTool.GetComponentId(workPart, false) + ".pdf");
                 }
-                plotBuilders1.Filename = name;
+                printPDFBuilder.Filename = name;
 
-                plotBuilders1.Commit();
+                printPDFBuilder.Commit();
             }
             finally
             {
                 // The builder is destroyed even when Commit throws.
-                if (plotBuilders1 != null) plotBuilders1.Destroy();
+                if (printPDFBuilder != null) printPDFBuilder.Destroy();
             }
             if (PdfOptionState == PdfOptionEnum.MergerFile && !string.IsNullOrEmpty(name))
             {

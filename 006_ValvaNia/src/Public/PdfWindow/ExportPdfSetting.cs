@@ -74,19 +74,19 @@ namespace ValvaNia.Public.PdfWindow
                 // becomes "A1".
                 string sheetName = sheet.Name.Split('(')[0];
                
-                PrintPDFBuilder nXObject = workPart.PlotManager.CreatePrintPdfbuilder();
+                PrintPDFBuilder printPDFBuilder = workPart.PlotManager.CreatePrintPdfbuilder();
                 try
                 {
-                    nXObject.Scale = 1;
-                    nXObject.Colors = PrintPDFBuilder.Color.Full;
-                    nXObject.Widths = PrintPDFBuilder.Width.CustomThreeWidths;
-                    nXObject.Size = PrintPDFBuilder.SizeOption.Custom;
+                    printPDFBuilder.Scale = 1;
+                    printPDFBuilder.Colors = PrintPDFBuilder.Color.Full;
+                    printPDFBuilder.Widths = PrintPDFBuilder.Width.CustomThreeWidths;
+                    printPDFBuilder.Size = PrintPDFBuilder.SizeOption.Custom;
                     // Custom page of 215.9 by 279.4 millimetres, which is 8.5 by 11 inches.
-                    nXObject.XDimension = 215.9;
-                    nXObject.YDimension = 279.4;
-                    nXObject.RasterImages = true;
-                    nXObject.Watermark = "";
-                    nXObject.SourceBuilder.SetSheets(new NXObject[] { sheet });
+                    printPDFBuilder.XDimension = 215.9;
+                    printPDFBuilder.YDimension = 279.4;
+                    printPDFBuilder.RasterImages = true;
+                    printPDFBuilder.Watermark = "";
+                    printPDFBuilder.SourceBuilder.SetSheets(new NXObject[] { sheet });
 
                    
 
@@ -94,7 +94,7 @@ namespace ValvaNia.Public.PdfWindow
                     {
                         // Each sheet writes its own file; with the PartId naming and more than one
                         // sheet a 1-based index is appended, so no sheet overwrites another.
-                        nXObject.Append = false;
+                        printPDFBuilder.Append = false;
                         switch (PdfNameState) {
                             case PdfNameEnum.Sheet:
                                 savePdfName = System.IO.Path.Combine(savePath, sheetName + ".pdf");
@@ -115,20 +115,20 @@ namespace ValvaNia.Public.PdfWindow
                     else {
                         // Append adds each sheet to one file named after the component id, giving
                         // one merged PDF for all sheets.
-                        nXObject.Append = true;
+                        printPDFBuilder.Append = true;
                         savePdfName = System.IO.Path.Combine(savePath, PropertyTool.GetComponentId(workPart, false) + ".pdf");
                     }
 
-                    nXObject.Filename = savePdfName;
-                    nXObject.Commit();
+                    printPDFBuilder.Filename = savePdfName;
+                    printPDFBuilder.Commit();
                 }
                 finally
                 {
                     // The builder is destroyed even when Commit throws, so no builder outlives one
                     // sheet.
-                    if (nXObject != null)
+                    if (printPDFBuilder != null)
                     {
-                        nXObject.Destroy();
+                        printPDFBuilder.Destroy();
                     }
                 }
                 // In merged mode the same path is added once per sheet, so Files holds duplicates

@@ -134,6 +134,29 @@ namespace Tests
         }
 
         /// <summary>
+        /// Cancel after Next drops what the wizard's pages saved: the session's settings stay as
+        /// they were.
+        /// </summary>
+        [Fact]
+        public void WizardCancelKeepsTheSettingsAsTheyWere()
+        {
+            using (var run = new JobRun())
+            {
+                run.Run();
+                InHost(run, () =>
+                {
+                    ConfigData.Config.ElectrodeManagementType = ElectrodeManagementTypeEnum.Assemble;
+                    MtImsV2.MainClass.Mt_Lanrelor_Wizard_Config(null);
+                    var wizard = Application.OpenForms.OfType<ValvaNia.PritarixWizard.WizardForm>().Single();
+                    ((RadioButton)Field(((System.Collections.IList)Field(wizard, "steps"))[0], "radLayer")).Checked = true;
+                    ((Button)Field(wizard, "btnNext")).PerformClick();
+                    ((Button)Field(wizard, "btnCancel")).PerformClick();
+                    Assert.Equal(ElectrodeManagementTypeEnum.Assemble, ConfigData.Config.ElectrodeManagementType);
+                });
+            }
+        }
+
+        /// <summary>
         /// Mt_Update_Lanrelor, answered Yes: the server's update is downloaded and unpacked beside
         /// the add-in's folder, and the update script is written.
         /// </summary>

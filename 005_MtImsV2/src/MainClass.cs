@@ -1160,8 +1160,8 @@ namespace MtImsV2
         #endregion
 
         /// <summary>
-        /// Opens the setup wizard on the live system config, first creating an empty SystemConfig
-        /// if none is loaded.
+        /// Opens the setup wizard on a copy of the live system config, first creating an empty
+        /// SystemConfig if none is loaded; the copy replaces it on OK.
         /// </summary>
         public static MenuBarManager.CallbackStatus Mt_Lanrelor_Wizard_Config(NXOpen.MenuBar.MenuButtonEvent menu)
         {
@@ -1207,6 +1207,8 @@ namespace MtImsV2
             {
                 if (wizard.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
+                    // The wizard edited a copy; on OK that copy becomes the session's config.
+                    GalnoZo.Config.ConfigData.Config = config = wizard.Config;
                     // The settings file ConfigData reads: Config.xml beside the add-in.
                     string dir = AppDomain.CurrentDomain.BaseDirectory;
                     string path = System.IO.Path.Combine(dir, "Config.xml");

@@ -48,9 +48,9 @@ namespace ValvaNia.PritarixWizard
         public WizardForm(SystemConfig existingConfig = null)
         {
             InitializeComponent();
-            // With an existing config, every step writes straight into the caller's object, so
-            // changes already saved by Next or Previous remain even if the wizard is cancelled.
-            this.Config = existingConfig ?? new SystemConfig();
+            // With an existing config, the steps write into a deep copy of it, so Cancel leaves the
+            // caller's object untouched; the caller takes Config on OK.
+            this.Config = existingConfig != null ? (SystemConfig)existingConfig.Clone() : new SystemConfig();
             InitStepIndicator();
             InitSteps();
             // Must run after InitSteps; currentStepIndex is still -1 here, so there is no previous
@@ -226,7 +226,7 @@ namespace ValvaNia.PritarixWizard
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            // Nothing already saved into Config by earlier steps is undone here.
+            // What earlier steps saved went only into the wizard's copy, which is dropped here.
             DialogResult = DialogResult.Cancel;
             Close();
         }

@@ -146,7 +146,7 @@ namespace DormeTia.Config
 
         [Multilingual("Operation Drawing Path", "图档路径 ", "Operation Drawing Path", "図面ファイルのパス")]
         [DataMember]
-        public double OperationDrawingPath { get; set; }
+        public string OperationDrawingPath { get; set; }
 
         [Multilingual("Res Name", "描述名称", "Res Name", "名前の説明")]
         [DataMember]

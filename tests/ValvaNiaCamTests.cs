@@ -108,6 +108,39 @@ namespace Tests
         }
 
         /// <summary>
+        /// Electrode programming, spark-gap stock mode: an operation goes onto its tool's spark-gap
+        /// tool, which is made from the scheme's tool library when the part has none yet.
+        /// </summary>
+        [Fact]
+        public void SetSpark_PutsTheOperationOnTheSparkGapToolMadeFromTheLibrary()
+        {
+            CAMSetup setup = NewCamPart();
+            NCGroup d10 = setup.CAMGroupCollection.CreateTool(null, "mill_planar", "MILL", NCGroupCollection.UseDefaultName.False, "D10");
+            Operation op = setup.CAMOperationCollection.Create(null, null, d10, null, "LanrelorCamV1", "CAVITY_MILL", OperationCollection.UseDefaultName.False, "CAVITY_MILL-F1");
+            var library = new GalnoZo.CAM.ToolLibrary { Name = "LIB-S" };
+            library.Tools.Add(new GalnoZo.CAM.Tool { ToolName = "D10", ToolType = GalnoZo.CAM.ToolTypeEnum.MILL, Diameter = 10, FluteLength = 20, Length = 50, Flutes = 4 });
+            GalnoZo.CAM.CamConfigData.Config = new GalnoZo.CAM.CamConfig();
+            GalnoZo.CAM.CamConfigData.Config.ToolLibrarys.Add(library);
+            try
+            {
+                var item = new ValvaNia.CAM.OperationItemData { OperationName = "CAVITY_MILL", DefaultTool = "D10", OperationStep = GalnoZo.CAM.OperationStepEnum.Finishing };
+                var scheme = new ValvaNia.CAM.Data.WorkingScheme { ToolLibrary = "LIB-S" };
+                scheme.DisplayStepGroups = new System.Collections.Generic.List<ValvaNia.CAM.Data.StepGroup>
+                {
+                    new ValvaNia.CAM.Data.StepGroup(GalnoZo.CAM.OperationStepEnum.Finishing, new System.Collections.Generic.List<ValvaNia.CAM.OperationItemData> { item })
+                };
+
+                new ValvaNia.CAM.ElectrodeProgramHelper(scheme).SetSpark(op, item, ValvaNia.CAM.AutoCamStockTypeEnum.NegativeTool, 0.05);
+
+                Assert.Equal("D10_SG0.05", op.GetParent(CAMSetup.View.MachineTool).Name);
+            }
+            finally
+            {
+                GalnoZo.CAM.CamConfigData.Config = null;
+            }
+        }
+
+        /// <summary>
         /// Renaming a program item: the rename dialog is laid out from its layout resource and
         /// gives back the name the user typed into its stringNewName block.
         /// </summary>

@@ -1284,7 +1284,8 @@ namespace ValvaNia.CAM
             // only the boundary-limited strategies get a changed side stock.
             if (stockType == AutoCamStockTypeEnum.NegativeTool)
             {
-                Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
+                Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap)
+                    ?? CAMOperationMethod.CreateTool(itemData.DefaultTool, WorkingScheme.ToolLibrary, sparkGap);
                 UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
                 if (itemData.SelectionStrategy == SelectionStrategyEnum.DutamBoundary
                     || (itemData.SelectionStrategy == SelectionStrategyEnum.AllPlanarFaces))
@@ -1307,7 +1308,8 @@ namespace ValvaNia.CAM
             }
             else if (stockType == AutoCamStockTypeEnum.NegativeToolZ)
             {
-                Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
+                Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap)
+                    ?? CAMOperationMethod.CreateTool(itemData.DefaultTool, WorkingScheme.ToolLibrary, sparkGap);
                 UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
                 if (operationStepEnum == OperationStepEnum.Roughing || operationStepEnum == OperationStepEnum.SemiFinishing)
                 {
@@ -1394,7 +1396,8 @@ namespace ValvaNia.CAM
             {
                 if (operationStepEnum == OperationStepEnum.Roughing || operationStepEnum == OperationStepEnum.SemiFinishing)
                 {
-                    Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
+                    Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap)
+                        ?? CAMOperationMethod.CreateTool(itemData.DefaultTool, WorkingScheme.ToolLibrary, ToolNameHelper.IsBallTool(itemData.DefaultTool, sparkGap) ? 0 : sparkGap);
                     UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
                     UFSession.Param.SetDoubleValue(operation.Tag, ParamExtraStock, sparkGap);
                     if (operation is CavityMilling || operation is ZLevelMilling)
@@ -1421,7 +1424,8 @@ namespace ValvaNia.CAM
                     // with a gap of 0.1 become 0.1 and 0.12.
                     if (!ToolNameHelper.IsBallTool(itemData.DefaultTool, sparkGap))
                     {
-                        Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap);
+                        Tool tool = ValidateTool(itemData.DefaultTool, stockType, sparkGap)
+                            ?? CAMOperationMethod.CreateTool(itemData.DefaultTool, WorkingScheme.ToolLibrary, sparkGap);
                         UFSession.Ncgroup.AcceptMember(tool.Tag, operation.Tag);
                         if (itemData.SelectionStrategy == SelectionStrategyEnum.DatumPlane)
                         {

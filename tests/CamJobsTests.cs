@@ -516,6 +516,29 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void LanrelorProgram_SetAreaConvexButtonLeavesOutTheConcaveFaces()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("application/LanrelorCamV1.prt", FullCamTemplate());
+                string part = run.File("parts/E5.prt", ElectrodePart("M100-E5").Substring(0, ElectrodePart("M100-E5").IndexOf("camsetup"))
+                    .Replace("  face BASE\n", "  face BASE\n    attribute string DatumPlan = 1\n"));
+                // The top face has no higher or lower neighbour, so the analysis counts it concave,
+                // not convex: the convex faces button takes nothing and OK asks for a face; the
+                // concave faces button then takes it.
+                run.Answers("[ElectrodeProgramDialogV2]\nbuttonAnalyze = 1\nbuttonAuto = 1\n"
+                    + "treeProgram = Finishing/ZLevel Select Finish\nbuttonSetArea = 1\n"
+                    + "[SetAreaDialog]\nbuttonConvex = 1\n[SetAreaDialog]\nbuttonConcave = 1\n");
+                string output = run.Run(part, "Mt_Lanrelor_Program");
+
+                Assert.Equal(0, run.ExitCode);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "SetAreaDialog: OK refused"));
+                Assert.Contains("[Information] Tip: 请至少选择一个区域面", output);
+                Assert.DoesNotContain("SetAreaDialog: no answers left", output);
+            }
+        }
+
         /// <summary>An electrode as the batch window takes it: no CAM setup yet, its datum face marked.</summary>
         private static string BatchElectrode(string id)
         {

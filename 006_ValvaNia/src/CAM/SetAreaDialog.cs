@@ -500,7 +500,7 @@ namespace ValvaNia.CAM
                 }
                 else if (block == buttonConvex)
                 {
-                    UpdateSelectedFaces(Electrode.Concave);
+                    UpdateSelectedFaces(Electrode.Convex);
                 }
                 else if (block == buttonDatumPlan)
                 {

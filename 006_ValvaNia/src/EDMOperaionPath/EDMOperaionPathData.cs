@@ -336,7 +336,7 @@ namespace ValvaNia.EDMOperaionPath
                     firFfs.Add(ft);
                 }
             }
-            if (isSecRing)
+            if (isSecRing && AllVerticallyFaces.Count > 0)
             {
                 firFfs.Add(AllVerticallyFaces[0]);
                 GetSortFaces(firFfs[0], firFfs);
@@ -353,7 +353,7 @@ namespace ValvaNia.EDMOperaionPath
                 firFfs.Add(AllVerticallyFaces[0]);
                 AllVerticallyFaces = firFfs;
             }
-            return true;
+            return AllVerticallyFaces.Count > 0;
         }
 
         /// <summary>

@@ -468,7 +468,17 @@ namespace ValvaNia.ET.RibStrengthenSide
                 // A zero tag is Tag.Null, which means no preview body exists yet.
                 if (ribBaseBlock_body_tag != 0)
                 {
-                    ufSession.Obj.DeleteObject(ribBaseBlock_body_tag);
+                    // The block is united into the rib, so it is deleted through the update
+                    // manager, which also removes the unite that consumed it.
+                    Session session = Session.GetSession();
+                    Session.UndoMarkId mark = session.SetUndoMark(Session.MarkVisibility.Visible, "Delete");
+                    session.UpdateManager.AddToDeleteList(NXObjectManager.Get(ribBaseBlock_body_tag) as NXObject);
+                    session.UpdateManager.DoUpdate(mark);
+                    session.DeleteUndoMark(mark, null);
+                }
+                if (offset_feat_tag != 0)
+                {
+                    ufSession.Obj.DeleteObject(offset_feat_tag);
                 }
             }
             catch (Exception)

@@ -499,7 +499,18 @@ namespace ValvaNia.ET.RibStrengthenSide
             {
                 if (RibBase_body_tag != Tag.Null)
                 {
-                    ufs.Obj.DeleteObject(RibBase_body_tag);
+                    // The block is united into the rib, so it is deleted through the update
+                    // manager, which also removes the unite that consumed it.
+                    Session session = Session.GetSession();
+                    Session.UndoMarkId mark = session.SetUndoMark(Session.MarkVisibility.Visible, "Delete");
+                    session.UpdateManager.AddToDeleteList(NXObjectManager.Get(RibBase_body_tag) as NXObject);
+                    session.UpdateManager.DoUpdate(mark);
+                    session.DeleteUndoMark(mark, null);
+                }
+
+                if (FaceOffset != Tag.Null)
+                {
+                    ufs.Obj.DeleteObject(FaceOffset);
                 }
             }
             catch (Exception) { }

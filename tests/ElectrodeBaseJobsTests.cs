@@ -278,6 +278,24 @@ body E1
         }
 
         /// <summary>
+        /// EDM direction confirmed without moving the fixture: the stored fixture offset stays.
+        /// </summary>
+        [Fact]
+        public void EditElectrodeEDMDirectionKeepsTheStoredFixtureOffset()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart.Replace("    box -20 -10 40 20 10 40\n", "    box -20 -10 40 20 10 40\n    attribute string ZDirPlan = 1\n")
+                    .Replace("  attribute real Rough_Gap = 0.15\n", "  attribute real Rough_Gap = 0.15\n  attribute real Fixture_Center_Offset_X = 5\n  attribute real Fixture_Center_Offset_Y = -3\n"));
+                run.Answers("[Selection]\nobjects = E1\n[EditElectrodeEDMDirectionDialog]\ntoggleSideDirectionEDM = yes\ndoubleSideDistance = 60\n");
+                run.Run(part, "Mt_Edit_Electrode_EDM_Direction", "save");
+                string e1 = Body(run.Read("parts/M100.prt"), "M100-E1");
+                Assert.Contains("attribute real [Pritarix] Fixture_Center_Offset_X = 5\n", e1);
+                Assert.Contains("attribute real [Pritarix] Fixture_Center_Offset_Y = -3\n", e1);
+            }
+        }
+
+        /// <summary>
         /// Delete base: E1's attributes and name go and its datum face (FaceB) is found and marked
         /// (colour 106) as the face the base is trimmed at; E2 has no datum face, so only its
         /// attributes go and the user is told the platform stays.

@@ -175,13 +175,13 @@ namespace ValvaNia.ElectrodeBase
             EleMaxBox = new DetailedBox(eleBody.Tag, Tag.Null);
             BaseLength = EleMaxBox.WcsLength;
             BaseWidth = EleMaxBox.WcsWidth;
-            // Stored fixture offsets are added to the box centre here; CheckData subtracts XC/YC
-            // again, so an unmoved fixture keeps the same offset.
-            XC = EleMaxBox.WcsMinX + EleMaxBox.WcsLength / 2 + ElectrodeData.Attribute.Fixture_Center_Offset_X;
-            YC = EleMaxBox.WcsMinY + EleMaxBox.WcsWidth / 2 + ElectrodeData.Attribute.Fixture_Center_Offset_Y;
+            // XC/YC are the box centre; the stored fixture offsets are added to the fixture point
+            // only, and CheckData subtracts XC/YC again, so an unmoved fixture keeps its offset.
+            XC = EleMaxBox.WcsMinX + EleMaxBox.WcsLength / 2;
+            YC = EleMaxBox.WcsMinY + EleMaxBox.WcsWidth / 2;
             ZC = GetZC(eleBody);
 
-            double[] tempP4 = new double[3] { XC, YC, ZC };
+            double[] tempP4 = new double[3] { XC + ElectrodeData.Attribute.Fixture_Center_Offset_X, YC + ElectrodeData.Attribute.Fixture_Center_Offset_Y, ZC };
             double[] abs_temp_p4 = CalcTools.GetAbsPoint(tempP4);
             FixturePoint = new Point3d(abs_temp_p4[0], abs_temp_p4[1], abs_temp_p4[2]);
 

@@ -558,5 +558,33 @@ selectionCylinder = HOLE
                 Assert.Contains("box -50 -30 0 -30 -10 30", Item(saved, "body E1"));
             }
         }
+
+        /// <summary>
+        /// Z reversed, then a quarter turn about X: the top (MiddleCenter) of the box still comes
+        /// to the origin, the bodies below it.
+        /// </summary>
+        [Fact]
+        public void RelocationWithZReversedAndTurnedKeepsTheBodiesBelowTheTop()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", Mould);
+                run.Answers(@"[Pick]
+objects = STEEL,E1,E2
+[PartRelocationDialog]
+enumPosition = 0
+enumPointPosition = 4
+direction0 = 1
+enumRotateAxis = 0
+buttonRotate = 1
+");
+                run.Run(part, "Mt_Part_Relocation", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                // The new Z is the old -Y: the steel's YMIN side is now its top, at Z 0.
+                Assert.Contains("box -50 -5 -80 50 35.0", Item(saved, "body STEEL"));
+                Assert.Contains("box 10 -35 -40.0", Item(saved, "body E1"));
+            }
+        }
     }
 }

@@ -268,8 +268,9 @@ namespace ValvaNia.PartRelocation
         private void m3x3Reverse()
         {
             double[] xy = new double[9];
-            // Only the X row is negated. Components that round to 0 at 5 decimals stay exactly 0
-            // rather than becoming tiny negated residues.
+            // The X and Z rows are negated, so Z turns with the widget and the axes stay
+            // right-handed. X components that round to 0 at 5 decimals stay exactly 0 rather than
+            // becoming tiny negated residues.
             if (Math.Round(Data.m3x3.Xx, 5) != 0)
             {
                 xy[0] = -Data.m3x3.Xx;
@@ -282,13 +283,13 @@ namespace ValvaNia.PartRelocation
             {
                 xy[2] = -Data.m3x3.Xz;
             }
-            // The Y and Z rows are copied unchanged.
+            // The Y row is copied unchanged.
             xy[3] = Data.m3x3.Yx;
             xy[4] = Data.m3x3.Yy;
             xy[5] = Data.m3x3.Yz;
-            xy[6] = Data.m3x3.Zx;
-            xy[7] = Data.m3x3.Zy;
-            xy[8] = Data.m3x3.Zz;
+            xy[6] = -Data.m3x3.Zx;
+            xy[7] = -Data.m3x3.Zy;
+            xy[8] = -Data.m3x3.Zz;
             // A new matrix is assigned to Data.m3x3, so Data.m3 is not changed by this reversal.
             Data.m3x3 = new M3x3()
             {

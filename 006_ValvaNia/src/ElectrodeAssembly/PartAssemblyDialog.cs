@@ -613,12 +613,14 @@ namespace ValvaNia.ElectrodeAssembly
             // The fields are id, English name, description. With only two fields the second is the
             // description. For example, "P1,Core,Insert" gives English "Core" and description
             // "Insert". "P1,Insert" gives an empty English name and description "Insert".
+            // The English name goes into its box first, because GetAvailableId derives the names
+            // from it.
             string[] values = rule.Split(new[] { ',', ';', '|' }, StringSplitOptions.None);
-            string id = values.Length > 0 ? GetAvailableId(ExpandRule(values[0])) : string.Empty;
             string english = values.Length > 2 ? values[1] : string.Empty;
+            stringEnglishName.GetProperties().SetString("WideValue", english);
+            string id = values.Length > 0 ? GetAvailableId(ExpandRule(values[0])) : string.Empty;
             string description = values.Length > 2 ? values[2] : values.Length > 1 ? values[1] : string.Empty;
             stringComponentName.GetProperties().SetString("WideValue", id);
-            stringEnglishName.GetProperties().SetString("WideValue", english);
             stringDescription.GetProperties().SetString("WideValue", description);
         }
 

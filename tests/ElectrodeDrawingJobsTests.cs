@@ -127,6 +127,27 @@ namespace Tests
         }
 
         /// <summary>
+        /// The contact surface analysis of the drawing, as its own menu action, accurate (0) and
+        /// fast (1), interference check on: a third electrode that overlaps the steel only through
+        /// faces in the exclusion colour has no contact faces, but its interference is reported.
+        /// </summary>
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void ContactSurfaceAnalyze_AnElectrodeOverlappingOnlyThroughExcludedFaces_IsReportedAsInterfering(int analysisType)
+        {
+            using (var run = new JobRun())
+            {
+                string e3 = (string)typeof(ElectrodeInfoJobsTests).GetMethod("Electrode", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "E3", -80, -60, 10 });
+                string part = run.File("parts/M100.prt", MouldPart() + e3.Replace("    type planar", "    color 145\n    type planar"));
+                run.Answers("[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = " + analysisType + "\ntoggleElectrodeInterferenceCheck = yes\n");
+                string output = run.Run(part, "Mt_Electrode_Contact_Surface_Analyze");
+                Assert.Contains("M100-E3 has no contact", output);
+                Assert.Contains("M100-E3The body interferes", output);
+            }
+        }
+
+        /// <summary>
         /// Electrode_Export_PDF (stops at WPF: ExportDialogData.DelPDFFile's message box, called
         /// inside ToExport) on the drawn part: Export.Main(true)'s data and dialog (PDF ticked by the
         /// user), then ToExport's PDF stage past DelPDFFile as it runs it: in drafting, each

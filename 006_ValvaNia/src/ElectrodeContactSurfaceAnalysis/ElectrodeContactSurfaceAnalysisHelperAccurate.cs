@@ -171,18 +171,17 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
 
                     try
                     {
-                        // This continue also skips CheckInterference, so interference is only
-                        // checked for pairs that share a contact face.
-                        if (interference[ElectrodeKey].Count < 1)
+                        // A pair with no contact face left skips the face analysis but is still
+                        // checked for interference below.
+                        if (interference[ElectrodeKey].Count > 0)
                         {
-                            continue;
+                            isContain = true;
+                            EleFaceFitAna(interference[ElectrodeKey],
+                                           interference[PartKey],
+                                           elefaceFittags,
+                                           current_elefaceFittags,
+                                           sheetD.Attribute.Electorde_ID);
                         }
-                        isContain = true;
-                        EleFaceFitAna(interference[ElectrodeKey],
-                                       interference[PartKey],
-                                       elefaceFittags,
-                                       current_elefaceFittags,
-                                       sheetD.Attribute.Electorde_ID);
                     }
                     catch (Exception ex)
                     {

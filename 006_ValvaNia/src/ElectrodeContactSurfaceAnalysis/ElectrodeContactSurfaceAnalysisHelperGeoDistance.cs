@@ -198,28 +198,30 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
                         // Exclusion faces are removed before the count, so an electrode touching
                         // only through excluded faces counts as no contact.
                         RemoveExclusionFaces(eleworkFaces[ElectrodeKey]);
-                        // This continue is inside the try, so a pair with no electrode faces left
-                        // after exclusions also skips the interference check below. A pair that
-                        // throws falls through and is still checked.
-                        if (eleworkFaces[ElectrodeKey].Count < 1) { continue; }
-                        // Set only when some pair leaves at least one contact face, so the failure
-                        // warning below covers all bodies of the sheet together.
-                        isAnalysisOk = true;
-                        System.Diagnostics.Stopwatch fitAnaSw = System.Diagnostics.Stopwatch.StartNew();
-                        if (Data.IsPartFaceSetColor)
+                        // A pair with no electrode faces left after exclusions skips the face
+                        // analysis but is still checked for interference below, as is a pair that
+                        // throws.
+                        if (eleworkFaces[ElectrodeKey].Count > 0)
                         {
-                            foreach (Face item in eleworkFaces[PartKey])
+                            // Set only when some pair leaves at least one contact face, so the
+                            // failure warning below covers all bodies of the sheet together.
+                            isAnalysisOk = true;
+                            System.Diagnostics.Stopwatch fitAnaSw = System.Diagnostics.Stopwatch.StartNew();
+                            if (Data.IsPartFaceSetColor)
                             {
-                                AddPartFaceFittingTag(item.Tag);
+                                foreach (Face item in eleworkFaces[PartKey])
+                                {
+                                    AddPartFaceFittingTag(item.Tag);
+                                }
+                                EleFaceFitAna(eleworkFaces[ElectrodeKey], elefaceFittags, eachelefaceFittags);
                             }
-                            EleFaceFitAna(eleworkFaces[ElectrodeKey], elefaceFittags, eachelefaceFittags);
+                            else
+                            {
+                                EleFaceFitAnatag(eleworkFaces[ElectrodeKey], elefaceFittags, eachelefaceFittags, sheetD.Attribute.Electorde_ID);
+                            }
+                            fitAnaSw.Stop();
+                            _fitAnaMs += fitAnaSw.ElapsedMilliseconds;
                         }
-                        else
-                        {
-                            EleFaceFitAnatag(eleworkFaces[ElectrodeKey], elefaceFittags, eachelefaceFittags, sheetD.Attribute.Electorde_ID);
-                        }
-                        fitAnaSw.Stop();
-                        _fitAnaMs += fitAnaSw.ElapsedMilliseconds;
                     }
                     catch (Exception ex)
                     {

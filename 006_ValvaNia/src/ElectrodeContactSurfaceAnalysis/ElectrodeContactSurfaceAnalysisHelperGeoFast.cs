@@ -148,26 +148,28 @@ namespace ValvaNia.ElectrodeContactSurfaceAnalysis
                                 NXObjectManager.Get(eleBodyTag) as Body);
 
                         // Excluded faces are removed before the count. A pair touching only on
-                        // excluded faces counts as no contact, and the continue below also skips
-                        // its interference check.
+                        // excluded faces counts as no contact, and skips the face analysis but not
+                        // its interference check below.
                         RemoveExclusionFaces(simpleinterfacefaces[ElectrodeKey]);
-                        if (simpleinterfacefaces[ElectrodeKey].Count < 1) { continue; }
-                        // One contacting pair is enough for the sheet to count as analysed.
-                        isCalculateSuccess = true;
+                        if (simpleinterfacefaces[ElectrodeKey].Count > 0)
+                        {
+                            // One contacting pair is enough for the sheet to count as analysed.
+                            isCalculateSuccess = true;
 
-                        if (Data.IsPartFaceSetColor)
-                        {
-                            foreach (var item in simpleinterfacefaces[PartKey])
+                            if (Data.IsPartFaceSetColor)
                             {
-                                AddPartFaceFittingTag(item.Tag);
+                                foreach (var item in simpleinterfacefaces[PartKey])
+                                {
+                                    AddPartFaceFittingTag(item.Tag);
+                                }
+                                EleFaceFitAna(simpleinterfacefaces[ElectrodeKey],
+                                                elefaceFittags, curEleFaceTags);
                             }
-                            EleFaceFitAna(simpleinterfacefaces[ElectrodeKey],
-                                            elefaceFittags, curEleFaceTags);
-                        }
-                        else
-                        {
-                            EleFaceFitAnatag(simpleinterfacefaces[ElectrodeKey],
-                                                elefaceFittags, curEleFaceTags, sheetD.Attribute.Electorde_ID);
+                            else
+                            {
+                                EleFaceFitAnatag(simpleinterfacefaces[ElectrodeKey],
+                                                    elefaceFittags, curEleFaceTags, sheetD.Attribute.Electorde_ID);
+                            }
                         }
                     }
                     catch (Exception ex)

@@ -72,14 +72,14 @@ namespace ValvaNia.ElectrodeDrawing
             switch (AlignmentPositionNx)
             {
                 case AlignmentPositionNX.BottomLeft:
-                    OffsetPoint = new Point3d(pointPosition.X, pointPosition.Y - size.Height, 0.0);
+                    OffsetPoint = new Point3d(pointPosition.X, pointPosition.Y, 0.0);
                     break;
                 case AlignmentPositionNX.BottomCenter:
-                    OffsetPoint = new Point3d(pointPosition.X - size.Width / 2.0, pointPosition.Y - size.Height,
+                    OffsetPoint = new Point3d(pointPosition.X - size.Width / 2.0, pointPosition.Y,
                         0.0);
                     break;
                 case AlignmentPositionNX.BottomRight:
-                    OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y - size.Height, 0.0);
+                    OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y, 0.0);
                     break;
                 case AlignmentPositionNX.MidLeft:
                     OffsetPoint = new Point3d(pointPosition.X, pointPosition.Y - size.Height / 2.0, 0.0);
@@ -92,13 +92,13 @@ namespace ValvaNia.ElectrodeDrawing
                     OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y - size.Height / 2.0, 0.0);
                     break;
                 case AlignmentPositionNX.TopLeft:
-                    OffsetPoint = new Point3d(pointPosition.X, pointPosition.Y, 0.0);
+                    OffsetPoint = new Point3d(pointPosition.X, pointPosition.Y - size.Height, 0.0);
                     break;
                 case AlignmentPositionNX.TopCenter:
-                    OffsetPoint = new Point3d(pointPosition.X - size.Width / 2.0, pointPosition.Y, 0.0);
+                    OffsetPoint = new Point3d(pointPosition.X - size.Width / 2.0, pointPosition.Y - size.Height, 0.0);
                     break;
                 case AlignmentPositionNX.TopRight:
-                    OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y, 0.0);
+                    OffsetPoint = new Point3d(pointPosition.X - size.Width, pointPosition.Y - size.Height, 0.0);
                     break;
                 default:
                     break;

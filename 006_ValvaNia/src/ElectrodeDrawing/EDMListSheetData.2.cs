@@ -374,7 +374,7 @@ namespace ValvaNia.ElectrodeDrawing
                 {
                     // Only the first coordinate of an electrode sets its direction and VX/VY/VZ;
                     // later coordinates are only collected in CenPoints. An electrode with no
-                    // coordinates leaves point null, and a null entry is still added below.
+                    // coordinates leaves point null, and no entry is added below.
                     if (point == null)
                     {
                         point = new EDMElectrodeCenterPoint(shortCode, cord.EndCenter);
@@ -382,7 +382,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     point.CenPoints.Add(cord.EndCenter);
                 }
-                EDMElectrodeCenterPoints.Add(point);
+                if (point != null) EDMElectrodeCenterPoints.Add(point);
             }
             //还原成图纸WCS坐标
             ParentDrawingData.DisplayPart.WCS.SetOriginAndMatrix(SheetCoordinates.OriginPoint, SheetCoordinates.PartM3x3);

@@ -312,7 +312,7 @@ namespace ValvaNia.ElectrodeDrawing
                     }
                     em.CenPoints.Add(ec.EndCenter);
                 }
-                EDMElectrodeCenterPoints.Add(em);
+                if (em != null) EDMElectrodeCenterPoints.Add(em);
             }
             ParentDrawingData.DisplayPart.WCS.SetOriginAndMatrix(this.SheetCoordinates.OriginPoint, SheetCoordinates.PartM3x3);
 

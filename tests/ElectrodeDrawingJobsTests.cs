@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using NXOpen;
 using NXOpen.BlockStyler;
 using ValvaNia.ElectrodeContactSurfaceAnalysis;
@@ -59,7 +60,7 @@ namespace Tests
         /// MultiElectrodeDrawingData.CheckData all but ValidateWorkpieceCenter (the centre is
         /// accepted): its layers and the view check; then the drawing helper.
         /// </summary>
-        private static void Draw()
+        private static MultiElectrodeDrawingData Draw()
         {
             var state = new OriginalPartStaus();
             var multiData = new MultiElectrodeDrawingData { OriginalPartState = state };
@@ -75,6 +76,7 @@ namespace Tests
             Assert.All(multiData.DrawingDatas, d => Assert.True(d.CalculateView()));
             Call(New("ElectrodeDrawingHelper", multiData), "GoToDrawing");
             state.ToOrigianlState();
+            return multiData;
         }
 
         private const string DrawingAnswers = "[ElectrodeDrawingDialog]\ntoggleElectrodeDrawing = yes\ntoggleContactSurface = no\n";
@@ -123,6 +125,38 @@ namespace Tests
                 string saved = run.Read("parts/M100.prt");
                 Assert.Contains("sheet M100-E1", saved);
                 Assert.Contains("sheet M100-E2", saved);
+            }
+        }
+
+        /// <summary>An electrode of ElectrodeInfoJobsTests (x0 to x0 + 10, top 30) moved by dy in Y.</summary>
+        private static string Electrode(int number, int x0, int dy)
+        {
+            string e = (string)typeof(ElectrodeInfoJobsTests).GetMethod("Electrode", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "E" + number, x0, x0 + 10, 30 });
+            e = Regex.Replace(e, @"(box \S+) (\S+) (\S+ \S+) (\S+)", m => m.Groups[1].Value + " " + (int.Parse(m.Groups[2].Value) + dy) + " " + m.Groups[3].Value + " " + (int.Parse(m.Groups[4].Value) + dy));
+            return Regex.Replace(e, @"(point \S+) (\S+)", m => m.Groups[1].Value + " " + (int.Parse(m.Groups[2].Value) + dy));
+        }
+
+        /// <summary>Electrode_Drawing past the centre prompt, the EDM list alone, with five more
+        /// electrodes right of the part and to the back (and one to the front, so that the right
+        /// side stays balanced): more right-back bubbles than rows fit in half the top view, so
+        /// their column wraps into a second one.</summary>
+        [Fact]
+        public void ElectrodeDrawing_EdmList_MoreRightBackBubblesThanFit_WrapIntoASecondColumn()
+        {
+            using (var run = new JobRun())
+            {
+                run.File("parts/M100.prt", MouldPart() + Electrode(3, 55, 10) + Electrode(4, 65, 20) + Electrode(5, 75, 30) + Electrode(6, 85, 40) + Electrode(7, 90, 50) + Electrode(8, 65, -30));
+                run.Answers("[ElectrodeDrawingDialog]\ntoggleElectrodeDrawing = no\ntoggleAssemblyDrawing = yes\ntoggleContactSurface = no\n");
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Open();
+                    EDMListSheetData sheet = Draw().DrawingDatas[0].AsmListSheets[0];
+                    var rightBack = sheet.EDMElectrodeCenterPoints.Where(c => c.EDMListDirection == GalnoZo.EDMListDirectionEnum.RightBack).Select(c => c.ElectrodeSortID).ToList();
+                    var bubbles = sheet.Views.SelectMany(v => v.LeaderNoteObjects).Where(n => rightBack.Contains(n.LabelText)).ToList();
+                    Assert.Equal(5, bubbles.Count);
+                    Assert.Equal(2, bubbles.Select(n => n.TextPoint.X).Distinct().Count());
+                });
             }
         }
 

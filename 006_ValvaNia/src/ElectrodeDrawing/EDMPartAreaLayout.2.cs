@@ -529,7 +529,7 @@ namespace ValvaNia.ElectrodeDrawing
                 case EDMListDirectionEnum.RightRear:
                     locX = scaleLength + 0.04;
                     locY = lineHeight + 0;
-                    locY = CalcPositionY(ref locX, locY, -textSpace, asmSheet.Y_EDMBackRights.Count);
+                    locY = CalcPositionY(ref locX, locY, -textSpace, asmSheet.X_EDMRightBacks.Count);
                     leaderNoteObject.LocationType = LeaderNoteBase.LeaderSide.Right;
                     break;
                 default:

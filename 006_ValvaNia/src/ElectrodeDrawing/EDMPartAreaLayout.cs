@@ -592,7 +592,7 @@ namespace ValvaNia.ElectrodeDrawing
                 case EDMListDirectionEnum.RightBack:
                     px = globalOffsetCenter + 0.04;
                     py = offCenterText;
-                    py = GetY(ref px, py, -numRange, asmSheetData.Y_EDMBackRights.Count);
+                    py = GetY(ref px, py, -numRange, asmSheetData.X_EDMRightBacks.Count);
                     leadObj.LocationType = LeaderNoteObject.LeaderSide.Right;
                     break;
                 default:

@@ -128,6 +128,29 @@ namespace Tests
             }
         }
 
+        /// <summary>Electrode_Drawing past the centre prompt with a second body of M100-E1 that has
+        /// no datum faces: that body is left out of E1's sheet, and both electrodes are drawn.</summary>
+        [Fact]
+        public void ElectrodeDrawing_ASecondBodyOfAnElectrodeWithoutDatumFaces_IsLeftOut_TheElectrodeIsDrawn()
+        {
+            using (var run = new JobRun())
+            {
+                string copy = "body E1B\n  layer 10\n  box 60 -10 -5 80 10 30\n  attribute string IsElectrode = YES\n  attribute string Electorde_ID = M100-E1\n  attribute string Object_Type = GeneralElectrode\n  attribute string Mould_ID = M100\n";
+                run.File("parts/M100.prt", MouldPart() + copy);
+                run.Answers(DrawingAnswers);
+                run.Run();
+                SettingsJobsTests.InHost(run, () =>
+                {
+                    Part display = Open();
+                    Draw();
+                    display.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
+                });
+                string saved = run.Read("parts/M100.prt");
+                Assert.Contains("sheet M100-E1", saved);
+                Assert.Contains("sheet M100-E2", saved);
+            }
+        }
+
         /// <summary>An electrode of ElectrodeInfoJobsTests (x0 to x0 + 10, top 30) moved by dy in Y.</summary>
         private static string Electrode(int number, int x0, int dy)
         {

@@ -291,7 +291,7 @@ namespace ValvaNia.ElectrodeDrawing
                     list2.Add(electrodeBodyData);
                 }
             }
-            bool flag4 = list2.Count > 1;
+            bool flag4 = list2.Count > 0;
             if (flag4)
             {
                 // After sorting, the first body is the main electrode and the others are erased

@@ -303,10 +303,10 @@ namespace ValvaNia.ElectrodeDrawing
 
             }
 
-            // With several bodies, they are sorted by position and ElectrodeNxObjects is rebuilt
-            // in that order. The first body leads the sheet, and all the others are erased. A
-            // single body is left as it is and nothing is erased.
-            if (eleDatas.Count > 1)
+            // The bodies with a back orientation are sorted by position and ElectrodeNxObjects is
+            // rebuilt from them in that order, so a body without one is left out. The first body
+            // leads the sheet, and all the others are erased; a single body has nothing erased.
+            if (eleDatas.Count > 0)
             {
                 eleDatas.Sort(new NxEleBodyPositionCompare(sheet.SheetCoordinates.PartM3x3));
                 sheet.ElectrodeNxObjects.Clear();

@@ -170,6 +170,33 @@ namespace Tests
             }
         }
 
+        /// <summary>Export with the JMML files split by material: rough and fine of copper, semi of
+        /// graphite. The semi stage gets a graphite file of its own; the copper file keeps rough
+        /// and fine.</summary>
+        [Fact]
+        public void Export_JmmlSplitByMaterial_WritesTheSemiStageToItsOwnMaterialsFile()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", MouldPart()
+                    .Replace("Semi_Finish_Count = 0", "Semi_Finish_Count = 1").Replace("Semi_Finish_Materials = \n", "Semi_Finish_Materials = GR\n"));
+                // The settings as the label designer saves them, with the JMML output split by material.
+                run.Answers("[LabelPositionDesignerDialog]\n");
+                run.Run(part, "Mt_Label_Position_Designer");
+                run.File("application/Config.xml", run.Read("application/Config.xml")
+                    .Replace("<OutPropertyToJmml>false", "<OutPropertyToJmml>true").Replace("<JmmlSplitMatrial>false", "<JmmlSplitMatrial>true"));
+                run.Answers(ExportAnswers);
+                string output = run.Run(part, "Mt_Electrode_Export");
+
+                string copper = run.Read("parts/M100/Part/jmml/CUM100-E1.jmml"), graphite = run.Read("parts/M100/Part/jmml/GRM100-E1.jmml");
+                Assert.True(copper != null && graphite != null, output);
+                Assert.Contains("ELECTRODE_RSF=1,0.15,0,0,1,0.05", copper);
+                Assert.Contains("ELECTRODE_MATERIAL=CU", copper);
+                Assert.Contains("ELECTRODE_RSF=0,0,1,0,0,0", graphite);
+                Assert.Contains("ELECTRODE_MATERIAL=GR", graphite);
+            }
+        }
+
         [Fact]
         public void EditElectrodeInformation_NewMouldIdIsWhatExportWrites_DeletedLocalDataIsGone()
         {

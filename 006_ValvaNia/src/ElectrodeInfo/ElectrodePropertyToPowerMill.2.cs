@@ -25,6 +25,7 @@ namespace ValvaNia.ElectrodeInfo
             RS,
             SF,
             All,
+            RF,
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace ValvaNia.ElectrodeInfo
             RS = 3, //织粗中
             SF = 4, //织中精
             All = 5, //织所有
+            RF = 6, //织粗精
         }
         
         /// <summary>

@@ -54,13 +54,23 @@ namespace ValvaNia.ElectrodeInfo
                 {
                     if (!string.IsNullOrEmpty(routMaterial) && !string.IsNullOrEmpty(semi_Finish_Materials) && !string.IsNullOrEmpty(fine_Materials))
                     {
-                        // Because && binds tighter than ||, this branch runs whenever rough equals
-                        // fine, whatever the semi-finish material is. All stages then go into one
-                        // file named after the rough material.
-                        if (routMaterial == semi_Finish_Materials && routMaterial == fine_Materials || routMaterial == fine_Materials)
+                        // All three stages share a material: they go into one file named after it.
+                        if (routMaterial == semi_Finish_Materials && routMaterial == fine_Materials)
                         {
                             result = ReplaceTemplate(editTemplate);
                             WriteFile(result, routMaterial);
+                        }
+                        else if (routMaterial == fine_Materials)
+                        {
+                            // Rough and fine share a material: rough plus fine go in one file, and
+                            // semi-finish goes in another.
+                            tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.RF);
+                            result = ReplaceTemplate(tempValues);
+                            WriteFile(result, routMaterial);
+
+                            tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.S);
+                            result = ReplaceTemplate(tempValues);
+                            WriteFile(result, semi_Finish_Materials);
                         }
                         else if (routMaterial == semi_Finish_Materials)
                         {
@@ -133,8 +143,9 @@ namespace ValvaNia.ElectrodeInfo
 
         /// <summary>
         /// Returns a copy of the template in which the gaps and counts of the excluded stages are
-        /// set to "0". The Materials placeholder is replaced with the rough or fine material,
-        /// depending on which group is written. Other placeholders are left for ReplaceTemplate.
+        /// set to "0". The Materials placeholder is replaced with the rough, semi-finish or fine
+        /// material, depending on which group is written. Other placeholders are left for
+        /// ReplaceTemplate.
         /// </summary>
         private List<string> GetSearchLine(List<string> lines, OutInfoTypeEnum outInfoType)
         {
@@ -175,6 +186,17 @@ namespace ValvaNia.ElectrodeInfo
                                 }
                                 break;
 
+                            case OutInfoTypeEnum.S:
+                                if (getValue.Equals("Rough_Count", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Rough_Gap", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Fine_Count", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Fine_Gap", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    tempStr = tempStr.Replace(oldValue, "0");
+                                }
+                                if (getValue.Equals("Materials", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    tempStr = tempStr.Replace(oldValue, this.ElectrodeProperty.Semi_Finish_Materials);
+                                }
+                                break;
+
                             case OutInfoTypeEnum.F:
                                 if (getValue.Equals("Rough_Count", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Rough_Gap", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Semi_Finish_Count", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Semi_Finish_Gap", StringComparison.OrdinalIgnoreCase))
                                 {
@@ -205,6 +227,17 @@ namespace ValvaNia.ElectrodeInfo
                                 if (getValue.Equals("Materials", StringComparison.OrdinalIgnoreCase))
                                 {
                                     tempStr = tempStr.Replace(oldValue, this.ElectrodeProperty.Fine_Materials);
+                                }
+                                break;
+
+                            case OutInfoTypeEnum.RF:
+                                if (getValue.Equals("Semi_Finish_Count", StringComparison.OrdinalIgnoreCase) || getValue.Equals("Semi_Finish_Gap", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    tempStr = tempStr.Replace(oldValue, "0");
+                                }
+                                if (getValue.Equals("Materials", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    tempStr = tempStr.Replace(oldValue, this.ElectrodeProperty.Rough_Materials);
                                 }
                                 break;
                         }

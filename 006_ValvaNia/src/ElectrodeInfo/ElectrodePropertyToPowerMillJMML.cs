@@ -70,12 +70,22 @@ namespace ValvaNia.ElectrodeInfo
                     if (!string.IsNullOrEmpty(rgeMaterials) && !string.IsNullOrEmpty(sfMaterials) &&
                         !string.IsNullOrEmpty(fgeMaterials))
                     {
-                        //粗精电极材料一样
-                        if (rgeMaterials == sfMaterials && rgeMaterials == fgeMaterials ||
-                            (rgeMaterials != sfMaterials && rgeMaterials == fgeMaterials))
+                        //粗中精电极材料一样
+                        if (rgeMaterials == sfMaterials && rgeMaterials == fgeMaterials)
                         {
                             fileString = ReplaceTemplate(this.JmmlTemplateInfos, xtFullName);
                             WeiteFileJmml(fileString, rgeMaterials);
+                        }
+                        //粗精电极材料一样，中电极材料不同
+                        else if (rgeMaterials == fgeMaterials)
+                        {
+                            reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.RF);
+                            fileString = ReplaceTemplate(reDatas, xtFullName);
+                            WeiteFileJmml(fileString, rgeMaterials);
+
+                            reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.S);
+                            fileString = ReplaceTemplate(reDatas, xtFullName);
+                            WeiteFileJmml(fileString, sfMaterials);
                         }
                         else if (rgeMaterials == sfMaterials)
                         {
@@ -227,6 +237,21 @@ namespace ValvaNia.ElectrodeInfo
                                 }
 
                                 break;
+                            case OutInfoTypeEnum.S:
+                                if (matchValue.Equals("Rough_Count", StringComparison.OrdinalIgnoreCase)
+                                    || matchValue.Equals("Rough_Gap", StringComparison.OrdinalIgnoreCase)
+                                    || matchValue.Equals("Fine_Count", StringComparison.OrdinalIgnoreCase)
+                                    || matchValue.Equals("Fine_Gap", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    reString = reString.Replace(macthText, "0");
+                                }
+
+                                if (matchValue.Equals("Materials", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    reString = reString.Replace(macthText, this.ElectrodeProperty.Semi_Finish_Materials);
+                                }
+
+                                break;
                             case OutInfoTypeEnum.F:
                                 if (matchValue.Equals("Rough_Count", StringComparison.OrdinalIgnoreCase)
                                     || matchValue.Equals("Rough_Gap", StringComparison.OrdinalIgnoreCase)
@@ -265,6 +290,19 @@ namespace ValvaNia.ElectrodeInfo
                                 if (matchValue.Equals("Materials", StringComparison.OrdinalIgnoreCase))
                                 {
                                     reString = reString.Replace(macthText, this.ElectrodeProperty.Fine_Materials);
+                                }
+
+                                break;
+                            case OutInfoTypeEnum.RF:
+                                if (matchValue.Equals("Semi_Finish_Count", StringComparison.OrdinalIgnoreCase)
+                                    || matchValue.Equals("Semi_Finish_Gap", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    reString = reString.Replace(macthText, "0");
+                                }
+
+                                if (matchValue.Equals("Materials", StringComparison.OrdinalIgnoreCase))
+                                {
+                                    reString = reString.Replace(macthText, this.ElectrodeProperty.Rough_Materials);
                                 }
 
                                 break;

@@ -170,16 +170,17 @@ namespace Tests
             }
         }
 
-        /// <summary>Export with the JMML files split by material: rough and fine of copper, semi of
-        /// graphite. The semi stage gets a graphite file of its own; the copper file keeps rough
-        /// and fine.</summary>
+        /// <summary>Export with the JMML files split by material: E1's rough and fine of copper, semi
+        /// of graphite; E2's fine of copper-tungsten. The semi stage gets a graphite file of its own;
+        /// E1's copper file keeps rough and fine, E2's each stage in its material's file.</summary>
         [Fact]
         public void Export_JmmlSplitByMaterial_WritesTheSemiStageToItsOwnMaterialsFile()
         {
             using (var run = new JobRun())
             {
-                string part = run.File("parts/M100.prt", MouldPart()
-                    .Replace("Semi_Finish_Count = 0", "Semi_Finish_Count = 1").Replace("Semi_Finish_Materials = \n", "Semi_Finish_Materials = GR\n"));
+                string text = MouldPart().Replace("Semi_Finish_Count = 0", "Semi_Finish_Count = 1").Replace("Semi_Finish_Materials = \n", "Semi_Finish_Materials = GR\n");
+                int e2 = text.IndexOf("body E2", StringComparison.Ordinal);
+                string part = run.File("parts/M100.prt", text.Substring(0, e2) + text.Substring(e2).Replace("Fine_Materials = CU", "Fine_Materials = CUW"));
                 // The settings as the label designer saves them, with the JMML output split by material.
                 run.Answers("[LabelPositionDesignerDialog]\n");
                 run.Run(part, "Mt_Label_Position_Designer");
@@ -194,6 +195,9 @@ namespace Tests
                 Assert.Contains("ELECTRODE_MATERIAL=CU", copper);
                 Assert.Contains("ELECTRODE_RSF=0,0,1,0,0,0", graphite);
                 Assert.Contains("ELECTRODE_MATERIAL=GR", graphite);
+                Assert.Contains("ELECTRODE_RSF=1,0.15,0,0,0,0", run.Read("parts/M100/Part/jmml/CUM100-E2.jmml"));
+                Assert.Contains("ELECTRODE_MATERIAL=GR", run.Read("parts/M100/Part/jmml/GRM100-E2.jmml") ?? output);
+                Assert.Contains("ELECTRODE_RSF=0,0,0,0,1,0.05", run.Read("parts/M100/Part/jmml/CUWM100-E2.jmml"));
             }
         }
 

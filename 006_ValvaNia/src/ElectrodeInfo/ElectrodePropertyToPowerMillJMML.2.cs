@@ -84,16 +84,30 @@ namespace ValvaNia.ElectrodeInfo
                             result = ReplaceTemplate(tempValues);
                             WriteFile(result, fine_Materials);
                         }
-                        else
+                        else if (semi_Finish_Materials == fine_Materials)
                         {
-                            // Here rough differs from both other stages. Semi-finish is written
-                            // with fine under the fine material, even when semi-finish differs
-                            // from fine.
+                            // Here rough differs from both other stages, and semi-finish shares
+                            // fine's material: semi-finish is written with fine under it.
                             tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.R);
                             result = ReplaceTemplate(tempValues);
                             WriteFile(result, routMaterial);
 
                             tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.SF);
+                            result = ReplaceTemplate(tempValues);
+                            WriteFile(result, fine_Materials);
+                        }
+                        else
+                        {
+                            // Each stage has a material of its own, and a file of its own.
+                            tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.R);
+                            result = ReplaceTemplate(tempValues);
+                            WriteFile(result, routMaterial);
+
+                            tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.S);
+                            result = ReplaceTemplate(tempValues);
+                            WriteFile(result, semi_Finish_Materials);
+
+                            tempValues = GetSearchLine(editTemplate, OutInfoTypeEnum.F);
                             result = ReplaceTemplate(tempValues);
                             WriteFile(result, fine_Materials);
                         }

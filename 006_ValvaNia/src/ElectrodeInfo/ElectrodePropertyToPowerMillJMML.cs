@@ -97,13 +97,28 @@ namespace ValvaNia.ElectrodeInfo
                             fileString = ReplaceTemplate(reDatas, xtFullName);
                             WeiteFileJmml(fileString, fgeMaterials);
                         }
-                        else
+                        else if (sfMaterials == fgeMaterials)
                         {
                             reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.R);
                             fileString = ReplaceTemplate(reDatas, xtFullName);
                             WeiteFileJmml(fileString, rgeMaterials);
 
                             reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.SF);
+                            fileString = ReplaceTemplate(reDatas, xtFullName);
+                            WeiteFileJmml(fileString, fgeMaterials);
+                        }
+                        //粗中精电极材料各不相同
+                        else
+                        {
+                            reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.R);
+                            fileString = ReplaceTemplate(reDatas, xtFullName);
+                            WeiteFileJmml(fileString, rgeMaterials);
+
+                            reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.S);
+                            fileString = ReplaceTemplate(reDatas, xtFullName);
+                            WeiteFileJmml(fileString, sfMaterials);
+
+                            reDatas = ReplaceTypeTemplate(this.JmmlTemplateInfos, OutInfoTypeEnum.F);
                             fileString = ReplaceTemplate(reDatas, xtFullName);
                             WeiteFileJmml(fileString, fgeMaterials);
                         }

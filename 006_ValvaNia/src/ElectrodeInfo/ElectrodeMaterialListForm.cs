@@ -300,7 +300,7 @@ namespace ValvaNia.ElectrodeInfo
                 {
                     newColumn.ReadOnly = true;
                 }
-                newColumn.DisplayIndex = 12;
+                newColumn.DisplayIndex = i;
                 if (!(newColumn is DataGridViewImageColumn))
                 {
                     // Programmatic mode leaves sorting to ColumnHeaderMouseClick. Image columns

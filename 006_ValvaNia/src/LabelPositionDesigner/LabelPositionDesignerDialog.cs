@@ -180,12 +180,13 @@ namespace ValvaNia.LabelPositionDesigner
             try
             {
                 // Edit means this instance is closing after Generate Preview. Clearing here would
-                // delete the notes that ShowDialog is about to reopen the dialog for.
+                // delete the notes that ShowDialog is about to reopen the dialog for, and the Edit
+                // result stays for ShowDialog to see.
                 if (DialogResult != DialogResultEnum.Edit)
                 {
                     ClearPreviewLabels();
+                    DialogResult = DialogResultEnum.Cancel;
                 }
-                DialogResult = DialogResultEnum.Cancel;
             }
             catch (Exception e)
             {

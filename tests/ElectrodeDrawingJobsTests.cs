@@ -105,38 +105,18 @@ namespace Tests
             }
         }
 
-        /// <summary>Electrode_Drawing past the centre prompt with a third electrode body that has no
-        /// datum faces: it is left out and the other electrodes are drawn.</summary>
-        [Fact]
-        public void ElectrodeDrawing_AnElectrodeWithoutDatumFaces_IsLeftOut_TheOthersAreDrawn()
+        /// <summary>Electrode_Drawing past the centre prompt with an electrode body that has no datum
+        /// faces, either a third electrode (M100-E3) or a second body of M100-E1: that body is left
+        /// out and the electrodes are drawn.</summary>
+        [Theory]
+        [InlineData("E3", 11, "M100-E3")]
+        [InlineData("E1B", 10, "M100-E1")]
+        public void ElectrodeDrawing_ABodyWithoutDatumFaces_IsLeftOut_TheElectrodesAreDrawn(string body, int layer, string electrodeId)
         {
             using (var run = new JobRun())
             {
-                string e3 = "body E3\n  layer 11\n  box 60 -10 -5 80 10 30\n  attribute string IsElectrode = YES\n  attribute string Electorde_ID = M100-E3\n  attribute string Object_Type = GeneralElectrode\n  attribute string Mould_ID = M100\n";
-                run.File("parts/M100.prt", MouldPart() + e3);
-                run.Answers(DrawingAnswers);
-                run.Run();
-                SettingsJobsTests.InHost(run, () =>
-                {
-                    Part display = Open();
-                    Draw();
-                    display.Save(BasePart.SaveComponents.False, BasePart.CloseAfterSave.False);
-                });
-                string saved = run.Read("parts/M100.prt");
-                Assert.Contains("sheet M100-E1", saved);
-                Assert.Contains("sheet M100-E2", saved);
-            }
-        }
-
-        /// <summary>Electrode_Drawing past the centre prompt with a second body of M100-E1 that has
-        /// no datum faces: that body is left out of E1's sheet, and both electrodes are drawn.</summary>
-        [Fact]
-        public void ElectrodeDrawing_ASecondBodyOfAnElectrodeWithoutDatumFaces_IsLeftOut_TheElectrodeIsDrawn()
-        {
-            using (var run = new JobRun())
-            {
-                string copy = "body E1B\n  layer 10\n  box 60 -10 -5 80 10 30\n  attribute string IsElectrode = YES\n  attribute string Electorde_ID = M100-E1\n  attribute string Object_Type = GeneralElectrode\n  attribute string Mould_ID = M100\n";
-                run.File("parts/M100.prt", MouldPart() + copy);
+                string extra = "body " + body + "\n  layer " + layer + "\n  box 60 -10 -5 80 10 30\n  attribute string IsElectrode = YES\n  attribute string Electorde_ID = " + electrodeId + "\n  attribute string Object_Type = GeneralElectrode\n  attribute string Mould_ID = M100\n";
+                run.File("parts/M100.prt", MouldPart() + extra);
                 run.Answers(DrawingAnswers);
                 run.Run();
                 SettingsJobsTests.InHost(run, () =>

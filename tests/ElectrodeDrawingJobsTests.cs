@@ -134,7 +134,7 @@ namespace Tests
         /// <summary>An electrode of ElectrodeInfoJobsTests (x0 to x0 + 10, top 30) moved by dy in Y.</summary>
         private static string Electrode(int number, int x0, int dy)
         {
-            string e = (string)typeof(ElectrodeInfoJobsTests).GetMethod("Electrode", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "E" + number, x0, x0 + 10, 30 });
+            string e = ElectrodeInfoJobsTests.Electrode("E" + number, x0, x0 + 10, 30);
             e = Regex.Replace(e, @"(box \S+) (\S+) (\S+ \S+) (\S+)", m => m.Groups[1].Value + " " + (int.Parse(m.Groups[2].Value) + dy) + " " + m.Groups[3].Value + " " + (int.Parse(m.Groups[4].Value) + dy));
             return Regex.Replace(e, @"(point \S+) (\S+)", m => m.Groups[1].Value + " " + (int.Parse(m.Groups[2].Value) + dy));
         }
@@ -175,7 +175,7 @@ namespace Tests
         {
             using (var run = new JobRun())
             {
-                string e3 = (string)typeof(ElectrodeInfoJobsTests).GetMethod("Electrode", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { "E3", -80, -60, 10 });
+                string e3 = ElectrodeInfoJobsTests.Electrode("E3", -80, -60, 10);
                 string part = run.File("parts/M100.prt", MouldPart() + e3.Replace("    type planar", "    color 145\n    type planar"));
                 run.Answers("[ElectrodeContactSurfaceAnalysisDialog]\nenumAnalysisType = " + analysisType + "\ntoggleElectrodeInterferenceCheck = yes\n");
                 string output = run.Run(part, "Mt_Electrode_Contact_Surface_Analyze");

@@ -40,7 +40,7 @@ namespace Tests
                 + (attribute == null ? "" : "    attribute integer " + attribute + " = 1\n");
         }
 
-        private static string Electrode(string name, int x0, int x1, int top)
+        internal static string Electrode(string name, int x0, int x1, int top)
         {
             var values = new System.Collections.Generic.Dictionary<string, string>
             {

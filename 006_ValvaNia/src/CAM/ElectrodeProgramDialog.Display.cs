@@ -533,131 +533,131 @@ namespace ValvaNia.CAM
             UFSession ufSession = UFSession.GetUFSession();
             NXOpen.CAM.MillOperationBuilder builder = OperationHelper.GetOperationBuilder(ncOperation as MillOperation);
             // An empty cell counts as 0. Other text is parsed with double.Parse in the current
-            // culture.
+            // culture; text that is no number is reported below and leaves the value as it was.
             if (editText == "")
             {
                 editText = "0";
             }
-            if (column == ElectrodeProgramRes.Side_Stock)
+            try
             {
-                operationItemData.PartSideStock = double.Parse(editText);
-                builder.CutParameters.PartStock.Value = operationItemData.PartSideStock;
-            }
-
-            else if (column == ElectrodeProgramRes.Floor_Stock)
-            {
-                operationItemData.PartFloorStock = double.Parse(editText);
-                builder.CutParameters.FloorStock.Value = operationItemData.PartFloorStock;
-            }
-
-            else if (column == ElectrodeProgramRes.Tolerance)
-            {
-                operationItemData.Tolerance = double.Parse(editText);
-                double[] tol = new double[] { operationItemData.Tolerance, operationItemData.Tolerance };
-                // Tolerance is written straight to the operation tag through the UF parameter API
-                // as a pair, with the same value twice, not through the builder.
-                ufSession.Param.Set2dValue(ncOperation.Tag, 109, tol);
-
-            }
-            else if (column == ElectrodeProgramRes.Stepover)
-            {
-                operationItemData.Stepover = double.Parse(editText);
-                NXOpen.UF.UFSession.GetUFSession().Obj.AskTypeAndSubtype(ncOperation.Tag, out _, out var realSubType);
-                // Subtype 210 is edited through a surface contour builder. Both the area-milling
-                // stepover and the flow non-steep stepover get the value.
-                if (realSubType == 210)
+                if (column == ElectrodeProgramRes.Side_Stock)
                 {
-                    var surfaceContourBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(ncOperation);
-                    surfaceContourBuilder.DmareaMillingBuilder.StepoverBuilder.DistanceBuilder.Value = operationItemData.Stepover;
-                    surfaceContourBuilder.FlowBuilder.NonSteepCutting.Stepover.DistanceBuilder.Value = operationItemData.Stepover;
-                    surfaceContourBuilder.Commit();
-                    surfaceContourBuilder.Destroy();
+                    operationItemData.PartSideStock = double.Parse(editText);
+                    builder.CutParameters.PartStock.Value = operationItemData.PartSideStock;
                 }
-                else
+
+                else if (column == ElectrodeProgramRes.Floor_Stock)
                 {
-                    // For other subtypes, StepoverType picks which UF parameter receives the
-                    // value: one for ToolFlat, the other for every other type.
-                    if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
-                        ufSession.Param.SetDoubleValue(ncOperation.Tag, 272, operationItemData.Stepover);
-                    else
-                        ufSession.Param.SetDoubleValue(ncOperation.Tag, 273, operationItemData.Stepover);
+                    operationItemData.PartFloorStock = double.Parse(editText);
+                    builder.CutParameters.FloorStock.Value = operationItemData.PartFloorStock;
                 }
-            }
-            else if (column == ElectrodeProgramRes.Depth_of_Cut)
-            {
-                operationItemData.DepthPerCut = double.Parse(editText);
-                NXOpen.UF.UFSession.GetUFSession().Obj.AskTypeAndSubtype(ncOperation.Tag, out _, out var realSubType);
-                // Depth edits on subtypes not listed here, or edits that throw, change only the
-                // item data.
-                try
+
+                else if (column == ElectrodeProgramRes.Tolerance)
                 {
+                    operationItemData.Tolerance = double.Parse(editText);
+                    double[] tol = new double[] { operationItemData.Tolerance, operationItemData.Tolerance };
+                    // Tolerance is written straight to the operation tag through the UF parameter API
+                    // as a pair, with the same value twice, not through the builder.
+                    ufSession.Param.Set2dValue(ncOperation.Tag, 109, tol);
+
+                }
+                else if (column == ElectrodeProgramRes.Stepover)
+                {
+                    operationItemData.Stepover = double.Parse(editText);
+                    NXOpen.UF.UFSession.GetUFSession().Obj.AskTypeAndSubtype(ncOperation.Tag, out _, out var realSubType);
+                    // Subtype 210 is edited through a surface contour builder. Both the area-milling
+                    // stepover and the flow non-steep stepover get the value.
                     if (realSubType == 210)
                     {
                         var surfaceContourBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(ncOperation);
-                        // The step type is forced to Distance before the value is set, so the
-                        // number is read as a distance.
-                        surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.StepoverType = NXOpen.CAM.StepoverBuilder.StepoverTypes.Distance;
-                        surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                        surfaceContourBuilder.DmareaMillingBuilder.StepoverBuilder.DistanceBuilder.Value = operationItemData.Stepover;
+                        surfaceContourBuilder.FlowBuilder.NonSteepCutting.Stepover.DistanceBuilder.Value = operationItemData.Stepover;
                         surfaceContourBuilder.Commit();
                         surfaceContourBuilder.Destroy();
                     }
-                    else if (realSubType == 261)
+                    else
                     {
-                        var faceMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(ncOperation);
-                        faceMillingBuilder.DepthPerCut.Value = operationItemData.DepthPerCut;
-                        faceMillingBuilder.Commit();
-                        faceMillingBuilder.Destroy();
-                    }
-                    else if (realSubType == 110)
-                    {
-                        var planarMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(ncOperation);
-                        planarMillingBuilder.CutLevel.CommonDepth.Value = operationItemData.DepthPerCut;
-                        planarMillingBuilder.Commit();
-                        planarMillingBuilder.Destroy();
-                    }
-                    else if (realSubType == 260)
-                    {
-                        var cavityMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(ncOperation);
-                        // Order matters for cavity milling: reset the cut levels, switch to common
-                        // depth, make the step a single distance value, set it, then
-                        // ApplyGlobalDepthPerCut to push it onto the levels before Commit.
-                        cavityMillingBuilder.CutLevel.InitializeData();
-                        cavityMillingBuilder.CutLevel.CutLevelType = NXOpen.CAM.CutLevel.Types.CommonDepth;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.StepoverType = NXOpen.CAM.StepoverBuilder.StepoverTypes.Distance;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = NXOpen.CAM.ParamValueIntent.Single;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.InheritanceStatus = true;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
-                        cavityMillingBuilder.CutLevel.ApplyGlobalDepthPerCut();
-                        cavityMillingBuilder.Commit();
-                        cavityMillingBuilder.Destroy();
-
-                    }
-                    else if (realSubType == 263)
-                    {
-                        var zLevelMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(ncOperation);
-                        zLevelMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
-                        zLevelMillingBuilder.Commit();
-                        zLevelMillingBuilder.Destroy();
+                        // For other subtypes, StepoverType picks which UF parameter receives the
+                        // value: one for ToolFlat, the other for every other type.
+                        if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
+                            ufSession.Param.SetDoubleValue(ncOperation.Tag, 272, operationItemData.Stepover);
+                        else
+                            ufSession.Param.SetDoubleValue(ncOperation.Tag, 273, operationItemData.Stepover);
                     }
                 }
-                catch (Exception)
+                else if (column == ElectrodeProgramRes.Depth_of_Cut)
                 {
+                    operationItemData.DepthPerCut = double.Parse(editText);
+                    NXOpen.UF.UFSession.GetUFSession().Obj.AskTypeAndSubtype(ncOperation.Tag, out _, out var realSubType);
+                    // Depth edits on subtypes not listed here, or edits that throw, change only the
+                    // item data.
+                    try
+                    {
+                        if (realSubType == 210)
+                        {
+                            var surfaceContourBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(ncOperation);
+                            // The step type is forced to Distance before the value is set, so the
+                            // number is read as a distance.
+                            surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.StepoverType = NXOpen.CAM.StepoverBuilder.StepoverTypes.Distance;
+                            surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                            surfaceContourBuilder.Commit();
+                            surfaceContourBuilder.Destroy();
+                        }
+                        else if (realSubType == 261)
+                        {
+                            var faceMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(ncOperation);
+                            faceMillingBuilder.DepthPerCut.Value = operationItemData.DepthPerCut;
+                            faceMillingBuilder.Commit();
+                            faceMillingBuilder.Destroy();
+                        }
+                        else if (realSubType == 110)
+                        {
+                            var planarMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(ncOperation);
+                            planarMillingBuilder.CutLevel.CommonDepth.Value = operationItemData.DepthPerCut;
+                            planarMillingBuilder.Commit();
+                            planarMillingBuilder.Destroy();
+                        }
+                        else if (realSubType == 260)
+                        {
+                            var cavityMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(ncOperation);
+                            // Order matters for cavity milling: reset the cut levels, switch to common
+                            // depth, make the step a single distance value, set it, then
+                            // ApplyGlobalDepthPerCut to push it onto the levels before Commit.
+                            cavityMillingBuilder.CutLevel.InitializeData();
+                            cavityMillingBuilder.CutLevel.CutLevelType = NXOpen.CAM.CutLevel.Types.CommonDepth;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.StepoverType = NXOpen.CAM.StepoverBuilder.StepoverTypes.Distance;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = NXOpen.CAM.ParamValueIntent.Single;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.InheritanceStatus = true;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                            cavityMillingBuilder.CutLevel.ApplyGlobalDepthPerCut();
+                            cavityMillingBuilder.Commit();
+                            cavityMillingBuilder.Destroy();
+
+                        }
+                        else if (realSubType == 263)
+                        {
+                            var zLevelMillingBuilder = NXOpen.Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(ncOperation);
+                            zLevelMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                            zLevelMillingBuilder.Commit();
+                            zLevelMillingBuilder.Destroy();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+
+                }
+                else if (column == ElectrodeProgramRes.Spindle_Speed)
+                {
+                    operationItemData.SpindleSpeed = double.Parse(editText);
+                    builder.FeedsBuilder.SpindleRpmBuilder.Value = operationItemData.SpindleSpeed;
+                }
+                else if (column == ElectrodeProgramRes.Feed_Rate)
+                {
+                    operationItemData.FeedRate = double.Parse(editText);
+                    builder.FeedsBuilder.FeedCutBuilder.Value = operationItemData.FeedRate;
                 }
 
-            }
-            else if (column == ElectrodeProgramRes.Spindle_Speed)
-            {
-                operationItemData.SpindleSpeed = double.Parse(editText);
-                builder.FeedsBuilder.SpindleRpmBuilder.Value = operationItemData.SpindleSpeed;
-            }
-            else if (column == ElectrodeProgramRes.Feed_Rate)
-            {
-                operationItemData.FeedRate = double.Parse(editText);
-                builder.FeedsBuilder.FeedCutBuilder.Value = operationItemData.FeedRate;
-            }
-
-            try
-            {
                 // Depth and stepover edits are committed through their own builders or written
                 // through the UF parameter calls above, so the shared builder is committed only
                 // for the other columns. It is destroyed in every case.
@@ -668,7 +668,8 @@ namespace ValvaNia.CAM
             }
             catch (Exception ex)
             {
-                // Any commit failure is reported with the ParamCannotBeZero message.
+                // Any failure, text that is no number or a failed commit, is reported with the
+                // ParamCannotBeZero message.
                 theUI.NXMessageBox.Show(ElectrodeProgramRes.ParamCannotBeZero, NXMessageBox.DialogType.Error, ex.ToString());
             }
             finally

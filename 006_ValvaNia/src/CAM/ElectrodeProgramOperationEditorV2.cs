@@ -83,130 +83,131 @@ namespace ValvaNia.CAM
             {
                 editText = "0";
             }
-            if (columnTitle == ElectrodeProgramRes.Side_Stock)
-            {
-                operationItemData.PartSideStock = double.Parse(editText);
-                operationBuilder.CutParameters.PartStock.Value = operationItemData.PartSideStock;
-                // Side and floor stock are saved together as a pair, so each edit passes the other
-                // value along unchanged.
-                CamSchemeStockAttributeV2.Save(operation, operationItemData.PartSideStock, operationItemData.PartFloorStock);
-            }
-            else if (columnTitle == ElectrodeProgramRes.Floor_Stock)
-            {
-                operationItemData.PartFloorStock = double.Parse(editText);
-                operationBuilder.CutParameters.FloorStock.Value = operationItemData.PartFloorStock;
-                CamSchemeStockAttributeV2.Save(operation, operationItemData.PartSideStock, operationItemData.PartFloorStock);
-            }
-            else if (columnTitle == ElectrodeProgramRes.Tolerance)
-            {
-                operationItemData.Tolerance = double.Parse(editText);
-                // The same tolerance fills both entries of the 2D parameter, e.g. 0.01 gives
-                // {0.01, 0.01}.
-                double[] value = new double[]
-                {
-                            operationItemData.Tolerance,
-                            operationItemData.Tolerance
-                };
-                ufSession.Param.Set2dValue(operation.Tag, 109, value);
-            }
-            else if (columnTitle == ElectrodeProgramRes.Stepover)
-            {
-                operationItemData.Stepover = double.Parse(editText);
-                int operationType;
-                int operationSubtype;
-                UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out operationType, out operationSubtype);
-                // Subtype 210 goes through ApplyOperationStepover. Other subtypes write the value
-                // straight to one of two parameters, chosen by whether StepoverType is ToolFlat.
-                if (operationSubtype == 210)
-                {
-                    ElectrodeProgramHelperV2.ApplyOperationStepover(operation, operationItemData);
-                }
-                else if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
-                {
-                    ufSession.Param.SetDoubleValue(operation.Tag, 272, operationItemData.Stepover);
-                }
-                else
-                {
-                    ufSession.Param.SetDoubleValue(operation.Tag, 273, operationItemData.Stepover);
-                }
-            }
-            else if (columnTitle == ElectrodeProgramRes.Depth_of_Cut)
-            {
-                operationItemData.DepthPerCut = double.Parse(editText);
-                int operationType;
-                int operationSubtype;
-                UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out operationType, out operationSubtype);
-                // Each listed subtype gets its own builder, which is committed and destroyed
-                // inside its branch. For any other subtype the operation is left unchanged, while
-                // the item still holds the new depth.
-                try
-                {
-                    if (operationSubtype == 210)
-                    {
-                        SurfaceContourBuilder surfaceContourBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
-                        surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.StepoverType = StepoverBuilder.StepoverTypes.ConstantDepth;
-                        surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
-                        surfaceContourBuilder.Commit();
-                        surfaceContourBuilder.Destroy();
-                    }
-                    else if (operationSubtype == 261)
-                    {
-                        FaceMillingBuilder faceMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
-                        faceMillingBuilder.DepthPerCut.Value = operationItemData.DepthPerCut;
-                        faceMillingBuilder.Commit();
-                        faceMillingBuilder.Destroy();
-                    }
-                    else if (operationSubtype == 110)
-                    {
-                        PlanarMillingBuilder planarMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(operation);
-                        planarMillingBuilder.CutLevel.CommonDepth.Value = operationItemData.DepthPerCut;
-                        planarMillingBuilder.Commit();
-                        planarMillingBuilder.Destroy();
-                    }
-                    else if (operationSubtype == 260)
-                    {
-                        CavityMillingBuilder cavityMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
-                        // InitializeData runs before the level type and global depth are set.
-                        // ApplyGlobalDepthPerCut is called after the value is set and before
-                        // Commit.
-                        cavityMillingBuilder.CutLevel.InitializeData();
-                        cavityMillingBuilder.CutLevel.CutLevelType = CutLevel.Types.Automatic;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.StepoverType = StepoverBuilder.StepoverTypes.ConstantDepth;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = ParamValueIntent.Simple;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.InheritanceStatus = true;
-                        cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
-                        cavityMillingBuilder.CutLevel.ApplyGlobalDepthPerCut();
-                        cavityMillingBuilder.Commit();
-                        cavityMillingBuilder.Destroy();
-                    }
-                    else if (operationSubtype == 263)
-                    {
-                        ZLevelMillingBuilder zLev = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
-                        zLev.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
-                        zLev.Commit();
-                        zLev.Destroy();
-                    }
-                }
-                catch (Exception ex)
-                {
-                    _showParameterError(ex);
-                }
-            }
-            else if (columnTitle == ElectrodeProgramRes.Spindle_Speed)
-            {
-                operationItemData.SpindleSpeed = double.Parse(editText);
-                operationBuilder.FeedsBuilder.SpindleRpmBuilder.Value = operationItemData.SpindleSpeed;
-            }
-            else if (columnTitle == ElectrodeProgramRes.Feed_Rate)
-            {
-                operationItemData.FeedRate = double.Parse(editText);
-                operationBuilder.FeedsBuilder.FeedCutBuilder.Value = operationItemData.FeedRate;
-            }
             try
             {
+                if (columnTitle == ElectrodeProgramRes.Side_Stock)
+                {
+                    operationItemData.PartSideStock = double.Parse(editText);
+                    operationBuilder.CutParameters.PartStock.Value = operationItemData.PartSideStock;
+                    // Side and floor stock are saved together as a pair, so each edit passes the other
+                    // value along unchanged.
+                    CamSchemeStockAttributeV2.Save(operation, operationItemData.PartSideStock, operationItemData.PartFloorStock);
+                }
+                else if (columnTitle == ElectrodeProgramRes.Floor_Stock)
+                {
+                    operationItemData.PartFloorStock = double.Parse(editText);
+                    operationBuilder.CutParameters.FloorStock.Value = operationItemData.PartFloorStock;
+                    CamSchemeStockAttributeV2.Save(operation, operationItemData.PartSideStock, operationItemData.PartFloorStock);
+                }
+                else if (columnTitle == ElectrodeProgramRes.Tolerance)
+                {
+                    operationItemData.Tolerance = double.Parse(editText);
+                    // The same tolerance fills both entries of the 2D parameter, e.g. 0.01 gives
+                    // {0.01, 0.01}.
+                    double[] value = new double[]
+                    {
+                                operationItemData.Tolerance,
+                                operationItemData.Tolerance
+                    };
+                    ufSession.Param.Set2dValue(operation.Tag, 109, value);
+                }
+                else if (columnTitle == ElectrodeProgramRes.Stepover)
+                {
+                    operationItemData.Stepover = double.Parse(editText);
+                    int operationType;
+                    int operationSubtype;
+                    UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out operationType, out operationSubtype);
+                    // Subtype 210 goes through ApplyOperationStepover. Other subtypes write the value
+                    // straight to one of two parameters, chosen by whether StepoverType is ToolFlat.
+                    if (operationSubtype == 210)
+                    {
+                        ElectrodeProgramHelperV2.ApplyOperationStepover(operation, operationItemData);
+                    }
+                    else if (operationItemData.StepoverType == StepoverTypeEnum.ToolFlat)
+                    {
+                        ufSession.Param.SetDoubleValue(operation.Tag, 272, operationItemData.Stepover);
+                    }
+                    else
+                    {
+                        ufSession.Param.SetDoubleValue(operation.Tag, 273, operationItemData.Stepover);
+                    }
+                }
+                else if (columnTitle == ElectrodeProgramRes.Depth_of_Cut)
+                {
+                    operationItemData.DepthPerCut = double.Parse(editText);
+                    int operationType;
+                    int operationSubtype;
+                    UFSession.GetUFSession().Obj.AskTypeAndSubtype(operation.Tag, out operationType, out operationSubtype);
+                    // Each listed subtype gets its own builder, which is committed and destroyed
+                    // inside its branch. For any other subtype the operation is left unchanged, while
+                    // the item still holds the new depth.
+                    try
+                    {
+                        if (operationSubtype == 210)
+                        {
+                            SurfaceContourBuilder surfaceContourBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
+                            surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.StepoverType = StepoverBuilder.StepoverTypes.ConstantDepth;
+                            surfaceContourBuilder.DmareaMillingBuilder.SteepCutting.DepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                            surfaceContourBuilder.Commit();
+                            surfaceContourBuilder.Destroy();
+                        }
+                        else if (operationSubtype == 261)
+                        {
+                            FaceMillingBuilder faceMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateFaceMillingBuilder(operation);
+                            faceMillingBuilder.DepthPerCut.Value = operationItemData.DepthPerCut;
+                            faceMillingBuilder.Commit();
+                            faceMillingBuilder.Destroy();
+                        }
+                        else if (operationSubtype == 110)
+                        {
+                            PlanarMillingBuilder planarMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreatePlanarMillingBuilder(operation);
+                            planarMillingBuilder.CutLevel.CommonDepth.Value = operationItemData.DepthPerCut;
+                            planarMillingBuilder.Commit();
+                            planarMillingBuilder.Destroy();
+                        }
+                        else if (operationSubtype == 260)
+                        {
+                            CavityMillingBuilder cavityMillingBuilder = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateCavityMillingBuilder(operation);
+                            // InitializeData runs before the level type and global depth are set.
+                            // ApplyGlobalDepthPerCut is called after the value is set and before
+                            // Commit.
+                            cavityMillingBuilder.CutLevel.InitializeData();
+                            cavityMillingBuilder.CutLevel.CutLevelType = CutLevel.Types.Automatic;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.StepoverType = StepoverBuilder.StepoverTypes.ConstantDepth;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Intent = ParamValueIntent.Simple;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.InheritanceStatus = true;
+                            cavityMillingBuilder.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                            cavityMillingBuilder.CutLevel.ApplyGlobalDepthPerCut();
+                            cavityMillingBuilder.Commit();
+                            cavityMillingBuilder.Destroy();
+                        }
+                        else if (operationSubtype == 263)
+                        {
+                            ZLevelMillingBuilder zLev = Session.GetSession().Parts.Work.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
+                            zLev.CutLevel.GlobalDepthPerCut.DistanceBuilder.Value = operationItemData.DepthPerCut;
+                            zLev.Commit();
+                            zLev.Destroy();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        _showParameterError(ex);
+                    }
+                }
+                else if (columnTitle == ElectrodeProgramRes.Spindle_Speed)
+                {
+                    operationItemData.SpindleSpeed = double.Parse(editText);
+                    operationBuilder.FeedsBuilder.SpindleRpmBuilder.Value = operationItemData.SpindleSpeed;
+                }
+                else if (columnTitle == ElectrodeProgramRes.Feed_Rate)
+                {
+                    operationItemData.FeedRate = double.Parse(editText);
+                    operationBuilder.FeedsBuilder.FeedCutBuilder.Value = operationItemData.FeedRate;
+                }
                 // Depth and stepover were already written through their own builders or parameter
-                // calls, so the shared builder is committed only for the other columns. A failed
-                // commit is passed to the error callback and does not leave Edit.
+                // calls, so the shared builder is committed only for the other columns. Text that is
+                // no number, or a failed commit, is passed to the error callback and does not leave
+                // Edit.
                 if (columnTitle != ElectrodeProgramRes.Depth_of_Cut && columnTitle != ElectrodeProgramRes.Stepover)
                 {
                     operationBuilder.Commit();
@@ -217,7 +218,7 @@ namespace ValvaNia.CAM
                 _showParameterError(ex);
             }
             // The shared builder is destroyed whether or not it was committed. The node and the
-            // scheme flag are updated even after a commit error.
+            // scheme flag are updated even after such an error.
             operationBuilder.Destroy();
             _updateNode(operationItemData);
             _markSchemeCreated();

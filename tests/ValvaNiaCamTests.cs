@@ -141,6 +141,26 @@ namespace Tests
         }
 
         /// <summary>
+        /// An operation whose name no scheme group holds (a copy the user renamed) takes the step
+        /// its item carries and still goes onto its spark-gap tool.
+        /// </summary>
+        [Fact]
+        public void SetSpark_AnOperationInNoSchemeGroupTakesItsItemsStep()
+        {
+            CAMSetup setup = NewCamPart();
+            NCGroup d10 = setup.CAMGroupCollection.CreateTool(null, "mill_planar", "MILL", NCGroupCollection.UseDefaultName.False, "D10");
+            setup.CAMGroupCollection.CreateTool(null, "mill_planar", "MILL", NCGroupCollection.UseDefaultName.False, "D10_SG0.05");
+            Operation op = setup.CAMOperationCollection.Create(null, null, d10, null, "LanrelorCamV1", "CAVITY_MILL", OperationCollection.UseDefaultName.False, "E1-CAV-COPY-F1");
+            var item = new ValvaNia.CAM.OperationItemData { OperationName = op.Name, DefaultTool = "D10", OperationStep = GalnoZo.CAM.OperationStepEnum.Finishing };
+
+            var scheme = new ValvaNia.CAM.Data.WorkingScheme { DisplayStepGroups = new System.Collections.Generic.List<ValvaNia.CAM.Data.StepGroup>() };
+
+            new ValvaNia.CAM.ElectrodeProgramHelper(scheme).SetSpark(op, item, ValvaNia.CAM.AutoCamStockTypeEnum.NegativeTool, 0.05);
+
+            Assert.Equal("D10_SG0.05", op.GetParent(CAMSetup.View.MachineTool).Name);
+        }
+
+        /// <summary>
         /// Renaming a program item: the rename dialog is laid out from its layout resource and
         /// gives back the name the user typed into its stringNewName block.
         /// </summary>

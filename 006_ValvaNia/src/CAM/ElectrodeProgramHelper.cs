@@ -1263,9 +1263,9 @@ namespace ValvaNia.CAM
             {
                 // The fallback swaps every "-F" in the name for "-R", so a finishing operation
                 // with no group of its own takes the step type of its rough counterpart. The step
-                // type is read from whatever group this second lookup returns.
+                // type is read from whatever group this second lookup returns, else from the item.
                 groupInfo = WorkingScheme.FindGroupByName(itemData.OperationName.Replace("-F", "-R"));
-                operationStepEnum = groupInfo.StepType;
+                operationStepEnum = groupInfo?.StepType ?? itemData.OperationStep;
             }
             else
             {

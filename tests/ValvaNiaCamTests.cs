@@ -161,6 +161,22 @@ namespace Tests
         }
 
         /// <summary>
+        /// A face-list strategy on a cavity milling operation, which takes no cut-area faces,
+        /// leaves the operation as it was.
+        /// </summary>
+        [Fact]
+        public void SetCutArea_LeavesACavityMillingOperationAsItWas()
+        {
+            CAMSetup setup = NewCamPart();
+            Operation op = setup.CAMOperationCollection.Create(null, null, null, null, "LanrelorCamV1", "CAVITY_MILL", OperationCollection.UseDefaultName.False, "CAVITY_MILL-R1");
+            Face face = Session.GetSession().Parts.Work.Bodies.Add().AddFace();
+
+            var helper = new ValvaNia.CAM.ElectrodeProgramHelper(new ValvaNia.CAM.Data.WorkingScheme());
+
+            Assert.Null(Record.Exception(() => helper.SetCutArea(op, new System.Collections.Generic.List<Face> { face })));
+        }
+
+        /// <summary>
         /// Renaming a program item: the rename dialog is laid out from its layout resource and
         /// gives back the name the user typed into its stringNewName block.
         /// </summary>

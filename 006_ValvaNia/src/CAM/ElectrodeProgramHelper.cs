@@ -656,7 +656,8 @@ namespace ValvaNia.CAM
             }
             else
             {
-                // Only subtypes 263 and 210 create a builder in this branch.
+                // Only subtypes 263 and 210 create a builder in this branch; other subtypes keep
+                // their cut area as it was.
                 if (operationSubtype == 263)
                 {
                     operationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateZlevelMillingBuilder(operation);
@@ -664,6 +665,10 @@ namespace ValvaNia.CAM
                 else if (operationSubtype == 210)
                 {
                     operationBuilder = WorkPart.CAMSetup.CAMOperationCollection.CreateSurfaceContourBuilder(operation);
+                }
+                else
+                {
+                    return;
                 }
                 // Cut-area data is initialised before FindItem(0) so that the first geometry set
                 // can be read. ReplaceRules then discards any previous selection.

@@ -435,6 +435,20 @@ namespace Tests
         }
 
         [Fact]
+        public void Analysis_ColoursAWallWhoseNormalHasATinyZAsVertical()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/E1.prt", ElectrodePart("M100-E1").Replace("normal 1 0 0\n", "normal 1 0 0.0000002\n"));
+                run.Run(part, "Mt_Analysis", "save");
+
+                string saved = run.Read("parts/E1.prt");
+                string side = saved.Substring(saved.IndexOf("  face SIDE\n"));
+                Assert.Contains("    color 211\n", side.Substring(0, side.IndexOf("    normal")));
+            }
+        }
+
+        [Fact]
         public void UploadProgramPdf_UploadsTheProgramSheetOfThePostProcessedPart()
         {
             using (var run = new JobRun())

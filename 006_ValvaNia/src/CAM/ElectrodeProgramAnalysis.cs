@@ -137,12 +137,12 @@ namespace ValvaNia.CAM
             }
 
             // 根据Z分量分类
-            if (camFace.WcsDirection[2] == 0)
+            if (Math.Abs(camFace.WcsDirection[2]) <= 0.001)
             {
                 // 垂直面
                 ufSession.Obj.SetColor(camFace.NxTag, COLOR_VERTICAL_FACE);
-                // Only an exactly zero Z component lands here; a face tilted by any amount goes to
-                // the up or down branch.
+                // A |Z| up to 0.001 lands here, as in the flow-cut test below; a face tilted more
+                // goes to the up or down branch.
                 electrodeProgramData.VerticalFace.Add(camFace);
             }
             else if (camFace.WcsDirection[2] > 0)
@@ -500,8 +500,8 @@ namespace ValvaNia.CAM
                         continue;
                     // 仅保留垂直面
                     if (Math.Abs(adjacentFace.WcsDirection[2]) > 0.001) continue;
-                    // Only neighbours with |Z| up to 0.001 reach here, a looser test than the
-                    // exact zero used in classification.
+                    // Only neighbours with |Z| up to 0.001 reach here, the same test as in
+                    // classification.
                     if (IsHorizontalFaceBelowVerticalFace(camFace, adjacentFace))
                     {
                         // The horizontal face goes into both lists and the wall only into
@@ -586,13 +586,12 @@ namespace ValvaNia.CAM
                 {
                     continue;
                 }
-                // Tilted faces go to DatumSteep and only an exact zero Z is a side wall, so a face
-                // with a nonzero |Z| up to 0.001 joins neither list.
+                // Tilted faces go to DatumSteep and a |Z| up to 0.001 is a side wall.
                 if (Math.Abs(camFace.WcsDirection[2]) > 0.001 && Math.Abs(camFace.WcsDirection[2]) < 1)
                 {
                     electrodeProgramData.DatumSteep.Add(camFace);
                 }
-                else if (Math.Abs(camFace.WcsDirection[2]) == 0)
+                else if (Math.Abs(camFace.WcsDirection[2]) <= 0.001)
                 {
                     ufSession.Obj.SetColor(camFace.NxTag, COLOR_DATUM_SIDE);
                     electrodeProgramData.DatumSide.Add(camFace);

@@ -862,14 +862,13 @@ namespace ValvaNia.CAM
             try
             {
                 Part workPart = Session.GetSession().Parts.Work;
-                // The template subtype is "DOVETAIL_MILL" under "mill_planar". The builder that is
-                // created, and the values written to it, are the same as in CreateCoreDrill.
+                // The template subtype is "DOVETAIL_MILL" under "mill_planar", a mill: it is
+                // edited through a MillToolBuilder, its side given by the taper angle.
                 NXOpen.CAM.Tool tool = CreateToolBase("mill_planar", "DOVETAIL_MILL", toolData.ToolName);
-                DrillCoreToolBuilder builder = workPart.CAMSetup.CAMGroupCollection.CreateDrillCoreToolBuilder(tool);
+                MillToolBuilder builder = workPart.CAMSetup.CAMGroupCollection.CreateMillToolBuilder(tool);
 
                 builder.TlDiameterBuilder.Value = toolData.Diameter;
-                builder.TlPointAngBuilder.Value = toolData.PointAngle;
-                builder.TlPointLengthBuilder.Value = toolData.PointLength;
+                builder.TlTaperAngBuilder.Value = toolData.TaperAngle;
                 builder.TlCor1RadBuilder.Value = toolData.CornerRadius;
                 builder.TlHeightBuilder.Value = toolData.Length;
                 builder.TlFluteLnBuilder.Value = toolData.FluteLength;

@@ -1397,14 +1397,12 @@ namespace ValvaNia.CAM
                 Part workPart = Session.GetSession().Parts.Work;
                 //创建刀具
                 NXOpen.CAM.Tool tool = CreateToolBase("mill_planar", "DOVETAIL_MILL", toolData.ToolName);
-                //创建核心钻构建器
-                DrillCoreToolBuilder builder = workPart.CAMSetup.CAMGroupCollection.CreateDrillCoreToolBuilder(tool);
+                //创建铣刀构建器
+                MillToolBuilder builder = workPart.CAMSetup.CAMGroupCollection.CreateMillToolBuilder(tool);
                 //设置刀具直径
                 builder.TlDiameterBuilder.Value = toolData.Diameter;
-                //设置定点角度
-                builder.TlPointAngBuilder.Value = toolData.PointAngle;
-                //设置钻尖长度
-                builder.TlPointLengthBuilder.Value = toolData.PointLength;
+                //设置锥度
+                builder.TlTaperAngBuilder.Value = toolData.TaperAngle;
                 //设置拐角半径
                 builder.TlCor1RadBuilder.Value = toolData.CornerRadius;
                 //设置刀具长度

@@ -138,11 +138,10 @@ namespace ValvaNia.ElectrodeDrawing
         internal void LoadQuickWorkpiece(ElectrodeInputOut.PartBodyNamingData partData, IEnumerable<SheetData> sourceSheets)
         {
             Workpiece = new WorkpieceData(this);
-            // LoadWorkpiece checks layers against this object's current Sheets, because
-            // sourceSheets are only copied in afterwards.
+            // The source sheets are copied in first, as LoadWorkpiece checks layers against Sheets.
+            Sheets = sourceSheets.Select(sheet => sheet.CloneFor(this)).ToList();
             LoadWorkpiece(partData);
             GetWorkpieceName();
-            Sheets = sourceSheets.Select(sheet => sheet.CloneFor(this)).ToList();
         }
 
         /// <summary>

@@ -91,5 +91,15 @@ namespace Tests
             // An object that carries none of the layouts is no electrode.
             Assert.False(PropertyTool.GetEleOtherToAnew(NewPart().Tag, new ElectrodeAttribute()));
         }
+
+        [Fact]
+        public void CalcTools_AWcsDirectionIsTurnedBackToAbsoluteByTheWorkPartsWcs()
+        {
+            Part part = NewPart();
+            // The WCS turned half a turn about X: its Z axis is absolute -Z.
+            part.WCS.SetOriginAndMatrix(new Point3d(0, 0, 0), new Matrix3x3 { Xx = 1, Yy = -1, Zz = -1 });
+
+            Assert.Equal(new double[] { 0, 0, -1 }, CalcTools.WcsDirToAbsDir(new double[] { 0, 0, 1 }));
+        }
     }
 }

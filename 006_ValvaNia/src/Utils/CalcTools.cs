@@ -368,13 +368,13 @@ namespace ValvaNia.Utils
         /// <returns>wcs坐标系矩阵坐标</returns>
         public static double[] WcsDirToAbsDir(double[] WcsDirection)
         {
-            Matrix3x3 absMatrix3x3 = CalcTools.GetAbsMatrix();
+            Matrix3x3 absMatrix3x3 = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
             double[] wcsSv3 = new double[3];
             UFSession session = UFSession.GetUFSession();
-            // This multiplies by the identity, so the direction comes back numerically unchanged;
-            // it does not use the WCS.
-            session.Mtx3.VecMultiply(WcsDirection, new double[] { absMatrix3x3.Xx,absMatrix3x3.Xy,absMatrix3x3.Xz,
-                absMatrix3x3.Yx,absMatrix3x3.Yy,absMatrix3x3.Yz,absMatrix3x3.Zx,absMatrix3x3.Zy,absMatrix3x3.Zz },
+            // Multiplies by the transpose of the work part's WCS orientation, read fresh on every
+            // call, so this undoes AbsDirToWcsDir.
+            session.Mtx3.VecMultiply(WcsDirection, new double[] { absMatrix3x3.Xx,absMatrix3x3.Yx,absMatrix3x3.Zx,
+                absMatrix3x3.Xy,absMatrix3x3.Yy,absMatrix3x3.Zy,absMatrix3x3.Xz,absMatrix3x3.Yz,absMatrix3x3.Zz },
                 wcsSv3);
             return wcsSv3;
         }

@@ -1001,7 +1001,7 @@ namespace ValvaNia.Utils
         /// <summary>
         /// Creates a cylinder feature whose diameter and height refer to the named expressions. The
         /// origin is read back as fixed values, so editing the centre expressions later does not
-        /// move it. The axis uses the third column of dirMatrix (Xz, Yz, Zz). Returns the feature
+        /// move it. The axis uses the Z row of dirMatrix (Zx, Zy, Zz). Returns the feature
         /// tag, or Tag.Null after an error box.
         /// </summary>
         public static Tag CreateCylinderFeature(string centerXName, string centerYName, string centerZName, string diameterName, string heightName, Point3d p3d, Entity.CylinderSize cylSize, NXOpen.Matrix3x3 dirMatrix)

@@ -77,19 +77,19 @@ namespace ValvaNia.Utils.Data.Compare
                 case SortDirectionTypeEnum.East:
                   
                     result = x.WcsDirection[0].CompareTo(y.WcsDirection[0]);
+                    result = -result;
                     break;
                 case SortDirectionTypeEnum.West:
                     result = x.WcsDirection[0].CompareTo(y.WcsDirection[0]);
-                    result = -result;
                     break;
                 case SortDirectionTypeEnum.North:
                     
                     result = x.WcsDirection[1].CompareTo(y.WcsDirection[1]);
+                    result = -result;
                     break;
                 case SortDirectionTypeEnum.South:
 
                     result = x.WcsDirection[1].CompareTo(y.WcsDirection[1]);
-                    result = -result;
                     break;
                 case SortDirectionTypeEnum.Up:
 

@@ -6,7 +6,8 @@ using FileContent = DormeTia.Server.FileContent;
 namespace ValvaNia.Upload
 {
     /// <summary>
-    /// Holds the data for one upload: coordinate, attribute, check, material and program bills,
+    /// Holds the data for one upload: coordinate, attribute, check, material and program bills
+    /// with their PDF annexes,
     /// plus graphic files and their contents. It does no validation. Each list is handed out and
     /// stored by reference.
     /// </summary>
@@ -29,6 +30,9 @@ namespace ValvaNia.Upload
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private List<ProgramBillPacket> programBillPackets;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private List<ProgramBillAnnexPacket> programBillAnnexPackets;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private List<ElectrodeGraphicFiles> files;
@@ -113,6 +117,18 @@ namespace ValvaNia.Upload
             set
             {
                 programBillPackets = value;
+            }
+        }
+
+        public List<ProgramBillAnnexPacket> ProgramBillAnnexPackets
+        {
+            get
+            {
+                return programBillAnnexPackets;
+            }
+            set
+            {
+                programBillAnnexPackets = value;
             }
         }
 

@@ -141,6 +141,15 @@ namespace ValvaNia.Upload
                         list_result.Add(ToolsRes.The_NC_program_list_upload_failed + data.ProgramBillPackets[0].ResId + result.ResultInfo);
                     }
                 }
+                //上传程序单PDF附件
+                if (data.ProgramBillAnnexPackets != null)
+                {
+                    result = ServerEntrance.UpdateAnnexProgramBill(data.ProgramBillAnnexPackets, worker, m_AutomationServerConfig);
+                    if (result.Result < 0)
+                    {
+                        list_result.Add(ToolsRes.The_upload_of_the_NC_program_sheet_PDF_attachment_failed + data.ProgramBillAnnexPackets[0].ResId + result.ResultInfo);
+                    }
+                }
                 //上传附件
                 if (data.Files != null)
                 {

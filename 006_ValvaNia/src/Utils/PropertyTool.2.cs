@@ -776,7 +776,7 @@ namespace ValvaNia.Utils
             electrode.Electorde_ID = nXObject.Name;
             electrode.Rough_Count = ju.elec_rough_number;
             electrode.Semi_Finish_Count = ju.ELEC_MIDDLE_NUMBER;
-            electrode.Fine_Count = ju.elec_rough_number;
+            electrode.Fine_Count = ju.elec_finish_number;
             electrode.Rough_Gap = ju.elec_rough_space;
             electrode.Semi_Finish_Gap = ju.ELEC_MIDDLE_SPACE;
             electrode.Fine_Gap = ju.elec_finish_space;

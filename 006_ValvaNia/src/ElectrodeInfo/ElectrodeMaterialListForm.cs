@@ -35,9 +35,8 @@ namespace ValvaNia.ElectrodeInfo
 
         private ElectrodeBillPrinter report;
         /// <summary>
-        /// Built once, on first use, with the template selected at that moment. PrintPreview
-        /// assigns Template again each time, while tsPrint_ButtonClick uses whatever is already
-        /// set.
+        /// Built once, on first use, with the template selected at that moment. PrintPreview and
+        /// tsPrint_ButtonClick assign the selected Template again each time.
         /// </summary>
         private ElectrodeBillPrinter Report
         {
@@ -338,6 +337,8 @@ namespace ValvaNia.ElectrodeInfo
 
         private void tsPrint_ButtonClick(object sender, EventArgs e)
         {
+            if (tsPrintTemplate.SelectedItem != null)
+                Report.Template = (ElectrodeReportTemplate)tsPrintTemplate.SelectedItem;
             // Prints only the rows that pass the current material filter.
             Report.MaterialBill = CreateOperationBill(GetFilteredElectrodes());
             Report.ApplyPageSettings();

@@ -135,10 +135,9 @@ namespace ValvaNia.ElectrodeBase
                                 PreviewTempBodyTags.Add(waveBodyTag);
                                 eleBody = theUfSession.GetObjectManager().GetTaggedObject(waveBodyTag) as Body;
                             }
-                            // Every body on the layer owned by some component is added as an
-                            // occurrence of this component, including the one used for the
-                            // preview.
-                            if (layerObject.OwningComponent != null)
+                            // Every body on the layer owned by this component is added as an
+                            // occurrence of it, including the one used for the preview.
+                            if (layerObject.OwningComponent == ElectrodeNxObject)
                             {
                                 var occBody = layerObject.Prototype as Body;
                                 var occTag = theUfSession.Assem.FindOccurrence(ElectrodeNxObject.Tag, occBody.Tag);

@@ -373,18 +373,8 @@ toggleAss = no
             }
         }
 
-        /// <summary>
-        /// The hole list in the drafting module, on the drawing Part_Drawing made: the two hole
-        /// faces (inward cylinders) picked as ejector pin holes are marked and coloured, then the
-        /// main view is picked and the table placed. Outside drafting the job asks to switch.
-        /// </summary>
-        [Fact]
-        public void HoleListMarksThePickedHolesOnTheDrawingsMainView()
-        {
-            using (var run = new JobRun())
-            {
-                // The steel body's two holes: inward cylinders (normal reversed).
-                string holes = @"  face HOLE1
+        /// <summary>The steel body's two holes: inward cylinders (normal reversed), 60 apart in X and 40 in Y.</summary>
+        private const string Holes = @"  face HOLE1
     type cylindrical
     box 15 15 0 25 25 40
     radius 5
@@ -395,7 +385,18 @@ toggleAss = no
     radius 5
     reversed
 ";
-                string part = run.File("parts/M100.prt", Mould.Replace("body E1", holes + "body E1"));
+
+        /// <summary>
+        /// The hole list in the drafting module, on the drawing Part_Drawing made: the two hole
+        /// faces (inward cylinders) picked as ejector pin holes are marked and coloured, then the
+        /// main view is picked and the table placed. Outside drafting the job asks to switch.
+        /// </summary>
+        [Fact]
+        public void HoleListMarksThePickedHolesOnTheDrawingsMainView()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", Mould.Replace("body E1", Holes + "body E1"));
                 run.Answers(@"[PartDrawingDialog]
 toggleTop = yes
 toggleFront = no
@@ -425,6 +426,46 @@ point = 300 200 0
                     Assert.Contains("attribute integer [Pritarix] EjectorPinHole = 0", face);
                     Assert.Contains("color 186", face);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A plate too big for the sheet is drawn at a reduced scale: the hole list's notes are as
+        /// far apart on the sheet as the holes are at the main view's scale.
+        /// </summary>
+        [Fact]
+        public void HoleListNotesFollowTheScaleOfTheMainView()
+        {
+            using (var run = new JobRun())
+            {
+                string plate = Mould.Replace("box 0 0 0 100 80 40", "box 0 0 0 800 600 40").Replace("box 0 0 40 100 80 40", "box 0 0 40 800 600 40");
+                string part = run.File("parts/M100.prt", plate.Replace("body E1", Holes + "body E1"));
+                run.Answers(@"[PartDrawingDialog]
+toggleTop = yes
+toggleFront = no
+toggleRight = no
+toggleIsometric = no
+toggleAss = no
+[Pick]
+objects = TOP
+[PartDrawSelectHoleDialog]
+enumHole = 0
+selection0 = HOLE1,HOLE2
+[Pick]
+objects = Trimetric@1
+[PartHoleListDialog]
+btCreateEID = 1
+");
+                run.Run(part, "Mt_Part_Drawing", "module=drafting", "Mt_Part_Hole_List", "save");
+                string saved = run.Read("parts/M100.prt");
+
+                double scale = double.Parse(Regex.Match(saved, @"view Trimetric@1\n(?:    .*\n)*?    scale (\S+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+                double[][] notes = Regex.Matches(saved, @"^note .*\n  origin (\S+) (\S+)", RegexOptions.Multiline).Cast<Match>()
+                    .Select(m => new[] { double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) }).ToArray();
+                Assert.True(scale < 1);
+                Assert.Equal(2, notes.Length);
+                Assert.Equal(60 * scale, notes[1][0] - notes[0][0], 3);
+                Assert.Equal(40 * scale, notes[1][1] - notes[0][1], 3);
             }
         }
 

@@ -295,7 +295,7 @@ namespace ValvaNia.MouldDesign
 
                 baseViewBuilder1 = workPart.DraftingViews.CreateBaseViewBuilder(data.BaseV as NXOpen.Drawings.BaseView);
                 baseViewBuilder1.Placement.Placement.GetValue(ref placementObject, ref placementView, ref anchPoint3d);
-                data.Scale = baseViewBuilder1.Scale.Numerator;              //图纸比例
+                data.Scale = baseViewBuilder1.Scale.Numerator / baseViewBuilder1.Scale.Denominator;              //图纸比例
 
                 // Shifts the sheet anchor by (part centre + view origin) × scale, e.g. scale 2,
                 // centre X 10, origin X 5 gives +30.

@@ -233,6 +233,7 @@ namespace ValvaNia.MouldDesign
             NXOpen.Point3d p0 = workPart.WCS.Origin;
             NXOpen.Matrix3x3 m0 = workPart.WCS.CoordinateSystem.Orientation.Element;
             NXOpen.Drawings.BaseViewBuilder baseViewBuilder1 = null;
+            NXOpen.Drawings.ProjectedViewBuilder projectedViewBuilder1 = null;
             NXOpen.Point3d anchPoint = new NXOpen.Point3d(0, 0, 0);
             NXOpen.NXObject placementObject = null;
             NXOpen.View placementView = null;
@@ -293,9 +294,20 @@ namespace ValvaNia.MouldDesign
                     }
                 }
 
-                baseViewBuilder1 = workPart.DraftingViews.CreateBaseViewBuilder(data.BaseV as NXOpen.Drawings.BaseView);
-                baseViewBuilder1.Placement.Placement.GetValue(ref placementObject, ref placementView, ref anchPoint3d);
-                data.Scale = baseViewBuilder1.Scale.Numerator / baseViewBuilder1.Scale.Denominator;              //图纸比例
+                // A projected view's placement and scale come from its own builder; a base view
+                // builder given no base view would describe a new view.
+                if (data.BaseV is NXOpen.Drawings.ProjectedView projectedView)
+                {
+                    projectedViewBuilder1 = workPart.DraftingViews.CreateProjectedViewBuilder(projectedView);
+                    projectedViewBuilder1.Placement.Placement.GetValue(ref placementObject, ref placementView, ref anchPoint3d);
+                    data.Scale = projectedViewBuilder1.Style.ViewStyleGeneral.Scale.Numerator / projectedViewBuilder1.Style.ViewStyleGeneral.Scale.Denominator;
+                }
+                else
+                {
+                    baseViewBuilder1 = workPart.DraftingViews.CreateBaseViewBuilder(data.BaseV as NXOpen.Drawings.BaseView);
+                    baseViewBuilder1.Placement.Placement.GetValue(ref placementObject, ref placementView, ref anchPoint3d);
+                    data.Scale = baseViewBuilder1.Scale.Numerator / baseViewBuilder1.Scale.Denominator;              //图纸比例
+                }
 
                 // Shifts the sheet anchor by (part centre + view origin) × scale, e.g. scale 2,
                 // centre X 10, origin X 5 gives +30.
@@ -326,6 +338,7 @@ namespace ValvaNia.MouldDesign
             finally
             {
                 baseViewBuilder1?.Destroy();
+                projectedViewBuilder1?.Destroy();
                 workPart.WCS.SetOriginAndMatrix(p0, m0);
             }
         }

@@ -81,10 +81,9 @@ namespace ValvaNia.ViewConvert.ToCATIA.Model
                                         GalnoZo.Config.ConfigData
                                             .Config.
                                             DefaultElectrodeDrawingConfig;
-                                // Horizontal maps to Portrait and any other value to Landscape, as
-                                // the config is read here.
+                                // Portrait maps to Portrait and any other value to Landscape.
                                 if (defaultElectrodeDrawingConfig.Orientation ==
-                                    GalnoZo.Config.PaperOrientationEnum.Landscape)
+                                    GalnoZo.Config.PaperOrientationEnum.Portrait)
                                 {
                                     side = NXOpen.PrintBuilder.OrientationOption.Portrait;
                                 }

@@ -13,12 +13,13 @@ namespace NXOpen.UF
             r.CopyTo(result, 0);
         }
 
-        /// <summary>result = vec times mtx (vec as a row vector).</summary>
+        /// <summary>result = mtx times vec (vec as a column vector): each component is vec
+        /// projected on one row of mtx.</summary>
         public void VecMultiply(double[] vec, double[] mtx, double[] result)
         {
             double[] r = new double[3];
-            for (int j = 0; j < 3; j++)
-                r[j] = vec[0] * mtx[j] + vec[1] * mtx[3 + j] + vec[2] * mtx[6 + j];
+            for (int i = 0; i < 3; i++)
+                r[i] = mtx[i * 3] * vec[0] + mtx[i * 3 + 1] * vec[1] + mtx[i * 3 + 2] * vec[2];
             r.CopyTo(result, 0);
         }
     }

@@ -368,13 +368,13 @@ namespace ValvaNia.Utils
         /// <returns>wcs坐标系矩阵坐标</returns>
         public static double[] WcsDirToAbsDir(double[] WcsDirection)
         {
-            Matrix3x3 absMatrix3x3 = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
+            Matrix3x3 wcsMatrix3x3 = Session.GetSession().Parts.Work.WCS.CoordinateSystem.Orientation.Element;
             double[] wcsSv3 = new double[3];
             UFSession session = UFSession.GetUFSession();
             // Multiplies by the transpose of the work part's WCS orientation, read fresh on every
             // call, so this undoes AbsDirToWcsDir.
-            session.Mtx3.VecMultiply(WcsDirection, new double[] { absMatrix3x3.Xx,absMatrix3x3.Yx,absMatrix3x3.Zx,
-                absMatrix3x3.Xy,absMatrix3x3.Yy,absMatrix3x3.Zy,absMatrix3x3.Xz,absMatrix3x3.Yz,absMatrix3x3.Zz },
+            session.Mtx3.VecMultiply(WcsDirection, new double[] { wcsMatrix3x3.Xx,wcsMatrix3x3.Yx,wcsMatrix3x3.Zx,
+                wcsMatrix3x3.Xy,wcsMatrix3x3.Yy,wcsMatrix3x3.Zy,wcsMatrix3x3.Xz,wcsMatrix3x3.Yz,wcsMatrix3x3.Zz },
                 wcsSv3);
             return wcsSv3;
         }

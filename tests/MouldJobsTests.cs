@@ -386,18 +386,9 @@ toggleAss = no
     reversed
 ";
 
-        /// <summary>
-        /// The hole list in the drafting module, on the drawing Part_Drawing made: the two hole
-        /// faces (inward cylinders) picked as ejector pin holes are marked and coloured, then the
-        /// main view is picked and the table placed. Outside drafting the job asks to switch.
-        /// </summary>
-        [Fact]
-        public void HoleListMarksThePickedHolesOnTheDrawingsMainView()
-        {
-            using (var run = new JobRun())
-            {
-                string part = run.File("parts/M100.prt", Mould.Replace("body E1", Holes + "body E1"));
-                run.Answers(@"[PartDrawingDialog]
+        /// <summary>Part_Drawing draws the top view; the hole list picks both holes as ejector pin
+        /// holes and the drawing's view as its main view.</summary>
+        private const string HoleListAnswers = @"[PartDrawingDialog]
 toggleTop = yes
 toggleFront = no
 toggleRight = no
@@ -411,9 +402,20 @@ selection0 = HOLE1,HOLE2
 [Pick]
 objects = Trimetric@1
 [PartHoleListDialog]
-[Point]
-point = 300 200 0
-");
+";
+
+        /// <summary>
+        /// The hole list in the drafting module, on the drawing Part_Drawing made: the two hole
+        /// faces (inward cylinders) picked as ejector pin holes are marked and coloured, then the
+        /// main view is picked and the table placed. Outside drafting the job asks to switch.
+        /// </summary>
+        [Fact]
+        public void HoleListMarksThePickedHolesOnTheDrawingsMainView()
+        {
+            using (var run = new JobRun())
+            {
+                string part = run.File("parts/M100.prt", Mould.Replace("body E1", Holes + "body E1"));
+                run.Answers(HoleListAnswers + "[Point]\npoint = 300 200 0\n");
                 string output = run.Run(part, "Mt_Part_Hole_List", "Mt_Part_Drawing", "module=drafting", "Mt_Part_Hole_List", "save");
                 string saved = run.Read("parts/M100.prt");
 
@@ -440,22 +442,7 @@ point = 300 200 0
             {
                 string plate = Mould.Replace("box 0 0 0 100 80 40", "box 0 0 0 800 600 40").Replace("box 0 0 40 100 80 40", "box 0 0 40 800 600 40");
                 string part = run.File("parts/M100.prt", plate.Replace("body E1", Holes + "body E1"));
-                run.Answers(@"[PartDrawingDialog]
-toggleTop = yes
-toggleFront = no
-toggleRight = no
-toggleIsometric = no
-toggleAss = no
-[Pick]
-objects = TOP
-[PartDrawSelectHoleDialog]
-enumHole = 0
-selection0 = HOLE1,HOLE2
-[Pick]
-objects = Trimetric@1
-[PartHoleListDialog]
-btCreateEID = 1
-");
+                run.Answers(HoleListAnswers + "btCreateEID = 1\n");
                 run.Run(part, "Mt_Part_Drawing", "module=drafting", "Mt_Part_Hole_List", "save");
                 string saved = run.Read("parts/M100.prt");
 
